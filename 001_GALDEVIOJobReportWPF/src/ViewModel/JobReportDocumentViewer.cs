@@ -1,0 +1,17 @@
+using System.Windows.Controls;
+
+namespace GALDEVIO.JobReportWPF.ViewModel
+{
+    class JobReportDocumentViewer : DocumentViewer
+    {
+        /// <summary>
+        /// Replaces the default print command with a PrintDialog that allows choosing a page range.
+        /// </summary>
+        protected override void OnPrintCommand()
+        {
+            PrintDialog pd = new PrintDialog();
+            pd.UserPageRangeEnabled = true;
+            pd.ShowDialog();
+        }
+    } 
+}

@@ -1,0 +1,15 @@
+using System.Runtime.InteropServices;
+
+namespace CAMDeviceLib
+{
+    // Generated from 'CAMDeviceLib._EAOMVerifyMode'
+    [TypeIdentifier("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._EAOMVerifyMode")]
+    public enum _EAOMVerifyMode // : int 
+    {
+        /// <summary>
+        /// Chooses between performing a calibration and only checking an existing one.
+        /// </summary>
+        AOMVerifyMode_DoCalibration = 0,
+        AOMVerifyMode_VerifyCalibration = 1,
+    }
+}

@@ -1,0 +1,16 @@
+using System.Runtime.InteropServices;
+
+namespace CAMDeviceLib
+{
+    // Generated from 'CAMDeviceLib._EDeviceType'
+    [TypeIdentifier("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._EDeviceType")]
+    public enum _EDeviceType // : int 
+    {
+        /// <summary>
+        /// Fake is a third value besides input and output.
+        /// </summary>
+        DeviceType_Input = 0,
+        DeviceType_Output = 1,
+        DeviceType_Fake = 2,
+    }
+}

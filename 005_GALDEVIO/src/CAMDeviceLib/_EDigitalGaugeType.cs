@@ -1,0 +1,16 @@
+using System.Runtime.InteropServices;
+
+namespace CAMDeviceLib
+{
+    // Generated from 'CAMDeviceLib._EDigitalGaugeType'
+    [TypeIdentifier("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._EDigitalGaugeType")]
+    public enum _EDigitalGaugeType // : int 
+    {
+        /// <summary>
+        /// None means no digital gauge; otherwise the gauge gives pulses or an analog value.
+        /// </summary>
+        DigitalGaugeType_None = 0,
+        DigitalGaugeType_Pulses = 1,
+        DigitalGaugeType_Analog = 2,
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.InteropServices;
+
+namespace CAMDeviceLib
+{
+    // Generated from 'CAMDeviceLib._EEnergySavingMode'
+    [TypeIdentifier("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._EEnergySavingMode")]
+    public enum _EEnergySavingMode // : int 
+    {
+        /// <summary>
+        /// The power-change-then-off mode, value 3, combines the modes at 1 and 2.
+        /// </summary>
+        ESMode_None = 0,
+        ESMode_LaserOff = 1,
+        ESMode_LaserPowerChange = 2,
+        ESMode_LaserPowerChangeAndThenOff = 3,
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.InteropServices;
+
+namespace CAMDeviceLib
+{
+    // Generated from 'CAMDeviceLib._EFriendlyName'
+    [TypeIdentifier("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._EFriendlyName")]
+    public enum _EFriendlyName // : int 
+    {
+        /// <summary>
+        /// Either the name as configured or the name with X wildcards.
+        /// </summary>
+        FriendlyName_With_X_Wildcards = 0,
+        FriendlyName_As_Configured = 1,
+    }
+}

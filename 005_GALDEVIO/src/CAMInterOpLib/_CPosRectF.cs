@@ -1,0 +1,34 @@
+#pragma warning disable 1591
+
+namespace CAMInterOpLib {
+    using System.Runtime.InteropServices;
+    
+    
+    /// <summary>
+    /// Defines a position rectangle
+    /// </summary>
+    [TypeIdentifierAttribute("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._CPosRectF")]
+    [StructLayoutAttribute(LayoutKind.Sequential, Pack = 8)]
+    public struct _CPosRectF {
+        
+        /// <summary>
+        /// Format: dbStartX
+        /// </summary>
+        public double dbStartX;
+
+        /// <summary>
+        /// Format: dbStartY
+        /// </summary>
+        public double dbStartY;
+
+        /// <summary>
+        /// Format: dbWidth
+        /// </summary>
+        public double dbWidth;
+        
+        /// <summary>
+        /// Format: dbHeight
+        /// </summary>
+        public double dbHeight;
+    }
+}

@@ -1,0 +1,21 @@
+using System.Runtime.InteropServices;
+
+namespace CalibrationLib
+{
+    /// <summary>
+    /// Same layout as the jitter struct: an sbyte padded to 4 bytes, then a uint and two ushorts,
+    /// 12 bytes in all.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 4)]
+    [TypeIdentifier("A3AECD5A-7937-404E-B9AC-DEEC08135A75", "CalibrationLib._SimpleNoiseParameterStruct")]
+    public struct _SimpleNoiseParameterStruct
+    {
+        /// <summary>
+        /// Non-zero switches noise on.
+        /// </summary>
+        public sbyte boUseNoise;
+        public uint uiIntensity;
+        public ushort usMinShading;
+        public ushort usMaxShading;
+    }
+}

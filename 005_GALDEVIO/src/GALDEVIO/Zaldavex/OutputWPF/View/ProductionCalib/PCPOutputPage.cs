@@ -1,0 +1,39 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using GALDEVIO.ModernUI.Windows;
+using GALDEVIO.ModernUI.Windows.Navigation;
+
+namespace GALDEVIO.Zaldavex.OutputWPF.View.ProductionCalib
+{
+  /// <summary>
+  /// Interaktionslogik für PCPOutputPage.xaml
+  /// </summary>
+  public partial class PCPOutputPage : UserControl
+  {
+    /// <summary>
+    /// This class does not implement IContent, so these navigation handlers are not called through
+    /// that interface.
+    /// </summary>
+    public PCPOutputPage( )
+    {
+      InitializeComponent( );
+    }
+
+    public void OnFragmentNavigation( FragmentNavigationEventArgs e )
+    {
+    }
+
+    public void OnNavigatedFrom( NavigationEventArgs e )
+    {
+    }
+
+    public void OnNavigatedTo( NavigationEventArgs e )
+    {
+    }
+
+    public void OnNavigatingFrom( NavigatingCancelEventArgs e )
+    {
+    }
+  }
+}

@@ -1,0 +1,110 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using Arion.Properties;
+using CAMInterOpLib;
+using GALDEVIO.Zaldavex.BasicCLRLib;
+
+namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
+// ReSharper restore CheckNamespace
+{
+    /// <summary>
+    /// Bindable wrapper around a _SimpleRasterParameterStruct. Only the raster mode is exposed, and
+    /// it is exposed as a list index.
+    /// </summary>
+    public class CPCPRasterParameterProperties : INotifyPropertyChanged
+    {
+        //NOTE:
+        //die eigentlichen Properties liegen in den eigentlichen Datenobjekten
+        private _SimpleRasterParameterStruct m_RasterData;
+
+        #region Member Functions
+        public CPCPRasterParameterProperties()
+        {
+
+        }
+        #endregion
+
+        #region INotifyPropertyChanged members
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// The handler is copied to a local first, so an unsubscribe between the null check and the
+        /// call cannot leave a null delegate.
+        /// </summary>
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            PropertyChangedEventHandler handler = this.PropertyChanged;
+            if (handler != null)
+            {
+                var e = new PropertyChangedEventArgs(propertyName);
+                handler(this, e);
+            }
+        }
+
+        #endregion
+
+        #region Debugging Aides
+
+        /// <summary>
+        /// Throws if this object does not have a public property
+        /// with the specified name and ThrowOnInvalidPropertyName
+        /// is set. Calls to this method are omitted in a Release build.
+        /// </summary>
+        [Conditional("DEBUG")]
+        [DebuggerStepThrough]
+        public void VerifyPropertyName(string propertyName)
+        {
+            // Verify that the property name matches a real,  
+            // public, instance property on this object.
+            if (TypeDescriptor.GetProperties(this)[propertyName] == null)
+            {
+                string msg = "Invalid property name: " + propertyName;
+
+                // In DEBUG builds an unknown name throws only when a subclass returns true here.
+                // Otherwise the check has no effect.
+                if (this.ThrowOnInvalidPropertyName)
+                    throw new Exception(msg);
+            }
+        }
+
+        /// <summary>
+        /// Returns whether an exception is thrown
+        /// when an invalid property name is passed to the VerifyPropertyName method.
+        /// The default value is false, but subclasses used by unit tests might
+        /// override this property's getter to return true.
+        /// </summary>
+        protected virtual bool ThrowOnInvalidPropertyName { get; private set; }
+
+        #endregion // Debugging Aides
+
+        #region public functions
+
+        #endregion
+
+        #region public properties
+        /// <summary>
+        /// Exposed as an index, e.g. for a selection list, and mapped to and from _ERasterMode by
+        /// EnumMapUtils. Setting an index that maps to the current mode raises no event.
+        /// </summary>
+        public int RasterMode
+        {
+            get
+            {
+                return EnumMapUtils.MapRasterEnumToIndex(m_RasterData.eRasterMode);
+            }
+            set
+            {
+                _ERasterMode lenVal = EnumMapUtils.MapIndexToRasterEnum(value);
+                if (m_RasterData.eRasterMode != lenVal)
+                {
+                    m_RasterData.eRasterMode = lenVal;
+                    OnPropertyChanged("RasterMode");
+                }
+            }
+        }
+        #endregion
+    } //EOF CLASS
+} //EOF NAMESPACE

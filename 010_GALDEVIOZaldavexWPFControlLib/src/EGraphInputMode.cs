@@ -1,0 +1,12 @@
+namespace GALDEVIO.Zaldavex.WPFControlLib
+{
+    /// <summary>
+    /// Restricts how curve points may be edited; values are fixed numbers.
+    /// </summary>
+    public enum EGraphInputMode
+    {
+        GraphInputMode_OnlyRaisingAllowed = 0,
+        GraphInputMode_OnlyFallingAllowed = 1,
+        GraphInputMode_AllAllowed = 2,
+    }
+}

@@ -1,0 +1,7 @@
+using CAMClrCore;
+using DeviceCtrlSvrLib;
+using TextMgrLib;
+
+namespace LORVEVIK.CAMServiceToolWPF.Views
+{
+}
