@@ -23,13 +23,13 @@ namespace GALDEVIO.JobReportWPF
                 // Each manager that ends up non-null is released in Application_Exit. If one call
                 // throws, the later calls are skipped, their fields stay null, and exit does not
                 // release them.
-                ArionGlobals.DllGetArionRegistry(out m_pIGeneralSettings, true);
-                ArionGlobals.DllGetTextMgr(out m_pTextMgr, true);
-                ArionGlobals.DllGetUnitMgr(out m_pUnitMgr, true);
+                ArionGlobals.DllGetArionRegistry(ref m_pIGeneralSettings, true);
+                ArionGlobals.DllGetTextMgr(ref m_pTextMgr, true);
+                ArionGlobals.DllGetUnitMgr(ref m_pUnitMgr, true);
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ex.ExceptionToGALDEVIOException());
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -59,7 +59,7 @@ namespace GALDEVIO.JobReportWPF
                 // Errors during exit are caught here and no dialog is shown, so shutdown
                 // continues.
                 int nHalErrNr;
-                if (ex.GetGALDEVIOException(out nHalErrNr))
+                if (ZaldavexExceptions.GetSPAException(ex, out nHalErrNr))
                 {
                     System.String strErrorNr = nHalErrNr.ToString();
                 }

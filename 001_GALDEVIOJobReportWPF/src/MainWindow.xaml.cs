@@ -88,7 +88,7 @@ namespace GALDEVIO.JobReportWPF
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ex);
+                ZaldavexTextMgr.ShowErrorDlg(ex);
             }
         }
         private void SetAvailableLinkGroup(LinkGroupCollection u_AvailableLinkGroupOfView)
@@ -153,7 +153,7 @@ namespace GALDEVIO.JobReportWPF
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ex.ExceptionToGALDEVIOException());
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
     }

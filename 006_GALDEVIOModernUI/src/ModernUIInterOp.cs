@@ -494,8 +494,8 @@ namespace GALDEVIO.ModernUI
 
                 // An extended number that carries an Arion error overrides the error number parsed
                 // from the header, so the dialog and the log show the Arion error.
-                if(ArionExceptions.IS_HRESULT_FROM_ARIONERROR(uiExtErrNr))
-                    inErrorNumber = ArionExceptions.ARIONERROR_FROM_HRESULT(uiExtErrNr);
+                if(ZaldavexExceptions.IS_HRESULT_FROM_ARIONERROR(uiExtErrNr))
+                    inErrorNumber = ZaldavexExceptions.ARIONERROR_FROM_HRESULT(uiExtErrNr);
 
                 // Zusamenfügen der Nachricht: zunächst Fehler...
                 string strErrText = GetErrorText(inErrorNumber);

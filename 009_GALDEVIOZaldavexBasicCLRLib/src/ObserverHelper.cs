@@ -53,7 +53,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
             {
                 // The global observer is fetched on each call and released in finally even when a
                 // later call throws.
-                ZaldavexGlobals.DllGetObserver(ref pGlobalObserver, false);
+                ArionGlobals.DllGetObserver(ref pGlobalObserver, false);
 
 
                 UInt64 ObserverID;
@@ -85,7 +85,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
             IObserverSink pObserver = u_Observer as ObserverModuleLib.IObserverSink;
             try
             {
-                ZaldavexGlobals.DllGetObserver(ref pGlobalObserver, false);
+                ArionGlobals.DllGetObserver(ref pGlobalObserver, false);
 
                 UInt64 ObserverID = 0;
                 // The ID is read the same way as in ObserveCOMObject, so removal matches the

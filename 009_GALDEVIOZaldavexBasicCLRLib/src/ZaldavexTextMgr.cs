@@ -19,7 +19,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
             Exception xSPAException = ZaldavexExceptions.ExceptionToSPAException(u_xExc);
 
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             // When DllGetTextMgr yields no COM object, the releaser holds nothing and releases
             // nothing, but the call below still uses i_pTextMgr.
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
@@ -31,7 +31,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         public static void ShowTaskDialogOnlyOK(string u_strTitle, string u_strMainInstruction, string u_strContent, Int32 u_inIcon)
         {
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 i_pTextMgr.SetTaskDialogOnlyOK(u_strTitle, u_strMainInstruction, u_strContent, u_inIcon);
@@ -41,7 +41,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         public static void ShowCustomDialog(string u_strTitle, String u_strMainInstruction, Int32 u_inIcon)
         {
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 // The icon is cast to uint, so a negative value arrives as a large unsigned
@@ -57,7 +57,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         public static void ShowCustomDialogEx(string u_strTitle, string u_strMainInstruction, Int32 u_inIcon, uint u_uiNrOfButtons, Int32[] u_pinButtonLabelTextNrs)
         {
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 i_pTextMgr.SetCustomDialogExSafe(u_strTitle, u_strMainInstruction, (uint)u_inIcon, u_uiNrOfButtons, u_pinButtonLabelTextNrs);
@@ -67,7 +67,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         public static void ShowInfoDialog(TextMgrLib.EInfoNr u_eInfoTxt)
         {
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                i_pTextMgr.SetInfoDialog(u_eInfoTxt);
@@ -77,7 +77,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         public static void ShowWarningDialog(TextMgrLib.EWarningNr u_eWarningTxt)
         {
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 i_pTextMgr.SetWarningDialog(u_eWarningTxt);
@@ -87,7 +87,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         public static void ShowQuestionDialog(TextMgrLib.EQuestionNr u_eQuestionTxt, Int32 u_eButtonMode)
         {
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 // The button mode is cast to UInt32, so negative values wrap.
@@ -98,7 +98,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         public static void ShowQuestionDialogEx(TextMgrLib.EQuestionNr u_eQuestionTxt, string u_strLangIndepString, Int32 u_eButtonMode)
         {
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 i_pTextMgr.SetQuestionDialogEx(u_eQuestionTxt, u_strLangIndepString, (UInt32)u_eButtonMode);
@@ -108,7 +108,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         public static void ShowConfirmationDialog(TextMgrLib.EConfirmationNr u_eConfirmationTxt)
         {
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 i_pTextMgr.SetConfirmationDialog(u_eConfirmationTxt);
@@ -120,7 +120,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
             int i_inResult = -1;
 
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 i_pTextMgr.GetResult(out i_inResult);
@@ -133,7 +133,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         {
             string i_strText = null;
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 i_pTextMgr.GetString(u_eTxtNr, out i_strText);
@@ -145,7 +145,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         {
             string i_strText = null;
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 // GetWarningText takes an int, so the enum is cast, and any numeric value of it is
@@ -159,7 +159,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         {
             string i_strText = null;
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 i_pTextMgr.GetInfoText((int)u_eInfoNr, out i_strText);
@@ -175,7 +175,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         {
             string i_strText = null;
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 i_pTextMgr.GetErrorText(u_inErrorNr, out i_strText);
@@ -191,7 +191,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         {
             string i_strText = null;
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 i_pTextMgr.GetInfoText(u_inErrorInfoNr, out i_strText);
@@ -203,7 +203,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         {
             string i_strText = null;
             TextMgrLib.ITextManager i_pTextMgr = null;
-            ZaldavexGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+            ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
             using(var xHelper = new COMPtrReleaser<TextMgrLib.ITextManager>(i_pTextMgr, 2))
             {
                 i_pTextMgr.GetQuestionText(u_eQuestionNr, out i_strText);

@@ -3,7 +3,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib {
     using System.Windows.Controls;
     using System.Windows.Input;
 
-    using BasicCLRLib;
+    using GALDEVIO.Zaldavex.BasicCLRLib;
     using ModernUI.Windows.Controls;
 
     /// <summary>

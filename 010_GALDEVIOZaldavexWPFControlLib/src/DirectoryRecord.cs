@@ -484,7 +484,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 								else
 								{
 									if(m_boDetailedLOGOptionActive)
-										ZaldavexGlobals.LOGFORBASE(String.Format("Info: Drive '{0}' is not ready and can not be displayed!", di.Name));
+										ArionGlobals.LOGFORBASE(String.Format("Info: Drive '{0}' is not ready and can not be displayed!", di.Name));
 
 									if(u_BGWorker == null)
 									{
@@ -516,7 +516,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 							if (m_boDetailedLOGOptionActive)
 							{
 								LoadTNetworkWatch.Stop();
-								ZaldavexGlobals.LOGFORBASE(String.Format("Info: Get network computers: {0} msec", LoadTNetworkWatch.ElapsedMilliseconds));
+								ArionGlobals.LOGFORBASE(String.Format("Info: Get network computers: {0} msec", LoadTNetworkWatch.ElapsedMilliseconds));
 							}
 
 							foreach(string strNetItem in networkComputers)
@@ -557,7 +557,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 							if (m_boDetailedLOGOptionActive)
 							{
 								LoadTNetworkWatch1.Stop();
-								ZaldavexGlobals.LOGFORBASE(String.Format("Info: Get share collection of '{1}': {0} msec", LoadTNetworkWatch1.ElapsedMilliseconds, m_strDisplayNameWithoutInfo));                   
+								ArionGlobals.LOGFORBASE(String.Format("Info: Get share collection of '{1}': {0} msec", LoadTNetworkWatch1.ElapsedMilliseconds, m_strDisplayNameWithoutInfo));                   
 							}
 
 							if (sharecollection != null)
@@ -604,7 +604,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 											catch (UnauthorizedAccessException ue)
 											{
 												if(m_boDetailedLOGOptionActive)
-													ZaldavexGlobals.LOGFORBASE(String.Format("Error: Unauthorized access during LoadSubTree ( Error: {0} )", ue.Message));
+													ArionGlobals.LOGFORBASE(String.Format("Error: Unauthorized access during LoadSubTree ( Error: {0} )", ue.Message));
 												// Access denied on one share ends the whole load but
 												// returns true, so the shares collected so far count
 												// as a finished load.
@@ -613,7 +613,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 											catch (Exception e)
 											{
 												if(m_boDetailedLOGOptionActive)
-													ZaldavexGlobals.LOGFORBASE(String.Format("Error: Exception during LoadSubTree ( Error: {0} )", e.Message));
+													ArionGlobals.LOGFORBASE(String.Format("Error: Exception during LoadSubTree ( Error: {0} )", e.Message));
 												return false;
 											}
 										}
@@ -622,7 +622,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 								if (m_boDetailedLOGOptionActive)
 								{
 									LoadTNetworkWatch2.Stop();
-									ZaldavexGlobals.LOGFORBASE(String.Format("Info: Load of all share collections of '{1}': {0} msec", LoadTNetworkWatch2.ElapsedMilliseconds, m_strDisplayNameWithoutInfo));
+									ArionGlobals.LOGFORBASE(String.Format("Info: Load of all share collections of '{1}': {0} msec", LoadTNetworkWatch2.ElapsedMilliseconds, m_strDisplayNameWithoutInfo));
 								}
 							}
 						}
@@ -810,7 +810,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			catch (UnauthorizedAccessException ue)
 			{
 				if(m_boDetailedLOGOptionActive)
-					ZaldavexGlobals.LOGFORBASE(String.Format("Error: Unauthorized access during LoadSubTree ( Error: {0} )", ue.Message));
+					ArionGlobals.LOGFORBASE(String.Format("Error: Unauthorized access during LoadSubTree ( Error: {0} )", ue.Message));
 				// Access denied counts as a finished load, so the entries added before it stay in
 				// place; any other exception returns false.
 				return true;
@@ -818,7 +818,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			catch (Exception e)
 			{
 				if(m_boDetailedLOGOptionActive)
-					ZaldavexGlobals.LOGFORBASE(String.Format("Error: Exception during LoadSubTree ( Error: {0} )", e.Message));
+					ArionGlobals.LOGFORBASE(String.Format("Error: Exception during LoadSubTree ( Error: {0} )", e.Message));
 				return false;
 			}
 		}
@@ -861,7 +861,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			{
 				e.Result = false;
 				m_LoadTreeBgWorkerTerminationEvent.Set();
-				ZaldavexGlobals.LOGFORBASE("Error: LoadTree BgWorker thread terminated unexpected due to an exception.");
+				ArionGlobals.LOGFORBASE("Error: LoadTree BgWorker thread terminated unexpected due to an exception.");
 				Exception SPAEx = ZaldavexExceptions.ExceptionToSPAException(oEx);	
 				ZaldavexExceptions.AddLangIndepStringToException(ref SPAEx, "LoadTree BgWorker thread terminated unexpected due to an exception");
 				// The rethrown exception arrives as e.Error in the completed handler, which logs
@@ -881,7 +881,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 		   if (e.Error != null) 
 		   {
 			   IsLoadedBackground = false;
-			   ZaldavexGlobals.LOGFORBASE(String.Format("Error: LoadTree BgWorker thread terminated unexpected ({0})!", e.Error.ToString()));
+			   ArionGlobals.LOGFORBASE(String.Format("Error: LoadTree BgWorker thread terminated unexpected ({0})!", e.Error.ToString()));
 			   ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(e.Error));
 			   return;	
 			} 

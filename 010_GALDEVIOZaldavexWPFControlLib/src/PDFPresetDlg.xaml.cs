@@ -31,7 +31,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             IGeneralSettings zaldavexReg = null;
             try
             {
-                ZaldavexGlobals.DllGetZaldavexRegistry(ref zaldavexReg, false);
+                ArionGlobals.DllGetArionRegistry(ref zaldavexReg, false);
                 PDFPresets = new ObservableCollection<PDFPresetParams>();
                 for (int i= 0; i<u_astrPresets.Length-1; i++)
                 {
@@ -136,7 +136,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
                 // The registry entry is deleted first, so a failure there leaves the list
                 // unchanged.
-                ZaldavexGlobals.DllGetZaldavexRegistry(ref zaldavexReg, false);
+                ArionGlobals.DllGetArionRegistry(ref zaldavexReg, false);
                 zaldavexReg.DeletePDFImportPreset(PDFPresets[Preset_Combo.SelectedIndex].Name);
                 // The selection moves to the previous preset before removal, so the combo box
                 // never points past the list. The SelectionChanged write then makes that preset
@@ -186,7 +186,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 if (PDFPresets == null)
                     return;
 
-                ZaldavexGlobals.DllGetZaldavexRegistry(ref zaldavexReg, false);
+                ArionGlobals.DllGetArionRegistry(ref zaldavexReg, false);
                 zaldavexReg.SetPDFCurrentImportPreset(PDFPresets[Preset_Combo.SelectedIndex].Name);
             }
             catch (Exception ex)
@@ -233,7 +233,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 IGeneralSettings zaldavexReg = null;
                 try
                 {
-                    ZaldavexGlobals.DllGetZaldavexRegistry(ref zaldavexReg, false);
+                    ArionGlobals.DllGetArionRegistry(ref zaldavexReg, false);
                     // The registry copy is taken from the stored data of the selected preset. The
                     // list item added below copies the selected item's in-memory values.
                     zaldavexReg.GetPDFImportPreset(PDFPresets[Preset_Combo.SelectedIndex].Name, out

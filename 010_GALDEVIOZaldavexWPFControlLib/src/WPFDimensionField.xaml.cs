@@ -430,7 +430,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			// nothing because both check m_UnitMgr.
 			if (!DesignerProperties.GetIsInDesignMode(this))
 			{
-				ZaldavexGlobals.DllGetUnitMgr(ref m_UnitMgr, false);
+				ArionGlobals.DllGetUnitMgr(ref m_UnitMgr, false);
 				m_UnitMgr.GetLengthUnit(out m_eLengthUnit);
 				m_UnitMgr.GetUnitMode(out m_eUnitMode);
 				m_UnitMgr.GetFractalDigits(out m_usFractalDigits);
@@ -464,7 +464,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 				// be unloaded and reloaded, and UnitChanged then refreshes unit, mode and digits.
 				if (m_UnitMgr == null)
 				{
-					ZaldavexGlobals.DllGetUnitMgr(ref m_UnitMgr, false);
+					ArionGlobals.DllGetUnitMgr(ref m_UnitMgr, false);
 					_EUnitMode eUnitMode = m_eUnitMode;
 					m_UnitMgr.GetLengthUnit(out m_eLengthUnit);
 					m_UnitMgr.GetUnitMode(out eUnitMode);

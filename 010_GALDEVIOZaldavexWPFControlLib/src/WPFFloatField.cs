@@ -153,7 +153,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             {
                 // Skipped in the designer. Without a unit manager, the default of 2 digits is
                 // used.
-                ZaldavexGlobals.DllGetUnitMgr(out m_UnitMgr);
+                ArionGlobals.DllGetUnitMgr(ref m_UnitMgr);
                 if (m_UnitMgr != null)
                 {
                     m_UnitMgr.GetFractalDigits(out m_usFractalDigits);
@@ -293,7 +293,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 // registers it again here.
                 if (m_UnitMgr == null)
                 {
-                    ZaldavexGlobals.DllGetUnitMgr(out m_UnitMgr);
+                    ArionGlobals.DllGetUnitMgr(ref m_UnitMgr);
                     if (m_UnitMgr != null)
                     {
                         m_UnitMgr.GetFractalDigits(out m_usFractalDigits);

@@ -209,7 +209,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             // nothing there.
             if (!DesignerProperties.GetIsInDesignMode(this))
             {
-                ZaldavexGlobals.DllGetUnitMgr(ref m_UnitMgr, false);
+                ArionGlobals.DllGetUnitMgr(ref m_UnitMgr, false);
                 m_UnitMgr.GetUnitMode(out m_eUnitMode);
                 m_UnitMgr.GetFractalDigits(out m_usFractalDigits);
 
@@ -357,7 +357,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 // it again here.
                 if (m_UnitMgr == null)
                 {
-                    ZaldavexGlobals.DllGetUnitMgr(ref m_UnitMgr, false);
+                    ArionGlobals.DllGetUnitMgr(ref m_UnitMgr, false);
                     m_UnitMgr.GetUnitMode(out m_eUnitMode);
                     m_UnitMgr.GetFractalDigits(out m_usFractalDigits);
 

@@ -227,7 +227,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             IGeneralSettings genSets = null;
             try
             {
-                ZaldavexGlobals.DllGetZaldavexRegistry(out genSets);
+                ArionGlobals.DllGetArionRegistry(ref genSets);
                 IEndlessOutputParamReg regInterface = genSets as IEndlessOutputParamReg;
                 // If the settings object lacks this interface, the previous list is kept
                 // unchanged.

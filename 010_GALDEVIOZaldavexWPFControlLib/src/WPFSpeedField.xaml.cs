@@ -197,7 +197,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
       // empty.
       if (!DesignerProperties.GetIsInDesignMode(this))
       {
-        ZaldavexGlobals.DllGetUnitMgr(ref m_UnitMgr, false);
+        ArionGlobals.DllGetUnitMgr(ref m_UnitMgr, false);
         m_UnitMgr.GetSpeedUnit(out m_eSpeedUnit);
         m_UnitMgr.GetUnitMode(out m_eUnitMode);
         m_UnitMgr.GetFractalDigits(out m_usFractalDigits);
@@ -316,7 +316,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         {
           // Unloaded releases the manager. Loaded can run again later, so it is acquired and
           // registered anew here.
-          ZaldavexGlobals.DllGetUnitMgr(ref m_UnitMgr, false);
+          ArionGlobals.DllGetUnitMgr(ref m_UnitMgr, false);
           m_UnitMgr.GetSpeedUnit(out m_eSpeedUnit);
           m_UnitMgr.GetUnitMode(out m_eUnitMode);
           m_UnitMgr.GetFractalDigits(out m_usFractalDigits);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Media;
 using GALDEVIO.Zaldavex.WPFControlLib;
-using BasicCLRLib;
+using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.ModernUI.Presentation;
 using CAMInterOpLib;
 

@@ -78,8 +78,8 @@ namespace GALDEVIO.JobReportWPF.Model
                 if (Directory.GetParent(u_strDbConnection).Exists == false ||
                      File.Exists(u_strDbConnection) == false)
                 {
-                    System.Exception eNoFileDir = ArionExceptions.CreateException(ArionExceptions.cinSPADisplayErrorBase, ArionExceptions.cuiARIONERROR_BITREPORT_NOFIL, (uint)EExceptionType.MB_BUTTON_OK);
-                    ArionExceptions.AddLangIndepStringToException(ref eNoFileDir, u_strDbConnection);
+                    System.Exception eNoFileDir = ZaldavexExceptions.CreateException(ZaldavexExceptions.cinSPADisplayErrorBase, ZaldavexExceptions.cuiARIONERROR_BITREPORT_NOFIL, (uint)EExceptionType.MB_BUTTON_OK);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eNoFileDir, u_strDbConnection);
                     throw eNoFileDir;
                 }
 
@@ -116,8 +116,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eNoFileDir = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eNoFileDir, ex.Message + ": " + u_strDbConnection);
+                System.Exception eNoFileDir = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eNoFileDir, ex.Message + ": " + u_strDbConnection);
                 throw eNoFileDir;
             }
         }
@@ -148,8 +148,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eSQLiteOpenEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eSQLiteOpenEx, ex.Message);
+                System.Exception eSQLiteOpenEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eSQLiteOpenEx, ex.Message);
                 throw eSQLiteOpenEx;
             }
         }
@@ -213,7 +213,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     // Error text 2 marks jobs recorded by older versions. It is compared against
                     // the status text further down.
-                    string szError = ArionTextMgr.GetErrorText(2);
+                    string szError = ZaldavexTextMgr.GetErrorText(2);
 
                     for (int i = 0; i < lstiJobs.Count(); i++)
                     {
@@ -508,8 +508,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -707,8 +707,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -873,8 +873,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -1155,8 +1155,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -1478,8 +1478,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -1787,8 +1787,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -1970,8 +1970,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -2101,8 +2101,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -2242,8 +2242,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -2339,8 +2339,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -2367,8 +2367,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -2398,8 +2398,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -2446,7 +2446,7 @@ namespace GALDEVIO.JobReportWPF.Model
                         else
                         {
                             // no versions table found = old db version before 4.40.01  
-                            throw ArionExceptions.CreateException(6014, 0, 1);
+                            throw ZaldavexExceptions.CreateException(6014, 0, 1);
                         }
                     }
                 }
@@ -2454,8 +2454,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -2469,8 +2469,8 @@ namespace GALDEVIO.JobReportWPF.Model
             if (Directory.GetParent(u_strDBFilePath).Exists == false ||
                     File.Exists(u_strDBFilePath) == false)
             {
-                System.Exception eNoFileDir = ArionExceptions.CreateException(4165, 0, 1);
-                ArionExceptions.AddLangIndepStringToException(ref eNoFileDir, u_strDBFilePath);
+                System.Exception eNoFileDir = ZaldavexExceptions.CreateException(4165, 0, 1);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eNoFileDir, u_strDBFilePath);
                 throw eNoFileDir;
             }
 
@@ -2487,7 +2487,7 @@ namespace GALDEVIO.JobReportWPF.Model
                     else
                     {
                         // no versions table found = old db version before 4.40.01
-                        throw ArionExceptions.CreateException(6014, 0, 1);
+                        throw ZaldavexExceptions.CreateException(6014, 0, 1);
                     }
                 }
             }
@@ -2523,8 +2523,8 @@ namespace GALDEVIO.JobReportWPF.Model
                 }
                 catch (Exception ex)
                 {
-                    Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -2562,8 +2562,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -2596,8 +2596,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -2654,8 +2654,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -2695,8 +2695,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -2744,8 +2744,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -2793,8 +2793,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -2865,8 +2865,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -2902,8 +2902,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -2946,8 +2946,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -3018,8 +3018,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -3079,8 +3079,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -3123,8 +3123,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -3166,8 +3166,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -3204,8 +3204,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -3408,8 +3408,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -3450,8 +3450,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -3484,8 +3484,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
 
@@ -3524,8 +3524,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
 
@@ -3560,8 +3560,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
 
@@ -3596,8 +3596,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -3630,8 +3630,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -3664,8 +3664,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -3722,8 +3722,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
                     }
 
-                    System.Exception eOtherEx = ArionExceptions.CreateException(4165, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                    System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                     throw ex;
                 }
             }
@@ -3755,8 +3755,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -3782,7 +3782,7 @@ namespace GALDEVIO.JobReportWPF.Model
                     // below.
                     if (u_uiJobType == (int)JobReportsUserControl.ECommonJobStatus.MeasureJobCanceled)   // Measure cancled by user
                     {
-                        string szError = ArionTextMgr.GetErrorText(2);
+                        string szError = ZaldavexTextMgr.GetErrorText(2);
                         sql_cmdGetJobStates.CommandText = string.Format("SELECT DISTINCT jobs.job_id FROM jobs,objects WHERE (engrave_time_start BETWEEN '{0}' AND '{1}') AND objects.job_id = jobs.job_id AND objects.name || jobs.job_name || objects.calib_name LIKE '%' || @searchFilter || '%' AND job_status_enum = {2} AND job_status IS NOT @errorText",
                                 u_dtFrom.ToString("yyyy-MM-dd 00:00:00"),
                                 u_dtTo.ToString("yyyy-MM-dd 23:59:59"),
@@ -3791,7 +3791,7 @@ namespace GALDEVIO.JobReportWPF.Model
                     }
                     else if (u_uiJobType == (int)JobReportsUserControl.ECommonJobStatus.JobError)   // Error
                     {
-                        string szError = ArionTextMgr.GetErrorText(2);
+                        string szError = ZaldavexTextMgr.GetErrorText(2);
                         // The error count includes jobs with the error status, plus jobs whose
                         // status equals the measure-cancelled value and whose text is error text
                         // 2.
@@ -3842,8 +3842,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -3907,8 +3907,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -3968,8 +3968,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }
@@ -4035,8 +4035,8 @@ namespace GALDEVIO.JobReportWPF.Model
             }
             catch (System.Exception ex)
             {
-                System.Exception eOtherEx = ArionExceptions.ExceptionToSPAException(ex);
-                ArionExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
+                System.Exception eOtherEx = ZaldavexExceptions.ExceptionToSPAException(ex);
+                ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
                 throw eOtherEx;
             }
         }

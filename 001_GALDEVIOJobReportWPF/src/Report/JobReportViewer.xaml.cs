@@ -11,7 +11,7 @@ using GALDEVIO.JobReportWPF.ReportTemplate;
 using GALDEVIO.JobReportWPF.JobReportsDefines;
 using GALDEVIO.JobReportWPF.ViewModel;
 using CAMInterOpLib;
-using BasicCLRLib;
+using GALDEVIO.Zaldavex.BasicCLRLib;
 
 namespace GALDEVIO.JobReportWPF.Report
 {

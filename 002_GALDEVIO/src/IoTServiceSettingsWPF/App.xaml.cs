@@ -51,8 +51,8 @@ namespace GALDEVIO.IoTServiceSettingsWPF
             }
             catch (Exception exc)
             {
-                GALDEVIO.Zaldavex.BasicCLRLib.GALDEVIOException cGALDEVIOExc = GALDEVIO.Zaldavex.BasicCLRLib.ArionExceptions.ExceptionToGALDEVIOException(exc);
-                GALDEVIO.Zaldavex.BasicCLRLib.ArionTextMgr.ShowErrorDlg(cGALDEVIOExc);
+                System.Exception cGALDEVIOExc = GALDEVIO.Zaldavex.BasicCLRLib.ZaldavexExceptions.ExceptionToSPAException(exc);
+                GALDEVIO.Zaldavex.BasicCLRLib.ZaldavexTextMgr.ShowErrorDlg(cGALDEVIOExc);
             }
         }
 
@@ -75,7 +75,7 @@ namespace GALDEVIO.IoTServiceSettingsWPF
             catch (Exception exc)
             {
                 int inErrNr = 0;
-                if (GALDEVIO.Zaldavex.BasicCLRLib.ArionExceptions.GetGALDEVIOException(exc, out inErrNr))
+                if (GALDEVIO.Zaldavex.BasicCLRLib.ZaldavexExceptions.GetSPAException(exc, out inErrNr))
                 {
                     inErrNr.ToString();
                 }

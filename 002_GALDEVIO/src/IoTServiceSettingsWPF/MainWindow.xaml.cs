@@ -40,7 +40,7 @@ namespace GALDEVIO.IoTServiceSettingsWPF
             }
             catch (Exception cExc)
             {
-                GALDEVIO.Zaldavex.BasicCLRLib.ArionTextMgr.ShowErrorDlg(cExc);
+                GALDEVIO.Zaldavex.BasicCLRLib.ZaldavexTextMgr.ShowErrorDlg(cExc);
             }
         }
 
@@ -58,7 +58,7 @@ namespace GALDEVIO.IoTServiceSettingsWPF
             }
             catch (Exception cExc)
             {
-                GALDEVIO.Zaldavex.BasicCLRLib.ArionTextMgr.ShowErrorDlg(cExc);
+                GALDEVIO.Zaldavex.BasicCLRLib.ZaldavexTextMgr.ShowErrorDlg(cExc);
             }
         }
     }

@@ -78,14 +78,14 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib.InfoService
             string sSentToUser = oMailMessage.To.ToString();
             if (e.Cancelled)
             {
-               ZaldavexGlobals.LOGFORBASE(string.Format("InfoService SMTP-Client has canceled to sent the message '{0}' to user {1}",sMessageSubject,sSentToUser));
+               ArionGlobals.LOGFORBASE(string.Format("InfoService SMTP-Client has canceled to sent the message '{0}' to user {1}",sMessageSubject,sSentToUser));
             }
             if (e.Error != null)
             {
-                ZaldavexGlobals.LOGFORBASE(string.Format("InfoService SMTP-Client failed to sent the message '{0}' to user {1}, sending error: {2}", sMessageSubject, sSentToUser,e.Error.ToString()));
+                ArionGlobals.LOGFORBASE(string.Format("InfoService SMTP-Client failed to sent the message '{0}' to user {1}, sending error: {2}", sMessageSubject, sSentToUser,e.Error.ToString()));
                 return;
             }
-            ZaldavexGlobals.LOGFORBASE(string.Format("InfoService SMTP-Client has successfully sent the message '{0}' to user {1}", sMessageSubject, sSentToUser));
+            ArionGlobals.LOGFORBASE(string.Format("InfoService SMTP-Client has successfully sent the message '{0}' to user {1}", sMessageSubject, sSentToUser));
           
         }
 

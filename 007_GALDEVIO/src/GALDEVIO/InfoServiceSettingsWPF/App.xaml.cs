@@ -73,7 +73,7 @@ namespace GALDEVIO.InfoServiceSettingsWPF
 			catch (Exception e1)
 			{
 				// Setup errors are shown, but startup continues without the log.
-				ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(e1));
+				ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(e1));
 			}
 		}
 
@@ -95,7 +95,7 @@ namespace GALDEVIO.InfoServiceSettingsWPF
             catch( Exception e1 )
             {
                 int nErrorOccurred = 0;
-                if( ArionExceptions.GetGALDEVIOException( e1, out nErrorOccurred ) )
+                if( ZaldavexExceptions.GetSPAException( e1, out nErrorOccurred ) )
                 {
                     nErrorOccurred.ToString();
                 }

@@ -60,13 +60,13 @@ namespace GALDEVIO.InfoServiceSettingsWPF
 			}
 			catch( Exception e1 )
 			{
-				ArionTextMgr.ShowErrorDlg(e1);
+				ZaldavexTextMgr.ShowErrorDlg(e1);
 
 				// After a failed init, GetInfoServiceSettingsVM returns null.
 				m_InfoServiceSettingsVM = null;
 				int nErrorOccured = 0;
 				List<int> lstTextResIDs;
-				if (ArionExceptions.GetGALDEVIOException(e1, out nErrorOccured, out lstTextResIDs))
+				if (ZaldavexExceptions.GetSPAException(e1, out nErrorOccured, out lstTextResIDs))
 				{
 					// Writes one log line per text resource ID. An empty list writes nothing.
 					foreach (int nTextResID in lstTextResIDs)
@@ -102,7 +102,7 @@ namespace GALDEVIO.InfoServiceSettingsWPF
 			}
 			catch (Exception e1)
 			{
-				ArionTextMgr.ShowErrorDlg(e1);
+				ZaldavexTextMgr.ShowErrorDlg(e1);
 			}
 		}
 

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 using SPA.UI.SystemSetup.ArionLib;
 using Microsoft.Win32;
-using SPAModernUI;
+using GALDEVIO.ModernUI;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 
 namespace CAMServiceToolWPF.VideoSensorControls

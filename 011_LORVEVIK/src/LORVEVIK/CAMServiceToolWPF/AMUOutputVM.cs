@@ -545,7 +545,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             {
                 // Editing is unlocked again on failure. Successful stays false.
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.
                                           ExceptionToSPAException(ex));
             }
         }
@@ -932,7 +932,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (Exception ex)
             {
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.
                                           ExceptionToSPAException(ex));
             }
         }
@@ -1017,7 +1017,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             }
             catch (Exception ex1)
             {
-                ex = ArionExceptions.ExceptionToSPAException(ex1);
+                ex = ZaldavexExceptions.ExceptionToSPAException(ex1);
             }
 
             // Solid mode is chosen only if every write succeeded and the status bit was never
@@ -1057,7 +1057,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             {
                 if ((e.Cancelled == false) && (e.Error != null))
                 {
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(e.Error));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(e.Error));
                 }
 
                 // Adding zero is an atomic read of the 64-bit counter. Current is the number of
@@ -1077,7 +1077,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 // unlocked so that the page does not stay blocked.
                 m_pCAMDeviceCtrl.SetFacilities(0);
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -1133,7 +1133,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (Exception ex)
             {
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.
                                           ExceptionToSPAException(ex));
             }
         }
@@ -1197,7 +1197,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (Exception ex)
             {
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.
                                           ExceptionToSPAException(ex));
             }
         }

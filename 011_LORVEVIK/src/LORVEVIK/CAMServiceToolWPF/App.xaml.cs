@@ -66,7 +66,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 }
                 catch (Exception ex) //  That didn't quite work as planned.
                 {
-                    GALDEVIO.Zaldavex.BasicCLRLib.ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                    GALDEVIO.Zaldavex.BasicCLRLib.ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
                 }
 
                 //  The Arion Text Manager lets us show messages to the user in a language configured by the user.

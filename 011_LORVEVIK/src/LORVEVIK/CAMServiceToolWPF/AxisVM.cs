@@ -104,7 +104,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (Exception exception)
             {
                 this.GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exception));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exception));
             }
         }
 
@@ -156,7 +156,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 // Successful stays false on error, so the page can tell a failed Set apart from a
                 // completed one.
                 this.GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exception));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exception));
             }
         }
 
@@ -268,7 +268,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (Exception exception)
             {
                 this.GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exception));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exception));
             }
         }
 
@@ -393,7 +393,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 // it.
                 this.GetSetAllowed = true;
                 this.AxisInMovement = false;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exception));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exception));
             }
         }
 
@@ -454,7 +454,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             {
                 this.AxisInMovement = false;
                 this.StopAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exception));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exception));
             }
         }
 
@@ -484,7 +484,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 // outside that try fails, such as the cast of e.Argument.
                 if (e.Error != null)
                 {
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(e.Error));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(e.Error));
                 }
                 else
                 {
@@ -548,7 +548,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             }
             catch (Exception exception)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exception));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exception));
             }
             return false;
         }

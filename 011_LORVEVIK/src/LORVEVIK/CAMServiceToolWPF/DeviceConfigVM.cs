@@ -869,7 +869,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 // GetSetAllowed is re-enabled on failure so the user can retry, but fields that
                 // were already assigned before the exception keep their new values.
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
 
         }//GetDeviceConfig (Prop NEC)
@@ -961,7 +961,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (Exception ex)
             {
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
 
         }//SetDeviceConfig (NEC)

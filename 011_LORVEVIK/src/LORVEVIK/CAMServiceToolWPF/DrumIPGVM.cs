@@ -887,7 +887,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                     catch (Exception exc)
                     {
                         GetSetAllowed = true;
-                        ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exc));
+                        ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exc));
                     }
                     break;
                                 case "EVRARIA":
@@ -915,7 +915,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                     catch (Exception exc)
                     {
                         GetSetAllowed = true;
-                        ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exc));
+                        ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exc));
                     }
                     break;
             }
@@ -957,7 +957,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             {
                 GetSetAllowed = true;
                 StopAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exc));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exc));
             }
         }
 
@@ -1429,7 +1429,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 // The drum is stopped again on exceptions, after the progress windows are closed.
                 _DrumParams stDrumParams = new _DrumParams();
                 m_pCAMDeviceCtrl.SetDrumParams(ref stDrumParams);
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exc));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exc));
             }
 
 
@@ -1516,7 +1516,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (Exception exc)
             {
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exc));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exc));
             }
         }
 
@@ -1583,7 +1583,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (Exception exc)
             {
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exc));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exc));
 
             }
         }

@@ -428,7 +428,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             {
                 GetSetAllowed = true;
 
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(e));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(e));
             }
         }
 
@@ -1188,7 +1188,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             // An error dialog appears only when the loop ended with an exception.
             if (!e.Cancelled && e.Result is Exception)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException((Exception)e.Result));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException((Exception)e.Result));
             }
 
             OnPropertyChanged("StartAllowed");

@@ -701,7 +701,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 }
                 catch (Exception ex)
                 {
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
                 }
                 return null;
             }
@@ -723,7 +723,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 }
                 catch (Exception ex)
                 {
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
                 }
                 return null;
             }
@@ -794,7 +794,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (System.Exception ex)
             {
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -861,7 +861,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (System.Exception ex)
             {
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -898,7 +898,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -928,7 +928,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -1078,7 +1078,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (System.Exception ex)
             {
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -1147,7 +1147,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (System.Exception ex)
             {
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -1227,7 +1227,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (System.Exception ex)
             {
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -1276,7 +1276,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             catch (System.Exception ex)
             {
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -1413,7 +1413,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 // raising the same error.
                 TimerActivated = false;
                 GetSetAllowed = true;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -1672,7 +1672,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 {
                     TimerActivated = false;
                     GetSetAllowed = true;
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
                 }
             }
         }
@@ -2027,7 +2027,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 }
                 catch (Exception ex)
                 {
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
                 }
             }
 

@@ -287,7 +287,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             {
                 // On any exception the error is shown to the user and the load counts as not
                 // aborted, so the exception never crosses the COM boundary.
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(e));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(e));
                 return false;
             }
         }

@@ -71,7 +71,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(p_exc));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(p_exc));
             }
         }
     }

@@ -83,7 +83,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             
             catch (Exception e)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(e);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(e);
             }
         }
 
@@ -542,7 +542,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception e)
             { 
-                ArionExceptions.ThrowExceptionAsSPAException(e);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(e);
             }
         }
 
@@ -653,7 +653,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception e)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(e);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(e);
             }
         }
 
@@ -759,8 +759,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             {
                 string sMessage = Strings.IDS_ABORTOUTPUT;
                 string sInfo = Strings.IDS_ABORTINFO;
-                ArionTextMgr.ShowCustomDialog(sMessage, sInfo, (int)(EMessageBoxIcon.MessageboxIconInformation | EMessageBoxIcon.MessageboxButtonsYesNo));
-                if (ArionTextMgr.GetResult() != (int)EMessageBoxIcon.MessageboxResultYes)
+                ZaldavexTextMgr.ShowCustomDialog(sMessage, sInfo, (int)(EMessageBoxIcon.MessageboxIconInformation | EMessageBoxIcon.MessageboxButtonsYesNo));
+                if (ZaldavexTextMgr.GetResult() != (int)EMessageBoxIcon.MessageboxResultYes)
                 {
                     e.Cancel = true;
                     return;
@@ -785,7 +785,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception e)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(e));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(e));
             }
         }
 
@@ -824,7 +824,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception e)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(e));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(e));
             }
         }
 

@@ -96,9 +96,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             catch (Exception p_exc)
             {
                 // Every COM entry point passes its exceptions to
-                // ArionExceptions.ThrowExceptionAsSPAException and does not let them escape
+                // ZaldavexExceptions.ThrowExceptionAsSPAException and does not let them escape
                 // unconverted.
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
         }
 
@@ -113,7 +113,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
         }
 
@@ -128,7 +128,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
 
             // A dialog that was never created counts as closed.
@@ -159,7 +159,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
         }
 
@@ -177,7 +177,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
         }
 
@@ -192,7 +192,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
         }
 
@@ -218,7 +218,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
         }
 
@@ -239,7 +239,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
         }
 
@@ -271,7 +271,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
         }
 
@@ -300,7 +300,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
         }
 
@@ -344,7 +344,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
         }
 
@@ -362,7 +362,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
         }
 
@@ -377,7 +377,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
         }
 
@@ -393,7 +393,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
 
             return true;
@@ -415,7 +415,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             }
             catch (Exception p_exc)
             {
-                ArionExceptions.ThrowExceptionAsSPAException(p_exc);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
         }
         #endregion

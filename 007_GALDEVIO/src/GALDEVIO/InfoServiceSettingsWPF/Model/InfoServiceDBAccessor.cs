@@ -38,8 +38,8 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
                 // Either way the outer catch wraps it like any other error.
                 if (!Directory.GetParent(u_strDbConnection).Exists || !File.Exists(u_strDbConnection))
                 {
-                    Exception ex = ArionExceptions.CreateException(0, 0, 1);
-                    ArionExceptions.AddLangIndepStringToException(ref ex, u_strDbConnection);
+                    Exception ex = ZaldavexExceptions.CreateException(0, 0, 1);
+                    ZaldavexExceptions.AddLangIndepStringToException(ref ex, u_strDbConnection);
 
                     throw ex;
                 }
@@ -79,8 +79,8 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
             }
             catch (Exception e)
             {
-                Exception ex = ArionExceptions.ExceptionToSPAException(e);
-                ArionExceptions.AddLangIndepStringToException(ref ex, e.Message + ": " + u_strDbConnection);
+                Exception ex = ZaldavexExceptions.ExceptionToSPAException(e);
+                ZaldavexExceptions.AddLangIndepStringToException(ref ex, e.Message + ": " + u_strDbConnection);
 
                 throw ex;
             }
@@ -130,8 +130,8 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
 
             catch (Exception e)
             {
-                Exception ex = ArionExceptions.ExceptionToSPAException(e);
-                ArionExceptions.AddLangIndepStringToException(ref ex, e.Message);
+                Exception ex = ZaldavexExceptions.ExceptionToSPAException(e);
+                ZaldavexExceptions.AddLangIndepStringToException(ref ex, e.Message);
 
                 throw ex;
             }
@@ -179,8 +179,8 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
             }
             catch (Exception e)
             {
-                Exception ex = ArionExceptions.ExceptionToSPAException(e);
-                ArionExceptions.AddLangIndepStringToException(ref ex, e.Message);
+                Exception ex = ZaldavexExceptions.ExceptionToSPAException(e);
+                ZaldavexExceptions.AddLangIndepStringToException(ref ex, e.Message);
 
                 throw ex;
             }
@@ -229,8 +229,8 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
 
             catch (Exception e)
             {
-                Exception ex = ArionExceptions.ExceptionToSPAException(e);
-                ArionExceptions.AddLangIndepStringToException(ref ex, e.Message);
+                Exception ex = ZaldavexExceptions.ExceptionToSPAException(e);
+                ZaldavexExceptions.AddLangIndepStringToException(ref ex, e.Message);
 
                 throw ex;
             }
@@ -349,8 +349,8 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
             }
             catch (Exception e)
             {
-                Exception ex = ArionExceptions.ExceptionToSPAException(e);
-                ArionExceptions.AddLangIndepStringToException(ref ex, e.Message);
+                Exception ex = ZaldavexExceptions.ExceptionToSPAException(e);
+                ZaldavexExceptions.AddLangIndepStringToException(ref ex, e.Message);
 
                 throw ex;
             }
@@ -393,8 +393,8 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
             }
             catch (Exception e)
             {
-                Exception ex = ArionExceptions.ExceptionToSPAException(e);
-                ArionExceptions.AddLangIndepStringToException(ref ex, e.Message);
+                Exception ex = ZaldavexExceptions.ExceptionToSPAException(e);
+                ZaldavexExceptions.AddLangIndepStringToException(ref ex, e.Message);
 
                 throw ex;
             }
@@ -435,8 +435,8 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
             }
             catch (Exception e)
             {
-                Exception ex = ArionExceptions.ExceptionToSPAException(e);
-                ArionExceptions.AddLangIndepStringToException(ref ex, e.Message);
+                Exception ex = ZaldavexExceptions.ExceptionToSPAException(e);
+                ZaldavexExceptions.AddLangIndepStringToException(ref ex, e.Message);
 
                 throw ex;
             }
@@ -464,8 +464,8 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
             }
             catch (Exception e)
             {
-                Exception ex = ArionExceptions.ExceptionToSPAException(e);
-                ArionExceptions.AddLangIndepStringToException(ref ex, e.Message);
+                Exception ex = ZaldavexExceptions.ExceptionToSPAException(e);
+                ZaldavexExceptions.AddLangIndepStringToException(ref ex, e.Message);
 
                 throw ex;
             }

@@ -79,7 +79,7 @@ namespace LORVEVIK.CAMServiceToolWPF.Views {
                 }
             }
             catch (Exception ex) {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -105,7 +105,7 @@ namespace LORVEVIK.CAMServiceToolWPF.Views {
                 }
             }
             catch (Exception ex) {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 

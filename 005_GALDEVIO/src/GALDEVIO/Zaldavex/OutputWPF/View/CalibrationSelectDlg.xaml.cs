@@ -55,7 +55,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             Calibration = m_strCurrentCalibration;
 
             IModuleMgr_InterOp ModuleMgr_InterOp = null;
-            ZaldavexGlobals.DllGetModuleMgr_InterOp(ref ModuleMgr_InterOp);
+            ArionGlobals.DllGetModuleMgr_InterOp(ref ModuleMgr_InterOp);
             string strDeviceName;
             ModuleMgr_InterOp.GetDeviceName_InterOp((int)_EInstallation.eDeviceASide, out strDeviceName);
             if (ModuleMgr_InterOp != null)
@@ -164,7 +164,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 ObservableCollection<ProductionCalibrations> Calibrations = new ObservableCollection<ProductionCalibrations>();
                 ProductionCalibrations productionCalibrations = null;
 
-                ZaldavexGlobals.DllGetCalibrator(ref Calibrator_InterOp, false);
+                ArionGlobals.DllGetCalibrator(ref Calibrator_InterOp, false);
                 UInt32 Length;
 
                 string[] strArCustomers = null;

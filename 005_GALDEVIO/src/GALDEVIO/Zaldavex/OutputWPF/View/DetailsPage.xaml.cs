@@ -354,7 +354,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception except)
             {
-                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToGALDEVIOException(except));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(except));
             }
         }
 
@@ -366,7 +366,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception except)
             {
-                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToGALDEVIOException(except));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(except));
             }
         }
 

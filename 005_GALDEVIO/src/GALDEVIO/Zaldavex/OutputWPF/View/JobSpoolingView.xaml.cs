@@ -66,7 +66,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				IGeneralSettings	regSettings = null;
 				try
 				{
-					ZaldavexGlobals.DllGetZaldavexRegistry(ref regSettings, false);
+					ArionGlobals.DllGetArionRegistry(ref regSettings, false);
 					sbyte			boFilterDone, boFilterOtherMachines, boFilterForeignUsers, boSortDESC, boPapershowFrame, boAcceptHfOnly;
 					int				inSortField;
 					string			bstrClientAddr, bstrUserFilter, bstrMachineFilter;
@@ -199,7 +199,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				IGeneralSettings			pRegistry = null;
 				try
 				{
-					ZaldavexGlobals.DllGetZaldavexRegistry(ref pRegistry, false);
+					ArionGlobals.DllGetArionRegistry(ref pRegistry, false);
 					pRegistry.GetEJBListSettings(out boFilterDone, out boFilterOtherMachines,out boFilterForeignUsers, out boSortDESC, 
 						out inSortField, out boPapersRollFrame, out bstrClientAddr, out bstrUserFilter, out bstrMachineFilter, out boFilterByDate, out inFilters);
 					pRegistry.GetEngravingJobDir(out m_strEngravingDbDir);

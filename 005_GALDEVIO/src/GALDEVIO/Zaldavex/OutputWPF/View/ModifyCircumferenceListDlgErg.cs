@@ -71,10 +71,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             this.DataContext = this;
 
             // texts
-            this.Button_Add.Content = ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Add);
-            this.Button_Modify.Content = ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Modify);
-            this.Button_Remove.Content = ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Remove);
-            this.Button_Reset.Content = ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_ResetToDefaults);
+            this.Button_Add.Content = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Add);
+            this.Button_Modify.Content = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Modify);
+            this.Button_Remove.Content = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Remove);
+            this.Button_Reset.Content = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_ResetToDefaults);
 
             // Any other flag leaves the title unchanged.
             switch (m_eModifyFlag)
@@ -182,7 +182,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         /// </summary>
         private void DoAdd()
         {
-            ModifyValueDbDlg dlg = new ModifyValueDbDlg(640, ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_mm), m_dbMinValue, m_dbMaxValue);
+            ModifyValueDbDlg dlg = new ModifyValueDbDlg(640, ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_mm), m_dbMinValue, m_dbMaxValue);
             if (dlg.ShowDialog() == true)
             {
                 double dbNewValue = dlg.Value;
@@ -273,7 +273,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         {
             double dbValue = SelectedValue;
 
-            ModifyValueDbDlg dlg = new ModifyValueDbDlg(SelectedValue, ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_mm), m_dbMinValue, m_dbMaxValue);
+            ModifyValueDbDlg dlg = new ModifyValueDbDlg(SelectedValue, ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_mm), m_dbMinValue, m_dbMaxValue);
             if (dlg.ShowDialog() == true)
             {
                 double dbNewValue = dlg.Value;
@@ -396,8 +396,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         /// </summary>
         private void DoRemove()
         {
-            ArionTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeleteEntry, (int)System.Windows.MessageBoxButton.YesNo);
-            if (ArionTextMgr.GetResult() != (int)System.Windows.Forms.DialogResult.Yes)
+            ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeleteEntry, (int)System.Windows.MessageBoxButton.YesNo);
+            if (ZaldavexTextMgr.GetResult() != (int)System.Windows.Forms.DialogResult.Yes)
                 return;
 
             // Taken before the reload, because the reload replaces DefinedValues.
@@ -473,8 +473,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         /// </summary>
         private void DoReset()
         {
-            ArionTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_Reset_LoadDefaultValues, (int)System.Windows.MessageBoxButton.YesNo);
-            if (ArionTextMgr.GetResult() != (int)System.Windows.Forms.DialogResult.Yes)
+            ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_Reset_LoadDefaultValues, (int)System.Windows.MessageBoxButton.YesNo);
+            if (ZaldavexTextMgr.GetResult() != (int)System.Windows.Forms.DialogResult.Yes)
                 return;
 
             if (m_eModifyFlag == EModifyFlag.ModifyFlag_Circumference)

@@ -23,7 +23,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
             // e.g. TabControls hide inactive children therefore we need to 
             // make sure that all validations needed are updated
-            Arion.BasicCLRLib.TreeHelper.UpdateAllChildBindingsUsingExceptionValidations(this);
+            GALDEVIO.Zaldavex.BasicCLRLib.TreeHelper.UpdateAllChildBindingsUsingExceptionValidations(this);
         }
         
         /// <summary>

@@ -355,7 +355,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             catch (Exception ex)
             {
                 // Animation errors are shown in a dialog instead of escaping the mouse handler.
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -367,7 +367,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
         #endregion

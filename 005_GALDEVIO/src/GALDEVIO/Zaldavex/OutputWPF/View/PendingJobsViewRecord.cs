@@ -1,4 +1,4 @@
-using BasicCLRLib;
+using GALDEVIO.Zaldavex.BasicCLRLib;
 using CAMInterOpLib;
 using System;
 using System.Globalization;

@@ -249,7 +249,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				}
 				Canvas_JobLayoutInner.Focus();
 			}
-			catch (Exception E) { ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(E)); }
+			catch (Exception E) { ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(E)); }
 		}
 
 		/// <summary>
@@ -291,7 +291,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				MarkBindingObjects(-1);
 
 			}
-			catch (Exception E) { ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(E)); }
+			catch (Exception E) { ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(E)); }
 		}
 
 		/// <summary>
@@ -722,7 +722,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 					}
 				}
 			}
-			catch (Exception E) { ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(E)); }
+			catch (Exception E) { ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(E)); }
 		}
 
 		/// <summary>
@@ -790,7 +790,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				}
 				m_boTouchDown = false;
 			}
-			catch (Exception E) { ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(E)); }
+			catch (Exception E) { ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(E)); }
 		}
 
 

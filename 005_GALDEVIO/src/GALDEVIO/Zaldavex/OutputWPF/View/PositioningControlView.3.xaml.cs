@@ -44,7 +44,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -160,7 +160,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -215,7 +215,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -236,7 +236,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -253,7 +253,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
         #endregion
@@ -271,7 +271,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -286,7 +286,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -419,7 +419,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
         #endregion
@@ -475,7 +475,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
         #endregion
@@ -490,7 +490,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
         #endregion
@@ -709,7 +709,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 }
                 catch (Exception ex)
                 {
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
                 }
 
                 e.Handled = true;
@@ -742,7 +742,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 }
                 catch (Exception ex)
                 {
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
                 }
                 e.Handled = true;
             }

@@ -329,7 +329,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -506,7 +506,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
         private void RectTracker_DragStarted(object sender, DragStartedEventArgs e)
@@ -527,7 +527,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
         private void RectTracker_DragMoveStarted(object sender, DragStartedEventArgs e)
@@ -565,7 +565,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -637,7 +637,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
         /// <summary>
@@ -799,7 +799,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
         #endregion

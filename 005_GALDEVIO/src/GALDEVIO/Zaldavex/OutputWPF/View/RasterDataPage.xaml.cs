@@ -62,7 +62,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
             // e.g. TabControls hide inactive children therefore we need to 
             // make sure that all validations needed are updated
-            Arion.BasicCLRLib.TreeHelper.UpdateAllChildBindingsUsingExceptionValidations(this);
+            GALDEVIO.Zaldavex.BasicCLRLib.TreeHelper.UpdateAllChildBindingsUsingExceptionValidations(this);
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         {
             if (this.Graph_Grid != null && this.RasterGraph.ActualWidth != 0)
             {
-                this.RasterGraph.Height = Arion.BasicCLRLib.MathUtils.Clip(this.RasterGraph.ActualWidth, this.RasterGraph.MinWidth, this.RasterGraph.MaxWidth) * 0.5555555;
+                this.RasterGraph.Height = GALDEVIO.Zaldavex.BasicCLRLib.MathUtils.Clip(this.RasterGraph.ActualWidth, this.RasterGraph.MinWidth, this.RasterGraph.MaxWidth) * 0.5555555;
             }
         }
 

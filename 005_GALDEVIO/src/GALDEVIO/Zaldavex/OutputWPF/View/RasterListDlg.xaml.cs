@@ -174,7 +174,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -190,7 +190,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception ex)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 

@@ -77,7 +77,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             RegistryModuleLib.IGeneralSettings GeneralSettings = null;
             try
             {
-                ZaldavexGlobals.DllGetZaldavexRegistry(ref GeneralSettings, false);
+                ArionGlobals.DllGetArionRegistry(ref GeneralSettings, false);
 
                 SByte siValue;
                 GeneralSettings.GetShowAllRasterData(out siValue);
@@ -189,7 +189,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                     RegistryModuleLib.IGeneralSettings GeneralSettings = null;
                     try
                     {
-                        ZaldavexGlobals.DllGetZaldavexRegistry(ref GeneralSettings, false);
+                        ArionGlobals.DllGetArionRegistry(ref GeneralSettings, false);
                         GeneralSettings.SetShowAllRasterData(Convert.ToSByte(value));
                     }
                     finally
@@ -213,7 +213,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 IModuleMgr_InterOp ModuleMgr = null;
                 try
                 {
-                    ZaldavexGlobals.DllGetModuleMgr_InterOp(ref ModuleMgr);
+                    ArionGlobals.DllGetModuleMgr_InterOp(ref ModuleMgr);
                     // Compares against the device names at indices 0, 1 and 2 of the module
                     // manager, and is true when this view's device is one of them.
                     string strDeviceName1; ModuleMgr.GetDeviceName_InterOp(Convert.ToUInt32(0), out strDeviceName1);
@@ -1025,7 +1025,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             RegistryModuleLib.IGeneralSettings GeneralSettings = null;
             try
             {
-                ZaldavexGlobals.DllGetZaldavexRegistry(ref GeneralSettings, false);
+                ArionGlobals.DllGetArionRegistry(ref GeneralSettings, false);
 
                 (GeneralSettings as RegistryModuleLib.ICAMSettings).GetUnusedDevices(out strUnusedDevices);
 
@@ -1156,7 +1156,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
             // We use LUT Mode from DEVICE, not LUT Mode from Raster.
             IUnitManager UnitManager = null;
-            ZaldavexGlobals.DllGetUnitMgr(ref UnitManager, false);
+            ArionGlobals.DllGetUnitMgr(ref UnitManager, false);
 
             _EUnitMode UnitMode;
             UnitManager.GetUnitMode(out UnitMode);

@@ -326,9 +326,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                     Grid_Save.Visibility = System.Windows.Visibility.Collapsed;
                     m_boWasSavePageDisplayed = false;
 
-                    string strCaption = ArionTextMgr.GetSingleText(ETextNr.TextNr_Information);
+                    string strCaption = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_Information);
                     string strMessage = OutputWPF.Resources.Strings.String_NoSaveLowOutputResolution;
-                    ArionTextMgr.ShowCustomDialog(strCaption, strMessage, 64);
+                    ZaldavexTextMgr.ShowCustomDialog(strCaption, strMessage, 64);
 
                     Dispatcher.CurrentDispatcher.BeginInvoke(new OpenLastPageDelegateForSave(OpenLastPage));
                     m_boWasNavigatedTo = false;
@@ -493,8 +493,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // parameter.
             if (FileSelection.SelectedFileName.IndexOfAny(new char[] { '\\', '/', ':', '*', '?', '"', '<', '>' }) != -1)
             {
-                string tmp_caption = ArionTextMgr.GetSingleText(ETextNr.TextNr_Error);
-                ModernDialog.ShowErrorMessage(ArionTextMgr.GetSingleText(ETextNr.TextNr_IllegalFileName), tmp_caption, MessageBoxButton.OK);
+                string tmp_caption = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_Error);
+                ModernDialog.ShowErrorMessage(ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_IllegalFileName), tmp_caption, MessageBoxButton.OK);
                 return;
             }
             
@@ -579,7 +579,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             catch (Exception ex)
             {
                 e.Result = false;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 
@@ -591,7 +591,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             appWin.SelectPage(true, EMainPage.MainPage_Arranger, (appWin.DetailsPageAsDefaultAfterOpen || m_ArrangerVM.IsJobEditor) ? ESubPage.SubPage_ItemDetails : ESubPage.SubPage_ArrangerToolbox);
             if (e.Error != null)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(e.Error));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(e.Error));
             }
         }
 

@@ -454,7 +454,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                 obj.IsDuringObjectPreviewRendering = false;
                                
                                 TextMgrLib.ITextManager pTextMgr = null;
-                                ZaldavexGlobals.DllGetTextMgr(ref pTextMgr);
+                                ArionGlobals.DllGetTextMgr(ref pTextMgr);
                                 // The text manager interface is released when the block ends,
                                 // including when the dialog call throws.
                                 using (COMPtrReleaser<TextMgrLib.ITextManager> releaser = new COMPtrReleaser<TextMgrLib.ITextManager>(pTextMgr))

@@ -293,9 +293,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     // if it should be saved.
                     if (UndercutSaveNeccessary)
                     {
-                        ArionTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_UndercutSave);
+                        ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_UndercutSave);
 
-                        if (ArionTextMgr.GetResult() == (int)EMessageBoxResult.Yes)
+                        if (ZaldavexTextMgr.GetResult() == (int)EMessageBoxResult.Yes)
                         {
                             SaveUndercutCurve();
                         }
@@ -691,7 +691,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             }
                         }
 
-                        string strQuestion = ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Question);
+                        string strQuestion = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Question);
                         ESetMode esMode = ESetMode.SetMode_ChangeScreenOnly;
                         EMessageBoxResult r;
 
@@ -699,7 +699,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         // the same result here because both are plain booleans.
                         if (IsSmartGUI | boFileObjectBinded)
                         {
-                            string strMessage = ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_LyrPositionObjScreenNrChangedForSmart);
+                            string strMessage = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_LyrPositionObjScreenNrChangedForSmart);
                             // The text resources use C-style %s, so it is changed to a .NET
                             // placeholder before String.Format.
                             strMessage = strMessage.Replace("%s", "{0}");
@@ -745,7 +745,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         }
                         else
                         {
-                            string strMessage = ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_LyrPositionObjScreenNrChanged);
+                            string strMessage = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_LyrPositionObjScreenNrChanged);
                             strMessage = strMessage.Replace("%s", "{0}");
                             strMessage = String.Format(strMessage, m_EngrObjList[CurSelObjListIdx].AllSeparationInfos[m_EngrObjList[CurSelObjListIdx].SelectedSeparation].ScreenName);
 
@@ -845,7 +845,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 {
                     // Errors are shown to the user and not rethrown, so a binding setter never
                     // throws into WPF.
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
                 }
                 finally
                 {
@@ -1111,7 +1111,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 }
                 catch (System.Exception ex)
                 {
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
                 }
             }
         }
@@ -1141,7 +1141,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 }
                 catch (System.Exception ex)
                 {
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
                 }
             }
         }
@@ -1231,7 +1231,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 }
                 catch (System.Exception ex)
                 {
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
                 }
             }
         }
@@ -1261,7 +1261,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 }
                 catch (System.Exception ex)
                 {
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
                 }
             }
         }

@@ -106,7 +106,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 {
                     // On any load or parse error all parameters are cleared and marked invalid, so
                     // partly read values never stay.
-                    ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exc));
+                    ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exc));
 
                     I40_ValidParameters = false;
                     I40_OrderNumber = string.Empty;
@@ -274,12 +274,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     if (boInvalidFontDetected)
                     {
                         string question = Resources.Strings.IDS_JOBWITHINVALIDFONT;
-                        string strBetterFont = ArionTextMgr.GetSingleText(ETextNr.TextNr_Question);
+                        string strBetterFont = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_Question);
                         int[] custButs = new int[] { 684, 731 };
-                        BasicCLRLib.ArionTextMgr.ShowCustomDialogEx(strBetterFont, question, 36, 2u, custButs);
+                        BasicCLRLib.ZaldavexTextMgr.ShowCustomDialogEx(strBetterFont, question, 36, 2u, custButs);
                         // Result 6 is the answer that opens the font selector; a cancelled
                         // selector keeps the default font.
-                        if (BasicCLRLib.ArionTextMgr.GetResult() == 6)
+                        if (BasicCLRLib.ZaldavexTextMgr.GetResult() == 6)
                         {
                             FontSelectorDialog dlg = new FontSelectorDialog(true, false);
                             bool? boRes = dlg.ShowDialog();
@@ -727,21 +727,21 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             return;
                         }
 
-                        string caption = ArionTextMgr.GetSingleText(ETextNr.TextNr_Error);
+                        string caption = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_Error);
                         // An invalid format and a file without separation both show the
                         // no-separation warning; the generic invalid-file text is shown only when
                         // the format is valid and a separation exists.
-                        string message = !Convert.ToBoolean(boFormatValid) ? ArionTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation)
-                                       : Convert.ToBoolean(boNoSeparation) ? ArionTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation)
-                                       : ArionTextMgr.GetSingleText(ETextNr.TextNr_InvalidFileOrFileFormat);
-                        string selectAnother = ArionTextMgr.GetSingleText(ETextNr.TextNr_SelectAnotherFile);
+                        string message = !Convert.ToBoolean(boFormatValid) ? ZaldavexTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation)
+                                       : Convert.ToBoolean(boNoSeparation) ? ZaldavexTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation)
+                                       : ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_InvalidFileOrFileFormat);
+                        string selectAnother = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_SelectAnotherFile);
                         message += "\n";
                         message += selectAnother;
-                        ArionTextMgr.ShowCustomDialog(caption, message, 16);
+                        ZaldavexTextMgr.ShowCustomDialog(caption, message, 16);
                     }
                     catch (Exception exc)
                     {
-                        ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(exc));
+                        ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exc));
                     }
                     break;
 

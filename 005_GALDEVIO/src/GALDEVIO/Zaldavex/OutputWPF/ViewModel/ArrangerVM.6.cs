@@ -359,7 +359,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             {
                 // Any failure during the move is reported in an error dialog rather than
                 // propagated to the caller.
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
 

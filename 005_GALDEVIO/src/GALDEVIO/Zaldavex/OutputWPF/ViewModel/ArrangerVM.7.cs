@@ -4,7 +4,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.ServiceProcess;
 using System.Windows.Threading;
-using BasicCLRLib;
+using GALDEVIO.Zaldavex.BasicCLRLib;
 using CAMCLRLib;
 using CAMInterOpLib;
 using MachineInterfaceLib;
@@ -202,17 +202,17 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                   // A file lacking separations and a file with Duo selected both show the
                   // no-separation warning; any other failure shows the invalid-format text. The
                   // invalid file is skipped and the remaining ones are still used.
-                  string msTitleText = ArionTextMgr.GetSingleText(ETextNr.TextNr_Error);
+                  string msTitleText = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_Error);
                   string msMessage = ((Convert.ToBoolean(mbFileContainsSeparation) == false)
-                    ? ArionTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation)
+                    ? ZaldavexTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation)
                     : ((Convert.ToBoolean(mbDuoIsSelected) == true)
-                      ? ArionTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation)
-                      : ArionTextMgr.GetSingleText(ETextNr.TextNr_InvalidFileOrFileFormat)));
-                  string msSecondRow = ArionTextMgr.GetSingleText(ETextNr.TextNr_SelectAnotherFile);
+                      ? ZaldavexTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation)
+                      : ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_InvalidFileOrFileFormat)));
+                  string msSecondRow = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_SelectAnotherFile);
 
                   msMessage += "\n";
                   msMessage += msSecondRow;
-                  ArionTextMgr.ShowCustomDialog(msTitleText, msMessage, (int)ETaskDialogButtons.TDCBF_YES_BUTTON);
+                  ZaldavexTextMgr.ShowCustomDialog(msTitleText, msMessage, (int)ETaskDialogButtons.TDCBF_YES_BUTTON);
                   }
                 }
               else
@@ -237,17 +237,17 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     }
                   else
                     {
-                    string msTitleText = ArionTextMgr.GetSingleText(ETextNr.TextNr_Error);
+                    string msTitleText = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_Error);
                     string msMessage = ((Convert.ToBoolean(mbFileContainsSeparation) == false)
-                      ? ArionTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation)
+                      ? ZaldavexTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation)
                       : ((Convert.ToBoolean(mbDuoIsSelected) == true)
-                        ? ArionTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation)
-                        : ArionTextMgr.GetSingleText(ETextNr.TextNr_InvalidFileOrFileFormat)));
-                    string msSecondRow = ArionTextMgr.GetSingleText(ETextNr.TextNr_SelectAnotherFile);
+                        ? ZaldavexTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation)
+                        : ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_InvalidFileOrFileFormat)));
+                    string msSecondRow = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_SelectAnotherFile);
 
                     msMessage += "\n";
                     msMessage += msSecondRow;
-                    ArionTextMgr.ShowCustomDialog(msTitleText, msMessage, (int)ETaskDialogButtons.TDCBF_YES_BUTTON);
+                    ZaldavexTextMgr.ShowCustomDialog(msTitleText, msMessage, (int)ETaskDialogButtons.TDCBF_YES_BUTTON);
                     }
                   }
                 }
@@ -286,10 +286,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // if several template objects are selected, apply the new content to all selected template objects 
             if (maArrangerIdx.Count > 1 && maFileParams.Count == 1)
               {
-              ArionTextMgr.ShowQuestionDialog(EQuestionNr.QuestionNr_PlaceOnAllTemplateObjects,
+              ZaldavexTextMgr.ShowQuestionDialog(EQuestionNr.QuestionNr_PlaceOnAllTemplateObjects,
                 (int)ETaskDialogCommonButtonFlags.TDCBF_YES_BUTTON
                   | (int)ETaskDialogCommonButtonFlags.TDCBF_NO_BUTTON);
-              mResult = ArionTextMgr.GetResult();
+              mResult = ZaldavexTextMgr.GetResult();
               if (mResult == (int)ETaskDialogResultEnum.TDR_NO)
                 {
                 // Answering No keeps only the first target, which is the object the exchange was
@@ -323,7 +323,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
           }
         catch (Exception ex)
           {
-          ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+          ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
           }
         }
 
@@ -422,7 +422,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
           }
         catch (Exception ex)
           {
-          ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+          ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
           }
         }
 
@@ -442,7 +442,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
           }
         catch (Exception ex)
           {
-          ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+          ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
           }
         }
       #endregion

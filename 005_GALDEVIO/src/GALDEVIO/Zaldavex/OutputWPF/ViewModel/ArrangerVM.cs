@@ -212,7 +212,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			catch (Exception ex)
 			{
 				// Every failure is turned into a GALDEVIO exception for the COM caller.
-				ArionExceptions.ThrowExceptionAsGALDEVIOException(ex);
+				ZaldavexExceptions.ThrowExceptionAsSPAException(ex);
 			}
 		}
 
@@ -235,7 +235,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			}
 			catch (Exception ex)
 			{
-				ArionExceptions.ThrowExceptionAsGALDEVIOException(ex);
+				ZaldavexExceptions.ThrowExceptionAsSPAException(ex);
 			}
 		}
 
@@ -365,7 +365,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 				}
 				catch (Exception ex)
 				{
-					ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(ex));
+					ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
 				}
 			}
 		}

@@ -103,7 +103,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			CDeviceInfo a = obj as CDeviceInfo;
 			if (a == null)
 			{
-				throw ArionExceptions.CreateException(EArionErrorModule.Program, (int)ProgramExceptionReason.WrongDataType_1);
+				throw ZaldavexExceptions.CreateException(EArionErrorModule.Program, (int)ProgramExceptionReason.WrongDataType_1);
 			}
 			return (this.m_strDisplayDeviceName.CompareTo(a.m_strDisplayDeviceName));
 		}
@@ -174,7 +174,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			CRetainerInfo a = obj as CRetainerInfo;
 			if (a == null)
 			{
-				throw ArionExceptions.CreateException(EArionErrorModule.Program, (int)ProgramExceptionReason.WrongDataType_1);
+				throw ZaldavexExceptions.CreateException(EArionErrorModule.Program, (int)ProgramExceptionReason.WrongDataType_1);
 			}
 			return (this.m_strRetainerName.CompareTo(a.m_strRetainerName));
 		}

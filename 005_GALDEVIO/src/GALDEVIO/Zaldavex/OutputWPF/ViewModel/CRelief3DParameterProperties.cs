@@ -218,13 +218,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     if (m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == 0 || m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == 1)
                     {
                         //changed by special parameter
-                        string u_strTitle = ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Question);
+                        string u_strTitle = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Question);
                         string u_strMsg = Resources.Strings.IDS_DEPTHMAXCHANGED;
 
-                        ArionTextMgr.ShowCustomDialog(u_strTitle, u_strMsg, (int)CParameterListIdx.Engraving3DListIdx_Depth);
+                        ZaldavexTextMgr.ShowCustomDialog(u_strTitle, u_strMsg, (int)CParameterListIdx.Engraving3DListIdx_Depth);
                         // Any result other than 6 rejects the change. Raising the notification
                         // again makes the bound control show the stored depth.
-                        if (ArionTextMgr.GetResult() != 6)
+                        if (ZaldavexTextMgr.GetResult() != 6)
                         {
                             OnPropertyChanged("Depth_ChangedByOutputParameter");
                             return;

@@ -519,9 +519,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     {
                         String strMessage = GALDEVIO.Zaldavex.OutputWPF.Resources.Strings.IDS_AOMSHUTTEROPEN;
 
-                        ArionTextMgr.ShowCustomDialog(GALDEVIO.Zaldavex.OutputWPF.Resources.Strings.IDS_AOMSHUTTEROPENTITLE, strMessage, 52);
+                        ZaldavexTextMgr.ShowCustomDialog(GALDEVIO.Zaldavex.OutputWPF.Resources.Strings.IDS_AOMSHUTTEROPENTITLE, strMessage, 52);
 
-                        if (ArionTextMgr.GetResult() != MIA_Result.IDYES)
+                        if (ZaldavexTextMgr.GetResult() != MIA_Result.IDYES)
                         {
                             m_boDoMeasure = false;
                             m_boPreDoMeasure = false;
@@ -578,7 +578,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             {
                 CloseShutter();
                 DuringMeasurement = false;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
 
             }
 
@@ -808,9 +808,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     {
                         String strMessage = GALDEVIO.Zaldavex.OutputWPF.Resources.Strings.IDS_AOMSHUTTEROPEN;
 
-                        ArionTextMgr.ShowCustomDialog(GALDEVIO.Zaldavex.OutputWPF.Resources.Strings.IDS_AOMSHUTTEROPENTITLE, strMessage, 52);
+                        ZaldavexTextMgr.ShowCustomDialog(GALDEVIO.Zaldavex.OutputWPF.Resources.Strings.IDS_AOMSHUTTEROPENTITLE, strMessage, 52);
 
-                        if (ArionTextMgr.GetResult() != MIA_Result.IDYES)
+                        if (ZaldavexTextMgr.GetResult() != MIA_Result.IDYES)
                         {
                             DuringMeasurement = false;
                             return;
@@ -841,7 +841,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 m_PreDelayTimer = null;
                 CloseShutter();
                 DuringMeasurement = false;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
         
@@ -934,7 +934,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 m_Timer = null;
                 CloseShutter();
                 DuringMeasurement = false;
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(ex));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
             }
         }
         
@@ -1406,8 +1406,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         {
                             if (!OnlyVerify)
                             {
-                                ArionTextMgr.ShowQuestionDialog(EQuestionNr.QuestionNr_SaveAOMCurveValues, 4);
-                                if (ArionTextMgr.GetResult() != MIA_Result.IDYES)
+                                ZaldavexTextMgr.ShowQuestionDialog(EQuestionNr.QuestionNr_SaveAOMCurveValues, 4);
+                                if (ZaldavexTextMgr.GetResult() != MIA_Result.IDYES)
                                 {
                                     return;
                                 }

@@ -43,13 +43,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
         /// Set all policies of the device to their default values
         /// </summary>
         private void PolicySettingsReset() {
-            ArionTextMgr.ShowQuestionDialog(EQuestionNr.QuestionNr_DeviceResetToDefaults, (uint)(MesgBoxButton.MesgBoxButton_Yes |
+            ZaldavexTextMgr.ShowQuestionDialog(EQuestionNr.QuestionNr_DeviceResetToDefaults, (uint)(MesgBoxButton.MesgBoxButton_Yes |
             MesgBoxButton.MesgBoxButton_No));
-            if (ArionTextMgr.GetResult() == (uint)MesgBoxResult.MesgBoxResult_Yes) {
+            if (ZaldavexTextMgr.GetResult() == (uint)MesgBoxResult.MesgBoxResult_Yes) {
                 // The null check comes after the user confirms, so a missing device only fails
                 // when a reset is actually requested.
                 if (m_pCAMDevice == null) {
-                    throw ArionExceptions.CreateException(ModuleCodes.ModuleCode_OutputWPF_CodeBehind);
+                    throw ZaldavexExceptions.CreateException(ModuleCodes.ModuleCode_OutputWPF_CodeBehind);
                 }
 
                 // The reset is followed immediately by a re-read, so the screen shows the defaults
@@ -95,9 +95,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
             if (LaserOn != 0 && !OutputIsRunning) {
 
 
-                ArionTextMgr.ShowQuestionDialog(EQuestionNr.QuestionNr_DeviceToStandBy, (uint)(MesgBoxButton.MesgBoxButton_Yes |
+                ZaldavexTextMgr.ShowQuestionDialog(EQuestionNr.QuestionNr_DeviceToStandBy, (uint)(MesgBoxButton.MesgBoxButton_Yes |
                     MesgBoxButton.MesgBoxButton_No));
-                if (ArionTextMgr.GetResult() == (uint)MesgBoxResult.MesgBoxResult_Yes) {
+                if (ZaldavexTextMgr.GetResult() == (uint)MesgBoxResult.MesgBoxResult_Yes) {
                     sbyte boAllowPowerOff = 0;
                     sbyte boAllowPowerOn = 0;
                     // The allowed power states are read before shutting down, because the decision
@@ -166,7 +166,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
                                 } else {
                                     m_ArrangerVM.Options_AutoPowerOn = false;
                                     m_ArrangerVM.SetAutoPowerOnDetailsAllowed(true, true);
-                                    ArionTextMgr.ShowWarningDialog(EWarningNr.WarningNr_NoPowerOnDaySelected);
+                                    ZaldavexTextMgr.ShowWarningDialog(EWarningNr.WarningNr_NoPowerOnDaySelected);
                                 }
                             }
                         }

@@ -29,7 +29,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             if (m_UVExposerSettings == null)
             {
-                throw (ArionExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
+                throw (ZaldavexExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
             }
             WriteUVExposerSettingsToDevice(true);
         }
@@ -68,15 +68,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private void UVExposerReset()
         {
             //show Question if default is to apply
-            ArionTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
+            ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
-            if (ArionTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+            if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
             {
                 return;
             }
 
             if (m_pCAMDevice == null)
-                throw (ArionExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
+                throw (ZaldavexExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
 
 
                 uint uiResetType = (uint)CAMDeviceLib._EDeviceResetType.ResetType_UVExposerSettings;
@@ -109,7 +109,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             if (m_CounterParameter == null)
             {
-                throw (ArionExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
+                throw (ZaldavexExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
             }
 
             WriteCounterSettingsToDevice(true);
@@ -130,7 +130,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private void CounterCancel()
         {
             if (m_pCAMDevice == null)
-                throw (ArionExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
+                throw (ZaldavexExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
 
             ReadCounterSettingsFromDevice(true);
         }
@@ -155,7 +155,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             if (m_pCAMDevice == null)
             {
-                throw (ArionExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
+                throw (ZaldavexExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
             }
             switch (u_eMode)
             {
@@ -238,9 +238,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private void DeviceChecksReset()
         {
             //show Question if default is to apply
-            ArionTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
+            ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
-            if (ArionTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+            if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
             {
                 return;
             }
@@ -309,9 +309,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private void MillSettingsReset()
         {
             //show Question if default is to apply
-            ArionTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
+            ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
-            if (ArionTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+            if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
             {
                 return;
             }
@@ -320,7 +320,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // after a Yes answer.
             if (m_pCAMDevice == null || m_AxisParameters == null)
             {
-                throw (ArionExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
+                throw (ZaldavexExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
             }
 
             uint uiResetType = (uint)CAMDeviceLib._EDeviceResetType.ResetType_Mill;
@@ -345,16 +345,16 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private void HooverSettingsReset()
         {
             //show Question if default is to apply
-            ArionTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
+            ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
-            if (ArionTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+            if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
             {
                 return;
             }
 
             if (m_pCAMDevice == null || m_AxisParameters == null)
             {
-                throw (ArionExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
+                throw (ZaldavexExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
             }
 
             uint uiResetType = (uint)CAMDeviceLib._EDeviceResetType.ResetType_Hoover;
@@ -426,9 +426,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
        private void UserSettingsReset()
         {
             //#5602 show Question if default is to apply
-            ArionTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
+            ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
-            if (ArionTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+            if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
             {
                 return;
             }
@@ -590,7 +590,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             if (m_pOutputModule == null)
             {
-                throw (ArionExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
+                throw (ZaldavexExceptions.CreateException(SPAEntryPoint.Output, (uint)TextMgrLib.ETextNr.TextNr_NullPointer, (uint)0x01));
             }
             // last openend directory is the startup directory used by the registry
             RegistryModuleLib.IGeneralSettings pIGenSettings = null;
@@ -664,17 +664,17 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     // A checksum error is shown as an invalid file message and then returns,
                     // skipping logging and the reload. Any other error is rethrown as an SPA
                     // exception.
-                    if (ArionExceptions.IsSPAException(pException, (uint)CAMDeviceLib._EArionCAMExceptions.ArionCAMException_CheckSum))
+                    if (ZaldavexExceptions.IsSPAException(pException, (uint)CAMDeviceLib._EArionCAMExceptions.ArionCAMException_CheckSum))
                     {
                         string deviceName;
                         m_pCAMDevice.GetDeviceName(out deviceName);
                         string strMessage = string.Format(Resources.Strings.IDS_INVALIDCDSFILE, Path.GetFileName(strFilename), deviceName);
-                        ArionTextMgr.ShowCustomDialog(ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Error), strMessage, TextMgrLib.EBoxType.BoxType_OkOnly);
+                        ZaldavexTextMgr.ShowCustomDialog(ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Error), strMessage, TextMgrLib.EBoxType.BoxType_OkOnly);
                         return;
                     }
                     else
                     {
-                        ArionExceptions.ThrowExceptionAsSPAException(pException);
+                        ZaldavexExceptions.ThrowExceptionAsSPAException(pException);
                     }
                 }
                 finally
@@ -724,9 +724,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private void SelfCalibReset()
         {
             //#5612 show Question if default is to apply
-            ArionTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
+            ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
-            if (ArionTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+            if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
             {
                 return;
             }
@@ -899,10 +899,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     // The limit is rounded half up for display before it is passed to the question
                     // text, for example 79.6 becomes 80 and 79.4 becomes 79.
                     string strMessageText = string.Format("{0}", (int)(GetSelfCalibParams.FiberLimitCtrlValuePercent + 0.5));
-                    ArionTextMgr.ShowQuestionDialogEx(TextMgrLib.EQuestionNr.QuestionNr_CtrlValueTooHighForFiber, strMessageText, TextMgrLib.EBoxType.BoxType_YesNo);
+                    ZaldavexTextMgr.ShowQuestionDialogEx(TextMgrLib.EQuestionNr.QuestionNr_CtrlValueTooHighForFiber, strMessageText, TextMgrLib.EBoxType.BoxType_YesNo);
                     // A No answer returns before any dialog is closed or any axis is moved, so a
                     // running shot window stays open.
-                    if (ArionTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+                    if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
                         return;
                 }
 
@@ -1102,7 +1102,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             // active after the dialog, the shot is aborted with an exception.
                             if (!bConnected || bInterlockZ)
                             {
-                                throw (ArionExceptions.CreateException((SPAEntryPoint)1117, 0, (uint)0x01));
+                                throw (ZaldavexExceptions.CreateException((SPAEntryPoint)1117, 0, (uint)0x01));
                             }
                         }
                     }
@@ -1130,7 +1130,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         pOutputHead.SetFacilities(CAMDeviceLib._EFacilities.Facilities_2ndHomeSensor, 0);
                     }
                 }
-                ArionExceptions.ThrowExceptionAsSPAException(pException);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(pException);
             }
         }
         #endregion SelfCalibration

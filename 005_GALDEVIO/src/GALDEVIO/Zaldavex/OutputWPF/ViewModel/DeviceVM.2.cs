@@ -509,7 +509,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             m_pOutputModule = u_pOutputModule;
             if (m_pOutputModule == null)
             {
-                throw (ArionExceptions.CreateException(HLORDERROR.E_POINTER, (int)ArionExceptions.EArionMiscException.AMISCE_PARAMETERERROR, (int)ArionExceptions.EParameterHResult.APARAME_POINTER));
+                throw (ZaldavexExceptions.CreateException(HLORDERROR.E_POINTER, (int)ZaldavexExceptions.EArionMiscException.AMISCE_PARAMETERERROR, (int)ZaldavexExceptions.EParameterHResult.APARAME_POINTER));
             }
 
             // The unit manager must be obtained before unit mode and text are read and before this

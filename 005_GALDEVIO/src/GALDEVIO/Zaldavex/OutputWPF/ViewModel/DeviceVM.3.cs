@@ -277,7 +277,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 				// reference, which the catch below rethrows.
 				if(u_astrMsgList.Length != u_ainErrorID.Length || u_astrMsgList.Length != u_aeMsgTypeList.Length || u_astrMsgList.Length != u_astrButtonText.Length || u_astrMsgList.Length != u_ainButtonCmdID.Length || u_astrMsgList.Length != u_aeAnimation.Length)
 				{
-					throw ArionExceptions.CreateException(6, 0, 1);
+					throw ZaldavexExceptions.CreateException(6, 0, 1);
 				}
 
 				ObservableCollection<PanelMsgInfo> newPanelMsgList = new ObservableCollection<PanelMsgInfo>();

@@ -60,7 +60,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             try
             {
-                ZaldavexGlobals.DllGetModuleMgr_InterOp(ref pModMgr);
+                ArionGlobals.DllGetModuleMgr_InterOp(ref pModMgr);
                 pModMgr.GetActiveCAMDevice_InterOp(out object camDevice);
                 m_pCAMDevice = camDevice as ICAMDevice;
             }
@@ -214,7 +214,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 // poll; the flag is reset once the key is gone.
                 if (!m_boRebootRequiredLogActive)
                 {
-                    ZaldavexGlobals.LOGFORBASE("Reboot required from Registry entry!");
+                    ArionGlobals.LOGFORBASE("Reboot required from Registry entry!");
                 }
 
                 m_boRebootRequiredLogActive = true;

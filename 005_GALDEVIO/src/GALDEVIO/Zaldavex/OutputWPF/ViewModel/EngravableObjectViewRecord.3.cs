@@ -404,7 +404,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             {
                 // Only SPA error 4375 is tolerated and treated as "no flags". Every other
                 // exception propagates.
-                if (ArionExceptions.IsSPAException(ex, 4375) == false)
+                if (ZaldavexExceptions.IsSPAException(ex, 4375) == false)
                     throw ex;
             }
 

@@ -275,7 +275,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			{
 				// Errors are shown instead of rethrown, because this runs from a queued dispatcher
 				// call with no caller to catch them.
-				GALDEVIO.Zaldavex.BasicCLRLib.ArionTextMgr.ShowErrorDlg(GALDEVIO.Zaldavex.BasicCLRLib.ArionExceptions.ExceptionToSPAException(ex));
+				GALDEVIO.Zaldavex.BasicCLRLib.ZaldavexTextMgr.ShowErrorDlg(GALDEVIO.Zaldavex.BasicCLRLib.ZaldavexExceptions.ExceptionToSPAException(ex));
 			}
 		}
 		#endregion
@@ -571,7 +571,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			if (m_pOutputModule == null)
 			{
 				// Commands fail until SetCAMOutputModule has been called.
-				throw GALDEVIO.Zaldavex.BasicCLRLib.ArionExceptions.CreateException(7, 0, 1);
+				throw GALDEVIO.Zaldavex.BasicCLRLib.ZaldavexExceptions.CreateException(7, 0, 1);
 			}
 			m_pOutputModule.StartJob();
 		}
@@ -592,7 +592,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		{
 			if (m_pOutputModule == null)
 			{
-				throw GALDEVIO.Zaldavex.BasicCLRLib.ArionExceptions.CreateException(7, 0, 1);
+				throw GALDEVIO.Zaldavex.BasicCLRLib.ZaldavexExceptions.CreateException(7, 0, 1);
 			}
 			m_pOutputModule.PauseJob();
 		}
@@ -613,7 +613,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		{
 			if (m_pOutputModule == null)
 			{
-				throw GALDEVIO.Zaldavex.BasicCLRLib.ArionExceptions.CreateException(7, 0, 1);
+				throw GALDEVIO.Zaldavex.BasicCLRLib.ZaldavexExceptions.CreateException(7, 0, 1);
 			}
 			m_pOutputModule.CancelJob();
 		}
@@ -831,7 +831,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			{
 				// Exceptions are converted and passed back to the COM caller instead of being
 				// swallowed.
-				GALDEVIO.Zaldavex.BasicCLRLib.ArionExceptions.ThrowExceptionAsSPAException(ex);
+				GALDEVIO.Zaldavex.BasicCLRLib.ZaldavexExceptions.ThrowExceptionAsSPAException(ex);
 			}
 		}
 		#endregion

@@ -457,7 +457,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // as a hard error.
             if (uiPageNr == UInt32.MaxValue)
             {
-                throw BasicCLRLib.ArionExceptions.CreateException(BasicCLRLib.EErrorCode.ErrorCode_CodeLogic,
+                throw BasicCLRLib.ZaldavexExceptions.CreateException(BasicCLRLib.EErrorCode.ErrorCode_CodeLogic,
                                                                          BasicCLRLib.EErrorLevel.ErrorLevel_HardError,
                                                                          BasicCLRLib.EErrorTaskSlot.ErrorTaskSlot_1);
             }

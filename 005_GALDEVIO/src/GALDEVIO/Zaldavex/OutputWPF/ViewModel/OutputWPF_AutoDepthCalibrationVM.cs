@@ -120,7 +120,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // old list in place.
             if (m_DeviceVM.GetCAMOutputModule() == null)
             {
-                throw ArionExceptions.CreateException(ErrorLibCS.EReturnValue.RetVal_STATEOBJECT_DEVICE_NOT_SET,
+                throw ZaldavexExceptions.CreateException(ErrorLibCS.EReturnValue.RetVal_STATEOBJECT_DEVICE_NOT_SET,
                                                       (int)ErrorLibCS.EErrorClass.RetVal_CLS_VIEW_MODEL,
                                                       (int)ErrorLibCS.EErrorModule.RetVal_MOD_VM_DEVICE_VM);
             }
@@ -227,7 +227,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
             catch (Exception exception)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(exception));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exception));
             }
         }
 
@@ -239,7 +239,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
             catch (Exception exception)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(exception));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exception));
             }
         }
 
@@ -876,7 +876,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             if (m_DeviceVM.GetCAMOutputModule() == null)
             {
-                throw ArionExceptions.CreateException(ErrorLibCS.EReturnValue.RetVal_STATEOBJECT_DEVICE_NOT_SET,
+                throw ZaldavexExceptions.CreateException(ErrorLibCS.EReturnValue.RetVal_STATEOBJECT_DEVICE_NOT_SET,
                                                       (int)ErrorLibCS.EErrorClass.RetVal_CLS_VIEW_MODEL,
                                                       (int)ErrorLibCS.EErrorModule.RetVal_MOD_VM_DEVICE_VM);
             }
@@ -886,7 +886,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // In test output mode, only an info dialog is shown and nothing is engraved.
             if (Convert.ToBoolean(yOutput_Mode))
             {
-                ArionTextMgr.ShowInfoDialog(EInfoNr.InfoNr_EngraveAutoPowerLimitTestOutputMode);
+                ZaldavexTextMgr.ShowInfoDialog(EInfoNr.InfoNr_EngraveAutoPowerLimitTestOutputMode);
             }
             else
             {
@@ -929,7 +929,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             if (m_DeviceVM.GetCAMOutputModule() == null)
             {
-                throw ArionExceptions.CreateException(ErrorLibCS.EReturnValue.RetVal_STATEOBJECT_DEVICE_NOT_SET,
+                throw ZaldavexExceptions.CreateException(ErrorLibCS.EReturnValue.RetVal_STATEOBJECT_DEVICE_NOT_SET,
                                                       (int)ErrorLibCS.EErrorClass.RetVal_CLS_VIEW_MODEL,
                                                       (int)ErrorLibCS.EErrorModule.RetVal_MOD_VM_DEVICE_VM);
             }
@@ -938,7 +938,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             m_DeviceVM.GetCAMOutputModule().GetOptionsTestOutput(out yOutput_Mode, out yOnlyEngraveOutput);
             if (Convert.ToBoolean(yOutput_Mode))
             {
-                ArionTextMgr.ShowInfoDialog(EInfoNr.InfoNr_EngraveAutoDepthCalibTestOutputMode);
+                ZaldavexTextMgr.ShowInfoDialog(EInfoNr.InfoNr_EngraveAutoDepthCalibTestOutputMode);
             }
             else
             {
@@ -992,7 +992,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             if (m_DeviceVM.GetCAMOutputModule() == null)
             {
-                throw ArionExceptions.CreateException(ErrorLibCS.EReturnValue.RetVal_STATEOBJECT_DEVICE_NOT_SET,
+                throw ZaldavexExceptions.CreateException(ErrorLibCS.EReturnValue.RetVal_STATEOBJECT_DEVICE_NOT_SET,
                                                       (int)ErrorLibCS.EErrorClass.RetVal_CLS_VIEW_MODEL,
                                                       (int)ErrorLibCS.EErrorModule.RetVal_MOD_VM_DEVICE_VM);
             }
@@ -1001,7 +1001,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             m_DeviceVM.GetCAMOutputModule().GetOptionsTestOutput(out yOutput_Mode, out yOnlyEngraveOutput);
             if (Convert.ToBoolean(yOutput_Mode))
             {
-                ArionTextMgr.ShowInfoDialog(EInfoNr.InfoNr_EngraveAutoDepthCalibTestOutputMode);
+                ZaldavexTextMgr.ShowInfoDialog(EInfoNr.InfoNr_EngraveAutoDepthCalibTestOutputMode);
             }
             else
             {

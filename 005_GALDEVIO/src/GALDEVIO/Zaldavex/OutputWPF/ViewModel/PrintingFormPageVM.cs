@@ -674,7 +674,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
             catch (Exception except)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(except));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(except));
             }
 
             OnPropertyChanged("AvailableDataSets");
@@ -760,7 +760,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
             catch (Exception except)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToGALDEVIOException(except));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(except));
             }
         }
 

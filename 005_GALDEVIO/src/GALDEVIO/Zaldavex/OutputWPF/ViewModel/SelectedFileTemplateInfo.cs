@@ -796,7 +796,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 m_Parent.GetJobWizardVM().GetCAMOutputModule().GetFileSelectFilter(_EFileSelectFilter.FileSelectFilter_JobWizard, out fileedFilters, out pdfLicenseMode);
 
                 IGeneralSettings pZaldavexRegSettings = null;
-                ZaldavexGlobals.DllGetZaldavexRegistry(ref pZaldavexRegSettings, false);
+                ArionGlobals.DllGetArionRegistry(ref pZaldavexRegSettings, false);
 
                 // The registry interface is released when this block is left, including when an
                 // exception is thrown.

@@ -6,7 +6,7 @@ using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
-using ModernUI.Windows.Controls;
+using GALDEVIO.ModernUI.Windows.Controls;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
 using GALDEVIO.Zaldavex.WPFControlLib;
 using System.ComponentModel;

@@ -52,7 +52,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
         {
             if (m_pICalibrator == null)
             {
-                ZaldavexGlobals.DllGetCalibrator(ref m_pICalibrator, false);
+                ArionGlobals.DllGetCalibrator(ref m_pICalibrator, false);
             }
 
             LoadTree();

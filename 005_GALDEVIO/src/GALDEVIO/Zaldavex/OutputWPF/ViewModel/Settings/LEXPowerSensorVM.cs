@@ -51,7 +51,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
                                                             1,
                                                             m_dbSensorValues,
                                                             EGraphLineType.EGraphLineType_Normal,
-                                                            ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_SensorCurve),
+                                                            ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_SensorCurve),
                                                             EGraphInputMode.EGraphInputMode_OutputCorrection,
                                                             _ERasterGraphMode.RasterGraphMode_Normal));
             
@@ -63,7 +63,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
                                                             0.4,
                                                             lvec,
                                                             EGraphLineType.EGraphLineType_Normal,
-                                                            ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_IdealRange),
+                                                            ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_IdealRange),
                                                             EGraphInputMode.EGraphInputMode_OutputCorrection,
                                                             _ERasterGraphMode.RasterGraphMode_Normal));
 
@@ -98,7 +98,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
                 0.4,
                 lvec2,
                 EGraphLineType.EGraphLineType_Normal,
-                ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_IdealRange),
+                ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_IdealRange),
                 EGraphInputMode.EGraphInputMode_OutputCorrection,
                 _ERasterGraphMode.RasterGraphMode_Normal);
 
@@ -131,7 +131,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
                 1,
                 m_dbSensorValues,
                 EGraphLineType.EGraphLineType_Normal,
-                ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_SensorCurve),
+                ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_SensorCurve),
                 EGraphInputMode.EGraphInputMode_OutputCorrection,
                 _ERasterGraphMode.RasterGraphMode_Normal);
 
@@ -265,7 +265,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
                     1,
                     m_dbSensorValues,
                     EGraphLineType.EGraphLineType_Normal,
-                    ArionTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_SensorCurve),
+                    ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_SensorCurve),
                     EGraphInputMode.EGraphInputMode_OutputCorrection,
                     _ERasterGraphMode.RasterGraphMode_Normal));
 
@@ -321,7 +321,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
                 e.Result = false;
                 // An exception that escapes DoWork is put into e.Error by BackgroundWorker and
                 // then shown by RunWorkerCompleted.
-                ArionExceptions.ThrowExceptionAsSPAException(excep);
+                ZaldavexExceptions.ThrowExceptionAsSPAException(excep);
             }
             finally
             {
@@ -339,7 +339,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
         {
             if (e.Error != null)
             {
-                ArionTextMgr.ShowErrorDlg(ArionExceptions.ExceptionToSPAException(e.Error));
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(e.Error));
             }
             else if (e.Cancelled)
             {
