@@ -1,6 +1,5 @@
 using MQTTnet;
-using MQTTnet.Client;
-using MQTTnet.Diagnostics;
+using MQTTnet.Diagnostics.Logger;
 using MQTTnet.Extensions.ManagedClient;
 using MQTTnet.Protocol;
 using System;
@@ -199,10 +198,10 @@ namespace GALDEVIO.Zaldavex.MQTTConnector
 				// mqttnet factory
 				if (m_MqttEventLogger != null)
 					// logger class instance
-					m_ManagedMqttClient = new MqttFactory(m_MqttEventLogger).CreateManagedMqttClient();
+					m_ManagedMqttClient = new MqttClientFactory(m_MqttEventLogger).CreateManagedMqttClient();
 				else
 					// no logger is used
-					m_ManagedMqttClient = new MqttFactory().CreateManagedMqttClient();
+					m_ManagedMqttClient = new MqttClientFactory().CreateManagedMqttClient();
 			}
 
 			// The will message publishes a retained "OFFLINE" under "<MachineUID>/CONNECTION" if
@@ -223,7 +222,7 @@ namespace GALDEVIO.Zaldavex.MQTTConnector
 				{
 					// The port is written with at least four digits, e.g. 80 becomes "0080" and
 					// 8883 stays "8883".
-					b.WithUri((BrokerHostnameOrIP + ":" + Port.ToString("D4")));
+					b.WithUri(((CertificateAuthorityFilePath?.Length>0 || ClientCertificateFilePath?.Length>0 ? "wss://" : "ws://") + BrokerHostnameOrIP + ":" + Port.ToString("D4")));
 					b.WithSubProtocols(new List<string>() { "mqtt" });
 				});
 
@@ -331,7 +330,7 @@ namespace GALDEVIO.Zaldavex.MQTTConnector
 			SpinWait.SpinUntil(() => 
 									{
 										return m_ManagedMqttClient.PendingApplicationMessagesCount == 0;
-									}, timeout: 5000);
+									}, millisecondsTimeout: 5000);
 
 			await m_ManagedMqttClient.StopAsync(cleanSubscriptions: true).ConfigureAwait(false);
 		}

@@ -1,5 +1,4 @@
 using CAMInterOpLib;
-using NLog;
 using System;
 using System.IO;
 using System.Linq;

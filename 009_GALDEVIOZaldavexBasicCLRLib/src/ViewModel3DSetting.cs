@@ -3,7 +3,6 @@ using System;
 
 using System.Windows;
 using TextMgrLib;
-using LibTranslator;
 using System.Windows.Media.Media3D;
 
 namespace GALDEVIO.Zaldavex.BasicCLRLib

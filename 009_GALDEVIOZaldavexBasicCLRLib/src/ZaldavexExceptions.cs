@@ -23,6 +23,45 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
                 new StackTrace(u_inFrameOffset, true).ToString().Split('\n')[0], int.MaxValue, u_inHRESULT));
         }
 
+        /// <summary>
+        /// Base of the errors shown with a display error; cuiARIONERROR_BITREPORT_NOFIL on it is
+        /// the missing-file error 4165.
+        /// </summary>
+        public const int cinSPADisplayErrorBase = 0;
+        public const uint cuiARIONERROR_BITREPORT_NOFIL = 4165;
+
+        public enum EArionMiscException
+        {
+            AMISCE_PARAMETERERROR = 6,
+        }
+
+        public enum EParameterHResult
+        {
+            APARAME_POINTER = 7,
+        }
+
+        /// <summary>
+        /// Forms with a module, entry point or component first: the error number is that value
+        /// plus u_inError, the third value goes into the status field. The location is the
+        /// caller's.
+        /// </summary>
+        public static Exception CreateException<TBase>(TBase u_eBase, int u_inError = 0, int eParamIndexToComplete = 0)
+            where TBase : struct, IConvertible
+        {
+            return CreateException((int)u_eBase.ToInt64(null) + u_inError, eParamIndexToComplete, 2);
+        }
+
+        public static Exception CreateException<TBase>(TBase u_eBase, uint u_uiError, uint u_uiStatus)
+            where TBase : struct, IConvertible
+        {
+            return CreateException((int)u_eBase.ToInt64(null) + (int)u_uiError, (int)u_uiStatus, 2);
+        }
+
+        public static Exception CreateException(EErrorCode u_eErrorCode, EErrorLevel u_eErrorLevel, EErrorTaskSlot u_eErrorTaskSlot)
+        {
+            return CreateException((int)u_eErrorCode, (int)u_eErrorLevel | (int)u_eErrorTaskSlot, 2);
+        }
+
         public static bool IsSPAException(Exception u_xExc, int u_inZaldavexErrorNr)
         {
             int l_nError;
@@ -34,6 +73,11 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
                 return true;
 
             return false;
+        }
+
+        public static bool IsSPAException(Exception u_xExc, uint u_uiZaldavexErrorNr)
+        {
+            return IsSPAException(u_xExc, (int)u_uiZaldavexErrorNr);
         }
 
         public static bool IsSPAException(Exception u_xExc, int[] u_uinZaldavexErrorNr)

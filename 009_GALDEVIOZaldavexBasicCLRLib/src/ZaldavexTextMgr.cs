@@ -11,6 +11,22 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
     public static class ZaldavexTextMgr
     {
         /// <summary>
+        /// Button modes of the question dialog, valued as MessageBoxButton.
+        /// </summary>
+        public enum EDialogButtons
+        {
+            DB_YESNO = 4,
+        }
+
+        /// <summary>
+        /// Results GetResult returns, valued as MessageBoxResult.
+        /// </summary>
+        public enum EDialogResult
+        {
+            DR_YES = 6,
+        }
+
+        /// <summary>
         /// Converting first lets plain exceptions reach the dialog in coded form. The whole message
         /// string is passed, including location, status, LI and AI fields.
         /// </summary>
@@ -50,6 +66,12 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
             }
         }
 
+        public static void ShowCustomDialog<TIcon>(string u_strTitle, String u_strMainInstruction, TIcon u_eIcon)
+            where TIcon : struct, IConvertible
+        {
+            ShowCustomDialog(u_strTitle, u_strMainInstruction, (Int32)u_eIcon.ToInt64(null));
+        }
+
         /// <summary>
         /// The button count is passed unchanged next to the label array, and the two are not
         /// checked against each other here.
@@ -84,7 +106,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
             }
         }
 
-        public static void ShowQuestionDialog(TextMgrLib.EQuestionNr u_eQuestionTxt, Int32 u_eButtonMode)
+        public static void ShowQuestionDialog(TextMgrLib.EQuestionNr u_eQuestionTxt, Int32 u_eButtonMode = (int)EDialogButtons.DB_YESNO)
         {
             TextMgrLib.ITextManager i_pTextMgr = null;
             ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
@@ -93,6 +115,22 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
                 // The button mode is cast to UInt32, so negative values wrap.
                 i_pTextMgr.SetQuestionDialog(u_eQuestionTxt, (UInt32)u_eButtonMode);
             }
+        }
+
+        /// <summary>
+        /// Button modes given as an enum (EBoxType, MessageBoxButton, EDialogButtons) or as uint
+        /// are passed on by their number.
+        /// </summary>
+        public static void ShowQuestionDialog<TButtons>(TextMgrLib.EQuestionNr u_eQuestionTxt, TButtons u_eButtonMode)
+            where TButtons : struct, IConvertible
+        {
+            ShowQuestionDialog(u_eQuestionTxt, (Int32)u_eButtonMode.ToInt64(null));
+        }
+
+        public static void ShowQuestionDialogEx<TButtons>(TextMgrLib.EQuestionNr u_eQuestionTxt, string u_strLangIndepString, TButtons u_eButtonMode)
+            where TButtons : struct, IConvertible
+        {
+            ShowQuestionDialogEx(u_eQuestionTxt, u_strLangIndepString, (Int32)u_eButtonMode.ToInt64(null));
         }
 
         public static void ShowQuestionDialogEx(TextMgrLib.EQuestionNr u_eQuestionTxt, string u_strLangIndepString, Int32 u_eButtonMode)

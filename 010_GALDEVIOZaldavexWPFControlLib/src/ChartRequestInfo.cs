@@ -13,7 +13,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
     public class ChartRequestInfo
     {
         public ChartRequestInfo(SolidColorBrush color, double thickness, double opacity, ObservableCollection<double> data, 
-                                    EGraphLineType eGraphLineType, string strLegend, 
+                                    EGraphLineType eGraphLineType, string strLegend = "", 
                                     EGraphInputMode u_eInputMode = EGraphInputMode.GraphInputMode_AllAllowed,
                                     _ERasterGraphMode u_eGraphMode = _ERasterGraphMode.RasterGraphMode_Normal,
                                     ObservableCollection<double> u_splineData = null,

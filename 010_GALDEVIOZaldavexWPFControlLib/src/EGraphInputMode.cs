@@ -8,5 +8,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         GraphInputMode_OnlyRaisingAllowed = 0,
         GraphInputMode_OnlyFallingAllowed = 1,
         GraphInputMode_AllAllowed = 2,
+        /// <summary>
+        /// The curve is only shown; no point may be edited.
+        /// </summary>
+        GraphInputMode_ReadOnly = 3,
     }
 }

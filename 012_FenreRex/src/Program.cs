@@ -614,9 +614,9 @@ namespace FenreRex
             // 1) OUTBOUND CONTROL (PC → PLC, TCP 21)
             
             // Map FTP: Create rules programmatically (Windows .NET with COM interop)  
-            INetFwPolicy2 fwPolicy2 = (INetFwPolicy2)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FwPolicy2"));
+            INetFwPolicy2 fwPolicy2 = (INetFwPolicy2)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FwPolicy2") ?? typeof(FwPolicy2));
             
-            INetFwRule fwRuleControl = (INetFwRule)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FWRule"));
+            INetFwRule fwRuleControl = (INetFwRule)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FWRule") ?? typeof(FwRule));
             fwRuleControl.Name = "FTP Control Outbound";
             fwRuleControl.Description = "Allow outbound FTP control traffic to Beckhoff PLC subnet";
             fwRuleControl.Direction = NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_OUT;
@@ -629,7 +629,7 @@ namespace FenreRex
 
 
             // 2) INBOUND DATA (dynamic ports, PLC → PC)
-            INetFwRule fwRuleData = (INetFwRule)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FWRule"));
+            INetFwRule fwRuleData = (INetFwRule)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FWRule") ?? typeof(FwRule));
             fwRuleData.Name = "FTP Data Inbound (Active)";
             fwRuleData.Description = "Allow inbound FTP data traffic from Beckhoff PLC subnet";
             fwRuleData.Direction = NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_IN;
@@ -652,7 +652,7 @@ namespace FenreRex
             string localPorts = null, string applicationName = null)
         {
 
-            var fw2 = (INetFwPolicy2)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FwPolicy2"));
+            var fw2 = (INetFwPolicy2)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FwPolicy2") ?? typeof(FwPolicy2));
             var rules = fw2.Rules;
             foreach (INetFwRule r in rules)
             {

@@ -172,7 +172,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             // The accent color is read once, when the series is built. A later change of the
             // current appearance does not recolor it.
             SolidColorBrush brush = new SolidColorBrush(AppearanceManager.Current.AccentColor);
-            m_ReliefUndercutGraphData.Add(new ChartRequestInfo(brush, 1, 1, m_adbReliefUndercutGraphValues, EGraphLineType.Line));
+            m_ReliefUndercutGraphData.Add(new ChartRequestInfo(brush, 1, 1, m_adbReliefUndercutGraphValues, EGraphLineType.GraphLineType_Polyline));
         }
 
         void SetGravureFalloffGraph(double[] u_adbGravureFallOfArray)
@@ -185,7 +185,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             SolidColorBrush brush = new SolidColorBrush(AppearanceManager.Current.AccentColor);
             // Add appends instead of replacing, so each further call to this method adds another
             // series to the same chart list.
-            m_GravureFalloffGraphData.Add(new ChartRequestInfo(brush, 1, 1, m_adbGravureFalloffGraphValues, EGraphLineType.Line));
+            m_GravureFalloffGraphData.Add(new ChartRequestInfo(brush, 1, 1, m_adbGravureFalloffGraphValues, EGraphLineType.GraphLineType_Polyline));
         }
 
         #region property
@@ -667,7 +667,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             }
 
             ObservableCollection<ChartRequestInfo> newFalloffGraph = new ObservableCollection<ChartRequestInfo>();
-            newFalloffGraph.Add(new ChartRequestInfo(Brushes.Blue, 1, 1, m_adbGravureFalloffGraphValuesForCtrl, EGraphLineType.Line));
+            newFalloffGraph.Add(new ChartRequestInfo(Brushes.Blue, 1, 1, m_adbGravureFalloffGraphValuesForCtrl, EGraphLineType.GraphLineType_Polyline));
             GravureFallOffGraph = newFalloffGraph;
         }
         #endregion // member function

@@ -94,6 +94,11 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         int m_inMillFullAreasAfterEngrave = -1;
         int m_inHooverAfterEngrave = -1;
 
+        _EMaskExposeMode m_eMaskExposeMode = _EMaskExposeMode.MaskExposeMode_MaskOnly;
+        string m_strMaskExposeModeString = "";
+        bool m_boHasUVExposerOption = false;
+        bool m_boHasPulsExtentionOption = false;
+
         #endregion
 
         #region constructor
@@ -266,6 +271,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             this.m_inSkipFullAreas = u_inSkipFullAreas;
             this.m_inMillFullAreasAfterEngrave = u_inMillFullAreasAfterEngrave;
             this.m_inHooverAfterEngrave = u_inHooverAfterEngrave;
+            this.m_eMaskExposeMode = u_eMaskExposeMode;
         }
 
         #endregion
@@ -1353,6 +1359,33 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                     this.OnPropertyChanged("DeviceNameSNrString");
                 }
             }
+        }
+
+        /// <summary>
+        /// Mask/expose mode and the UV exposer and pulse extension options of the device
+        /// </summary>
+        public _EMaskExposeMode MaskExposeMode
+        {
+            get { return this.m_eMaskExposeMode; }
+            set { if (this.m_eMaskExposeMode != value) { this.m_eMaskExposeMode = value; this.OnPropertyChanged("MaskExposeMode"); } }
+        }
+
+        public string MaskExposeModeString
+        {
+            get { return this.m_strMaskExposeModeString; }
+            set { if (this.m_strMaskExposeModeString != value) { this.m_strMaskExposeModeString = value; this.OnPropertyChanged("MaskExposeModeString"); } }
+        }
+
+        public bool HasUVExposerOption
+        {
+            get { return this.m_boHasUVExposerOption; }
+            set { if (this.m_boHasUVExposerOption != value) { this.m_boHasUVExposerOption = value; this.OnPropertyChanged("HasUVExposerOption"); } }
+        }
+
+        public bool HasPulsExtentionOption
+        {
+            get { return this.m_boHasPulsExtentionOption; }
+            set { if (this.m_boHasPulsExtentionOption != value) { this.m_boHasPulsExtentionOption = value; this.OnPropertyChanged("HasPulsExtentionOption"); } }
         }
 
         public int SkipFullAreasInt 

@@ -6,11 +6,11 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
     /// <summary>
     /// Paired with a display name in JobStatisticModeParams.
     /// </summary>
-    public enum EJobStaticicType { SetupOnly, SetupAndRun }
+    public enum EJobStatisticMode { SetupOnly, SetupAndRun }
 
     public class JobStatisticModeParams
     {
-        public EJobStaticicType Mode { get; set; }
+        public EJobStatisticMode Mode { get; set; }
         public string Name { get; set; }
     }
 

@@ -130,12 +130,12 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             // AccentColor is read once into a new brush, so a later accent change does not
             // recolour this curve.
             SolidColorBrush BackgroundColor = new SolidColorBrush(AppearanceManager.Current.AccentColor);
-            m_RasterGraphData.Add(new ChartRequestInfo(BackgroundColor, 1, 1, m_adbRasterGraphDataValues, EGraphLineType.GraphLineType_Curve, "", EGraphInputMode.GraphInputMode_MouseInChartForTangentCurve, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
+            m_RasterGraphData.Add(new ChartRequestInfo(BackgroundColor, 1, 1, m_adbRasterGraphDataValues, EGraphLineType.GraphLineType_Bezier, "", EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
         }
         private void SetDotGainGraph()
         {
             SolidColorBrush BackgroundColor = new SolidColorBrush(AppearanceManager.Current.AccentColor);
-            m_DotGainGraphData.Add(new ChartRequestInfo(BackgroundColor, 1, 1, m_adbDotGainGraphDataValues, EGraphLineType.GraphLineType_Curve, "", EGraphInputMode.GraphInputMode_MouseInChartForTangentCurve, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
+            m_DotGainGraphData.Add(new ChartRequestInfo(BackgroundColor, 1, 1, m_adbDotGainGraphDataValues, EGraphLineType.GraphLineType_Bezier, "", EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
         }
         /// <summary>
         /// -1 means no separation is assigned; both constructors start from it.

@@ -78,7 +78,7 @@ namespace GALDEVIO.JobReportWPF.Model
                 if (Directory.GetParent(u_strDbConnection).Exists == false ||
                      File.Exists(u_strDbConnection) == false)
                 {
-                    System.Exception eNoFileDir = ZaldavexExceptions.CreateException(ZaldavexExceptions.cinSPADisplayErrorBase, ZaldavexExceptions.cuiARIONERROR_BITREPORT_NOFIL, (uint)EExceptionType.MB_BUTTON_OK);
+                    System.Exception eNoFileDir = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eNoFileDir, u_strDbConnection);
                     throw eNoFileDir;
                 }
@@ -119,6 +119,17 @@ namespace GALDEVIO.JobReportWPF.Model
                 System.Exception eNoFileDir = ZaldavexExceptions.ExceptionToSPAException(ex);
                 ZaldavexExceptions.AddLangIndepStringToException(ref eNoFileDir, ex.Message + ": " + u_strDbConnection);
                 throw eNoFileDir;
+            }
+        }
+        /// <summary>
+        /// Closes the database connection, if one is open.
+        /// </summary>
+        public void CloseDb()
+        {
+            if (m_SQLite != null)
+            {
+                m_SQLite.Close();
+                m_SQLite = null;
             }
         }
         public SQLiteConnection OpenDbInt(string u_strDbConnection)
@@ -493,6 +504,10 @@ namespace GALDEVIO.JobReportWPF.Model
                                 JobData.MoveHeadCircum = deviceData.MoveHeadCircum;
                                 JobData.MoveAfterOutput = deviceData.MoveAfterOutput;
                                 JobData.DeviceGraph = deviceData.DeviceGraph;
+                                JobData.MaskExposeMode = deviceData.MaskExposeMode;
+                                JobData.MaskExposeModeString = deviceData.MaskExposeModeString;
+                                JobData.HasUVExposerOption = deviceData.HasUVExposerOption;
+                                JobData.HasPulsExtentionOption = deviceData.HasPulsExtentionOption;
                                 // The match is case-sensitive. A device name read as NULL holds
                                 // the error text and gives false.
                                 JobData.IsVariLex = JobData.DeviceName.Contains("variLEX");
@@ -729,6 +744,7 @@ namespace GALDEVIO.JobReportWPF.Model
                         while (sql_reader.Read())
                         {
                             CJobReportObjectData Object = new CJobReportObjectData();
+                            Object.JobId = u_inJobId;
                             #region Read objects of job
                             try
                             {
@@ -746,7 +762,7 @@ namespace GALDEVIO.JobReportWPF.Model
                             }
                             catch
                             {
-                                Object.SepId = cinErrorReadingDBValue;
+                                Object.SepName = cstrErrorReadingDBValue;
                             }
                             try
                             {
@@ -754,7 +770,7 @@ namespace GALDEVIO.JobReportWPF.Model
                             }
                             catch
                             {
-                                Object.SepName = cstrErrorReadingDBValue;
+                                Object.ObjectName = cstrErrorReadingDBValue;
                             }
                             try
                             {
@@ -1201,9 +1217,9 @@ namespace GALDEVIO.JobReportWPF.Model
                             lstChartUnderInfos.Add(new ChartRequestInfo(brushUnder, 
                                                                     1, 1, 
                                                                     lstiMaterialGraph, 
-                                                                    EGraphLineType.Straight, 
+                                                                    EGraphLineType.GraphLineType_Polyline, 
                                                                     "", 
-                                                                    EGraphInputMode.READ_ONLY,
+                                                                    EGraphInputMode.GraphInputMode_ReadOnly,
                                                                     _ERasterGraphMode.RasterGraphMode_Normal));
 
                             // The print method comes from output_param through a second query on
@@ -1237,9 +1253,9 @@ namespace GALDEVIO.JobReportWPF.Model
                             lstChartFalloffInfos.Add(new ChartRequestInfo(brushFallOff, 
                                                                         1, 1, 
                                                                         lstiMaterialFalloffGraph, 
-                                                                        EGraphLineType.Straight, 
+                                                                        EGraphLineType.GraphLineType_Polyline, 
                                                                         "",
-                                                                        EGraphInputMode.READ_ONLY, 
+                                                                        EGraphInputMode.GraphInputMode_ReadOnly, 
                                                                         _ERasterGraphMode.RasterGraphMode_Normal));
                           
                             #region READ ALL FLEXO DATA AST
@@ -1519,7 +1535,7 @@ namespace GALDEVIO.JobReportWPF.Model
                             }
                             var brushRaster = new SolidColorBrush(AppearanceManager.Current.AccentColor);
                             ObservableCollection<ChartRequestInfo> lstChartInfos = new ObservableCollection<ChartRequestInfo>();
-                            lstChartInfos.Add(new ChartRequestInfo(brushRaster, 1, 1, lstiMaterialGraph, EGraphLineType.Straight, "", EGraphInputMode.READ_ONLY, _ERasterGraphMode.RasterGraphMode_Normal ));
+                            lstChartInfos.Add(new ChartRequestInfo(brushRaster, 1, 1, lstiMaterialGraph, EGraphLineType.GraphLineType_Polyline, "", EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal ));
 
                             // DOTGAIN GRAPH
                             materialGraph = sql_reader["dotgain_graph_data"].ToString();
@@ -1538,7 +1554,7 @@ namespace GALDEVIO.JobReportWPF.Model
                             }
                             var brushDotGain = new SolidColorBrush(AppearanceManager.Current.AccentColor);
                             ObservableCollection<ChartRequestInfo> lstDotGainChartInfos = new ObservableCollection<ChartRequestInfo>();
-                            lstDotGainChartInfos.Add(new ChartRequestInfo(brushDotGain, 1, 1, lstiDotgainGraph, EGraphLineType.Straight, "", EGraphInputMode.READ_ONLY, _ERasterGraphMode.RasterGraphMode_Normal));
+                            lstDotGainChartInfos.Add(new ChartRequestInfo(brushDotGain, 1, 1, lstiDotgainGraph, EGraphLineType.GraphLineType_Polyline, "", EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal));
                             
                             #region READ ALL RASTER DATA AST
                             try
@@ -1929,7 +1945,7 @@ namespace GALDEVIO.JobReportWPF.Model
                                                     knownColor++;
                                                 }
                                         var brushErrors = new SolidColorBrush(System.Windows.Media.Color.FromArgb(System.Drawing.Color.FromKnownColor(knownColor).A, System.Drawing.Color.FromKnownColor(knownColor).R, System.Drawing.Color.FromKnownColor(knownColor).G, System.Drawing.Color.FromKnownColor(knownColor).B));
-                                        lstGraphInfo.Add(new ChartRequestInfo(brushErrors, 1, 1, lstiData, EGraphLineType.Straight, strXPos, EGraphInputMode.READ_ONLY, _ERasterGraphMode.RasterGraphMode_Normal ));
+                                        lstGraphInfo.Add(new ChartRequestInfo(brushErrors, 1, 1, lstiData, EGraphLineType.GraphLineType_Polyline, strXPos, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal ));
                                         colorCnt++;
                                     }
                                     PrintFromMeasureData.XPosValues = valuePos;
@@ -2525,7 +2541,7 @@ namespace GALDEVIO.JobReportWPF.Model
                 {
                     Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             // The upgrade runs in two passes. This first pass only adds columns and tables, up to
@@ -2564,7 +2580,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 55020)
@@ -2598,7 +2614,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 56017)
@@ -2656,7 +2672,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 58001)
@@ -2697,7 +2713,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 58002)
@@ -2746,7 +2762,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 58003)
@@ -2795,7 +2811,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 58004)
@@ -2867,7 +2883,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 58005)
@@ -2904,7 +2920,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 58007)
@@ -2948,7 +2964,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             // JOB STATUS TYPO - FIRST VERSION HAD A BUG 
@@ -3020,7 +3036,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 55020)
@@ -3081,7 +3097,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             // ADDITIONAL ENCODER OFFSET
@@ -3125,7 +3141,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             // FRAME / DEVICE TECHNOLOGY / EXPOSE TIME
@@ -3168,7 +3184,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 57003)
@@ -3206,7 +3222,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 57009)
@@ -3410,7 +3426,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 57018)
@@ -3452,7 +3468,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 58001)
@@ -3486,7 +3502,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
 
             }
@@ -3526,7 +3542,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
 
             }
@@ -3562,7 +3578,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
 
             }
@@ -3598,7 +3614,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 58005)
@@ -3632,7 +3648,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 58007)
@@ -3666,7 +3682,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             if (lDBVersion < 58014)
@@ -3724,7 +3740,7 @@ namespace GALDEVIO.JobReportWPF.Model
 
                     System.Exception eOtherEx = ZaldavexExceptions.CreateException(4165, 0, 1);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eOtherEx, ex.Message);
-                    throw ex;
+                    throw eOtherEx;
                 }
             }
             return true;

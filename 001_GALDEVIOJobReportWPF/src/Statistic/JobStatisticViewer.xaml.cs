@@ -64,8 +64,13 @@ namespace GALDEVIO.JobReportWPF.Statistic
                 case ETimeGranularity.Day:
                     boundMaxItemPerChart = 15;
                     // The display name holds day, month and year on separate lines. Joined with
-                    // slashes, it is parsed in the current culture's date order.
-                    _dtDayStart = Convert.ToDateTime(JobReporteVM.StatisticSeries[inSeriesCount - 1].SeriesDisplayName.Replace(System.Environment.NewLine, "/"));
+                    // slashes, it is parsed in that order, whatever the culture.
+                    _dtDayStart = DateTime.ParseExact(JobReporteVM.StatisticSeries[inSeriesCount - 1].SeriesDisplayName.Replace(System.Environment.NewLine, "/"), "d/M/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                    break;
+
+                case ETimeGranularity.WeekDay:
+                    // The seven weekdays fill one chart; they need no padding.
+                    boundMaxItemPerChart = 7;
                     break;
 
                 case ETimeGranularity.Week:

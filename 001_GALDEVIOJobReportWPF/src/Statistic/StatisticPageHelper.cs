@@ -11,7 +11,7 @@ namespace GALDEVIO.JobReportWPF.Statistic
     /// visible, where their legends go, and the series for each slot. In the preview, all of these
     /// are set before the helper becomes the page's DataContext.
     /// </summary>
-    public class StatisticPageHelper
+    public class StatisticPageHelper : System.ComponentModel.INotifyPropertyChanged
     {
         private string          m_strStatisticChartTitle = "";    /// <summary>Statistic chart title</summary>
         private int             m_inPageNumber           = 0;     /// <summary>Number of page</summary>

@@ -27,6 +27,14 @@ namespace GALDEVIO.JobReportWPF.View
         }
 
 
+        /// <summary>
+        /// The database file chosen in the dialog (or the one passed in).
+        /// </summary>
+        public string DBFilePath
+        {
+            get { return this.m_strDBFilePath; }
+        }
+
         private void SelectFile_Click(object sender, RoutedEventArgs e)
         {
             SelectFileDialog dlg = new SelectFileDialog(this.m_strInitDir, new string[] { ".db" }, true, true, false, false, false);
@@ -35,9 +43,9 @@ namespace GALDEVIO.JobReportWPF.View
 
             if (result == true)
             {
-                // Cancel leaves the text unchanged. Only the text box changes here;
-                // m_strDBFilePath keeps the path passed in.
-                this.TextBox_LogDir.Text = dlg.SelectedFile;
+                // Cancel leaves the text and the path unchanged.
+                this.m_strDBFilePath = dlg.SelectedFile;
+                this.TextBox_LogDir.Text = this.m_strDBFilePath;
             }
         }
     }

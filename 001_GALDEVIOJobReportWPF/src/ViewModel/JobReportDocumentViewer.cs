@@ -11,7 +11,10 @@ namespace GALDEVIO.JobReportWPF.ViewModel
         {
             PrintDialog pd = new PrintDialog();
             pd.UserPageRangeEnabled = true;
-            pd.ShowDialog();
+            if (pd.ShowDialog() == true && Document != null)
+            {
+                pd.PrintDocument(Document.DocumentPaginator, "Job report");
+            }
         }
     } 
 }

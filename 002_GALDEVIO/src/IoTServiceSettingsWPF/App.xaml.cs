@@ -43,7 +43,7 @@ namespace GALDEVIO.IoTServiceSettingsWPF
                 string strLogFilePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(strLogFileName), "IoTServiceSettingsTool.log");
                 pListener.Destination = strLogFilePath;
                 m_pLogger.Listener = pListener;
-                if (!System.IO.File.Exists(strLogFilePath)) { System.IO.File.Create(strLogFilePath); }
+                if (!System.IO.File.Exists(strLogFilePath)) { System.IO.File.Create(strLogFilePath).Dispose(); }
                 System.Version cCurVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
                 // The banner shows Major.Minor.Revision; the Build part is left out.
                 GALDEVIO.Zaldavex.BasicCLRLib.ArionGlobals.LOGFORBASE(string.Format("--- IoTServiceSettingsTool {0}.{1}.{2} started ---------------------------------------------------------------------------------------------", cCurVersion.Major, cCurVersion.Minor, cCurVersion.Revision));

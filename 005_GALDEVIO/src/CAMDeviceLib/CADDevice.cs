@@ -10,7 +10,7 @@ namespace CAMDeviceLib
     /// methods must stay in this order and must not be inserted, removed or renamed into a new
     /// slot.
     /// </summary>
-    [ComImport, Guid("FF9AD631-16B0-4547-9BED-009683C28157"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("FF9AD631-16B0-4547-9BED-009683C28157"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IEncoder
     {
         // methods
@@ -29,7 +29,7 @@ namespace CAMDeviceLib
     /// Inherits IModulatedLaserForCAD, so in an InterfaceIsIUnknown layout the base methods occupy
     /// the first vtable slots and this interface's own methods follow them in declaration order.
     /// </summary>
-    [ComImport, Guid("9D81E0F7-57A7-4333-81B0-72809FEB0E46"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("9D81E0F7-57A7-4333-81B0-72809FEB0E46"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IModulatedLaser : IModulatedLaserForCAD
     {
         // methods
@@ -62,7 +62,7 @@ namespace CAMDeviceLib
     /// Methods map to vtable slots in declaration order; moving one calls a different native method
     /// with the wrong arguments.
     /// </summary>
-    [ComImport, Guid("19B77EDA-FEAF-4369-B7F4-B75D416CAAFC"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("19B77EDA-FEAF-4369-B7F4-B75D416CAAFC"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDrum
     {
         // methods
@@ -187,7 +187,7 @@ namespace CAMDeviceLib
     /// SetPowerDaysUntilMaximum, GetPowerDaysUntilMaximumAndDelayedDays, SetPowerDaysDelayed;
     /// reordering shifts every call in this interface and in IModulatedLaser.
     /// </summary>
-    [ComImport, Guid("DB7A64CA-1951-415F-A876-230EF2467E28"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [ComImport, Guid("DB7A64CA-1951-415F-A876-230EF2467E28"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IModulatedLaserForCAD
     {
         // methods

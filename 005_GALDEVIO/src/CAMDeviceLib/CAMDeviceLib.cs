@@ -9,7 +9,7 @@ namespace CAMDeviceLib
     /// method's position in the declaration fixes its vtable slot. Never reorder, insert or remove
     /// members, or calls land on the wrong native function.
     /// </summary>
-    [ComImport, Guid("5B7620CD-AF22-438E-9EC5-5220260D0643"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), TypeIdentifier]
+    [ComImport, Guid("5B7620CD-AF22-438E-9EC5-5220260D0643"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ICAMDevice : ICAMDeviceForCAD
     {
         /// <summary>
@@ -116,7 +116,7 @@ namespace CAMDeviceLib
     /// Base interface with its own GUID. Interop does not merge inherited members into the derived
     /// vtable, so ICAMDevice repeats GetSystemInfo in its own slot order.
     /// </summary>
-    [ComImport, Guid("2D76FC3E-119A-4841-9C0F-BB928E9DDF2D"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), TypeIdentifier]
+    [ComImport, Guid("2D76FC3E-119A-4841-9C0F-BB928E9DDF2D"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ICAMDeviceForCAD
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -127,10 +127,10 @@ namespace CAMDeviceLib
     }
 
     /// <summary>
-    /// TypeIdentifier makes this an embeddable type matched by its GUID. Changing the GUID breaks
+    /// The native component is matched by this GUID. Changing the GUID breaks
     /// the match with the native component.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("70AEF3E1-641E-4708-9D25-81FD706D6DD3"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("70AEF3E1-641E-4708-9D25-81FD706D6DD3")]
     public interface ICAMOutputDevice
     {
         /// <summary>
@@ -242,7 +242,7 @@ namespace CAMDeviceLib
         void GetMQTTDeviceData([In] sbyte u_boDemoMode, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_BSTR)] out string[] u_ppbstrTopics, [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType=VarEnum.VT_BSTR)] out string[] u_ppbstrPayloads);
     }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("9183603D-8408-4AD2-A956-8E760E349BB2"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("9183603D-8408-4AD2-A956-8E760E349BB2")]
     public interface ICAMSwitchableOutputDevice
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -254,14 +254,14 @@ namespace CAMDeviceLib
     /// dialogs, possibly from a worker thread, so WPF code must marshal the call to the UI
     /// dispatcher before touching controls.
     /// </summary>
-    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown), ComImport, Guid("576A0D26-95E5-43B9-9396-0CAAD5465E6A"), TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown), ComImport, Guid("576A0D26-95E5-43B9-9396-0CAAD5465E6A")]
     public interface ICAMThreadCB
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
         void OnShowDlgCallback([In] _ECallbackMsg u_eCallbackMsg);
     }
 
-    [ComImport, Guid("48C73146-27B3-47FD-AB7E-3757F07A0AF2"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), TypeIdentifier]
+    [ComImport, Guid("48C73146-27B3-47FD-AB7E-3757F07A0AF2"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IChangableFixingSystem
     {
         /// <summary>
@@ -299,7 +299,7 @@ namespace CAMDeviceLib
         void SetFixingEnableFromID([In] int u_inRetainerNr, [In] sbyte u_boEnable);
     }
 
-    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("DCFCF1F0-4B24-47DB-BE3B-1136B4A732D3"), ComImport, TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("DCFCF1F0-4B24-47DB-BE3B-1136B4A732D3"), ComImport]
     public interface IDeviceConf
     {
         [MethodImpl(MethodImplOptions.InternalCall)]

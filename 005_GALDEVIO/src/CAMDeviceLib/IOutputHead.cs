@@ -6,14 +6,13 @@ namespace CAMDeviceLib
 {
     /// <summary>
     /// COM interop view of the head interface: the GUID and IUnknown layout must match the native
-    /// type, and TypeIdentifier makes this an embedded local type that is matched by GUID. Methods
+    /// type. Methods
     /// bind by vtable slot, so their order must not change. Reordering, inserting or removing a
     /// member silently calls the wrong native function.
     /// </summary>
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("CA5052D6-EBA4-465C-AB30-0D23C5E970FD")]
-    [TypeIdentifier]
     public interface IOutputHead
     {
         /// <summary>

@@ -11,7 +11,6 @@ namespace CAMDeviceLib
     [ComImport]
     [Guid("C337BCF2-89AA-43DA-B2F8-BB6C121D64A7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier]
     public interface IOutputHeadMoveable
     {
         /// <summary>

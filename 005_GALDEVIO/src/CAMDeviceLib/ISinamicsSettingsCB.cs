@@ -10,7 +10,6 @@ namespace CAMDeviceLib
     [ComImport]
     [Guid("E2F1BE18-24B8-444E-AC71-34B639AF1E36")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier]
     public interface ISinamicsSettingsCB
     {
         /// <summary>

@@ -10,7 +10,6 @@ namespace CAMDeviceLib
     [ComImport]
     [Guid("54B67EEA-C6A6-4E6C-B76E-E52A5D49CC47")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier]
     public interface IStepperMotor
     {
         /// <summary>

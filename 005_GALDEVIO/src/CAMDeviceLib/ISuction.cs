@@ -10,7 +10,6 @@ namespace CAMDeviceLib
     [ComImport]
     [Guid("0A49CA0B-18CF-42B0-86AD-FA7300C49308")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier]
     public interface ISuction
     {
         [MethodImpl(MethodImplOptions.InternalCall)]

@@ -6,14 +6,12 @@ namespace CAMDeviceLib
     /// <summary>
     /// The GUID and the order of members define the native vtable, so each method's slot is fixed
     /// by its position. Inserting, removing or reordering members shifts every later slot and calls
-    /// the wrong native method. ComImport with TypeIdentifier makes this an embedded interop type
-    /// matched to the native interface by GUID. InterfaceIsIUnknown means there is no IDispatch, so
+    /// the wrong native method. ComImport matches this to the native interface by GUID. InterfaceIsIUnknown means there is no IDispatch, so
     /// late-bound or scripting callers cannot use it.
     /// </summary>
     [Guid("922DE6D8-B632-4269-A89E-C7BCE8C2ACA7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [ComImport]
-    [TypeIdentifier]
     public interface IhybridBase
     {
         /// <summary>
@@ -238,7 +236,7 @@ namespace CAMDeviceLib
         /// service control value are passed by value.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall)]
-        void StartSelfCalibrationOrSensorTest([In] _ECalibrationMode u_eCalibrationMode, [In] double u_dbMaxCtrlValueForService, [In] [MarshalAs(UnmanagedType.Interface)] ITestSelfCalibrationSensorCB u_pTestSelfCalibrationSensorCB);
+        void StartSelfCalibrationOrSensorTest([In] _ECalibrationMode u_eCalibrationMode, [In] double u_dbMaxCtrlValueForService, [In] [MarshalAs(UnmanagedType.Interface)] CAMInterOpLib.ITestSelfCalibrationSensorCB u_pTestSelfCalibrationSensorCB);
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         void StopSelfCalibrationOrSensorTest();

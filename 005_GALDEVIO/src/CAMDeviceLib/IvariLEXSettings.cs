@@ -12,7 +12,6 @@ namespace CAMDeviceLib
     [ComImport()]
     [Guid("72505E2D-A257-4495-8F47-5D6D4125F601")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier()]
     public interface IvariLEXSettings
     {
         // Members local to this interface

@@ -4,7 +4,6 @@ namespace CAMDeviceLib
 {
     // Generated from 'CAMDeviceLib._AOMLaserState'
     [StructLayout(LayoutKind.Sequential, Pack = 2)]
-    [TypeIdentifier("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._AOMLaserState")]
     public struct _AOMLaserState
     {
         /// <summary>

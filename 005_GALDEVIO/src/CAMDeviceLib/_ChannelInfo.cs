@@ -4,7 +4,6 @@ namespace CAMDeviceLib
 {
     // Generated from 'CAMDeviceLib._ChannelInfo'
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
-    [TypeIdentifier("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._ChannelInfo")]
     public struct _ChannelInfo
     {
         /// <summary>

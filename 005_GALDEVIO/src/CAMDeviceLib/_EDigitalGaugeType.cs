@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 namespace CAMDeviceLib
 {
     // Generated from 'CAMDeviceLib._EDigitalGaugeType'
-    [TypeIdentifier("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._EDigitalGaugeType")]
     public enum _EDigitalGaugeType // : int 
     {
         /// <summary>

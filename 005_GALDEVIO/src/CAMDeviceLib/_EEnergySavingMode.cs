@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 namespace CAMDeviceLib
 {
     // Generated from 'CAMDeviceLib._EEnergySavingMode'
-    [TypeIdentifier("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._EEnergySavingMode")]
     public enum _EEnergySavingMode // : int 
     {
         /// <summary>

@@ -7,7 +7,6 @@ namespace CAMInterOpLib {
     /// native sides, so existing members must never be renumbered; new members are safest appended
     /// with new values.
     /// </summary>
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EConflictInfo")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EConflictInfo {
         /// <summary>
         /// Zero is the value of a default-initialised field, so a value that was never set reads as
@@ -37,7 +36,6 @@ namespace CAMInterOpLib {
         ConflictInfo_MultiOutputEngravingNotPossible = 21,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EDataSetState")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EDataSetState {
         /// <summary>
         /// Zero (NotSet) is also the value of any data-set state field that was never assigned.
@@ -48,7 +46,6 @@ namespace CAMInterOpLib {
         DataSetState_Synchron = 3
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EDeviceTypeID")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EDeviceTypeID {
         #region marker
         /// <summary>
@@ -116,26 +113,22 @@ namespace CAMInterOpLib {
         #endregion
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EEmulationMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EEmulationMode {
         EmulationMode_NoEmulation = 0,
         EmulationMode_EmulationForJobEditor = 1,
         EmulationMode_EmulationForCAMTest = 2,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EEngravableMarkingMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EEngravableMarkingMode {
         EngravableMarkingMode_Edit = 0,
         EngravableMarkingMode_Binding = 1,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EEngravableMarkingType")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EEngravableMarkingType {
         EngravableMarkingType_Round = 0,
         EngravableMarkingType_Square = 1
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EEngravableMarkingUse")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EEngravableMarkingUse {
         EngravableMarkingUse_Pico = 0,
         EngravableMarkingUse_PicoTable = 1,
@@ -143,7 +136,6 @@ namespace CAMInterOpLib {
         EngravableMarkingUse_PicoFullTable = 3
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EEngravableObjectType")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EEngravableObjectType {
         EngravableObjectType_Pattern = 0,
         EngravableObjectType_Text = 1,
@@ -155,7 +147,6 @@ namespace CAMInterOpLib {
         EngravableObjectType_LEN = 7
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EEngraveCmdMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EEngraveCmdMode {
         EngraveCmdMode_Normal = 0,
         EngraveCmdMode_CalibrateFocus = 1,
@@ -179,7 +170,6 @@ namespace CAMInterOpLib {
     /// six 4-byte fields then fill 104..128, for a total size of 128 bytes. Reordering, inserting
     /// or retyping a field shifts every later offset on the native side.
     /// </summary>
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EEngraveTestPatternInfo")]
     [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 8)]
     public struct _EEngraveTestPatternInfo {
         /// <summary>
@@ -216,19 +206,16 @@ namespace CAMInterOpLib {
         public _EFocusWizardEngravingMode eFocusWizardEngraveMode;
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EEngravingBorderDepthMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EEngravingBorderDepthMode {
         DepthMode_EngravingDepth = 0,
         DepthMode_PowerLimit = 1
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EEngravingBorderMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EEngravingBorderMode {
         BorderMode_CuttingBox = 0,
         BorderMode_PreEngraveBorder = 1
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EEngravingJobSaveMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EEngravingJobSaveMode {
         JobSaveMode_Complete = 0,
         JobSaveMode_Archive = 1,
@@ -237,32 +224,27 @@ namespace CAMInterOpLib {
         JobSaveMode_SmartTemplate = 4
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EEngravingMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EEngravingMode {
         EngravingMode_Digital = 0,
         EngravingMode_Analog = 1,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EFMDotDrop")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EFMDotDrop {
         FMDotDrop_None = 0, // LEN500, LEN600
         FMDotDrop_Half = 1 // LEN800, LEN900
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EFMDotShape")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EFMDotShape : int {
         FMDotShape_Box = 0,
         FMDotShape_Circle = 1
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EFallOffMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EFallOffMode {
         FallOffMode_Linear = 0,
         FallOffMode_Round = 1,
         FallOffMode_Curve = 2
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EFileSelectFilter")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EFileSelectFilter {
         FileSelectFilter_JobWizardArionFSB = 0,
         FileSelectFilter_JobWizard = 1,
@@ -273,7 +255,6 @@ namespace CAMInterOpLib {
         FileSelectFilter_OnlyJobSave = 6
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EFlipMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EFlipMode {
         FlipMode_None = 0,
         FlipMode_Y = 1,
@@ -284,7 +265,6 @@ namespace CAMInterOpLib {
         FlipMode_YX = 3
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EFocusWizardEngravingMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EFocusWizardEngravingMode {
         FocusWizardEngravingMode_Digital_Rings_Crosses = 0,
         FocusWizardEngravingMode_Digital_VLines = 1,
@@ -293,21 +273,18 @@ namespace CAMInterOpLib {
         FocusWizardEngravingMode_CurrentJob = 4
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EGUIMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EGUIMode {
         GUIMode_Undefined = 0,
         GUIMode_smart = 1,
         GUIMode_professionalWPF = 2,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EGetJobArchiveSetting")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EGetJobArchiveSetting {
         Setting_Default = 0,
         Setting_Global = 1,
         Setting_Local = 2,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EHalftoneMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EHalftoneMode {
         HalftoneMode_0 = 0,
         HalftoneMode_2 = 2,
@@ -319,26 +296,22 @@ namespace CAMInterOpLib {
         HalftoneMode_4096 = 4096
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EInfoServiceMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EInfoServiceMode {
         SMS_Server = 0,
         SMTP_Server = 1,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EInlayObjectDisplayMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EInlayObjectDisplayMode {
         InlayObjectDisplayMode_Normal = 0,
         InlayObjectDisplayMode_MaskOut = 1,
         InlayObjectDisplayMode_MaskOutNotAtFirst = 2,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EInlayObjectPrintingMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EInlayObjectPrintingMode {
         InlayObjectPrintingMode_Normal = 0,
         InlayObjectPrintingMode_BelowSurface = 1,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EInlayObjectType")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EInlayObjectType {
         InlayObjectType_Text = 0,
         InlayObjectType_Logo = 1,
@@ -346,13 +319,11 @@ namespace CAMInterOpLib {
         InlayObjectType_BelowSurface = 3,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EJobPositioning")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EJobPositioning {
         JobPositioning_Centered = 0,
         JobPositioning_LeftSidedStartX_And_Width = 1
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EJobTerminationResult")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EJobTerminationResult {
         /// <summary>
         /// These member names have no type prefix. Code outside this file always refers to them
@@ -363,7 +334,6 @@ namespace CAMInterOpLib {
         Failed = 2,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EObjectPlacement")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EObjectPlacement {
         /// <summary>
         /// Values 0..3 form a 2×2 grid: bit 0 set means other size, bit 1 set means other position.
@@ -381,7 +351,6 @@ namespace CAMInterOpLib {
         ObjectPlacement_NoPlace = 8,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EOptimizeDotMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EOptimizeDotMode {
         /// <summary>
         /// Auto_NoneNormal is 0, so an unset field selects the automatic choice rather than None.
@@ -392,7 +361,6 @@ namespace CAMInterOpLib {
         OptimizeDotMode_Advanced = 3,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EOrientationMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EOrientationMode {
         /// <summary>
         /// Each value multiplied by 90 gives the angle in the name, so OrientationMode_270 is 3 ×
@@ -404,7 +372,6 @@ namespace CAMInterOpLib {
         OrientationMode_270 = 3
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EOutputMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EOutputMode {
         OutputMode_Zylindrisch = 0,
         OutputMode_Spiral = 1,
@@ -419,7 +386,6 @@ namespace CAMInterOpLib {
         OutputMode_Last = 6 // PRQA S 2303 # use shorten names for better readability
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EOutputTechnologyType")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EOutputTechnologyType {
         OutputTechnologyType_LEN = 0,
         OutputTechnologyType_LEX = 1,
@@ -432,7 +398,6 @@ namespace CAMInterOpLib {
         OutputTechnologyType_Undefined = 15
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EPDFLicenseMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EPDFLicenseMode {
         PDFLicenseMode_NoPDF = 0,
         PDFLicenceMode_OnlyImport = 1,
@@ -444,7 +409,6 @@ namespace CAMInterOpLib {
         PDFLicenceMode_ImportAndOnfly = 3,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EPanelMsgAnimation")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EPanelMsgAnimation // PRQA S 2376
     {
         /// <summary>
@@ -455,7 +419,6 @@ namespace CAMInterOpLib {
         Progress = 2,                // User Interaction: Execution in Progress: Dots are moving
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EPanelMsgButtonID")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EPanelMsgButtonID {
         /// <summary>
         /// Zero means the panel message has no button.
@@ -475,7 +438,6 @@ namespace CAMInterOpLib {
         PanelMsgButtonID_ExitEnergySaving = 12,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EPanelMsgType")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EPanelMsgType {
         StatusMsg = 0,
         OKMsg = 1,
@@ -519,14 +481,12 @@ namespace CAMInterOpLib {
         ErrorMsg = 29,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EPendingJobState")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EPendingJobState {
         JobState_NotReady = 0,
         JobState_ReadyForOutput = 1,
         JobState_Done = 2,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EPrintMedium")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EPrintMedium {
         PrintMedium_Screen = 0,
         PrintMedium_Sleeve = 1,
@@ -534,7 +494,6 @@ namespace CAMInterOpLib {
         PrintMedium_ScreenOnDrum = 3
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EPrintformMeasurementMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EPrintformMeasurementMode {
         PrintformMeasurementMode_None = 0,
         PrintformMeasurementMode_Auto = 1,
@@ -545,14 +504,12 @@ namespace CAMInterOpLib {
         PrintformMeasurementMode_WithoutDrum = 2, // for HD printing system only
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EPrintingMethod")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EPrintingMethod {
         PrintingMethod_Screen = 0,
         PrintingMethod_Relief = 1,
         PrintingMethod_Gravure = 2
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EProductionPreProcessing")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EProductionPreProcessing {
         ProductionPreProcessing_None = 0,
         ProductionPreProcessing_Rasterize = 1,
@@ -563,7 +520,6 @@ namespace CAMInterOpLib {
         ProductionPreProcessing_Rasterize_DotGenerate = 3
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._ERasterCorr")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _ERasterCorr {
         RasterCorr_Y = 0,
         RasterCorr_XY = 1,
@@ -574,14 +530,12 @@ namespace CAMInterOpLib {
         RasterCorr_Uncorrected = 4
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._ERasterGraphMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _ERasterGraphMode {
         RasterGraphMode_Normal = 0,
         RasterGraphMode_Spline = 1,
         RasterGraphMode_Linear = 2
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._ERasterMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _ERasterMode {
         RasterMode_2Level = 0,
         RasterMode_CrossLine = 1,
@@ -611,7 +565,6 @@ namespace CAMInterOpLib {
         RasterMode_Last = 14 // PRQA S 2303 # use shorten names for better readability
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._ERestrictionMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _ERestrictionMode {
         RestrictionMode_None = 0,
         RestrictionMode_Machine = 1,
@@ -622,7 +575,6 @@ namespace CAMInterOpLib {
         RestrictionMode_WarningReferenceObject = 6
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._ERotateMode")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _ERotateMode {
         RotateMode_None = 0,
         RotateMode_CCW = 1,
@@ -634,7 +586,6 @@ namespace CAMInterOpLib {
         RotateMode_RotatedOldVersion = 3
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._ERotationDriveEVRARIACmd")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _ERotationDriveEVRARIACmd {
         /// <summary>
         /// StopFast (4) was added after StopAndWait (3). The values are not ordered by how quickly
@@ -647,14 +598,12 @@ namespace CAMInterOpLib {
         RotationDriveEVRARIACmd_StopFast = 4
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EScreenType")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _EScreenType {
         ScreenType_Flat = 0,
         ScreenType_Lack = 1,
         ScreenType_Galvano = 2,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._ESmartTemplateObjAlignment")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _ESmartTemplateObjAlignment {
         SmartAlign_None = 0,
         SmartAlign_Stretch = 1,
@@ -663,7 +612,6 @@ namespace CAMInterOpLib {
         SmartAlign_Center = 4,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._ESnapCanvas")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _ESnapCanvas {
         SnapCanvas_None = 0,
         SnapCanvas_Center = 1,
@@ -673,7 +621,6 @@ namespace CAMInterOpLib {
         SnapCanvas_RightBottom = 5
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._ESortJobList")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _ESortJobList {
         /// <summary>
         /// Asc is 0 and Desc is 1, and every sort key from Name onward is a separate power of two.
@@ -694,7 +641,6 @@ namespace CAMInterOpLib {
         SortJobList_Priority = 512,
     }
 
-    [System.Runtime.InteropServices.TypeIdentifier("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._ESuctionCmd")] // PRQA S 3218, 3665 # use anonymous enums because enum ist also used in gui proj. as dbNull
     public enum _ESuctionCmd {
         /// <summary>
         /// Stop and StopImmediate behave differently, as their comments describe. StopAndWait is a

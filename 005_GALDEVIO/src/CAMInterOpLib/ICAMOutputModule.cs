@@ -1,11 +1,9 @@
 namespace CAMInterOpLib
 {
     /// <summary>
-    /// Embedded COM interop type. TypeIdentifier together with the Guid lets the runtime treat this
-    /// interface as equivalent to any other interface with the same GUID, so the GUID must stay
+    /// COM interop type. The Guid names the native interface, so the GUID must stay
     /// identical to the native interface's.
     /// </summary>
-    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("2E8DEF74-3A43-4BBA-A85B-0376275915B1")]
     [System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]

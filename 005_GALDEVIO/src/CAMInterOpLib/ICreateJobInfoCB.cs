@@ -11,7 +11,6 @@ namespace CAMInterOpLib
     [ComImport]
     [Guid("20CD6793-5C43-4677-882B-FA7F228D3A98")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier]
     public interface ICreateJobInfoCB
     {
         /// <summary>

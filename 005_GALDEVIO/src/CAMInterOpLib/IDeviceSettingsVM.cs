@@ -11,7 +11,6 @@ namespace CAMInterOpLib
     [ComImport]
     [Guid("19A787DA-2704-4A78-8433-3308EA9FA977")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier]
     public interface IDeviceSettingsVM
     {
         /// <summary>

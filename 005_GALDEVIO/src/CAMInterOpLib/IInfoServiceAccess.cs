@@ -11,7 +11,6 @@ namespace CAMInterOpLib {
     [ComImportAttribute()]
     [GuidAttribute("E7BFA52D-F6C7-487B-A021-9E5EFCA363F6")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifierAttribute()]
     public interface IInfoServiceAccess {
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]

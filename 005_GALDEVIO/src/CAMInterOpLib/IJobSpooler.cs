@@ -11,7 +11,6 @@ namespace CAMInterOpLib {
     [ComImportAttribute()]
     [GuidAttribute("BF58C89D-145F-40D7-9899-35BD37F27B4A")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifierAttribute()]
     public interface IJobSpooler {
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]

@@ -11,7 +11,6 @@ namespace CAMInterOpLib {
     [ComImportAttribute()]
     [GuidAttribute("CBDE9972-5BCB-4EEC-97DD-C66B784C7495")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifierAttribute()]
     public interface IJobStatusVM {
         
         /// <summary>

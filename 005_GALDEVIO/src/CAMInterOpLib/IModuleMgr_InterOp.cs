@@ -11,7 +11,6 @@ namespace CAMInterOpLib {
     [ComImportAttribute()]
     [GuidAttribute("EE178D2C-354D-4F4B-93DD-EE01AF3575AC")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifierAttribute()]
     public interface IModuleMgr_InterOp {
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]

@@ -11,7 +11,6 @@ namespace CAMInterOpLib {
     [ComImportAttribute()]
     [GuidAttribute("E05B5664-F2D5-44BB-A262-74B9F11F30A6")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifierAttribute()]
     public interface IOutputWPFItf {
         
         /// <summary>

@@ -10,7 +10,6 @@ namespace CAMInterOpLib {
     [ComImportAttribute()]
     [GuidAttribute("32F9C443-42FC-4FC0-9B3F-2EE26BCF5E68")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifierAttribute()]
     public interface ITestSelfCalibrationSensorCB {
         
         /// <summary>

@@ -10,7 +10,6 @@ namespace CAMInterOpLib {
     [ComImportAttribute()]
     [GuidAttribute("1F50D23C-B0C7-4815-90B9-F3F6D45A3593")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifierAttribute()]
     public interface ITestSelfCalibrationSensorDlgCB {
         
         /// <summary>

@@ -7,11 +7,9 @@ namespace CAMInterOpLib
     /// <summary>
     /// The order of the methods below fixes their COM vtable slots, so adding, removing or
     /// reordering members breaks every caller compiled against the native interface; append new
-    /// members at the end only. TypeIdentifier with ComImport makes this an embedded interop type,
-    /// so its GUID and layout must stay equal to the native definition for type equivalence to
-    /// hold.
+    /// members at the end only. Its GUID and layout must stay equal to the native definition.
     /// </summary>
-    [Guid("66ABF1D4-0C95-4155-8C4D-9E86D105E1E9"), TypeIdentifier, ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("66ABF1D4-0C95-4155-8C4D-9E86D105E1E9"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDeviceVM
     {
         /// <summary>
@@ -171,7 +169,7 @@ namespace CAMInterOpLib
     /// This callback uses the same embedded, IUnknown-based declaration style, so its GUID and
     /// method order must match the native definition.
     /// </summary>
-    [Guid("911287DB-C10B-497E-94B1-133AC118EA2D"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), TypeIdentifier, ComImport]
+    [Guid("911287DB-C10B-497E-94B1-133AC118EA2D"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), ComImport]
     public interface IGetInfoFromJobWizardCB
     {
         /// <summary>

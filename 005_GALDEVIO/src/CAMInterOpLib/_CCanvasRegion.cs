@@ -7,7 +7,6 @@ namespace CAMInterOpLib {
     /// <summary>
     /// Defines a canvas region
     /// </summary>
-    [TypeIdentifierAttribute("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._CCanvasRegion")]
     [StructLayoutAttribute(LayoutKind.Sequential, Pack = 8)]
     public struct _CCanvasRegion {
         

@@ -7,7 +7,6 @@ namespace CAMInterOpLib {
     /// <summary>
     /// Defines a position rectangle
     /// </summary>
-    [TypeIdentifierAttribute("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._CPosRectF")]
     [StructLayoutAttribute(LayoutKind.Sequential, Pack = 8)]
     public struct _CPosRectF {
         

@@ -8,7 +8,6 @@ namespace CAMInterOpLib {
     /// FirstColor and LastColor alias Off and On_Green to bound loops over the colour range 0 to 3.
     /// Any new colour has to move LastColor.
     /// </summary>
-    [TypeIdentifierAttribute("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EAxisLEDStatus")]
     public enum _EAxisLEDStatus {
         
         FirstColor = 0,

@@ -7,7 +7,6 @@ namespace CAMInterOpLib {
     /// <summary>
     /// The numeric values are the wire values sent to the host, so they must not be renumbered.
     /// </summary>
-    [TypeIdentifierAttribute("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EAxisTestCmd")]
     public enum _EAxisTestCmd {
         
         AxisTestCmd_Start = 0,

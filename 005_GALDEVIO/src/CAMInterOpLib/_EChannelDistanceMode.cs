@@ -8,7 +8,6 @@ namespace CAMInterOpLib {
     /// The numeric values cross COM, and Block sits between the two interlaced modes, so do not
     /// reorder them by name.
     /// </summary>
-    [TypeIdentifierAttribute("D7B70077-772A-46FC-83C7-B685D6C34814", "CAMInterOpLib._EChannelDistanceMode")]
     public enum _EChannelDistanceMode {
         
         ChannelDistanceMode_InterlacedCylindric = 0,

@@ -9,7 +9,6 @@ namespace CalibrationLib
     /// </summary>
     [ComImport]
     [Guid("C5D0B276-8B06-41E5-959B-CC518B7CB7C1")]
-    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IDBRasterListe
     {

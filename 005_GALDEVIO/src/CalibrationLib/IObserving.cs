@@ -8,7 +8,6 @@ namespace CalibrationLib
     /// </summary>
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier]
     [Guid("DA232AC3-DE4C-11D3-823C-00508B03223A")]
     public interface IObserving
     {

@@ -6,7 +6,6 @@ namespace CalibrationLib
     /// Values follow declaration order from zero and must match the native enum, so new members go
     /// only at the end and existing ones are never reordered.
     /// </summary>
-    [TypeIdentifier("A3AECD5A-7937-404E-B9AC-DEEC08135A75", "CalibrationLib._EObserverEvent")]
     public enum _EObserverEvent
     {
         /// <summary>

@@ -7,7 +7,6 @@ namespace CalibrationLib
     /// stay the same as the native struct.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 4)]
-    [TypeIdentifier("A3AECD5A-7937-404E-B9AC-DEEC08135A75", "CalibrationLib._SimpleJitterParameterStruct")]
     public struct _SimpleJitterParameterStruct
     {
         /// <summary>

@@ -7,7 +7,6 @@ namespace CalibrationLib
     /// 12 bytes in all.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 4)]
-    [TypeIdentifier("A3AECD5A-7937-404E-B9AC-DEEC08135A75", "CalibrationLib._SimpleNoiseParameterStruct")]
     public struct _SimpleNoiseParameterStruct
     {
         /// <summary>

@@ -10,7 +10,6 @@ namespace ObserverModuleLib
     /// </summary>
     [ComImport]
     [Guid("DA232AC1-DE4C-11D3-823C-00508B03223A")]
-    [TypeIdentifier]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IObserverSink
     {

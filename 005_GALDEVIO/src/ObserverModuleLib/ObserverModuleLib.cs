@@ -10,7 +10,6 @@ namespace ObserverModuleLib
     /// <summary>
     /// Generated from IDL enum "_EObserverEvent"
     /// </summary>
-    [TypeIdentifier("4CA86EDF-DD9D-11D3-823C-902218000000", "ObserverModuleLib._EObserverEvent")]
 public enum _EObserverEvent : int
 {
     /// <summary>
@@ -313,7 +312,6 @@ namespace ProgressMgrLib
 	[ComImport]
     [Guid("05547B11-42B1-11D4-827E-00508B03223A")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier]
     public interface IQueryProgress
     {
         /// <summary>

@@ -9,7 +9,6 @@ namespace ProgressMgrLib
 	/// <summary>
 	/// Generated from IDL enum "_EProgressStatus"
 	/// </summary>
-	[TypeIdentifier("26839D90-3E03-11D4-827D-00508B03223A", "ProgressMgrLib._EProgressStatus")]
     public enum _EProgressStatus : int
     {
         /// <summary>
@@ -39,7 +38,6 @@ namespace RegistryModuleLib
 	[ComImport]
 	[Guid("E12A9131-6EC5-43D0-8EE6-E9293D6C349A")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier]
     public interface ICAMSettings
     {
         /// <summary>

@@ -11,7 +11,7 @@ namespace LoggingLib
     /// </summary>
     [Guid("0751C5DF-C83B-11D3-92DB-0050041CE3D6"),
     InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [ComImport, TypeIdentifier]
+    [ComImport]
     public interface ILogger
     {
         /// <summary>
@@ -29,7 +29,7 @@ namespace LoggingLib
     /// matters more than the DispId.
     /// </summary>
     [ComImport, Guid("58B650F5-C997-11D3-92DB-0050041CE3D6"), 
-    InterfaceType(ComInterfaceType.InterfaceIsIUnknown), TypeIdentifier]
+    InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ILoggingListener
     {
         [DispId(0x60010001)]

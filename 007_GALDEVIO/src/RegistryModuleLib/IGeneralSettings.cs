@@ -12,7 +12,6 @@ namespace RegistryModuleLib
     [ComImport]
     [Guid("73E05561-E50A-11D3-ABAA-00902788CDDD")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier]
     public interface IGeneralSettings
     {
         /// <summary>

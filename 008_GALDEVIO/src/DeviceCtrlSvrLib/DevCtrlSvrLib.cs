@@ -6,7 +6,6 @@ namespace DeviceCtrlSvrLib;
 /// The GUID and name tie this enum to the COM type library through type equivalence. Changing
 /// either stops it from being treated as the same type as the library's.
 /// </summary>
-[TypeIdentifier("7AFA1351-25DA-4D95-B432-5842D45220DA", "DeviceCtrlSvrLib._EDeviceStatusBits")]
 public enum _EDeviceStatusBits
 {
   /// <summary>
@@ -177,7 +176,6 @@ public enum _EDeviceStatusBits
 /// The GUID and name must stay identical to the type library entry so that type equivalence keeps
 /// working.
 /// </summary>
-[TypeIdentifier("7AFA1351-25DA-4D95-B432-5842D45220DA", "DeviceCtrlSvrLib._EDeviceTypeID")]
 public enum _EDeviceTypeID
 {
   /// <summary>
@@ -241,7 +239,6 @@ public enum _EDeviceTypeID
 /// Field order, types and Pack=4 define the byte layout exchanged with the native library.
 /// Reordering, inserting or resizing a field shifts every later offset.
 /// </summary>
-[TypeIdentifier("7AFA1351-25DA-4D95-B432-5842D45220DA", "DeviceCtrlSvrLib._HardwareInfo")]
 [StructLayout(LayoutKind.Sequential, Pack=4)]
 public struct _HardwareInfo
 {

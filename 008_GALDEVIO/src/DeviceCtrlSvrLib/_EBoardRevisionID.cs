@@ -8,7 +8,6 @@ namespace DeviceCtrlSvrLib
 	This enumeration defines revision supported BRD revisions
 	(currently only relevant for EPOCA on MBU platform)
 	***************************************************/
-	[TypeIdentifier("7AFA1351-25DA-4D95-B432-5842D45220DA", "DeviceCtrlSvrLib._EBoardRevisionID")]
 	public enum _EBoardRevisionID : int {
 		/// <summary>
 		/// Numeric values must match the device control server's, since the enum is matched to the

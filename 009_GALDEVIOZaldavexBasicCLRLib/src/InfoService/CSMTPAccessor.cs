@@ -79,6 +79,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib.InfoService
             if (e.Cancelled)
             {
                ArionGlobals.LOGFORBASE(string.Format("InfoService SMTP-Client has canceled to sent the message '{0}' to user {1}",sMessageSubject,sSentToUser));
+               return;
             }
             if (e.Error != null)
             {

@@ -3,12 +3,9 @@ using System.Runtime.InteropServices;
 namespace TextMgrLib
 {
 	/// <summary>
-	/// TypeIdentifier makes this an embedded interop type. The runtime treats it as equivalent to
-	/// the text-manager library's EInfoNr by this GUID and name, so both strings must stay exactly
-	/// as written. The numeric values must match the COM type library one for one, because only the
+	/// The numeric values must match the COM type library one for one, because only the
 	/// integer crosses the interop boundary and selects the message text.
 	/// </summary>
-	[TypeIdentifier("98C08A1D-DA6A-11D3-9507-00902788D7C1", "TextMgrLib.EInfoNr")]
 	public enum EInfoNr
 	{
 		/// <summary>
@@ -138,7 +135,6 @@ namespace TextMgrLib
 	/// rules as EInfoNr. This enum has a separate number space, so a question code and an info code
 	/// with equal values are unrelated.
 	/// </summary>
-	[TypeIdentifier("98C08A1D-DA6A-11D3-9507-00902788D7C1", "TextMgrLib.EQuestionNr")]
 	public enum EQuestionNr
 	{
 		/// <summary>

@@ -14,7 +14,6 @@ namespace UnitMgrLib
     /// </summary>
     [ComImport, Guid("DC7D4917-56C2-4486-A0BF-DA7453CF5465")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier]
     public interface IUnitManager
     {
         /// <summary>
@@ -115,6 +114,9 @@ namespace UnitMgrLib
 			[In] _EUnitMode u_eUnit,
 			[MarshalAs(UnmanagedType.BStr)] out string u_pbstr,
 			[In] sbyte u_boTranslated = (sbyte) 1);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void RemoveAllUnitSinkObjsFromList();
     }
 
     /// <summary>
@@ -123,7 +125,6 @@ namespace UnitMgrLib
     /// </summary>
     [ComImport, Guid("FFCBE205-E2FB-465D-A9FC-85B27C74FEF0")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier]
     public interface IUnitSinkObj
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -134,10 +135,8 @@ namespace UnitMgrLib
     }
 
     /// <summary>
-    /// TypeIdentifier makes this an embedded type matched by library GUID and name. Renaming the
-    /// type or its namespace breaks equivalence with other assemblies.
+    /// Length unit of the native unit manager library.
     /// </summary>
-    [TypeIdentifier("C348447B-285C-4408-BA66-B82FB323CBB2", "UnitMgrLib._ELengthUnit")]
     public enum _ELengthUnit
     {
         /// <summary>
@@ -149,14 +148,12 @@ namespace UnitMgrLib
         LengthUnit_inch,
     }
 
-    [TypeIdentifier("C348447B-285C-4408-BA66-B82FB323CBB2", "UnitMgrLib._EResUnit")]
     public enum _EResUnit
     {
         ResUnit_ppmm,
         ResUnit_dpi,
     }
 
-    [TypeIdentifier("C348447B-285C-4408-BA66-B82FB323CBB2", "UnitMgrLib._ESpeedUnit")]
     public enum _ESpeedUnit
     {
         SpeedUnit_RperSec,
@@ -166,7 +163,6 @@ namespace UnitMgrLib
         SpeedUnit_End,
     }
 
-    [TypeIdentifier("C348447B-285C-4408-BA66-B82FB323CBB2", "UnitMgrLib._EUnitMode")]
     public enum _EUnitMode
     {
         UnitMode_Metric,

@@ -10,7 +10,6 @@ namespace CAMDeviceLib
     /// <summary>
     /// Values are part of the COM type library contract and must stay numerically stable.
     /// </summary>
-    [TypeIdentifierAttribute("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._EAOMDriverInterface")]
     public enum _EAOMDriverInterface
     {
         
@@ -25,7 +24,6 @@ namespace CAMDeviceLib
         AOMDrvItf_MaxValue = 1,
     }
 
-    [TypeIdentifierAttribute("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._EDriveConfigIdx")]
     public enum _EDriveConfigIdx
     {
         
@@ -53,7 +51,6 @@ namespace CAMDeviceLib
         DriveConfigIdx_Any = 255,
     }
 
-    [TypeIdentifierAttribute("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._EDriveXConfigIdx")]
     public enum _EDriveXConfigIdx
     {
         
@@ -72,7 +69,6 @@ namespace CAMDeviceLib
         DriveXConfigIdx_Any = 255,
     }
 
-    [TypeIdentifierAttribute("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._ELaserInterfaceType")]
     public enum _ELaserInterfaceType
     {
         
@@ -89,7 +85,6 @@ namespace CAMDeviceLib
         LaserInterface_Iradion_None = 5,
     }
 
-    [TypeIdentifierAttribute("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._ELaserPowerMode")]
     public enum _ELaserPowerMode
     {
         
@@ -100,7 +95,6 @@ namespace CAMDeviceLib
         LaserPowerMode_SelfControlled = 2,
     }
 
-    [TypeIdentifierAttribute("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._EOutputTechnologyType")]
     public enum _EOutputTechnologyType
     {
         
@@ -118,7 +112,6 @@ namespace CAMDeviceLib
         OutputTechnologyType_Undefined = 15,
     }
 
-    [TypeIdentifierAttribute("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._EReadSinamicsParameter")]
     public enum _EReadSinamicsParameter
     {
         
@@ -139,7 +132,6 @@ namespace CAMDeviceLib
         ReadSinamicsParameter_SafetyAndErrorAndRampGeneratorLimits = 5,
     }
 
-    [TypeIdentifierAttribute("10E6173E-8CD9-43AF-889B-F61606D65935", "CAMDeviceLib._EZAxisType")]
     public enum _EZAxisType
     {
         

@@ -17,7 +17,6 @@ namespace DeviceLogInterfaceLib
     [global::System.Runtime.InteropServices.GuidAttribute("F69A60EE-CCA8-4028-80D4-A7B035B8AE40")]
     [global::System.Runtime.InteropServices.ComImportAttribute()]
     [global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
-    [global::System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface IDeviceLogModule
     {
         
@@ -65,7 +64,6 @@ namespace DeviceLogInterfaceLib
     /// part of the binary contract.
     /// </summary>
     [global::System.Runtime.InteropServices.StructLayoutAttribute(global::System.Runtime.InteropServices.LayoutKind.Sequential, Pack=8)]
-    [TypeIdentifierAttribute("E7A0F489-926A-4313-AB9E-B2D558746CBB", "DeviceLogInterfaceLib._CAMLoggingInformation")]
     public struct _CAMLoggingInformation
     {
         
@@ -81,7 +79,6 @@ namespace DeviceLogInterfaceLib
         public _EHistoryDlgStyle m_eStyle;
     }
 
-    [TypeIdentifierAttribute("E7A0F489-926A-4313-AB9E-B2D558746CBB", "DeviceLogInterfaceLib._EHistoryDlgStyle")]
     public enum _EHistoryDlgStyle
     {
         

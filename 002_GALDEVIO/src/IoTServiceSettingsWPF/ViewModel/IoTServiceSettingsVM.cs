@@ -398,6 +398,7 @@ namespace GALDEVIO.IoTServiceSettingsWPF.ViewModel
                     CAFileName = string.Empty;
                     CAPath = string.Empty;
 
+                    int inReadPortNr = 0;
                     IEnumerable<string> theLines = File.ReadLines(FileName);
                     foreach (string strLine in theLines)
                     {
@@ -407,9 +408,9 @@ namespace GALDEVIO.IoTServiceSettingsWPF.ViewModel
                         // true", as written by WriteConfigFile, read back as false. The value is
                         // taken after one separator character. Example: "cafile C:\ca.crt" gives
                         // "C:\ca.crt". A key line with nothing after it throws
-                        // ArgumentOutOfRangeException, and the read fails. A protocol or
-                        // allow_anonymous line that changes its value after the listener line
-                        // replaces the port just read with the default.
+                        // ArgumentOutOfRangeException, and the read fails. The port read is set
+                        // after the loop, so protocol or allow_anonymous lines after the listener
+                        // line cannot replace it with the default.
                         if (strLine.IndexOf("allow_anonymous true") == 0)
                         { AllowAnonymous = true; }
                         else if ((strLine.IndexOf("allow_anonymous false") == 0) || (strLine.IndexOf("#allow_anonymous") == 0))
@@ -421,7 +422,7 @@ namespace GALDEVIO.IoTServiceSettingsWPF.ViewModel
                             // "listener 8883" gives 8883. Text after the number, such as a bind
                             // address, makes Convert.ToInt32 throw and the read fails.
                             string strPortNr = strLine.Substring(9);
-                            ListenerPort = (string.IsNullOrEmpty(strPortNr)) ? 0 : Convert.ToInt32(strPortNr);
+                            inReadPortNr = (string.IsNullOrEmpty(strPortNr)) ? 0 : Convert.ToInt32(strPortNr);
                         }
                         else if (strLine.IndexOf("protocol mqtt") == 0)
                         { ProtocolIndex = 0; }
@@ -440,6 +441,7 @@ namespace GALDEVIO.IoTServiceSettingsWPF.ViewModel
                         else if (strLine.IndexOf("capath") == 0)
                         { CAPath = strLine.Substring(7); }
                     }
+                    ListenerPort = inReadPortNr;
                     StatusText = "File successfully imported!";
                     Success = true;
                     OnPropertyChanged("StatusText");

@@ -43,10 +43,10 @@ namespace GALDEVIO.InfoServiceSettingsWPF
 			Guid guidLogger = new Guid(0x751c5e0, 0xc83b, 0x11d3, 0x92, 0xdb, 0x0, 0x50, 0x4, 0x1c, 0xe3, 0xd6);
 			// The logger and listener are created outside the try, so an exception here bypasses
 			// the error dialog below.
-			m_pLogger = (Logger)Activator.CreateInstance(Marshal.GetTypeFromCLSID(guidLogger));
+			m_pLogger = new Logger();
 			ArionGlobals.DllSetLogger(m_pLogger);
 			Guid guidLoggingListenerText = new Guid(0x58b650f6, 0xc997, 0x11d3, 0x92, 0xdb, 0x0, 0x50, 0x4, 0x1c, 0xe3, 0xd6);
-			ILoggingListener pLoggingListenerText = (LoggingListenerText)Activator.CreateInstance(Marshal.GetTypeFromCLSID(guidLoggingListenerText));
+			ILoggingListener pLoggingListenerText = new LoggingListenerText();
 			try
 			{
 				string sLogFile = "";

@@ -1118,7 +1118,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                                                             false,
                                                             0,
                                                             CAMInterOpLib._EPDFLicenseMode.PDFLicenseMode_NoPDF,
-                                                            FileSelectOptions.NoOptions,
+                                                            FileSelectOptions.None,
                                                             true,
                                                             false);
 

@@ -821,7 +821,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 {
                     if (ScopeList[i].Selected)
                     {
-                        newChartRequestInfo.Add(new ChartRequestInfo(ScopeList[i].Color, 1, 1, m_adbGraphValues[i], EGraphLineType.GraphLineType_Line, ScopeList[i].Name, EGraphInputMode.NewGraph, _ERasterGraphMode.RasterGraphMode_Normal, null, ScopeList[i].MinValue, ScopeList[i].MaxValue));
+                        newChartRequestInfo.Add(new ChartRequestInfo(ScopeList[i].Color, 1, 1, m_adbGraphValues[i], EGraphLineType.GraphLineType_Polyline, ScopeList[i].Name, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, ScopeList[i].MinValue, ScopeList[i].MaxValue));
                     }
                 }
 
@@ -830,7 +830,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 {
                     if (m_ScopeListDI[i].Selected)
                     {
-                        newChartRequestInfo.Add(new ChartRequestInfo(m_ScopeListDI[i].Color, 1, 1, m_adbGraphValues[i + m_inDIStartIndex], EGraphLineType.GraphLineType_Line, m_ScopeListDI[i].Name, EGraphInputMode.NewGraph, _ERasterGraphMode.RasterGraphMode_Normal, null, m_ScopeListDI[i].MinValue, m_ScopeListDI[i].MaxValue));
+                        newChartRequestInfo.Add(new ChartRequestInfo(m_ScopeListDI[i].Color, 1, 1, m_adbGraphValues[i + m_inDIStartIndex], EGraphLineType.GraphLineType_Polyline, m_ScopeListDI[i].Name, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, m_ScopeListDI[i].MinValue, m_ScopeListDI[i].MaxValue));
                     }
                 }
 
@@ -839,7 +839,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 {
                     if (m_ScopeListAI[i].Selected)
                     {
-                        newChartRequestInfo.Add(new ChartRequestInfo(m_ScopeListAI[i].Color, 1, 1, m_adbGraphValues[i + m_inAIStartIndex], EGraphLineType.GraphLineType_Line, m_ScopeListAI[i].Name, EGraphInputMode.NewGraph, _ERasterGraphMode.RasterGraphMode_Normal, null, m_ScopeListAI[i].MinValue, m_ScopeListAI[i].MaxValue));
+                        newChartRequestInfo.Add(new ChartRequestInfo(m_ScopeListAI[i].Color, 1, 1, m_adbGraphValues[i + m_inAIStartIndex], EGraphLineType.GraphLineType_Polyline, m_ScopeListAI[i].Name, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, m_ScopeListAI[i].MinValue, m_ScopeListAI[i].MaxValue));
                     }
                 }
             }

@@ -877,7 +877,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 GALDEVIO.Zaldavex.WPFControlLib.SelectFileDialog dlg =
                     new GALDEVIO.Zaldavex.WPFControlLib.SelectFileDialog("", new string[] { "Text Files (*.txt)|*.txt" },
                         false, true, false, false, false, 0, CAMInterOpLib._EPDFLicenseMode.PDFLicenseMode_NoPDF,
-                        GALDEVIO.Zaldavex.WPFControlLib.FileSelectOptions.FSO_None, true, false);
+                        GALDEVIO.Zaldavex.WPFControlLib.FileSelectOptions.None, true, false);
                 if (dlg.ShowDialog() == true)
                 {
                     PortDataFullText = dlg.SelectedFileAndExtension;
@@ -912,7 +912,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 GALDEVIO.Zaldavex.WPFControlLib.SelectFileDialog dlg =
                     new GALDEVIO.Zaldavex.WPFControlLib.SelectFileDialog("", new string[] { "Text Files (*.txt)|*.txt" },
                         false, true, false, false, false, 0, CAMInterOpLib._EPDFLicenseMode.PDFLicenseMode_NoPDF,
-                        GALDEVIO.Zaldavex.WPFControlLib.FileSelectOptions.FSO_None, true, false);
+                        GALDEVIO.Zaldavex.WPFControlLib.FileSelectOptions.None, true, false);
                 if (dlg.ShowDialog() == true)
                 {
                     PortDataFullTextEx = dlg.SelectedFileAndExtension;

@@ -87,6 +87,18 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
         }
 
         /// <summary>
+        /// Closes the connection OpenDb made; a later call needs OpenDb again.
+        /// </summary>
+        public void CloseDb()
+        {
+            if (m_SQLite != null)
+            {
+                m_SQLite.Close();
+                m_SQLite = null;
+            }
+        }
+
+        /// <summary>
         /// Returns every settings row, mail and text-message alike. An empty table gives an empty
         /// collection, not null.
         /// </summary>
@@ -338,10 +350,11 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
                     for (int i = 0; i < DataEntriesToDelete.Count; i++)
                     {
                         m_SQLiteCmd.Parameters.Clear();
-                        // The delete filters only by name, not by mode. It also removes a
-                        // text-message row that has the same name as a removed mail entry.
-                        m_SQLiteCmd.CommandText = "DELETE FROM info_service_settings WHERE info_service_name = @name";
+                        // The delete filters by name within the mail mode, so a text-message row
+                        // with the same name as a removed mail entry stays.
+                        m_SQLiteCmd.CommandText = "DELETE FROM info_service_settings WHERE info_service_name = @name AND info_service_mode = @mode";
                         m_SQLiteCmd.Parameters.AddWithValue("@name", DataEntriesToDelete[i]);
+                        m_SQLiteCmd.Parameters.AddWithValue("@mode", Convert.ToUInt32(EInfoServiceMode.ISTServerSMTPSettings));
                         m_SQLiteCmd.ExecuteNonQuery();
                     }
                 }
@@ -472,20 +485,19 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
         }
 
         /// <summary>
-        /// Returns true if any mail-server row has this id; the user table is not queried. Ids
-        /// above int.MaxValue wrap to negative when cast and never match.
+        /// Returns true if any user row is assigned to the server with this id.
         /// </summary>
         public bool IsInfoServiceUsedByUser(long u_loServerID)
         {
             using (SQLiteCommand m_SQLiteCmd = new SQLiteCommand(m_SQLite))
             {
-                m_SQLiteCmd.CommandText = String.Format(CultureInfo.CreateSpecificCulture("en-US"), "SELECT * FROM info_service_settings WHERE info_service_mode = {0}", Convert.ToUInt32(EInfoServiceMode.ISTServerSMTPSettings));
+                m_SQLiteCmd.CommandText = "SELECT * FROM user";
 
                 using (SQLiteDataReader reader = m_SQLiteCmd.ExecuteReader())
                 {
                     while (reader.Read())
                     {
-                        if ((int)Convert.ToUInt32(reader["id"]) == u_loServerID)
+                        if (Convert.ToInt32(reader["info_service_server_id"]) == u_loServerID)
                             return true;
                     }
                 }

@@ -133,8 +133,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 | FileSelectOptions.Duplicate
                 | FileSelectOptions.ClippingPath
                 | FileSelectOptions.EraseBorder
-                | FileSelectOptions.Rotate180
-                | FileSelectOptions.Separate
+                | FileSelectOptions.Rotate
+                | FileSelectOptions.Sep
                 | FileSelectOptions.ContinuousRaster,
               ((maArrangerIdx.Count > 1) ? true : false),
               false

@@ -1101,8 +1101,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             // Gravure edits single points and the other printing methods edit a spline. The chart
             // receives the ForCtrl list instances themselves, not copies.
-            u_TemporaryGraph.Add(new ChartRequestInfo(Brushes.Blue, 1, 1, m_dbFallOffGraphArrayForCtrl, EGraphLineType.Horizontal,
-                "", m_EngravableObjectViewRecord.GetOutputParameter.PrintingMethod == (int)CAMInterOpLib._EPrintingMethod.PrintingMethod_Gravure ? EGraphInputMode.Point : EGraphInputMode.Spline,
+            u_TemporaryGraph.Add(new ChartRequestInfo(Brushes.Blue, 1, 1, m_dbFallOffGraphArrayForCtrl, EGraphLineType.GraphLineType_Polyline,
+                "", m_EngravableObjectViewRecord.GetOutputParameter.PrintingMethod == (int)CAMInterOpLib._EPrintingMethod.PrintingMethod_Gravure ? EGraphInputMode.GraphInputMode_AllAllowed : EGraphInputMode.GraphInputMode_AllAllowed,
                 FallOffGraphMode, m_dbFallOffGraphArraySplineForCtrl));
 
             // Assigning through the property raises the notification. Both list pairs were just

@@ -291,7 +291,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             m_adbOnArray[i] = 0.0;
                         }
 
-                        adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.Green, 1.0, 1.0, m_adbOnArray, EGraphLineType.eGraphLineType_Polyline, OnlyVerify ? Resources.Strings.RaisingEdgeW : Resources.Strings.RaisingEdge, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
+                        adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.Green, 1.0, 1.0, m_adbOnArray, EGraphLineType.GraphLineType_Polyline, OnlyVerify ? Resources.Strings.RaisingEdgeW : Resources.Strings.RaisingEdge, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
                     }
 
                     if ((m_inMeasureMode == 1) || (m_inMeasureMode == 2))
@@ -301,7 +301,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             m_adbOffArray[i] = 0.0;
                         }
 
-                        adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.Red, 1.0, 1.0, m_adbOffArray, EGraphLineType.eGraphLineType_Polyline, OnlyVerify ? Resources.Strings.FallingEdgeW : Resources.Strings.FallingEdge, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
+                        adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.Red, 1.0, 1.0, m_adbOffArray, EGraphLineType.GraphLineType_Polyline, OnlyVerify ? Resources.Strings.FallingEdgeW : Resources.Strings.FallingEdge, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
                     }
 
                     SensorGraphData = adbSensorGraphDataTmp;
@@ -481,7 +481,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             m_dbSensorValues.Add(double.MinValue);
                         }
 
-                        adbSensorGraphDataTmp[0] = new ChartRequestInfo(Brushes.Blue, 2.0, 1.0, m_dbSensorValues, EGraphLineType.eGraphLineType_Polyline, Resources.Strings.AverageCurve, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
+                        adbSensorGraphDataTmp[0] = new ChartRequestInfo(Brushes.Blue, 2.0, 1.0, m_dbSensorValues, EGraphLineType.GraphLineType_Polyline, Resources.Strings.AverageCurve, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
                     }
 
                     if ((m_inMeasureMode == 0) || (m_inMeasureMode == 2))
@@ -491,7 +491,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             m_adbOnArray[i] = double.MinValue;
                         }
 
-                        adbSensorGraphDataTmp[1] = new ChartRequestInfo(Brushes.Green, 1.0, 1.0, m_adbOnArray, EGraphLineType.eGraphLineType_Polyline, OnlyVerify ? Resources.Strings.RaisingEdgeW : Resources.Strings.RaisingEdge, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
+                        adbSensorGraphDataTmp[1] = new ChartRequestInfo(Brushes.Green, 1.0, 1.0, m_adbOnArray, EGraphLineType.GraphLineType_Polyline, OnlyVerify ? Resources.Strings.RaisingEdgeW : Resources.Strings.RaisingEdge, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
                     }
 
                     if ((m_inMeasureMode == 1) || (m_inMeasureMode == 2))
@@ -502,7 +502,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         }
                         // In both-ways mode the falling curve sits at index 2 behind the rising
                         // one; in falling-only mode it sits at index 1.
-                        adbSensorGraphDataTmp[(m_inMeasureMode == 2)?2:1] = new ChartRequestInfo(Brushes.Red, 1.0, 1.0, m_adbOffArray, EGraphLineType.eGraphLineType_Polyline, OnlyVerify ? Resources.Strings.FallingEdgeW : Resources.Strings.FallingEdge, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
+                        adbSensorGraphDataTmp[(m_inMeasureMode == 2)?2:1] = new ChartRequestInfo(Brushes.Red, 1.0, 1.0, m_adbOffArray, EGraphLineType.GraphLineType_Polyline, OnlyVerify ? Resources.Strings.FallingEdgeW : Resources.Strings.FallingEdge, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
                     }
 
                     for (int i = 0; i < (int)cuiMaxPower; ++i)
@@ -677,9 +677,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 }
 
                 ObservableCollection<ChartRequestInfo> adbSensorGraphDataTmp = new ObservableCollection<ChartRequestInfo>();
-                adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.Blue, 2.0, 1.0, m_dbSensorValues, EGraphLineType.eGraphLineType_Polyline, Resources.Strings.AverageCurve, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
-                adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.Green, 1.0, 1.0, m_adbOnArray, EGraphLineType.eGraphLineType_Polyline, Resources.Strings.RaisingEdge, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
-                adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.Red, 1.0, 1.0, m_adbOffArray, EGraphLineType.eGraphLineType_Polyline, Resources.Strings.FallingEdge, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
+                adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.Blue, 2.0, 1.0, m_dbSensorValues, EGraphLineType.GraphLineType_Polyline, Resources.Strings.AverageCurve, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
+                adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.Green, 1.0, 1.0, m_adbOnArray, EGraphLineType.GraphLineType_Polyline, Resources.Strings.RaisingEdge, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
+                adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.Red, 1.0, 1.0, m_adbOffArray, EGraphLineType.GraphLineType_Polyline, Resources.Strings.FallingEdge, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN));
 
                 SensorGraphData = adbSensorGraphDataTmp;
             }
@@ -1057,27 +1057,27 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     if ((m_uiNrOfSampleMeasures % 10 == 0) | u_boSetLast)
                     {
                         ObservableCollection<ChartRequestInfo> adbSensorGraphDataTmp = new ObservableCollection<ChartRequestInfo>(SensorGraphData);
-                        adbSensorGraphDataTmp[1] = new ChartRequestInfo(Brushes.Green, 1.0, 1.0, m_adbOnArray, EGraphLineType.eGraphLineType_Polyline, OnlyVerify ? Resources.Strings.RaisingEdgeW : Resources.Strings.RaisingEdge, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
+                        adbSensorGraphDataTmp[1] = new ChartRequestInfo(Brushes.Green, 1.0, 1.0, m_adbOnArray, EGraphLineType.GraphLineType_Polyline, OnlyVerify ? Resources.Strings.RaisingEdgeW : Resources.Strings.RaisingEdge, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
                         if (m_inMeasureMode == (int)0)
                         {
                             if (adbSensorGraphDataTmp.Count > 2)
                             {
-                                adbSensorGraphDataTmp[2] = new ChartRequestInfo(new BrushConverter().ConvertFrom("#FF1EBF1E") as SolidColorBrush, 1.0, 1.0, m_adbOnLaserPowerArray, EGraphLineType.eGraphLineType_Polyline, Resources.Strings.RaisingPower, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, 0.0, m_uiMaxPower);
+                                adbSensorGraphDataTmp[2] = new ChartRequestInfo(new BrushConverter().ConvertFrom("#FF1EBF1E") as SolidColorBrush, 1.0, 1.0, m_adbOnLaserPowerArray, EGraphLineType.GraphLineType_Polyline, Resources.Strings.RaisingPower, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, 0.0, m_uiMaxPower);
                             }
                             else
                             {
-                                adbSensorGraphDataTmp.Add(new ChartRequestInfo(new BrushConverter().ConvertFrom("#FF1EBF1E") as SolidColorBrush, 1.0, 1.0, m_adbOnLaserPowerArray, EGraphLineType.eGraphLineType_Polyline, Resources.Strings.RaisingPower, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, 0, m_uiMaxPower));
+                                adbSensorGraphDataTmp.Add(new ChartRequestInfo(new BrushConverter().ConvertFrom("#FF1EBF1E") as SolidColorBrush, 1.0, 1.0, m_adbOnLaserPowerArray, EGraphLineType.GraphLineType_Polyline, Resources.Strings.RaisingPower, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, 0, m_uiMaxPower));
                             }
                         }
                         else
                         {
                             if (adbSensorGraphDataTmp.Count > 3)
                             {
-                                adbSensorGraphDataTmp[3] = new ChartRequestInfo(new BrushConverter().ConvertFrom("#FF1EBF1E") as SolidColorBrush, 1.0, 1.0, m_adbOnLaserPowerArray, EGraphLineType.eGraphLineType_Polyline, Resources.Strings.RaisingPower, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, 0.0, m_uiMaxPower);
+                                adbSensorGraphDataTmp[3] = new ChartRequestInfo(new BrushConverter().ConvertFrom("#FF1EBF1E") as SolidColorBrush, 1.0, 1.0, m_adbOnLaserPowerArray, EGraphLineType.GraphLineType_Polyline, Resources.Strings.RaisingPower, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, 0.0, m_uiMaxPower);
                             }
                             else
                             {
-                                adbSensorGraphDataTmp.Add(new ChartRequestInfo(new BrushConverter().ConvertFrom("#FF1EBF1E") as SolidColorBrush, 1.0, 1.0, m_adbOnLaserPowerArray, EGraphLineType.eGraphLineType_Polyline, Resources.Strings.RaisingPower, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, 0.0, m_uiMaxPower));
+                                adbSensorGraphDataTmp.Add(new ChartRequestInfo(new BrushConverter().ConvertFrom("#FF1EBF1E") as SolidColorBrush, 1.0, 1.0, m_adbOnLaserPowerArray, EGraphLineType.GraphLineType_Polyline, Resources.Strings.RaisingPower, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, 0.0, m_uiMaxPower));
                             }
                         }
 
@@ -1105,26 +1105,26 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         ObservableCollection<ChartRequestInfo> adbSensorGraphDataTmp = new ObservableCollection<ChartRequestInfo>(SensorGraphData);
                         if (m_inMeasureMode == (int)1)
                         {
-                            adbSensorGraphDataTmp[1] = new ChartRequestInfo(Brushes.Red, 1.0, 1.0, m_adbOffArray, EGraphLineType.eGraphLineType_Polyline, OnlyVerify ? Resources.Strings.FallingEdgeW : Resources.Strings.FallingEdge, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
+                            adbSensorGraphDataTmp[1] = new ChartRequestInfo(Brushes.Red, 1.0, 1.0, m_adbOffArray, EGraphLineType.GraphLineType_Polyline, OnlyVerify ? Resources.Strings.FallingEdgeW : Resources.Strings.FallingEdge, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
                             if (adbSensorGraphDataTmp.Count > 2)
                             {
-                                adbSensorGraphDataTmp[2] = new ChartRequestInfo(Brushes.RosyBrown, 1.0, 1.0, m_adbOffLaserPowerArray, EGraphLineType.eGraphLineType_Polyline, Resources.Strings.FallingPower, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, 0.0, m_uiMaxPower);
+                                adbSensorGraphDataTmp[2] = new ChartRequestInfo(Brushes.RosyBrown, 1.0, 1.0, m_adbOffLaserPowerArray, EGraphLineType.GraphLineType_Polyline, Resources.Strings.FallingPower, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, 0.0, m_uiMaxPower);
                             }
                             else
                             {
-                                adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.RosyBrown, 1.0, 1.0, m_adbOffLaserPowerArray, EGraphLineType.eGraphLineType_Polyline, Resources.Strings.FallingPower, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, 0, m_uiMaxPower));
+                                adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.RosyBrown, 1.0, 1.0, m_adbOffLaserPowerArray, EGraphLineType.GraphLineType_Polyline, Resources.Strings.FallingPower, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, 0, m_uiMaxPower));
                             }
                         }
                         else
                         {
-                            adbSensorGraphDataTmp[2] = new ChartRequestInfo(Brushes.Red, 1.0, 1.0, m_adbOffArray, EGraphLineType.eGraphLineType_Polyline, OnlyVerify ? Resources.Strings.FallingEdgeW : Resources.Strings.FallingEdge, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
+                            adbSensorGraphDataTmp[2] = new ChartRequestInfo(Brushes.Red, 1.0, 1.0, m_adbOffArray, EGraphLineType.GraphLineType_Polyline, OnlyVerify ? Resources.Strings.FallingEdgeW : Resources.Strings.FallingEdge, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
                             if (adbSensorGraphDataTmp.Count > 4)
                             {
-                                adbSensorGraphDataTmp[4] = new ChartRequestInfo(Brushes.RosyBrown, 1.0, 1.0, m_adbOffLaserPowerArray, EGraphLineType.eGraphLineType_Polyline, Resources.Strings.FallingPower, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, 0.0, m_uiMaxPower);
+                                adbSensorGraphDataTmp[4] = new ChartRequestInfo(Brushes.RosyBrown, 1.0, 1.0, m_adbOffLaserPowerArray, EGraphLineType.GraphLineType_Polyline, Resources.Strings.FallingPower, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, 0.0, m_uiMaxPower);
                             }
                             else
                             {
-                                adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.RosyBrown, 1.0, 1.0, m_adbOffLaserPowerArray, EGraphLineType.eGraphLineType_Polyline, Resources.Strings.FallingPower, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, 0.0, m_uiMaxPower));
+                                adbSensorGraphDataTmp.Add(new ChartRequestInfo(Brushes.RosyBrown, 1.0, 1.0, m_adbOffLaserPowerArray, EGraphLineType.GraphLineType_Polyline, Resources.Strings.FallingPower, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, 0.0, m_uiMaxPower));
                             }
                         }
 
@@ -1297,7 +1297,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 m_dbSensorValues[i5] = (double)adwValuesSmoothed[i5];
             }
             ObservableCollection<ChartRequestInfo> adbSensorGraphDataTmp = new ObservableCollection<ChartRequestInfo>(SensorGraphData);
-            adbSensorGraphDataTmp[0] = new ChartRequestInfo(Brushes.Blue, 2.0, 1.0, m_dbSensorValues, EGraphLineType.eGraphLineType_Polyline, Resources.Strings.AverageCurve, EGraphInputMode.eGraphInputMode_GraphToXArray, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
+            adbSensorGraphDataTmp[0] = new ChartRequestInfo(Brushes.Blue, 2.0, 1.0, m_dbSensorValues, EGraphLineType.GraphLineType_Polyline, Resources.Strings.AverageCurve, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
             SensorGraphData = adbSensorGraphDataTmp;
 
             int inPoint = -1;

@@ -541,7 +541,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 false, //allow add proj files
                 0,// 
                 _EPDFLicenseMode.PDFLicenseMode_NoPDF,//do not allow choosing pdf
-                FileSelectOptions.FileOptions_None,
+                FileSelectOptions.None,
                 true,
                 GetPolicySettings.UseSameOpenAndSaveDir);
             if (pSelectFileDlg.ShowDialog() == true)
@@ -619,7 +619,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 false, //allow add proj files
                 0,// 
                 _EPDFLicenseMode.PDFLicenseMode_NoPDF,//do not allow choosing pdf
-                FileSelectOptions.FileOptions_None,
+                FileSelectOptions.None,
                 true,
                 false);
             // #5602 test Dialog with lastused dir

@@ -50,9 +50,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
                                                             1,
                                                             1,
                                                             m_dbSensorValues,
-                                                            EGraphLineType.EGraphLineType_Normal,
+                                                            EGraphLineType.GraphLineType_Polyline,
                                                             ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_SensorCurve),
-                                                            EGraphInputMode.EGraphInputMode_OutputCorrection,
+                                                            EGraphInputMode.GraphInputMode_ReadOnly,
                                                             _ERasterGraphMode.RasterGraphMode_Normal));
             
             // The ideal range starts with no points and stays empty until SetIdealValues is
@@ -62,9 +62,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
                                                             25,
                                                             0.4,
                                                             lvec,
-                                                            EGraphLineType.EGraphLineType_Normal,
+                                                            EGraphLineType.GraphLineType_Polyline,
                                                             ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_IdealRange),
-                                                            EGraphInputMode.EGraphInputMode_OutputCorrection,
+                                                            EGraphInputMode.GraphInputMode_ReadOnly,
                                                             _ERasterGraphMode.RasterGraphMode_Normal));
 
             // Assigning through the property raises PropertyChanged for the initial chart list.
@@ -97,9 +97,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
                 25,
                 0.4,
                 lvec2,
-                EGraphLineType.EGraphLineType_Normal,
+                EGraphLineType.GraphLineType_Polyline,
                 ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_IdealRange),
-                EGraphInputMode.EGraphInputMode_OutputCorrection,
+                EGraphInputMode.GraphInputMode_ReadOnly,
                 _ERasterGraphMode.RasterGraphMode_Normal);
 
             // Off the UI thread the assignment is only queued and this method returns before
@@ -130,9 +130,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
                 1,
                 1,
                 m_dbSensorValues,
-                EGraphLineType.EGraphLineType_Normal,
+                EGraphLineType.GraphLineType_Polyline,
                 ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_SensorCurve),
-                EGraphInputMode.EGraphInputMode_OutputCorrection,
+                EGraphInputMode.GraphInputMode_ReadOnly,
                 _ERasterGraphMode.RasterGraphMode_Normal);
 
             if (m_dispatcher.Thread != Thread.CurrentThread)
@@ -264,9 +264,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
                     1,
                     1,
                     m_dbSensorValues,
-                    EGraphLineType.EGraphLineType_Normal,
+                    EGraphLineType.GraphLineType_Polyline,
                     ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_SensorCurve),
-                    EGraphInputMode.EGraphInputMode_OutputCorrection,
+                    EGraphInputMode.GraphInputMode_ReadOnly,
                     _ERasterGraphMode.RasterGraphMode_Normal));
 
                 lvec.Add(m_SensorGraphData[1]);

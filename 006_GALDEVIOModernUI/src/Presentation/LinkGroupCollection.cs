@@ -1,0 +1,8 @@
+using System.Collections.ObjectModel;
+
+namespace GALDEVIO.ModernUI.Presentation
+{
+    public class LinkGroupCollection : ObservableCollection<LinkGroup>
+    {
+    }
+}

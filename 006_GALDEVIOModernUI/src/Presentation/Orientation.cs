@@ -1,0 +1,8 @@
+namespace GALDEVIO.ModernUI.Presentation
+{
+    public enum Orientation
+    {
+        Horizontal,
+        Vertical
+    }
+}

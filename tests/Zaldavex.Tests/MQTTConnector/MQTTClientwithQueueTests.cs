@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading.Tasks;
+using GALDEVIO.Zaldavex.MQTTConnector;
+using MQTTnet;
+using MQTTnet.Protocol;
+using Xunit;
+
+namespace Zaldavex.Tests.MQTTConnector
+{
+	public class MQTTClientwithQueueTests
+	{
+		private static CMQTTClientwithQueue NewConnector(string u_strUID, int u_Port)
+		{
+			return new CMQTTClientwithQueue { MachineUID = u_strUID, BrokerHostnameOrIP = "127.0.0.1", Port = (ushort)u_Port, Protocol = EProtocol.MQTT };
+		}
+
+		private static async Task<bool> WaitUntil(Func<bool> u_Condition, int u_Ms)
+		{
+			Stopwatch Watch = Stopwatch.StartNew();
+			while (!u_Condition())
+			{
+				if (Watch.ElapsedMilliseconds > u_Ms)
+					return false;
+				await Task.Delay(50);
+			}
+			return true;
+		}
+
+		private static string[] Snapshot(List<string> u_Received)
+		{
+			lock (u_Received)
+				return u_Received.ToArray();
+		}
+
+		// Jobs M2 + M3 (connect, publish): the messages arrive under "<MachineUID>/", in order.
+		[Fact]
+		public async Task PublishedMessagesArriveUnderMachineUID()
+		{
+			using MosquittoBroker Broker = new MosquittoBroker();
+			List<string> Received = new List<string>();
+			using IMqttClient Subscriber = await Broker.SubscribeAsync("M1/#", Received);
+			using CMQTTClientwithQueue Connector = NewConnector("M1", Broker.Port);
+
+			await Connector.ClientStartAsync();
+			await Connector.PublishAsync("Current_Job/Status", "PRINTING", MqttQualityOfServiceLevel.AtLeastOnce, false);
+			await Connector.PublishAsync("LAST_UPDATE", "2026-01-01T00:00:00Z", MqttQualityOfServiceLevel.AtLeastOnce, false);
+
+			Assert.True(await WaitUntil(() => Snapshot(Received).Length >= 2, 3000));
+			Assert.Equal(new[] { "M1/Current_Job/Status=PRINTING", "M1/LAST_UPDATE=2026-01-01T00:00:00Z" }, Snapshot(Received));
+			Assert.True(Connector.MqttClient.IsConnected);
+		}
+
+		// Job M3 (queue survives a disconnect): enqueued while no broker listens, delivered once it does.
+		[Fact]
+		public async Task MessagesQueuedWhileBrokerUnreachableAreDeliveredLater()
+		{
+			int Port = MosquittoBroker.FreePort();
+			using CMQTTClientwithQueue Connector = NewConnector("M2", Port);
+			await Connector.ClientStartAsync();
+			await Connector.PublishAsync("Current_Job/Status", "PRINTING", MqttQualityOfServiceLevel.AtLeastOnce, true);
+			await Connector.PublishAsync("Current_Job/Result", "OK", MqttQualityOfServiceLevel.AtLeastOnce, true);
+			Assert.False(Connector.MqttClient.IsConnected);
+			Assert.Equal(2, Connector.MqttClient.PendingApplicationMessagesCount);
+
+			// the connector tries again after its reconnect delay of 5 s
+			using MosquittoBroker Broker = new MosquittoBroker(Port);
+			List<string> Received = new List<string>();
+			using IMqttClient Subscriber = await Broker.SubscribeAsync("M2/#", Received);
+
+			Assert.True(await WaitUntil(() => Snapshot(Received).Length >= 2, 8000));
+			Assert.Equal(new[] { "M2/Current_Job/Status=PRINTING", "M2/Current_Job/Result=OK" }, Snapshot(Received));
+			Assert.Equal(0, Connector.MqttClient.PendingApplicationMessagesCount);
+		}
+
+		// Job M4 (stop): ClientStopAsync overwrites the retained ONLINE with OFFLINE and disconnects.
+		[Fact]
+		public async Task ClientStopLeavesRetainedOffline()
+		{
+			using MosquittoBroker Broker = new MosquittoBroker();
+			using CMQTTClientwithQueue Connector = NewConnector("M3", Broker.Port);
+			await Connector.ClientStartAsync();
+			await Connector.PublishAsync("CONNECTION", "ONLINE", MqttQualityOfServiceLevel.AtLeastOnce, true);
+			Assert.True(await WaitUntil(() => Connector.MqttClient.IsConnected && Connector.MqttClient.PendingApplicationMessagesCount == 0, 3000));
+
+			await Connector.ClientStopAsync();
+			Assert.False(Connector.MqttClient.IsConnected);
+
+			List<string> Received = new List<string>();
+			using IMqttClient Subscriber = await Broker.SubscribeAsync("M3/CONNECTION", Received);
+			Assert.True(await WaitUntil(() => Snapshot(Received).Length >= 1, 3000));
+			Assert.Equal(new[] { "M3/CONNECTION=OFFLINE" }, Snapshot(Received));
+		}
+
+		// Job M2 error path: a wrong port raises ConnectingFailedAsync and nothing reaches the broker.
+		[Fact]
+		public async Task WrongPortRaisesConnectingFailedAndDeliversNothing()
+		{
+			using MosquittoBroker Broker = new MosquittoBroker();
+			List<string> Received = new List<string>();
+			using IMqttClient Subscriber = await Broker.SubscribeAsync("M4/#", Received);
+			using CMQTTClientwithQueue Connector = NewConnector("M4", MosquittoBroker.FreePort());
+
+			await Connector.ClientStartAsync();
+			TaskCompletionSource<Exception> Failed = new TaskCompletionSource<Exception>();
+			Connector.MqttClient.ConnectingFailedAsync += e => { Failed.TrySetResult(e.Exception); return Task.CompletedTask; };
+			await Connector.PublishAsync("Current_Job/Status", "PRINTING", MqttQualityOfServiceLevel.AtLeastOnce, true);
+
+			Assert.NotNull(await Failed.Task.WaitAsync(TimeSpan.FromSeconds(7)));
+			await Task.Delay(300);
+			Assert.Empty(Snapshot(Received));
+			Assert.Equal(1, Connector.MqttClient.PendingApplicationMessagesCount);
+		}
+	}
+}
