@@ -122,7 +122,7 @@ namespace GALDEVIO.ModernUI
         {
             string strText;
         
-            // The description may be a coded "GALDEVIO:" string, which the error dialog expands, or
+            // The description may be a coded "SPA:" string, which the error dialog expands, or
             // plain text, which is shown verbatim.
             u_pErrorInfo.GetDescription(out strText);
 
@@ -431,9 +431,9 @@ namespace GALDEVIO.ModernUI
             MessageBoxResult MsgResult;
             String strTitle = GetString(TextMgrLib.ETextNr.TextNr_Error);
 
-            // Only strings with the "GALDEVIO:" header are parsed. Anything else is logged and
+            // Only strings with the "SPA:" header are parsed. Anything else is logged and
             // shown as it stands.
-            if(u_bstrGALDEVIOString.StartsWith("GALDEVIO:"))
+            if(u_bstrGALDEVIOString.StartsWith("SPA:"))
             {
                 int inErrorNumber = 0;
                 int inErrorLine = -1;
@@ -446,7 +446,7 @@ namespace GALDEVIO.ModernUI
                 int inIndex = 0;
                 foreach(string strI in StrArray)
                 {
-                    if((inIndex == 0) && (strI.StartsWith("GALDEVIO:")))
+                    if((inIndex == 0) && (strI.StartsWith("SPA:")))
                     {
                         if(!int.TryParse(strI.Substring(4), out inErrorNumber))
                             inErrorNumber = 3;  // ERR_INVALID_ERROR_STRING

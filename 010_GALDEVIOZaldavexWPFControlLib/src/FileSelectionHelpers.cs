@@ -1,6 +1,6 @@
-using Datalogics.PDFL;
 using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
@@ -43,6 +43,29 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 }
             }
             return u_boResult;
+        }
+
+        /// <summary>
+        /// Extensions (".pdf") of a filter entry "Text (*.pdf;*.ps)|*.pdf;*.ps||" or ".pdf": those
+        /// of the pattern part after the first '|', or of the whole entry without '|'. "*.*" (and an
+        /// entry without any extension) gives "": DirectoryRecord's match then takes every file, and
+        /// adding it to a name changes nothing.
+        /// </summary>
+        public static string[] GetFilterExtensions(string u_strFilter)
+        {
+            string[] astrParts = (u_strFilter ?? "").Split('|');
+            string strPatterns = astrParts.Length > 1 ? astrParts[1] : astrParts[0];
+            string[] astrExt = System.Text.RegularExpressions.Regex.Matches(strPatterns, @"\.[\w\-\*]+")
+                                    .Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value == ".*" ? "" : m.Value).Distinct().ToArray();
+            return astrExt.Length > 0 ? astrExt : new string[] { "" };
+        }
+
+        /// <summary>
+        /// The text shown for a filter entry: the part before the first '|'.
+        /// </summary>
+        public static string GetFilterText(string u_strFilter)
+        {
+            return (u_strFilter ?? "").Split('|')[0];
         }
     }
 }

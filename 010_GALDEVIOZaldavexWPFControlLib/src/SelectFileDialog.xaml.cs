@@ -227,7 +227,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
     /// </summary>
     public FileSelectOptions Options { get; private set; }
 
-    private LoadFileParams m_OpenParams;
+    private LoadFileParams m_OpenParams = new LoadFileParams();
     /// <summary>
     /// Gets the parameters that a user can set when opening a file.
     /// </summary>
@@ -403,7 +403,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
       FileSelection.ShowSystemDirs = u_boShowSysDirs;
       FileSelection.ShowSystemFiles = u_boShowSysFiles;
       FileSelection.MultiSeparationSelectionAllowed = u_boMultiSeparationSelectionAllowed;
-      FileSelection.SetFilters(u_aFilters, -1);
+      FileSelection.SetFilters(u_aFilters, u_inSelectedFilterIdx);
       FileSelection.RebuildTreeStruct(string.IsNullOrEmpty(strDirInit) ? null : strDirInit, false);
 
       PDFLicMode = u_PDFLicMode;

@@ -498,7 +498,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			// [m_dbMinMM, m_dbMaxMM]. m_dbRes is pixels per millimetre: with 11.811, 1181 px gives
 			// about 99.99 mm, and 2 in gives 50.8 mm. The millimetre branch above stores the value
 			// without clamping.
-			double num = ((eLengthUnit == _ELengthUnit.LengthUnit_pxl) ? (u_dbVal / m_dbRes) : ((eLengthUnit != _ELengthUnit.LengthUnit_mm) ? (u_dbVal * 25.4) : u_dbVal));
+			double num = ((eLengthUnit == _ELengthUnit.LengthUnit_Pixel) ? (u_dbVal / m_dbRes) : ((eLengthUnit != _ELengthUnit.LengthUnit_mm) ? (u_dbVal * 25.4) : u_dbVal));
 			m_dbValueMM = Math.Max(Math.Min(num, m_dbMaxMM), m_dbMinMM);
 		}
 
@@ -510,8 +510,8 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			{
 				if (m_UnitMgr != null)
 				{
-					double num = ((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (m_dbMinMM / 25.4) : ((m_eLengthUnit == _ELengthUnit.LengthUnit_pxl) ? (m_dbMinMM * m_dbRes) : m_dbMinMM));
-					double num2 = ((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (m_dbMaxMM / 25.4) : ((m_eLengthUnit == _ELengthUnit.LengthUnit_pxl) ? (m_dbMaxMM * m_dbRes) : m_dbMaxMM));
+					double num = ((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (m_dbMinMM / 25.4) : ((m_eLengthUnit == _ELengthUnit.LengthUnit_Pixel) ? (m_dbMinMM * m_dbRes) : m_dbMinMM));
+					double num2 = ((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (m_dbMaxMM / 25.4) : ((m_eLengthUnit == _ELengthUnit.LengthUnit_Pixel) ? (m_dbMaxMM * m_dbRes) : m_dbMaxMM));
 					NumericTextBox.ToolTip = ValueToString(num) + " ... " + ValueToString(num2);
 				}
 			}
@@ -526,12 +526,12 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			if (m_UnitMgr != null)
 			{
 				// Pixels use ValueFP, which truncates. At 11.811 px/mm, 100 mm becomes 1181.
-				NumericTextBox.Text = ValueToString((m_eLengthUnit == _ELengthUnit.LengthUnit_pxl) ? ValueFP : ((m_eLengthUnit == _ELengthUnit.LengthUnit_mm) ? ValueMM : ValueINCH));
+				NumericTextBox.Text = ValueToString((m_eLengthUnit == _ELengthUnit.LengthUnit_Pixel) ? ValueFP : ((m_eLengthUnit == _ELengthUnit.LengthUnit_mm) ? ValueMM : ValueINCH));
 				string pbstrDisplay;
 				if (m_boEnableFPMode)
 				{
 					// PixelText replaces the unit label only while pixels are shown.
-					if (m_strPixelText != null && m_eLengthUnit == _ELengthUnit.LengthUnit_pxl)
+					if (m_strPixelText != null && m_eLengthUnit == _ELengthUnit.LengthUnit_Pixel)
 					{
 						pbstrDisplay = m_strPixelText;
 					}
@@ -558,7 +558,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			{
 				usForcedFractalDigits = m_usFractalDigits;
 			}
-			if (m_eLengthUnit == _ELengthUnit.LengthUnit_pxl)
+			if (m_eLengthUnit == _ELengthUnit.LengthUnit_Pixel)
 			{
 				// Pixels are always whole numbers with no digits, so 12.9 shows as "12".
 				return ((int)u_dbValue).ToString();
@@ -594,7 +594,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 				m_UnitMgr.GetFractalDigits(out m_usFractalDigits);
 				// Pixels are not allowed without FP mode, so millimetres or inches are used
 				// instead, depending on the unit mode.
-				if (!m_boEnableFPMode && m_eLengthUnit == _ELengthUnit.LengthUnit_pxl)
+				if (!m_boEnableFPMode && m_eLengthUnit == _ELengthUnit.LengthUnit_Pixel)
 				{
 					m_eLengthUnit = ((m_eUnitMode != _EUnitMode.UnitMode_Metric) ? _ELengthUnit.LengthUnit_inch : _ELengthUnit.LengthUnit_mm);
 				}
@@ -768,15 +768,15 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			// toggles between the system's unit and pixels.
 			if (!m_boEnableFPMode)
 			{
-				m_UnitMgr.SetUnitMode((m_eUnitMode != _EUnitMode.UnitMode_Metric) ? _EUnitMode.UnitMode_Metric : _EUnitMode.UnitMode_Imperial, 1);
+				m_UnitMgr.SetUnitMode((m_eUnitMode != _EUnitMode.UnitMode_Metric) ? _EUnitMode.UnitMode_Metric : _EUnitMode.UnitMode_Inch, 1);
 			}
 			else if (m_eUnitMode == _EUnitMode.UnitMode_Metric)
 			{
-				m_UnitMgr.SetLengthUnit((m_eLengthUnit == _ELengthUnit.LengthUnit_mm) ? _ELengthUnit.LengthUnit_pxl : _ELengthUnit.LengthUnit_mm, 1);
+				m_UnitMgr.SetLengthUnit((m_eLengthUnit == _ELengthUnit.LengthUnit_mm) ? _ELengthUnit.LengthUnit_Pixel : _ELengthUnit.LengthUnit_mm, 1);
 			}
 			else
 			{
-				m_UnitMgr.SetLengthUnit((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? _ELengthUnit.LengthUnit_pxl : _ELengthUnit.LengthUnit_inch, 1);
+				m_UnitMgr.SetLengthUnit((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? _ELengthUnit.LengthUnit_Pixel : _ELengthUnit.LengthUnit_inch, 1);
 			}
 		}
 

@@ -37,6 +37,13 @@ namespace FenreRex
             // Log Writer
             Logger.Initialize();
 
+            // The arguments are checked first, so a call with too few arguments leaves the firewall as it is.
+            if (args.Length < 2)
+            {
+                Logger.WriteToLog("Not enough arguments declared at command line.", TraceEventType.Error);
+                return 3;
+            }
+
             // The lookup matches on name, direction, action, protocol, local ports and
             // application; localPorts "*" must equal the rule's stored LocalPorts exactly
             // (ordinal), so a rule created without LocalPorts set may not match here.
@@ -64,14 +71,6 @@ namespace FenreRex
                 FtpFWHelper.AddFTPFirewallRules();
             }
             
-            // Firewall rules are checked and possibly added before the arguments are validated, so
-            // even a call with too few arguments can change the firewall.
-            if (args.Length < 2)
-            {
-                Logger.WriteToLog("Not enough arguments declared at command line.", TraceEventType.Error);
-                return 3;
-            }
-
             var optCxDeployOptions = new CxDeployOptions();            
             optCxDeployOptions.SourceDir = args[0];           
             optCxDeployOptions.DestFtpRoot = args[1];
@@ -111,14 +110,14 @@ namespace FenreRex
 
                 
                 // Order matters: the old backup is removed, BOOT is copied to BOOT_BAK, and only
-                // then is BOOT deleted. The FtpDeployer methods return false instead of throwing,
-                // and their results are ignored, so a failed copy does not stop the delete of
-                // BOOT.
+                // then is BOOT deleted. The FtpDeployer methods return false instead of throwing;
+                // a failed copy ends the deployment here, so BOOT is not deleted without a backup.
                 if (!optCxDeployOptions.DryRun)
                 {
                     // Delete BOOT_BAK folder (to free space) and rename existing BOOT to BOOT_BAK
                     deployer.DeleteFtpFolderRecursively(optCxDeployOptions.DestFtpRoot.TrimEnd('/') + "/BOOT_BAK/");
-                    deployer.CopyFtpFolderRecursively(optCxDeployOptions.DestFtpRoot.TrimEnd('/') + "/BOOT/", optCxDeployOptions.DestFtpRoot.TrimEnd('/') + "/BOOT_BAK/");
+                    if (!deployer.CopyFtpFolderRecursively(optCxDeployOptions.DestFtpRoot.TrimEnd('/') + "/BOOT/", optCxDeployOptions.DestFtpRoot.TrimEnd('/') + "/BOOT_BAK/"))
+                        throw new Exception("Backup of BOOT to BOOT_BAK failed, BOOT is left as it is.");
 
                     // Wipe FTP BOOT folder and push local contents
                     deployer.DeleteFtpFolderRecursively(optCxDeployOptions.DestFtpRoot.TrimEnd('/') + "/BOOT/");
@@ -476,6 +475,7 @@ namespace FenreRex
 
             try
             {
+                bool boCopiedAll = true;
                 // Create target folder first 
                 CreateFtpDirectory(u_strFtpDestFolderPath);
 
@@ -502,7 +502,7 @@ namespace FenreRex
                     if (isDirectory)
                     {
                         // Recurse
-                        CopyFtpFolderRecursively(fullSource + "/", fullDest + "/");
+                        boCopiedAll &= CopyFtpFolderRecursively(fullSource + "/", fullDest + "/");
                     }
                     else
                     {
@@ -523,11 +523,12 @@ namespace FenreRex
                         catch (Exception ex)
                         {
                             Logger.WriteToLog($"Error copying file '{fullSource}': {ex.Message}", TraceEventType.Error);
+                            boCopiedAll = false;
                         }
                     }
                 }
 
-                return true;
+                return boCopiedAll;
             }
             catch (Exception ex)
             {

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using CAMDeviceLib;
 using CAMInterOpLib;
+using _ETypeOfOutputDevice = CAMInterOpLib._ETypeOfOutputDevice;
 
 
 namespace GALDEVIO.JobReportWPF.JobReportsDefines

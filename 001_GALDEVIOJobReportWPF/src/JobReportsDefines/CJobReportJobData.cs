@@ -4,6 +4,9 @@ using System.ComponentModel;
 using System.Diagnostics;
 using CAMDeviceLib;
 using CAMInterOpLib;
+using _EOutputTechnologyType = CAMInterOpLib._EOutputTechnologyType;
+using _EPrintformMeasurementMode = CAMInterOpLib._EPrintformMeasurementMode;
+using _ETypeOfOutputDevice = CAMInterOpLib._ETypeOfOutputDevice;
 
 namespace GALDEVIO.JobReportWPF.JobReportsDefines
 {

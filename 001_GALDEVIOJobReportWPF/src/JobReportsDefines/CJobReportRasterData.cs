@@ -165,7 +165,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                     }
                     // Chess and Magenta share one label and code 2, so the mode cannot be told
                     // apart from RasterModeInt alone.
-                    if ((m_eRasterMode == _ERasterMode.RasterMode_Chess) || (m_eRasterMode == _ERasterMode.RasterMode_Magenta))
+                    if ((m_eRasterMode == _ERasterMode.RasterMode_ChessBoard) || (m_eRasterMode == _ERasterMode.RasterMode_Magenta))
                     {
                         RasterModeString = Resources.EnumString_RasterMode_ChessBoard;
                         RasterModeInt = 2;
@@ -368,7 +368,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                         OptimizeDotModeString = Resources.EnumString_OptimizeDotMode_None;
                         OptimizeDotModeInt = 1;
                     }
-                    if (m_eOptimizeDotMode == _EOptimizeDotMode.OptimizeDotMode_Auto)
+                    if (m_eOptimizeDotMode == _EOptimizeDotMode.OptimizeDotMode_Auto_NoneNormal)
                     {
                         OptimizeDotModeString = Resources.EnumString_OptimizeDotMode_Auto_NoneNormal;
                         OptimizeDotModeInt = 0;

@@ -1,5 +1,6 @@
 using ArionInterOpTypesLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
+using GALDEVIO.Zaldavex.BasicCLRLib.ServiceAccess;
 using GALDEVIO.ModernUI.Windows.Controls;
 using System;
 using System.Windows;
@@ -50,6 +51,8 @@ namespace GALDEVIO.JobReportWPF.View
         }
         protected void OKCommandAction()
         {
+            // The typed code is checked by the service access check, which sets the level.
+            new AccessLevel().GetAccessLevel(GetValidationString(), null, out m_eAccessLevel);
             // Setting DialogResult to true closes the dialog when it is shown modally.
             DialogResult = true;
         }

@@ -84,6 +84,7 @@ namespace GALDEVIO.JobReportWPF.ViewModel
         private RelayCommand m_DeleteJobsCommand;
         private RelayCommand m_ReportPreviewCommand;
         private RelayCommand m_StatisticPreviewCommand;
+        private RelayCommand m_UpdateChartCommand;
         private bool m_boDisposed = false;
         #endregion Member
 
@@ -490,13 +491,13 @@ namespace GALDEVIO.JobReportWPF.ViewModel
             get { return m_DeleteJobsCommand ?? (m_DeleteJobsCommand = new RelayCommand(DeleteJobsCommandAction)); }
         }
 
-        /// <summary>Deleting jobs needs service access and a confirmation.</summary>
+        /// <summary>Deleting jobs needs a granted access level (the default is no access) and a confirmation.</summary>
         private void DeleteJobsCommandAction()
         {
             if (!m_boDBPathOK || m_SelectedJobList.Count == 0)
                 return;
             View.ServiceAccessValidationDialog dlgAccess = new View.ServiceAccessValidationDialog();
-            if (dlgAccess.ShowDialog() != true || !dlgAccess.IsServiceAccess)
+            if (dlgAccess.ShowDialog() != true || dlgAccess.GetAccessLevel == default(ArionInterOpTypesLib._EAccessLevel))
                 return;
             if (MessageBox.Show(string.Format(Resources.String_Warning_DeleteJobs, m_SelectedJobList.Count), Resources.String_Warning, MessageBoxButton.YesNo, MessageBoxImage.Warning) != MessageBoxResult.Yes)
                 return;
@@ -660,6 +661,11 @@ namespace GALDEVIO.JobReportWPF.ViewModel
         {
             get { return m_strSelectedStatisticSerial; }
             set { m_strSelectedStatisticSerial = value ?? Resources.String_AllDeviceSerials; OnPropertyChanged("SelectedStatisticSerial"); }
+        }
+
+        public ICommand UpdateChartCommand
+        {
+            get { return m_UpdateChartCommand ?? (m_UpdateChartCommand = new RelayCommand(UpdateChartData)); }
         }
 
         public ICommand StatisticPreviewCommand

@@ -18,6 +18,9 @@ namespace CAMDeviceLib
 
     public enum _EPrintformMeasurementMode
     {
+        PrintformMeasurementMode_None = 0,
+        PrintformMeasurementMode_Auto = 1,
+        PrintformMeasurementMode_WithoutDrum = 2,
     }
 
     public enum _ERIPParamsType
@@ -42,6 +45,9 @@ namespace CAMDeviceLib
 
     public enum _ETypeOfOutputDevice
     {
+        TypeOfOutputDevice_Finite = 0,
+        TypeOfOutputDevice_Endless = 1,
+        TypeOfOutputDevice_Both = 2,
     }
 
     public enum _EUpdateFixing
@@ -104,5 +110,64 @@ namespace CAMDeviceLib
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
     public struct _UserDefLoggingStruct
     {
+    }
+
+    public enum _EArionCAMExceptions
+    {
+    }
+
+    public enum _EDeviceResetType
+    {
+    }
+
+    public enum _EMoveAxisFlags
+    {
+    }
+
+    public enum _EOutputFlags
+    {
+    }
+
+    public enum _EPrintMedium
+    {
+        PrintMedium_Screen = 0,
+        PrintMedium_Sleeve = 1,
+        PrintMedium_PlateOnDrum = 2,
+        PrintMedium_ScreenOnDrum = 3,
+    }
+
+    public enum _ERetainerDetectionMode
+    {
+    }
+
+    public enum _ERetainerSelectionMode
+    {
+    }
+
+    public enum _ESelfCalibMode
+    {
+    }
+
+    public enum _ESpiralMode
+    {
+    }
+
+    public enum _ESupportsAxisZ
+    {
+    }
+
+    public enum _ESwitchesAndSensorsZ
+    {
+    }
+
+    public enum _ECamFileType
+    {
+        ECamFileType_None = 0,
+        ECamFileType_File = 1,
+        ECamFileType_Template = 2,
+        ECamFileType_TextObject = 3,
+        ECamFileType_MarkingObject = 4,
+        ECamFileType_InlayObject = 5,
+        ECamFileType_Placeholder = 6,
     }
 }

@@ -6,7 +6,6 @@ namespace CAMInterOpLib
 {
     [ComImport, Guid("5E1C5B0A-3D2F-4C8E-9B6A-7F0D2A4E1C93")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifier]
     public interface ISMTPAccessor
     {
         void SendSmtpMessage([In, MarshalAs(UnmanagedType.BStr)] string u_strMessage,

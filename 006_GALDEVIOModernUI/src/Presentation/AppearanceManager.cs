@@ -52,10 +52,7 @@ namespace GALDEVIO.ModernUI.Presentation
             {
                 if(value == null)
                     throw new ArgumentNullException("value");
-                if(value.Equals(m_uriThemeSource) && m_ThemeDictionary != null)
-                    return;
                 m_uriThemeSource = value;
-                m_ThemeDictionary = null;
                 ApplyTheme();
                 OnPropertyChanged("ThemeSource");
             }
@@ -68,7 +65,7 @@ namespace GALDEVIO.ModernUI.Presentation
             {
                 m_AccentColor = value;
                 m_boAccentColorSet = true;
-                ApplyTheme();
+                ApplyValues();
                 OnPropertyChanged("AccentColor");
             }
         }
@@ -82,31 +79,37 @@ namespace GALDEVIO.ModernUI.Presentation
                     return;
                 m_eFontSize = value;
                 m_boFontSizeSet = true;
-                ApplyTheme();
+                ApplyValues();
                 OnPropertyChanged("FontSize");
             }
         }
 
         /// <summary>
-        /// Puts the theme, the accent colour and the font size into the resources of the running
-        /// application. Without an application (not started yet) the values wait for the next
-        /// call.
+        /// Merges the theme at ThemeSource into the resources of the running application, unless
+        /// it is there already, and puts the accent colour and font size set so far beside it.
+        /// Without an application (not started yet) this waits for the next call.
         /// </summary>
         internal void ApplyTheme()
         {
             Application app = Application.Current;
             if(app == null)
                 return;
+            if(m_ThemeDictionary != null && m_uriThemeSource.Equals(m_ThemeDictionary.Source) && app.Resources.MergedDictionaries.Contains(m_ThemeDictionary))
+                return;
 
-            if(m_ThemeDictionary == null || !app.Resources.MergedDictionaries.Contains(m_ThemeDictionary))
-            {
-                ResourceDictionary newTheme = new ResourceDictionary { Source = m_uriThemeSource };
-                if(m_ThemeDictionary != null)
-                    app.Resources.MergedDictionaries.Remove(m_ThemeDictionary);
-                app.Resources.MergedDictionaries.Add(newTheme);
-                m_ThemeDictionary = newTheme;
-            }
+            ResourceDictionary newTheme = new ResourceDictionary { Source = m_uriThemeSource };
+            if(m_ThemeDictionary != null)
+                app.Resources.MergedDictionaries.Remove(m_ThemeDictionary);
+            app.Resources.MergedDictionaries.Add(newTheme);
+            m_ThemeDictionary = newTheme;
+            ApplyValues();
+        }
 
+        private void ApplyValues()
+        {
+            Application app = Application.Current;
+            if(app == null)
+                return;
             if(m_boAccentColorSet)
             {
                 app.Resources["AccentColor"] = m_AccentColor;

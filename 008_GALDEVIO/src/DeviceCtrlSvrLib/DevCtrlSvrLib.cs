@@ -166,10 +166,12 @@ public enum _EDeviceStatusBits
   DeviceStatus_ErrorAOMCircuitBreaker = 0x98,
   DeviceStatus_ErrorSuctionCircuitBreaker = 0x99,
   /// <summary>
-  /// The highest value, 0x9A (154), still fits within the 192 positions that the 24-byte
-  /// abyDeviceStatus array in _HardwareInfo can hold.
+  /// 0x9A (154) and the two positions after it still fit within the 192 positions that the
+  /// 24-byte abyDeviceStatus array in _HardwareInfo can hold.
   /// </summary>
-  DeviceStatus_ErrorECMasterHasLostFrames = 0x9A
+  DeviceStatus_ErrorECMasterHasLostFrames = 0x9A,
+  OutputOkStatus = 0x9B,
+  DeviceStatusBit_SSMLimitActive = 0x9C
 }
 
 /// <summary>
@@ -232,7 +234,15 @@ public enum _EDeviceTypeID
   /// MarkerEnd is one past the last model (44), so the models run contiguously from 1 through
   /// MarkerEnd - 1.
   /// </summary>
-  DeviceTypeID_MarkerEnd = 45
+  DeviceTypeID_MarkerEnd = 45,
+  DT_ATLAS_NXT = 46,
+  DT_ATLAS_MULTI_COLOR_PLC = 47,
+  DT_ATLAS_RATED_PLC = 48,
+  DT_ATLAS_PLC_CUT_OFF = 49,
+  DT_ATLAS_NXT_PRINTFORM1 = 50,
+  DT_ATLAS_NXT_PRINTFORM2 = 51,
+  DT_DSR_SPEED_PLC = 52,
+  DT_ATLAS_FIBER = 53
 }
 
 /// <summary>

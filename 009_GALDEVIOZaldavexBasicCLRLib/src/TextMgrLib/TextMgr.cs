@@ -375,5 +375,11 @@ namespace TextMgrLib
 
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
 		void GetQuestionText([In] EQuestionNr u_eQuestionNr, [MarshalAs(UnmanagedType.BStr)] out string String);
+
+		[MethodImplAttribute(MethodImplOptions.InternalCall)]
+		void SetErrorDialogExt([In, MarshalAs(UnmanagedType.Interface)] IErrorInfo u_pErrorInfo);
+
+		[MethodImplAttribute(MethodImplOptions.InternalCall)]
+		void SetModernUIStyleForDialogs([In] sbyte u_boModernUIStyle);
 	}
 }

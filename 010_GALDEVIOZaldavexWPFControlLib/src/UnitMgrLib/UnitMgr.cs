@@ -146,6 +146,7 @@ namespace UnitMgrLib
         LengthUnit_Pixel,
         LengthUnit_mm,
         LengthUnit_inch,
+        LengthUnit_unknown,
     }
 
     public enum _EResUnit

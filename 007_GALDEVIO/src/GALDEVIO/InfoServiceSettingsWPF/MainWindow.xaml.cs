@@ -106,20 +106,6 @@ namespace GALDEVIO.InfoServiceSettingsWPF
 			}
 		}
 
-		/// <summary>
-		/// The menu shows the SMS server and modem pages beside the mail servers; a Frame passes
-		/// no DataContext on, so each page gets the view model.
-		/// </summary>
-		private void MenuItem_SMSSettings_Click(object sender, RoutedEventArgs e)
-		{
-			Frame_Settings.Navigate(new View.SMSSettingsPage { DataContext = m_InfoServiceSettingsVM });
-		}
-
-		private void MenuItem_ModemSettings_Click(object sender, RoutedEventArgs e)
-		{
-			Frame_Settings.Navigate(new View.ModemSettingsPage { DataContext = m_InfoServiceSettingsVM });
-		}
-
 		private InfoServiceSettingsVM m_InfoServiceSettingsVM = null;
 	}
 }

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 
-using SPA.UI.SystemSetup.ArionLib;
 using Microsoft.Win32;
 using GALDEVIO.ModernUI;
 using GALDEVIO.Zaldavex.BasicCLRLib;

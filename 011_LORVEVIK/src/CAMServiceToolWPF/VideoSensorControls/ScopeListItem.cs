@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 
-using SPA.App.Arion.CAM.Spyder;
-using SPA.UI.SystemSetup.ArionLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using System.Windows;
 using System.Windows.Media;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Reflection;
 using System.Globalization;
 
-using GALDEVIO.Zaldavex.InterOpTypesLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.Zaldavex.BasicCLRLib.APIHelpers;
 using LoggingLib;

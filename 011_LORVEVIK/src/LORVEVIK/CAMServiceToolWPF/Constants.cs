@@ -38,4 +38,26 @@ static class Constants {
     public const int SamplePeriodTimeMSec = 50;
     public const int ReadingTimeFromDevCtrlSvrMSec = 1000;
     public const int MaxArraySize = 400;
+
+    /// <summary>
+    /// EtherCAT addresses of the safety controller's limited topology: NOT_SET marks an address
+    /// that is unknown or not configured, NOT_CONNECTED a port that has no neighbour.
+    /// </summary>
+    public const int LIMITED_TOPOLOGY_MAX_ECATADDR_NOT_SET = 0xFFFF;
+    public const int LIMITED_TOPOLOGY_ECATADDR_NOT_CONNECTED = 0;
+
+    public static bool IsModuleNotConnected(int u_inAddress) {
+        return u_inAddress == LIMITED_TOPOLOGY_ECATADDR_NOT_CONNECTED;
+    }
+
+    public static bool IsModuleNotConnectedOrUndefined(int u_inAddress) {
+        return IsModuleNotConnected(u_inAddress) || u_inAddress == LIMITED_TOPOLOGY_MAX_ECATADDR_NOT_SET;
+    }
+
+    /// <summary>
+    /// The port is desired to have no neighbour, but one is connected to it.
+    /// </summary>
+    public static bool ShouldNotConnectedButIs(int u_inDesiredAddress, int u_inAddress) {
+        return IsModuleNotConnected(u_inDesiredAddress) && !IsModuleNotConnectedOrUndefined(u_inAddress);
+    }
 } // class Constants

@@ -2,11 +2,7 @@
 using System.Windows;
 
 using GALDEVIO;
-using SPA.Scripting;
 
-using LORVEVIK.SPL;
-using LORVEVIK.ControityOPCView;
-using LORVEVIK.CAMServiceTool.DataModel;
 
 namespace LORVEVIK.CAMServiceToolWPF
 {

@@ -5,6 +5,7 @@ using System.Windows.Input;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using DeviceCtrlSvrLib;
 using CAMDeviceLib;
+using _EDeviceTypeID = DeviceCtrlSvrLib._EDeviceTypeID;
 
 namespace LORVEVIK.CAMServiceToolWPF
 {

@@ -8,6 +8,7 @@ using GALDEVIO.Zaldavex.CAMCLRLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using DeviceCtrlSvrLib;
 using CAMInterOpLib;
+using _EDeviceTypeID = DeviceCtrlSvrLib._EDeviceTypeID;
 
 using System.Windows;
 using System.Windows.Input;
@@ -1604,7 +1605,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             {
                 // The bit is read only when a safety PLC is present, otherwise the last value
                 // stays.
-                SpeedBelowSSMLimit = NativeConverter.IsBitSet(_EDeviceStatusBits.DeviceStatusBit_SpeedBelowSSMLimit, u_deviceStatusBits);
+                SpeedBelowSSMLimit = NativeConverter.IsBitSet(_EDeviceStatusBits.DeviceStatus_StatusRotationDriveBelowSSMLimit, u_deviceStatusBits);
             }
             // Hardware is polled only while the base class timer flag is on.
             if (m_boUpdateTimerActivated == true)

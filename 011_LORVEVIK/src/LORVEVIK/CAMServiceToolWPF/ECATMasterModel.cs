@@ -1,4 +1,3 @@
-using CAMClrCore;
 using System.ComponentModel;
 using System.Windows;
 using System.Timers;

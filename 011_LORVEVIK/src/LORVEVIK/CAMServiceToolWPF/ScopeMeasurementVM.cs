@@ -12,10 +12,10 @@ using GALDEVIO.Zaldavex.WPFControlLib;
 using System.Linq;
 using System.Windows.Input;
 using GALDEVIO.Zaldavex;
-using CAMAdminElevatorCommon;
-using System.ServiceProcess;
+using CAMServiceToolWPF.VideoSensorControls;
 
 using CAMInterOpLib;
+using _EDeviceTypeID = DeviceCtrlSvrLib._EDeviceTypeID;
 using System.Runtime.InteropServices;
 using System.Windows.Media.Animation;
 
@@ -53,7 +53,7 @@ namespace LORVEVIK.CAMServiceToolWPF
 
         private bool m_boIsSafetyPLCPresent = false;
 
-        private _EDeviceTypeID m_eCurrentDeviceID = _EDeviceTypeID.DeviceTypeID_Unknown;
+        private _EDeviceTypeID m_eCurrentDeviceID = _EDeviceTypeID.DeviceTypeID_Undefined;
 
         private bool m_boUseWaveGenerator = false;
         private double m_dbPower1 = 0.0;
@@ -69,6 +69,29 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// this offset mapping.
         /// </summary>
         List<LimitedSizeObservableCollection<double>> m_adbGraphValues = new List<LimitedSizeObservableCollection<double>>();
+
+        private ObservableCollection<ChartRequestInfo> m_GraphData = null;
+
+        /// <summary>
+        /// The display time and sample period are set on their fields, because their setters
+        /// resize the graph buffers that InitScopeList creates. Power1 = -1 marks the wave levels as
+        /// not yet taken from the laser (see PageOpened).
+        /// </summary>
+        public ScopeMeasurementVM(ref CAMDeviceControl u_pCAMDeviceCtrl, ref CAMServiceToolVM u_ServiceToolVM, bool u_boIsEmulation)
+            : base(ref u_pCAMDeviceCtrl, ref u_ServiceToolVM, u_boIsEmulation)
+        {
+            m_UIThreadDispatcher = Dispatcher.CurrentDispatcher;
+            m_ResetEventReadScopeValues = new ManualResetEvent(false);
+            m_inDisplayTime = Constants.DisplayTimeSec;
+            m_inSamplePeriod = Constants.SamplePeriodTimeMSec;
+            InitScopeList();
+            m_eCurrentDeviceID = u_ServiceToolVM.GetDeviceTypeID();
+            m_boIsSafetyPLCPresent = u_ServiceToolVM.IsSafetyPLCPresent;
+            // The per-device input names exist for the device types from PLCIOVM.FirstDeviceID on.
+            InitIOItems(m_eCurrentDeviceID >= PLCIOVM.FirstDeviceID);
+            Power1 = -1.0;
+            GraphData = new ObservableCollection<ChartRequestInfo>();
+        }
 
         public string AxisXDescription
         {
@@ -259,7 +282,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             get { return m_ScopeList; }
             set
             {
-                if (m_ScopeList.Count == value.Count)
+                if (m_ScopeList != null && m_ScopeList.Count == value.Count)
                 {
                     if (!m_ScopeList.Equals(value))
                     {
@@ -722,7 +745,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             tagChannelParamsUpdate[0] = new ChannelParamsManaged
             {
                 byLaserPowerMode = Convert.ToByte(0),
-                uiPower10Watt = (UInt32)((uint)u_dbPowerDesiredWatt * 10.0)
+                uiPower10Watt = (UInt32)(u_dbPowerDesiredWatt * 10.0)
             };
 
             m_pCAMDeviceCtrl.SetChannelParams_Managed(tagChannelParamsUpdate);

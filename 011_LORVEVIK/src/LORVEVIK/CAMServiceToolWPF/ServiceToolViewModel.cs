@@ -381,7 +381,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 ItemWidth != u_Other.ItemWidth ||
                 IsFirstItem != u_Other.IsFirstItem ||
                 IsLastItem != u_Other.IsLastItem ||
-                !u_Other.States.Equals(States))
+                !u_Other.States.EqualsTo(States))
                 return (false);
 
             return (true);

@@ -28,9 +28,9 @@ namespace LORVEVIK.CAMServiceToolWPF
             UInt32 uiSeconds = u_uiMilliseconds / 1000;
             u_uiMilliseconds -= (uiSeconds * 1000);
 
-            // The "00" pattern pads but never truncates, so milliseconds print as 2 or 3 digits: 5
-            // gives "05" and 456 gives "456". Days above 999 print with more digits.
-            DateTimeString = String.Format("{0:000}:{1:00}:{2:00}:{3:00}.{4:00}", u_uiDays, uiHours, uiMinutes, uiSeconds, u_uiMilliseconds);
+            // Milliseconds always print as 3 digits: 5 gives "005" and 456 gives "456". Days above
+            // 999 print with more digits.
+            DateTimeString = String.Format("{0:000}:{1:00}:{2:00}:{3:00}.{4:000}", u_uiDays, uiHours, uiMinutes, uiSeconds, u_uiMilliseconds);
 
             Message = u_strMessage;
         }

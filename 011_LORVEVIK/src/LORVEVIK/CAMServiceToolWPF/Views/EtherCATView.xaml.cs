@@ -1,4 +1,3 @@
-using CAMClrCore;
 using DeviceCtrlSvrLib;
 using TextMgrLib;
 

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using GALDEVIO.ModernUI.Windows;
 using GALDEVIO.Zaldavex.BasicCLRLib;
-using LORVEVIK.CAMServiceToolWPF.Properties;
 using GALDEVIO.ModernUI.Windows.Navigation;
 
 namespace LORVEVIK.CAMServiceToolWPF.Views {

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.IO;
 using Microsoft.Win32;
 using GALDEVIO.Zaldavex.BasicCLRLib;
-using LORVEVIK.CAMServiceToolWPF.Properties;
 
 namespace LORVEVIK.CAMServiceToolWPF.Views {
     /// <summary>
@@ -26,7 +25,7 @@ namespace LORVEVIK.CAMServiceToolWPF.Views {
         /// Finalizer release is a fallback in case Unloaded never ran.
         /// </summary>
         ~LoggingHistory() {
-            if (m_pLogModule != null) {
+            if (m_pLogModule != null && System.Runtime.InteropServices.Marshal.IsComObject(m_pLogModule)) {
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(m_pLogModule);
             }
             m_pLogModule = null;
@@ -90,7 +89,7 @@ namespace LORVEVIK.CAMServiceToolWPF.Views {
             if (DesignerProperties.GetIsInDesignMode(this)) {
                 return;
             }
-            if (m_pLogModule != null) {
+            if (m_pLogModule != null && System.Runtime.InteropServices.Marshal.IsComObject(m_pLogModule)) {
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(m_pLogModule);
             }
             m_pLogModule = null;

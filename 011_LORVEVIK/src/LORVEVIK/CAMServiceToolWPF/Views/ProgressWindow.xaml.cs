@@ -18,6 +18,7 @@ namespace LORVEVIK.CAMServiceToolWPF.Views
             WindowTitle = u_strTitle;
             OnPropertyChanged("WindowTitle");
         }
+        public String WindowTitle { get; set; }
         public Int32 ProgressValue { get; set; }
         public String ProgressValueString { get; set; }
         public String ProgressTimeString { get; set; }

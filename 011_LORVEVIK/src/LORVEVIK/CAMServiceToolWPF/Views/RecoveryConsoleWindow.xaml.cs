@@ -1,4 +1,3 @@
-using CAMClrCore;
 using DeviceCtrlSvrLib;
 using System.Windows;
 using System.Windows.Controls;

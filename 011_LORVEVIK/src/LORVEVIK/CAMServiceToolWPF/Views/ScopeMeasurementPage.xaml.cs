@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.Zaldavex.WPFControlLib;
-using LORVEVIK.CAMServiceToolWPF.Properties;
 using GALDEVIO.ModernUI.Windows;
 using GALDEVIO.ModernUI.Windows.Navigation;
 

@@ -359,7 +359,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				{
 					// The fallback prefers screen printing. Otherwise a drum device gets sleeve
 					// printing and any other device gets plate printing.
-					RasterData.PrintingMethod = (int)(SupportsScreen || SupportsScreenOnDrum ? _EPrintingMethod.SCREEN_PRINTING : (eOutputDeviceType == _ETypeOfOutputDevice.etypDrum ? _EPrintingMethod.SLEEVE_PRINTING: _EPrintingMethod.PLATE_PRINTING));
+					RasterData.PrintingMethod = (int)(SupportsScreen || SupportsScreenOnDrum ? _EPrintingMethod.SCREEN_PRINTING : (eOutputDeviceType == _ETypeOfOutputDevice.TypeOfOutputDevice_Endless ? _EPrintingMethod.SLEEVE_PRINTING: _EPrintingMethod.PLATE_PRINTING));
 				}
 				else
 				{

@@ -97,7 +97,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 {
                     registry.GetPatternDir(out strPath);
                 }
-                else if (ArionGlobals.IsHiddenDir(strPath).GetValueOrDefault())
+                else if (InfoHelper.IsHiddenDir(strPath).GetValueOrDefault())
                 {
                     registry.GetPatternDir(out strPath);
                 }

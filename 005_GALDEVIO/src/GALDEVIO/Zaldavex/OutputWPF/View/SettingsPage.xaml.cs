@@ -6,7 +6,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using GALDEVIO.ModernUI.Windows.Media;
 using Utils;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
 using System.Windows.Controls.Primitives;

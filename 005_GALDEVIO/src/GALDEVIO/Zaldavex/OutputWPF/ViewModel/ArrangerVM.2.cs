@@ -7,8 +7,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
     using GALDEVIO.Zaldavex.OutputWPF.View;
     using GALDEVIO.Zaldavex.OutputWPF.View.Options;
     using GALDEVIO.Zaldavex.OutputWPF.View.Settings;
-    using GALDEVIO.ModernUI.Commands;
-    using GALDEVIO.ModernUI.Controls.Messages;
     using GALDEVIO.ModernUI.Presentation;
     using System;
     using System.ComponentModel;

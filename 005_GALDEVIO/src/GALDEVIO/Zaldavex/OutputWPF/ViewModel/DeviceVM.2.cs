@@ -518,7 +518,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             m_pUnitManager.GetUnitMode(out m_eUnitMode);
 
-            m_pUnitManager.GetLengthUnitText((m_eUnitMode == UnitMgrLib._EUnitMode.UnitMode_Metric ? UnitMgrLib._ELengthUnit.LengthUnit_Millimeter : UnitMgrLib._ELengthUnit.LengthUnit_Inch), out m_strUnitExtTxt, 1);
+            m_pUnitManager.GetLengthUnitText((m_eUnitMode == UnitMgrLib._EUnitMode.UnitMode_Metric ? UnitMgrLib._ELengthUnit.LengthUnit_mm : UnitMgrLib._ELengthUnit.LengthUnit_inch), out m_strUnitExtTxt, 1);
             m_pUnitManager.AddUnitSinkObjToList(this);
 
             m_pOutputModule.GetMachineGUIMode(out m_eGUIMode);

@@ -562,7 +562,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			// changes the menu, so the menu is rebuilt.
 			if(IsEndless != u_boIsEndless)
 			{
-				m_eTypeOfOutputDevice = (u_boIsEndless ? ETypeOfOutputDevice.OD_ENDLESS : ETypeOfOutputDevice.OD_FINITE);
+				m_eTypeOfOutputDevice = (u_boIsEndless ? ETypeOfOutputDevice.Endless : ETypeOfOutputDevice.Finite);
 				OnPropertyChanged("IsEndless");
 				OnPropertyChanged("IsFinite");
 				OnPropertyChanged("FW_ThicknessVisibility");

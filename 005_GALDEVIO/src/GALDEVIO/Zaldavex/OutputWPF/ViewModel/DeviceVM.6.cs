@@ -44,7 +44,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 {
                     // Non-metric mode shows inches: 25.4 mm per inch, so 254.0 mm shows as "10.00"
                     // followed by the unit text.
-                    double dbXV = m_eUnitMode == CAMInterOpLib._EUnitMode.Metric ? dbXPos : dbXPos / 25.4;
+                    double dbXV = m_eUnitMode == UnitMgrLib._EUnitMode.UnitMode_Metric ? dbXPos : dbXPos / 25.4;
                     // A fixed en-US culture keeps the decimal point a dot whatever the Windows
                     // locale is.
                     strEx = String.Format(new System.Globalization.CultureInfo("en-US"), "{0:0.00} {1}", dbXV, m_strUnitExtTxt);
@@ -79,7 +79,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 string strEx;
                 if (m_dbHeadPositionZMM != double.MaxValue)
                 {
-                    double dbZV = m_eUnitMode == CAMInterOpLib._EUnitMode.Metric ? m_dbHeadPositionZMM : m_dbHeadPositionZMM / 25.4;
+                    double dbZV = m_eUnitMode == UnitMgrLib._EUnitMode.UnitMode_Metric ? m_dbHeadPositionZMM : m_dbHeadPositionZMM / 25.4;
                     strEx = String.Format(new System.Globalization.CultureInfo("en-US"), "{0:0.00} {1}", dbZV, m_strUnitExtTxt);
                 }
                 else
@@ -111,7 +111,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 string strEx;
                 if (m_dbHeadPositionZMillingMM != double.MaxValue)
                 {
-                    double dbZV = m_eUnitMode == CAMInterOpLib._EUnitMode.Metric ? m_dbHeadPositionZMillingMM : m_dbHeadPositionZMillingMM / 25.4;
+                    double dbZV = m_eUnitMode == UnitMgrLib._EUnitMode.UnitMode_Metric ? m_dbHeadPositionZMillingMM : m_dbHeadPositionZMillingMM / 25.4;
                     strEx = String.Format(new System.Globalization.CultureInfo("en-US"), "{0:0.00} {1}", dbZV, m_strUnitExtTxt);
                 }
                 else
@@ -131,7 +131,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             string strPosPoint = "X:{0:0.0} - Y:{1:0.0} {2}";
 
-            if (m_eUnitMode == CAMInterOpLib._EUnitMode.Metric)
+            if (m_eUnitMode == UnitMgrLib._EUnitMode.UnitMode_Metric)
             {
                 // No culture is passed here, unlike the head texts, so the decimal separator
                 // follows the current culture.

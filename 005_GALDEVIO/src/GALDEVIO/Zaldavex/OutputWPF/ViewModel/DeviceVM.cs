@@ -532,7 +532,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private RelayCommand<MillingCalibrationParams> m_MillingToSurfaceDistanceCalibrationStartCommand;
 
         private IUnitManager m_pUnitManager = null;
-        private _EUnitMode m_eUnitMode = _EUnitMode.StandardSI_MM_MS;
+        private _EUnitMode m_eUnitMode = _EUnitMode.UnitMode_Metric;
 
         /// <summary>
         /// The unit label starts as "mm" to match the default SI millimetre unit mode above.

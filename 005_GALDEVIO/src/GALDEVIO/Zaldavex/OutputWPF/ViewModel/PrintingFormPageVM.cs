@@ -291,7 +291,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             if (CanSelectDataSet)
             {
                 CalibrationSelectDlg dlg = new CalibrationSelectDlg(m_strDeviceName, true,
-                                                                    (IsEndless == true) ? _ETypeOfOutputDevice.ToD_Rotating : _ETypeOfOutputDevice.ToD_FlatBed,
+                                                                    (IsEndless == true) ? _ETypeOfOutputDevice.TypeOfOutputDevice_Endless : _ETypeOfOutputDevice.TypeOfOutputDevice_Finite,
                                                                     (SelectedDataSet == null) ? "default" : SelectedDataSet.Customer,
                                                                     (SelectedDataSet == null) ? string.Empty : SelectedDataSet.Calibration);
                 bool? result = dlg.ShowDialog();
@@ -715,13 +715,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 // are read for all devices of this output type.
                 if (string.IsNullOrEmpty(m_strDeviceName) || (!m_boOnlyForThisDevice))
                 {
-                    m_pICalibrator.GetAllCustomersWithProdProcessesSafeArray(IsEndless == true ? _ETypeOfOutputDevice.ToD_Rotating : _ETypeOfOutputDevice.ToD_FlatBed,
+                    m_pICalibrator.GetAllCustomersWithProdProcessesSafeArray(IsEndless == true ? _ETypeOfOutputDevice.TypeOfOutputDevice_Endless : _ETypeOfOutputDevice.TypeOfOutputDevice_Finite,
                                                                                 out strCustomerNames, out inCount, 1, 0);
                 }
                 else
                 {
                     m_pICalibrator.GetAllCustomersWithProdProcessesAndDeviceSafeArray(m_strDeviceName,
-                                                                                        IsEndless == true ? _ETypeOfOutputDevice.ToD_Rotating : _ETypeOfOutputDevice.ToD_FlatBed,
+                                                                                        IsEndless == true ? _ETypeOfOutputDevice.TypeOfOutputDevice_Endless : _ETypeOfOutputDevice.TypeOfOutputDevice_Finite,
                                                                                         out strCustomerNames, out inCount, 1, 0);
                 }
 
@@ -735,12 +735,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         string[] strCalNames = null;
                         if (string.IsNullOrEmpty(m_strDeviceName) || (!m_boOnlyForThisDevice))
                         {
-                            m_pICalibrator.GetAllCalibrationsOfCustomerSafeArray(strCustomerName, IsEndless == true ? _ETypeOfOutputDevice.ToD_Rotating : _ETypeOfOutputDevice.ToD_FlatBed,
+                            m_pICalibrator.GetAllCalibrationsOfCustomerSafeArray(strCustomerName, IsEndless == true ? _ETypeOfOutputDevice.TypeOfOutputDevice_Endless : _ETypeOfOutputDevice.TypeOfOutputDevice_Finite,
                                                                                     out strCalNames, out inCalCount);
                         }
                         else
                         {
-                            m_pICalibrator.GetAllCalibrationsOfCustomerAndDeviceSafeArray(m_strDeviceName, strCustomerName, IsEndless == true ? _ETypeOfOutputDevice.ToD_Rotating : _ETypeOfOutputDevice.ToD_FlatBed,
+                            m_pICalibrator.GetAllCalibrationsOfCustomerAndDeviceSafeArray(m_strDeviceName, strCustomerName, IsEndless == true ? _ETypeOfOutputDevice.TypeOfOutputDevice_Endless : _ETypeOfOutputDevice.TypeOfOutputDevice_Finite,
                                                                                             out strCalNames, out inCalCount);
                         }
 

@@ -1,4 +1,7 @@
 using GALDEVIO.ModernUI.Windows.Navigation;
+using FragmentNavigationEventArgs = GALDEVIO.ModernUI.Windows.Navigation.FragmentNavigationEventArgs;
+using NavigationEventArgs = GALDEVIO.ModernUI.Windows.Navigation.NavigationEventArgs;
+using NavigatingCancelEventArgs = GALDEVIO.ModernUI.Windows.Navigation.NavigatingCancelEventArgs;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;

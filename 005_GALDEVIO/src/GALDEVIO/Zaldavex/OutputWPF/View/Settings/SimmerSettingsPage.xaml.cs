@@ -6,6 +6,9 @@ using GALDEVIO.Zaldavex.WPFControlLib;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
 using GALDEVIO.ModernUI.Windows;
 using GALDEVIO.ModernUI.Windows.Navigation;
+using FragmentNavigationEventArgs = GALDEVIO.ModernUI.Windows.Navigation.FragmentNavigationEventArgs;
+using NavigationEventArgs = GALDEVIO.ModernUI.Windows.Navigation.NavigationEventArgs;
+using NavigatingCancelEventArgs = GALDEVIO.ModernUI.Windows.Navigation.NavigatingCancelEventArgs;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
     {

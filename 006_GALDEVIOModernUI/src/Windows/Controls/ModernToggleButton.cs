@@ -1,0 +1,8 @@
+using System.Windows.Controls.Primitives;
+
+namespace GALDEVIO.ModernUI.Windows.Controls
+{
+    public class ModernToggleButton : ToggleButton
+    {
+    }
+}
