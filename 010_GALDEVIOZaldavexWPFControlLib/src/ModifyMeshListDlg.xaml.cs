@@ -14,6 +14,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         private int m_inMesh;
 
         public ModifyMeshListDlg(int u_inMesh)
+            : base(MessageBoxButton.OKCancel)
         {
             InitializeComponent();
             m_inMesh = u_inMesh;
@@ -30,24 +31,20 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             return m_inMesh;
         }
 
-        private void Button_OK(object sender, RoutedEventArgs e)
+        protected override void OnOK()
         {
             int inMesh;
-            if (!int.TryParse(Mesh_Text.Text, NumberStyles.Integer, CultureInfo.CurrentCulture, out inMesh) || inMesh <= 0)
-            {
+            bool boValid = int.TryParse(Mesh_Text.Text, NumberStyles.Integer, CultureInfo.CurrentCulture, out inMesh) && inMesh > 0;
+            if (boValid)
+                m_inMesh = inMesh;
+            else
                 Mesh_Text.SelectAll();
-                Mesh_Text.Focus();
-                return;
-            }
-            m_inMesh = inMesh;
-            DialogResult = true;
-            Close();
+            m_boCloseWindowAfterOK_Cancel = boValid;
         }
 
-        private void Button_Cancel(object sender, RoutedEventArgs e)
+        protected override void OnCancel()
         {
-            DialogResult = false;
-            Close();
+            m_boCloseWindowAfterOK_Cancel = true;
         }
     }
 }

@@ -1365,30 +1365,79 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         }
 
         /// <summary>
-        /// Mask/expose mode and the UV exposer and pulse extension options of the device
+        /// MaskExposeMode of the device
         /// </summary>
         public _EMaskExposeMode MaskExposeMode
         {
-            get { return this.m_eMaskExposeMode; }
-            set { if (this.m_eMaskExposeMode != value) { this.m_eMaskExposeMode = value; this.OnPropertyChanged("MaskExposeMode"); } }
+            get
+            {
+                return this.m_eMaskExposeMode;
+            }
+            set
+            {
+                if (this.m_eMaskExposeMode != value)
+                {
+                    this.m_eMaskExposeMode = value;
+                    this.OnPropertyChanged("MaskExposeMode");
+                }
+            }
         }
 
+        /// <summary>
+        /// MaskExposeModeString
+        /// </summary>
         public string MaskExposeModeString
         {
-            get { return this.m_strMaskExposeModeString; }
-            set { if (this.m_strMaskExposeModeString != value) { this.m_strMaskExposeModeString = value; this.OnPropertyChanged("MaskExposeModeString"); } }
+            get
+            {
+                return this.m_strMaskExposeModeString;
+            }
+            set
+            {
+                if (this.m_strMaskExposeModeString != value)
+                {
+                    this.m_strMaskExposeModeString = value;
+                    this.OnPropertyChanged("MaskExposeModeString");
+                }
+            }
         }
 
+        /// <summary>
+        /// HasUVExposerOption of the device
+        /// </summary>
         public bool HasUVExposerOption
         {
-            get { return this.m_boHasUVExposerOption; }
-            set { if (this.m_boHasUVExposerOption != value) { this.m_boHasUVExposerOption = value; this.OnPropertyChanged("HasUVExposerOption"); } }
+            get
+            {
+                return this.m_boHasUVExposerOption;
+            }
+            set
+            {
+                if (this.m_boHasUVExposerOption != value)
+                {
+                    this.m_boHasUVExposerOption = value;
+                    this.OnPropertyChanged("HasUVExposerOption");
+                }
+            }
         }
 
+        /// <summary>
+        /// HasPulsExtentionOption of the device
+        /// </summary>
         public bool HasPulsExtentionOption
         {
-            get { return this.m_boHasPulsExtentionOption; }
-            set { if (this.m_boHasPulsExtentionOption != value) { this.m_boHasPulsExtentionOption = value; this.OnPropertyChanged("HasPulsExtentionOption"); } }
+            get
+            {
+                return this.m_boHasPulsExtentionOption;
+            }
+            set
+            {
+                if (this.m_boHasPulsExtentionOption != value)
+                {
+                    this.m_boHasPulsExtentionOption = value;
+                    this.OnPropertyChanged("HasPulsExtentionOption");
+                }
+            }
         }
 
         public int SkipFullAreasInt 

@@ -45,15 +45,15 @@ namespace GALDEVIO.JobReportWPF.Model
             SQLiteCommand sqlComm = new SQLiteCommand(query, m_SQLite);
             try
             {
-                // HasRows is true once sqlite_master holds a row with that table name, so this
-                // checks that the table exists, not that it has any content.
-                if (sqlComm.ExecuteReader().HasRows)
+                // A row in sqlite_master with that table name means the table exists (whatever its
+                // content). ExecuteScalar closes its reader, so no read lock stays on the file.
+                if (sqlComm.ExecuteScalar() != null)
                 {
                     query = "SELECT name FROM sqlite_master WHERE type='table' AND name='objects'";
                     SQLiteCommand sqlComm1 = new SQLiteCommand(query, m_SQLite);
                     try
                     {
-                        if (sqlComm1.ExecuteReader().HasRows)
+                        if (sqlComm1.ExecuteScalar() != null)
                             return true;
                         else return false;
                     }
@@ -149,8 +149,10 @@ namespace GALDEVIO.JobReportWPF.Model
                 }
                 finally
                 {
-                    // The COM registry object is released even if reading the cache size fails.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(registry);
+                    // The COM registry object is released even if reading the cache size fails
+                    // (if it was got at all, so a failing get keeps its own error).
+                    if (registry != null)
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(registry);
                 }
 
                 // Persist journal mode keeps the journal file between transactions instead of

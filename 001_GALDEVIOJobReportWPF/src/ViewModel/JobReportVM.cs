@@ -292,9 +292,9 @@ namespace GALDEVIO.JobReportWPF.ViewModel
             {
                 return new List<KeyValuePair<uint, string>>
                 {
-                    new KeyValuePair<uint, string>(0, Resources.String_JobStatus_OutputOK.Split(' ')[0]),
-                    new KeyValuePair<uint, string>(1, Resources.String_JobStatus_MeasureOK.Split(' ')[0]),
-                    new KeyValuePair<uint, string>(2, Resources.String_JobStatus_MeasureOK.Split(' ')[0] + " (2)"),
+                    new KeyValuePair<uint, string>(0, "Output"),
+                    new KeyValuePair<uint, string>(1, "Printform measurement"),
+                    new KeyValuePair<uint, string>(2, "Printform measurement without drum"),
                 };
             }
         }

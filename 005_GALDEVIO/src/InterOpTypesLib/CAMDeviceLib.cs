@@ -14,6 +14,10 @@ namespace CAMDeviceLib
 
     public enum _EPLCType
     {
+        ePLCType_LEN = 1,
+        ePLCType_VariLEX = 2,
+        ePLCType_Beckhoff = 3,
+        ePLCType_Any = 0xFF,
     }
 
     public enum _EPrintformMeasurementMode

@@ -6,5 +6,8 @@ namespace LORVEVIK.CAMTypesLib
 {
     public enum _ETransmissionLayer
     {
+        TransEmulation = 0,
+        TransSinamicsUMI = 1,
+        TransSinamicsEthernet = 2,
     }
 }

@@ -36,7 +36,6 @@ namespace GALDEVIO.ModernUI.Presentation
             {
                 if(m_Current == null)
                     m_Current = new AppearanceManager();
-                m_Current.ApplyTheme();
                 return m_Current;
             }
         }
@@ -50,8 +49,6 @@ namespace GALDEVIO.ModernUI.Presentation
             get { return m_uriThemeSource; }
             set
             {
-                if(value == null)
-                    throw new ArgumentNullException("value");
                 m_uriThemeSource = value;
                 ApplyTheme();
                 OnPropertyChanged("ThemeSource");

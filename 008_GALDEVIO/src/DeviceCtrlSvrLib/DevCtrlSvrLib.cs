@@ -232,7 +232,7 @@ public enum _EDeviceTypeID
   DeviceTypeID_LEN931X = 44,
   /// <summary>
   /// MarkerEnd is one past the last model (44), so the models run contiguously from 1 through
-  /// MarkerEnd - 1.
+  /// MarkerEnd - 1. The entries after MarkerEnd are not in that range.
   /// </summary>
   DeviceTypeID_MarkerEnd = 45,
   DT_ATLAS_NXT = 46,
@@ -242,7 +242,12 @@ public enum _EDeviceTypeID
   DT_ATLAS_NXT_PRINTFORM1 = 50,
   DT_ATLAS_NXT_PRINTFORM2 = 51,
   DT_DSR_SPEED_PLC = 52,
-  DT_ATLAS_FIBER = 53
+  DT_ATLAS_FIBER = 53,
+  DeviceTypeID_Orion = 54,
+  DeviceTypeID_Pluto = 55,
+  eDeviceTypeID_TCPDevice = 56,
+  eDeviceTypeID_Iradion_CAN = 57,
+  eDeviceTypeID_Twister = 58
 }
 
 /// <summary>

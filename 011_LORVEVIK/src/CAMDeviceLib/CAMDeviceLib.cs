@@ -83,6 +83,8 @@ namespace CAMDeviceLib
         LaserInterface_ElEnBladeRF_TCP_Tunneled = 4,
         
         LaserInterface_Iradion_None = 5,
+        
+        LaserInterface_CoherentJ_CAN = 6,
     }
 
     public enum _ELaserPowerMode

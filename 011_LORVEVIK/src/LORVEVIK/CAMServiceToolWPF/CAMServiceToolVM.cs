@@ -6,6 +6,7 @@ using CAMDeviceLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.Zaldavex.CAMCLRLib;
 using _EDeviceTypeID = DeviceCtrlSvrLib._EDeviceTypeID;
+using _EDeviceStatusBits = DeviceCtrlSvrLib._EDeviceStatusBits;
 
 namespace LORVEVIK.CAMServiceToolWPF
 {

@@ -560,7 +560,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             m_eTypeOfOutputDevice = (ETypeOfOutputDevice)eTypeOfOutputDevice;
 
-            _EPLCType eLookForPLCType = _EPLCType.PLCType_Any;
+            _EPLCType eLookForPLCType = _EPLCType.ePLCType_Any;
             sbyte boIsSafetyPLCPresent = 0;
             m_pCAMDevice.IsET200SafetyControllerPresent(out boIsSafetyPLCPresent, ref eLookForPLCType);
 

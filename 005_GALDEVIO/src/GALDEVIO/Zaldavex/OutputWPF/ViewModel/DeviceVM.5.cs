@@ -55,7 +55,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 Marshal.ReleaseComObject(m_pCAMDevice);
             }
             m_pCAMDevice = null;
-            CAMDeviceLib._EPLCType eType = CAMDeviceLib._EPLCType.PLCType_Any;
+            CAMDeviceLib._EPLCType eType = CAMDeviceLib._EPLCType.ePLCType_Any;
             IModuleMgr_InterOp pModMgr = null;
 
             try
