@@ -24,10 +24,10 @@ internal class Globals
         public WPFWaitAnimation ctrlAnimation;
     }
     /// <summary>
-    /// Registry of hosted animations, kept in insertion order. Null until the first AddControl, so
-    /// the other methods would throw if called before any control is added.
+    /// Registry of hosted animations, kept in insertion order. Empty until the first AddControl, so
+    /// the other methods find nothing if called before any control is added.
     /// </summary>
-    private static ControlStruct[] s_arrayControls = null;
+    private static ControlStruct[] s_arrayControls = new ControlStruct[0];
     public static void AddControl(ulong ID, HwndSource src, WPFWaitAnimation ctrl)
     {
         int index = 0;
@@ -59,6 +59,7 @@ internal class Globals
             {
                 IntPtr h = s_arrayControls[cur].srcHwnd.Handle;
                 DestroyWindow(h);
+                s_arrayControls[cur].srcHwnd.Dispose();
             }
             else
             {

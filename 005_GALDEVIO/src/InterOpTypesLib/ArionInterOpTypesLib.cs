@@ -6,12 +6,17 @@ namespace ArionInterOpTypesLib
 {
     public enum _EAccessLevel
     {
+        AccessLevel_Standard = 0,
+        AccessLevel_Manufacturer = 1,
+        AccessLevel_Service = 2,
     }
 
     [ComImport, Guid("EEB089B5-917B-4AD4-9733-A3A7544CE560")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IServiceAccess
     {
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void GetAccessLevel([In, MarshalAs(UnmanagedType.BStr)] string u_bstrServiceCode, [In, MarshalAs(UnmanagedType.Interface)] CAMInterOpLib.ICAMOutputModule u_pOutputModule, out _EAccessLevel u_peAccessLevel);
     }
 
     public enum EComponents

@@ -107,9 +107,10 @@ namespace LORVEVIK.CAMServiceToolWPF
         public bool IsSafetyPLCPresent { get { return !PLCTypeAny; } }
 
         /// <summary>
-        /// UCX hardware is served through the IUCXDeviceControl interface of the device control.
+        /// The control board is a UCX: this PC has the UCX host address on one of its network
+        /// interfaces (found by the UCB page).
         /// </summary>
-        public bool IsUCX { get { return m_pCAMDeviceCtrl is IUCXDeviceControl; } }
+        public bool IsUCX { get { return UCB.UCXHostItfFound; } }
 
         public PLCInformationVM PLCInfo { get { return m_PLCInfo; } }
 

@@ -13,7 +13,10 @@ using System.Windows.Input;
 using System.Windows.Media;
 using CAMInterOpLib;
 using CAMDeviceLib;
-using GALDEVIO.Zaldavex.InterOpTypesLib;
+using _EPrintformMeasurementMode = CAMInterOpLib._EPrintformMeasurementMode;
+using _EOutputTechnologyType = CAMDeviceLib._EOutputTechnologyType;
+using _EDeviceTypeID = CAMDeviceLib._EDeviceTypeID;
+using ArionInterOpTypesLib;
 using Presentation = GALDEVIO.ModernUI.Presentation;
 
 namespace GALDEVIO.Zaldavex.OutputWPF

@@ -9,7 +9,7 @@ using System.Drawing;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using System.Threading;
 using System.Windows.Threading;
-using ZaldavexInterOpTypesLib;
+using ArionInterOpTypesLib;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.TemplateInfo
 {

@@ -10,6 +10,7 @@ using CAMInterOpLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using System.ServiceProcess;
 using CAMDeviceLib;
+using _ETypeOfOutputDevice = CAMDeviceLib._ETypeOfOutputDevice;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.View
 {

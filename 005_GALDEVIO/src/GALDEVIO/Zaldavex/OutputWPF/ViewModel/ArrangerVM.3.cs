@@ -384,7 +384,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             get
             {
-                return ((m_eAccessLevel == _EAccessLevel.accessService) ? true : false);
+                return ((m_eAccessLevel == _EAccessLevel.AccessLevel_Service) ? true : false);
             }
         }
 
@@ -397,7 +397,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             {
                 // Any level other than none counts as privileged, so service access is privileged
                 // too.
-                return (((int)m_eAccessLevel != (int)_EAccessLevel.accessNone) ? true : false);
+                return (((int)m_eAccessLevel != (int)_EAccessLevel.AccessLevel_Standard) ? true : false);
             }
         }
 

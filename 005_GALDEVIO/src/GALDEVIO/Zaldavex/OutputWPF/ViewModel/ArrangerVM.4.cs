@@ -11,7 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using GALDEVIO.Zaldavex.BasicCLRLib;
-using GALDEVIO.Zaldavex.InterOpTypesLib;
+using ArionInterOpTypesLib;
 using GALDEVIO.Zaldavex.OutputWPF.Internal;
 
 #endregion

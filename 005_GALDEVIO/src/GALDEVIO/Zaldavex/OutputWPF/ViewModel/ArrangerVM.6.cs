@@ -8,7 +8,7 @@ using GlobalDataStore;
 using GALDEVIOClientServerCommonLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.Zaldavex.OutputWPF.Global;
-using GALDEVIO.Zaldavex.UnitMgrLib;
+using UnitMgrLib;
 using GALDEVIO.Zaldavex.UnitMgrLib.Global;
 using GALDEVIO.Zaldavex.UnitMgrLib.Units;
 using GALDEVIO.Zaldavex.WPFControlLib;

@@ -292,8 +292,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
 			// Service access always grants Admin. Otherwise the device check decides between
 			// PrivilegedUser and User.
-			AccessLevel = serviceAccess ? (_EAccessLevel.AccessLevel_Admin) :
-				m_DeviceSettingsVM.GetChecks.StandardAsPrivilegedUserAllowed ? (_EAccessLevel.AccessLevel_PrivilegedUser) : _EAccessLevel.AccessLevel_User;
+			AccessLevel = serviceAccess ? (_EAccessLevel.AccessLevel_Service) :
+				m_DeviceSettingsVM.GetChecks.StandardAsPrivilegedUserAllowed ? (_EAccessLevel.AccessLevel_Manufacturer) : _EAccessLevel.AccessLevel_Standard;
 
 			// The output options are reread only when the access level really changes. Errors are
 			// shown in a dialog and not passed on.

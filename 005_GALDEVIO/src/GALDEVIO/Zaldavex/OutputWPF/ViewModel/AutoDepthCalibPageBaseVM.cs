@@ -7,6 +7,7 @@ using System.Windows.Input;
 
 using CAMDeviceLib;
 using CAMInterOpLib;
+using _EGUIMode = CAMInterOpLib._EGUIMode;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 {

@@ -13,6 +13,8 @@ using CAMDeviceLib;
 using CAMInterOpLib;
 using TextMgrLib;
 using RegistryModuleLib;
+using _EEmulationMode = RegistryModuleLib._EEmulationMode;
+using _EBlowUpMode = CAMDeviceLib._EBlowUpMode;
 using ArionWizard.Model.Configuration;
 using StringConverterLib;
 using MosmtSettings.Resources;

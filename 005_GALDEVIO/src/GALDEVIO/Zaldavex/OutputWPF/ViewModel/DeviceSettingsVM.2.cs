@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Input;
 using TextMgrLib;
 using UnitMgrLib;
+using _EBlowUpMode = CAMDeviceLib._EBlowUpMode;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
     public partial class DeviceSettingsVM : ViewModelBase, IDeviceSettingsVM, IUnitSinkObj,IDeviceSettingsVMCallback, ITestSelfCalibrationSensorDlgCB, ISinamicsSettingsCB, IAX5000SettingsCB {

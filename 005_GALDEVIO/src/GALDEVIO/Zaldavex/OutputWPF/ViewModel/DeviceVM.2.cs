@@ -16,6 +16,7 @@ using Newtonsoft.Json;
 using System.Text;
 using System.Linq;
 using UnitMgrLib;
+using _ETypeOfOutputDevice = CAMDeviceLib._ETypeOfOutputDevice;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 {

@@ -1,6 +1,9 @@
 using CAM3DClassLib;
 using CAMDeviceLib;
 using CAMInterOpLib;
+using _EGUIMode = CAMInterOpLib._EGUIMode;
+using _EOutputTechnologyType = CAMDeviceLib._EOutputTechnologyType;
+using ZaldavexInterOpTypesLib = ArionInterOpTypesLib;
 using CDClassLib;
 using MQTTnet.Client.Subscribing;
 using GALDEVIO.Zaldavex.BasicCLRLib;
@@ -264,13 +267,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
         public bool IsServiceAccess
         {
-            get { return m_eAccessLevel == ZaldavexInterOpTypesLib._EAccessLevel._EAccessLevel_service; }
+            get { return m_eAccessLevel == ZaldavexInterOpTypesLib._EAccessLevel.AccessLevel_Service; }
         }
 
         public bool IsPrivilegedUserAccess
         {
             // Every access level above operator counts as privileged.
-            get { return m_eAccessLevel != ZaldavexInterOpTypesLib._EAccessLevel._EAccessLevel_operator; }
+            get { return m_eAccessLevel != ZaldavexInterOpTypesLib._EAccessLevel.AccessLevel_Standard; }
         }
 
         /// <summary>

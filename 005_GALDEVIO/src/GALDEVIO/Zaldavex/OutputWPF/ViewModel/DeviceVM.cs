@@ -10,11 +10,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 
-using ZaldavexInterOpTypesLib;
+using ZaldavexInterOpTypesLib = ArionInterOpTypesLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using CAMInterOpLib;
 using CAMDeviceLib;
 using UnitMgrLib;
+using _EGUIMode = CAMInterOpLib._EGUIMode;
+using _EDeviceTypeID = CAMDeviceLib._EDeviceTypeID;
 using GALDEVIO.Zaldavex.MQTTConnector;
 using MQTTnet;
 using MQTTnet.Protocol;
@@ -197,7 +199,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private bool m_boIsAnalogSupported;
         private bool m_boIsDigitalSupported;
 
-        private _EDeviceTypeID m_eDeviceTypeID = CAMDeviceLib._EDeviceTypeID.DeviceType_Unknown;
+        private _EDeviceTypeID m_eDeviceTypeID = CAMDeviceLib._EDeviceTypeID.DeviceTypeID_Undefined;
         private bool m_boIsTextileIndustry = false;
         private bool m_boIsGraphicalIndustry = false;
         private CAMDeviceLib._EOutputTechnologyType m_eOutputTechnologyType = CAMDeviceLib._EOutputTechnologyType.OutputTechnologyType_Laser;

@@ -11,8 +11,6 @@ using System.Threading;
 using System.Windows.Media;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.Zaldavex.BasicCLRLib.RegistryWPF;
-using GALDEVIO.Zaldavex.BasicCLRLib.MessageBus;
-using GALDEVIO.Zaldavex.BasicCLRLib.ToolTipWPF;
 using GALDEVIO.ModernUI.Windows.Navigation;
 using System.ComponentModel;
 

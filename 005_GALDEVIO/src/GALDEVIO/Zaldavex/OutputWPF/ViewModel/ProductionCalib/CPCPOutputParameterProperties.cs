@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
-using Arion.Properties;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib

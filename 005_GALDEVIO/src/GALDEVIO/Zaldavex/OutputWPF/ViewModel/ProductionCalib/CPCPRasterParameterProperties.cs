@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
-using Arion.Properties;
 using CAMInterOpLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 
