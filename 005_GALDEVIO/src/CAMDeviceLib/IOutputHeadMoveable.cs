@@ -37,7 +37,7 @@ namespace CAMDeviceLib
         void SetAxisZParams([In] double u_dbSpindleAscent, [In] double u_dbCalibrateCircumferenceMm, [In] double u_dbCalibrateDistanceMm, [In] double u_dbClearanceCompensation);
 
         [MethodImpl(MethodImplOptions.InternalCall)]
-        void GetSwitchesAndSensorsZ([In] sbyte u_boIncludingDisabled, [In][Out] ref uint u_puiSwitchesAndSensors);
+        void GetSwitchesAndSensorsZ([In] uint u_uiOutputFlags, [In][Out] ref uint u_puiSwitchesAndSensors);
 
         /// <summary>
         /// Ramp table comes back as a SAFEARRAY of VT_UI2; the entry count is returned separately

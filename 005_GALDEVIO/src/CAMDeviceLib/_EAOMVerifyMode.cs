@@ -10,5 +10,6 @@ namespace CAMDeviceLib
         /// </summary>
         AOMVerifyMode_DoCalibration = 0,
         AOMVerifyMode_VerifyCalibration = 1,
+        AOMVerifyMode_FastSteps = 2,
     }
 }

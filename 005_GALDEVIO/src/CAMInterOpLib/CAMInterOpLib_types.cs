@@ -252,7 +252,9 @@ namespace CAMInterOpLib {
         FileSelectFilter_OnlyJob = 3,
         FileSelectFilter_OnlyFile = 4,
         FileSelectFilter_OnlyLyrFile = 5,
-        FileSelectFilter_OnlyJobSave = 6
+        FileSelectFilter_OnlyJobSave = 6,
+        eFilterNomsLicense = 7,
+        eFilterNonCustomNomsLicense = 8
     }
 
     public enum _EFlipMode {
@@ -381,9 +383,13 @@ namespace CAMInterOpLib {
         OutputMode_CombinedInvers = 5,
         /// <summary>
         /// Last is an end marker equal to the number of real modes (0..5). Each Invers mode is its
-        /// non-inverted counterpart plus 3, for example Spiral 1 and SpiralInvers 4.
+        /// non-inverted counterpart plus 3, for example Spiral 1 and SpiralInvers 4. The Continuous and
+        /// Cleaning modes follow after Last.
         /// </summary>
-        OutputMode_Last = 6 // PRQA S 2303 # use shorten names for better readability
+        OutputMode_Last = 6, // PRQA S 2303 # use shorten names for better readability
+        OutputMode_Continuous = 7,
+        OutputMode_Cleaning_and_Continuous = 8,
+        OutputMode_Cleaning_and_Combined = 9
     }
 
     public enum _EOutputTechnologyType {
@@ -507,7 +513,9 @@ namespace CAMInterOpLib {
     public enum _EPrintingMethod {
         PrintingMethod_Screen = 0,
         PrintingMethod_Relief = 1,
-        PrintingMethod_Gravure = 2
+        PrintingMethod_Gravure = 2,
+        SLEEVE_PRINTING = 3,
+        PLATE_PRINTING = 4
     }
 
     public enum _EProductionPreProcessing {
@@ -517,7 +525,8 @@ namespace CAMInterOpLib {
         /// <summary>
         /// Rasterize_DotGenerate (3) is numerically Rasterize (1) | DotGenerate (2).
         /// </summary>
-        ProductionPreProcessing_Rasterize_DotGenerate = 3
+        ProductionPreProcessing_Rasterize_DotGenerate = 3,
+        ProductionPreProcessing_Unknown = -1
     }
 
     public enum _ERasterCorr {

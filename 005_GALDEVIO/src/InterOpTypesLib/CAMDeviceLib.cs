@@ -37,6 +37,7 @@ namespace CAMDeviceLib
 
     public enum _EShutdownMode
     {
+        ShutdownMode_Normal = 0,
     }
 
     public enum _ESingleShotPower
@@ -45,6 +46,7 @@ namespace CAMDeviceLib
 
     public enum _ESkipAndLSAdvSpeed
     {
+        SkipAndLSAdvSpeed_OutputSpeedExcept1stLS,
     }
 
     public enum _ETypeOfOutputDevice
@@ -64,6 +66,9 @@ namespace CAMDeviceLib
 
     public enum _EVacuumSensorAvailability
     {
+        Vacuum_AnalogSensor = 1,
+        Vacuum_2AnalogSensors = 2,
+        Vacuum_AnalogSensorAndDigitalErrorSignal = 3,
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
@@ -89,6 +94,14 @@ namespace CAMDeviceLib
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
     public struct _SimpleDeviceConfigStruct
     {
+        public _ESelfCalibMode eSelfCalibMode;
+        public _ESupportsAxisZ eSupportsAxisZ;
+        public sbyte boUse2ndHomeSensorForCalibration;
+        public sbyte boSupportsPreEndSensor;
+        public sbyte boSupportsGettingLaserPower;
+        public sbyte boSupportsSettingLaserPower;
+        public _ERetainerSelectionMode eRetainerSelectionMode;
+        public sbyte boHasUVExposerOption;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
@@ -99,16 +112,32 @@ namespace CAMDeviceLib
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
     public struct _StructEncoder0Setting
     {
+        [MarshalAs(UnmanagedType.BStr)]
+        public string bstrName;
+        public double dbOffset;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
     public struct _StructPowerOn
     {
+        public _StructPowerOnDay Mon;
+        public _StructPowerOnDay Tue;
+        public _StructPowerOnDay Wed;
+        public _StructPowerOnDay Thu;
+        public _StructPowerOnDay Fri;
+        public _StructPowerOnDay Sat;
+        public _StructPowerOnDay Sun;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
     public struct _SystemInfo
     {
+        public sbyte boSupportsScreens;
+        public sbyte boSupportsSleeves;
+        public sbyte boSupportsPlates;
+        public sbyte boSupportsScreenOnDrum;
+        public _ETypeOfOutputDevice eTypeOfOutput;
+        public _ESpiralMode eSpiralMode;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
@@ -118,18 +147,26 @@ namespace CAMDeviceLib
 
     public enum _EArionCAMExceptions
     {
+        ArionCAMException_CheckSum,
     }
 
     public enum _EDeviceResetType
     {
+        ResetType_DeviceChecks = 0x1,
+        ResetType_Hoover = 0x2,
+        ResetType_Mill = 0x4,
+        ResetType_SelfCalibSettings = 0x8,
+        ResetType_UVExposerSettings = 0x10,
     }
 
     public enum _EMoveAxisFlags
     {
+        MoveAxisFlags_Exact = 0x1,
     }
 
     public enum _EOutputFlags
     {
+        OutputFlags_OnlyForSelfCalibrationWindow = 0x1,
     }
 
     public enum _EPrintMedium
@@ -142,26 +179,35 @@ namespace CAMDeviceLib
 
     public enum _ERetainerDetectionMode
     {
+        RetainerDetectionMode_Scanner = 1,
     }
 
     public enum _ERetainerSelectionMode
     {
+        ERetainerSelectionMode_Fixed = 0,
     }
 
     public enum _ESelfCalibMode
     {
+        SelfCalibMode_SensorOnShutter,
+        SelfCalibMode_MotorizedX_ManualZ,
     }
 
     public enum _ESpiralMode
     {
+        SpiralMode_Block = 1,
+        SpiralMode_Interlaced = 2,
     }
 
     public enum _ESupportsAxisZ
     {
+        AxisZMode_Motorized = 1,
     }
 
     public enum _ESwitchesAndSensorsZ
     {
+        SwitchesAndSensorsZ_ReferenceSensorConnected = 0x1,
+        SwitchesAndSensorsZ_InterlockZ = 0x2,
     }
 
     public enum _ECamFileType
@@ -173,5 +219,11 @@ namespace CAMDeviceLib
         ECamFileType_MarkingObject = 4,
         ECamFileType_InlayObject = 5,
         ECamFileType_Placeholder = 6,
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 8)]
+    public struct _StructPowerOnDay
+    {
+        public sbyte boIsActivated;
     }
 }

@@ -10,6 +10,9 @@ namespace RegistryModuleLib
 
     public enum _EEmulationMode
     {
+        EmulationMode_NoEmulation = 0,
+        EmulationMode_EmulationForJobEditor = 1,
+        EmulationMode_EmulationForCAMTest = 2,
     }
 
     public enum _ELengthUnit
@@ -18,6 +21,7 @@ namespace RegistryModuleLib
 
     public enum _EObserverEvent
     {
+        ObserverEvent_SetMixedSetup,
     }
 
     public enum _EUnitMode
@@ -54,9 +58,11 @@ namespace RegistryModuleLib
         void GetDefaultMeshByNr([In] ushort u_usNr, out int u_pinMesh);
     }
 
-    [ComImport, Guid("890F9315-9DF2-431B-B8C3-58301FDE3B6C")]
+    [ComImport, Guid("DA232AC3-DE4C-11D3-823C-00508B03223A")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IObserving
     {
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void InformObservers([In] _EObserverEvent u_eReason, [In] ref byte u_pvData, [In] int u_inDataSize);
     }
 }

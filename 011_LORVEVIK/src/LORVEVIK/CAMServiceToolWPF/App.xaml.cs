@@ -80,8 +80,8 @@ namespace LORVEVIK.CAMServiceToolWPF
                 Thread.CurrentThread.CurrentUICulture = culture;
                 uint numLanguages = 0;
                 // MUI_LANGUAGE_NAME means the language is passed as a name such as "en-US" rather
-                // than as a numeric id.
-                Kernel32.SetProcessPreferredUILanguages(MUI_LANGUAGE_NAME, Thread.CurrentThread.CurrentUICulture.Name, ref numLanguages);
+                // than as a numeric id. The list of names ends with an empty name (a second NUL).
+                Kernel32.SetProcessPreferredUILanguages(MUI_LANGUAGE_NAME, Thread.CurrentThread.CurrentUICulture.Name + "\0", ref numLanguages);
             }
             catch (Exception ex) //  That didn't quite work as planned.
             {

@@ -21,7 +21,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             try
             {
                 // The device control server is the emulating stand-in (stubs/DeviceCtrlSvr).
-                m_CAMServiceToolVM = new CAMServiceToolVM(new DeviceCtrlSvrLib.CAMDeviceControl(), true);
+                m_CAMServiceToolVM = new CAMServiceToolVM(new DeviceCtrlSvr.CAMDeviceControlEmulation(), true);
                 DataContext = m_CAMServiceToolVM;
                 m_CAMServiceToolVM.RebuildMenu += (s, e) => BuildMenu();
                 BuildMenu();

@@ -87,8 +87,9 @@ namespace LORVEVIK.CAMServiceToolWPF
             InitScopeList();
             m_eCurrentDeviceID = u_ServiceToolVM.GetDeviceTypeID();
             m_boIsSafetyPLCPresent = u_ServiceToolVM.IsSafetyPLCPresent;
-            // The per-device input names exist for the device types from PLCIOVM.FirstDeviceID on.
-            InitIOItems(m_eCurrentDeviceID >= PLCIOVM.FirstDeviceID);
+            // The per-device input names exist for the device types PLCIOVM.FirstDeviceID to
+            // DeviceTypeID_MarkerEnd - 1.
+            InitIOItems(m_eCurrentDeviceID >= PLCIOVM.FirstDeviceID && m_eCurrentDeviceID < _EDeviceTypeID.DeviceTypeID_MarkerEnd);
             Power1 = -1.0;
             GraphData = new ObservableCollection<ChartRequestInfo>();
         }

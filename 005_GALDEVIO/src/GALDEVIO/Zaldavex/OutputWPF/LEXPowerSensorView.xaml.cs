@@ -9,7 +9,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF
     using GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings;
     using GALDEVIO.Zaldavex.BasicCLRLib;
 
-    public partial class LEXPowerSensorView
+    /// <summary>
+    /// The LEX power-sensor test window; the host drives it through ILEXPowerSensorDlg.
+    /// </summary>
+    [System.Runtime.InteropServices.ComVisible(true),
+    System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None),
+    System.Runtime.InteropServices.Guid("5C0B7E2D-3F4A-4B8E-9D61-2A7F0C3E8B14")]
+    public partial class LEXPowerSensorView : ILEXPowerSensorDlg
     {
         private LEXPowerSensorVM m_LEXPowerSensViewModel = null;
         private ITestSelfCalibrationSensorDlgCB m_LEXPowerSensorCalibDlgCB = null;
@@ -43,6 +49,36 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             // The test starts only after Show, so the window is visible while the test runs.
             this.m_LEXPowerSensViewModel.StartSensorTest();
         }
+
+        #region ILEXPowerSensorDlg
+        public void ShowUI(IntPtr u_hParentWnd, bool u_boIsSmartGUI,
+            ITestSelfCalibrationSensorDlgCB u_pPowerSensorCalibCB,
+            ICAMOutputModule u_pCAMOutputModule)
+        {
+            this.m_LEXPowerSensViewModel.SetViewModel(u_pCAMOutputModule);
+            this.m_LEXPowerSensViewModel.IsSmartGUI = u_boIsSmartGUI;
+
+            this.m_LEXPowerSensorCalibDlgCB = u_pPowerSensorCalibCB;
+
+            this.ShowInTaskbar = false;
+            if (u_hParentWnd != IntPtr.Zero)
+            {
+                System.Windows.Interop.WindowInteropHelper helper = new System.Windows.Interop.WindowInteropHelper(this);
+                helper.Owner = u_hParentWnd;
+            }
+            this.Show();
+
+            this.m_LEXPowerSensViewModel.StartSensorTest();
+        }
+
+        /// <summary>
+        /// The view model is the callback the host feeds with ideal and measured sensor values.
+        /// </summary>
+        public void GetLEXPowerSensorCalibItf(out ITestSelfCalibrationSensorCB u_pLEXPowerSensorCalib)
+        {
+            u_pLEXPowerSensorCalib = this.m_LEXPowerSensViewModel;
+        }
+        #endregion
 
         public void HideUI()
         {

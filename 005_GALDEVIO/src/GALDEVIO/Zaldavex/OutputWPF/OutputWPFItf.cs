@@ -9,6 +9,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
     using CAMInterOpLib;
     using GALDEVIO.Zaldavex.BasicCLRLib;
     using GALDEVIO.Zaldavex.OutputWPF.View;
+    using GALDEVIO.Zaldavex.OutputWPF.View.JobSpooling;
     using GALDEVIO.Zaldavex.OutputWPF.ProductionCalib.View;
 
     using TextMgrLib;
@@ -131,8 +132,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF
                 ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
 
-            // A dialog that was never created counts as closed.
-            return true;
+            // A dialog that was never shown is not reported as closed.
+            return false;
         }
 
         public void SetViewModels(IJobStatusVM u_pJobStatusVM,
@@ -211,10 +212,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF
                 JobVersionSelectVM pVersionSelectVM = new JobVersionSelectVM();
                 pVersionSelectVM.SetVersions(u_pPaths, u_pCreators, u_pTimes);
 
-                Boolean boRetVal = pVersionSelectVM.ShowVersionSelectDlg((IntPtr)u_hParentWnd, out u_pstrPath);
-                // The flag becomes 1 when ShowVersionSelectDlg returns false and 0 when it returns
-                // true.
-                u_pboCanceled = Convert.ToSByte(!boRetVal);
+                pVersionSelectVM.ShowVersionSelectDlg((IntPtr)u_hParentWnd);
+                Boolean boCanceled;
+                pVersionSelectVM.GetResult(out u_pstrPath, out boCanceled);
+                // The flag becomes 1 when the dialog was cancelled or nothing was selected.
+                u_pboCanceled = Convert.ToSByte(boCanceled);
             }
             catch (Exception p_exc)
             {
@@ -252,6 +254,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             try
             {
                 JobOrderNumberChangeDlg pChangeDlg = new JobOrderNumberChangeDlg(u_strOrderNr, Convert.ToBoolean(u_boShowNrOfCopies));
+                pChangeDlg.NrOfCopies = u_inNrOfCopies;
 
                 Nullable<bool> boDlgRetVal = pChangeDlg.ShowDialog();
 
@@ -387,7 +390,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             {
                 if (this.m_ProdCalibDlg != null)
                 {
-                    // A dialog that was never created counts as closed.
                     return this.m_ProdCalibDlg.IsClosed;
                 }
             }
@@ -396,7 +398,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
                 ZaldavexExceptions.ThrowExceptionAsSPAException(p_exc);
             }
 
-            return true;
+            return false;
         }
 
         public void GetProdCalibWindowHandle(out long u_HWND)

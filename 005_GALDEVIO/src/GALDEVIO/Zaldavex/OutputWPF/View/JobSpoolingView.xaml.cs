@@ -79,7 +79,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 					// every column. Otherwise a priority click stores 0, and that value skips the
 					// direction toggling below.
 					if ((inFilters & (int)_EEJBListFilters.EJBList_SortIfFlashing) == (int)_EEJBListFilters.EJBList_SortIfFlashing)	
-						inSortFieldNew |= (int)_ESortJobList.SortJobList_DESC;
+						inSortFieldNew |= (int)_ESortJobList.SortJobList_Desc;
 					else if (jobSortList == _ESortJobList.SortJobList_Priority)
 						inSortFieldNew = 0;		// no sorting for the priority
 

@@ -346,7 +346,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				// Screen printing is kept if the device supports screens either flat or on the
 				// drum. Sleeve and plate printing are each kept if the device supports either
 				// sleeves or plates. Any other method value passes through unchanged.
-				if((totemp == (int)_EPrintingMethod.SCREEN_PRINTING && !SupportsScreen && !SupportsScreenOnDrum) 
+				if((totemp == (int)_EPrintingMethod.PrintingMethod_Screen && !SupportsScreen && !SupportsScreenOnDrum) 
 				||
 				((totemp == (int)_EPrintingMethod.SLEEVE_PRINTING && !SupportsSleeves && !SupportsPlates) 
 				||
@@ -360,7 +360,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				{
 					// The fallback prefers screen printing. Otherwise a drum device gets sleeve
 					// printing and any other device gets plate printing.
-					RasterData.PrintingMethod = (int)(SupportsScreen || SupportsScreenOnDrum ? _EPrintingMethod.SCREEN_PRINTING : (eOutputDeviceType == _ETypeOfOutputDevice.TypeOfOutputDevice_Endless ? _EPrintingMethod.SLEEVE_PRINTING: _EPrintingMethod.PLATE_PRINTING));
+					RasterData.PrintingMethod = (int)(SupportsScreen || SupportsScreenOnDrum ? _EPrintingMethod.PrintingMethod_Screen : (eOutputDeviceType == _ETypeOfOutputDevice.TypeOfOutputDevice_Endless ? _EPrintingMethod.SLEEVE_PRINTING: _EPrintingMethod.PLATE_PRINTING));
 				}
 				else
 				{

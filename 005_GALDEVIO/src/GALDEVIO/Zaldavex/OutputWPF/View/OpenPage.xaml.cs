@@ -196,7 +196,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                     m_boRotate = value;
                     // The rotate mode depends on both flags: rotated with CW false gives CCW, and
                     // not rotated gives no rotation whatever the direction.
-                    m_LoadFileParams.Rotate = value ? (m_boRotateCW ? CAMInterOpLib._ERotateMode.eRotateModeRotateCW : CAMInterOpLib._ERotateMode.eRotateModeRotateCCW) : CAMInterOpLib._ERotateMode.eRotateModeNoRotation;
+                    m_LoadFileParams.Rotate = value ? (m_boRotateCW ? CAMInterOpLib._ERotateMode.RotateMode_CW : CAMInterOpLib._ERotateMode.RotateMode_CCW) : CAMInterOpLib._ERotateMode.RotateMode_None;
 
                     OnPropertyChanged("OpenRotated");
                 }
@@ -216,7 +216,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                     m_boRotateCW = value;
                     // A direction change while not rotated keeps no rotation. The direction is
                     // stored and applied once rotation is switched on.
-                    m_LoadFileParams.Rotate = m_boRotate ? (m_boRotateCW ? CAMInterOpLib._ERotateMode.eRotateModeRotateCW : CAMInterOpLib._ERotateMode.eRotateModeRotateCCW) : CAMInterOpLib._ERotateMode.eRotateModeNoRotation;
+                    m_LoadFileParams.Rotate = m_boRotate ? (m_boRotateCW ? CAMInterOpLib._ERotateMode.RotateMode_CW : CAMInterOpLib._ERotateMode.RotateMode_CCW) : CAMInterOpLib._ERotateMode.RotateMode_None;
 
                     OnPropertyChanged("OpenRotateCW");
                 }

@@ -1,11 +1,8 @@
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 {
     using GALDEVIO.Zaldavex.BasicCLRLib;
-    using GALDEVIO.Zaldavex.OutputWPF.DataAccess.Engraving;
-    using GALDEVIO.Zaldavex.OutputWPF.Library;
     using GALDEVIO.Zaldavex.OutputWPF.Resources;
     using GALDEVIO.Zaldavex.OutputWPF.View;
-    using GALDEVIO.Zaldavex.OutputWPF.View.Options;
     using GALDEVIO.Zaldavex.OutputWPF.View.Settings;
     using GALDEVIO.ModernUI.Presentation;
     using System;

@@ -18,7 +18,6 @@ using UnitMgrLib;
 
 using Newtonsoft.Json.Linq;
 
-using MQTTConnector;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 {
@@ -68,8 +67,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         }
 
                         return (CurSelObject.GetOutputParameter.ProductionPreProcessing ==
-                            (int)_EProductionPreProcessing.productionPreProcessing_Raster) || (CurSelObject.GetOutputParameter.ProductionPreProcessing ==
-                                 (int)_EProductionPreProcessing.productionPreProcessing_RasterRelief2D);
+                            (int)_EProductionPreProcessing.ProductionPreProcessing_Rasterize) || (CurSelObject.GetOutputParameter.ProductionPreProcessing ==
+                                 (int)_EProductionPreProcessing.ProductionPreProcessing_Rasterize_DotGenerate);
 
                     // The tab title comes from the printing method: Screen gives the screen title,
                     // Gravure the gravure title, and anything else or no selection gives the
@@ -81,8 +80,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             return false;
                         }
 
-                        link.DisplayName = ((CurSelObject != null) ? (CurSelObject.GetOutputParameter.PrintingMethod == (int)_EPrintMethod.printMethod_Screen) ? Resources.Strings.IDS_TAB_SCREEN :
-                                                                          ((CurSelObject.GetOutputParameter.PrintingMethod == (int)_EPrintMethod.printMethod_Gravure) ? Resources.Strings.IDS_TAB_GRAVURE : Resources.Strings.IDS_TAB_RELIEF) :
+                        link.DisplayName = ((CurSelObject != null) ? (CurSelObject.GetOutputParameter.PrintingMethod == (int)_EPrintingMethod.PrintingMethod_Screen) ? Resources.Strings.IDS_TAB_SCREEN :
+                                                                          ((CurSelObject.GetOutputParameter.PrintingMethod == (int)_EPrintingMethod.PrintingMethod_Gravure) ? Resources.Strings.IDS_TAB_GRAVURE : Resources.Strings.IDS_TAB_RELIEF) :
                                                                           Resources.Strings.IDS_TAB_RELIEF);
 
                         if (null != CurSelObject)
@@ -90,8 +89,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             // RasterRelief2D counts for both the production tab and this tab, so
                             // both show side by side for that mode.
                             return ((CurSelObject.GetOutputParameter.ProductionPreProcessing ==
-                            (int)_EProductionPreProcessing.productionPreProcessing_Relief3D) || (CurSelObject.GetOutputParameter.ProductionPreProcessing ==
-                                 (int)_EProductionPreProcessing.productionPreProcessing_RasterRelief2D)) && boRelief3DVisible;
+                            (int)_EProductionPreProcessing.ProductionPreProcessing_DotGenerate) || (CurSelObject.GetOutputParameter.ProductionPreProcessing ==
+                                 (int)_EProductionPreProcessing.ProductionPreProcessing_Rasterize_DotGenerate)) && boRelief3DVisible;
                         }
                         else
                         {

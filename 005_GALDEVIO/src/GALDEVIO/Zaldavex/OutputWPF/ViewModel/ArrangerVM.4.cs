@@ -12,7 +12,6 @@ using System.Windows.Controls;
 
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using ArionInterOpTypesLib;
-using GALDEVIO.Zaldavex.OutputWPF.Internal;
 
 #endregion
 

@@ -8,18 +8,14 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using System.Xml.Linq;
 using GALDEVIO.Zaldavex.BasicCLRLib;
-using GALDEVIO.Zaldavex.BasicCLRLib.Units;
 using GALDEVIO.Zaldavex.WPFControlLib;
 using CAMInterOpLib;
-using CAMCLRLib;
 using RegistryModuleLib;
 using UnitMgrLib;
 using vtable = System.IntPtr;
 using TextMgrLib;
 using GALDEVIO.Zaldavex.OutputWPF.Resources;
 using System.Windows.Controls;
-using GongSolutions.Wpf.DragDrop;
-using GongSolutions.Wpf.DragDrop.Utilities;
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 {
     public partial class ArrangerVM : ViewModelBase, IArrangerVM, IArrangerPreviewCB, IArrangerInconsistencyCB, IUnitSinkObj

@@ -2,15 +2,9 @@ using System;
 using System.Linq;
 using System.Timers;
 using System.Windows;
-using CALib;
 using CAMInterOpLib;
-using GlobalDataStore;
-using GALDEVIOClientServerCommonLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
-using GALDEVIO.Zaldavex.OutputWPF.Global;
 using UnitMgrLib;
-using GALDEVIO.Zaldavex.UnitMgrLib.Global;
-using GALDEVIO.Zaldavex.UnitMgrLib.Units;
 using GALDEVIO.Zaldavex.WPFControlLib;
 using GALDEVIO.Zaldavex.OutputWPF.View;
 

@@ -5,20 +5,12 @@ using System.Runtime.InteropServices;
 using System.ServiceProcess;
 using System.Windows.Threading;
 using GALDEVIO.Zaldavex.BasicCLRLib;
-using CAMCLRLib;
 using CAMInterOpLib;
-using MachineInterfaceLib;
 using RegistryModuleLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.Zaldavex.WPFControlLib;
 using TextMgrLib;
-using TxDMgrLib;
-using UnitHlp;
 using UnitMgrLib;
-using UserRightsMgrLib;
-using XArrangerLib;
-using EOutputFeature =
-  UserRightsMgrLib._EOutputFeature;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
   {

@@ -1,34 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Pridanex.Global.CS.CAM.InterOp;
-using Pridanex.Global.CS.DataManager;
-using Pridanex.Global.CS.Object;
-using Pridanex.Global.CS.IntersectionEx.InterOp;
-using Pridanex.Global.CS.Message;
-using Pridanex.Global.CS.Encryption;
-using Pridanex.Global.CS.FileAccess;
-using Pridanex.Global.CS.CAM.InterOp.Arranger;
-using Pridanex.Global.CS.CAM.InterOp.GuiLoader;
-using Pridanex.Global.CS.CAM.InterOp.Screening;
-using Pridanex.Global.CS.CAM.InterOp.Job;
-using Pridanex.Global.CS.CAM.InterOp.Data;
-using Pridanex.Global.CS.ExceptionHandling;
-using Pridanex.Global.CS.Logger;
-using Pridanex.Global.CS.CAM.InterOp.GuiCalculation;
-using Pridanex.Global.CS.CAM.InterOp.Media;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using System.Windows;
 using CAMInterOpLib;
-using CAMCLRLib;
 using UnitMgrLib;
-using GALDEVIO.Zaldavex.OutputWPF.Model.Notification;
-using GALDEVIO.Zaldavex.OutputWPF.Model.ObjectNotification;
 using System.Windows.Threading;
 using GALDEVIO.Zaldavex.OutputWPF.View;
-using Pridanex.Global.CS.CAM.InterOp.Guard;
-using Pridanex.Global.CS.CAM.InterOp.Job.TransferLine;
-using Pridanex.Global.CS.CAM.MQTTClient;
-using Pridanex.Global.CS.CAM.MQTTClient.Settings.SettingsModel;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 {

@@ -1,6 +1,4 @@
 using CAMInterOpLib;
-using CAMInterOpType;
-using MessageBoxWPF;
 using Newtonsoft.Json;
 using System;
 using System.Windows;

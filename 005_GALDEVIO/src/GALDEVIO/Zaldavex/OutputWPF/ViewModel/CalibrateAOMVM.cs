@@ -960,7 +960,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     double dDummy = 0;
                     pOutputHead.VerifyAOMCalibrationCurve(
                                                                                     m_uiChannelNr - 1,
-                                    (OnlyVerify) ? _EAOMVerifyMode.VerifyMode_RF_Degree_To_Sensor_Hex : _EAOMVerifyMode.VerifyMode_RF_Degree_To_All_Hex,
+                                    (OnlyVerify) ? _EAOMVerifyMode.AOMVerifyMode_VerifyCalibration : _EAOMVerifyMode.AOMVerifyMode_DoCalibration,
                                     0,
                                     ref uiValue,
                                     ref dDummy,
@@ -984,7 +984,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             if (pOutputHead != null)
             {
                 pOutputHead.VerifyAOMCalibrationCurve(m_uiChannelNr - 1,
-                                    (OnlyVerify) ? _EAOMVerifyMode.VerifyMode_RF_Degree_To_Sensor_Hex : _EAOMVerifyMode.VerifyMode_RF_Degree_To_All_Hex,
+                                    (OnlyVerify) ? _EAOMVerifyMode.AOMVerifyMode_VerifyCalibration : _EAOMVerifyMode.AOMVerifyMode_DoCalibration,
                                     uiRF,
                                     ref uiValue,
                                     ref dPowerAOM,

@@ -1,7 +1,6 @@
 using CAMDeviceLib;
 using CAMInterOpLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
-using GALDEVIO.Zaldavex.OutputWPF.Helper;
 using System;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel

@@ -1,7 +1,5 @@
 using CAMInterOpLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
-using GALDEVIO.Zaldavex.ConnectorMQTT;
-using GALDEVIO.Zaldavex.OutputWPF.Messages;
 using System;
 using System.Data.SQLite;
 using System.Runtime.InteropServices;
@@ -644,7 +642,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // before any wizard stage changes.
             SetMQTTJobResult(u_eJobTerminationResult, u_strJobName, u_I40_Data);
 
-            if (u_eJobTerminationResult == _EJobTerminationResult.JobTerminationResult_Ok)
+            if (u_eJobTerminationResult == _EJobTerminationResult.OK)
             {
                 if(u_eCmdMode == _EEngraveCmdMode.EngraveCmdMode_CalibrateFocus ||
                    u_eCmdMode == _EEngraveCmdMode.EngraveCmdMode_CalibrateFocusWithCurrentJob)

@@ -1,12 +1,7 @@
-using CAM3DClassLib;
 using CAMDeviceLib;
 using CAMInterOpLib;
-using CDClassLib;
 using Microsoft.Win32;
 using GALDEVIO.Zaldavex.BasicCLRLib;
-using GALDEVIO.Zaldavex.OutputWPF.View.DryRun;
-using GALDEVIO.Zaldavex.OutputWPF.View.FreeXY;
-using GALDEVIO.Zaldavex.OutputWPF.View.OutputDevice;
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -19,9 +14,6 @@ using UnitMgrLib;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 {
-    [ComVisible(true)]
-    [ClassInterface(ClassInterfaceType.None)]
-    [Guid("B6BC7184-FA9E-40CB-A518-FC9FA8631E0A")]
     public partial class DeviceVM : ViewModelBase, IDeviceVM, IUnitSinkObj
     {
         /// <summary>
@@ -78,7 +70,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // on its own just below.
             m_boIsEndlessAndFinite = (stSystemInfo.eTypeOfOutput == CAMDeviceLib._ETypeOfOutputDevice.TypeOfOutputDevice_Both);
             m_pCAMDevice.GetTypeOfOutputDevice(out CAMDeviceLib._ETypeOfOutputDevice eTypeOfOutput);
-            m_eTypeOfOutputDevice = (CAMInterOpLib.ETypeOfOutputDevice)eTypeOfOutput;
+            m_eTypeOfOutputDevice = (ETypeOfOutputDevice)eTypeOfOutput;
             OnPropertyChanged("IsEndlessAndFinite");
             OnPropertyChanged("IsEndless");
             OnPropertyChanged("IsFinite");

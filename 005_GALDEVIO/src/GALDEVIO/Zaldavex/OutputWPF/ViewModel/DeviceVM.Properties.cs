@@ -1,14 +1,9 @@
-using CAM3DClassLib;
 using CAMDeviceLib;
 using CAMInterOpLib;
 using _EGUIMode = CAMInterOpLib._EGUIMode;
 using _EOutputTechnologyType = CAMDeviceLib._EOutputTechnologyType;
 using ZaldavexInterOpTypesLib = ArionInterOpTypesLib;
-using CDClassLib;
-using MQTTnet.Client.Subscribing;
 using GALDEVIO.Zaldavex.BasicCLRLib;
-using GALDEVIO.Zaldavex.OutputWPF.Helper;
-using GALDEVIO.Zaldavex.OutputWPF.View.OutputDevice;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -52,10 +47,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
 
         #region ICAMGUIDevicePanel
-        private ObservableCollection<LaserPowerDisplay> m_LaserPowerDisplayList = new ObservableCollection<LaserPowerDisplay>();
-
-        private ObservableCollection<PanelMsgInfo> m_DevicePanelMsgList = new ObservableCollection<PanelMsgInfo>();
-
         public ObservableCollection<PanelMsgInfo> DevicePanelMsgList
         {
             get
@@ -64,7 +55,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private string m_strBufferString_MissingRow_BufferUnderrun = "";
         public string BufferString_MissingRow_BufferUnderrun
         {
             set
@@ -81,7 +71,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private bool m_boBufferIsError_MissingRow_BufferUnderrun = false;
         public bool BufferIsError_MissingRow_BufferUnderrun
         {
             set
@@ -99,7 +88,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private bool m_boShowDbgInfo = false;
         /// <summary>
         /// Debug info can only be turned on with service access; for other levels a true value is
         /// stored as false.
@@ -122,7 +110,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private string m_strDbgInfoText = "";
         public string DbgInfoText
         {
             set
@@ -139,7 +126,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private bool m_boIsDarkTheme = false;
         /// <summary>
         /// The theme is pushed to each message and laser power item, because they do not watch this
         /// property.
@@ -314,8 +300,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private bool m_boIsJobEditor = false;
-
         public bool IsJobEditor
         {
             get
@@ -335,7 +319,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private List<CDeviceInfo> m_JobEditor_DeviceList;
         public List<CDeviceInfo> JobEditor_DeviceList
         {
             get { return m_JobEditor_DeviceList; }
@@ -349,7 +332,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private CDeviceInfo m_JobEditor_SelectedDevice;
         /// <summary>
         /// A non-null selection, while changes are allowed, starts an asynchronous device change in
         /// job editor emulation; the wait cursor is cleared again in OnDeviceChanged.
@@ -375,7 +357,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private List<CRetainerInfo> m_JobEditor_RetainerList;
         public List<CRetainerInfo> JobEditor_RetainerList
         {
             get { return m_JobEditor_RetainerList; }
@@ -389,7 +370,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private CRetainerInfo m_JobEditor_SelectedRetainer;
         /// <summary>
         /// Selecting a retainer different from the device's current one switches the fixing system.
         /// If the layout has objects, the user must confirm first; if the user declines, the
@@ -459,7 +439,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private bool m_boMachineActionActive = false;
         public bool MachineActionActive
         {
             get { return m_boMachineActionActive; }
@@ -473,7 +452,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private bool m_boJobStartAllowed = false;
         public bool JobStartAllowed
         {
             get { return m_boJobStartAllowed; }
@@ -677,7 +655,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private BindingList<string> m_AllCircums;
         public BindingList<string> AllCircums
         {
             get { return m_AllCircums; }
@@ -688,7 +665,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private bool m_boIsListEditable = false;
         public bool IsListEditable
         {
             get { return m_boIsListEditable; }
@@ -701,8 +677,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 }
             }
         }
-
-        private BindingList<string> m_AllScreenLengths;
 
         public BindingList<string> AllScreenLengths
         {
@@ -735,7 +709,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 // command.
                 if (m_TypeOfOutputDeviceCommand == null)
                 {
-                    m_TypeOfOutputDeviceCommand = new RelayCommand<CAMInterOpLib.ETypeOfOutputDevice>(
+                    m_TypeOfOutputDeviceCommand = new RelayCommand<ETypeOfOutputDevice>(
                         (p) => TypeOfOutputDevice(p));
                 }
 

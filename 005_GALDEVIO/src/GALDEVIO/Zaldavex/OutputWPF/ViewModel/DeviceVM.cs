@@ -20,7 +20,6 @@ using _EDeviceTypeID = CAMDeviceLib._EDeviceTypeID;
 using GALDEVIO.Zaldavex.MQTTConnector;
 using MQTTnet;
 using MQTTnet.Protocol;
-using MQTTnet.Client;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using MQTTnet.Extensions.ManagedClient;
@@ -136,7 +135,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private double m_dbHeadPositionZMM = Double.MaxValue;
         private double m_dbHeadPositionZMillingMM = Double.MaxValue;
         private ObservableCollection<PanelMsgInfo> m_DevicePanelMsgList = new ObservableCollection<PanelMsgInfo>();
-        private string m_strBufferString_MissingRow_BufferUnderrun;
+        private string m_strBufferString_MissingRow_BufferUnderrun = "";
         private bool m_boBufferIsError_MissingRow_BufferUnderrun;
         private bool m_boShowDbgInfo = false;
         private string m_strDbgInfoText = "";
@@ -202,7 +201,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private _EDeviceTypeID m_eDeviceTypeID = CAMDeviceLib._EDeviceTypeID.DeviceTypeID_Undefined;
         private bool m_boIsTextileIndustry = false;
         private bool m_boIsGraphicalIndustry = false;
-        private CAMDeviceLib._EOutputTechnologyType m_eOutputTechnologyType = CAMDeviceLib._EOutputTechnologyType.OutputTechnologyType_Laser;
+        private CAMDeviceLib._EOutputTechnologyType m_eOutputTechnologyType = CAMDeviceLib._EOutputTechnologyType.OutputTechnologyType_Undefined;
         private double m_dbCircumferenceMM;
         private double m_dbMinCircumferenceMM;
         private double m_dbMaxCircumferenceMM;

@@ -10,13 +10,7 @@ using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.Zaldavex.CAMCLRLib;
 using GALDEVIO.Zaldavex.WPFControlLib;
 using CAMInterOpLib;
-using LaserVarProvLib;
-using SPADatabaseLayer;
-using ArionPSTypesInterOpLib;
-using SPAMathHelpersLib3;
-using SPASVGRender;
 
-using GALDEVIO.Zaldavex.OutputWPF.ViewModel.PrintMediumSettings;
 using System.ComponentModel;
 using GALDEVIO.Zaldavex.OutputWPF.Resources;
 

@@ -1,8 +1,6 @@
 using CAMInterOpLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.Zaldavex.OutputWPF.Resources;
-using GALDEVIO.Zaldavex.WPFComponents.Interaction;
-using GALDEVIO.Zaldavex.WPFComponents.View.CustomControls;
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -838,7 +836,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             OnPropertyChanged("IsRelief3DPrinting");
             // The line-work-only and undercut-only options exist only for intaglio printing and
             // are reset for every other method.
-            if ( GetOutputParameter.PrintingMethod != ( int )_EPrintingMethod.PrintingMethod_Intaglio )
+            if ( GetOutputParameter.PrintingMethod != ( int )_EPrintingMethod.PrintingMethod_Gravure )
             {
                 GetRelief3DParameter.UseLineWorkOnly = false;
                 GetRelief3DParameter.UseUndercutOnly = false;

@@ -255,6 +255,18 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ProductionCalib.View
             }
         }
 
+        /// <summary>
+        /// A customer node selects the customer; a calibration node selects its customer and
+        /// itself. These are the names copy and paste of the tree work on.
+        /// </summary>
+        private void CalibrationTree_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            ViewModel.ProductionCalib.TreeViewItemVM item = e.NewValue as ViewModel.ProductionCalib.TreeViewItemVM;
+            ProductionCalibVM.CurrentSelectedCalibration = item;
+            ProductionCalibVM.SelectedCustomerName = (item == null) ? "" : (item.Parent != null ? item.Parent.Name : item.Name);
+            ProductionCalibVM.SelectedCalibrationName = (item != null && item.Parent != null) ? item.Name : "";
+        }
+
         #region Window state
 
         private void ModernWindow_StateChanged(object sender, EventArgs e)

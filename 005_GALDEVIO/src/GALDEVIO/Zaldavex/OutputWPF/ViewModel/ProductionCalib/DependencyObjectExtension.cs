@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Media;
+using GALDEVIO.Zaldavex.OutputWPF.Controls.TreeView;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
 // ReSharper restore CheckNamespace

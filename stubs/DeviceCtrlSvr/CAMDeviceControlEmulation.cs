@@ -1,19 +1,21 @@
 // Stands in for the coclass CAMDeviceControl of the device control server (COM type library DeviceCtrlSvrLib;
-// its interfaces ICAMDeviceControl and IUCXDeviceControl are declared in InterOpLibs). The real server drives a
+// the coclass interface CAMDeviceControl and IUCXDeviceControl are declared in InterOpLibs). The real server drives a
 // laser engraving machine over its control boards (UCB/UCX with NIOS, safety PLC, drives). This one keeps an
 // emulated machine in memory: hardware info and device configuration, axes that move in time at the requested
 // step frequency and can be stopped, drum and EVRARIA, laser channels, an output queue, the standard IOs of the
-// safety PLC, board ports and I2C registers, the UHX peripherals and the scope measurement. `new CAMDeviceControl()`
-// creates it where the service tool would create the COM server.
+// safety PLC, board ports and I2C registers, the UHX peripherals and the scope measurement. The service tool's main
+// window creates it where it would create the COM server.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
 using System.Threading;
 
-namespace DeviceCtrlSvrLib
+using DeviceCtrlSvrLib;
+
+namespace DeviceCtrlSvr
 {
-    public class CAMDeviceControl : ICAMDeviceControl, IUCXDeviceControl
+    public class CAMDeviceControlEmulation : CAMDeviceControl, IUCXDeviceControl
     {
         #region Emulated machine
         /// <summary>
@@ -86,7 +88,7 @@ namespace DeviceCtrlSvrLib
         /// A machine of type u_eDeviceType whose configuration names u_byPLCType (a CAMDeviceLib._EPLCType value),
         /// with X and Z axis, at rest with its service switch on.
         /// </summary>
-        public CAMDeviceControl(_EDeviceTypeID u_eDeviceType, byte u_byPLCType)
+        public CAMDeviceControlEmulation(_EDeviceTypeID u_eDeviceType, byte u_byPLCType)
         {
             m_sHardwareInfo.eDeviceTypeID = u_eDeviceType;
             m_sHardwareInfo.eDetectedBackplaneID = u_eDeviceType;
@@ -108,7 +110,7 @@ namespace DeviceCtrlSvrLib
         /// <summary>
         /// The machine the service tool opens: an ATLAS NXT with its Beckhoff safety PLC.
         /// </summary>
-        public CAMDeviceControl() : this(_EDeviceTypeID.DT_ATLAS_NXT, (byte)CAMDeviceLib._EPLCType.ePLCType_Beckhoff)
+        public CAMDeviceControlEmulation() : this(_EDeviceTypeID.DT_ATLAS_NXT, (byte)CAMDeviceLib._EPLCType.ePLCType_Beckhoff)
         {
         }
 
@@ -150,10 +152,14 @@ namespace DeviceCtrlSvrLib
         #endregion
 
         #region Hardware info, configuration
+        /// <summary>
+        /// The status bits include the rotation drive being below its SSM limit.
+        /// </summary>
         public void GetHardwareInfo(ref _HardwareInfo u_pHardwareInfo)
         {
             lock (m_Lock)
             {
+                SetDeviceStatusBit(_EDeviceStatusBits.DeviceStatus_StatusRotationDriveBelowSSMLimit, GetDrumSpeed() < SSMLimitRpm);
                 u_pHardwareInfo = m_sHardwareInfo;
                 u_pHardwareInfo.acNIOSRevision = (sbyte[])m_sHardwareInfo.acNIOSRevision.Clone();
                 u_pHardwareInfo.abyDeviceStatus = (byte[])m_sHardwareInfo.abyDeviceStatus.Clone();
