@@ -1,7 +1,9 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-// ArionInterOpTypesLib types that the code uses and no first-commit file declares, written from their callers.
+// Types of the access-level library that the code uses, written from their callers. Files name this library
+// ArionInterOpTypesLib (most), ZaldavexInterOpTypesLib or GALDEVIO.Zaldavex.InterOpTypesLib; it is declared under
+// the first name, and the other usings point at it.
 namespace ArionInterOpTypesLib
 {
     public enum _EAccessLevel
@@ -11,6 +13,9 @@ namespace ArionInterOpTypesLib
         AccessLevel_Service = 2,
     }
 
+    /// <summary>
+    /// Checks a typed service code against the output module and yields the access level.
+    /// </summary>
     [ComImport, Guid("EEB089B5-917B-4AD4-9733-A3A7544CE560")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IServiceAccess

@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-// Declarations of CAMDeviceLib types that the code uses and no first-commit file declares (written from their callers).
+// CAMDeviceLib types that the code uses and no first-commit file declares, written from their callers.
 namespace CAMDeviceLib
 {
     public enum _EOperatingHoursID

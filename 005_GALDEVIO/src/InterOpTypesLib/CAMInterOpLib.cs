@@ -1,9 +1,12 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-// Declarations of CAMInterOpLib types that the code uses and no first-commit file declares (written from their callers).
+// CAMInterOpLib types that the code uses and no first-commit file declares, written from their callers.
 namespace CAMInterOpLib
 {
+    /// <summary>
+    /// Callback through which the host reports the output preview of an arranger object (implemented by ArrangerVM).
+    /// </summary>
     [ComImport, Guid("0DDD6E4D-9F27-47F0-9725-23008B1F747F")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IArrangerPreviewCB
@@ -15,6 +18,9 @@ namespace CAMInterOpLib
         void ShowPreviewRect([In] double u_dbStartX, [In] double u_dbStartY, [In] double u_dbWidth, [In] double u_dbHeight);
     }
 
+    /// <summary>
+    /// The arranger view model as the native host calls it (implemented by ArrangerVM, handed over in IOutputWPFItf.SetViewModels).
+    /// </summary>
     [ComImport, Guid("954649BD-3D9F-4283-9206-89EFCEF56268")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IArrangerVM
@@ -137,6 +143,9 @@ namespace CAMInterOpLib
         void SelectVariableRetainerEndRing([In, MarshalAs(UnmanagedType.BStr)] string u_strName, out sbyte u_boEndRingChanged);
     }
 
+    /// <summary>
+    /// 3D measurement data of a printing form, passed on to ICAMOutputModule.Get3DPrintformDataBitmap.
+    /// </summary>
     [ComImport, Guid("693C7882-0D56-4F38-9FB1-CE65BF16D8A7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ID3DPrintform
@@ -479,6 +488,9 @@ namespace CAMInterOpLib
         public uint uiQuantityToProduce;
     }
 
+    /// <summary>
+    /// The calibration data sets of the CAM (ArionGlobals.DllGetCalibrator); the object also serves as IEnumString over the meshes set by SetIEnumStringParameter.
+    /// </summary>
     [ComImport, Guid("BE0B7F2A-6FA7-40AC-9486-928276CAF337")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface ICalibrator

@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-// Declarations of RegistryModuleLib types that the code uses and no first-commit file declares (written from their callers).
+// RegistryModuleLib types that the code uses and no first-commit file declares, written from their callers.
 namespace RegistryModuleLib
 {
     public enum _ECreateTIFFOutput
@@ -47,6 +47,9 @@ namespace RegistryModuleLib
         public string bstrPDFXVersion;
     }
 
+    /// <summary>
+    /// Default meshes of endless output, queried from the registry settings object.
+    /// </summary>
     [ComImport, Guid("BECFF546-EC7A-4C99-8D2B-7A1949B2691E")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IEndlessOutputParamReg
@@ -58,6 +61,9 @@ namespace RegistryModuleLib
         void GetDefaultMeshByNr([In] ushort u_usNr, out int u_pinMesh);
     }
 
+    /// <summary>
+    /// The observer interface as RegistryModuleLib imports it (same IID as CalibrationLib.IObserving).
+    /// </summary>
     [ComImport, Guid("DA232AC3-DE4C-11D3-823C-00508B03223A")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     public interface IObserving

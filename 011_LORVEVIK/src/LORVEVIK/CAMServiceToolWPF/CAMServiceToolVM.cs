@@ -58,8 +58,6 @@ namespace LORVEVIK.CAMServiceToolWPF
         }
 
         #region Properties
-        public DeviceCtrlSvrLib.CAMDeviceControl DeviceControl { get { return m_pCAMDeviceCtrl; } }
-
         public bool IsEmulation { get { return m_boIsEmulation; } }
 
         /// <summary>
@@ -212,7 +210,7 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// </summary>
         public void StartUpdateTimer()
         {
-            m_UIContext = SynchronizationContext.Current;
+            m_UIContext = new DispatcherSynchronizationContext(Dispatcher.CurrentDispatcher);
             m_UpdateTimer = new Timer(o => m_UIContext.Post(p => UpdateActivePage(), null), null, Constants.ReadingTimeFromDevCtrlSvrMSec, Constants.ReadingTimeFromDevCtrlSvrMSec);
         }
 

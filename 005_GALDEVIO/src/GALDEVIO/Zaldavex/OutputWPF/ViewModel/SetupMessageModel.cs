@@ -1,4 +1,3 @@
-using CAMInterOpType;
 using System;
 using System.Globalization;
 using System.Windows.Data;
