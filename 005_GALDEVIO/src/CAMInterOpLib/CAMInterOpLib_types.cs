@@ -122,6 +122,7 @@ namespace CAMInterOpLib {
     public enum _EEngravableMarkingMode {
         EngravableMarkingMode_Edit = 0,
         EngravableMarkingMode_Binding = 1,
+        MarkingBlackLineWork = 2,
     }
 
     public enum _EEngravableMarkingType {

@@ -556,4 +556,31 @@ namespace CAMInterOpLib
         public sbyte boBlowUpScreen;
         public sbyte boReferenceBeforeOutput;
     }
+
+    public enum EEngravingMode
+    {
+        EngravingMode_3DEngraving,
+    }
+
+    public enum ERasterMode
+    {
+        RasterMode_ContoneRaster = 15,
+        RasterMode_HalftoneContoneRaster = 16,
+    }
+
+    public enum _EEJBListFilters
+    {
+        EJBList_SortIfFlashing = 0x1,
+    }
+
+    public enum _EInstallation
+    {
+        eDeviceASide = 0,
+    }
+
+    public enum _ESupportedIndustrySectors
+    {
+        SupportedIndustrySector_Graphical = 0x1,
+        SupportedIndustrySector_Textile = 0x2,
+    }
 }

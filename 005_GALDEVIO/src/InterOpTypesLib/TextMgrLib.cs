@@ -132,4 +132,26 @@ namespace TextMgrLib
         [MethodImpl(MethodImplOptions.InternalCall)]
         void OnIdle();
     }
+
+    /// <summary>
+    /// Buttons of the text manager's task dialogs, valued as the Win32 TDCBF_ flags.
+    /// </summary>
+    public enum ETaskDialogButtons
+    {
+        TDCBF_YES_BUTTON = 0x2,
+    }
+
+    public enum ETaskDialogCommonButtonFlags
+    {
+        TDCBF_YES_BUTTON = 0x2,
+        TDCBF_NO_BUTTON = 0x4,
+    }
+
+    /// <summary>
+    /// Results of the task dialogs, valued as the Win32 ID results.
+    /// </summary>
+    public enum ETaskDialogResultEnum
+    {
+        TDR_NO = 7,
+    }
 }

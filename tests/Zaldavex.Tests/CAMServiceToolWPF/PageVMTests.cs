@@ -57,6 +57,21 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.True(tool.PLCTypeBeckhoff && !tool.PLCTypeSiemens);
 		}
 
+		// Get and Set on the pages follow the machine's service switch, read with each poll of the hardware info.
+		[Fact]
+		public void PagesFollowTheServiceSwitch()
+		{
+			CAMDeviceControlEmulation device = new CAMDeviceControlEmulation(_EDeviceTypeID.DeviceTypeID_LEN831X, (byte)_EPLCType.ePLCType_LEN);
+			device.SetDeviceStatusBit(_EDeviceStatusBits.DeviceStatus_StatusServiceSwitch, false);
+			CAMServiceToolVM tool = new CAMServiceToolVM(device, false);
+			Assert.False(tool.DeviceConfig.GetSetAllowed);
+
+			device.SetDeviceStatusBit(_EDeviceStatusBits.DeviceStatus_StatusServiceSwitch, true);
+			tool.UpdateActivePage();
+			Assert.True(tool.ServiceAccess);
+			Assert.True(tool.DeviceConfig.GetSetAllowed);
+		}
+
 		// Job J3: a digital output of the safety PLC is set (value and forced) and read back into the list the
 		// page shows, on a Siemens (LEN) and on a Beckhoff PLC.
 		[Theory]

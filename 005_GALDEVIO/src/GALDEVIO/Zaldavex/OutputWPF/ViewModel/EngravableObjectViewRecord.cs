@@ -682,7 +682,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 sbyte boObjectReScaled = 0;
                 // Only black line-work marking passes its own binding index as the second
                 // argument; every other mode passes -1.
-                m_ArrangerVM.ArrangerItf.SetPrintSequenceNumberToLinkObject((uint)u_pRefMarkingObjectParams.inBindingIndex, u_pRefMarkingObjectParams.eMarkingMode == _EMarkingMode.MarkingBlackLineWork ? u_pRefMarkingObjectParams.inBindingIndex : -1
+                m_ArrangerVM.ArrangerItf.SetPrintSequenceNumberToLinkObject((uint)u_pRefMarkingObjectParams.inBindingIndex, u_pRefMarkingObjectParams.eMarkingMode == _EEngravableMarkingMode.MarkingBlackLineWork ? u_pRefMarkingObjectParams.inBindingIndex : -1
                     , u_pRefMarkingObjectParams.inSeqNumber, out boObjectReScaled);
                 if ( Convert.ToBoolean(boObjectReScaled) )
                 {
