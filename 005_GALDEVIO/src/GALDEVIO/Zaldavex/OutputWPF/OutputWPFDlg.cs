@@ -490,7 +490,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             {
                 // XLarge maps to Huge only on the smart GUI, otherwise to Large. Any unknown text
                 // maps to Normal.
-                AppearanceManager.Current.FontSize = sFont == "XLarge" & u_boIsSmartGUI ? FontSize.Huge : sFont == "Large" || sFont == "XLarge" ? FontSize.Large : sFont == "Small" ? FontSize.Small : FontSize.Normal;
+                AppearanceManager.Current.FontSize = sFont == "XLarge" & u_boIsSmartGUI ? Presentation.FontSize.Huge : sFont == "Large" || sFont == "XLarge" ? Presentation.FontSize.Large : sFont == "Small" ? Presentation.FontSize.Small : Presentation.FontSize.Normal;
             }
         }
 
@@ -505,7 +505,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             reg.Write("AccentColor", AppearanceManager.Current.AccentColor.ToString());
             // Inverse of the read mapping. Huge is saved as XLarge only on the smart GUI,
             // otherwise as Large.
-            reg.Write("FontSize", AppearanceManager.Current.FontSize == FontSize.Huge & u_boIsSmartGUI ? "XLarge" : AppearanceManager.Current.FontSize == FontSize.Large || AppearanceManager.Current.FontSize == FontSize.Huge ? "Large" : AppearanceManager.Current.FontSize == FontSize.Small ? "Small" : "Normal");
+            reg.Write("FontSize", AppearanceManager.Current.FontSize == Presentation.FontSize.Huge & u_boIsSmartGUI ? "XLarge" : AppearanceManager.Current.FontSize == Presentation.FontSize.Large || AppearanceManager.Current.FontSize == Presentation.FontSize.Huge ? "Large" : AppearanceManager.Current.FontSize == Presentation.FontSize.Small ? "Small" : "Normal");
         }
 
         #endregion

@@ -7,8 +7,10 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Threading;
 using System.Xml.Linq;
+using ArionInterOpTypesLib;
 using CAMInterOpLib;
 using RegistryModuleLib;
+using TextMgrLib;
 using GALDEVIO.ModernUI.Presentation;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.Zaldavex.WPFControlLib;
@@ -128,7 +130,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		private bool m_boJobActive = false;
 		private _EAccessLevel m_eAccessLevel = _EAccessLevel.AccessLevel_Standard;
 		private _EBlowUpMode m_eInflatePrintFormMode;
-		private _EUnitMode m_eUnitMode = _EUnitMode.UnitMode_Metric;
+		private UnitMgrLib._EUnitMode m_eUnitMode = UnitMgrLib._EUnitMode.UnitMode_Metric;
 
 		// Masse
 		private double m_dbCircum = 0;
@@ -453,7 +455,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 				return;
 			}
 			m_pOutputModule.SetOptionsTestOutput(Convert.ToSByte(Options_TestOutput));
-			m_pOutputModule.SetOptionsInflatePrintform(Convert.ToSByte(Options_InflatePrintForm), m_eInflatePrintFormMode);
+			m_pOutputModule.SetOptionsInflatePrintform(Convert.ToSByte(Options_InflatePrintForm));
 			m_pOutputModule.SetOptionsNrOfOutputs(Options_NrOfOutputs, Convert.ToSByte(Options_MultiLayer), Math.Max(Options_MultiLayer_BeginAt - 1, 0));
 		}
 
@@ -813,8 +815,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		{
 			if (u_boAsk && (m_EngrObjList.Count > 0))
 			{
-				EMessageBoxResult eResult = ZaldavexTextMgr.ShowMessageBox(ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_RemoveJob), EMessageBoxButton.YesNo, EMessageBoxIcon.Question);
-				if (eResult != EMessageBoxResult.Yes)
+				ZaldavexTextMgr.ShowQuestionDialog(EQuestionNr.QuestionNr_LyrPositionAllObjectsLost);
+				if (ZaldavexTextMgr.GetResult() != (int)ZaldavexTextMgr.EDialogResult.DR_YES)
 				{
 					return;
 				}
@@ -859,7 +861,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			try
 			{
 				m_pOutputModule.OpenSelectedFiles(u_LoadParams.SelectedFiles, Convert.ToSByte(u_LoadParams.Invert), u_LoadParams.Rotate,
-					u_LoadParams.PDFPage, u_aboSeparationsToOpen, u_LoadParams.PDFFlattenRes, this, out boLoadingAborted);
+					u_LoadParams.PDFPage, u_aboSeparationsToOpen, u_LoadParams.PDFRes, this, out boLoadingAborted);
 			}
 			finally
 			{
