@@ -86,7 +86,7 @@ namespace DeviceCtrlSvr
 
         /// <summary>
         /// A machine of type u_eDeviceType whose configuration names u_byPLCType (a CAMDeviceLib._EPLCType value),
-        /// with X and Z axis, at rest with its service switch on.
+        /// with X and Z axis, at rest with its service switch off (no service access; only a test's own call turns it on).
         /// </summary>
         public CAMDeviceControlEmulation(_EDeviceTypeID u_eDeviceType, byte u_byPLCType)
         {
@@ -99,7 +99,6 @@ namespace DeviceCtrlSvr
             for (int i = 0; i < abyRevision.Length; i++)
                 m_sHardwareInfo.acNIOSRevision[i] = (sbyte)abyRevision[i];
             m_sHardwareInfo.abyDeviceStatus = new byte[24];
-            SetDeviceStatusBit(_EDeviceStatusBits.DeviceStatus_StatusServiceSwitch, true);
             m_sDeviceConfig.ePLCType = u_byPLCType;
             m_sDeviceConfig.boUseAxisX = 1;
             m_sDeviceConfig.boUseAxisZ = 1;

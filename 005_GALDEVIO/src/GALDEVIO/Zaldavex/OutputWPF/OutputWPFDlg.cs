@@ -18,6 +18,10 @@ using _EOutputTechnologyType = CAMDeviceLib._EOutputTechnologyType;
 using _EDeviceTypeID = CAMDeviceLib._EDeviceTypeID;
 using ArionInterOpTypesLib;
 using Presentation = GALDEVIO.ModernUI.Presentation;
+// The device reports these (CAMDeviceLib); CAMInterOpLib declares the same enums again.
+using _EOutputTechnologyType = CAMDeviceLib._EOutputTechnologyType;
+using _EDeviceTypeID = CAMDeviceLib._EDeviceTypeID;
+using _EPrintformMeasurementMode = CAMDeviceLib._EPrintformMeasurementMode;
 
 namespace GALDEVIO.Zaldavex.OutputWPF
 {
@@ -189,7 +193,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
 
             Visible[(int)Presentation.ESubPage.ESubPage_Job] = !GetArrangerVM().IsJobEditor;
             Visible[(int)Presentation.ESubPage.ESubPage_Folder] = GetArrangerVM().OptionDialogNeccessary;
-            Visible[(int)Presentation.ESubPage.ESubPage_Archive] = (!m_DeviceSettingsVM.GetPolicySettings.NoCreateJob || !m_DeviceSettingsVM.GetPolicySettings.PoliciesDefined) && GetDeviceSettingsVM().IsTextileIndustry && GetDeviceVM().IsEndless;
+            Visible[(int)Presentation.ESubPage.ESubPage_Archive] = (!m_DeviceSettingsVM.GetPolicySettings.NoCreateJob || !m_DeviceSettingsVM.GetPolicySettings.PoliciesDefined) && GetDeviceVM().IsTextileIndustry && GetDeviceVM().IsEndless;
             // && binds tighter than ||, so the smart-device check only pairs with NoCreateJob. Any
             // one of job editor, no load-only-from-pending policy, or no policies defined is
             // enough on its own.
@@ -209,7 +213,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             // access.
             Visible[(int)Presentation.ESubPage.ESubPage_ImageCut] = GetArrangerVM().ValidRetainer &&
                 !GetArrangerVM().IsJobEditor &&
-                m_DeviceSettingsVM.IsPrivilegedUserAccess &&
+                m_DeviceVM.IsPrivilegedUserAccess &&
                 (((m_DeviceSettingsVM.GetChannelParameters.NrOfChannels > 1) && 
                  (m_DeviceSettingsVM.GetChannelParameters.NrOfChannels <= 6)) ||
                  m_DeviceSettingsVM.GetChannelParameters.IsParallel) &&

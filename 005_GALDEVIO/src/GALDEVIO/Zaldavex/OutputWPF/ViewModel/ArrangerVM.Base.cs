@@ -526,7 +526,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			borderParams.dbRes = FixBorderResolution;
 			borderParams.dbFocus = FixBorderFocusDifference;
 			borderParams.inDepthPercent = FixBorderPower;
-			borderParams.eDepthMode = FixBorderDepthMode ? _EEngravingBorderDepthMode.DepthMode_EngravingDepth : _EEngravingBorderDepthMode.DepthMode_Percent;
+			borderParams.eDepthMode = FixBorderDepthMode ? _EEngravingBorderDepthMode.DepthMode_EngravingDepth : _EEngravingBorderDepthMode.DepthMode_PowerLimit;
 			borderParams.eMode = FixBorderPreEngraveBorderMode ? _EEngravingBorderMode.BorderMode_PreEngraveBorder : _EEngravingBorderMode.BorderMode_CuttingBox;
 			BorderSizeX = borderParams.dbSizeX;
 			BorderSizeY = borderParams.dbSizeY;
