@@ -114,7 +114,8 @@ namespace Zaldavex.Tests.IoTServiceSettingsWPF
 			Stopwatch cWatch = Stopwatch.StartNew();
 			while (true)
 			{
-				Assert.False(u_Broker.HasExited, "mosquitto stopped: " + u_Broker.StandardError.ReadToEnd());
+				if (u_Broker.HasExited)
+					Assert.Fail("mosquitto stopped: " + u_Broker.StandardError.ReadToEnd());
 				try
 				{
 					return new TcpClient("127.0.0.1", u_inPort);

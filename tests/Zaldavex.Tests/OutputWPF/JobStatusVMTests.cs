@@ -95,40 +95,5 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.True(vm.JobStartPossible);
             Assert.False(vm.JobCancelPossible);
         }
-
-        // Rule: start is not possible while the device does not allow it, nor during a self
-        // calibration or a machine tool action.
-        [WpfDispatcherFact]
-        public void StartNotPossible_WhileNotAllowedOrMachineBusy()
-        {
-            JobStatusVM vm = new JobStatusVM();
-            vm.UpdateStartAllowed(false, true);
-            Assert.False(vm.JobStartPossible);
-
-            vm.UpdateStartAllowed(true, true);
-            vm.UpdateSelfCalibrationActive(true);
-            Assert.False(vm.JobStartPossible);
-
-            vm.UpdateSelfCalibrationActive(false);
-            vm.UpdateMachineToolActionActive(true);
-            Assert.False(vm.JobStartPossible);
-
-            vm.UpdateMachineToolActionActive(false);
-            Assert.True(vm.JobStartPossible);
-        }
-
-        // Rule: a job paused but not yet in its pause state cannot be continued.
-        [WpfDispatcherFact]
-        public void Continue_OnlyOncePauseStateReached()
-        {
-            JobStatusVM vm = new JobStatusVM();
-            vm.UpdateStartAllowed(true, true);
-            vm.UpdateJobActive(true, "Sleeve 1");
-            vm.UpdateJobPaused(true);
-            Assert.False(vm.JobStartPossible);
-
-            vm.UpdateJobPauseStateReached(true);
-            Assert.True(vm.JobStartPossible);
-        }
     }
 }

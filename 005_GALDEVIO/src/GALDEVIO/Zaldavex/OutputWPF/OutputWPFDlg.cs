@@ -18,10 +18,6 @@ using _EOutputTechnologyType = CAMDeviceLib._EOutputTechnologyType;
 using _EDeviceTypeID = CAMDeviceLib._EDeviceTypeID;
 using ArionInterOpTypesLib;
 using Presentation = GALDEVIO.ModernUI.Presentation;
-// The device reports these (CAMDeviceLib); CAMInterOpLib declares the same enums again.
-using _EOutputTechnologyType = CAMDeviceLib._EOutputTechnologyType;
-using _EDeviceTypeID = CAMDeviceLib._EDeviceTypeID;
-using _EPrintformMeasurementMode = CAMDeviceLib._EPrintformMeasurementMode;
 
 namespace GALDEVIO.Zaldavex.OutputWPF
 {

@@ -1569,7 +1569,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			return strMaterial;
 		}
 
-		private string GetDefaultUndercutCurve()
+		public string GetDefaultUndercutCurve()
 		{
 			string strMaterial, strUndercutCurve, strFontName;
 			GetDefaultJobValues(out strMaterial, out strUndercutCurve, out strFontName);

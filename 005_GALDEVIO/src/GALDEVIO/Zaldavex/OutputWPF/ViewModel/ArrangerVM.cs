@@ -750,53 +750,53 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			[In]SByte u_boLeftEnabled, [In]SByte u_boRightEnabled, [In]SByte u_boTopEnabled, [In]SByte u_boBottomEnabled)
 		{
 			//Manual3D wieder auf Default wenn gerade Manual genau:
-			if (u_ePlacementMode == (int)EPlaceDuplicate.Positioning_Manual)
+			if (u_ePlacementMode == (int)EPlaceDuplicate.PlaceDuplicate_None)
 			{
 				// The manual mode is reset to the default first, so the checks below always pick
 				// an enabled direction when one exists.
-				u_ePlacementMode = (int)EPlaceDuplicate.Positioning_default;
+				u_ePlacementMode = (int)EPlaceDuplicate.PlaceDuplicate_NextFreeTemplatePos;
 			}
 
 			//erst schauen, ob die zuvor aktive Option weiterhin zulaessig ist:
-			if (Convert.ToBoolean(u_boRightEnabled) && u_ePlacementMode == (int)EPlaceDuplicate.Positioning_right)
+			if (Convert.ToBoolean(u_boRightEnabled) && u_ePlacementMode == (int)EPlaceDuplicate.PlaceDuplicate_Right)
 			{
-				u_ePlacementMode = (int)EPlaceDuplicate.Positioning_right;
+				u_ePlacementMode = (int)EPlaceDuplicate.PlaceDuplicate_Right;
 			}
-			else if (Convert.ToBoolean(u_boLeftEnabled) && u_ePlacementMode == (int)EPlaceDuplicate.Positioning_left)
+			else if (Convert.ToBoolean(u_boLeftEnabled) && u_ePlacementMode == (int)EPlaceDuplicate.PlaceDuplicate_Left)
 			{
-				u_ePlacementMode = (int)EPlaceDuplicate.Positioning_left;
+				u_ePlacementMode = (int)EPlaceDuplicate.PlaceDuplicate_Left;
 			}
-			else if (Convert.ToBoolean(u_boBottomEnabled) && u_ePlacementMode == (int)EPlaceDuplicate.Positioning_bottom)
+			else if (Convert.ToBoolean(u_boBottomEnabled) && u_ePlacementMode == (int)EPlaceDuplicate.PlaceDuplicate_Bottom)
 			{
-				u_ePlacementMode = (int)EPlaceDuplicate.Positioning_bottom;
+				u_ePlacementMode = (int)EPlaceDuplicate.PlaceDuplicate_Bottom;
 			}
-			else if (Convert.ToBoolean(u_boTopEnabled) && u_ePlacementMode == (int)EPlaceDuplicate.Positioning_top)
+			else if (Convert.ToBoolean(u_boTopEnabled) && u_ePlacementMode == (int)EPlaceDuplicate.PlaceDuplicate_Top)
 			{
-				u_ePlacementMode = (int)EPlaceDuplicate.Positioning_top;
+				u_ePlacementMode = (int)EPlaceDuplicate.PlaceDuplicate_Top;
 			}
 			else
 			{
 				//falls die vorherige Option nicht mehr gueltig ist, dann schauen, ob welche gueltig sind:
 				if (Convert.ToBoolean(u_boRightEnabled))
 				{
-					u_ePlacementMode = (int)EPlaceDuplicate.Positioning_right;
+					u_ePlacementMode = (int)EPlaceDuplicate.PlaceDuplicate_Right;
 				}
 				else if (Convert.ToBoolean(u_boLeftEnabled))
 				{
-					u_ePlacementMode = (int)EPlaceDuplicate.Positioning_left;
+					u_ePlacementMode = (int)EPlaceDuplicate.PlaceDuplicate_Left;
 				}
 				else if (Convert.ToBoolean(u_boBottomEnabled))
 				{
-					u_ePlacementMode = (int)EPlaceDuplicate.Positioning_bottom;
+					u_ePlacementMode = (int)EPlaceDuplicate.PlaceDuplicate_Bottom;
 				}
 				else if (Convert.ToBoolean(u_boTopEnabled))
 				{
-					u_ePlacementMode = (int)EPlaceDuplicate.Positioning_top;
+					u_ePlacementMode = (int)EPlaceDuplicate.PlaceDuplicate_Top;
 				}
 				else
 				{
 					//keine Option ist gueltig, deshalb die Benutzeroption:
-					u_ePlacementMode = (int)EPlaceDuplicate.Positioning_Manual;
+					u_ePlacementMode = (int)EPlaceDuplicate.PlaceDuplicate_None;
 				}
 			}
 
@@ -811,53 +811,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
 				if (Convert.ToBoolean(pboNotShowPlaceDuplicateDialog))
 				{
-					bool boOptimizeForPowerOn = false;
-
-					EngravableObjectViewRecord selectedEO = null;
-					if ((m_EngraveObjListController.SelectedViewRecords.Count > 0) &&
-						(m_EngraveObjListController.SelectedViewRecords[0] is EngravableObjectViewRecord))
-					{
-						selectedEO = (EngravableObjectViewRecord)m_EngraveObjListController.SelectedViewRecords[0];
-
-						// Every object that is not 3D is optimized for power-on. A 3D object is
-						// optimized only when it is not flat.
-						if (selectedEO.EngrObject.EngravingMode != EEngravingMode.EngravingMode_3DEngraving)
-						{
-							boOptimizeForPowerOn = true;
-						}
-						else
-						{
-							//nur zweidimensionale 3D Objekte optimieren:
-							if (!((Relief3DViewRecord)selectedEO).GetIsFlat())
-							{
-								boOptimizeForPowerOn = true;
-							}
-						}
-
-						//Ziel-Rechteck des zu duplizierenden Objekt um das Roll-Over Offset korrigieren wenn noetig
-						Rect rect = EngrObjectInNeedForRollover(u_ePlacementMode);
-						// When the duplicate needs a roll-over shift, the mode becomes manual. All
-						// objects with conflicts are selected and shifted, and then the source
-						// object is reinserted as the first selection.
-						if (!rect.IsEmpty)
-						{
-							u_ePlacementMode = (int)EPlaceDuplicate.Positioning_Manual;
-							SelectedObjects.Clear();
-							foreach (EngravableObjectViewRecord engravableObject in m_EngrObjList)
-							{
-								if (engravableObject.HasConflicts)
-								{
-									AddSelectedObject(engravableObject);
-								}
-							}
-							ShiftPositionViewRecordsInArranger(rect);
-							m_EngraveObjListController.SelectedViewRecords.Insert(0, selectedEO);
-						}
-					}
-
 					EPlaceDuplicate eDuplicateMode = (EPlaceDuplicate)u_ePlacementMode;
 					PlaceObjectDuplicateDlg placeObjectDuplicateDlg = new PlaceObjectDuplicateDlg(eDuplicateMode,
-						boOptimizeForPowerOn, Convert.ToBoolean(u_boLeftEnabled), Convert.ToBoolean(u_boRightEnabled),
+						Convert.ToBoolean(u_boLeftEnabled), Convert.ToBoolean(u_boRightEnabled),
 						Convert.ToBoolean(u_boTopEnabled), Convert.ToBoolean(u_boBottomEnabled));
 					placeObjectDuplicateDlg.ShowDialog();
 					u_ePlacementMode = (int)placeObjectDuplicateDlg.PlacementMode;

@@ -92,7 +92,17 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             try
             {
-                var wnd = new GALDEVIO.Zaldavex.OutputWPF.View.Measurement.AutoMeasureGraphCalibratedDlg(u_uiCalibrationCurveSize, u_puiCalibrationCurveValues, u_dbMaxDepthMM);
+                var wnd = new GALDEVIO.Zaldavex.OutputWPF.View.Measurement.AutoMeasureGraphCalibratedDlg();
+                var adbCurve = new System.Collections.ObjectModel.ObservableCollection<double>();
+                for (uint i = 0; i < u_uiCalibrationCurveSize && i < u_puiCalibrationCurveValues.Length; i++)
+                {
+                    adbCurve.Add(u_puiCalibrationCurveValues[i]);
+                }
+                wnd.MaxDepth = u_dbMaxDepthMM;
+                wnd.GraphData = new System.Collections.ObjectModel.ObservableCollection<GALDEVIO.Zaldavex.WPFControlLib.ChartRequestInfo>()
+                {
+                    new GALDEVIO.Zaldavex.WPFControlLib.ChartRequestInfo(System.Windows.Media.Brushes.Blue, 1, 1, adbCurve, GALDEVIO.Zaldavex.WPFControlLib.EGraphLineType.GraphLineType_Polyline)
+                };
                 wnd.ShowDialog();
             }
             catch (Exception e)

@@ -25,16 +25,16 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public delegate void HeadPosChangedHandler(object sender);
         public event HeadPosChangedHandler HeadPosChangedEvent;
 
-        public delegate void PrintformMeasurementChangedHandler(object sender, bool u_boPrintformMeasurementActive);
+        public delegate void PrintformMeasurementChangedHandler(object sender);
         public event PrintformMeasurementChangedHandler PrintformMeasurementChangedEvent;
 
-        public delegate void ServiceAccessChangedHandler(object sender, bool u_boServiceAccess);
+        public delegate void ServiceAccessChangedHandler(object sender);
         public event ServiceAccessChangedHandler ServiceAccessChangedEvent;
 
-        public delegate void CoolingTempLabelsChangedHandler(object sender, string u_strLabelTemp1, string u_strLabelTemp2, string u_strLabelTemp3);
+        public delegate void CoolingTempLabelsChangedHandler(object sender);
         public event CoolingTempLabelsChangedHandler CoolingTempLabelsChangedEvent;
 
-        public delegate void JobEditorChangedHandler(object sender, bool u_boIsJobEditor);
+        public delegate void JobEditorChangedHandler(object sender);
         public event JobEditorChangedHandler JobEditorChangedEvent;
 
         public delegate void RebuildMenuHandler(object sender);
@@ -49,22 +49,22 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
         private void NotifyPrintformMeasurementChanged()
         {
-            PrintformMeasurementChangedEvent?.Invoke(this, m_boPrintformMeasurementActive);
+            PrintformMeasurementChangedEvent?.Invoke(this);
         }
 
         private void NotifyServiceAccessChanged()
         {
-            ServiceAccessChangedEvent?.Invoke(this, IsServiceAccess);
+            ServiceAccessChangedEvent?.Invoke(this);
         }
 
         private void NotifyCoolingTempLabelsChanged()
         {
-            CoolingTempLabelsChangedEvent?.Invoke(this, m_strLabelTemp1, m_strLabelTemp2, m_strLabelTemp3);
+            CoolingTempLabelsChangedEvent?.Invoke(this);
         }
 
         private void NotifyJobEditorChanged()
         {
-            JobEditorChangedEvent?.Invoke(this, m_boIsJobEditor);
+            JobEditorChangedEvent?.Invoke(this);
         }
 
         private void NotifyRebuildMenu()
@@ -369,6 +369,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public double AxisZSpindleAscentStepsPerMM { get { return 1.0 / m_dbAxisZSpindleAscentMmPerSteps; } }
         public double AxisZDistanceMaxMM { get { return m_dbAxisZDistanceMaxMM; } }
         public double AxisZMillingSpindleAscentMmPerSteps { get { return m_dbAxisZMillingSpindleAscentMmPerSteps; } }
+        public double AxisZMillingSpindleAscentStepsPerMM { get { return 1.0 / m_dbAxisZMillingSpindleAscentMmPerSteps; } }
+        public double AxisZSpindleAscentMikrometerPerSteps { get { return m_dbAxisZSpindleAscentMmPerSteps * 1000.0; } }
 
         public bool IsMovementXActive { get { return m_boXMoving; } }
         public bool IsReferencingXActive { get { return m_boXReferencing; } }
@@ -477,7 +479,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public bool IsValidDrumSpeed { get { return m_dbCurrentDrumSpeedMPS >= m_dbMinDrumSpeedMPS && m_dbCurrentDrumSpeedMPS <= m_dbMaxDrumSpeedMPS; } }
         public bool IsValidEVRARIAEncoderUpdate { get { return IsValidDrumSpeed && m_boIsEVRARIAStable; } }
         public bool SpeedClippedByPixelFrequency { get { return m_boSpeedClippedByPixelFrequency; } }
-        public bool SpeedClippedByCentrifugalForce { get { return m_boSpeedClippedByCentrifugalForce; } }
+        public bool SpeedClippedByCentrifugalForce
+        {
+            get { return m_boSpeedClippedByCentrifugalForce; }
+            set { if (m_boSpeedClippedByCentrifugalForce != value) { m_boSpeedClippedByCentrifugalForce = value; OnPropertyChanged("SpeedClippedByCentrifugalForce"); } }
+        }
         public bool IsParallelOutput { get { return m_boParallelOutput; } }
 
         /// <summary>
@@ -492,12 +498,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             double dbMinSpeed, dbMaxSpeed;
             m_pOutputModule.GetDrumProperties(m_dbCircumferenceMM, m_dbTestPatternThickness, out dbMinSpeed, out dbMaxSpeed);
 
-            bool boClipped = dbMaxSpeed < m_dbMaxDrumSpeedMPS;
-            if (m_boSpeedClippedByCentrifugalForce != boClipped)
-            {
-                m_boSpeedClippedByCentrifugalForce = boClipped;
-                OnPropertyChanged("SpeedClippedByCentrifugalForce");
-            }
+            SpeedClippedByCentrifugalForce = dbMaxSpeed < m_dbMaxDrumSpeedMPS;
 
             if (m_dbTestPatternDrumSpeedMPS > dbMaxSpeed && dbMaxSpeed > 0)
             {
@@ -653,7 +654,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public bool DrumStopTestActive
         {
             get { return m_boDrumStopTestActive; }
-            set { if (m_boDrumStopTestActive != value) { m_boDrumStopTestActive = value; OnPropertyChanged("DrumStopTestActive"); } }
+            set { if (m_boDrumStopTestActive != value) { m_boDrumStopTestActive = value; OnPropertyChanged("DrumStopTestActive"); OnDrumStopTestActiveChanged(); } }
         }
 
         public void ReadMeasurePrintformParams(ref uint u_uiNrOfRows, ref int u_inAlignment, ref double u_dbStartOffset, ref double u_dbTolerance, ref int u_inMode, ref sbyte u_boInformSMS)
@@ -844,6 +845,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
         public double TestPatternStartXMax { get { return DrumStartXMax; } }
         public double TestPatternStartYMax { get { return m_dbCircumferenceMM; } }
+        // The focus wizard pattern must fit as a whole: its start ends its own size before the limit.
+        public double TestPatternStartXFocusWizardMax { get { return Math.Max(DrumStartXMax - m_dbTestFileWidth, 0.0); } }
+        public double TestPatternStartYFocusWizardMax { get { return Math.Max(m_dbCircumferenceMM - m_dbTestFileHeight, 0.0); } }
 
         public bool TestPatternsAvailable { get { return m_boTestPatternsAvailable; } }
         public bool EngravingModeCurrentJobAvailable { get { return m_boEngravingModeCurrentJobAvailable; } }
@@ -870,6 +874,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             set { if (m_inFocusWizard_NrOfFocusColumns != value) { m_inFocusWizard_NrOfFocusColumns = value; OnPropertyChanged("FocusWizard_NrOfFocusColumns"); } }
         }
 
+        // Below service access the number of focus columns is not reduced below the device's.
+        public int FocusWizard_NrOfFocusColumnsMin { get { return IsServiceAccess ? 1 : m_inFocusWizard_NrOfFocusColumns; } }
+        public int FocusWizard_BestColumnMin { get { return 1; } }
+        public int FocusWizard_BestColumnMax { get { return m_inFocusWizard_NrOfFocusColumns; } }
+        public int MillDistance_BestColumnMin { get { return 1; } }
+        public int MillDistance_BestColumnMax { get { return m_inMillDistance_NrOfColumns; } }
         public double FocusWizard_StepAscent { get { return m_dbFocusWizard_StepAscent; } }
         public int FocusWizard_StepSize { get { return m_inFocusWizard_StepSize; } }
         public double FocusDistanceMM { get { return m_dbFocusDistanceMM; } }

@@ -314,6 +314,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
                     OnPropertyChanged("IsJobEditor");
 
+                    NotifyJobEditorChanged();
                     NotifyRebuildMenu();
                 }
             }
@@ -343,7 +344,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             {
                 if (m_JobEditor_SelectedDevice != value)
                 {
-                    System.Diagnostics.Debug.WriteLine("JobEditor device changed. From: " + (m_JobEditor_SelectedDevice != null ? m_JobEditor_SelectedDevice.DisplayName : "null") + " To: " + (value != null ? value.DisplayName : "null"));
+                    System.Diagnostics.Debug.WriteLine("JobEditor device changed. From: " + (m_JobEditor_SelectedDevice != null ? m_JobEditor_SelectedDevice.DisplayDeviceName : "null") + " To: " + (value != null ? value.DisplayDeviceName : "null"));
 
                     m_JobEditor_SelectedDevice = value;
                     OnPropertyChanged("JobEditor_SelectedDevice");
@@ -412,7 +413,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                 if (uiObjects > 0)
                                 {
                                     ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_LyrPositionAllObjectsLost,
-                                        MessageBoxButtonTypes.YesNo);
+                                        System.Windows.MessageBoxButton.YesNo);
                                     nAnswer = ZaldavexTextMgr.GetResult();
                                 }
 

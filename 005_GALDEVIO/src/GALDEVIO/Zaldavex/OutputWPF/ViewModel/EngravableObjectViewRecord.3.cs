@@ -410,68 +410,68 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             // Each flag is tested on its own, so several reasons can appear together. They appear
             // in the order of these checks, not in bit order.
-            if ((uiNoMergeFlags & (uint)Arion.Interop.NoMergeFlags.NoMerge_Engraving) == (uint)Arion.Interop.NoMergeFlags.NoMerge_Engraving){
+            if ((uiNoMergeFlags & (uint)ENoMergeFlags.NoMergeFlag_EngravingMode) == (uint)ENoMergeFlags.NoMergeFlag_EngravingMode){
                 strMerge = Strings.IDS_NM_ENGRAVINGMODE;
                 ret = ret + strMerge;
                 bSeparator = false;
             }
-            if ((uiNoMergeFlags & (uint)Arion.Interop.NoMergeFlags.NoMerge_PrintMedium) == (uint)Arion.Interop.NoMergeFlags.NoMerge_PrintMedium){
+            if ((uiNoMergeFlags & (uint)ENoMergeFlags.NoMergeFlag_PrintMedium) == (uint)ENoMergeFlags.NoMergeFlag_PrintMedium){
                 if (bSeparator == false)
                     ret = ret + "\n";
                 strMerge = Strings.IDS_NM_PRINTMEDIUM;
                 ret = ret + strMerge;
                 bSeparator = false;
             }
-            if ((uiNoMergeFlags & (uint)Arion.Interop.NoMergeFlags.NoMerge_Material) == (uint)Arion.Interop.NoMergeFlags.NoMerge_Material){
+            if ((uiNoMergeFlags & (uint)ENoMergeFlags.NoMergeFlag_Material) == (uint)ENoMergeFlags.NoMergeFlag_Material){
                 if (bSeparator == false)
                     ret = ret + "\n";
                 strMerge = Strings.IDS_NM_MATERIAL;
                 ret = ret + strMerge;
                 bSeparator = false;
             }
-            if ((uiNoMergeFlags & (uint)Arion.Interop.NoMergeFlags.NoMerge_OutputMode) == (uint)Arion.Interop.NoMergeFlags.NoMerge_OutputMode){
+            if ((uiNoMergeFlags & (uint)ENoMergeFlags.NoMergeFlag_OutputMode) == (uint)ENoMergeFlags.NoMergeFlag_OutputMode){
                 if (bSeparator == false)
                     ret = ret + "\n";
                 strMerge = Strings.IDS_NM_OUTPUTMODE;
                 ret = ret + strMerge;
                 bSeparator = false;
             }
-            if ((uiNoMergeFlags & (uint)Arion.Interop.NoMergeFlags.NoMerge_Speed) == (uint)Arion.Interop.NoMergeFlags.NoMerge_Speed){
+            if ((uiNoMergeFlags & (uint)ENoMergeFlags.NoMergeFlag_Speed) == (uint)ENoMergeFlags.NoMergeFlag_Speed){
                 if (bSeparator == false)
                     ret = ret + "\n";
                 strMerge = Strings.IDS_NM_SPEED;
                 ret = ret + strMerge;
                 bSeparator = false;
             }
-            if ((uiNoMergeFlags & (uint)Arion.Interop.NoMergeFlags.NoMerge_Focus) == (uint)Arion.Interop.NoMergeFlags.NoMerge_Focus){
+            if ((uiNoMergeFlags & (uint)ENoMergeFlags.NoMergeFlag_Focus) == (uint)ENoMergeFlags.NoMergeFlag_Focus){
                 if (bSeparator == false)
                     ret = ret + "\n";
                 strMerge = Strings.IDS_NM_FOCUS;
                 ret = ret + strMerge;
                 bSeparator = false;
             }
-            if ((uiNoMergeFlags & (uint)Arion.Interop.NoMergeFlags.NoMerge_Power) == (uint)Arion.Interop.NoMergeFlags.NoMerge_Power){
+            if ((uiNoMergeFlags & (uint)ENoMergeFlags.NoMergeFlag_Power) == (uint)ENoMergeFlags.NoMergeFlag_Power){
                 if (bSeparator == false)
                     ret = ret + "\n";
                 strMerge = Strings.IDS_NM_POWER;
                 ret = ret + strMerge;
                 bSeparator = false;
             }
-            if ((uiNoMergeFlags & (uint)Arion.Interop.NoMergeFlags.NoMerge_PulseDelay) == (uint)Arion.Interop.NoMergeFlags.NoMerge_PulseDelay){
+            if ((uiNoMergeFlags & (uint)ENoMergeFlags.NoMergeFlag_PulseDelay) == (uint)ENoMergeFlags.NoMergeFlag_PulseDelay){
                 if (bSeparator == false)
                     ret = ret + "\n";
                 strMerge = Strings.IDS_NM_PULSEDELAY;
                 ret = ret + strMerge;
                 bSeparator = false;
             }
-            if ((uiNoMergeFlags & (uint)Arion.Interop.NoMergeFlags.NoMerge_ResX) == (uint)Arion.Interop.NoMergeFlags.NoMerge_ResX){
+            if ((uiNoMergeFlags & (uint)ENoMergeFlags.NoMergeFlag_ResX) == (uint)ENoMergeFlags.NoMergeFlag_ResX){
                 if (bSeparator == false)
                     ret = ret + "\n";
                 strMerge = Strings.IDS_NM_RESX;
                 ret = ret + strMerge;
                 bSeparator = false;
             }
-            if ((uiNoMergeFlags & (uint)Arion.Interop.NoMergeFlags.NoMerge_ResY) == (uint)Arion.Interop.NoMergeFlags.NoMerge_ResY){
+            if ((uiNoMergeFlags & (uint)ENoMergeFlags.NoMergeFlag_ResY) == (uint)ENoMergeFlags.NoMergeFlag_ResY){
                 if (bSeparator == false)
                     ret = ret + "\n";
                 strMerge = Strings.IDS_NM_RESY;
@@ -479,21 +479,21 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 bSeparator = false;
             }
 
-            if ((uiNoMergeFlags & (uint)Arion.Interop.NoMergeFlags.NoMerge_ResYDistortion) == (uint)Arion.Interop.NoMergeFlags.NoMerge_ResYDistortion){
+            if ((uiNoMergeFlags & (uint)ENoMergeFlags.NoMergeFlag_ResYDistortionTolerance) == (uint)ENoMergeFlags.NoMergeFlag_ResYDistortionTolerance){
                 if (bSeparator == false)
                     ret = ret + "\n";
                 strMerge = Strings.IDS_NM_RESYDISTORTION;
                 ret = ret + strMerge;
                 bSeparator = false;
             }
-            if ((uiNoMergeFlags & (uint)Arion.Interop.NoMergeFlags.NoMerge_PrintingMethod) == (uint)Arion.Interop.NoMergeFlags.NoMerge_PrintingMethod){
+            if ((uiNoMergeFlags & (uint)ENoMergeFlags.NoMergeFlag_PrintingMethod) == (uint)ENoMergeFlags.NoMergeFlag_PrintingMethod){
                 if (bSeparator == false)
                     ret = ret + "\n";
                 strMerge = Strings.IDS_NM_PRINTINGMETHOD;
                 ret = ret + strMerge;
                 bSeparator = false;
             }
-            if ((uiNoMergeFlags & (uint)Arion.Interop.NoMergeFlags.NoMerge_3DDistortion) == (uint)Arion.Interop.NoMergeFlags.NoMerge_3DDistortion){
+            if ((uiNoMergeFlags & (uint)ENoMergeFlags.NoMergeFlag_ExposeIntensity) == (uint)ENoMergeFlags.NoMergeFlag_ExposeIntensity){
                 if (bSeparator == false)
                     ret = ret + "\n";
                 strMerge = Strings.IDS_NM_EXPOSEINTENSITY;

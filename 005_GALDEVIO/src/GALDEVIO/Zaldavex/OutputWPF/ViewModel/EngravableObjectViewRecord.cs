@@ -756,7 +756,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             //For side effect for autosizable, only update and read back parameter if something was really changed
             OnInlayAutoPositioningChanged(false);
         }
-        public void SetParameterChanged(bool u_boSetToJobOption)
+        public void SetParameterChanged(bool u_boSetToJobOption = true)
         {
             ParameterChanged();
 

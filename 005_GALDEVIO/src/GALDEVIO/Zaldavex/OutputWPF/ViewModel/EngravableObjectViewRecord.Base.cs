@@ -1,0 +1,485 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Media;
+using System.Windows.Media.Media3D;
+using CAMInterOpLib;
+using GALDEVIO.Zaldavex.BasicCLRLib;
+
+namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
+{
+    /// <summary>
+    /// Basisteil des EngravableObjectViewRecord: Konstruktor, Felder und die Eigenschaften eines
+    /// Objektes im Arranger, die die anderen Teile, die Views und der ArrangerVM verwenden.
+    /// </summary>
+    public partial class EngravableObjectViewRecord : INotifyPropertyChanged
+    {
+        #region Local variables
+
+        private readonly ArrangerVM m_ArrangerVM;
+        private uint m_uiArrangerIdx;
+        private int m_inListIdx = -1;
+
+        private BindingList<InconsistencyInfoEntry> m_InconsistencyList = new BindingList<InconsistencyInfoEntry>();
+
+        private COutputParameterProperties m_OutputParameter = null;
+        private CRasterParameterProperties m_RasterParameter = null;
+        private CRelief3DParameterProperties m_Relief3DParameter = null;
+        private CInlayObjectParameterProperties[] m_aInlayParameter = null;
+        private CAMInterOpLib._MarkingObjectParamStruct m_MarkObjStruct;
+
+        private string m_strObjectName = string.Empty;
+        private string m_strObjectFileNameAndPath = null;
+        private string m_strPartNrToolTipDescription = string.Empty;
+        private string m_strCustomerName = string.Empty;
+        private string m_strCalibrationName = string.Empty;
+        private string m_strRemarks = string.Empty;
+        private uint m_uiPartNr = 0;
+        private double m_dbXMM = 0;
+        private double m_dbYMM = 0;
+        private double m_dbWidthMM = 0;
+        private double m_dbHeightMM = 0;
+        private double m_dbResX = 0;
+        private double m_dbResY = 0;
+        private double m_dbOpenAreaPercent = 0;
+        private bool m_boSizeableX = false;
+        private bool m_boSizeableY = false;
+        private bool m_boCheckForInconsistenciesAllowed = true;
+        private bool m_boCalcDepthToPowerAllowed = true;
+        private bool m_boIsObjectSelected = false;
+        private bool m_boIsInconsistencyListExpanded = false;
+        private _EEngravableObjectType m_eObjectType;
+        private object m_ObjectPreview = null;
+
+        // 3D-Ansicht (EngravableObjectViewRecord.2)
+        private Model3DGroup m_Relief3DContent = new Model3DGroup();
+        private Color colMatColor = Colors.Gray;
+        private Color colMatColorBG = Colors.DimGray;
+        private Color colMatColorUC = Colors.DarkGray;
+        private int m_inNrOfSides = 32;
+        private double m_dbLastScaleFactor = 1.0;
+
+        #endregion
+
+        #region Construction
+
+        /// <summary>
+        /// Ein Objekt des Arrangers mit seinem Arranger-Index.
+        /// </summary>
+        public EngravableObjectViewRecord(ArrangerVM u_ArrangerVM, uint u_uiArrangerIdx)
+        {
+            m_ArrangerVM = u_ArrangerVM;
+            m_uiArrangerIdx = u_uiArrangerIdx;
+            ThrowOnInvalidPropertyName = false;
+            ReadObjectData();
+        }
+
+        #endregion
+
+        #region Object data
+
+        public ArrangerVM GetArrangerVM()
+        {
+            return m_ArrangerVM;
+        }
+
+        public uint ArrangerIdx
+        {
+            get { return m_uiArrangerIdx; }
+            set
+            {
+                if (m_uiArrangerIdx != value)
+                {
+                    m_uiArrangerIdx = value;
+                    OnPropertyChanged("ArrangerIdx");
+                }
+            }
+        }
+
+        public int ListIdx
+        {
+            get { return m_inListIdx; }
+            set
+            {
+                if (m_inListIdx != value)
+                {
+                    m_inListIdx = value;
+                    OnPropertyChanged("ListIdx");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Liest Typ, Parameter und Masse des Objektes aus dem Arranger.
+        /// </summary>
+        public void ReadObjectData()
+        {
+            m_boCheckForInconsistenciesAllowed = false;
+            try
+            {
+                m_ArrangerVM.ArrangerItf.GetObjectType(m_uiArrangerIdx, out m_eObjectType);
+                _SimpleOutputParameterStruct outputParam = new _SimpleOutputParameterStruct();
+                _SimpleRasterParameterStruct rasterParam = new _SimpleRasterParameterStruct();
+                _SimpleRelief3DParameterStruct relief3DParam = new _SimpleRelief3DParameterStruct();
+                m_ArrangerVM.ArrangerItf.GetObjectDetails(m_uiArrangerIdx, ref outputParam, ref rasterParam, ref relief3DParam, ref m_strCustomerName, ref m_strCalibrationName);
+                m_OutputParameter = new COutputParameterProperties(this, outputParam, () => { OnParameterChanged(true, false); });
+                m_RasterParameter = new CRasterParameterProperties(this, rasterParam, () => { OnParameterChanged(true, false); });
+                m_Relief3DParameter = new CRelief3DParameterProperties(this, relief3DParam, OnParameterChanged, OnCanvasObjectChanged);
+                if (IsMarkingObject)
+                {
+                    m_ArrangerVM.ArrangerItf.GetMarkingPropertiesFromObject(m_uiArrangerIdx, out m_MarkObjStruct);
+                }
+                UpdateObjectParams(true, false);
+            }
+            finally
+            {
+                m_boCheckForInconsistenciesAllowed = true;
+            }
+            OnPropertyChanged("GetOutputParameter");
+            OnPropertyChanged("GetRasterParameter");
+            OnPropertyChanged("GetRelief3DParameter");
+        }
+
+        public string ObjectName
+        {
+            get { return m_strObjectName; }
+        }
+
+        public string ObjectFileNameAndPath
+        {
+            get { return m_strObjectFileNameAndPath; }
+        }
+
+        public string CustomerName
+        {
+            get { return m_strCustomerName; }
+        }
+
+        public string CalibrationName
+        {
+            get { return m_strCalibrationName; }
+        }
+
+        public double X { get { return m_dbXMM; } }
+        public double Y { get { return m_dbYMM; } }
+        public double Width { get { return m_dbWidthMM; } }
+        public double Height { get { return m_dbHeightMM; } }
+        public double ResX { get { return m_dbResX; } }
+        public double ResY { get { return m_dbResY; } }
+        public double OpenAreaPercent { get { return m_dbOpenAreaPercent; } }
+        public bool SizeableX { get { return m_boSizeableX; } }
+        public bool SizeableY { get { return m_boSizeableY; } }
+        public string PartNrToolTipDescription { get { return m_strPartNrToolTipDescription; } }
+        public uint PartNrForGUI { get { return m_uiPartNr; } }
+
+        public double ObjectActualWidth { get; private set; }
+        public double ObjectActualHeight { get; private set; }
+
+        public double SetObjectActualWidthOnlyWithoutZoom
+        {
+            set { ObjectActualWidth = value; OnPropertyChanged("ObjectActualWidth"); }
+        }
+
+        public double SetObjectActualHeightOnlyWithoutZoom
+        {
+            set { ObjectActualHeight = value; OnPropertyChanged("ObjectActualHeight"); }
+        }
+
+        public string Remarks
+        {
+            get
+            {
+                m_ArrangerVM.ArrangerItf.GetRemarks(m_uiArrangerIdx, out m_strRemarks);
+                return m_strRemarks;
+            }
+            set
+            {
+                m_strRemarks = value;
+                m_ArrangerVM.ArrangerItf.SetRemarks(m_uiArrangerIdx, value);
+                OnPropertyChanged("Remarks");
+                OnPropertyChanged("RemarksAvailable");
+            }
+        }
+
+        public bool RemarksAvailable
+        {
+            get { return !string.IsNullOrEmpty(Remarks); }
+        }
+
+        /// <summary>
+        /// Objekte, die nur im Arranger stehen (z.B. Fuellobjekte), werden nicht in der Liste gezeigt.
+        /// </summary>
+        public bool IsVisibleInList { get; set; } = true;
+
+        public bool IsTextObject
+        {
+            get { return m_eObjectType == _EEngravableObjectType.EngravableObjectType_Text; }
+        }
+
+        public bool IsMarkingObject
+        {
+            get { return m_eObjectType == _EEngravableObjectType.EngravableObjectType_Mark; }
+        }
+
+        public bool IsTemplateObject
+        {
+            get { return m_eObjectType == _EEngravableObjectType.EngravableObjectType_Template; }
+        }
+
+        public bool IsFileObject
+        {
+            get { return !IsTextObject && !IsMarkingObject && !IsTemplateObject; }
+        }
+
+        public bool IsObjectSelected
+        {
+            get { return m_boIsObjectSelected; }
+            set
+            {
+                if (m_boIsObjectSelected != value)
+                {
+                    m_boIsObjectSelected = value;
+                    OnPropertyChanged("IsObjectSelected");
+                }
+            }
+        }
+
+        public void OnObjectSelectionChanged()
+        {
+            OnPropertyChanged("IsObjectSelected");
+        }
+
+        public bool IsDuringManipulation { get; set; }
+
+        public bool IsDuringObjectPreviewRendering { get; set; }
+
+        public bool IsRasterizing { get; set; }
+
+        public object ObjectPreview
+        {
+            get { return m_ObjectPreview; }
+            set { m_ObjectPreview = value; OnPropertyChanged("ObjectPreview"); }
+        }
+
+        public bool ObjectPreviewBitmapValid
+        {
+            get { return m_ObjectPreview != null; }
+        }
+
+        public bool ObjectPreviewBitmapInsideException { get; set; }
+
+        /// <summary>
+        /// Laesst vom Arranger die Objektvorschau neu berechnen; PreviewFinished kommt ueber IArrangerPreviewCB.
+        /// </summary>
+        public void UpdateObjectOverview(bool u_boShowAnimation, bool u_boForceUpdate)
+        {
+            IsDuringObjectPreviewRendering = true;
+            m_ArrangerVM.ArrangerItf.UpdateObjectOverview(m_uiArrangerIdx, (int)Math.Max(ObjectActualWidth, 1), (int)Math.Max(ObjectActualHeight, 1),
+                m_dbWidthMM, m_dbHeightMM, Convert.ToSByte(u_boForceUpdate), m_ArrangerVM);
+        }
+
+        #endregion
+
+        #region Parameters
+
+        public COutputParameterProperties GetOutputParameter
+        {
+            get { return m_OutputParameter; }
+        }
+
+        public CRasterParameterProperties GetRasterParameter
+        {
+            get { return m_RasterParameter; }
+        }
+
+        public CRelief3DParameterProperties GetRelief3DParameter
+        {
+            get { return m_Relief3DParameter; }
+        }
+
+        public CInlayObjectParameterProperties[] InlayParameter
+        {
+            get { return m_aInlayParameter; }
+        }
+
+        public bool IsInlayObjectAvailable
+        {
+            get { return (m_aInlayParameter != null) && (m_aInlayParameter.Length > 0); }
+        }
+
+        private void OnParameterChanged(bool u_boSetToJobOption = true, bool u_boForceUpdateOverview = false)
+        {
+            SetParameterOnlyToArranger();
+            if (u_boForceUpdateOverview)
+            {
+                UpdateObjectOverview(true, true);
+            }
+            OnPropertyChanged("GetRelief3DParameter");
+        }
+
+        private void OnCanvasObjectChanged()
+        {
+            UpdateObjectParams(false, false);
+        }
+
+        private void InvalidateOutputParameter(bool u_boNotify) { m_OutputParameter = null; if (u_boNotify) OnPropertyChanged("GetOutputParameter"); }
+        private void InvalidateRasterParameter(bool u_boNotify) { m_RasterParameter = null; if (u_boNotify) OnPropertyChanged("GetRasterParameter"); }
+        private void InvalidateRelief3DParameter(bool u_boNotify) { m_Relief3DParameter = null; if (u_boNotify) OnPropertyChanged("GetRelief3DParameter"); }
+
+        public void InvalidateInlayParameter()
+        {
+            m_aInlayParameter = null;
+            OnPropertyChanged("InlayParameter");
+            OnPropertyChanged("IsInlayObjectAvailable");
+        }
+
+        private void UpdateAllParameter()
+        {
+            ReadObjectData();
+        }
+
+        public void OnCircumferenceChanged(bool u_boDefaultBehavior = true) { OnPropertyChanged("GetOutputParameter"); }
+        public void OnUndercutCurveChanged(bool u_boDefaultBehavior = true) { OnPropertyChanged("GetRelief3DParameter"); }
+        public void OnMaterialCurveChanged(bool u_boDefaultBehavior = true) { GetMaterialCurve(); }
+        private void OnPrintMediumChanged(bool u_boDefaultBehavior = true) { OnPropertyChanged("GetOutputParameter"); }
+        private void OnOrientationChanged(bool u_boDefaultBehavior = true) { OnPropertyChanged("GetOutputParameter"); }
+        private void OnMaterialChanged(bool u_boDefaultBehavior = true) { GetMaterialCurve(); }
+        private void OnSpeedChanged(bool u_boDefaultBehavior = true) { OnPropertyChanged("GetOutputParameter"); }
+        private void OnRasterModeChanged(bool u_boDefaultBehavior = true) { OnPropertyChanged("GetRasterParameter"); }
+        private void OnRasterLinesChanged(bool u_boDefaultBehavior = true) { OnPropertyChanged("GetRasterParameter"); }
+        private void OnRasterResChanged(bool u_boDefaultBehavior = true) { OnPropertyChanged("GetRasterParameter"); }
+        private void OnEngravingDepthChanged(bool u_boDefaultBehavior = true) { CalcDepthToPower(); }
+        public void OnUseAutoCalc(bool u_boDefaultBehavior = true) { CalcDepthToPower(); }
+        private void SetSpeedRange(bool u_boDefaultBehavior = true) { OnPropertyChanged("GetOutputParameter"); }
+        private void OnInlayParameterChanged(int u_inInlayIdx) { OnPropertyChanged("InlayParameter"); }
+        private void OnInlayAutoPositioningChanged(bool u_boUpdate) { OnPropertyChanged("InlayParameter"); }
+
+        public bool IsCombinedAllowed
+        {
+            get { return (m_OutputParameter != null) && !IsTextObject && !IsMarkingObject; }
+        }
+
+        /// <summary>
+        /// Die Leistung wird aus der Gravurtiefe neu berechnet (im Ausgabemodul).
+        /// </summary>
+        private void CalcDepthToPower()
+        {
+            if (!m_boCalcDepthToPowerAllowed)
+            {
+                return;
+            }
+            OnPropertyChanged("GetOutputParameter");
+        }
+
+        private void GetMaterialCurve()
+        {
+            OnPropertyChanged("GetOutputParameter");
+            OnPropertyChanged("MaxEngravingDepth");
+        }
+
+        public double MaxEngravingDepth { get; private set; }
+
+        public void CheckForApproved()
+        {
+            OnPropertyChanged("GetOutputParameter");
+        }
+
+        #endregion
+
+        #region Inconsistencies
+
+        public BindingList<InconsistencyInfoEntry> InconsistencyList
+        {
+            get { return m_InconsistencyList; }
+        }
+
+        public int GetNrOfConflicts
+        {
+            get { return m_InconsistencyList.Count(entry => entry.RestrictionMode == _ERestrictionMode.RestrictionMode_Conflict); }
+        }
+
+        public int GetNrOfVisibleInconsistencies
+        {
+            get { return m_InconsistencyList.Count(entry => entry.IsVisible); }
+        }
+
+        public bool HasConflicts
+        {
+            get { return GetNrOfConflicts > 0; }
+        }
+
+        public bool ObjectDataInconsistent
+        {
+            get { return m_InconsistencyList.Count > 0; }
+        }
+
+        public bool IsInconsistencyListExpanded
+        {
+            get { return m_boIsInconsistencyListExpanded; }
+            set { m_boIsInconsistencyListExpanded = value; OnPropertyChanged("IsInconsistencyListExpanded"); }
+        }
+
+        public void OnObjectDataInconsistentPropertiesChanged()
+        {
+            OnPropertyChanged("InconsistencyList");
+            OnPropertyChanged("ObjectDataInconsistent");
+            OnPropertyChanged("GetNrOfConflicts");
+            OnPropertyChanged("HasConflicts");
+        }
+
+        /// <summary>
+        /// Der Benutzer akzeptiert alle Warnungen des Objektes.
+        /// </summary>
+        public void AcceptInconsistencies()
+        {
+            for (int i = m_InconsistencyList.Count - 1; i >= 0; --i)
+            {
+                if (m_InconsistencyList[i].RestrictionMode != _ERestrictionMode.RestrictionMode_Conflict)
+                {
+                    m_InconsistencyList.RemoveAt(i);
+                }
+            }
+            OnObjectDataInconsistentPropertiesChanged();
+        }
+
+        #endregion
+
+        #region 3D view
+
+        public bool UseAngle99Percents { get; set; }
+        public double DotSizeMin3D { get; set; } = 10;
+        public double DotSizeMax3D { get; set; } = 90;
+        public int Size3D { get; set; } = 100;
+        public int Quality3D { get; set; } = 2;
+        public bool ShowUndercut3D { get; set; } = true;
+
+        public Model3DGroup Relief3DContent
+        {
+            get { return m_Relief3DContent; }
+        }
+
+        /// <summary>
+        /// Flankenwinkel (Grad) eines Punktes der Tiefe u_dbDepth, dessen Flanke von u_dbTopSize auf u_dbSize waechst.
+        /// </summary>
+        public double GetFlexoAngleFromSize(double u_dbDepth, double u_dbTopSize, double u_dbSize)
+        {
+            if (u_dbDepth <= 0)
+            {
+                return 90.0;
+            }
+            return Math.Atan2(u_dbDepth, Math.Max((u_dbSize - u_dbTopSize) / 2.0, 0.0)) * 180.0 / Math.PI;
+        }
+
+        private int GetHalfPointsX()
+        {
+            return Math.Max(m_inNrOfSides / 4, 1);
+        }
+
+        private int GetHalfPointsY()
+        {
+            return Math.Max(m_inNrOfSides / 4, 1);
+        }
+
+        #endregion
+    }
+}
