@@ -87,6 +87,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
             // LoadTree fills TreeView_Calibrations, so it must run after InitializeComponent.
             InitializeComponent();
+            OkButton.Click += OnOK;
+            CancelButton.Click += OnCancel;
             // The checkbox binds to OnlyForThisDevice through this DataContext.
             DataContext = this;
             LoadTree();

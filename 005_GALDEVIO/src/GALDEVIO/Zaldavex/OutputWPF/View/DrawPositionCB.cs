@@ -1,7 +1,6 @@
 using GALDEVIO;
 using GALDEVIO.Zaldavex;
 using GALDEVIO.Zaldavex.OutputWPF;
-using GALDEVIO.Zaldavex.OutputWPF.Common;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
 using GALDEVIO.Zaldavex.OutputWPF.View;
 

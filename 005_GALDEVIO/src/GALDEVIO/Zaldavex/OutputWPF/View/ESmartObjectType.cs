@@ -1,6 +1,5 @@
 using GALDEVIO;
 using GALDEVIO.Zaldavex.OutputWPF;
-using GALDEVIO.Zaldavex.OutputWPF.Common;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.View

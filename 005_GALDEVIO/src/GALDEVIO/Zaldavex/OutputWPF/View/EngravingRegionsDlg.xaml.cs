@@ -29,6 +29,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 			m_EngravingRegionsVM.SortListEvent += SortListEvent;
 
 			InitializeComponent();
+			OkButton.Click += OnOK;
+			CancelButton.Click += OnCancel;
 
 			DataContext = m_EngravingRegionsVM;
 

@@ -6,7 +6,6 @@ using GALDEVIO.ModernUI.Windows;
 using GALDEVIO.ModernUI.Windows.Navigation;
 
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
-using GALDEVIO.Zaldavex.OutputWPF.Model;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.View
 {

@@ -1,4 +1,3 @@
-using GlobalShare;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
 using System;
 using System.ComponentModel;
@@ -6,7 +5,6 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using GALDEVIO.ModernUI.Windows.Controls;
-using SchemaLib;
 using CAMInterOpLib;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.View

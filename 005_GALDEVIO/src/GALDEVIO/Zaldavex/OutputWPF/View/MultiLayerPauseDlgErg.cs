@@ -29,7 +29,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
         private void OnOK(object sender, System.Windows.RoutedEventArgs e)
         {
-            DialogResult = true;
+            // JobStatusVM shows this dialog modeless (Show), where a DialogResult cannot be set.
+            Close();
         }
 
     }

@@ -306,6 +306,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         #region Member variables
         string m_strCurrentPath;
         bool m_boRotate, m_boRotateCW;
+        LoadFileParams m_LoadFileParams;
 
         ArrangerVM m_ArrangerVM;
         DeviceSettingsVM m_DeviceSettingsVM;

@@ -29,7 +29,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
         public OutputPage()
         {
-            OutputWPFDlg oWdlg = (OutputWPFDlg)App.Current.MainWindow;
+            OutputWPFDlg oWdlg = (OutputWPFDlg)Application.Current.MainWindow;
             m_ArrangerVM = oWdlg.GetArrangerVM();
             m_JobStatusVM = oWdlg.GetJobStatusVM();
             m_DeviceVM = oWdlg.GetDeviceVM();
@@ -500,8 +500,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
         public void OnNavigatedTo(NavigationEventArgs e)
         {
-            Boolean boDetailsPageAsDefault = ((OutputWPFDlg)App.Current.MainWindow).DetailsPageAsDefaultAfterOpen;
-            ((OutputWPFDlg)App.Current.MainWindow).DetailsPageAsDefaultAfterOpen = false;
+            Boolean boDetailsPageAsDefault = ((OutputWPFDlg)Application.Current.MainWindow).DetailsPageAsDefaultAfterOpen;
+            ((OutputWPFDlg)Application.Current.MainWindow).DetailsPageAsDefaultAfterOpen = false;
 
             PositioningCtrl.IsDisplayed = true;
             // The flag is true when the arranger's stored zoom differs from the control's zoom. In
@@ -542,7 +542,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // else blocks it.
             if (m_ArrangerVM.OutputPreviewActive)
             {
-                App.Current.Dispatcher.BeginInvoke(new Action(() =>
+                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     m_ArrangerVM.OutputPreviewActive = false;
                 }),new object[] {});

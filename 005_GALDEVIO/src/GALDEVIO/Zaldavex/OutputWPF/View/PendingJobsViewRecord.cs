@@ -6,7 +6,6 @@ using System.Linq;
 using System.Xml.Linq;
 using System.Windows;
 using System.ComponentModel;
-using Output.Zaldavex.Job;
 using System.IO;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
 using GALDEVIO.Zaldavex.BasicCLRLib;

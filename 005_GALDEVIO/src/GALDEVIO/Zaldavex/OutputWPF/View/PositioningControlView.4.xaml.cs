@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using GALDEVIO.Zaldavex.OutputWPF.Control;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 

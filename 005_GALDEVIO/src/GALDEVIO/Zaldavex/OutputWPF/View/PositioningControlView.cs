@@ -114,7 +114,7 @@ public partial class PositioningControlView : UserControl, ISelectionFetchingCB,
             DependencyObject cp = Canvas_ItemsControl.ItemContainerGenerator.ContainerFromItem(u_engrObjViewRec);			
 			if (cp != default(DependencyObject) && cp is ContentPresenter)
             {
-                List<Rectangle> resultImages = TreeHelper.FindVisualChildrenOfType<Rectangle>((ContentPresenter)cp, "Object_Rectangle");
+                List<Rectangle> resultImages = new List<Rectangle>(TreeHelper.FindVisualChildrenOfType<Rectangle>((ContentPresenter)cp, "Object_Rectangle"));
                 foreach (Rectangle u_img in resultImages)
                 {
                     // Pushes each rectangle's current rendered size back to its bound source.

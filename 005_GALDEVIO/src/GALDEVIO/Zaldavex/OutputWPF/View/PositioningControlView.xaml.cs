@@ -121,10 +121,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // not available. This leaves both cursors null there.
             if (!DesignerProperties.GetIsInDesignMode(this))
             {
-                var res1 = Application.GetResourceStream(new Uri("/Resources/LockCursor.cur", UriKind.Relative));
+                var res1 = Application.GetResourceStream(new Uri("/OutputWPF;component/Resources/LockCursor.cur", UriKind.Relative));
                 m_LockCursor = new System.Windows.Input.Cursor(res1.Stream);
 
-                var res2 = Application.GetResourceStream(new Uri("/Resources/FetchCursor.cur", UriKind.Relative));
+                var res2 = Application.GetResourceStream(new Uri("/OutputWPF;component/Resources/FetchCursor.cur", UriKind.Relative));
                 m_FetchCursor = new System.Windows.Input.Cursor(res2.Stream);
             }
             Animations.InitAnimation(this, "FadeInZoomButtons");

@@ -6,7 +6,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using Utils;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
 using System.Windows.Controls.Primitives;
 using System.ComponentModel.Design.Serialization;
@@ -61,11 +60,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // flags are applied before this call returns.
             if (m_UIThreadDispatcher.Thread != System.Threading.Thread.CurrentThread)
             {
-                boDisplayAlwaysDevicePanel = false;
-                m_UIThreadDispatcher.Invoke(new CheckAndSetValidSelectedSourceDelegate(CheckAndSetValidSelectedSource), 
-                    boCoolingVisible, boUVExposerVisible, boLaserPowerSimmerVisible, boLaserPowerPID_Or_SelfControlledVisible, 
+                // The out value comes back in the argument array (DynamicInvoke writes it there).
+                object[] aoArgs = new object[] { boCoolingVisible, boUVExposerVisible, boLaserPowerSimmerVisible, boLaserPowerPID_Or_SelfControlledVisible, 
                     boAOMCalibrationVisisble, boSuctionVisible, boSelfCalibrationVisible, boChannelSettingsVisible,
-                    boPolicySettingsVisible, boSkippingAndMillingSettingsVisible, boDisplayAlwaysDevicePanel);
+                    boPolicySettingsVisible, boSkippingAndMillingSettingsVisible, false };
+                m_UIThreadDispatcher.Invoke(new CheckAndSetValidSelectedSourceDelegate(CheckAndSetValidSelectedSource), aoArgs);
+                boDisplayAlwaysDevicePanel = (bool)aoArgs[10];
             }
             else
             {

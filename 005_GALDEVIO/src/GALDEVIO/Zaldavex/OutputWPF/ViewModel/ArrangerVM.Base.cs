@@ -222,20 +222,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		{
 			m_pOutputModule = u_pOutputModule;
 			m_pArranger = u_pArranger;
-			try
+			// Einheiten-Manager holen und als Empfaenger fuer Einheitenwechsel eintragen:
+			ArionGlobals.DllGetUnitMgr(ref m_UnitMgr, false);
+			if (m_UnitMgr != null)
 			{
-				ArionGlobals.DllGetUnitMgr(ref m_UnitMgr);
-				if (m_UnitMgr != null)
-				{
-					m_UnitMgr.AddUnitSinkObjToList(this);
-					UnitChanged();
-				}
+				m_UnitMgr.AddUnitSinkObjToList(this);
 			}
-			catch (Exception)
-			{
-				// ohne Einheiten-Manager bleiben die metrischen Einheiten
-				m_UnitMgr = null;
-			}
+			UnitChanged();
 		}
 
 		/// <summary>
@@ -438,6 +431,25 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			get { return (SelectedPrintFormItem != null) ? SelectedPrintFormItem.Name : string.Empty; }
 		}
 
+		public double OutputPreviewWidth
+		{
+			get { return m_dbOutputPreviewWidth; }
+			set { m_dbOutputPreviewWidth = value; OnPropertyChanged("OutputPreviewWidth"); }
+		}
+
+		public double OutputPreviewHeight
+		{
+			get { return m_dbOutputPreviewHeight; }
+			set { m_dbOutputPreviewHeight = value; OnPropertyChanged("OutputPreviewHeight"); }
+		}
+
+		/// <summary>
+		/// Druckformlaenge und -umfang duerfen im Positionierungsfeld bearbeitet werden.
+		/// </summary>
+		public bool EditCanvasLengthInsidePosCtrlAllowed { get; set; }
+
+		public bool EditCanvasCircumferenceInsidePosCtrlAllowed { get; set; }
+
 		public bool IsMultiLayerOutput
 		{
 			get { return Options_MultiLayer; }
@@ -465,7 +477,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		private void ReadJobOptionsFromDevice()
 		{
 			_EAccessLevel eAccessLevel = AccessLevel;
-			// der Wechsel der Zugriffsebene erzwingt das Neulesen aller Optionen:
+			// UpdateServiceAccess liest die Optionen nur bei einem Wechsel der Zugriffsebene;
+			// die gespeicherte Ebene wird deshalb vorher auf eine andere gesetzt:
 			m_eAccessLevel = (eAccessLevel == _EAccessLevel.AccessLevel_Service) ? _EAccessLevel.AccessLevel_Standard : _EAccessLevel.AccessLevel_Service;
 			UpdateServiceAccess(Convert.ToSByte(eAccessLevel == _EAccessLevel.AccessLevel_Service));
 			OnPropertyChanged("AccessLevel");
@@ -664,12 +677,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
 		public void HeadPosChangedEventHandler(object sender)
 		{
-			OnPropertyChanged("HeadPos");
+			// Die Arranger-Seite zeigt in dieser Version keine Kopfposition; nichts zu aktualisieren.
 		}
 
 		public void UpdatePrintformMeasurementActiveEventHandler(object sender)
 		{
-			PrintformMeasurementActive = !PrintformMeasurementActive;
+			PrintformMeasurementActive = (sender as DeviceVM) != null && ((DeviceVM)sender).PrintformMeasurementActive;
 			OnPropertyChanged("PrintformMeasurementActive");
 		}
 
@@ -679,12 +692,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			NotifyRebuildMenu();
 		}
 
-		public void AccessLevelChangedEventHandler(object sender)
+		public void AccessLevelChangedEventHandler(object sender, _EAccessLevel u_eAccessLevel)
 		{
-			if (m_DeviceSettingsVM != null)
-			{
-				AccessLevel = m_DeviceSettingsVM.AccessLevel;
-			}
+			AccessLevel = u_eAccessLevel;
 		}
 
 		public void OnPluginDlgClosed()
@@ -706,8 +716,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		#region Object list
 
 		/// <summary>
-		/// Gleicht die Objektliste mit dem Arranger ab (neue Objekte werden angehaengt, entfernte geloescht)
-		/// und vergibt die Listenindizes der sichtbaren Objekte neu.
+		/// Gleicht die Objektliste mit dem Arranger ab (neue Objekte werden angehaengt, entfernte geloescht),
+		/// sortiert sie nach der Position und vergibt die Listenindizes der sichtbaren Objekte neu.
 		/// </summary>
 		private void UpdateVisibleListObjIdxList()
 		{
@@ -731,10 +741,23 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 				}
 			}
 
-			int inListIdx = 0;
-			foreach (EngravableObjectViewRecord item in m_EngrObjList)
+			// Die Liste wird nach der Position sortiert (von links, bei gleichem X von unten):
+			List<EngrObjSortStruct> sortedObjects = m_EngrObjList.Select(item => new EngrObjSortStruct(item)).ToList();
+			sortedObjects.Sort();
+			for (int i = 0; i < sortedObjects.Count; ++i)
 			{
-				item.ListIdx = item.IsVisibleInList ? inListIdx++ : -1;
+				int inCurrentIdx = m_EngrObjList.IndexOf(m_EngrObjList.First(item => item.ArrangerIdx == sortedObjects[i].m_uiArrangerIdx));
+				if (inCurrentIdx != i)
+				{
+					m_EngrObjList.Move(inCurrentIdx, i);
+				}
+			}
+
+			// Der Listenindex ist die Position in m_EngrObjList (so wird CurSelObjListIdx verwendet),
+			// unsichtbare Objekte haben keinen:
+			for (int i = 0; i < m_EngrObjList.Count; ++i)
+			{
+				m_EngrObjList[i].ListIdx = m_EngrObjList[i].IsVisibleInList ? i : -1;
 			}
 			OnPropertyChanged("EngrObjList");
 			OnPropertyChanged("NrOfCanvasObjects");
@@ -857,6 +880,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		private void LoadFile(LoadFileParams u_LoadParams, bool u_boSelectOutputPage, sbyte[] u_aboSeparationsToOpen)
 		{
 			sbyte boLoadingAborted = 0;
+			if ((u_aboSeparationsToOpen == null) && (u_LoadParams.Sep != null) && (u_LoadParams.Sep.Count > 0))
+			{
+				// die im Dateidialog ausgewaehlten Separationen:
+				u_aboSeparationsToOpen = u_LoadParams.Sep.Select(sep => Convert.ToSByte(sep.Selected)).ToArray();
+			}
 			FileLoadingInBackground = true;
 			try
 			{
@@ -889,14 +917,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		/// <summary>
 		/// Fuegt Dateien (Drag and Drop der Detailseite) hinzu.
 		/// </summary>
-		public void AddFile(string[] u_astrFileNames)
+		/// <param name="u_strFileNames">Dateinamen, durch '|' getrennt</param>
+		public void AddFile(string u_strFileNames)
 		{
-			if ((u_astrFileNames == null) || (u_astrFileNames.Length == 0))
+			if (string.IsNullOrEmpty(u_strFileNames))
 			{
 				return;
 			}
 			LoadFileParams loadParams = new LoadFileParams();
-			loadParams.SelectedFiles = string.Join("|", u_astrFileNames);
+			loadParams.SelectedFiles = u_strFileNames;
 			LoadFile(loadParams, false, null);
 		}
 
@@ -1033,7 +1062,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		/// <summary>
 		/// Berechnet Start und Breite des Jobs aus den sichtbaren Objekten.
 		/// </summary>
-		private void CalcJobDimension()
+		public void CalcJobDimension()
 		{
 			double dbStartX = 0;
 			double dbEndX = 0;
@@ -1343,7 +1372,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			OnPropertyChanged("InlayParameter");
 		}
 
-		private void UpdateObjectOverview(uint u_uiArrangerIdx)
+		public void UpdateObjectOverview(uint u_uiArrangerIdx)
 		{
 			foreach (EngravableObjectViewRecord item in m_EngrObjList)
 			{
@@ -1383,18 +1412,18 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		/// <summary>
 		/// Verknuepft das ausgewaehlte Objekt mit dem zuvor ausgewaehlten Objekt.
 		/// </summary>
+		/// <returns>false, wenn die Verknuepfung nicht moeglich ist (die Auswahl laeuft dann weiter)</returns>
 		private bool BindLinkObject(int u_inLinkObjListIdx)
 		{
 			int inObjListIdx = m_inObjectToLinkIndex;
-			m_inObjectToLinkIndex = -1;
-			DuringSelectLinkObject = false;
 			if ((inObjListIdx < 0) || (inObjListIdx >= m_EngrObjList.Count) || (u_inLinkObjListIdx < 0) ||
 				(u_inLinkObjListIdx >= m_EngrObjList.Count) || (inObjListIdx == u_inLinkObjListIdx) ||
 				IsLinkObjBindedRecursiveToObj((int)m_EngrObjList[u_inLinkObjListIdx].ArrangerIdx, (int)m_EngrObjList[inObjListIdx].ArrangerIdx))
 			{
 				return false;
 			}
-			m_pArranger.SetLinkObjIndex(m_EngrObjList[inObjListIdx].ArrangerIdx, (int)m_EngrObjList[u_inLinkObjListIdx].ArrangerIdx);
+			m_inObjectToLinkIndex = -1;
+			m_EngrObjList[inObjListIdx].SetBindingIndex((int)m_EngrObjList[u_inLinkObjListIdx].ArrangerIdx);
 			InvalidateAllParameter(m_EngrObjList[inObjListIdx].ArrangerIdx, true);
 			return true;
 		}
@@ -1405,7 +1434,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			{
 				return;
 			}
-			m_pArranger.SetLinkObjIndex(m_EngrObjList[u_inObjListIdx].ArrangerIdx, -1);
+			m_EngrObjList[u_inObjListIdx].SetBindingIndex(-1);
 			InvalidateAllParameter(m_EngrObjList[u_inObjListIdx].ArrangerIdx, true);
 		}
 
@@ -1495,19 +1524,18 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
 		#region Available lists
 
+		// Kunden, Raster (Meshs) und Datensaetze haelt der ArrangerVM in dieser Version in keiner Liste
+		// (keine Ansicht bindet eine); die Objekte lesen sie ueber ihre Parameter. Die Aufrufe bleiben.
 		private void ReadAvailableCustomers(bool u_boUpdate)
 		{
-			OnPropertyChanged("AvailableCustomers");
 		}
 
 		private void ReadAvailableMeshs()
 		{
-			OnPropertyChanged("AvailableMeshs");
 		}
 
 		private void ReadAvailableDataSets(bool u_boReadAll)
 		{
-			OnPropertyChanged("AvailableDataSets");
 		}
 
 		private void ReadAvailableMaterials()
@@ -1523,7 +1551,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			OnPropertyChanged("AvailableMaterialList");
 		}
 
-		private void ReadAvailableUndercutCurves()
+		public void ReadAvailableUndercutCurves()
 		{
 			uint uiNrOfEntries = 0;
 			string[] astrCurveNames = null;
@@ -1618,6 +1646,194 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			m_adbUndercutCurveDataValues = m_UndercutCurveData[0].Data.ToList();
 			m_boSaveUndercutCurve = false;
 			OnPropertyChanged("UndercutSaveNeccessary");
+		}
+
+		#endregion
+	
+		#region Object helpers used by the records
+
+		public bool PreviewBitmapValid { get; set; }
+
+		public bool PreviewBitmapRendering { get; set; }
+
+		/// <summary>
+		/// Arranger-Index des am weitesten links liegenden Objektes (-1 bei leerer Liste).
+		/// </summary>
+		public int GetArrangerIndexOfLeftestObject()
+		{
+			EngravableObjectViewRecord leftest = null;
+			foreach (EngravableObjectViewRecord item in m_EngrObjList)
+			{
+				if ((leftest == null) || (item.X < leftest.X))
+				{
+					leftest = item;
+				}
+			}
+			return (leftest != null) ? (int)leftest.ArrangerIdx : -1;
+		}
+
+		public uint GetMaxNrOfInlayObjects()
+		{
+			string strMaterial = string.Empty;
+			string strUndercutCurve = string.Empty;
+			string strFontName = string.Empty;
+			uint uiMaxNrOfInlayObjects = 0;
+			if (m_pOutputModule != null)
+			{
+				m_pOutputModule.GetDefaultJobValues(ref strMaterial, ref strUndercutCurve, ref strFontName, ref uiMaxNrOfInlayObjects);
+			}
+			return uiMaxNrOfInlayObjects;
+		}
+
+		public double GetDefaultMaterialThickness()
+		{
+			double dbThickness = 0;
+			m_pOutputModule.GetDefaultMaterialThickness(GetDefaultMaterialName(), out dbThickness);
+			return dbThickness;
+		}
+
+		/// <summary>
+		/// Setzt ein Objekt an eine neue Position (das Ausgabemodul prueft die Platzierung).
+		/// </summary>
+		public void MoveObjectTo(uint u_uiArrangerIdx, double u_dbStartX, double u_dbStartY, double u_dbWidth, double u_dbHeight,
+			double u_dbRepeatWidth, double u_dbRepeatHeight, uint u_uiRepCircum, bool u_boWidthLocked, bool u_boHeightLocked,
+			bool u_boApprovedEngravingPosition, bool u_boForcePosition, bool u_boAutoDock, bool u_boShowWarnings, bool u_boCancelAllowed,
+			bool u_boSetToArranger, bool u_boCheckInconsistencies, bool u_boUpdateOverview)
+		{
+			double dbNewStartX, dbNewStartY, dbNewWidth, dbNewHeight;
+			_EObjectPlacement ePlacement;
+			m_pOutputModule.RemoveObjectFromArea((int)u_uiArrangerIdx, BorderSizeX, BorderSizeY);
+			m_pOutputModule.MoveObjectTo((int)u_uiArrangerIdx, u_dbStartX, u_dbStartY, u_dbWidth, u_dbHeight,
+				Convert.ToSByte(u_boWidthLocked), Convert.ToSByte(u_boHeightLocked), Convert.ToSByte(u_boApprovedEngravingPosition),
+				BorderSizeX, BorderSizeY, Convert.ToSByte(u_boForcePosition), Convert.ToSByte(u_boAutoDock), Convert.ToSByte(u_boShowWarnings),
+				Convert.ToSByte(u_boCancelAllowed), out dbNewStartX, out dbNewStartY, out dbNewWidth, out dbNewHeight, out ePlacement);
+			m_pOutputModule.AddObjectToArea((int)u_uiArrangerIdx, BorderSizeX, BorderSizeY);
+			if (u_boSetToArranger)
+			{
+				InvalidateAllParameter(u_uiArrangerIdx, u_boUpdateOverview);
+			}
+			if (u_boCheckInconsistencies)
+			{
+				CheckAndSetForInconsistencies((int)u_uiArrangerIdx);
+			}
+		}
+
+		#endregion
+	
+		#region Multi selection, saving, auto power on
+
+		/// <summary>
+		/// Bei Mehrfachauswahl wird ein Reliefparameter an alle ausgewaehlten Objekte gegeben.
+		/// u_inParameterIdx ist ein CParameterListIdx; die Auswahl wird waehrend des Setzens
+		/// aufgehoben, damit die Eigenschaften der Objekte nicht wieder hierher verzweigen.
+		/// </summary>
+		public void SetParameterXXX(int u_inParameterIdx, object u_Value, int u_inFallOffMode = 0, _EPrintingMethod u_ePrintingMethod = default(_EPrintingMethod))
+		{
+			List<int> selectedObjListIdx = new List<int>(m_MultiSelectedObjListIdx);
+			m_MultiSelectedObjListIdx.Clear();
+			try
+			{
+				foreach (int inObjListIdx in selectedObjListIdx)
+				{
+					if ((inObjListIdx < 0) || (inObjListIdx >= m_EngrObjList.Count) || (m_EngrObjList[inObjListIdx].GetRelief3DParameter == null))
+					{
+						continue;
+					}
+					CRelief3DParameterProperties relief3D = m_EngrObjList[inObjListIdx].GetRelief3DParameter;
+					switch ((CParameterListIdx)u_inParameterIdx)
+					{
+						case CParameterListIdx.Engraving3DListIdx_Depth: relief3D.Depth = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_Plateau: relief3D.Plateau = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_Angle0: relief3D.Angle0 = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_Angle99: relief3D.Angle99 = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_FirstStep0: relief3D.FirstStep0 = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_FirstStep99: relief3D.FirstStep99 = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_DistortionXDeg: relief3D.FirstStepGainLR = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_DistortionYDeg: relief3D.FirstStepGainUD = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_LW: relief3D.UseLineWork = (bool)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_LW_Angle: relief3D.AngleLW = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_LW_FirstStepHeight: relief3D.FirstStepLW = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_LW_Distance: relief3D.LWDistance = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_LW_Thicknes: relief3D.LWThickness = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_UseUndercut: relief3D.UseUndercut = (bool)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_UndercutCurveName: relief3D.UndercutCurveName = (string)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_UndercutValue_um: relief3D.Undercut_um = (int)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_UndercutValueLW_um: relief3D.UndercutLW_um = (int)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_FallOffMode: relief3D.FallOffMode = (int)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_UseAutoCalcX: relief3D.UseAutoCalcX = (bool)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_UseAutoCalcY: relief3D.UseAutoCalcY = (bool)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_AutoCalcDotSizeX: relief3D.DotSizeXForAutoCalc = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_AutoCalcDotSizeY: relief3D.DotSizeYForAutoCalc = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_FallOffAngleX: relief3D.FallOffAngleX = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_FallOffAngleY: relief3D.FallOffAngleY = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_FallOffSizeX: relief3D.FallOffSizeX = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_FallOffSizeY: relief3D.FallOffSizeY = (double)u_Value; break;
+						case CParameterListIdx.Engraving3DListIdx_FallOffGraphData_Y:
+							relief3D.FallOffMode = u_inFallOffMode;
+							relief3D.FallOffGraphData = (ObservableCollection<ChartRequestInfo>)u_Value;
+							break;
+					}
+				}
+			}
+			finally
+			{
+				m_MultiSelectedObjListIdx.AddRange(selectedObjListIdx);
+			}
+			OnPropertyChanged("Relief3DParameter");
+		}
+
+		/// <summary>
+		/// Speichert den Job ueber den Host (IArrangerInfoCB, ohne eigenen Callback der des Ausgabemoduls).
+		/// </summary>
+		public void SaveJob(string u_strJobFilePath, bool u_boCreateCompleteJob, bool u_boEmbedFonts, _EEngravingJobSaveMode u_eSaveMode,
+			bool u_boOverwrite, IArrangerInfoCB u_pCallback)
+		{
+			IArrangerInfoCB pCallback = u_pCallback ?? (m_pOutputModule as IArrangerInfoCB);
+			string strSavedJobPath = string.Empty;
+			pCallback.SaveJob(u_strJobFilePath, ref strSavedJobPath, Convert.ToSByte(u_boCreateCompleteJob), Convert.ToSByte(u_boEmbedFonts),
+				u_eSaveMode, Convert.ToSByte(u_boOverwrite));
+			if (!string.IsNullOrEmpty(strSavedJobPath))
+			{
+				m_strCurrentLoadedJobPath = strSavedJobPath;
+				OnPropertyChanged("CurrentLoadedJobPath");
+			}
+		}
+
+		/// <summary>
+		/// Fragt nach dem Schliessen des Unterschnittdialogs, ob die geaenderte Kurve gespeichert werden soll.
+		/// </summary>
+		public void CheckForUnsavedUndercutCurve()
+		{
+			if (UndercutSaveNeccessary)
+			{
+				ZaldavexTextMgr.ShowQuestionDialog(EQuestionNr.QuestionNr_UndercutSave);
+				if (ZaldavexTextMgr.GetResult() == (int)ZaldavexTextMgr.EDialogResult.DR_YES)
+				{
+					SaveUndercutCurve();
+				}
+				else
+				{
+					m_boSaveUndercutCurve = false;
+					OnPropertyChanged("UndercutSaveNeccessary");
+				}
+			}
+		}
+
+		public bool Options_AutoPowerOn { get; set; }
+
+		public bool AutoPowerOnDetailsAllowed { get; private set; } = true;
+
+		/// <summary>
+		/// Sperrt/erlaubt das Bearbeiten der Einschaltdetails, waehrend der Dialog offen ist.
+		/// </summary>
+		public void SetAutoPowerOnDetailsAllowed(bool u_boAllowed, bool u_boReadFromDevice)
+		{
+			AutoPowerOnDetailsAllowed = u_boAllowed;
+			OnPropertyChanged("AutoPowerOnDetailsAllowed");
+			if (u_boReadFromDevice)
+			{
+				OnPropertyChanged("Options_AutoPowerOn");
+			}
 		}
 
 		#endregion

@@ -92,6 +92,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         }
 
         /// <summary>
+        /// Called after all parameters of the record were taken over: the raster page redraws
+        /// its graph for the (possibly two level) raster mode.
+        /// </summary>
+        public void Set2LevelGraph()
+        {
+            OnPropertyChanged("RasterMode");
+        }
+
+        /// <summary>
         /// Output with a reduced resolution (the record then engraves with 5 lines per mm).
         /// </summary>
         public bool LowResolutionOutput
@@ -211,6 +220,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             m_InlayData = u_InlayData;
             OnPropertyChanged(string.Empty);
+        }
+
+        /// <summary>The record (marking object) the inlay belongs to.</summary>
+        public EngravableObjectViewRecord Object
+        {
+            get { return m_EngravableObjectViewRecord; }
         }
 
         /// <summary>

@@ -15,9 +15,6 @@ using TextMgrLib;
 using RegistryModuleLib;
 using _EEmulationMode = RegistryModuleLib._EEmulationMode;
 using _EBlowUpMode = CAMDeviceLib._EBlowUpMode;
-using ArionWizard.Model.Configuration;
-using StringConverterLib;
-using MosmtSettings.Resources;
 
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
@@ -523,7 +520,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
                         ZaldavexTextMgr.ShowCustomDialog(GALDEVIO.Zaldavex.OutputWPF.Resources.Strings.IDS_AOMSHUTTEROPENTITLE, strMessage, 52);
 
-                        if (ZaldavexTextMgr.GetResult() != MIA_Result.IDYES)
+                        if (ZaldavexTextMgr.GetResult() != (int)ZaldavexTextMgr.EDialogResult.DR_YES)
                         {
                             m_boDoMeasure = false;
                             m_boPreDoMeasure = false;
@@ -812,7 +809,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
                         ZaldavexTextMgr.ShowCustomDialog(GALDEVIO.Zaldavex.OutputWPF.Resources.Strings.IDS_AOMSHUTTEROPENTITLE, strMessage, 52);
 
-                        if (ZaldavexTextMgr.GetResult() != MIA_Result.IDYES)
+                        if (ZaldavexTextMgr.GetResult() != (int)ZaldavexTextMgr.EDialogResult.DR_YES)
                         {
                             DuringMeasurement = false;
                             return;
@@ -1409,7 +1406,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             if (!OnlyVerify)
                             {
                                 ZaldavexTextMgr.ShowQuestionDialog(EQuestionNr.QuestionNr_SaveAOMCurveValues, 4);
-                                if (ZaldavexTextMgr.GetResult() != MIA_Result.IDYES)
+                                if (ZaldavexTextMgr.GetResult() != (int)ZaldavexTextMgr.EDialogResult.DR_YES)
                                 {
                                     return;
                                 }

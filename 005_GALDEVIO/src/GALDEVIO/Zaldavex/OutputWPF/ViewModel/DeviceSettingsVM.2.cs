@@ -428,7 +428,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
                 // device offset n sits at slot n + 1. Example: 3 device offsets give 4 names, and
                 // the device's second offset is at index 2.
                 u_astrNames = new string[inNrOfAdditionalEncoder0Offsets + 1];
-                u_astrNames[0] = Arion.OutputWPF.Resources.Strings.IDS_NONE;
+                u_astrNames[0] = Strings.IDS_NONE;
                 for (uint inIndex = 0; inIndex < inNrOfAdditionalEncoder0Offsets; inIndex++) {
                     CAMDeviceLib._StructEncoder0Setting u_Setting;
                     u_Setting = new CAMDeviceLib._StructEncoder0Setting();

@@ -70,7 +70,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             //show Question if default is to apply
             ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
-            if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+            if (ZaldavexTextMgr.GetResult() != (int)TextMgrLib.EResult.Result_Yes)
             {
                 return;
             }
@@ -240,7 +240,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             //show Question if default is to apply
             ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
-            if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+            if (ZaldavexTextMgr.GetResult() != (int)TextMgrLib.EResult.Result_Yes)
             {
                 return;
             }
@@ -311,7 +311,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             //show Question if default is to apply
             ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
-            if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+            if (ZaldavexTextMgr.GetResult() != (int)TextMgrLib.EResult.Result_Yes)
             {
                 return;
             }
@@ -347,7 +347,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             //show Question if default is to apply
             ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
-            if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+            if (ZaldavexTextMgr.GetResult() != (int)TextMgrLib.EResult.Result_Yes)
             {
                 return;
             }
@@ -428,7 +428,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             //#5602 show Question if default is to apply
             ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
-            if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+            if (ZaldavexTextMgr.GetResult() != (int)TextMgrLib.EResult.Result_Yes)
             {
                 return;
             }
@@ -726,7 +726,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             //#5612 show Question if default is to apply
             ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
-            if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+            if (ZaldavexTextMgr.GetResult() != (int)TextMgrLib.EResult.Result_Yes)
             {
                 return;
             }
@@ -902,7 +902,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     ZaldavexTextMgr.ShowQuestionDialogEx(TextMgrLib.EQuestionNr.QuestionNr_CtrlValueTooHighForFiber, strMessageText, TextMgrLib.EBoxType.BoxType_YesNo);
                     // A No answer returns before any dialog is closed or any axis is moved, so a
                     // running shot window stays open.
-                    if (ZaldavexTextMgr.GetResult() != TextMgrLib.EResult.Result_Yes)
+                    if (ZaldavexTextMgr.GetResult() != (int)TextMgrLib.EResult.Result_Yes)
                         return;
                 }
 

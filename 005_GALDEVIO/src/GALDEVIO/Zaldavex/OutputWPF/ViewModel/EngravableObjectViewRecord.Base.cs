@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Media;
@@ -49,7 +50,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private bool m_boIsObjectSelected = false;
         private bool m_boIsInconsistencyListExpanded = false;
         private _EEngravableObjectType m_eObjectType;
-        private object m_ObjectPreview = null;
+        private System.Windows.Media.Imaging.BitmapSource m_ObjectPreview = null;
 
         // 3D-Ansicht (EngravableObjectViewRecord.2)
         private Model3DGroup m_Relief3DContent = new Model3DGroup();
@@ -70,7 +71,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             m_ArrangerVM = u_ArrangerVM;
             m_uiArrangerIdx = u_uiArrangerIdx;
-            ThrowOnInvalidPropertyName = false;
             ReadObjectData();
         }
 
@@ -129,6 +129,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 {
                     m_ArrangerVM.ArrangerItf.GetMarkingPropertiesFromObject(m_uiArrangerIdx, out m_MarkObjStruct);
                 }
+                ReadInlayParameter();
                 UpdateObjectParams(true, false);
             }
             finally
@@ -253,18 +254,26 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
         public bool IsDuringObjectPreviewRendering { get; set; }
 
-        public bool IsRasterizing { get; set; }
+        /// <summary>
+        /// Das Objekt wird vor der Ausgabe gerastert (Vorverarbeitung Rasterize oder Rasterize_DotGenerate).
+        /// </summary>
+        public bool IsRasterizing
+        {
+            get
+            {
+                return (m_OutputParameter != null) &&
+                    ((m_OutputParameter.GetParameter().eProductionPreProcessing == _EProductionPreProcessing.ProductionPreProcessing_Rasterize) ||
+                     (m_OutputParameter.GetParameter().eProductionPreProcessing == _EProductionPreProcessing.ProductionPreProcessing_Rasterize_DotGenerate));
+            }
+        }
 
-        public object ObjectPreview
+        public System.Windows.Media.Imaging.BitmapSource ObjectPreview
         {
             get { return m_ObjectPreview; }
             set { m_ObjectPreview = value; OnPropertyChanged("ObjectPreview"); }
         }
 
-        public bool ObjectPreviewBitmapValid
-        {
-            get { return m_ObjectPreview != null; }
-        }
+        public bool ObjectPreviewBitmapValid { get; set; }
 
         public bool ObjectPreviewBitmapInsideException { get; set; }
 
@@ -285,16 +294,19 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public COutputParameterProperties GetOutputParameter
         {
             get { return m_OutputParameter; }
+            set { m_OutputParameter = value; OnPropertyChanged("GetOutputParameter"); }
         }
 
         public CRasterParameterProperties GetRasterParameter
         {
             get { return m_RasterParameter; }
+            set { m_RasterParameter = value; OnPropertyChanged("GetRasterParameter"); }
         }
 
         public CRelief3DParameterProperties GetRelief3DParameter
         {
             get { return m_Relief3DParameter; }
+            set { m_Relief3DParameter = value; OnPropertyChanged("GetRelief3DParameter"); }
         }
 
         public CInlayObjectParameterProperties[] InlayParameter
@@ -304,7 +316,27 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
         public bool IsInlayObjectAvailable
         {
-            get { return (m_aInlayParameter != null) && (m_aInlayParameter.Length > 0); }
+            get { return (m_aInlayParameter != null) && m_aInlayParameter.Any(inlay => inlay.IsValidObject); }
+        }
+
+        /// <summary>
+        /// Liest die Inlay-Objekte (bis zur Hoechstzahl des Jobs) des Objektes aus dem Arranger.
+        /// </summary>
+        private void ReadInlayParameter()
+        {
+            uint uiMaxNrOfInlayObjects = m_ArrangerVM.GetMaxNrOfInlayObjects();
+            m_aInlayParameter = new CInlayObjectParameterProperties[uiMaxNrOfInlayObjects];
+            for (uint uiInlayIndex = 0; uiInlayIndex < uiMaxNrOfInlayObjects; ++uiInlayIndex)
+            {
+                _StructTextParams inlayTextParams;
+                _StructLogFont logFont;
+                _StructInlayObjectParams inlayObjectParams;
+                m_ArrangerVM.ArrangerItf.GetInlayPropertiesFromObject(m_uiArrangerIdx, uiInlayIndex, out inlayTextParams, out logFont, out inlayObjectParams);
+                int inInlayIdx = (int)uiInlayIndex;
+                m_aInlayParameter[uiInlayIndex] = new CInlayObjectParameterProperties(this, inlayObjectParams, () => { OnInlayParameterChanged(inInlayIdx); });
+            }
+            OnPropertyChanged("InlayParameter");
+            OnPropertyChanged("IsInlayObjectAvailable");
         }
 
         private void OnParameterChanged(bool u_boSetToJobOption = true, bool u_boForceUpdateOverview = false)
@@ -322,20 +354,51 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             UpdateObjectParams(false, false);
         }
 
-        private void InvalidateOutputParameter(bool u_boNotify) { m_OutputParameter = null; if (u_boNotify) OnPropertyChanged("GetOutputParameter"); }
-        private void InvalidateRasterParameter(bool u_boNotify) { m_RasterParameter = null; if (u_boNotify) OnPropertyChanged("GetRasterParameter"); }
-        private void InvalidateRelief3DParameter(bool u_boNotify) { m_Relief3DParameter = null; if (u_boNotify) OnPropertyChanged("GetRelief3DParameter"); }
+        /// <summary>
+        /// Die Ansichten der Parameter lesen neu; mit u_boReadFromArranger werden die Daten vorher neu aus dem Arranger gelesen.
+        /// </summary>
+        private void InvalidateOutputParameter(bool u_boReadFromArranger)
+        {
+            if (u_boReadFromArranger)
+            {
+                ReadObjectData();
+            }
+            OnPropertyChanged("GetOutputParameter");
+        }
 
+        private void InvalidateRasterParameter(bool u_boReadFromArranger)
+        {
+            if (u_boReadFromArranger)
+            {
+                ReadObjectData();
+            }
+            OnPropertyChanged("GetRasterParameter");
+        }
+
+        private void InvalidateRelief3DParameter(bool u_boReadFromArranger)
+        {
+            if (u_boReadFromArranger)
+            {
+                ReadObjectData();
+            }
+            OnPropertyChanged("GetRelief3DParameter");
+        }
+
+        /// <summary>
+        /// Die Inlay-Objekte werden neu aus dem Arranger gelesen (z.B. nach automatischer Positionierung).
+        /// </summary>
         public void InvalidateInlayParameter()
         {
-            m_aInlayParameter = null;
-            OnPropertyChanged("InlayParameter");
-            OnPropertyChanged("IsInlayObjectAvailable");
+            ReadInlayParameter();
         }
 
         private void UpdateAllParameter()
         {
-            ReadObjectData();
+            OnPropertyChanged("GetOutputParameter");
+            OnPropertyChanged("GetRasterParameter");
+            OnPropertyChanged("GetRelief3DParameter");
+            OnPropertyChanged("InlayParameter");
+            OnPropertyChanged("GetCurrentInlayParameter");
         }
 
         public void OnCircumferenceChanged(bool u_boDefaultBehavior = true) { OnPropertyChanged("GetOutputParameter"); }
@@ -354,9 +417,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private void OnInlayParameterChanged(int u_inInlayIdx) { OnPropertyChanged("InlayParameter"); }
         private void OnInlayAutoPositioningChanged(bool u_boUpdate) { OnPropertyChanged("InlayParameter"); }
 
+        /// <summary>
+        /// Die kombinierte Ausgabe (zylindrisch und spiral) gibt es nur fuer nicht gerasterte Objekte.
+        /// </summary>
         public bool IsCombinedAllowed
         {
-            get { return (m_OutputParameter != null) && !IsTextObject && !IsMarkingObject; }
+            get { return (m_OutputParameter != null) && !IsRasterizing; }
         }
 
         /// <summary>
@@ -377,7 +443,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             OnPropertyChanged("MaxEngravingDepth");
         }
 
-        public double MaxEngravingDepth { get; private set; }
+        public double MaxEngravingDepth { get; set; }
 
         public void CheckForApproved()
         {
@@ -449,7 +515,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public bool UseAngle99Percents { get; set; }
         public double DotSizeMin3D { get; set; } = 10;
         public double DotSizeMax3D { get; set; } = 90;
-        public int Size3D { get; set; } = 100;
+        public double Size3D { get; set; } = 100;
         public int Quality3D { get; set; } = 2;
         public bool ShowUndercut3D { get; set; } = true;
 
@@ -478,6 +544,220 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private int GetHalfPointsY()
         {
             return Math.Max(m_inNrOfSides / 4, 1);
+        }
+
+        #endregion
+    
+        #region Link, text, marking and separation data
+
+        private int m_inSelectedSeparation = -1;
+        private ObservableCollection<SeparationInfo> m_aSeparationInfos = new ObservableCollection<SeparationInfo>();
+        private string m_strTextObjText = string.Empty;
+        private bool m_boTextObjFlip = false;
+        private string m_strMarkingObjInlayText = string.Empty;
+
+        private int LinkObjIndex
+        {
+            get
+            {
+                int inLinkObjIndex = -1;
+                m_ArrangerVM.ArrangerItf.GetLinkObjIndex(m_uiArrangerIdx, out inLinkObjIndex);
+                return inLinkObjIndex;
+            }
+        }
+
+        /// <summary>
+        /// Verknuepft das Objekt mit dem Objekt des Arranger-Index (-1 hebt die Verknuepfung auf):
+        /// Markierungen ueber ihre Markierungsparameter, alle anderen ueber den Link-Index des Arrangers.
+        /// </summary>
+        public void SetBindingIndex(int u_inArrangerIdx)
+        {
+            if (IsMarkingObject)
+            {
+                m_MarkObjStruct.inBindingIndex = u_inArrangerIdx;
+                m_ArrangerVM.ArrangerItf.SetMarkingPropertiesToObject(m_uiArrangerIdx, m_MarkObjStruct);
+                InformAllBindingObjectsOfMarkingObject();
+            }
+            else
+            {
+                m_ArrangerVM.ArrangerItf.SetLinkObjIndex(m_uiArrangerIdx, u_inArrangerIdx);
+            }
+            OnPropertyChanged("FileObj_IsBinded");
+            OnPropertyChanged("TextObj_IsBinded");
+            OnPropertyChanged("MarkingObj_IsBinded");
+        }
+
+        public int FileObj_BindingIndex { get { return IsFileObject ? LinkObjIndex : -1; } }
+        public int FileObj_GetBindingIndex { get { return FileObj_BindingIndex; } }
+        public bool FileObj_IsBinded { get { return FileObj_BindingIndex != -1; } }
+        public int TextObj_BindingIndex { get { return IsTextObject ? LinkObjIndex : -1; } }
+        public int TextObj_GetBindingIndex { get { return TextObj_BindingIndex; } }
+        public bool TextObj_IsBinded { get { return TextObj_BindingIndex != -1; } }
+        public int MarkingObj_GetBindingIndex { get { return IsMarkingObject ? m_MarkObjStruct.inBindingIndex : -1; } }
+        public bool MarkingObj_IsBinded { get { return MarkingObj_GetBindingIndex != -1; } }
+        public bool MarkingObj_IsRegisterMark { get { return IsMarkingObject && Convert.ToBoolean(m_MarkObjStruct.boAdditionalRegisterMark); } }
+        public int MarkingObj_PrintSeqPosMax { get { return m_MarkObjStruct.inNrOfScreens; } }
+
+        public int MarkingObj_Type
+        {
+            get { return (int)m_MarkObjStruct.eMarkingType; }
+            set
+            {
+                m_MarkObjStruct.eMarkingType = (_EEngravableMarkingType)value;
+                m_ArrangerVM.ArrangerItf.SetMarkingPropertiesToObject(m_uiArrangerIdx, m_MarkObjStruct);
+                OnPropertyChanged("MarkingObj_Type");
+            }
+        }
+
+        public int MarkingObj_PrintSeqPos
+        {
+            get { return m_MarkObjStruct.inSeqNumber; }
+            set
+            {
+                m_MarkObjStruct.inSeqNumber = value;
+                m_ArrangerVM.ArrangerItf.SetMarkingPropertiesToObject(m_uiArrangerIdx, m_MarkObjStruct);
+                OnPropertyChanged("MarkingObj_PrintSeqPos");
+            }
+        }
+
+        public string MarkingObj_InlayText
+        {
+            get { return m_strMarkingObjInlayText; }
+            set { m_strMarkingObjInlayText = value; OnPropertyChanged("MarkingObj_InlayText"); }
+        }
+
+        public string TextObj_Text
+        {
+            get { return m_strTextObjText; }
+            set { m_strTextObjText = value; OnPropertyChanged("TextObj_Text"); }
+        }
+
+        public bool TextObj_Flip
+        {
+            get { return m_boTextObjFlip; }
+            set { m_boTextObjFlip = value; OnPropertyChanged("TextObj_Flip"); }
+        }
+
+        public int TextObj_TextSelectionStart { get; set; }
+        public int TextObj_TextSelectionLength { get; set; }
+
+        public bool HasFontConflicts()
+        {
+            return m_InconsistencyList.Any(entry => (entry.ConflictInfo == _EConflictInfo.ConflictInfo_Font) || (entry.ConflictInfo == _EConflictInfo.ConflictInfo_InlayFont));
+        }
+
+        public bool IsOutputModeInvers()
+        {
+            return (m_OutputParameter != null) && (m_OutputParameter.GetParameter().eOutputMode >= _EOutputMode.OutputMode_ZylindrischInvers) && (m_OutputParameter.GetParameter().eOutputMode <= _EOutputMode.OutputMode_CombinedInvers);
+        }
+
+        public bool ExceptFromMerge { get; set; }
+
+        public bool MaxSpeedLowerThanMinSpeed { get; set; }
+
+        public double OutputResX
+        {
+            get { return m_dbResX; }
+        }
+
+        /// <summary>
+        /// Liest die Separationen (Farbauszuege) der Datei aus dem Arranger.
+        /// </summary>
+        public ObservableCollection<SeparationInfo> AllSeparationInfos
+        {
+            get
+            {
+                sbyte boSeparationsAvailable;
+                ushort usNrOfScreens, usCurrentScreenNr;
+                uint[] auiScreenNrs, auiNrOfShades, auiModelNrs, auiPrintSequenceNrs, auiBaseColors;
+                string[] astrScreenNames;
+                m_ArrangerVM.ArrangerItf.GetFilePropertiesFromObject(m_uiArrangerIdx, out boSeparationsAvailable, out usNrOfScreens, out usCurrentScreenNr,
+                    out auiScreenNrs, out auiNrOfShades, out auiModelNrs, out auiPrintSequenceNrs, out astrScreenNames, out auiBaseColors);
+                m_aSeparationInfos = new ObservableCollection<SeparationInfo>();
+                for (int i = 0; i < (Convert.ToBoolean(boSeparationsAvailable) ? usNrOfScreens : 0); ++i)
+                {
+                    m_aSeparationInfos.Add(new SeparationInfo());
+                    m_aSeparationInfos[i].NrOfScreens = usNrOfScreens;
+                    m_aSeparationInfos[i].ScreenNr = (int)auiScreenNrs[i];
+                    m_aSeparationInfos[i].NrOfShades = (int)auiNrOfShades[i];
+                    m_aSeparationInfos[i].ModelNr = auiModelNrs[i];
+                    m_aSeparationInfos[i].PrintSequenceNr = auiPrintSequenceNrs[i];
+                    m_aSeparationInfos[i].ScreenName = astrScreenNames[i];
+                    m_aSeparationInfos[i].BaseColor = auiBaseColors[i].ToString("X6");
+                    if (auiScreenNrs[i] == usCurrentScreenNr)
+                    {
+                        m_inSelectedSeparation = i;
+                    }
+                }
+                return m_aSeparationInfos;
+            }
+        }
+
+        public bool SeparationsAvailable
+        {
+            get { return AllSeparationInfos.Count > 0; }
+            set { OnPropertyChanged("SeparationsAvailable"); }
+        }
+
+        public int SelectedSeparation
+        {
+            get { return m_inSelectedSeparation; }
+        }
+
+        public SeparationInfo SelectedSeparationInfo
+        {
+            get { return ((m_inSelectedSeparation >= 0) && (m_inSelectedSeparation < m_aSeparationInfos.Count)) ? m_aSeparationInfos[m_inSelectedSeparation] : null; }
+        }
+
+        /// <summary>
+        /// Waehlt die Separation fuer das Objekt und den Arranger.
+        /// </summary>
+        public void SetSeparationToObjectAndArranger(int u_inSeparation)
+        {
+            ObservableCollection<SeparationInfo> separations = AllSeparationInfos;
+            if ((u_inSeparation < 0) || (u_inSeparation >= separations.Count))
+            {
+                return;
+            }
+            m_inSelectedSeparation = u_inSeparation;
+            m_ArrangerVM.ArrangerItf.SetPackage_Screen_ModelNrOfObject(m_uiArrangerIdx, 0, (ushort)separations[u_inSeparation].ScreenNr, (ushort)separations[u_inSeparation].ModelNr);
+            ReadObjectData();
+            OnPropertyChanged("SelectedSeparation");
+        }
+
+        public int CurrentInlayObjNr { get; set; } = 1;
+
+        public CInlayObjectParameterProperties GetCurrentInlayParameter
+        {
+            get { return ((m_aInlayParameter != null) && (CurrentInlayObjNr >= 1) && (CurrentInlayObjNr <= m_aInlayParameter.Length)) ? m_aInlayParameter[CurrentInlayObjNr - 1] : null; }
+            set
+            {
+                if ((m_aInlayParameter != null) && (CurrentInlayObjNr >= 1) && (CurrentInlayObjNr <= m_aInlayParameter.Length))
+                {
+                    m_aInlayParameter[CurrentInlayObjNr - 1] = value;
+                    OnPropertyChanged("GetCurrentInlayParameter");
+                }
+            }
+        }
+
+        public void ValidateInlayParameter()
+        {
+            OnPropertyChanged("InlayParameter");
+            OnPropertyChanged("GetCurrentInlayParameter");
+        }
+
+        /// <summary>
+        /// Prueft das Objekt (ueber das Ausgabemodul) auf Inkonsistenzen.
+        /// </summary>
+        public void CheckForInconsistencies()
+        {
+            if (!m_boCheckForInconsistenciesAllowed)
+            {
+                return;
+            }
+            _EDataSetState eState;
+            m_ArrangerVM.CAMOutputModule.CheckForDataInconsistenciesDuringLoading(m_uiArrangerIdx, m_ArrangerVM, out eState);
+            OnObjectDataInconsistentPropertiesChanged();
         }
 
         #endregion

@@ -8,7 +8,6 @@ using System.Windows.Data;
 using System.Windows.Media;
 
 using GALDEVIO.Zaldavex.BasicCLRLib;
-using GALDEVIOLib;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 {

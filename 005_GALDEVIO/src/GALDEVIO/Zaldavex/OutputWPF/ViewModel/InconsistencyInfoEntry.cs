@@ -26,12 +26,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// The description as reported; an additional text (e.g. the part count of a
-        /// too-many-parts conflict) is shown in DisplayText.
+        /// The description as reported, followed by an additional text where one was set (e.g.
+        /// the part count of a too-many-parts conflict).
         /// </summary>
-        public string Description { get { return m_strDescription; } }
-
-        public string DisplayText
+        public string Description
         {
             get { return string.IsNullOrEmpty(m_strAdditionalDescriptionText) ? m_strDescription : m_strDescription + " " + m_strAdditionalDescriptionText; }
         }
@@ -79,7 +77,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public void SetAdditionalDescriptionText(string u_strText)
         {
             m_strAdditionalDescriptionText = u_strText ?? string.Empty;
-            OnPropertyChanged("DisplayText");
+            OnPropertyChanged("Description");
         }
 
         /// <summary>
@@ -88,7 +86,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         /// </summary>
         public double GetDescriptionLength()
         {
-            return DisplayText.Length;
+            return Description.Length;
         }
 
         private void OnPropertyChanged(string u_strName)

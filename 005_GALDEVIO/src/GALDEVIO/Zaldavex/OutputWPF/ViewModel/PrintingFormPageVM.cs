@@ -6,18 +6,13 @@ using System.Windows.Input;
 using System.Linq;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.Zaldavex.OutputWPF.Resources;
-using GALDEVIO.Zaldavex.CAMmpcAddTypesLib;
-using GALDEVIO.Zaldavex.ColMgtTypesLib;
 using CAMInterOpLib;
-using CAMCLRLib;
-using GALDEVIO.Zaldavex.OutputWPF.Controller;
+using GALDEVIO.Zaldavex.CAMCLRLib;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using System.Windows;
 using GALDEVIO.Zaldavex.OutputWPF.View;
 using System.Windows.Forms;
-using GALDEVIO.Zaldavex.OutputWPF.Dispatcher.ExtensionMethods;
-using GALDEVIO.Zaldavex.WpfMqttConnectorLib;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 {

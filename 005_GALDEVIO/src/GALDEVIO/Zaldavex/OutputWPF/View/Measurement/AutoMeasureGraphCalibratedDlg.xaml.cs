@@ -10,6 +10,14 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Measurement
   public partial class AutoMeasureGraphCalibratedDlg : ModernDialog
   {
     uint    m_uiArraySize = 0;
+    ObservableCollection<ChartRequestInfo> m_GraphData;
+
+    public AutoMeasureGraphCalibratedDlg()
+      : base(null)
+    {
+      InitializeComponent();
+      DataContext = this;
+    }
 
     protected System.Collections.ObjectModel.ObservableCollection<double> m_adbGraphValues;
 

@@ -9,12 +9,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.ProductionCalib
   /// <summary>
   /// Interaktionslogik für PCPOutputPage.xaml
   /// </summary>
-  public partial class PCPOutputPage : UserControl
+  public partial class PCPOutputPage : UserControl, IContent
   {
-    /// <summary>
-    /// This class does not implement IContent, so these navigation handlers are not called through
-    /// that interface.
-    /// </summary>
     public PCPOutputPage( )
     {
       InitializeComponent( );

@@ -1,5 +1,4 @@
 using GALDEVIO.Zaldavex.BasicCLRLib;
-using GALDEVIO.Zaldavex.OutputWPF.Language;
 using GALDEVIO.Zaldavex.OutputWPF.View;
 using System;
 using System.CodeDom.Compiler;

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Arion.Properties;
 using CAMInterOpLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.Zaldavex.WPFControlLib;
