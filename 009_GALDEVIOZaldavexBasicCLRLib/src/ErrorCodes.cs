@@ -34,6 +34,14 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         Program = 0,
     }
 
+    /// <summary>
+    /// HRESULT-style error of ZaldavexExceptions.CreateException(HLORDERROR, ...).
+    /// </summary>
+    public enum HLORDERROR
+    {
+        E_POINTER = unchecked((int)0x80004003),
+    }
+
     public enum ProgramExceptionReason
     {
         WrongDataType_1 = 6,

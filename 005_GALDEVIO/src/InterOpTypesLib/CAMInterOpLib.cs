@@ -158,6 +158,12 @@ namespace CAMInterOpLib
 
     public enum _EToolMoveCmd
     {
+        ToolMoveCmd_Stop = 0,
+        ToolMoveCmd_Reference = 1,
+        ToolMoveCmd_MoveTo = 2,
+        ToolMoveCmd_Move = 3,
+        ToolMoveCmd_MoveToCircum = 4,
+        ToolMoveCmd_ManualMove = 5,
     }
 
     public enum _ETypeOfOutputDevice
@@ -170,6 +176,8 @@ namespace CAMInterOpLib
 
     public enum _EUVLampCmd
     {
+        UVLampCmd_Stop = 0,
+        UVLampCmd_Start = 1,
     }
 
     public enum _EVacuumSensorAvailability
@@ -285,6 +293,20 @@ namespace CAMInterOpLib
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
     public struct _SimpleMQTT_I40_Data
     {
+        [MarshalAs(UnmanagedType.BStr)]
+        public string bstrOrderNumber;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string bstrProductCode;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string bstrJobName;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string bstrFileNames;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string bstrStartTime;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string bstrFinishingTime;
+        public int inResult;
+        public int inErrorNr;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
