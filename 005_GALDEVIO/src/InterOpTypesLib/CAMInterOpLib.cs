@@ -141,6 +141,9 @@ namespace CAMInterOpLib
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         void SelectVariableRetainerEndRing([In, MarshalAs(UnmanagedType.BStr)] string u_strName, out sbyte u_boEndRingChanged);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void SetCAMOutputModule([In, MarshalAs(UnmanagedType.Interface)] ICAMOutputModule u_pOutputModule, [In, MarshalAs(UnmanagedType.Interface)] IArranger u_pArranger);
     }
 
     /// <summary>

@@ -51,8 +51,26 @@ namespace Zaldavex.Tests.OutputWPF
         }
     }
 
+    /// <summary>
+    /// ArrangerVM on the CAMHost stand-in of the native CAM application.
+    /// </summary>
     public class ArrangerVMTests
     {
+        /// <summary>
+        /// A fact that runs only where WPF's base assembly (WindowsBase) can load: ArrangerVM holds a
+        /// System.Windows.Rect (output preview selection) and takes WPF's dispatcher in its constructor.
+        /// </summary>
+        public sealed class WpfRuntimeFactAttribute : FactAttribute
+        {
+            public WpfRuntimeFactAttribute()
+            {
+                if (Type.GetType("System.Windows.Rect, WindowsBase") == null)
+                {
+                    Skip = "ArrangerVM needs WPF's run time (WindowsBase), which this machine has not";
+                }
+            }
+        }
+
         private static ArrangerVM CreateEndlessArranger(out RecordingArranger u_Arranger)
         {
             IArranger arranger = DispatchProxy.Create<IArranger, RecordingArranger>();
@@ -65,7 +83,7 @@ namespace Zaldavex.Tests.OutputWPF
 
         // Job 17 (add object): the add command reaches IArranger.AddEngraveableObject and the new
         // object is listed.
-        [Fact]
+        [WpfRuntimeFact]
         public void AddTextObject_ReachesArrangerAndIsListed()
         {
             RecordingArranger arranger;
@@ -80,7 +98,7 @@ namespace Zaldavex.Tests.OutputWPF
 
         // Jobs 17/19 (remove and duplicate): removing asks the arranger to remove the object and
         // takes it out of the list; duplicating asks the arranger for the copy and lists it.
-        [Fact]
+        [WpfRuntimeFact]
         public void RemoveAndDuplicateObject_FollowTheArranger()
         {
             RecordingArranger arranger;
@@ -98,7 +116,7 @@ namespace Zaldavex.Tests.OutputWPF
 
         // Job 13 (start through the job preparation): the host may start a job only when a valid,
         // conflict-free job is arranged.
-        [Fact]
+        [WpfRuntimeFact]
         public void IsJobStartPossible_OnlyWithObjects()
         {
             RecordingArranger arranger;

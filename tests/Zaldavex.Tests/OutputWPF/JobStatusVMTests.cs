@@ -47,6 +47,7 @@ namespace Zaldavex.Tests.OutputWPF
         {
             HostOutputModule host = new HostOutputModule();
             JobStatusVM vm = (JobStatusVM)RuntimeHelpers.GetUninitializedObject(typeof(JobStatusVM));
+            GC.SuppressFinalize(vm);
             SetOutputModule(vm, host);
 
             System.Windows.Input.ICommand command = u_strCommand == "Start" ? vm.StartJobCommand

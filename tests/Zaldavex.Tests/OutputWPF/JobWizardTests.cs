@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Reflection;
@@ -18,6 +19,7 @@ namespace Zaldavex.Tests.OutputWPF
         private static JobLayoutPageVM CreateLayoutPage(out JobWizardVM u_Wizard)
         {
             JobWizardVM wizard = (JobWizardVM)RuntimeHelpers.GetUninitializedObject(typeof(JobWizardVM));
+            GC.SuppressFinalize(wizard);
             SetField(wizard, "m_dbScreenLengthMM", 1000.0);
             SetField(wizard, "m_dbLeftScreenOffsetMM", 50.0);
             SetField(wizard, "m_dbRightScreenOffsetMM", 30.0);
