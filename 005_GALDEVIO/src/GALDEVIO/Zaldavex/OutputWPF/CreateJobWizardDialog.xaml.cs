@@ -180,7 +180,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF
 
             if(u_pOutputModule != null)
             {
-                u_pOutputModule.IsServiceAccessAvailableForDevice(out bIsModifyableJobsAvailable);
+                ArionInterOpTypesLib._EAccessLevel eAccessLevel;
+                ((ArionInterOpTypesLib.IServiceAccess)new GALDEVIO.Zaldavex.BasicCLRLib.ServiceAccess.AccessLevel()).GetAccessLevel(String.Empty, u_pOutputModule, out eAccessLevel);
+                bIsModifyableJobsAvailable = Convert.ToSByte(eAccessLevel == ArionInterOpTypesLib._EAccessLevel.AccessLevel_Service);
             }
 
             // The view model must exist before InitializeComponent, because the close handler and
@@ -188,6 +190,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             _JobWizardViewModel = new JobWizardVM
             (
                 (CAMInterOpLib._EGUIMode)u_eGUIStyle, u_boScreenTypesAvailable,
+                GALDEVIO.ModernUI.Presentation.AppearanceManager.Current.ThemeSource == GALDEVIO.ModernUI.Presentation.AppearanceManager.DarkThemeSource,
                 u_dbCircumference, u_dbMinCircumference, u_dbMaxCircumference,
                 u_dbScreenLength, u_dbMinScreenLength, u_dbMaxScreenLength,
                 u_dbLeftScreenOffset, u_dbRightScreenOffset,
@@ -195,15 +198,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF
                  u_pArranger,
                  u_boOwnerOfCOMObjects,
                  Convert.ToBoolean(bIsModifyableJobsAvailable),
-                 Convert.ToBoolean(u_boIsEndless), Convert.ToBoolean(u_boIsPowerAdjustable)
+                 Convert.ToBoolean(u_boIsEndless), Convert.ToBoolean(u_boIsPowerAdjustable), false
             );
             _JobWizardViewModel.RequestClose += OnViewModelRequestClose;                   
 
             InitializeComponent();
              
-            // Only the ARION300 GUI mode gets the larger font; every other mode keeps the default
+            // Only the smart GUI mode gets the larger font; every other mode keeps the default
             // size.
-            if (u_eGUIStyle == (int)CAMInterOpLib._EGUIMode.GUI_MODE_ARION300)
+            if (u_eGUIStyle == (int)CAMInterOpLib._EGUIMode.GUIMode_smart)
             {
                 this.FontSize = 14;
             }
