@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Navigation;
 using GALDEVIO.ModernUI.Windows.Navigation;
 using NavigationEventArgs = GALDEVIO.ModernUI.Windows.Navigation.NavigationEventArgs;
@@ -153,6 +154,9 @@ namespace GALDEVIO.ModernUI.Windows.Controls
             {
                 host = new Frame { NavigationUIVisibility = NavigationUIVisibility.Hidden, JournalOwnership = JournalOwnership.OwnsJournal, Focusable = false };
                 host.Content = page;
+                // A Frame does not hand on the DataContext: a page that sets none takes this frame's, as in the window.
+                if(page.ReadLocalValue(FrameworkElement.DataContextProperty) == DependencyProperty.UnsetValue)
+                    page.SetBinding(FrameworkElement.DataContextProperty, new Binding("DataContext") { Source = this });
                 m_PageHosts.Add(page, host);
             }
             return host;
