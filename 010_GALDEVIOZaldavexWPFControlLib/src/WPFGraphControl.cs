@@ -15,7 +15,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 {
     /// <summary>
     /// Chart of the series in GraphData (one ChartRequestInfo each): point i of a series is drawn at
-    /// x = i, y = Data[i]. Each series becomes a ChartCurve in Curves; the legend switches its
+    /// x = i, y = Data[i]. Each series becomes a ChartCurve; the legend switches its
     /// display and, where a right scale is set, puts it on the right scale. Series whose input mode
     /// allows it are edited with the mouse: a press or drag sets the nearest point to the pointer.
     /// </summary>
@@ -61,11 +61,6 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         private List<ObservableCollection<double>> m_ObservedData = new List<ObservableCollection<double>>();
         private Canvas m_Canvas = new Canvas() { ClipToBounds = true, Background = Brushes.Transparent };
         private bool m_boRedrawPending = false;
-
-        /// <summary>
-        /// The curves drawn, in the order of GraphData.
-        /// </summary>
-        public ObservableCollection<ChartCurve> Curves { get { return m_Curves; } }
 
         /// <summary>
         /// True when a series may be edited with the mouse, so the host keeps its own panning off the

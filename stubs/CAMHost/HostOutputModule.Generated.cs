@@ -123,6 +123,7 @@ namespace CAMHost
         void global::CAMInterOpLib.ICAMOutputModule.GetMaxSpeedForMaterialAtDepth(global::System.String u_bstrMaterial, global::System.Double u_dbCircumference, global::System.Double u_dbResX, global::System.Double u_dbDepthMM, ref global::System.Double u_pdbMaxSpeed, out global::System.SByte u_pboCalibrationExists) { u_pboCalibrationExists = default; }
         void global::CAMInterOpLib.ICAMOutputModule.IsFocusWizardEngraveableJobPossible(out global::System.SByte u_pboPossible) { u_pboPossible = default; }
         void global::CAMInterOpLib.ICAMOutputModule.UVLampExposeTest(global::CAMInterOpLib._EUVLampCmd u_eCmd, global::System.Double u_dbDesiredIntensityPercent, global::System.Int32 u_inTimeMSec) { }
+        void global::CAMInterOpLib.ICAMOutputModule.IsServiceAccessAvailableForDevice(out global::System.SByte u_pboAvailable) { u_pboAvailable = default; }
         void global::CAMInterOpLib.IJobSpooler.SetJobLoadedForSpooler(global::System.String u_bstrJobPath, global::System.String u_bstrJobTempPath, global::System.SByte u_boLoaded) { }
         void global::CAMInterOpLib.IJobSpooler.RemoveJobFromSpooler(global::System.String u_bstrJobPath, out global::System.SByte u_pboCanceled) { u_pboCanceled = default; }
         void global::CAMInterOpLib.IJobSpooler.GetCurrentSpoolerUser(out global::System.String u_pbstrUser) { u_pbstrUser = default; }

@@ -125,29 +125,6 @@ namespace DeviceCtrlSvr
                 m_sHardwareInfo.abyDeviceStatus[inByte] = (byte)(u_boSet ? m_sHardwareInfo.abyDeviceStatus[inByte] | byMask : m_sHardwareInfo.abyDeviceStatus[inByte] & ~byMask);
             }
         }
-
-        /// <summary>
-        /// The emulated signal at a digital input of the safety PLC.
-        /// </summary>
-        public void SetDigitalInput(int u_inInput, bool u_boValue)
-        {
-            lock (m_Lock)
-                m_DI[u_inInput] = Convert.ToSByte(u_boValue);
-        }
-
-        /// <summary>
-        /// The emulated value at an analog input of the safety PLC.
-        /// </summary>
-        public void SetAnalogInput(int u_inInput, double u_dbValue)
-        {
-            lock (m_Lock)
-                m_AI[u_inInput] = u_dbValue;
-        }
-
-        /// <summary>
-        /// Text written to the NIOS console.
-        /// </summary>
-        public string ConsoleText { get { lock (m_Lock) return m_Console.ToString(); } }
         #endregion
 
         #region Hardware info, configuration

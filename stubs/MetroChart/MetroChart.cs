@@ -61,13 +61,11 @@ namespace De.TorstenMandelkow.MetroChart
     public abstract class ChartBase : Control
     {
         public static readonly DependencyProperty ChartTitleProperty = DependencyProperty.Register("ChartTitle", typeof(string), typeof(ChartBase), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty ChartSubTitleProperty = DependencyProperty.Register("ChartSubTitle", typeof(string), typeof(ChartBase), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
         public static readonly DependencyProperty PaletteProperty = DependencyProperty.Register("Palette", typeof(ResourceDictionaryCollection), typeof(ChartBase), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
         public static readonly DependencyProperty SeriesSourceProperty = DependencyProperty.Register("SeriesSource", typeof(IEnumerable), typeof(ChartBase), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender, OnSeriesSourceChanged));
         public static readonly DependencyProperty SeriesTemplateProperty = DependencyProperty.Register("SeriesTemplate", typeof(DataTemplate), typeof(ChartBase), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
         public static readonly DependencyProperty ChartLegendVisibilityProperty = DependencyProperty.Register("ChartLegendVisibility", typeof(Visibility), typeof(ChartBase), new FrameworkPropertyMetadata(Visibility.Visible, FrameworkPropertyMetadataOptions.AffectsRender));
         public static readonly DependencyProperty ChartTitleVisibilityProperty = DependencyProperty.Register("ChartTitleVisibility", typeof(Visibility), typeof(ChartBase), new FrameworkPropertyMetadata(Visibility.Visible, FrameworkPropertyMetadataOptions.AffectsRender));
-        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register("SelectedItem", typeof(object), typeof(ChartBase), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         private readonly ObservableCollection<ChartSeries> m_Series = new ObservableCollection<ChartSeries>();
 
@@ -77,13 +75,11 @@ namespace De.TorstenMandelkow.MetroChart
         }
 
         public string ChartTitle { get { return (string)GetValue(ChartTitleProperty); } set { SetValue(ChartTitleProperty, value); } }
-        public string ChartSubTitle { get { return (string)GetValue(ChartSubTitleProperty); } set { SetValue(ChartSubTitleProperty, value); } }
         public ResourceDictionaryCollection Palette { get { return (ResourceDictionaryCollection)GetValue(PaletteProperty); } set { SetValue(PaletteProperty, value); } }
         public IEnumerable SeriesSource { get { return (IEnumerable)GetValue(SeriesSourceProperty); } set { SetValue(SeriesSourceProperty, value); } }
         public DataTemplate SeriesTemplate { get { return (DataTemplate)GetValue(SeriesTemplateProperty); } set { SetValue(SeriesTemplateProperty, value); } }
         public Visibility ChartLegendVisibility { get { return (Visibility)GetValue(ChartLegendVisibilityProperty); } set { SetValue(ChartLegendVisibilityProperty, value); } }
         public Visibility ChartTitleVisibility { get { return (Visibility)GetValue(ChartTitleVisibilityProperty); } set { SetValue(ChartTitleVisibilityProperty, value); } }
-        public object SelectedItem { get { return GetValue(SelectedItemProperty); } set { SetValue(SelectedItemProperty, value); } }
         public ObservableCollection<ChartSeries> Series { get { return m_Series; } }
 
         private static void OnSeriesSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -159,12 +155,6 @@ namespace De.TorstenMandelkow.MetroChart
                 FormattedText title = Text(ChartTitle, FontSize * 1.4);
                 dc.DrawText(title, new Point(4, top));
                 top += title.Height + 4;
-            }
-            if (!string.IsNullOrEmpty(ChartSubTitle))
-            {
-                FormattedText subTitle = Text(ChartSubTitle, FontSize);
-                dc.DrawText(subTitle, new Point(4, top));
-                top += subTitle.Height + 4;
             }
 
             List<ChartSeries> series = GetSeries();

@@ -81,7 +81,7 @@ namespace GALDEVIO.JobReportWPF.Model
                 if (Directory.GetParent(u_strDbConnection).Exists == false ||
                      File.Exists(u_strDbConnection) == false)
                 {
-                    System.Exception eNoFileDir = ZaldavexExceptions.CreateException(4165, 0, 1);
+                    System.Exception eNoFileDir = ZaldavexExceptions.CreateException(ZaldavexExceptions.cinSPADisplayErrorBase, ZaldavexExceptions.cuiARIONERROR_BITREPORT_NOFIL, (uint)EExceptionType.MB_BUTTON_OK);
                     ZaldavexExceptions.AddLangIndepStringToException(ref eNoFileDir, u_strDbConnection);
                     throw eNoFileDir;
                 }

@@ -627,5 +627,8 @@ namespace CAMInterOpLib
         /// </summary>
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void UVLampExposeTest([System.Runtime.InteropServices.InAttribute()] _EUVLampCmd u_eCmd, [System.Runtime.InteropServices.InAttribute()] double u_dbDesiredIntensityPercent, [System.Runtime.InteropServices.InAttribute()] int u_inTimeMSec);
+        
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        void IsServiceAccessAvailableForDevice([System.Runtime.InteropServices.OutAttribute()] out sbyte u_pboAvailable);
     }
 }

@@ -582,11 +582,6 @@ namespace CAMInterOpLib
         public sbyte boReferenceBeforeOutput;
     }
 
-    public enum EEngravingMode
-    {
-        EngravingMode_3DEngraving,
-    }
-
     public enum ERasterMode
     {
         RasterMode_ContoneRaster = 15,

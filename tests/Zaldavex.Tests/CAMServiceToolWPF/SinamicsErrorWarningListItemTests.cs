@@ -3,7 +3,8 @@ using Xunit;
 
 namespace Zaldavex.Tests.CAMServiceToolWPF
 {
-	// The time of a Sinamics error or warning: days, then hours:minutes:seconds.milliseconds of the day.
+	// Job: the Sinamics error and warning list of the drive pages shows when each entry came: days, then
+	// hours:minutes:seconds.milliseconds of the day.
 	public class SinamicsErrorWarningListItemTests
 	{
 		[Fact]

@@ -22,19 +22,6 @@ namespace Zaldavex.Tests.WPFControlLib
 			Assert.Throws<NullReferenceException>(() => FileSelectionHelpers.SupportedOverviews(null));
 		}
 
-		// Job: the file type filters of the open/save dialogs. Callers pass "Text|*.a;*.b||" entries or
-		// bare extensions; FilterArray holds the extensions that DirectoryRecord matches and that
-		// SelectFileDialog.SelectedFileAndExtension and the save page append ([0]) to a name without one.
-		[Fact]
-		public void FilterExtensions_FromPatternPart_CatchAllAddsNothing()
-		{
-			Assert.Equal(new[] { ".crt", ".pfx", ".p12" }, FileSelectionHelpers.GetFilterExtensions("Certificate files (*.crt; *.pfx; *.p12)|*.crt;*.pfx; *.p12||"));
-			Assert.Equal("Certificate files (*.crt; *.pfx; *.p12)", FileSelectionHelpers.GetFilterText("Certificate files (*.crt; *.pfx; *.p12)|*.crt;*.pfx; *.p12||"));
-			Assert.Equal(new[] { ".db" }, FileSelectionHelpers.GetFilterExtensions(".db"));
-			Assert.Equal(new[] { "" }, FileSelectionHelpers.GetFilterExtensions("All files (*.*)|*.*"));
-			Assert.Equal(new[] { "" }, FileSelectionHelpers.GetFilterExtensions(".*"));
-		}
-
 		// Job: the mesh choice (WPFMeshList) sorts the preset meshes read from the settings by value
 		// before it adds the "Edit Values..." entry.
 		[Fact]

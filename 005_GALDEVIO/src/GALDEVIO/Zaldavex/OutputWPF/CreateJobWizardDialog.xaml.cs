@@ -180,9 +180,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
 
             if(u_pOutputModule != null)
             {
-                ArionInterOpTypesLib._EAccessLevel eAccessLevel;
-                ((ArionInterOpTypesLib.IServiceAccess)new GALDEVIO.Zaldavex.BasicCLRLib.ServiceAccess.AccessLevel()).GetAccessLevel(String.Empty, u_pOutputModule, out eAccessLevel);
-                bIsModifyableJobsAvailable = Convert.ToSByte(eAccessLevel == ArionInterOpTypesLib._EAccessLevel.AccessLevel_Service);
+                u_pOutputModule.IsServiceAccessAvailableForDevice(out bIsModifyableJobsAvailable);
             }
 
             // The view model must exist before InitializeComponent, because the close handler and

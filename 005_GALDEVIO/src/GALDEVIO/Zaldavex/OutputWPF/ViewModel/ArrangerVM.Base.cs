@@ -111,7 +111,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		private bool m_boNewObjectsAllowed = true;
 		private bool m_boIsAddExchangeAllowedByJob = true;
 		private bool m_boIsEndless = false;
-		private bool m_boIsValidLicense = true;
+		private bool m_boIsValidLicense = false;
 		private bool m_boJobValid = false;
 		private bool m_boNoJobConflict = true;
 		private bool m_boOutputPreviewActive = false;
@@ -480,7 +480,16 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			// UpdateServiceAccess liest die Optionen nur bei einem Wechsel der Zugriffsebene;
 			// die gespeicherte Ebene wird deshalb vorher auf eine andere gesetzt:
 			m_eAccessLevel = (eAccessLevel == _EAccessLevel.AccessLevel_Service) ? _EAccessLevel.AccessLevel_Standard : _EAccessLevel.AccessLevel_Service;
-			UpdateServiceAccess(Convert.ToSByte(eAccessLevel == _EAccessLevel.AccessLevel_Service));
+			try
+			{
+				UpdateServiceAccess(Convert.ToSByte(eAccessLevel == _EAccessLevel.AccessLevel_Service));
+			}
+			catch
+			{
+				// die voruebergehende Ebene (Service) bleibt nie stehen:
+				m_eAccessLevel = eAccessLevel;
+				throw;
+			}
 			OnPropertyChanged("AccessLevel");
 		}
 
