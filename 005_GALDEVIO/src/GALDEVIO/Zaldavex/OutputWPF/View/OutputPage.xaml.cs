@@ -43,6 +43,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // do not exist before it.
             PositioningControl_Grid.DataContext = m_ArrangerVM;
             Button_OutputPreviewSmart.DataContext = m_ArrangerVM;
+            Button_OutputPreview.DataContext = m_ArrangerVM;
+            GridSpacer_OutputPreview.DataContext = m_ArrangerVM;
             EstimatedOutputTimeDisplay.DataContext = m_ArrangerVM;
 
             Button_UV.DataContext = m_DeviceSettingsVM;
