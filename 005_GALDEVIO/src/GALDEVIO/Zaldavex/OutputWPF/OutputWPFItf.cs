@@ -253,8 +253,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
 
             try
             {
-                JobOrderNumberChangeDlg pChangeDlg = new JobOrderNumberChangeDlg(u_strOrderNr, Convert.ToBoolean(u_boShowNrOfCopies));
-                pChangeDlg.NrOfCopies = u_inNrOfCopies;
+                JobOrderNumberChangeDlg pChangeDlg = new JobOrderNumberChangeDlg(u_strOrderNr, u_inNrOfCopies, Convert.ToBoolean(u_boShowNrOfCopies));
 
                 Nullable<bool> boDlgRetVal = pChangeDlg.ShowDialog();
 

@@ -8,12 +8,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
     /// </summary>
     public partial class JobOrderNumberChangeDlg : ModernDialog
     {
-        public JobOrderNumberChangeDlg(string u_strOrderNr, bool u_boShowNrOfCopies)
+        public JobOrderNumberChangeDlg(string u_strOrderNr, int u_inNrOfCopies, bool u_boShowNrOfCopies)
             : base()
         {
+            // The values raise no change notification, so they are set before the DataContext.
             OrderNr = u_strOrderNr;
             ShowNrOfCopies = u_boShowNrOfCopies;
-            NrOfCopies = 1;
+            NrOfCopies = u_inNrOfCopies;
 
             InitializeComponent();
             DataContext = this;

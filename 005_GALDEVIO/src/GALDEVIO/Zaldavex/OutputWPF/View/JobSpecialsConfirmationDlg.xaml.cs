@@ -14,7 +14,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             : base()
         {
             InitializeComponent();
-            DataContext = this;
         }
 
         public bool PowerOff { get; set; }
@@ -31,6 +30,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             PowerOn = u_boPowerOn;
             TestOutput = u_boTestOutput;
             MeasurePrintform = u_boMeasurePrintform;
+            // The flags raise no change notification, so the check boxes read them when the
+            // DataContext is set, after the host's values are in.
+            DataContext = this;
 
             if (u_hParentWnd.ToInt64() != 0)
             {
