@@ -125,7 +125,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			u_VM.AddSMTPServer();
 			u_VM.Save();
 			CInfoServiceUserSettings cOperator = u_VM.Users.Single(u => u.UserID == 1);
-			cOperator.InfoServiceServerID = u_VM.SMTPServers[0].SettingsID;
+			cOperator.InfoServiceParams = u_VM.SMTPServers[0];	// as the grid's server column sets it
 			cOperator.InformForErrors = 0x15;
 			cOperator.UseInfoService = true;
 			cOperator.InfoServiceSendTo = "operator@example.com";
@@ -144,6 +144,25 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 				Assert.Equal((cVM.SMTPServers[0].SettingsID, "SMTP Server 1", 0x15u, true, "operator@example.com"),
 					(cOperator.InfoServiceServerID, cOperator.InfoServiceServerName, cOperator.InformForErrors, cOperator.UseInfoService, cOperator.InfoServiceSendTo));
 				Assert.Equal(-1, cVM.Users.Single(u => u.UserID == 2).InfoServiceServerID);
+			}
+		}
+
+		// Job S4 across a save: a renamed server (stored as a new row) keeps its user, and a server
+		// added in this session can be chosen.
+		[Fact]
+		public void UsersKeepTheirServerAcrossRenameAndNewServer()
+		{
+			using (InfoServiceSettingsVM cVM = Open())
+			{
+				AssignFirstServerToOperator(cVM);
+				cVM.SMTPServers[0].ConfigurationName = "Main";
+				cVM.Users.Single(u => u.UserID == 2).InfoServiceParams = cVM.AddSMTPServer();
+				cVM.Save();
+			}
+			using (InfoServiceSettingsVM cVM = Open())
+			{
+				Assert.Equal(new[] { ("operator", "Main"), ("service", "SMTP Server 3") },
+					cVM.Users.OrderBy(u => u.UserID).Select(u => (u.UserName, u.InfoServiceServerName)));
 			}
 		}
 

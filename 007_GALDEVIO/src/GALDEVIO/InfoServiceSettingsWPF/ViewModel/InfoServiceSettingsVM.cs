@@ -3,6 +3,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Input;
 using GALDEVIO.InfoServiceSettingsWPF.Model;
@@ -14,9 +15,8 @@ using GALDEVIO.Zaldavex.BasicCLRLib.InfoService;
 namespace GALDEVIO.InfoServiceSettingsWPF.ViewModel
 {
 	/// <summary>
-	/// View model of the InfoService settings tool: the mail (SMTP) servers, the SMS server, the
-	/// GSM modem parameters and the users' server assignment. Everything but the modem parameters
-	/// is kept in the machine's SQLite database through InfoServiceDBAccessor.
+	/// View model of the InfoService settings tool: the mail (SMTP) servers, the SMS server and the
+	/// users' server assignment, kept in the machine's SQLite database through InfoServiceDBAccessor.
 	/// </summary>
 	public class InfoServiceSettingsVM : ViewModelBase
 	{
@@ -36,7 +36,6 @@ namespace GALDEVIO.InfoServiceSettingsWPF.ViewModel
 		private CInfoServiceParams m_SelectedSMTPServer = null;
 		private CInfoServiceParams m_SMSSettings = new CInfoServiceParams();
 		private ObservableCollection<CInfoServiceUserSettings> m_Users = new ObservableCollection<CInfoServiceUserSettings>();
-		private ModemParams m_ModemParams = new ModemParams();
 		private string m_strStatusText = "";
 
 		#endregion
@@ -114,14 +113,6 @@ namespace GALDEVIO.InfoServiceSettingsWPF.ViewModel
 			private set { m_Users = value; OnPropertyChanged("Users"); }
 		}
 
-		/// <summary>
-		/// Serial parameters of the GSM modem; the database has no place for them.
-		/// </summary>
-		public ModemParams ModemParams
-		{
-			get { return m_ModemParams; }
-		}
-
 		public string StatusText
 		{
 			get { return m_strStatusText; }
@@ -177,11 +168,21 @@ namespace GALDEVIO.InfoServiceSettingsWPF.ViewModel
 
 		/// <summary>
 		/// Writes the mail servers, the SMS settings and the users' assignment to the database and
-		/// reads everything back, so new servers get their ids.
+		/// reads everything back, so new servers get their ids. The accessor stores a renamed server
+		/// as a new row, so each user's server (InfoServiceParams) is given its id after the write.
 		/// </summary>
 		public void Save()
 		{
 			m_DBAccessor.UpdateInfoServiceSMTPSettingsToDb(m_SMTPServers);
+			ObservableCollection<CInfoServiceParams> cStoredServers = m_DBAccessor.LoadInfoServerSMPTSettingFromDb();
+			foreach (CInfoServiceUserSettings cUser in m_Users)
+			{
+				if (cUser.InfoServiceParams != null)
+				{
+					CInfoServiceParams cStored = cStoredServers.FirstOrDefault(s => s.ConfigurationName == cUser.InfoServiceParams.ConfigurationName);
+					cUser.InfoServiceServerID = (cStored != null) ? cStored.SettingsID : -1;
+				}
+			}
 			if (m_SMSSettings.UseSMSDefaultUser)
 			{
 				m_SMSSettings.Username = InfoServiceConstants.DefaultInfoServiceSMSServerUser;
