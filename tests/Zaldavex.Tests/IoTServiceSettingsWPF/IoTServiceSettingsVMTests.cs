@@ -70,6 +70,20 @@ namespace Zaldavex.Tests.IoTServiceSettingsWPF
 			}
 		}
 
+		// Job I1 on Debian's stock mosquitto.conf (no listener line): the port is the default (1883 for MQTT
+		// without anonymous access), and Apply writes that port, not "listener 0".
+		[Fact]
+		public void StockFileWithoutListenerGetsTheDefaultPort()
+		{
+			File.WriteAllLines(ConfFile, new[] { "pid_file /run/mosquitto/mosquitto.pid", "persistence true",
+				"persistence_location /var/lib/mosquitto/", "log_dest file /var/log/mosquitto/mosquitto.log", "include_dir /etc/mosquitto/conf.d" });
+			IoTServiceSettingsVM cVM = new IoTServiceSettingsVM(ConfFile);
+			Assert.True(cVM.Success, cVM.StatusText);
+			Assert.Equal(1883, cVM.ListenerPort);
+			cVM.ApplyCommand.Execute(null);
+			Assert.Contains("listener 1883", File.ReadAllLines(ConfFile));
+		}
+
 		// Job I6 against the real broker: Debian's mosquitto loads the written file, listens on the written port
 		// and answers an MQTT CONNECT as allow_anonymous says (0 = accepted, 5 = not authorised).
 		[Theory]

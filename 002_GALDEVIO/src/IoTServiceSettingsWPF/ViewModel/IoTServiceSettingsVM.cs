@@ -19,7 +19,7 @@ namespace GALDEVIO.IoTServiceSettingsWPF.ViewModel
         string m_strConfigFileName = string.Empty;
         bool m_boAllowAnonymous = false;
         /// <summary>
-        /// Port 0 is possible after reading a file that has no listener line.
+        /// A file without a listener line gives the default port of CalcDefaultPortNr.
         /// </summary>
         int m_inListenerPort = 1883;
         int m_inProtocolIndex = 0;  //(0=MQTT, 1=Websockets)
@@ -399,6 +399,7 @@ namespace GALDEVIO.IoTServiceSettingsWPF.ViewModel
                     CAPath = string.Empty;
 
                     int inReadPortNr = 0;
+                    bool boListenerRead = false;
                     IEnumerable<string> theLines = File.ReadLines(FileName);
                     foreach (string strLine in theLines)
                     {
@@ -423,6 +424,7 @@ namespace GALDEVIO.IoTServiceSettingsWPF.ViewModel
                             // address, makes Convert.ToInt32 throw and the read fails.
                             string strPortNr = strLine.Substring(9);
                             inReadPortNr = (string.IsNullOrEmpty(strPortNr)) ? 0 : Convert.ToInt32(strPortNr);
+                            boListenerRead = true;
                         }
                         else if (strLine.IndexOf("protocol mqtt") == 0)
                         { ProtocolIndex = 0; }
@@ -441,7 +443,9 @@ namespace GALDEVIO.IoTServiceSettingsWPF.ViewModel
                         else if (strLine.IndexOf("capath") == 0)
                         { CAPath = strLine.Substring(7); }
                     }
-                    ListenerPort = inReadPortNr;
+                    // A stock mosquitto.conf has no listener line: it gets the default port, not 0.
+                    if (boListenerRead) { ListenerPort = inReadPortNr; }
+                    else { CalcDefaultPortNr(); }
                     StatusText = "File successfully imported!";
                     Success = true;
                     OnPropertyChanged("StatusText");
