@@ -229,11 +229,18 @@ namespace GALDEVIO.JobReportWPF.ViewModel
         private void SelectDBCommandAction()
         {
             string strPath;
-            if (SelectDBFile(out strPath) && OpenDatabase(strPath))
+            if (!SelectDBFile(out strPath))
+                return;
+            if (OpenDatabase(strPath))
             {
                 m_strDBFilePath = strPath;
                 SelectedJob = new CJobReportJobData();
                 DoSearchCommand();
+            }
+            else
+            {
+                // OpenDb closed the previous database before the new one failed: it is opened again.
+                OpenDatabase(m_strDBFilePath);
             }
         }
 
