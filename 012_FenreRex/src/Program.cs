@@ -43,6 +43,12 @@ namespace FenreRex
                 Logger.WriteToLog("Not enough arguments declared at command line.", TraceEventType.Error);
                 return 3;
             }
+            // A missing or mistyped SourceDir would have nothing to upload after BOOT is wiped.
+            if (!Directory.Exists(args[0]))
+            {
+                Logger.WriteToLog($"Source folder '{args[0]}' does not exist.", TraceEventType.Error);
+                return 3;
+            }
 
             // The lookup matches on name, direction, action, protocol, local ports and
             // application; localPorts "*" must equal the rule's stored LocalPorts exactly
@@ -122,7 +128,8 @@ namespace FenreRex
                     // Wipe FTP BOOT folder and push local contents
                     deployer.DeleteFtpFolderRecursively(optCxDeployOptions.DestFtpRoot.TrimEnd('/') + "/BOOT/");
                     deployer.CreateFtpDirectory(optCxDeployOptions.DestFtpRoot.TrimEnd('/') + "/BOOT/");
-                    deployer.UploadFolderToFtp(optCxDeployOptions.SourceDir, optCxDeployOptions.DestFtpRoot.TrimEnd('/') + "/BOOT/");
+                    if (!deployer.UploadFolderToFtp(optCxDeployOptions.SourceDir, optCxDeployOptions.DestFtpRoot.TrimEnd('/') + "/BOOT/"))
+                        throw new Exception("Upload of the source folder to BOOT failed.");
                 }
 
                 // Try to restart SPS couple of times ,because :
@@ -272,6 +279,7 @@ namespace FenreRex
         {
             try
             {
+                bool boUploadedAll = true;
                 var files = Directory.GetFiles(u_strSourceFolderPath);
 
                 foreach (string file in files)
@@ -286,13 +294,13 @@ namespace FenreRex
                     {
                         string tempFile = Path.Combine(Path.GetTempPath(), fi.Name);
                         File.WriteAllText(tempFile, " ");
-                        UploadFileToFtp(u_strDestFolderPath, tempFile);
+                        boUploadedAll &= UploadFileToFtp(u_strDestFolderPath, tempFile);
                         File.Delete(tempFile);
 
                     }
                     else
                     {
-                        UploadFileToFtp(u_strDestFolderPath, file);
+                        boUploadedAll &= UploadFileToFtp(u_strDestFolderPath, file);
                     }
                 }
 
@@ -307,10 +315,10 @@ namespace FenreRex
                     // source side uses local Directory APIs.
                     string newDestFolderPath = u_strDestFolderPath + folderName + "/";
                     CreateFtpDirectory(newDestFolderPath);
-                    UploadFolderToFtp(folder, newDestFolderPath);
+                    boUploadedAll &= UploadFolderToFtp(folder, newDestFolderPath);
                 }
 
-                return true;
+                return boUploadedAll;
             }
             catch (Exception ex)
             {
@@ -391,10 +399,10 @@ namespace FenreRex
                     {
                         var strLine = reader.ReadLine();
                         // The listing is parsed as whitespace-split tokens with the type in the
-                        // third field and the name in the fourth; a name containing spaces is cut
-                        // at its first word, and a line with fewer than four tokens throws and
-                        // ends the whole delete for this folder.
-                        var tokens = strLine.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                        // third field and the name, spaces included, as the rest of the line; a
+                        // line with fewer than four tokens throws and ends the whole delete for
+                        // this folder.
+                        var tokens = strLine.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
                         string strObjName = tokens[3];
                         string strObjType = tokens[2];
                         // The folder path must end with "/" for this concatenation to form a valid
@@ -488,9 +496,9 @@ namespace FenreRex
                     var strLine = reader.ReadLine();
 
                     // Some FTP servers return "-" permissions → handle both cases
-                    var tokens = strLine.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                    // The name is taken as the last token, a different rule from the delete path's
-                    // fourth token, and it too drops everything before the last space in a name.
+                    // The name is the rest of the line (spaces included): after date, time and
+                    // <DIR>/size in MS-DOS style, after eight fields in the "-"/"d" style.
+                    var tokens = strLine.Split(new[] { ' ' }, (strLine.StartsWith("-") || strLine.StartsWith("d")) ? 9 : 4, StringSplitOptions.RemoveEmptyEntries);
                     string strObjName = tokens[^1]; // last element is always item name
                     // Directories are detected from either a "<dir>" marker or a leading "d", so
                     // both listing styles are handled here.
@@ -529,6 +537,13 @@ namespace FenreRex
                 }
 
                 return boCopiedAll;
+            }
+            catch (System.Net.WebException ex) when (ex.Response is System.Net.FtpWebResponse response &&
+                response.StatusCode == System.Net.FtpStatusCode.ActionNotTakenFileUnavailable)
+            {
+                // 550 on the listing: the folder does not exist (a first deploy has no BOOT), nothing to copy.
+                Logger.WriteToLog($"Folder '{u_strSrcFtpFolderPath}' does not exist, nothing to copy.");
+                return true;
             }
             catch (Exception ex)
             {

@@ -70,6 +70,7 @@ server.serve_forever()
             // the PLC's boot project as it is before the deploy, and the new one to deploy
             Write(m_strFtpRoot, "BOOT/CurrentConfig.xml", "old config");
             Write(m_strFtpRoot, "BOOT/Plc/Port_851.app", "old app");
+            Write(m_strFtpRoot, "BOOT/Old Plc/Port 852.app", "older app");	// LIST names with spaces
             Write(m_strSource, "CurrentConfig.xml", "new config");
             Write(m_strSource, "Plc/Port_851.app", "new app");
         }
@@ -94,6 +95,8 @@ server.serve_forever()
             Assert.Equal("new app", Read("BOOT/Plc/Port_851.app"));
             Assert.Equal("old config", Read("BOOT_BAK/CurrentConfig.xml"));
             Assert.Equal("old app", Read("BOOT_BAK/Plc/Port_851.app"));
+            Assert.Equal("older app", Read("BOOT_BAK/Old Plc/Port 852.app"));
+            Assert.False(Directory.Exists(Path.Combine(m_strFtpRoot, "BOOT", "Old Plc")));
 
             var rules = new FwPolicy2().Rules.Cast<INetFwRule>().ToList();
             var control = Assert.Single(rules, r => r.Name == "FTP Control Outbound");
@@ -116,6 +119,28 @@ server.serve_forever()
 
             Assert.Equal(iRulesBefore, new FwPolicy2().Rules.Count);
             Assert.Contains("Error\t3003\tFenreRex\tNot enough arguments declared at command line.", EventLogText());
+        }
+
+        // F2 command line: a missing SourceDir ends with 3 before the PLC or the FTP server is touched: BOOT stays.
+        [Fact]
+        public void MissingSourceDir_EndsThree_LeavesBoot()
+        {
+            Assert.Equal(3, RunFenreRex(Path.Combine(m_strTemp, "no_such_dir"), StartFtpServer()));
+
+            Assert.Equal("old config", Read("BOOT/CurrentConfig.xml"));
+            Assert.Contains("Error\t3003\tFenreRex\tSource folder", EventLogText());
+        }
+
+        // F2 first deploy: a PLC without a BOOT folder has nothing to back up; the source tree becomes BOOT.
+        [Fact]
+        public void FirstDeploy_NoBootOnPlc_EndsZero()
+        {
+            Directory.Delete(Path.Combine(m_strFtpRoot, "BOOT"), true);
+
+            Assert.Equal(0, RunFenreRex(m_strSource, StartFtpServer()));
+
+            Assert.Equal("new config", Read("BOOT/CurrentConfig.xml"));
+            Assert.Equal("new app", Read("BOOT/Plc/Port_851.app"));
         }
 
         // F2 restart: a reset that does not bring the PLC to Run is tried a second time.
@@ -152,6 +177,15 @@ server.serve_forever()
             Assert.Equal("old config", Read("BOOT/CurrentConfig.xml"));
             Assert.Equal("old app", Read("BOOT/Plc/Port_851.app"));
             Assert.Contains("Deployment failed: Backup of BOOT to BOOT_BAK failed", EventLogText());
+        }
+
+        // F2 upload: when the source tree cannot be written to BOOT (here BOOT is read-only), the run ends with 1.
+        [Fact]
+        public void FailedUpload_EndsOne()
+        {
+            Assert.Equal(1, RunFenreRex(m_strSource, StartFtpServer("BOOT")));
+
+            Assert.Contains("Deployment failed: Upload of the source folder to BOOT failed.", EventLogText());
         }
 
         private static int RunFenreRex(params string[] u_astrArgs)
