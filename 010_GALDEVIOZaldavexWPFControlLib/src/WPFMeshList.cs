@@ -168,6 +168,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                     if (result != null && (bool)result)
                     {
                         int newMesh = modMeshListDlg.GetMesh();
+                        Mesh = newMesh; // first, so the reload keeps it in the list when it is no preset
                         SetMesh(newMesh, true); // ... and determine the new SelectedItemn
                     }
                     else // return to reelvant Item
