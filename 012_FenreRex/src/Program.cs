@@ -43,12 +43,6 @@ namespace FenreRex
                 Logger.WriteToLog("Not enough arguments declared at command line.", TraceEventType.Error);
                 return 3;
             }
-            // A missing or mistyped SourceDir would have nothing to upload after BOOT is wiped.
-            if (!Directory.Exists(args[0]))
-            {
-                Logger.WriteToLog($"Source folder '{args[0]}' does not exist.", TraceEventType.Error);
-                return 3;
-            }
 
             // The lookup matches on name, direction, action, protocol, local ports and
             // application; localPorts "*" must equal the rule's stored LocalPorts exactly

@@ -121,14 +121,14 @@ server.serve_forever()
             Assert.Contains("Error\t3003\tFenreRex\tNot enough arguments declared at command line.", EventLogText());
         }
 
-        // F2 command line: a missing SourceDir ends with 3 before the PLC or the FTP server is touched: BOOT stays.
+        // F2 upload: a missing SourceDir has nothing to upload: the run ends with 1, the old project kept in BOOT_BAK.
         [Fact]
-        public void MissingSourceDir_EndsThree_LeavesBoot()
+        public void MissingSourceDir_EndsOne_KeepsBackup()
         {
-            Assert.Equal(3, RunFenreRex(Path.Combine(m_strTemp, "no_such_dir"), StartFtpServer()));
+            Assert.Equal(1, RunFenreRex(Path.Combine(m_strTemp, "no_such_dir"), StartFtpServer()));
 
-            Assert.Equal("old config", Read("BOOT/CurrentConfig.xml"));
-            Assert.Contains("Error\t3003\tFenreRex\tSource folder", EventLogText());
+            Assert.Equal("old config", Read("BOOT_BAK/CurrentConfig.xml"));
+            Assert.Contains("Deployment failed: Upload of the source folder to BOOT failed.", EventLogText());
         }
 
         // F2 first deploy: a PLC without a BOOT folder has nothing to back up; the source tree becomes BOOT.
