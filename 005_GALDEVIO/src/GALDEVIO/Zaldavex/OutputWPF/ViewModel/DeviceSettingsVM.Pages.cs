@@ -1355,13 +1355,24 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public uint AOMChannelNr
         {
             get { return m_uiAOMChannelNr; }
-            set { m_uiAOMChannelNr = value; OnPropertyChanged("AOMChannelNr"); }
+            set
+            {
+                m_uiAOMChannelNr = value;
+                // The open wizard measures the channel chosen on the page.
+                if (m_AOMCalibrationVM != null)
+                {
+                    m_AOMCalibrationVM.SetChannelNr(value);
+                }
+                OnPropertyChanged("AOMChannelNr");
+            }
         }
 
         public void OpenAOMCalibrationWizard()
         {
             CloseAOMCalibrationWizard();
             m_AOMCalibrationVM = new CalibrateAOMVM(m_uiAOMChannelNr, this, m_pCAMDevice);
+            // Opening the page reads the sensor values and builds the curves the measurement fills.
+            m_AOMCalibrationVM.IsCurrentPage = true;
             OnPropertyChanged("AOMCalibrationVM");
         }
 

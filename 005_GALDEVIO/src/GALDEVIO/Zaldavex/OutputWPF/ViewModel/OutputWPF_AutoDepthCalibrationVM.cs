@@ -639,6 +639,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 this.m_movePreviousCommand = new RelayCommand(() => this.MoveToPreviousPage(), () => this.CanMoveToPreviousPage);
                 this.m_moveNextCommand = new RelayCommand(() => this.MoveToNextPage(), () => this.CanMoveToNextPage);
                 this.m_cancelCommand = new RelayCommand(() => this.CancelOrder());
+                // The page bound these properties before the wizard was first opened.
+                OnPropertyChanged("MovePreviousCommand");
+                OnPropertyChanged("MoveNextCommand");
+                OnPropertyChanged("CancelCommand");
 
                 this.CreatePages();
             }

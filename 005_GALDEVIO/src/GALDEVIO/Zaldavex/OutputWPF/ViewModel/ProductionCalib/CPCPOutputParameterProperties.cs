@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
+using CAMInterOpLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 
 namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
@@ -15,6 +16,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
         //NOTE:
         //die eigentlichen Properties liegen in den eigentlichen Datenobjekten
         private bool m_boIsEndless = true;
+        private _EScreenType m_eScreenType;
+        private ushort m_usMesh;
 
         #region Member Functions
         public CPCPOutputParameterProperties()
@@ -78,10 +81,29 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
         #endregion // Debugging Aides
 
         #region public functions
-
+        /// <summary>
+        /// Takes the screen of the selected calibration (its raster data); every bound value is
+        /// read again.
+        /// </summary>
+        public void SetParameter(_SimpleRasterParameterStruct u_RasterData)
+        {
+            m_eScreenType = u_RasterData.eScreenType;
+            m_usMesh = u_RasterData.usMesh;
+            OnPropertyChanged(string.Empty);
+        }
         #endregion
 
         #region public properties
+        public int ScreenType
+        {
+            get { return (int)m_eScreenType; }
+        }
+
+        public int Mesh
+        {
+            get { return m_usMesh; }
+        }
+
         public bool IsEndless
         {
             get

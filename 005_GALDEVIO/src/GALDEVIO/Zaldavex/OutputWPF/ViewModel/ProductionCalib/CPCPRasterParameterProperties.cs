@@ -80,10 +80,33 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
         #endregion // Debugging Aides
 
         #region public functions
-
+        /// <summary>
+        /// Takes the raster data of the selected calibration; every bound value is read again.
+        /// </summary>
+        public void SetParameter(_SimpleRasterParameterStruct u_RasterData)
+        {
+            m_RasterData = u_RasterData;
+            OnPropertyChanged(string.Empty);
+        }
         #endregion
 
         #region public properties
+        public double ResX
+        {
+            get { return m_RasterData.dbHRes; }
+        }
+
+        public double ResY
+        {
+            get { return m_RasterData.dbVRes; }
+        }
+
+        /// <summary>Screen ruling (mesh) in lines.</summary>
+        public int Lines
+        {
+            get { return m_RasterData.usMesh; }
+        }
+
         /// <summary>
         /// Exposed as an index, e.g. for a selection list, and mapped to and from _ERasterMode by
         /// EnumMapUtils. Setting an index that maps to the current mode raises no event.

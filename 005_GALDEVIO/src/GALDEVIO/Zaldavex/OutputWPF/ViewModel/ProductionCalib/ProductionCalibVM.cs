@@ -124,6 +124,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
                 {
                     m_CurrentSelectedCalibration = value;
                     OnPropertyChanged("CurrentSelectedCalibration");
+
+                    LoadSelectedCalibrationParameters();
                 }
             }
         }
@@ -360,6 +362,30 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
             }
         }
 
+        /// <summary>
+        /// A calibration node (child of a customer) shows its raster data on the parameter pages;
+        /// a customer node leaves the pages as they are.
+        /// </summary>
+        private void LoadSelectedCalibrationParameters()
+        {
+            if (m_CurrentSelectedCalibration == null || m_CurrentSelectedCalibration.Parent == null)
+            {
+                return;
+            }
+
+            try
+            {
+                _SimpleRasterParameterStruct sRaster = new _SimpleRasterParameterStruct();
+                m_pICalibrator.GetRasterStructOfCalibration(m_CurrentSelectedCalibration.Parent.Name, m_CurrentSelectedCalibration.Name, ref sRaster);
+                RasterParameter.SetParameter(sRaster);
+                OutputParameter.SetParameter(sRaster);
+            }
+            catch (Exception ex)
+            {
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
+            }
+        }
+
         public ICommand SetTreeViewCommand
         {
             get
@@ -526,7 +552,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
 
         }
 
-        private CPCPRasterParameterProperties RasterParameter
+        public CPCPRasterParameterProperties RasterParameter
         {
             get => m_RasterParameter;
             // Null assignments are ignored, so the backing field always holds an instance.
@@ -547,7 +573,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
             }
         }
 
-        private CPCPOutputParameterProperties OutputParameter
+        public CPCPOutputParameterProperties OutputParameter
         {
             get => m_OutputParameter;
             // Null assignments are ignored, so the backing field always holds an instance.

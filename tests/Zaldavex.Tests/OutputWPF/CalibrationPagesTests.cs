@@ -1,0 +1,89 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using CalibrationLib;
+using CAMHost;
+using CAMInterOpLib;
+using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
+using GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib;
+using Xunit;
+
+namespace Zaldavex.Tests.OutputWPF
+{
+    /// <summary>
+    /// The calibrations of issue 27 as their pages start them: the AOM calibration wizard of the
+    /// settings page (on the CAMHost device stand-in) and the production calibration window (on
+    /// the CalibrationLib calibrator stand-in).
+    /// </summary>
+    public class CalibrationPagesTests
+    {
+        private static void SetField(Type u_Type, object u_Obj, string u_strName, object u_Value)
+        {
+            u_Type.GetField(u_strName, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(u_Obj, u_Value);
+        }
+
+        // Job: AOM calibration page (AOMCalibrationSettingsPage) - opening the page opens the
+        // wizard on the channel chosen there, ready to measure (the curves StartMeasure fills
+        // exist); a channel chosen while it is open reaches the wizard. The wizard draws its
+        // curves with WPF brushes, so this runs only where WPF has a run time (Windows).
+        [DeviceVMTests.WpfRuntimeFact]
+        public void AOMWizard_OpensReadyOnTheChosenChannel()
+        {
+            DeviceSettingsVM vm = new DeviceSettingsVM();
+            SetField(typeof(DeviceSettingsVM), vm, "m_pOutputModule", new HostOutputModule());
+            SetField(typeof(DeviceSettingsVM), vm, "m_pCAMDevice", new HostCAMDevice());
+            vm.AOMChannelNr = 2;
+
+            vm.OpenAOMCalibrationWizard();
+
+            CalibrateAOMVM wizard = vm.AOMCalibrationVM;
+            Assert.True(wizard.IsCurrentPage);
+            Assert.Equal(2u, wizard.ChannelNr);
+            Assert.Equal(3, wizard.SensorGraphData.Count);
+
+            vm.AOMChannelNr = 3;
+            Assert.Equal(3u, wizard.ChannelNr);
+            vm.CloseAOMCalibrationWizard();
+        }
+
+        // Job: production calibration window (ProductionCalibWPFDlg) - a calibration selected in
+        // the customer tree shows its raster data on the raster and output pages; the customer of
+        // the node decides which of two same-named calibrations it is.
+        [Fact]
+        public void SelectedCalibration_ShowsItsParameters()
+        {
+            Calibrator calibrator = new Calibrator();
+            calibrator.AddCalibration("Acme", "Fine", new _SimpleRasterParameterStruct
+                { eScreenType = _EScreenType.ScreenType_Galvano, usMesh = 165, dbHRes = 100, dbVRes = 120, eRasterMode = _ERasterMode.RasterMode_Hexagon });
+            calibrator.AddCalibration("Beta", "Fine", new _SimpleRasterParameterStruct
+                { eScreenType = _EScreenType.ScreenType_Lack, usMesh = 60, dbHRes = 40, dbVRes = 40, eRasterMode = _ERasterMode.RasterMode_2Level });
+
+            // The constructor takes the calibrator from the native globals library, which a test
+            // cannot reach: the window's view model is given the values its field initialisers and
+            // constructor store.
+            ProductionCalibVM vm = (ProductionCalibVM)RuntimeHelpers.GetUninitializedObject(typeof(ProductionCalibVM));
+            GC.SuppressFinalize(vm);
+            SetField(typeof(ProductionCalibVM), vm, "m_pICalibrator", calibrator);
+            SetField(typeof(ProductionCalibVM), vm, "m_CustomerCalibrationList", new System.Collections.Generic.List<TreeViewItemVM>());
+            SetField(typeof(ProductionCalibVM), vm, "m_RasterParameter", new CPCPRasterParameterProperties());
+            SetField(typeof(ProductionCalibVM), vm, "m_OutputParameter", new CPCPOutputParameterProperties());
+            typeof(ProductionCalibVM).GetMethod("LoadTree", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, null);
+
+            vm.CurrentSelectedCalibration = vm.CustomerCalibrationList.Single(c => c.Name == "Acme").Nodes.Single();
+
+            Assert.Equal(100, vm.RasterParameter.ResX);
+            Assert.Equal(120, vm.RasterParameter.ResY);
+            Assert.Equal(165, vm.RasterParameter.Lines);
+            Assert.Equal(3, vm.RasterParameter.RasterMode);
+            Assert.Equal((int)_EScreenType.ScreenType_Galvano, vm.OutputParameter.ScreenType);
+            Assert.Equal(165, vm.OutputParameter.Mesh);
+
+            vm.CurrentSelectedCalibration = vm.CustomerCalibrationList.Single(c => c.Name == "Beta").Nodes.Single();
+
+            Assert.Equal(40, vm.RasterParameter.ResX);
+            Assert.Equal(0, vm.RasterParameter.RasterMode);
+            Assert.Equal(60, vm.OutputParameter.Mesh);
+        }
+    }
+}
