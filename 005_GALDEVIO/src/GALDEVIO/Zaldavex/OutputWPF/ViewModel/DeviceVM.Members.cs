@@ -923,6 +923,48 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
         public double MillingHead_SurfaceOffsetMm { get { return m_dbMillingHead_SurfaceOffsetMm; } }
 
+        /// <summary>Width of one milled column (the milling head's width).</summary>
+        public double MillingHead_Width { get { return m_dbMillingHead_Width; } }
+
+        /// <summary>
+        /// Number of milled columns and the distance step between two of them: the best column the
+        /// user picks is turned into the new surface offset with these.
+        /// </summary>
+        public int MillDistance_NrOfColumns
+        {
+            get { return m_inMillDistance_NrOfColumns; }
+            set { if (m_inMillDistance_NrOfColumns != value) { m_inMillDistance_NrOfColumns = value; OnPropertyChanged("MillDistance_NrOfColumns"); OnPropertyChanged("MillDistance_BestColumnMax"); } }
+        }
+
+        public double MillDistance_StepAscent
+        {
+            get { return m_dbMillDistance_StepAscent; }
+            set { if (m_dbMillDistance_StepAscent != value) { m_dbMillDistance_StepAscent = value; OnPropertyChanged("MillDistance_StepAscent"); } }
+        }
+
+        /// <summary>
+        /// The on-the-fly raster correction of the device graph page: switching it writes the
+        /// device's correction values back with the new flag.
+        /// </summary>
+        public bool UseOnflyRasterCorrection
+        {
+            get { return m_boUseOnflyRasterCorrection; }
+            set
+            {
+                if (m_boUseOnflyRasterCorrection != value)
+                {
+                    m_boUseOnflyRasterCorrection = value;
+                    CAMDeviceLib.ICAMOutputDevice pOutputDevice = m_pCAMDevice as CAMDeviceLib.ICAMOutputDevice;
+                    if (pOutputDevice != null)
+                    {
+                        uint[] auiValues = new List<double>(m_dbOnflyRasterCorrectionGraphArray).ConvertAll(x => (uint)x).ToArray();
+                        pOutputDevice.SetOnflyRasterCorrOfDevice((uint)auiValues.Length, auiValues, Convert.ToSByte(value));
+                    }
+                    OnPropertyChanged("UseOnflyRasterCorrection");
+                }
+            }
+        }
+
         public System.Collections.ObjectModel.ObservableCollection<double> OnflyRasterCorrectionGraphArray { get { return m_dbOnflyRasterCorrectionGraphArray; } }
 
         /// <summary>
@@ -1061,6 +1103,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             m_dbDeltaDistanceMillToSurfaceMM = 0.0;
             m_dbTestPatternCircumferenceMM = m_dbCircumferenceMM;
             OnPropertyChanged("MillingHead_SurfaceOffsetMm");
+            OnPropertyChanged("MillingHead_Width");
             NotifyTestPatternProperties();
         }
 
@@ -1081,6 +1124,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 }
             }
             OnPropertyChanged("OnflyRasterCorrectionGraphArray");
+            OnPropertyChanged("UseOnflyRasterCorrection");
         }
 
         private void NotifyTestPatternProperties()
