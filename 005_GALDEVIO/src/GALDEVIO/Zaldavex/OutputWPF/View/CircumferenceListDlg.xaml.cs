@@ -25,8 +25,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             m_CircumferenceListVM = new CircumferenceListVM(u_DeviceSettingsVM, u_inCurrentRetainerNr);
             m_CircumferenceListVM.SortListEvent += new CircumferenceListVM.SortListHandler(SortListEvent);
             InitializeComponent();
-            OkButton.Click += OnOK;
-            CancelButton.Click += OnCancel;
             DataContext = m_CircumferenceListVM;
             ListView_RetainerSizes.SelectedItem = null;
             OkButton.IsEnabled = m_CircumferenceListVM.IsOneItemSelected;

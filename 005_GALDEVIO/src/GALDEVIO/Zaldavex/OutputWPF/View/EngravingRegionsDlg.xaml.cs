@@ -29,8 +29,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 			m_EngravingRegionsVM.SortListEvent += SortListEvent;
 
 			InitializeComponent();
-			OkButton.Click += OnOK;
-			CancelButton.Click += OnCancel;
 
 			DataContext = m_EngravingRegionsVM;
 

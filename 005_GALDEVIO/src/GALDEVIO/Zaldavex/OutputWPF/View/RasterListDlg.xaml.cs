@@ -34,8 +34,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // the first list update.
             m_RasterListVM.SortListEvent += this.SortListEvent;
             this.InitializeComponent();
-            OkButton.Click += OnOK;
-            CancelButton.Click += OnCancel;
             this.DataContext = m_RasterListVM;
             // Starts with no selection so that OK stays disabled until the user picks a raster.
             ListView_RasterList.SelectedItem = null;

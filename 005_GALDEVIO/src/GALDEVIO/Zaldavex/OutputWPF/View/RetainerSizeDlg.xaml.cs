@@ -30,8 +30,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 			m_RetainerSizesVM.SortListEvent += SortListEvent;
 
 			InitializeComponent();
-			OkButton.Click += OnOK;
-			CancelButton.Click += OnCancel;
 			DataContext = m_RetainerSizesVM;
 
             ListView_RetainerSizes.SelectedItem = null;
