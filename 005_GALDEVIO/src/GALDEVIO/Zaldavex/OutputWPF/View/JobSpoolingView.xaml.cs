@@ -56,6 +56,17 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 			multiBnd.Bindings.Add(new Binding("IsJobArchivingActive") { Source = m_SpoolingVM, Mode = BindingMode.OneWay  });
 			// The archive button is visible only when both bound values are true.
 			ArchivePending_Button.SetBinding(Button.VisibilityProperty, multiBnd);
+			// The column selection is visible while its toggle is checked.
+			Border_ColumnSelect.SetBinding(Border.VisibilityProperty, new Binding("IsChecked") { Source = Button_HideColumns, Converter = new BooleanToVisibilityConverter() });
+		}
+		//---------------------------------------------------------------------------
+		private void ColumnSelect_Changed(object sender, RoutedEventArgs e)
+		{
+			// A column unchecked in the column selection is hidden (its width is then saved as NaN).
+			CheckBox checkColumn = sender as CheckBox;
+			DataGridColumn column = checkColumn.DataContext as DataGridColumn;
+			if (column != null)
+				column.Visibility = (checkColumn.IsChecked == true) ? Visibility.Visible : Visibility.Collapsed;
 		}
 		//---------------------------------------------------------------------------
 		private void PendingJobs_List_Sorting(object sender, DataGridSortingEventArgs e)

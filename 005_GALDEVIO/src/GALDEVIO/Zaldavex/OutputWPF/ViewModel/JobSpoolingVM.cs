@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.Data.SQLite;
-using System.IO;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -161,44 +159,21 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         }
 
         /// <summary>
-        /// Moves every done, not yet archived job of the list (as filtered) to the archive: the
-        /// spooler saves it with the archived flag.
+        /// Moves every done, not yet archived job the list shows (as filtered) and no device holds
+        /// to the archive: the spooler archives it (IJobSpooler.ArchiveSpoolerJob).
         /// </summary>
         private void ArchivePending()
         {
-            IGeneralSettings regSettings = null;
             try
             {
                 OutputWPFDlg wndTES = Application.Current.MainWindow as OutputWPFDlg;
                 IJobSpooler jobSpooler = wndTES.GetDeviceVM().GetCAMOutputModule() as IJobSpooler;
 
-                sbyte boFilterDone, boFilterOtherMachines, boFilterForeignUsers, boSortDESC, boPapersRollFrame, boFilterByDate, boArchive, boLocal, boCopy;
-                int inSortField, inFilters, inDbCacheSize;
-                string bstrClientAddr, bstrUserFilter, bstrMachineFilter, bstrEngravingDir, bstrArchiveDir, bstrUser, bstrPassword;
-                ArionGlobals.DllGetArionRegistry(ref regSettings, false);
-                regSettings.GetEJBListSettings(out boFilterDone, out boFilterOtherMachines, out boFilterForeignUsers, out boSortDESC,
-                    out inSortField, out boPapersRollFrame, out bstrClientAddr, out bstrUserFilter, out bstrMachineFilter, out boFilterByDate, out inFilters);
-                regSettings.GetEngravingJobDir(out bstrEngravingDir);
-                regSettings.GetSQLiteDbCacheSize(out inDbCacheSize);
-                jobSpooler.GetJobArchivingParams(_EGetJobArchiveSetting.Setting_Default, out boArchive, out boLocal, out bstrArchiveDir, out bstrUser, out bstrPassword, out boCopy);
-
-                List<PendingJobStruct> jobs;
-                string strDb = Path.Combine(bstrEngravingDir, "PendingJobs.db");
-                using (SQLiteConnection conn = new SQLiteConnection(string.Format("Data Source={0};Read Only=True;FailIfMissing=True;Cache Size ={1}", strDb, inDbCacheSize), true))
+                foreach (PendingJobsViewRecord job in m_PendingJobsList.Items.OfType<PendingJobsViewRecord>().ToList())
                 {
-                    conn.Open();
-                    jobs = PendingJobFilter.ReadPendingJobs(conn, inSortField, bstrEngravingDir, bstrArchiveDir);
-                }
-
-                foreach (PendingJobStruct job in jobs)
-                {
-                    if (job.State == _EPendingJobState.JobState_Done && !job.ArchivedJob && job.DevIDLoaded < 0 && m_Filter.Accepts(job, ""))
+                    if (job.State == _EPendingJobState.JobState_Done && !job.ArchivedJob && job.DevIDLoaded < 0)
                     {
-                        _SimplePendingJobInfoStruct info = new _SimplePendingJobInfoStruct();
-                        job.ArchivedJob = true;
-                        job.AssignTo(ref info);
-                        sbyte boDone;
-                        jobSpooler.SavePendingJob(ref info, out boDone);
+                        jobSpooler.ArchiveSpoolerJob(job.Path);
                     }
                 }
                 wndTES.GetArrangerVM().ResetSpoolingList();
@@ -207,11 +182,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             catch (Exception exc)
             {
                 ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exc));
-            }
-            finally
-            {
-                if (regSettings != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(regSettings);
             }
         }
 
