@@ -77,8 +77,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                     }
                 }
 
-                // navigate to ShowMode
-                (System.Windows.Application.Current.MainWindow as OutputWPFDlg).SelectPage(false, GALDEVIO.ModernUI.Presentation.EMainPage.ShowMode, m_ArrangerVM.IsJobEditor ? GALDEVIO.ModernUI.Presentation.ESubPage.JobEditorAlignMode : GALDEVIO.ModernUI.Presentation.ESubPage.ShowModeSmartIPM1);
+                // navigate to the arranger page that shows the created job, as after opening a job
+                OutputWPFDlg dlg = System.Windows.Application.Current.MainWindow as OutputWPFDlg;
+                dlg.SelectPage(false, GALDEVIO.ModernUI.Presentation.EMainPage.eDefaultMainPage, (dlg.DetailsPageAsDefaultAfterOpen || m_ArrangerVM.IsJobEditor) ? GALDEVIO.ModernUI.Presentation.ESubPage.eArrangerPage : GALDEVIO.ModernUI.Presentation.ESubPage.eDefaultSubPage);
             }
         }
 

@@ -1475,12 +1475,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			AbortLinkObjectAndFetchSelection();
 		}
 
+		/// <summary>
+		/// The wizard calls this once the arranger has created the job without a progress mask
+		/// (CreateJobFromTemplateAndOpen answered false): the job takes the wizard's values.
+		/// </summary>
 		public void OpenJobWizardFinished(double u_dbCircumferenceMM, double u_dbScreenLengthMM, uint u_uiNrObjectsBefore, bool u_boJobCreated)
 		{
-			if (!u_boJobCreated)
-			{
-				return;
-			}
 			Circumference = u_dbCircumferenceMM;
 			Length = u_dbScreenLengthMM;
 			UpdateVisibleListObjIdxList();

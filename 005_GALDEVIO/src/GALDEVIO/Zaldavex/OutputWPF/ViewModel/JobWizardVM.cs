@@ -145,8 +145,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private bool CanMoveToNextPage
         {
             // The Next command is enabled only while the current page validates; on the last page
-            // the same check decides whether the wizard ends with a result.
-            get { return (CurrentPage != null && CurrentPage.IsValid() == true); }
+            // the same check decides whether the wizard ends with a result, and once it has ended
+            // with one, Next stays disabled so the job is created only once.
+            get { return (m_boResultOK == false && CurrentPage != null && CurrentPage.IsValid() == true); }
         }
 
         private void MoveToNextPage()
