@@ -463,6 +463,17 @@ namespace CAMInterOpLib
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
     public struct _StructTextParams
     {
+        public _ETextAlignment eAlignment;
+    }
+
+    /// <summary>
+    /// Alignment of a text (the inlay page's alignment list); values chosen here.
+    /// </summary>
+    public enum _ETextAlignment
+    {
+        TextAlignment_Left = 0,
+        TextAlignment_Center = 1,
+        TextAlignment_Right = 2,
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]

@@ -561,7 +561,22 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                     u_boOverwrite = false;
             }
 
+            // A smart template is saved only after its layout was confirmed in the template dialog.
+            if (saveMode == CAMInterOpLib._EEngravingJobSaveMode.JobSaveMode_SmartTemplate)
+            {
+                DeviceVM deviceVM = m_ArrangerVM.GetDeviceVM;
+                uint uiIndustrySectors = (deviceVM.IsTextileIndustry ? 1u : 0u) | (deviceVM.IsGraphicalIndustry ? 2u : 0u);
+                SmartTemplateSaveVM smartTemplateVM = new SmartTemplateSaveVM(m_ArrangerVM.GetDeviceSettingsVM.ActiveDeviceName, m_ArrangerVM.IsEndless, uiIndustrySectors, "*",
+                                                                              m_ArrangerVM.JobStartingAt, 0, m_ArrangerVM.JobTotalWidth, m_ArrangerVM.Circumference, m_ArrangerVM);
+                if (new SmartTemplateSaveDlg(smartTemplateVM).ShowDialog() != true)
+                    return;
+            }
+
             m_ArrangerVM.SaveJob(strJobFilePath, CreateCompleteJob, EmbedFonts, saveMode, u_boOverwrite, null);
+
+            // Back to the arranger, as the completion of the never created save worker would do.
+            OutputWPFDlg appWin = Application.Current.MainWindow as OutputWPFDlg;
+            appWin.SelectPage(true, EMainPage.MainPage_Arranger, (appWin.DetailsPageAsDefaultAfterOpen || m_ArrangerVM.IsJobEditor) ? ESubPage.SubPage_ItemDetails : ESubPage.SubPage_ArrangerToolbox);
         }
 
         private void SaveFileOrJobBgWorker_DoWork(object sender,

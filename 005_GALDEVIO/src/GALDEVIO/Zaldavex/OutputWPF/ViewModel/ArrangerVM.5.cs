@@ -966,6 +966,125 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
+        #region Move/Remove from popup
+        /// <summary>
+        /// Return command: move or align objects (canvas menu)
+        /// </summary>
+        public ICommand MoveCommand
+        {
+            get
+            {
+                if (m_MoveCommand == null)
+                {
+                    m_MoveCommand = new RelayCommand<EMoveMode>(Move);
+                }
+                return m_MoveCommand;
+            }
+        }
+
+        /// <summary>
+        /// Left and right move the clicked object to the first or last place of the endless row; in
+        /// a finite job right pushes it against its right neighbour. The other modes move or centre
+        /// the whole job. All of them keep the selection, so one must exist.
+        /// </summary>
+        private void Move(EMoveMode u_eMode)
+        {
+            int inObjIdx = PopupClickedObjIndex;
+            if ((CurSelObjListIdx < 0) || (CurSelObjListIdx >= m_EngrObjList.Count))
+                return;
+
+            switch (u_eMode)
+            {
+                case EMoveMode.MoveMode_Left:
+                    if (IsEndless && (inObjIdx > 0))
+                        MoveObjectToTop(inObjIdx);
+                    break;
+                case EMoveMode.MoveMode_Right:
+                    if (!IsEndless)
+                        MoveRight(inObjIdx);
+                    else if ((inObjIdx >= 0) && (inObjIdx < m_EngrObjList.Count - 1))
+                        MoveObjectToBottom(inObjIdx);
+                    break;
+                case EMoveMode.MoveMode_All:
+                    MoveAllTo(false);
+                    break;
+                case EMoveMode.MoveMode_AllVert:
+                    MoveAllTo(true);
+                    break;
+                case EMoveMode.MoveMode_CenterX:
+                    CenterAll(true, false);
+                    break;
+                case EMoveMode.MoveMode_CenterY:
+                    CenterAll(false, true);
+                    break;
+                case EMoveMode.MoveMode_CenterAll:
+                    CenterAll(true, true);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Return command: remove the object the popup was opened on
+        /// </summary>
+        public ICommand RemoveObjectCommand
+        {
+            get
+            {
+                if (m_RemoveObjectCommand == null)
+                {
+                    m_RemoveObjectCommand = new RelayCommand(() => { RemoveObjectByUser(PopupClickedObjIndex); });
+                }
+                return m_RemoveObjectCommand;
+            }
+        }
+
+        /// <summary>
+        /// Return command: edit the empty space left of the object the popup was opened right of
+        /// </summary>
+        public ICommand EditEmptySpaceCommand
+        {
+            get
+            {
+                if (m_EditEmptySpaceCommand == null)
+                {
+                    m_EditEmptySpaceCommand = new RelayCommand(EditEmptySpace, () => { return IsEmptySpaceAllowed; });
+                }
+                return m_EditEmptySpaceCommand;
+            }
+        }
+
+        /// <summary>
+        /// The empty space runs from the end of the nearest object before the clicked-right-of
+        /// object (or the left offset) to its start; it may grow by the free space behind the
+        /// last object. That object and all starting at or after it move by the change.
+        /// </summary>
+        private void EditEmptySpace()
+        {
+            int inRightOfIdx = PopupClickedRightOf;
+            if (!IsEmptySpaceAllowed || (inRightOfIdx < 0) || (inRightOfIdx >= m_EngrObjList.Count))
+                return;
+
+            double dbStartX = m_EngrObjList[inRightOfIdx].GetOutputParameter.StartX;
+            double dbEndBefore = ScreenOffset_Left;
+            double dbEndOfJob = 0;
+            foreach (EngravableObjectViewRecord item in m_EngrObjList)
+            {
+                double dbEndX = item.GetOutputParameter.StartX + item.GetOutputParameter.Width;
+                if ((dbEndX <= dbStartX) && (dbEndX > dbEndBefore))
+                    dbEndBefore = dbEndX;
+                dbEndOfJob = Math.Max(dbEndOfJob, dbEndX);
+            }
+            double dbEmptySpace = dbStartX - dbEndBefore;
+
+            View.EditEmptySpaceDlg dlg = new View.EditEmptySpaceDlg(dbEmptySpace, dbEmptySpace + Length - ScreenOffset_Right - dbEndOfJob);
+            if (dlg.ShowDialog() != true)
+                return;
+            double dbDelta = Math.Min(Math.Max(dlg.EmptySpace, 0), dlg.MaxEmptySpace) - dbEmptySpace;
+
+            OffsetObjects(item => item.GetOutputParameter.StartX >= dbStartX, dbDelta, 0);
+        }
+        #endregion
+
         #region Copy/PasteData
         public ICommand CopyDataCommand
         {

@@ -164,6 +164,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		private ObservableCollection<CMaterialListStruct> m_AvailableMaterialList = new ObservableCollection<CMaterialListStruct>();
 		private ObservableCollection<string> m_AvailableUndercutCurveList = new ObservableCollection<string>();
 		private ObservableCollection<string> m_DisplayedAvailableUndercutCurveList = new ObservableCollection<string>();
+		private ObservableCollection<string> m_AvailableCustomers = new ObservableCollection<string>();
+		private ObservableCollection<ushort> m_AvailableMeshs = new ObservableCollection<ushort>();
+		private ObservableCollection<PrintingFormPageVM.DataSetCollection> m_AvailableDataSets = new ObservableCollection<PrintingFormPageVM.DataSetCollection>();
 		private ObservableCollection<ChartRequestInfo> m_UndercutCurveData = new ObservableCollection<ChartRequestInfo>();
 		private List<double> m_adbUndercutCurveDataValues = new List<double>();
 
@@ -196,6 +199,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		private RelayCommand m_I40_DeleteParameterCommand;
 		private RelayCommand m_AcceptInconsistenciesCommand;
 		private RelayCommand m_SolveConflictsCommand;
+		private RelayCommand<EMoveMode> m_MoveCommand;
+		private RelayCommand m_RemoveObjectCommand;
+		private RelayCommand m_EditEmptySpaceCommand;
 
 		#endregion
 
@@ -395,23 +401,53 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
 		#region Job options
 
-		public bool Options_TestOutput { get; set; }
-		public bool Options_TestOutputAllowed { get; set; }
-		public bool Options_ContinueEngravingAt { get; set; }
-		public bool Options_ContinueEngravingAtAllowed { get; set; }
-		public double Options_ContinueEngravingAtPos { get; set; }
-		public bool Options_InflatePrintForm { get; set; }
-		public bool Options_InflatePrintFormAllowedToManipulate { get; set; }
-		public bool Options_MultiPassesAllowed { get; set; }
-		public int Options_NrOfOutputs { get; set; } = 1;
-		public bool Options_MultiLayer { get; set; }
-		public int Options_MultiLayer_BeginAt { get; set; } = 1;
-		public bool Options_SkippingAllowed { get; set; }
-		public bool Options_MillingAllowed { get; set; }
-		public bool Options_HooverAllowed { get; set; }
-		public bool Options_SkipFullArea { get; set; }
-		public bool Options_MillFullArea { get; set; }
-		public bool Options_HooverAfterEngrave { get; set; }
+		private bool m_boOptionsTestOutput;
+		private bool m_boOptionsTestOutputAllowed;
+		private bool m_boOptionsContinueEngravingAt;
+		private bool m_boOptionsContinueEngravingAtAllowed;
+		private double m_dbOptionsContinueEngravingAtPos;
+		private bool m_boOptionsInflatePrintForm;
+		private bool m_boOptionsInflatePrintFormAllowedToManipulate;
+		private bool m_boOptionsMultiPassesAllowed;
+		private int m_inOptionsNrOfOutputs = 1;
+		private bool m_boOptionsMultiLayer;
+		private int m_inOptionsMultiLayerBeginAt = 1;
+		private bool m_boOptionsSkippingAllowed;
+		private bool m_boOptionsMillingAllowed;
+		private bool m_boOptionsHooverAllowed;
+		private bool m_boOptionsSkipFullArea;
+		private bool m_boOptionsMillFullArea;
+		private bool m_boOptionsHooverAfterEngrave;
+
+		public bool Options_TestOutput { get { return m_boOptionsTestOutput; } set { SetOption(ref m_boOptionsTestOutput, value); } }
+		public bool Options_TestOutputAllowed { get { return m_boOptionsTestOutputAllowed; } set { SetOption(ref m_boOptionsTestOutputAllowed, value); } }
+		public bool Options_ContinueEngravingAt { get { return m_boOptionsContinueEngravingAt; } set { SetOption(ref m_boOptionsContinueEngravingAt, value); } }
+		public bool Options_ContinueEngravingAtAllowed { get { return m_boOptionsContinueEngravingAtAllowed; } set { SetOption(ref m_boOptionsContinueEngravingAtAllowed, value); } }
+		public double Options_ContinueEngravingAtPos { get { return m_dbOptionsContinueEngravingAtPos; } set { SetOption(ref m_dbOptionsContinueEngravingAtPos, value); } }
+		public bool Options_InflatePrintForm { get { return m_boOptionsInflatePrintForm; } set { SetOption(ref m_boOptionsInflatePrintForm, value); } }
+		public bool Options_InflatePrintFormAllowedToManipulate { get { return m_boOptionsInflatePrintFormAllowedToManipulate; } set { SetOption(ref m_boOptionsInflatePrintFormAllowedToManipulate, value); } }
+		public bool Options_MultiPassesAllowed { get { return m_boOptionsMultiPassesAllowed; } set { SetOption(ref m_boOptionsMultiPassesAllowed, value); } }
+		public int Options_NrOfOutputs { get { return m_inOptionsNrOfOutputs; } set { SetOption(ref m_inOptionsNrOfOutputs, value); } }
+		public bool Options_MultiLayer { get { return m_boOptionsMultiLayer; } set { SetOption(ref m_boOptionsMultiLayer, value); } }
+		public int Options_MultiLayer_BeginAt { get { return m_inOptionsMultiLayerBeginAt; } set { SetOption(ref m_inOptionsMultiLayerBeginAt, value); } }
+		public bool Options_SkippingAllowed { get { return m_boOptionsSkippingAllowed; } set { SetOption(ref m_boOptionsSkippingAllowed, value); } }
+		public bool Options_MillingAllowed { get { return m_boOptionsMillingAllowed; } set { SetOption(ref m_boOptionsMillingAllowed, value); } }
+		public bool Options_HooverAllowed { get { return m_boOptionsHooverAllowed; } set { SetOption(ref m_boOptionsHooverAllowed, value); } }
+		public bool Options_SkipFullArea { get { return m_boOptionsSkipFullArea; } set { SetOption(ref m_boOptionsSkipFullArea, value); } }
+		public bool Options_MillFullArea { get { return m_boOptionsMillFullArea; } set { SetOption(ref m_boOptionsMillFullArea, value); } }
+		public bool Options_HooverAfterEngrave { get { return m_boOptionsHooverAfterEngrave; } set { SetOption(ref m_boOptionsHooverAfterEngrave, value); } }
+
+		/// <summary>
+		/// Setzt eine Auftragsoption und meldet die Aenderung (die Ansichten zeigen die vom Geraet gelesenen Werte).
+		/// </summary>
+		private void SetOption<T>(ref T u_Field, T u_Value, [System.Runtime.CompilerServices.CallerMemberName] string u_strName = null)
+		{
+			if (!EqualityComparer<T>.Default.Equals(u_Field, u_Value))
+			{
+				u_Field = u_Value;
+				OnPropertyChanged(u_strName);
+			}
+		}
 
 		public bool Options_AreScreenTypesAvailable
 		{
@@ -962,6 +998,18 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			{
 				return;
 			}
+			// Beim Einzelkopieren waehlt der Benutzer, ob auch die Inlay-Objekte ersetzt werden:
+			bool boCopyInlayObjects = false;
+			if (u_boIndividual)
+			{
+				CopyParameterDlg dlg = new CopyParameterDlg();
+				dlg.IsInlayObjEnabled = m_EngrObjList[u_inFromObjIdx].IsInlayObjectAvailable;
+				if (dlg.ShowDialog() != true)
+				{
+					return;
+				}
+				boCopyInlayObjects = dlg.IsInlayObjEnabled && dlg.ReplaceInlayObjects;
+			}
 			_SimpleOutputParameterStruct outputParams = new _SimpleOutputParameterStruct();
 			_SimpleRasterParameterStruct rasterParams = new _SimpleRasterParameterStruct();
 			_SimpleRelief3DParameterStruct relief3DParams = new _SimpleRelief3DParameterStruct();
@@ -983,6 +1031,14 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			outputParams.dbHeight = targetOutputParams.dbHeight;
 
 			m_pArranger.SetObjectDetails(uiTargetIdx, ref outputParams, ref rasterParams, ref relief3DParams, strCustomer, strCalibration, Convert.ToSByte(!u_boIndividual));
+			for (uint ui = 0; boCopyInlayObjects && (ui < GetMaxNrOfInlayObjects()); ++ui)
+			{
+				_StructTextParams inlayTextParams;
+				_StructLogFont logFont;
+				_StructInlayObjectParams inlayObjectParams;
+				m_pArranger.GetInlayPropertiesFromObject(m_EngrObjList[u_inFromObjIdx].ArrangerIdx, ui, out inlayTextParams, out logFont, out inlayObjectParams);
+				m_pArranger.SetInlayPropertiesToObject(uiTargetIdx, ui, inlayTextParams, logFont, inlayObjectParams, 0);
+			}
 			m_EngrObjList[u_inToObjIdx].ReadObjectData();
 			InvalidateAllParameter(uiTargetIdx, true);
 			CheckAndSetForInconsistencies((int)uiTargetIdx);
@@ -1233,11 +1289,23 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 					dbOffsetY = u_dbXOrDistance;
 					break;
 			}
+			OffsetObjects(item => true, dbOffsetX, dbOffsetY);
+		}
+
+		/// <summary>
+		/// Verschiebt die Objekte, fuer die u_Selected gilt, um den Versatz und traegt sie neu in die Bereiche ein.
+		/// </summary>
+		private void OffsetObjects(Predicate<EngravableObjectViewRecord> u_Selected, double u_dbOffsetX, double u_dbOffsetY)
+		{
 			for (int i = 0; i < m_EngrObjList.Count; i++)
 			{
+				if (!u_Selected(m_EngrObjList[i]))
+				{
+					continue;
+				}
 				m_pOutputModule.RemoveObjectFromArea((int)m_EngrObjList[i].ArrangerIdx, BorderSizeX, BorderSizeY);
-				m_EngrObjList[i].GetOutputParameter.SetStartXOnly = m_EngrObjList[i].GetOutputParameter.StartX + dbOffsetX;
-				m_EngrObjList[i].GetOutputParameter.SetStartYOnly = m_EngrObjList[i].GetOutputParameter.StartY + dbOffsetY;
+				m_EngrObjList[i].GetOutputParameter.SetStartXOnly = m_EngrObjList[i].GetOutputParameter.StartX + u_dbOffsetX;
+				m_EngrObjList[i].GetOutputParameter.SetStartYOnly = m_EngrObjList[i].GetOutputParameter.StartY + u_dbOffsetY;
 				if (CanvasRegionsValid)
 				{
 					CheckObjectInsideAreas(i);
@@ -1533,18 +1601,148 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
 		#region Available lists
 
-		// Kunden, Raster (Meshs) und Datensaetze haelt der ArrangerVM in dieser Version in keiner Liste
-		// (keine Ansicht bindet eine); die Objekte lesen sie ueber ihre Parameter. Die Aufrufe bleiben.
+		public ObservableCollection<string> AvailableCustomers
+		{
+			get { return m_AvailableCustomers; }
+		}
+
+		public ObservableCollection<ushort> AvailableMeshs
+		{
+			get { return m_AvailableMeshs; }
+		}
+
+		public ObservableCollection<PrintingFormPageVM.DataSetCollection> AvailableDataSets
+		{
+			get { return m_AvailableDataSets; }
+		}
+
+		/// <summary>
+		/// Der Kalibrator des Hosts (ArionGlobals) kennt Kunden, Raster und Datensaetze; ohne ihn bleiben die Listen leer.
+		/// </summary>
+		private ICalibrator GetCalibrator()
+		{
+			ICalibrator pCalibrator = null;
+			ArionGlobals.DllGetCalibrator(ref pCalibrator, false);
+			return pCalibrator;
+		}
+
+		private void ReleaseCalibrator(ICalibrator u_pCalibrator)
+		{
+			if (Marshal.IsComObject(u_pCalibrator))
+			{
+				Marshal.ReleaseComObject(u_pCalibrator);
+			}
+		}
+
+		private _ETypeOfOutputDevice TypeOfOutputDevice
+		{
+			get { return IsEndless ? _ETypeOfOutputDevice.TypeOfOutputDevice_Endless : _ETypeOfOutputDevice.TypeOfOutputDevice_Finite; }
+		}
+
+		/// <summary>
+		/// Liest die Kunden mit Produktionsprozessen des Geraetes (ohne Geraetenamen die aller Geraete).
+		/// </summary>
+		/// <param name="u_boUpdate">wird in dieser Version nicht ausgewertet (die Aufrufer lesen immer neu)</param>
 		private void ReadAvailableCustomers(bool u_boUpdate)
 		{
+			m_AvailableCustomers.Clear();
+			ICalibrator pCalibrator = GetCalibrator();
+			if (pCalibrator != null)
+			{
+				try
+				{
+					string[] astrCustomers = null;
+					uint uiCount = 0;
+					if (string.IsNullOrEmpty(m_strDeviceName))
+					{
+						pCalibrator.GetAllCustomersWithProdProcessesSafeArray(TypeOfOutputDevice, out astrCustomers, out uiCount, 1, 0);
+					}
+					else
+					{
+						pCalibrator.GetAllCustomersWithProdProcessesAndDeviceSafeArray(m_strDeviceName, TypeOfOutputDevice, out astrCustomers, out uiCount, 1, 0);
+					}
+					for (uint ui = 0; (astrCustomers != null) && (ui < uiCount) && (ui < astrCustomers.Length); ++ui)
+					{
+						m_AvailableCustomers.Add(astrCustomers[ui]);
+					}
+				}
+				finally
+				{
+					ReleaseCalibrator(pCalibrator);
+				}
+			}
+			OnPropertyChanged("AvailableCustomers");
 		}
 
+		/// <summary>
+		/// Liest die Raster (Meshs) der Kalibrierungen des Geraetes, einfarbige und vierfarbige, jedes einmal.
+		/// </summary>
 		private void ReadAvailableMeshs()
 		{
+			m_AvailableMeshs.Clear();
+			ICalibrator pCalibrator = GetCalibrator();
+			if (pCalibrator != null)
+			{
+				try
+				{
+					for (sbyte boQuad = 0; boQuad <= 1; ++boQuad)
+					{
+						uint uiCount = 0;
+						ushort[] ausMeshs = null;
+						pCalibrator.GetAllAvailableMeshsOfCalibrations(boQuad, m_strDeviceName, out uiCount, out ausMeshs);
+						for (uint ui = 0; (ausMeshs != null) && (ui < uiCount) && (ui < ausMeshs.Length); ++ui)
+						{
+							if (!m_AvailableMeshs.Contains(ausMeshs[ui]))
+							{
+								m_AvailableMeshs.Add(ausMeshs[ui]);
+							}
+						}
+					}
+				}
+				finally
+				{
+					ReleaseCalibrator(pCalibrator);
+				}
+			}
+			OnPropertyChanged("AvailableMeshs");
 		}
 
+		/// <summary>
+		/// Liest die Datensaetze (Kalibrierungen) der gelesenen Kunden.
+		/// </summary>
+		/// <param name="u_boReadAll">die Datensaetze aller Geraete (nicht in der Smart-Oberflaeche), sonst nur die des Geraetes</param>
 		private void ReadAvailableDataSets(bool u_boReadAll)
 		{
+			m_AvailableDataSets.Clear();
+			ICalibrator pCalibrator = GetCalibrator();
+			if (pCalibrator != null)
+			{
+				try
+				{
+					foreach (string strCustomer in m_AvailableCustomers)
+					{
+						string[] astrCalibrations = null;
+						uint uiCount = 0;
+						if (u_boReadAll || string.IsNullOrEmpty(m_strDeviceName))
+						{
+							pCalibrator.GetAllCalibrationsOfCustomerSafeArray(strCustomer, TypeOfOutputDevice, out astrCalibrations, out uiCount);
+						}
+						else
+						{
+							pCalibrator.GetAllCalibrationsOfCustomerAndDeviceSafeArray(m_strDeviceName, strCustomer, TypeOfOutputDevice, out astrCalibrations, out uiCount);
+						}
+						for (uint ui = 0; (astrCalibrations != null) && (ui < uiCount) && (ui < astrCalibrations.Length); ++ui)
+						{
+							m_AvailableDataSets.Add(new PrintingFormPageVM.DataSetCollection { Customer = strCustomer, Calibration = astrCalibrations[ui], DisplayName = astrCalibrations[ui] });
+						}
+					}
+				}
+				finally
+				{
+					ReleaseCalibrator(pCalibrator);
+				}
+			}
+			OnPropertyChanged("AvailableDataSets");
 		}
 
 		private void ReadAvailableMaterials()

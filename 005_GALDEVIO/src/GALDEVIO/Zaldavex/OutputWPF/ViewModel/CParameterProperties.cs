@@ -202,18 +202,25 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
     public class CInlayObjectParameterProperties : CParameterPropertiesBase
     {
         private _StructInlayObjectParams m_InlayData;
+        private _StructTextParams m_TextData;
         private int m_inTextSelectionStart;
         private int m_inTextSelectionLength;
 
-        public CInlayObjectParameterProperties(EngravableObjectViewRecord u_EngravableObjectViewRecord, _StructInlayObjectParams u_InlayData, ParameterChangedCB u_ParameterChangedCB)
+        public CInlayObjectParameterProperties(EngravableObjectViewRecord u_EngravableObjectViewRecord, _StructInlayObjectParams u_InlayData, _StructTextParams u_TextData, ParameterChangedCB u_ParameterChangedCB)
             : base(u_EngravableObjectViewRecord, u_ParameterChangedCB)
         {
             m_InlayData = u_InlayData;
+            m_TextData = u_TextData;
         }
 
         public _StructInlayObjectParams GetParameter()
         {
             return m_InlayData;
+        }
+
+        public _StructTextParams GetTextParameter()
+        {
+            return m_TextData;
         }
 
         public void SetParameter(_StructInlayObjectParams u_InlayData)
@@ -258,6 +265,52 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             get { return m_InlayData.dbHeight; }
             set { if (m_InlayData.dbHeight != value) { m_InlayData.dbHeight = value; Changed("Height"); } }
+        }
+
+        /// <summary>_EInlayObjectType: text, logo, limiter or below surface.</summary>
+        public int Type
+        {
+            get { return (int)m_InlayData.eType; }
+            set { if ((int)m_InlayData.eType != value) { m_InlayData.eType = (_EInlayObjectType)value; Changed("Type"); } }
+        }
+
+        /// <summary>_EInlayObjectDisplayMode</summary>
+        public int DisplayMode
+        {
+            get { return (int)m_InlayData.eMode; }
+            set { if ((int)m_InlayData.eMode != value) { m_InlayData.eMode = (_EInlayObjectDisplayMode)value; Changed("DisplayMode"); } }
+        }
+
+        /// <summary>_EInlayObjectPrintingMode; below the surface the depth is the move down.</summary>
+        public int PrintingMode
+        {
+            get { return (int)m_InlayData.ePrintingMode; }
+            set { if ((int)m_InlayData.ePrintingMode != value) { m_InlayData.ePrintingMode = (_EInlayObjectPrintingMode)value; OnPropertyChanged("IsBelowSurface"); Changed("PrintingMode"); } }
+        }
+
+        public bool IsBelowSurface
+        {
+            get { return m_InlayData.ePrintingMode == _EInlayObjectPrintingMode.InlayObjectPrintingMode_BelowSurface; }
+        }
+
+        public double DepthPercent
+        {
+            get { return m_InlayData.dbDepthPercent; }
+            set { if (m_InlayData.dbDepthPercent != value) { m_InlayData.dbDepthPercent = value; Changed("DepthPercent"); } }
+        }
+
+        /// <summary>_EFlipMode, the orientation of the inlay.</summary>
+        public int FlipMode
+        {
+            get { return (int)m_InlayData.eFlipMode; }
+            set { if ((int)m_InlayData.eFlipMode != value) { m_InlayData.eFlipMode = (_EFlipMode)value; Changed("FlipMode"); } }
+        }
+
+        /// <summary>_ETextAlignment of the inlay text.</summary>
+        public int TextAlignment
+        {
+            get { return (int)m_TextData.eAlignment; }
+            set { if ((int)m_TextData.eAlignment != value) { m_TextData.eAlignment = (_ETextAlignment)value; Changed("TextAlignment"); } }
         }
 
         public bool AutoPositioning

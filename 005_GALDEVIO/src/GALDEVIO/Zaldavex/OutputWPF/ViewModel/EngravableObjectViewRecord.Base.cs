@@ -333,7 +333,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 _StructInlayObjectParams inlayObjectParams;
                 m_ArrangerVM.ArrangerItf.GetInlayPropertiesFromObject(m_uiArrangerIdx, uiInlayIndex, out inlayTextParams, out logFont, out inlayObjectParams);
                 int inInlayIdx = (int)uiInlayIndex;
-                m_aInlayParameter[uiInlayIndex] = new CInlayObjectParameterProperties(this, inlayObjectParams, () => { OnInlayParameterChanged(inInlayIdx); });
+                m_aInlayParameter[uiInlayIndex] = new CInlayObjectParameterProperties(this, inlayObjectParams, inlayTextParams, () => { OnInlayParameterChanged(inInlayIdx); });
             }
             OnPropertyChanged("InlayParameter");
             OnPropertyChanged("IsInlayObjectAvailable");
@@ -414,7 +414,21 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private void OnEngravingDepthChanged(bool u_boDefaultBehavior = true) { CalcDepthToPower(); }
         public void OnUseAutoCalc(bool u_boDefaultBehavior = true) { CalcDepthToPower(); }
         private void SetSpeedRange(bool u_boDefaultBehavior = true) { OnPropertyChanged("GetOutputParameter"); }
-        private void OnInlayParameterChanged(int u_inInlayIdx) { OnPropertyChanged("InlayParameter"); }
+        /// <summary>
+        /// Gibt das geaenderte Inlay-Objekt (mit seiner Schrift aus dem Arranger) an den Arranger.
+        /// </summary>
+        private void OnInlayParameterChanged(int u_inInlayIdx)
+        {
+            if ((m_aInlayParameter != null) && (u_inInlayIdx >= 0) && (u_inInlayIdx < m_aInlayParameter.Length))
+            {
+                _StructTextParams inlayTextParams;
+                _StructLogFont logFont;
+                _StructInlayObjectParams inlayObjectParams;
+                m_ArrangerVM.ArrangerItf.GetInlayPropertiesFromObject(m_uiArrangerIdx, (uint)u_inInlayIdx, out inlayTextParams, out logFont, out inlayObjectParams);
+                m_ArrangerVM.ArrangerItf.SetInlayPropertiesToObject(m_uiArrangerIdx, (uint)u_inInlayIdx, m_aInlayParameter[u_inInlayIdx].GetTextParameter(), logFont, m_aInlayParameter[u_inInlayIdx].GetParameter(), 0);
+            }
+            OnPropertyChanged("InlayParameter");
+        }
         private void OnInlayAutoPositioningChanged(bool u_boUpdate) { OnPropertyChanged("InlayParameter"); }
 
         /// <summary>
@@ -725,7 +739,24 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             OnPropertyChanged("SelectedSeparation");
         }
 
-        public int CurrentInlayObjNr { get; set; } = 1;
+        /// <summary>
+        /// Nummer (ab 1) des Inlay-Objektes, das die Inlay-Seite zeigt.
+        /// </summary>
+        public int CurrentInlayObjNr
+        {
+            get { return m_inCurrentInlayObjNr; }
+            set
+            {
+                if (m_inCurrentInlayObjNr != value)
+                {
+                    m_inCurrentInlayObjNr = value;
+                    OnPropertyChanged("CurrentInlayObjNr");
+                    OnPropertyChanged("GetCurrentInlayParameter");
+                    m_ArrangerVM.OnCurrentInlayParameterChanged();
+                }
+            }
+        }
+        private int m_inCurrentInlayObjNr = 1;
 
         public CInlayObjectParameterProperties GetCurrentInlayParameter
         {
