@@ -882,6 +882,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public int MillDistance_BestColumnMax { get { return m_inMillDistance_NrOfColumns; } }
         public double FocusWizard_StepAscent { get { return m_dbFocusWizard_StepAscent; } }
         public int FocusWizard_StepSize { get { return m_inFocusWizard_StepSize; } }
+        /// <summary>The engraving mode of the focus test pattern read from the host, handed to the start command.</summary>
+        public _EFocusWizardEngravingMode FocusWizard_EngravingMode { get { return m_eFocusWizard_EngravingMode; } }
         public double FocusDistanceMM { get { return m_dbFocusDistanceMM; } }
         public bool FocusWizard_GravurePossible { get { return m_boJobStartAllowed && m_boEngravingModeCurrentJobPossible; } }
 
@@ -990,6 +992,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             OnPropertyChanged("EngravingModeCurrentJobPossible");
             OnPropertyChanged("FocusWizard_GravurePossible");
             OnPropertyChanged("FocusWizard_NrOfFocusColumnsMin");
+            OnPropertyChanged("FocusWizard_EngravingMode");
             OnPropertyChanged("FocusWizard_BestColumnMin");
             OnPropertyChanged("FocusWizard_BestColumnMax");
         }
