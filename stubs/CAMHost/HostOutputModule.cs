@@ -1,17 +1,25 @@
 // Stand-in for the native CAM application's output module, the object the host hands to every
-// OutputWPF view model (ICAMOutputModule) and that also answers as IJobSpooler and IArrangerInfoCB.
-// It keeps the job state the real output module keeps and pushes it to the job status view model
-// the way the host does (IJobStatusVM.Update*). Members nothing in the project calls are in
-// HostOutputModule.Generated.cs and do nothing.
+// OutputWPF view model (ICAMOutputModule) and that also answers as IJobSpooler, IArrangerInfoCB and
+// ICAMThreadCB.
+// It keeps the job state the real output module keeps and pushes it to the view models the way the
+// host does (IJobStatusVM.Update*, IDeviceVM, IArrangerVM). Its parts: the job and the spooler
+// (this file), the arrangement (HostOutputModule.Arranger.cs), the device (HostOutputModule.Device.cs).
+// Members nothing in the project calls are in HostOutputModule.Generated.cs and do nothing.
 using System.Collections.Generic;
+using System.Linq;
 using CAMInterOpLib;
 
 namespace CAMHost
 {
-    public partial class HostOutputModule : ICAMOutputModule, IJobSpooler, IArrangerInfoCB
+    public partial class HostOutputModule : ICAMOutputModule, IJobSpooler, IArrangerInfoCB, CAMDeviceLib.ICAMThreadCB
     {
         /// <summary>The job status view model the host pushes job states to (may stay null).</summary>
         public IJobStatusVM JobStatusVM { get; set; }
+
+        /// <summary>The view models the host pushes to (positioning areas, axis positions, device changes); may stay null.</summary>
+        public IArrangerVM ArrangerVM { get; set; }
+        public IDeviceVM DeviceVM { get; set; }
+        public IDeviceSettingsVM DeviceSettingsVM { get; set; }
 
         /// <summary>Name of the loaded job, sent with the job-active updates.</summary>
         public string JobName { get; set; } = "Job";
@@ -120,6 +128,58 @@ namespace CAMHost
         {
             LastJobProgressPercent = u_inProgressPercent;
             LastRemainingTime = u_bstrRemainingTime;
+        }
+
+        /// <summary>The devices and job editors of the spooler, name and id.</summary>
+        public List<KeyValuePair<string, int>> SpoolerDevices { get; } = new List<KeyValuePair<string, int>>();
+        public List<KeyValuePair<string, int>> SpoolerJobEditors { get; } = new List<KeyValuePair<string, int>>();
+
+        public bool ArchiveJobs { get; set; }
+        public bool ArchiveIsLocalSetting { get; set; }
+        public string ArchiveDirectory { get; set; } = string.Empty;
+        public string ArchiveUser { get; set; } = string.Empty;
+        public string ArchivePassword { get; set; } = string.Empty;
+        public bool CopyToArchive { get; set; }
+
+        public bool ForceOrderNumber { get; set; }
+        public int OrderNumberLength { get; set; }
+        public string OrderNumberPrefix { get; set; } = string.Empty;
+        public string TestOrderNumber { get; set; } = string.Empty;
+
+        /// <summary>The pending jobs saved through the spooler, by job file.</summary>
+        public Dictionary<string, _SimplePendingJobInfoStruct> PendingJobs { get; } = new Dictionary<string, _SimplePendingJobInfoStruct>();
+
+        public void GetSpoolerDeviceList(out string[] u_ppDevices, out int[] u_ppDeviceIds, out string[] u_ppJobEditors, out int[] u_ppJobEditorIds)
+        {
+            u_ppDevices = SpoolerDevices.Select(d => d.Key).ToArray();
+            u_ppDeviceIds = SpoolerDevices.Select(d => d.Value).ToArray();
+            u_ppJobEditors = SpoolerJobEditors.Select(d => d.Key).ToArray();
+            u_ppJobEditorIds = SpoolerJobEditors.Select(d => d.Value).ToArray();
+        }
+
+        public void GetJobArchivingParams(_EGetJobArchiveSetting u_eGetSetting, out sbyte u_pboArchive, out sbyte u_pboIsLocalSetting, out string u_pbstrDirectory, out string u_pbstrUser, out string u_pbstrPassword, out sbyte u_pboCopyToArchive)
+        {
+            u_pboArchive = (sbyte)(ArchiveJobs ? 1 : 0);
+            u_pboIsLocalSetting = (sbyte)(ArchiveIsLocalSetting ? 1 : 0);
+            u_pbstrDirectory = ArchiveDirectory;
+            u_pbstrUser = ArchiveUser;
+            u_pbstrPassword = ArchivePassword;
+            u_pboCopyToArchive = (sbyte)(CopyToArchive ? 1 : 0);
+        }
+
+        public void GetOrderNrPolicies(out sbyte u_pboForceOrderNumber, out int u_pinOrderNumberLength, out string u_pbstrOrderNumberPrefix, out string u_pbstrTestOrderNr)
+        {
+            u_pboForceOrderNumber = (sbyte)(ForceOrderNumber ? 1 : 0);
+            u_pinOrderNumberLength = OrderNumberLength;
+            u_pbstrOrderNumberPrefix = OrderNumberPrefix;
+            u_pbstrTestOrderNr = TestOrderNumber;
+        }
+
+        /// <summary>The job is kept as given; the caller takes the saved values over.</summary>
+        public void SavePendingJob(ref _SimplePendingJobInfoStruct u_pPendingJobInfo, out sbyte u_pboUpdateOrderNrAndState)
+        {
+            PendingJobs[u_pPendingJobInfo.bstrJobFileName ?? string.Empty] = u_pPendingJobInfo;
+            u_pboUpdateOrderNrAndState = 1;
         }
         #endregion
     }

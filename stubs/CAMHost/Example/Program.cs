@@ -1,7 +1,10 @@
 // Example of the native CAM application's part (the host OutputWPF is made for): it creates the
-// four view models of OutputWPF, hands each the host's output module, passes them to
-// OutputWPFItf.SetViewModels and shows the output window. The output module is the CAMHost
-// stand-in; a job is loaded so that start, pause and cancel can be tried.
+// machine's CAM device and module manager and gives them to its output module, creates the four view
+// models of OutputWPF, hands each the output module (the arranger view model also the arranger),
+// passes them to OutputWPFItf.SetViewModels and shows the output window. The host objects are the
+// CAMHost stand-ins; a job is loaded so that start, pause and cancel can be tried. The view models
+// fetch the active device and the unit, text and registry managers through the native globals
+// library (ArionGlobals.dll), which on Windows is the machine's.
 using System;
 using CAMInterOpLib;
 using GALDEVIO.Zaldavex.OutputWPF;
@@ -17,7 +20,9 @@ namespace CAMHost.Example
             System.Windows.Application app = new System.Windows.Application();
             app.ShutdownMode = System.Windows.ShutdownMode.OnMainWindowClose;
 
+            HostCAMDevice device = new HostCAMDevice();
             HostOutputModule module = new HostOutputModule();
+            module.ModuleMgr = new HostModuleMgr(device);
 
             JobStatusVM jobStatusVM = new JobStatusVM();
             ((IJobStatusVM)jobStatusVM).SetCAMOutputModule(module);
@@ -25,12 +30,15 @@ namespace CAMHost.Example
 
             DeviceSettingsVM deviceSettingsVM = new DeviceSettingsVM();
             ((IDeviceSettingsVM)deviceSettingsVM).SetCAMOutputModule(module, false, false, false, false);
+            module.DeviceSettingsVM = deviceSettingsVM;
 
             DeviceVM deviceVM = new DeviceVM();
             deviceVM.SetCAMOutputModule(module);
+            module.DeviceVM = deviceVM;
 
             ArrangerVM arrangerVM = new ArrangerVM();
-            arrangerVM.SetCAMOutputModule(module, new HostArranger());
+            arrangerVM.SetCAMOutputModule(module, module.Arranger);
+            module.ArrangerVM = arrangerVM;
 
             OutputWPFItf outputWPF = new OutputWPFItf();
             outputWPF.SetViewModels(jobStatusVM, arrangerVM, deviceVM, deviceSettingsVM, true, true);

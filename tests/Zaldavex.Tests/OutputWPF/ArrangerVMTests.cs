@@ -1,56 +1,12 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
+using System.IO;
+using CAMHost;
 using CAMInterOpLib;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
 using Xunit;
 
 namespace Zaldavex.Tests.OutputWPF
 {
-    /// <summary>
-    /// An arranger of the host that keeps a count of its objects and records the calls it gets
-    /// (the CAMHost arranger answers every call with defaults).
-    /// </summary>
-    public class RecordingArranger : DispatchProxy
-    {
-        public List<string> Calls = new List<string>();
-        public uint NrOfObjects;
-
-        protected override object Invoke(MethodInfo targetMethod, object[] args)
-        {
-            Calls.Add(targetMethod.Name);
-            switch (targetMethod.Name)
-            {
-                case "AddEngraveableObject":
-                case "DuplicateEngraveableObject":
-                    NrOfObjects++;
-                    break;
-                case "RemoveObject":
-                    NrOfObjects--;
-                    break;
-                case "GetNrOfObjects":
-                    args[0] = NrOfObjects;
-                    break;
-                case "GetObjectDetails":
-                    // every object has a size, so RemoveUnusedObjects keeps it
-                    _SimpleOutputParameterStruct outputParams = (_SimpleOutputParameterStruct)args[1];
-                    outputParams.dbWidth = 10.0;
-                    outputParams.dbHeight = 10.0;
-                    args[1] = outputParams;
-                    break;
-            }
-            ParameterInfo[] parameters = targetMethod.GetParameters();
-            for (int i = 0; i < parameters.Length; ++i)
-            {
-                if (parameters[i].IsOut && args[i] == null && parameters[i].ParameterType.GetElementType().IsValueType)
-                {
-                    args[i] = Activator.CreateInstance(parameters[i].ParameterType.GetElementType());
-                }
-            }
-            return null;
-        }
-    }
-
     /// <summary>
     /// ArrangerVM on the CAMHost stand-in of the native CAM application.
     /// </summary>
@@ -71,46 +27,62 @@ namespace Zaldavex.Tests.OutputWPF
             }
         }
 
-        private static ArrangerVM CreateEndlessArranger(out RecordingArranger u_Arranger)
+        private static ArrangerVM CreateEndlessArranger(out HostOutputModule u_Module)
         {
-            IArranger arranger = DispatchProxy.Create<IArranger, RecordingArranger>();
-            u_Arranger = (RecordingArranger)(object)arranger;
+            u_Module = new HostOutputModule();
             ArrangerVM arrangerVM = new ArrangerVM();
-            arrangerVM.SetCAMOutputModule(new CAMHost.HostOutputModule(), arranger);
+            arrangerVM.SetCAMOutputModule(u_Module, u_Module.Arranger);
+            u_Module.ArrangerVM = arrangerVM;
             arrangerVM.SetEndlessMode(1);
             return arrangerVM;
         }
 
-        // Job 17 (add object): the add command reaches IArranger.AddEngraveableObject and the new
-        // object is listed.
+        // Job 17 (add object): the add command reaches the host's arranger, which keeps the new text
+        // object, and the object comes back in ArrangerVM's list.
         [WpfRuntimeFact]
         public void AddTextObject_ReachesArrangerAndIsListed()
         {
-            RecordingArranger arranger;
-            ArrangerVM arrangerVM = CreateEndlessArranger(out arranger);
+            HostOutputModule module;
+            ArrangerVM arrangerVM = CreateEndlessArranger(out module);
 
             arrangerVM.AddObjectCommand.Execute(EAddObjectType.AddObjectType_Text);
 
-            Assert.Contains("AddEngraveableObject", arranger.Calls);
+            Assert.Equal(_EEngravableObjectType.EngravableObjectType_Text, Assert.Single(module.Arranger.Objects).Type);
             Assert.Single(arrangerVM.EngrObjList);
             Assert.Equal(0u, arrangerVM.EngrObjList[0].ArrangerIdx);
         }
 
-        // Jobs 17/19 (remove and duplicate): removing asks the arranger to remove the object and
-        // takes it out of the list; duplicating asks the arranger for the copy and lists it.
+        // Job 17 (add file, by the detail page's drop): the host opens the file into its arranger and
+        // the file object is listed with the file's name.
         [WpfRuntimeFact]
-        public void RemoveAndDuplicateObject_FollowTheArranger()
+        public void AddFile_OpenedByHostAndListed()
         {
-            RecordingArranger arranger;
-            ArrangerVM arrangerVM = CreateEndlessArranger(out arranger);
+            HostOutputModule module;
+            ArrangerVM arrangerVM = CreateEndlessArranger(out module);
+            string strFile = Path.Combine(Path.GetTempPath(), "zaldavex_pattern.tif");
+
+            arrangerVM.AddFile(strFile);
+
+            Assert.Equal(strFile, Assert.Single(module.Arranger.Objects).FileName);
+            Assert.Equal(strFile, Assert.Single(arrangerVM.EngrObjList).ObjectFileNameAndPath);
+        }
+
+        // Jobs 17/19 (duplicate and remove): the duplicate the host's arranger makes is listed beside
+        // its source; removing one takes it out of the arranger and of the list.
+        [WpfRuntimeFact]
+        public void DuplicateAndRemoveObject_FollowTheArranger()
+        {
+            HostOutputModule module;
+            ArrangerVM arrangerVM = CreateEndlessArranger(out module);
             arrangerVM.AddObjectCommand.Execute(EAddObjectType.AddObjectType_Text);
 
             arrangerVM.DuplicateObjectFromArrangerIndex(0);
-            Assert.Contains("DuplicateEngraveableObject", arranger.Calls);
+            Assert.Equal(2, module.Arranger.Objects.Count);
             Assert.Equal(2, arrangerVM.EngrObjList.Count);
+            Assert.Equal(module.Arranger.Objects[1].Output.dbStartX, arrangerVM.EngrObjList[1].X);
 
             arrangerVM.RemoveObjectByUser(1);
-            Assert.Contains("RemoveObject", arranger.Calls);
+            Assert.Single(module.Arranger.Objects);
             Assert.Single(arrangerVM.EngrObjList);
         }
 
@@ -119,8 +91,8 @@ namespace Zaldavex.Tests.OutputWPF
         [WpfRuntimeFact]
         public void IsJobStartPossible_OnlyWithObjects()
         {
-            RecordingArranger arranger;
-            ArrangerVM arrangerVM = CreateEndlessArranger(out arranger);
+            HostOutputModule module;
+            ArrangerVM arrangerVM = CreateEndlessArranger(out module);
             sbyte possible;
 
             arrangerVM.IsJobStartPossible(out possible);

@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Reflection;
 using CAMDeviceLib;
 using CAMHost;
@@ -12,81 +10,20 @@ namespace Zaldavex.Tests.OutputWPF
     /// DeviceSettingsVM (issue 17) on the CAMHost stand-in of the native CAM application: the
     /// settings pages read the device's settings when they open and write them back by their apply
     /// commands. SetCAMOutputModule fetches the active device from the native globals library (a
-    /// COM object a Linux run cannot cross), so the tests hand the host's output module and device
-    /// over as SetCAMOutputModule stores them.
+    /// COM object a Linux run cannot cross), so the tests hand the host's output module and its
+    /// module manager's active device over as SetCAMOutputModule stores them.
     /// </summary>
     public class DeviceSettingsVMTests
     {
-        /// <summary>
-        /// The host's device keeping the settings the device pages read and write (the stand-in's
-        /// device leaves these members empty; the rest of it is inherited).
-        /// </summary>
-        private sealed class SettingsDevice : HostCAMDevice, IhybridBase
-        {
-            public ulong Policies;
-            public sbyte PoliciesDefined;
-            public int SetPoliciesCalls;
-            public sbyte[] Checks = new sbyte[14];
-            public uint[] CheckIntervals = new uint[3];
-            public Dictionary<_EAblationCubageID, double> Cubages = new Dictionary<_EAblationCubageID, double>();
-            public _EUseCoolingRS485Device Cooler;
-
-            void IhybridBase.GetPolicies(ref ulong u_pui64Policies, ref _SimplePolicyDataStruct u_pPolicyData, ref sbyte u_pboPoliciesDefined)
-            {
-                u_pui64Policies = Policies;
-                u_pboPoliciesDefined = PoliciesDefined;
-            }
-
-            void IhybridBase.SetPolicies(ulong u_ui64Policies, _SimplePolicyDataStruct u_PolicyData, sbyte u_boPoliciesDefined)
-            {
-                Policies = u_ui64Policies;
-                PoliciesDefined = u_boPoliciesDefined;
-                SetPoliciesCalls++;
-            }
-
-            void IhybridBase.GetChecks(ref sbyte a, ref sbyte b, ref sbyte c, ref sbyte d, ref sbyte e, ref sbyte f, ref sbyte g, ref sbyte h,
-                ref sbyte i, ref sbyte j, ref sbyte k, ref sbyte l, ref sbyte m, ref sbyte n, ref uint u_uiDays, ref uint u_uiLaser, ref uint u_uiUV)
-            {
-                sbyte[] x = Checks;
-                a = x[0]; b = x[1]; c = x[2]; d = x[3]; e = x[4]; f = x[5]; g = x[6]; h = x[7]; i = x[8]; j = x[9]; k = x[10]; l = x[11]; m = x[12]; n = x[13];
-                u_uiDays = CheckIntervals[0]; u_uiLaser = CheckIntervals[1]; u_uiUV = CheckIntervals[2];
-            }
-
-            void IhybridBase.SetChecks(sbyte a, sbyte b, sbyte c, sbyte d, sbyte e, sbyte f, sbyte g, sbyte h,
-                sbyte i, sbyte j, sbyte k, sbyte l, sbyte m, sbyte n, uint u_uiDays, uint u_uiLaser, uint u_uiUV)
-            {
-                Checks = new sbyte[] { a, b, c, d, e, f, g, h, i, j, k, l, m, n };
-                CheckIntervals = new uint[] { u_uiDays, u_uiLaser, u_uiUV };
-            }
-
-            void IhybridBase.SupportsAblationCubage(_EAblationCubageID u_eID, out sbyte u_pboSupports)
-            {
-                u_pboSupports = Convert.ToSByte(Cubages.ContainsKey(u_eID));
-            }
-
-            void IhybridBase.SetAblationCubages(_EAblationCubageID u_eID, double u_dbCubage)
-            {
-                Cubages[u_eID] = u_dbCubage;
-            }
-
-            void IhybridBase.GetAblationCubages(_EAblationCubageID u_eID, out double u_pdbCubage)
-            {
-                Cubages.TryGetValue(u_eID, out u_pdbCubage);
-            }
-
-            void IhybridBase.GetRS485ComChillerParameters(out _EUseCoolingRS485Device u_peUse, out sbyte u_pboRegulation, out uint u_puiFlow)
-            {
-                u_peUse = Cooler;
-                u_pboRegulation = 0;
-                u_puiFlow = 0;
-            }
-        }
-
-        private static DeviceSettingsVM CreateVM(SettingsDevice u_Device)
+        /// <summary>The view model on the host's output module, whose module manager's active device is u_Device.</summary>
+        private static DeviceSettingsVM CreateVM(HostCAMDevice u_Device)
         {
             DeviceSettingsVM vm = new DeviceSettingsVM();
-            typeof(DeviceSettingsVM).GetField("m_pOutputModule", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(vm, new HostOutputModule());
-            typeof(DeviceSettingsVM).GetField("m_pCAMDevice", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(vm, u_Device);
+            HostOutputModule module = new HostOutputModule { ModuleMgr = new HostModuleMgr(u_Device) };
+            object device;
+            module.ModuleMgr.GetActiveCAMDevice_InterOp(out device);
+            typeof(DeviceSettingsVM).GetField("m_pOutputModule", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(vm, module);
+            typeof(DeviceSettingsVM).GetField("m_pCAMDevice", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(vm, device);
             return vm;
         }
 
@@ -96,7 +33,9 @@ namespace Zaldavex.Tests.OutputWPF
         [Fact]
         public void PolicyChange_ReachesHostAndFollowers()
         {
-            SettingsDevice device = new SettingsDevice { Policies = (ulong)EPolicyFlags.Policy_NoCreateJob, PoliciesDefined = 1 };
+            HostCAMDevice device = new HostCAMDevice();
+            device.Settings.Policies = (ulong)EPolicyFlags.Policy_NoCreateJob;
+            device.Settings.PoliciesDefined = 1;
             DeviceSettingsVM vm = CreateVM(device);
             int inPolicyEvents = 0, inMenuEvents = 0;
             vm.PolicyChangedActionEvent += (s) => inPolicyEvents++;
@@ -109,8 +48,8 @@ namespace Zaldavex.Tests.OutputWPF
             vm.GetPolicySettings.NoSaveJob = true;
             vm.PolicySettingsApplyCommand.Execute(null);
 
-            Assert.Equal((ulong)(EPolicyFlags.Policy_NoCreateJob | EPolicyFlags.Policy_NoSaveJob), device.Policies);
-            Assert.Equal(1, device.PoliciesDefined);
+            Assert.Equal((ulong)(EPolicyFlags.Policy_NoCreateJob | EPolicyFlags.Policy_NoSaveJob), device.Settings.Policies);
+            Assert.Equal(1, device.Settings.PoliciesDefined);
             Assert.Equal(1, inPolicyEvents);
             Assert.Equal(1, inMenuEvents);
         }
@@ -120,7 +59,8 @@ namespace Zaldavex.Tests.OutputWPF
         [Fact]
         public void PolicyCancel_RestoresHostPolicies()
         {
-            SettingsDevice device = new SettingsDevice { Policies = (ulong)EPolicyFlags.Policy_LoadOnlyFromPendingList };
+            HostCAMDevice device = new HostCAMDevice();
+            device.Settings.Policies = (ulong)EPolicyFlags.Policy_LoadOnlyFromPendingList;
             DeviceSettingsVM vm = CreateVM(device);
             vm.ReadPolicySettingsFromDevice(false);
             vm.GetPolicySettings.LoadOnlyFromPendingList = false;
@@ -128,18 +68,19 @@ namespace Zaldavex.Tests.OutputWPF
             vm.PolicySettingsCancelCommand.Execute(null);
 
             Assert.True(vm.GetPolicySettings.LoadOnlyFromPendingList);
-            Assert.Equal(0, device.SetPoliciesCalls);
+            Assert.Equal((ulong)EPolicyFlags.Policy_LoadOnlyFromPendingList, device.Settings.Policies);
         }
 
         // Job: device checks page (DeviceChecksPage) - the checks read from the host when the page
-        // opens are written back with a change by the apply command; the others stay as they were.
+        // opens are written back with a change by the apply command; the page opened again reads the
+        // change back from the host, the other checks as they were.
         [Fact]
-        public void DeviceChecks_ReadFromHostAndWrittenBackWithChange()
+        public void DeviceChecks_ChangeIsReadBackFromHost()
         {
-            SettingsDevice device = new SettingsDevice();
-            device.Checks[0] = 1;           // power check
-            device.Checks[3] = 1;           // suction check
-            device.CheckIntervals[0] = 30;  // service schedule days
+            HostCAMDevice device = new HostCAMDevice();
+            device.Settings.Checks[0] = 1;           // power check
+            device.Settings.Checks[3] = 1;           // suction check
+            device.Settings.CheckIntervals[0] = 30;  // service schedule days
             DeviceSettingsVM vm = CreateVM(device);
 
             vm.ReadChecksFromDevice(false);
@@ -151,9 +92,13 @@ namespace Zaldavex.Tests.OutputWPF
             vm.GetChecks.ServiceScheduleDays = 60;
             vm.DeviceChecksApplyCommand.Execute(null);
 
-            Assert.Equal(new sbyte[] { 1, 1, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 }, device.Checks);
-            Assert.Equal(60u, device.CheckIntervals[0]);
-            Assert.True(vm.GetChecks.DrumCheck);
+            DeviceSettingsVM reopened = CreateVM(device);
+            reopened.ReadChecksFromDevice(false);
+            Assert.True(reopened.GetChecks.DrumCheck);
+            Assert.True(reopened.GetChecks.Power);
+            Assert.True(reopened.GetChecks.Suction);
+            Assert.False(reopened.GetChecks.LaserWater);
+            Assert.Equal(60u, reopened.GetChecks.ServiceScheduleDays);
         }
 
         // Rule (counter page): resetting a filter counter only clears it in the view model; the
@@ -161,19 +106,19 @@ namespace Zaldavex.Tests.OutputWPF
         [Fact]
         public void CounterReset_ReachesHostOnlyOnApply()
         {
-            SettingsDevice device = new SettingsDevice();
-            device.Cubages[_EAblationCubageID.AblationCubage_ActivatedCarbonFilter] = 12.5;
+            HostCAMDevice device = new HostCAMDevice();
+            device.Settings.AblationCubages[_EAblationCubageID.AblationCubage_ActivatedCarbonFilter] = 12.5;
             DeviceSettingsVM vm = CreateVM(device);
             vm.ReadCounterSettingsFromDevice(false);
             Assert.Equal(12.5, vm.GetCounterParameters.Filter_AblatedActiveCarbon);
 
             vm.CounterResetCommand.Execute(ECounterReset.CounterReset_AblatedCarbon);
             Assert.Equal(0, vm.GetCounterParameters.Filter_AblatedActiveCarbon);
-            Assert.Equal(12.5, device.Cubages[_EAblationCubageID.AblationCubage_ActivatedCarbonFilter]);
+            Assert.Equal(12.5, device.Settings.AblationCubages[_EAblationCubageID.AblationCubage_ActivatedCarbonFilter]);
 
             vm.CounterApplyCommand.Execute(null);
-            Assert.Equal(0, device.Cubages[_EAblationCubageID.AblationCubage_ActivatedCarbonFilter]);
-            Assert.False(device.Cubages.ContainsKey(_EAblationCubageID.AblationCubage_ParticleFilter));
+            Assert.Equal(0, device.Settings.AblationCubages[_EAblationCubageID.AblationCubage_ActivatedCarbonFilter]);
+            Assert.False(device.Settings.AblationCubages.ContainsKey(_EAblationCubageID.AblationCubage_ParticleFilter));
         }
 
         // Job: drive and cooler error texts the host asks for (IDeviceSettingsVM.Get...StringFromCode)
@@ -181,7 +126,7 @@ namespace Zaldavex.Tests.OutputWPF
         [Fact]
         public void DriveErrorTexts_ComeFromTheResourceTables()
         {
-            CAMInterOpLib.IDeviceSettingsVM vm = CreateVM(new SettingsDevice());
+            CAMInterOpLib.IDeviceSettingsVM vm = CreateVM(new HostCAMDevice());
             string strText;
 
             vm.GetSinamicsErrorStringFromCode(1000, 0, out strText);
@@ -201,7 +146,8 @@ namespace Zaldavex.Tests.OutputWPF
         [InlineData(2, "SMC HRR cooler message 01")]
         public void CoolerErrorText_FollowsTheConnectedCooler(int u_inCooler, string u_strExpected)
         {
-            SettingsDevice device = new SettingsDevice { Cooler = (_EUseCoolingRS485Device)u_inCooler };
+            HostCAMDevice device = new HostCAMDevice();
+            device.Settings.RS485Chiller = (_EUseCoolingRS485Device)u_inCooler;
             CAMInterOpLib.IDeviceSettingsVM vm = CreateVM(device);
             string strText;
 
@@ -213,7 +159,7 @@ namespace Zaldavex.Tests.OutputWPF
         [Fact]
         public void CoolerErrorText_UnknownCooler_IsNotSupported()
         {
-            CAMInterOpLib.IDeviceSettingsVM vm = CreateVM(new SettingsDevice { Cooler = (_EUseCoolingRS485Device)0 });
+            CAMInterOpLib.IDeviceSettingsVM vm = CreateVM(new HostCAMDevice());
             string strText;
 
             vm.GetSMCCoolingDeviceErrorStringFromCode(1, out strText);
