@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using CalibrationLib;
 using CAMHost;
 using CAMInterOpLib;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
@@ -14,7 +13,7 @@ namespace Zaldavex.Tests.OutputWPF
     /// <summary>
     /// The calibrations of issue 27 as their pages start them: the AOM calibration wizard of the
     /// settings page (on the CAMHost device stand-in) and the production calibration window (on
-    /// the CalibrationLib calibrator stand-in).
+    /// the CAMHost calibrator stand-in).
     /// </summary>
     public class CalibrationPagesTests
     {
@@ -53,11 +52,11 @@ namespace Zaldavex.Tests.OutputWPF
         [Fact]
         public void SelectedCalibration_ShowsItsParameters()
         {
-            Calibrator calibrator = new Calibrator();
-            calibrator.AddCalibration("Acme", "Fine", new _SimpleRasterParameterStruct
-                { eScreenType = _EScreenType.ScreenType_Galvano, usMesh = 165, dbHRes = 100, dbVRes = 120, eRasterMode = _ERasterMode.RasterMode_Hexagon });
-            calibrator.AddCalibration("Beta", "Fine", new _SimpleRasterParameterStruct
-                { eScreenType = _EScreenType.ScreenType_Lack, usMesh = 60, dbHRes = 40, dbVRes = 40, eRasterMode = _ERasterMode.RasterMode_2Level });
+            HostCalibrator calibrator = new HostCalibrator();
+            calibrator.DataSets.Add(new HostDataSet { Customer = "Acme", Calibration = "Fine", Raster = new _SimpleRasterParameterStruct
+                { eScreenType = _EScreenType.ScreenType_Galvano, usMesh = 165, dbHRes = 100, dbVRes = 120, eRasterMode = _ERasterMode.RasterMode_Hexagon } });
+            calibrator.DataSets.Add(new HostDataSet { Customer = "Beta", Calibration = "Fine", Raster = new _SimpleRasterParameterStruct
+                { eScreenType = _EScreenType.ScreenType_Lack, usMesh = 60, dbHRes = 40, dbVRes = 40, eRasterMode = _ERasterMode.RasterMode_2Level } });
 
             // The constructor takes the calibrator from the native globals library, which a test
             // cannot reach: the window's view model is given the values its field initialisers and
