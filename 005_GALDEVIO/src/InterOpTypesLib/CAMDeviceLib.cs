@@ -74,6 +74,7 @@ namespace CAMDeviceLib
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
     public struct _SEnergySavingParams
     {
+        public _EEnergySavingMode eEnergySavingMode;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
@@ -102,11 +103,20 @@ namespace CAMDeviceLib
         public sbyte boSupportsSettingLaserPower;
         public _ERetainerSelectionMode eRetainerSelectionMode;
         public sbyte boHasUVExposerOption;
+        public sbyte boHas2ndHomeSensorAxisX;
+        public _EAOMDriverInterface eAOMDriverInterface;
+        public uint uiCOMPort;
+        public sbyte boMonitorNitroUnderpressure;
+        public sbyte boHasInflatePrintformUnit;
+        public sbyte boDisplayInflatedPressure;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
     public struct _SimplePolicyDataStruct
     {
+        public sbyte boUseOrderNrPrefix;
+        public sbyte boCheckOrderNrLength;
+        public sbyte boTestOrderNr;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]

@@ -79,6 +79,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private CCurrentDeviceSettingsParameter m_CurrentDeviceSettingsParameter = new CCurrentDeviceSettingsParameter();
         private CRetainerParameters m_RetainerParameters = new CRetainerParameters();
         private Dictionary<int, CRetainerSettings> m_RetainerSettings = new Dictionary<int, CRetainerSettings>();
+        private int m_inRetainerNr = 1;
+        private CRetainerSettings m_RetainerPageSettings;
+        private int m_inLaserPowerChannelNr = 1;
         private CDevicePageParameters m_DevicePageParameters = new CDevicePageParameters();
 
         private ShootTimerWindow m_SingleShootDlg;
@@ -193,7 +196,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         }
 
         /// <summary>
-        /// Name, serial number, technology and configuration of the active device.
+        /// Name, serial number, technology, configuration and info service settings of the active
+        /// device.
         /// </summary>
         private void ReadDeviceIdentity()
         {
@@ -211,6 +215,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 DeviceTypeID = eDeviceTypeID;
             }
             ReadConfigureParameters();
+            // Read before DeviceVM takes the settings over (IOutputWPFItf.SetViewModels): its IoT
+            // reporting starts from them, and the arranger asks for the I4.0 support.
+            ReadInfoServiceParameters();
             OnPropertyChanged("ActiveDeviceName");
         }
 

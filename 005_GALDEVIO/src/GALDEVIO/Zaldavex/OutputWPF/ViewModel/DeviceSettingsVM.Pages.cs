@@ -4,6 +4,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Input;
 using GALDEVIO.Zaldavex.BasicCLRLib;
+using GALDEVIO.Zaldavex.BasicCLRLib.RegistryWPF;
 using GALDEVIO.Zaldavex.OutputWPF.View;
 using CAMDeviceLib;
 
@@ -93,6 +94,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 counter.Filter_SupportAblatedParticle = Convert.ToBoolean(boSupports);
                 pHybrid.GetAblationCubages(_EAblationCubageID.AblationCubage_ParticleFilter, out dbCubage);
                 counter.Filter_AblatedParticle = dbCubage;
+                sbyte boShowWarning;
+                double dbLimit;
+                pHybrid.GetAblationCubageWarning(_EAblationCubageID.AblationCubage_ActivatedCarbonFilter, out boShowWarning, out dbLimit);
+                counter.Filter_WarningActiveCarbon = boShowWarning != 0;
+                pHybrid.GetAblationCubageWarning(_EAblationCubageID.AblationCubage_ParticleFilter, out boShowWarning, out dbLimit);
+                counter.Filter_WarningParticle = boShowWarning != 0;
             }
             m_CounterParameter = counter;
             OnPropertyChanged("GetCounterParameters");
@@ -101,6 +108,17 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public void WriteCounterSettingsToDevice(bool u_boReadBack)
         {
             WriteAblatedCubageToDevice();
+            if (m_pCAMDevice is IhybridBase pHybrid && m_CounterParameter != null)
+            {
+                if (m_CounterParameter.Filter_SupportAblatedActiveCarbon)
+                {
+                    WriteAblationCubageWarning(pHybrid, _EAblationCubageID.AblationCubage_ActivatedCarbonFilter, m_CounterParameter.Filter_WarningActiveCarbon);
+                }
+                if (m_CounterParameter.Filter_SupportAblatedParticle)
+                {
+                    WriteAblationCubageWarning(pHybrid, _EAblationCubageID.AblationCubage_ParticleFilter, m_CounterParameter.Filter_WarningParticle);
+                }
+            }
             if (u_boReadBack)
             {
                 ReadCounterSettingsFromDevice(true);
@@ -123,6 +141,17 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     pHybrid.SetAblationCubages(_EAblationCubageID.AblationCubage_ParticleFilter, m_CounterParameter.Filter_AblatedParticle);
                 }
             }
+        }
+
+        /// <summary>
+        /// Switches a filter's warning; its limit stays as the device has it.
+        /// </summary>
+        private static void WriteAblationCubageWarning(IhybridBase u_pHybrid, _EAblationCubageID u_eID, bool u_boShowWarning)
+        {
+            sbyte boShowWarning;
+            double dbLimit;
+            u_pHybrid.GetAblationCubageWarning(u_eID, out boShowWarning, out dbLimit);
+            u_pHybrid.SetAblationCubageWarning(u_eID, B(u_boShowWarning), dbLimit);
         }
 
         private void CounterResetOPHours()
@@ -241,6 +270,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 SelectedUnit = (int)eUnit;
                 m_UserSettings.UnitPrecision = usDigits;
             }
+            // The page's beam settings: parallel printing with all beams (GetChannelParameters.MultiBeam).
+            ReadChannelSettingsFromDevice(true);
             OnPropertyChanged("GetUserSettings");
         }
 
@@ -250,6 +281,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             {
                 m_pUnitManager.SetUnitMode((UnitMgrLib._EUnitMode)SelectedUnitMode, 1);
                 m_pUnitManager.SetLengthUnit((UnitMgrLib._ELengthUnit)SelectedUnit, 1);
+            }
+            if (m_pCAMDevice is IOutputHead pOutputHead)
+            {
+                pOutputHead.SetMultiBeam(B(m_ChannelParameters.MultiBeam), m_ChannelParameters.SingleBeamChannel);
             }
             ReadUserSettingsFromDevice();
         }
@@ -565,35 +600,157 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             CRetainerSettings settings = new CRetainerSettings();
             if (m_pCAMDevice is IhybridBase pHybrid)
             {
-                double dbRepeatMin = 0, dbRepeatMax = 0, dbLengthMin = 0, dbLengthMax = 0, dbFrom = 0, dbTo = 0, dbFocusDiff = 0;
-                _EBlowUpMode eBlowUp = _EBlowUpMode.BlowUpMode_Never;
-                _EFocusDifferenceMode eFocus = _EFocusDifferenceMode.FocusDifferenceMode_None;
-                sbyte boStripping = 0, boCenterDisc = 0, boVarSize = 0, boLeftDisc = 0, boRightDisc = 0, boMoveOver = 0, boFixCircum = 0, boFixLength = 0;
-                double dbPower0 = 0, dbPower1 = 0, dbPower2 = 0, dbSuction = 0, dbHomeStart = 0, dbRightWidth = 0, dbRightWidthDisc = 0, dbMaxRPM = 0;
-                double dbReducedLeft = 0, dbReducedRight = 0;
-                int inProtectCrashSensor = 0;
-                uint uiEncoder0Offset = 0;
-                pHybrid.GetFixingParameters(u_inRetainerNr, ref dbRepeatMin, ref dbRepeatMax, ref dbLengthMin, ref dbLengthMax,
-                    ref eBlowUp, ref dbFrom, ref dbTo, ref eFocus, ref dbFocusDiff, ref boStripping, ref boCenterDisc,
-                    ref dbPower0, ref dbPower1, ref dbPower2, ref dbSuction, ref dbHomeStart, ref dbRightWidth, ref dbRightWidthDisc, ref dbMaxRPM,
-                    ref boVarSize, ref boLeftDisc, ref boRightDisc, ref boMoveOver, ref dbReducedLeft, ref dbReducedRight,
-                    ref inProtectCrashSensor, ref boFixCircum, ref boFixLength, ref uiEncoder0Offset);
-                settings.MinCircumference = dbRepeatMin;
-                settings.MaxCircumference = dbRepeatMax;
-                settings.MinScreenLength = dbLengthMin;
-                settings.MaxScreenLength = dbLengthMax;
-                settings.IsFixedCircumference = boFixCircum != 0;
-                settings.IsFixedScreenLength = boFixLength != 0;
-                settings.FixedScreenLength = dbLengthMax;
-                settings.SupportsStripping = boStripping != 0;
+                CFixingParameters f = new CFixingParameters(pHybrid, u_inRetainerNr);
+                settings.MinCircumference = f.RepeatMin;
+                settings.MaxCircumference = f.RepeatMax;
+                settings.MinScreenLength = f.LengthMin;
+                settings.MaxScreenLength = f.LengthMax;
+                settings.IsFixedCircumference = f.FixCircum != 0;
+                settings.IsFixedScreenLength = f.FixLength != 0;
+                settings.FixedScreenLength = f.LengthMax;
+                settings.SupportsStripping = f.Stripping != 0;
                 // Width of the retainer's variable (right) part; 0 without a variable retainer.
-                settings.VariableRetainerSize = boVarSize != 0 ? dbRightWidth : 0;
+                settings.VariableRetainerSize = f.VarSize != 0 ? f.RightWidth : 0;
                 _EPrintformMeasurementMode eMode = _EPrintformMeasurementMode.PrintformMeasurementMode_None;
                 sbyte boAutoFocus = 0;
                 pHybrid.IsPrintformMeasuringAllowedForRetainer(u_inRetainerNr, ref eMode, ref boAutoFocus);
                 settings.MeasurementPrintFormMode = (CAMInterOpLib._EPrintformMeasurementMode)(int)eMode;
+
+                settings.BlowUpMode = f.BlowUp;
+                settings.FocusDifferenceMode = f.Focus;
+                settings.SupportsVariableRetainerSize = f.VarSize != 0;
+                settings.UseLeftCenterDisc = f.LeftDisc != 0;
+                settings.UseRightCenterDisc = f.RightDisc != 0;
+                settings.AllowHeadDiscMoveOver = f.MoveOver != 0;
+                settings.ProtectCrashSensor = f.ProtectCrashSensor;
+                settings.RightRetainerWidthMM = f.RightWidth;
+                settings.RightRetainerWidthForDiscMM = f.RightWidthDisc;
+                sbyte boActive = 0, boGauge = 0, boRotation = 0;
+                uint uiErrorLevel = 0;
+                double dbMin = 0, dbMax = 0, dbValue = 0;
+                pHybrid.GetFixingVariablePowerRange(u_inRetainerNr, ref boActive, ref dbMin, ref dbMax);
+                settings.AdjustPowerRange = boActive != 0;
+                settings.AdjustPowerMin = dbMin;
+                settings.AdjustPowerMax = dbMax;
+                pHybrid.GetFixingDrumVacuumParams(u_inRetainerNr, ref boActive, ref boGauge, ref uiErrorLevel, ref boRotation);
+                settings.DrumVacuum = boActive != 0;
+                pHybrid.GetFixingCentrifugalForceLimitParams(u_inRetainerNr, ref boActive, ref dbMin, ref dbMax, ref dbValue);
+                settings.CentrifugalForceLimit = boActive != 0;
+                pHybrid.GetFixingDrumClampingBarParams(u_inRetainerNr, ref boActive, ref dbValue);
+                settings.DrumClampingBar = boActive != 0;
+                pHybrid.GetFixingManualXZeroPosAllowed(u_inRetainerNr, ref boActive);
+                settings.ManualXZeroPosAllowed = boActive != 0;
+                pHybrid.GetFixingTailstockForceLimitParams(u_inRetainerNr, ref boActive, ref dbMin, ref dbMax);
+                settings.TailstockForceSensor = boActive != 0;
+                _ERampGeneratorMode eRampMode = default(_ERampGeneratorMode);
+                pHybrid.GetFixingInverterRampGeneratorParams(u_inRetainerNr, ref boActive, ref eRampMode, ref dbMin, ref dbMax, ref dbValue, ref dbValue, ref dbValue);
+                settings.RampGenerator = boActive != 0;
+                settings.RampMode = eRampMode;
+            }
+            if (m_pCAMDevice is IChangableFixingSystem pFixingSystem)
+            {
+                sbyte boEnable;
+                pFixingSystem.GetFixingEnableFromID(u_inRetainerNr, out boEnable);
+                settings.IsEnabled = boEnable != 0;
             }
             return settings;
+        }
+
+        /// <summary>
+        /// A retainer's fixing parameters in the order IhybridBase.Get/SetFixingParameters pass them.
+        /// </summary>
+        private class CFixingParameters
+        {
+            public double RepeatMin, RepeatMax, LengthMin, LengthMax, From, To, FocusDiff;
+            public _EBlowUpMode BlowUp = _EBlowUpMode.BlowUpMode_Never;
+            public _EFocusDifferenceMode Focus = _EFocusDifferenceMode.FocusDifferenceMode_None;
+            public sbyte Stripping, CenterDisc, VarSize, LeftDisc, RightDisc, MoveOver, FixCircum, FixLength;
+            public double Power0, Power1, Power2, Suction, HomeStart, RightWidth, RightWidthDisc, MaxRPM, ReducedLeft, ReducedRight;
+            public int ProtectCrashSensor;
+            public uint Encoder0Offset;
+
+            public CFixingParameters(IhybridBase u_pHybrid, int u_inRetainerNr)
+            {
+                u_pHybrid.GetFixingParameters(u_inRetainerNr, ref RepeatMin, ref RepeatMax, ref LengthMin, ref LengthMax,
+                    ref BlowUp, ref From, ref To, ref Focus, ref FocusDiff, ref Stripping, ref CenterDisc,
+                    ref Power0, ref Power1, ref Power2, ref Suction, ref HomeStart, ref RightWidth, ref RightWidthDisc, ref MaxRPM,
+                    ref VarSize, ref LeftDisc, ref RightDisc, ref MoveOver, ref ReducedLeft, ref ReducedRight,
+                    ref ProtectCrashSensor, ref FixCircum, ref FixLength, ref Encoder0Offset);
+            }
+        }
+
+        /// <summary>
+        /// The retainer the retainer page shows; choosing another keeps the shown one's changes.
+        /// </summary>
+        public int RetainerNr
+        {
+            get { return m_inRetainerNr; }
+            set
+            {
+                if (m_inRetainerNr != value)
+                {
+                    WriteRetainerSettingsToDevice();
+                    m_inRetainerNr = value;
+                    OnPropertyChanged("RetainerNr");
+                    ReadRetainerPageSettings();
+                }
+            }
+        }
+
+        public CRetainerSettings GetRetainerPageSettings { get { return m_RetainerPageSettings; } }
+
+        private void ReadRetainerPageSettings()
+        {
+            m_RetainerPageSettings = ReadRetainerSettings(m_inRetainerNr);
+            OnPropertyChanged("GetRetainerPageSettings");
+        }
+
+        /// <summary>
+        /// Writes the retainer page's values of the shown retainer; the other values of each call
+        /// stay as the device has them. The retainer's settings are read again.
+        /// </summary>
+        public void WriteRetainerSettingsToDevice()
+        {
+            CRetainerSettings s = m_RetainerPageSettings;
+            int inNr = m_inRetainerNr;
+            if (s == null)
+            {
+                return;
+            }
+            if (m_pCAMDevice is IhybridBase pHybrid)
+            {
+                CFixingParameters f = new CFixingParameters(pHybrid, inNr);
+                pHybrid.SetFixingParameters(inNr, f.RepeatMin, f.RepeatMax, f.LengthMin, f.LengthMax, s.BlowUpMode, f.From, f.To, s.FocusDifferenceMode, f.FocusDiff,
+                    f.Stripping, f.CenterDisc, f.Power0, f.Power1, f.Power2, f.Suction, f.HomeStart, f.RightWidth, f.RightWidthDisc, f.MaxRPM,
+                    B(s.SupportsVariableRetainerSize), B(s.UseLeftCenterDisc), B(s.UseRightCenterDisc), B(s.AllowHeadDiscMoveOver), f.ReducedLeft, f.ReducedRight,
+                    s.ProtectCrashSensor, B(s.IsFixedCircumference), B(s.IsFixedScreenLength), f.Encoder0Offset);
+
+                _EPrintformMeasurementMode eMode = _EPrintformMeasurementMode.PrintformMeasurementMode_None;
+                sbyte boActive = 0, boAutoFocus = 0, boGauge = 0, boRotation = 0;
+                uint uiErrorLevel = 0;
+                double db1 = 0, db2 = 0, db3 = 0, db4 = 0, db5 = 0;
+                pHybrid.IsPrintformMeasuringAllowedForRetainer(inNr, ref eMode, ref boAutoFocus);
+                pHybrid.SetPrintformMeasuringAllowedForRetainer(inNr, (_EPrintformMeasurementMode)(int)s.MeasurementPrintFormMode, boAutoFocus);
+                pHybrid.SetFixingVariablePowerRange(inNr, B(s.AdjustPowerRange), s.AdjustPowerMin, s.AdjustPowerMax);
+                pHybrid.GetFixingDrumVacuumParams(inNr, ref boActive, ref boGauge, ref uiErrorLevel, ref boRotation);
+                pHybrid.SetFixingDrumVacuumParams(inNr, B(s.DrumVacuum), boGauge, uiErrorLevel, boRotation);
+                pHybrid.GetFixingCentrifugalForceLimitParams(inNr, ref boActive, ref db1, ref db2, ref db3);
+                pHybrid.SetFixingCentrifugalForceLimitParams(inNr, B(s.CentrifugalForceLimit), db1, db2, db3);
+                pHybrid.GetFixingDrumClampingBarParams(inNr, ref boActive, ref db1);
+                pHybrid.SetFixingDrumClampingBarParams(inNr, B(s.DrumClampingBar), db1);
+                pHybrid.SetFixingManualXZeroPosAllowed(inNr, B(s.ManualXZeroPosAllowed));
+                pHybrid.GetFixingTailstockForceLimitParams(inNr, ref boActive, ref db1, ref db2);
+                pHybrid.SetFixingTailstockForceLimitParams(inNr, B(s.TailstockForceSensor), db1, db2);
+                _ERampGeneratorMode eRampMode = s.RampMode;
+                pHybrid.GetFixingInverterRampGeneratorParams(inNr, ref boActive, ref eRampMode, ref db1, ref db2, ref db3, ref db4, ref db5);
+                pHybrid.SetFixingInverterRampGeneratorParams(inNr, B(s.RampGenerator), s.RampMode, db1, db2, db3, db4, db5);
+            }
+            if (m_pCAMDevice is IChangableFixingSystem pFixingSystem)
+            {
+                pFixingSystem.SetFixingEnableFromID(inNr, B(s.IsEnabled));
+            }
+            m_RetainerSettings.Remove(inNr);
+            ReadRetainerPageSettings();
         }
 
         /// <summary>
@@ -613,6 +770,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 };
             }
             OnPropertyChanged("GetRetainerParameters");
+            ReadRetainerPageSettings();
         }
         #endregion retainer
 
@@ -879,6 +1037,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 m_InfoServiceSettings.Industry4_0_NrOfLoggedDays = inDays;
                 m_InfoServiceSettings.Industry4_0_XMLPerJob = boXMLPerJob != 0;
             }
+            ReadIoTServiceParameters();
             OnPropertyChanged("GetInfoServiceSettings");
         }
 
@@ -893,17 +1052,67 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 CInfoServiceSettings s = m_InfoServiceSettings;
                 pOutputDevice.SetIndustry4_0_Parameter(B(s.Industry4_0_Support), s.Industry4_0_FolderName, s.Industry4_0_FileName, s.Industry4_0_NrOfLoggedDays, B(s.Industry4_0_XMLPerJob));
             }
+            WriteIoTServiceParameters();
             ReadInfoServiceParameters();
+            // Switched on, the IoT service starts reporting the way the program's start does.
+            if (m_DeviceVM != null)
+            {
+                m_DeviceVM.SetViewModels(this);
+            }
         }
 
         /// <summary>
-        /// While the info service page is open its values are refreshed every 5 s.
+        /// The IoT reporting (DeviceVM's MQTT client) is the program's own, so its settings are kept
+        /// with the program's other settings (ModifyRegistry, the IOT_* values); without a host
+        /// name the broker is this machine's.
+        /// </summary>
+        private void ReadIoTServiceParameters()
+        {
+            ModifyRegistry reg = new ModifyRegistry();
+            CMQTTServiceInfo iot = m_InfoServiceSettings.IoTServiceParameter;
+            m_InfoServiceSettings.IOT_UseService = reg.Read("IOT_UseService") == "1";
+            string strHostName = reg.Read("IOT_HostName");
+            iot.IOT_HostName = string.IsNullOrEmpty(strHostName) ? "localhost" : strHostName;
+            iot.IOT_UserName = reg.Read("IOT_UserName");
+            iot.IOT_ServerCertificateName = reg.Read("IOT_ServerCertificateName") ?? "";
+            iot.IOT_ClientCertificateName = reg.Read("IOT_ClientCertificateName");
+            iot.SetIOT_Params(ReadInt(reg, "IOT_PublishCycleSec", iot.IOT_PublishCycleSec), ReadInt(reg, "IOT_ProtocolIndex", iot.IOT_ProtocolIndex),
+                reg.Read("IOT_UseTLS") == "1", ReadInt(reg, "IOT_Port", iot.IOT_Port), reg.Read("IOT_DemoMode") == "1", reg.Read("IOT_UseJSON") == "1");
+        }
+
+        private void WriteIoTServiceParameters()
+        {
+            ModifyRegistry reg = new ModifyRegistry();
+            CMQTTServiceInfo iot = m_InfoServiceSettings.IoTServiceParameter;
+            reg.Write("IOT_UseService", m_InfoServiceSettings.IOT_UseService ? "1" : "0");
+            reg.Write("IOT_HostName", iot.IOT_HostName ?? "");
+            reg.Write("IOT_UserName", iot.IOT_UserName ?? "");
+            reg.Write("IOT_ServerCertificateName", iot.IOT_ServerCertificateName ?? "");
+            reg.Write("IOT_ClientCertificateName", iot.IOT_ClientCertificateName ?? "");
+            reg.Write("IOT_PublishCycleSec", iot.IOT_PublishCycleSec.ToString());
+            reg.Write("IOT_ProtocolIndex", iot.IOT_ProtocolIndex.ToString());
+            reg.Write("IOT_UseTLS", iot.IOT_UseTLS ? "1" : "0");
+            reg.Write("IOT_Port", iot.IOT_Port.ToString());
+            reg.Write("IOT_DemoMode", iot.IOT_DemoMode ? "1" : "0");
+            reg.Write("IOT_UseJSON", iot.IOT_UseJSON ? "1" : "0");
+        }
+
+        private static int ReadInt(ModifyRegistry u_Reg, string u_strName, int u_inDefault)
+        {
+            int inValue;
+            return int.TryParse(u_Reg.Read(u_strName), out inValue) ? inValue : u_inDefault;
+        }
+
+        /// <summary>
+        /// While the info service page is open its values are shown anew every 5 s (the IoT
+        /// connection state changes on the MQTT client's threads); they are read from the device
+        /// only when the page opens, so the user's changes stay until the page is left.
         /// </summary>
         public void StartLoggingServiceTimer(bool u_boImmediately)
         {
             StopLoggingServiceTimer(false);
             m_LoggingServiceTimer = new System.Windows.Threading.DispatcherTimer { Interval = TimeSpan.FromSeconds(5) };
-            m_LoggingServiceTimer.Tick += (s, e) => ReadInfoServiceParameters();
+            m_LoggingServiceTimer.Tick += (s, e) => OnPropertyChanged("GetInfoServiceSettings");
             m_LoggingServiceTimer.Start();
             if (u_boImmediately)
             {
@@ -954,6 +1163,19 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 uint uiOffsets;
                 pOutputDevice.GetNrOfAdditionalEncoder0Offsets(out uiOffsets);
                 conf.SupportsEncoder0OffsetsPerJob = uiOffsets > 0;
+                sbyte boSupportsEnergySaving;
+                pOutputDevice.GetEnergySavingParameter(out boSupportsEnergySaving, out conf.EnergySaving);
+                conf.SupportsEnergySaving = boSupportsEnergySaving != 0;
+            }
+            if (m_pCAMDevice is IhybridBase pHybrid)
+            {
+                sbyte boAllowPowerOff = 0, boAllowPowerOn = 0, boMultiLayer, boBG100DuringLastStep;
+                pHybrid.GetAllowedPowerStates(ref boAllowPowerOff, ref boAllowPowerOn);
+                conf.AllowPowerOff = boAllowPowerOff != 0;
+                conf.AllowPowerOn = boAllowPowerOn != 0;
+                pHybrid.GetEnableMultiLayerOutput(out boMultiLayer, out boBG100DuringLastStep);
+                conf.MultiLayerAllowed = boMultiLayer != 0;
+                conf.MultiLayerBG100DuringLastStep = boBG100DuringLastStep;
             }
             m_Configuration = conf;
             if (m_pCAMDevice != null)
@@ -971,9 +1193,38 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 GetAxisParameters.Offset_Right = dbRight;
             }
             ReadChannelSettingsFromDevice(false);
+            // The PLC's address and finished signal, shown on the device page too.
+            ReadAdminParameters();
             OnPropertyChanged("GetConfiguration");
             OnPropertyChanged("GetCurrentDeviceSettingsParameter");
             UpdateSettingsLinks();
+        }
+
+        /// <summary>
+        /// Writes the device page's values: the configuration (with the Z axis mode and the laser
+        /// power setting), the power states the device may take, multi layer output, energy saving
+        /// and the PLC's values.
+        /// </summary>
+        public void WriteConfigureParameters()
+        {
+            CConfiguration conf = m_Configuration;
+            if (m_pCAMDevice is IDeviceConf pDeviceConf)
+            {
+                conf.Config.eSupportsAxisZ = (_ESupportsAxisZ)conf.AxisZ_Type;
+                conf.Config.boSupportsSettingLaserPower = B(conf.SupportsSettingLaserPower);
+                pDeviceConf.SetConfiguration(ref conf.Config);
+            }
+            if (m_pCAMDevice is IhybridBase pHybrid)
+            {
+                pHybrid.SetAllowedPowerStates(B(conf.AllowPowerOff), B(conf.AllowPowerOn));
+                pHybrid.SetEnableMultiLayerOutput(B(conf.MultiLayerAllowed), conf.MultiLayerBG100DuringLastStep);
+            }
+            if (m_pCAMDevice is ICAMOutputDevice pOutputDevice && conf.SupportsEnergySaving)
+            {
+                pOutputDevice.SetEnergySavingParameter(conf.EnergySaving);
+            }
+            WriteAdminParameters();
+            ReadConfigureParameters();
         }
 
         public void ReadChannelSettingsFromDevice(bool u_boNotify)
@@ -990,6 +1241,20 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     pOutputHead.GetInfo(0, ref info);
                     channels.IsParallel = info.boIsParallel != 0;
                 }
+                for (uint ui = 0; ui < uiChannels; ui++)
+                {
+                    _ChannelInfo info = new _ChannelInfo();
+                    pOutputHead.GetInfo(ui, ref info);
+                    if (info.boEnabled != 0)
+                    {
+                        channels.EnableChannelsFrom = channels.EnableChannelsFrom == 0 ? (int)ui + 1 : channels.EnableChannelsFrom;
+                        channels.EnableChannelsTo = (int)ui + 1;
+                    }
+                }
+                double dbMinOverlap, dbMaxOverlap;
+                pOutputHead.GetRowsBetweenOverlap(out dbMinOverlap, out dbMaxOverlap);
+                channels.MinOverlap = dbMinOverlap;
+                channels.MaxOverlap = dbMaxOverlap;
                 sbyte boMultiBeam;
                 uint uiSingleBeamChannel;
                 pOutputHead.GetMultiBeam(out boMultiBeam, out uiSingleBeamChannel);
@@ -1000,10 +1265,27 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 channels.ChannelWidthMM = dbWidth;
             }
             m_ChannelParameters = channels;
-            if (u_boNotify)
+            // The pages bind the new values whoever reads them.
+            OnPropertyChanged("GetChannelParameters");
+        }
+
+        /// <summary>
+        /// The channel page's values: the number of channels, the enabled ones (from .. to, kept
+        /// in the registry) and the overlap between rows.
+        /// </summary>
+        public void WriteChannelSettingsToDevice()
+        {
+            CChannelParameters c = m_ChannelParameters;
+            if (m_pCAMDevice is IOutputHead pOutputHead)
             {
-                OnPropertyChanged("GetChannelParameters");
+                pOutputHead.SetNrOfChannels(c.NrOfChannels);
+                for (uint ui = 0; ui < c.NrOfChannels; ui++)
+                {
+                    pOutputHead.SetChannelEnable(ui, B(ui + 1 >= c.EnableChannelsFrom && ui + 1 <= c.EnableChannelsTo), 1);
+                }
+                pOutputHead.SetRowsBetweenOverlap(c.MinOverlap, c.MaxOverlap);
             }
+            ReadChannelSettingsFromDevice(true);
         }
 
         /// <summary>
@@ -1138,6 +1420,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 p.SuctionWarningThresholdMinPercent = a; p.SuctionWarningThresholdMaxPercent = b; p.SuctionErrorThresholdMinPercent = c;
                 p.SuctionErrorThresholdMaxPercent = d; p.InletSensorZeroRefPercent = e; p.OutletSensorZeroRefPercent = f; p.DualSensorGain = g;
                 p.MaxExhaustErrorLevel = h; p.SuctionStartupDelaySec = i; p.SuctionShutdownDelaySec = j; p.ShutdownSuctionPercent = k;
+                double dbInlet = 0, dbOutlet = 0;
+                pSuction.GetAnalog2SensorSuctionSensorValues(ref dbInlet, ref dbOutlet);
+                p.InletSensorActualPercent = dbInlet;
+                p.OutletSensorActualPercent = dbOutlet;
             }
             OnPropertyChanged("GetDevicePageParameters");
         }
@@ -1159,9 +1445,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             ReadSuctionSettingsFromDevice(false);
         }
 
+        /// <summary>
+        /// Leaving the suction page writes its values (the page has no apply of its own).
+        /// </summary>
         public void SuctionSettingsClosed()
         {
-            ReadSuctionSettingsFromDevice(false);
+            WriteSuctionSettingsToDevice();
         }
 
         public void ReadLaserPowerParameters()
@@ -1183,8 +1472,45 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 pOutputHead.GetPulsedLaserParams(ref dbMain, ref uiOffSync, ref dbSimmerFreq, ref dbSimmerDuty, ref dbSimmerDelay, ref dbRated);
                 p.MainFrequencyHz = dbMain; p.OffSync = uiOffSync; p.SimmerFrequencyHz = dbSimmerFreq;
                 p.SimmerDutyCyclePercent = dbSimmerDuty; p.SimmerDelayMs = dbSimmerDelay; p.PowerRatedPercent = dbRated;
+
+                // The laser control of the chosen channel: its filter (PT1 factor), whether the PID
+                // controls nothing (no gains) and whether the gas is purged (fresh gas mode).
+                double dbCycle = 0, dbMaxDuty = 0, dbOffset = 0, dbP = 0, dbI = 0, dbD = 0, dbCritical = 0, dbProportion = 0, dbUncontrolled = 0;
+                uint uiPT1Factor = 0;
+                pOutputHead.GetLaserParams(LaserChannelIndex, ref dbCycle, ref uiPT1Factor, ref dbMaxDuty, ref dbOffset, ref dbP, ref dbI, ref dbD, ref dbCritical, ref dbProportion, ref dbUncontrolled);
+                p.LaserPT1Factor = uiPT1Factor;
+                p.LaserPIDUncontrolled = dbP == 0 && dbI == 0 && dbD == 0;
+                double dbGain = 0, dbSensorOffset = 0, dbVacuum = 0, dbLower = 0, dbUpper = 0;
+                uint uiDuration = 0, uiInterval = 0;
+                _EEvacuationSystemMode eFillMode = _EEvacuationSystemMode.EvacuationSystemMode_AutoCatalyst;
+                pOutputHead.GetLaserParamsSPS(LaserChannelIndex, ref dbGain, ref dbSensorOffset, ref dbVacuum, ref dbLower, ref dbUpper, ref uiDuration, ref uiInterval, ref eFillMode);
+                p.LaserPurge = eFillMode == _EEvacuationSystemMode.EvacuationSystemMode_AutoFreshgas;
             }
             OnPropertyChanged("GetDevicePageParameters");
+        }
+
+        /// <summary>
+        /// The channel the laser power page shows (1-based); choosing another keeps the shown
+        /// one's changes and shows its values.
+        /// </summary>
+        public int LaserPowerChannelNr
+        {
+            get { return m_inLaserPowerChannelNr; }
+            set
+            {
+                if (m_inLaserPowerChannelNr != value)
+                {
+                    WriteLaserPowerParameters();
+                    m_inLaserPowerChannelNr = value;
+                    OnPropertyChanged("LaserPowerChannelNr");
+                    ReadLaserPowerParameters();
+                }
+            }
+        }
+
+        private uint LaserChannelIndex
+        {
+            get { return (uint)Math.Max(0, m_inLaserPowerChannelNr - 1); }
         }
 
         public void WriteLaserPowerParameters()
@@ -1198,6 +1524,21 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             if (m_pCAMDevice is IOutputHead pOutputHead)
             {
                 pOutputHead.SetPulsedLaserParams(p.MainFrequencyHz, p.OffSync, p.SimmerFrequencyHz, p.SimmerDutyCyclePercent, p.SimmerDelayMs, p.PowerRatedPercent, 1);
+
+                // Only the filter and the purge change; the channel's other control values stay.
+                double dbCycle = 0, dbMaxDuty = 0, dbOffset = 0, dbP = 0, dbI = 0, dbD = 0, dbCritical = 0, dbProportion = 0, dbUncontrolled = 0;
+                uint uiPT1Factor = 0;
+                pOutputHead.GetLaserParams(LaserChannelIndex, ref dbCycle, ref uiPT1Factor, ref dbMaxDuty, ref dbOffset, ref dbP, ref dbI, ref dbD, ref dbCritical, ref dbProportion, ref dbUncontrolled);
+                pOutputHead.SetLaserParams(LaserChannelIndex, dbCycle, p.LaserPT1Factor, dbMaxDuty, dbOffset, dbP, dbI, dbD, dbCritical, dbProportion, dbUncontrolled);
+                double dbGain = 0, dbSensorOffset = 0, dbVacuum = 0, dbLower = 0, dbUpper = 0;
+                uint uiDuration = 0, uiInterval = 0;
+                _EEvacuationSystemMode eFillMode = _EEvacuationSystemMode.EvacuationSystemMode_AutoCatalyst;
+                pOutputHead.GetLaserParamsSPS(LaserChannelIndex, ref dbGain, ref dbSensorOffset, ref dbVacuum, ref dbLower, ref dbUpper, ref uiDuration, ref uiInterval, ref eFillMode);
+                if (p.LaserPurge != (eFillMode == _EEvacuationSystemMode.EvacuationSystemMode_AutoFreshgas))
+                {
+                    eFillMode = p.LaserPurge ? _EEvacuationSystemMode.EvacuationSystemMode_AutoFreshgas : _EEvacuationSystemMode.EvacuationSystemMode_AutoCatalyst;
+                }
+                pOutputHead.SetLaserParamsSPS(LaserChannelIndex, dbGain, dbSensorOffset, dbVacuum, dbLower, dbUpper, uiDuration, uiInterval, eFillMode);
             }
             ReadLaserPowerParameters();
         }

@@ -28,6 +28,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             public bool Filter_SupportAblatedParticle { get; set; }
             public double Filter_AblatedActiveCarbon { get; set; }
             public double Filter_AblatedParticle { get; set; }
+            /// <summary>Whether the device warns when the filter's ablated volume reaches its limit.</summary>
+            public bool Filter_WarningActiveCarbon { get; set; }
+            public bool Filter_WarningParticle { get; set; }
         }
 
         public class CChecks
@@ -138,6 +141,17 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             public bool ScaleXAllowed { get { return Get(EPolicyFlags.Policy_ScaleXAllowed); } set { Set(EPolicyFlags.Policy_ScaleXAllowed, value); } }
             public bool ScaleYAllowed { get { return Get(EPolicyFlags.Policy_ScaleYAllowed); } set { Set(EPolicyFlags.Policy_ScaleYAllowed, value); } }
             public bool UseInlayObjects { get { return Get(EPolicyFlags.Policy_DefaultInlayBelowSurface); } set { Set(EPolicyFlags.Policy_DefaultInlayBelowSurface, value); } }
+            public bool ExposureIntensityFixed { get { return Get(EPolicyFlags.Policy_ExposureIntensityFixed); } set { Set(EPolicyFlags.Policy_ExposureIntensityFixed, value); } }
+            public bool RasterModeFixed { get { return Get(EPolicyFlags.Policy_RasterModeFixed); } set { Set(EPolicyFlags.Policy_RasterModeFixed, value); } }
+            public bool LineWorkAllowed { get { return Get(EPolicyFlags.Policy_LineWorkAllowed); } set { Set(EPolicyFlags.Policy_LineWorkAllowed, value); } }
+            public bool LineWorkSettingsFixed { get { return Get(EPolicyFlags.Policy_LineWorkSettingsFixed); } set { Set(EPolicyFlags.Policy_LineWorkSettingsFixed, value); } }
+            public bool OrientationFixed { get { return Get(EPolicyFlags.Policy_OrientationFixed); } set { Set(EPolicyFlags.Policy_OrientationFixed, value); } }
+            public bool OutputModeFixed { get { return Get(EPolicyFlags.Policy_OutputModeFixed); } set { Set(EPolicyFlags.Policy_OutputModeFixed, value); } }
+            public bool OutputModeInvertedFor { get { return Get(EPolicyFlags.Policy_OutputModeInvertedFor); } set { Set(EPolicyFlags.Policy_OutputModeInvertedFor, value); } }
+            /// <summary>Rules of the job's order number, kept in the policy data.</summary>
+            public bool UseOrderNrPrefix { get { return PolicyData.boUseOrderNrPrefix != 0; } set { PolicyData.boUseOrderNrPrefix = Convert.ToSByte(value); } }
+            public bool CheckOrderNrLength { get { return PolicyData.boCheckOrderNrLength != 0; } set { PolicyData.boCheckOrderNrLength = Convert.ToSByte(value); } }
+            public bool TestOrderNr { get { return PolicyData.boTestOrderNr != 0; } set { PolicyData.boTestOrderNr = Convert.ToSByte(value); } }
             /// <summary>Settings of the file dialogs, kept beside the device policies.</summary>
             public bool UseSameOpenAndSaveDir { get; set; }
             public bool PopupAsList { get; set; }
@@ -171,6 +185,22 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             public bool SupportsSuction { get; set; }
             public bool SupportsSettingLaserPower { get; set; }
             public bool SupportsGettingLaserPower { get; set; }
+            /// <summary>The device page's values of the configuration (Config) the device writes back.</summary>
+            public bool AxisX_2ndHomeSensor { get { return Config.boHas2ndHomeSensorAxisX != 0; } set { Config.boHas2ndHomeSensorAxisX = Convert.ToSByte(value); } }
+            public bool Use2ndHomeSensorForCalibration { get { return Config.boUse2ndHomeSensorForCalibration != 0; } set { Config.boUse2ndHomeSensorForCalibration = Convert.ToSByte(value); } }
+            public CAMDeviceLib._EAOMDriverInterface AOMDriverInterface { get { return Config.eAOMDriverInterface; } set { Config.eAOMDriverInterface = value; } }
+            public uint COMPort { get { return Config.uiCOMPort; } set { Config.uiCOMPort = value; } }
+            public bool MonitorNitroUnderpressure { get { return Config.boMonitorNitroUnderpressure != 0; } set { Config.boMonitorNitroUnderpressure = Convert.ToSByte(value); } }
+            public bool HasInflatePrintformUnit { get { return Config.boHasInflatePrintformUnit != 0; } set { Config.boHasInflatePrintformUnit = Convert.ToSByte(value); } }
+            public bool DisplayInflatedPressure { get { return Config.boDisplayInflatedPressure != 0; } set { Config.boDisplayInflatedPressure = Convert.ToSByte(value); } }
+            /// <summary>Power states the device may take on its own (auto power off, scheduled power on).</summary>
+            public bool AllowPowerOff { get; set; }
+            public bool AllowPowerOn { get; set; }
+            public bool MultiLayerAllowed { get; set; }
+            public sbyte MultiLayerBG100DuringLastStep { get; set; }
+            public bool SupportsEnergySaving { get; set; }
+            public CAMDeviceLib._SEnergySavingParams EnergySaving;
+            public CAMDeviceLib._EEnergySavingMode EnergySavingMode { get { return EnergySaving.eEnergySavingMode; } set { EnergySaving.eEnergySavingMode = value; } }
         }
 
         public class CChannelParameters
@@ -180,6 +210,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             public bool MultiBeam { get; set; }
             public uint SingleBeamChannel { get; set; }
             public double ChannelWidthMM { get; set; }
+            /// <summary>The enabled channels, first and last (1-based; 0 when none is enabled).</summary>
+            public int EnableChannelsFrom { get; set; }
+            public int EnableChannelsTo { get; set; }
+            public double MinOverlap { get; set; }
+            public double MaxOverlap { get; set; }
         }
 
         public class CCurrentDeviceSettingsParameter
@@ -212,6 +247,27 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             public bool SupportsStripping { get; set; }
             public CAMInterOpLib._EPrintformMeasurementMode MeasurementPrintFormMode { get; set; }
             public double VariableRetainerSize { get; set; }
+            /// <summary>The retainer page's values (DeviceSettingsVM.WriteRetainerSettingsToDevice).</summary>
+            public bool IsEnabled { get; set; }
+            public bool SupportsVariableRetainerSize { get; set; }
+            public bool UseLeftCenterDisc { get; set; }
+            public bool UseRightCenterDisc { get; set; }
+            public bool AllowHeadDiscMoveOver { get; set; }
+            public int ProtectCrashSensor { get; set; }
+            public CAMDeviceLib._EBlowUpMode BlowUpMode { get; set; }
+            public CAMDeviceLib._EFocusDifferenceMode FocusDifferenceMode { get; set; }
+            public double RightRetainerWidthMM { get; set; }
+            public double RightRetainerWidthForDiscMM { get; set; }
+            public bool AdjustPowerRange { get; set; }
+            public double AdjustPowerMin { get; set; }
+            public double AdjustPowerMax { get; set; }
+            public bool DrumVacuum { get; set; }
+            public bool CentrifugalForceLimit { get; set; }
+            public bool DrumClampingBar { get; set; }
+            public bool ManualXZeroPosAllowed { get; set; }
+            public bool TailstockForceSensor { get; set; }
+            public bool RampGenerator { get; set; }
+            public CAMDeviceLib._ERampGeneratorMode RampMode { get; set; }
 
             public CRetainerSettings Copy()
             {
@@ -234,6 +290,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             public double SuctionErrorThresholdMaxPercent { get; set; }
             public double InletSensorZeroRefPercent { get; set; }
             public double OutletSensorZeroRefPercent { get; set; }
+            /// <summary>The two suction sensors' readings when the suction page opened.</summary>
+            public double InletSensorActualPercent { get; set; }
+            public double OutletSensorActualPercent { get; set; }
             public double DualSensorGain { get; set; }
             public double MaxExhaustErrorLevel { get; set; }
             public double SuctionStartupDelaySec { get; set; }
@@ -244,6 +303,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             public double LaserPowerCtrlServiceWarningLevel { get; set; }
             public double[] RequiredPower { get; set; } = new double[0];
             public double LaserPressure { get; set; }
+            /// <summary>Laser control of the channel the laser power page shows (LaserPowerChannelNr).</summary>
+            public uint LaserPT1Factor { get; set; }
+            public bool LaserPIDUncontrolled { get; set; }
+            public bool LaserPurge { get; set; }
             public double MainFrequencyHz { get; set; }
             public uint OffSync { get; set; }
             public double SimmerFrequencyHz { get; set; }

@@ -25,6 +25,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
                 parentDlg.GetDeviceSettingsVM();
             Panel_Job_Status.DataContext =
                parentDlg.GetJobStatusVM();
+            // The test pattern values are the device view model's, as the bindings below.
+            ChannelSettings_Power.DataContext = parentDlg.GetDeviceVM();
+            ChannelSettings_StartX.DataContext = parentDlg.GetDeviceVM();
+            ChannelSettings_StartY.DataContext = parentDlg.GetDeviceVM();
+            ChannelSettings_Height.DataContext = parentDlg.GetDeviceVM();
 
             // Given the same view model as the page, so bindings inside this grid still resolve if
             // the page's own data context is replaced.
@@ -81,8 +86,16 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
         {
         }
 
+        /// <summary>
+        /// The page has no apply of its own: leaving it writes the channel settings.
+        /// </summary>
         public void OnNavigatedFrom(NavigationEventArgs e)
         {
+            OutputWPFDlg parentDlg = Application.Current.MainWindow as OutputWPFDlg;
+            if (parentDlg != null)
+            {
+                parentDlg.GetDeviceSettingsVM().WriteChannelSettingsToDevice();
+            }
         }
 
         public void OnNavigatedTo(NavigationEventArgs e)

@@ -67,8 +67,16 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
         {
         }
 
+        /// <summary>
+        /// The page has no apply of its own: leaving it writes its values to the device.
+        /// </summary>
         public void OnNavigatedFrom(NavigationEventArgs e)
         {
+            OutputWPFDlg parentDlg = Application.Current.MainWindow as OutputWPFDlg;
+            if (parentDlg != null)
+            {
+                parentDlg.GetDeviceSettingsVM().WriteConfigureParameters();
+            }
         }
 
         public void OnNavigatedTo(NavigationEventArgs e)

@@ -37,8 +37,16 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
         {
         }
 
+        /// <summary>
+        /// The page has no apply of its own: leaving it writes the chiller settings.
+        /// </summary>
         public void OnNavigatedFrom(NavigationEventArgs e)
         {
+            OutputWPFDlg parentDlg = Application.Current.MainWindow as OutputWPFDlg;
+            if (parentDlg != null)
+            {
+                parentDlg.GetDeviceSettingsVM().WriteCoolingSettingsToDevice();
+            }
         }
 
         public void OnNavigatedTo(NavigationEventArgs e)

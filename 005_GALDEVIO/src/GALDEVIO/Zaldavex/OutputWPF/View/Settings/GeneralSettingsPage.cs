@@ -16,6 +16,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
             // unlike OnNavigatedTo.
             OutputWPFDlg pMainApp = (Application.Current.MainWindow as OutputWPFDlg);
             this.DataContext = pMainApp.GetDeviceSettingsVM();
+            // The device choice is the job editor's, which the device view model holds.
+            Device_Combo.DataContext = pMainApp.GetDeviceVM();
 
             TreeHelper.UpdateAllChildBindingsUsingExceptionValidations(this);
         }

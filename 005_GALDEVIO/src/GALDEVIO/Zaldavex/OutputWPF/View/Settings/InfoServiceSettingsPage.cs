@@ -149,7 +149,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
 
         /// <summary>
         /// Stops the logging timer started in OnNavigatedTo, so it runs only while this page is
-        /// shown.
+        /// shown, and writes the page's values (it has no apply of its own); switched on, the IoT
+        /// reporting starts.
         /// </summary>
         public void OnNavigatedFrom(GALDEVIO.ModernUI.Windows.Navigation.NavigationEventArgs e)
         {
@@ -157,6 +158,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
             if (pMainApp != null)
             {
                 pMainApp.GetDeviceSettingsVM().StopLoggingServiceTimer(false);
+                pMainApp.GetDeviceSettingsVM().WriteInfoServiceParameters();
             }
         }
 

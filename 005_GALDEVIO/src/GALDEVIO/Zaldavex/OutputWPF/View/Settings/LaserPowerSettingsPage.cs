@@ -127,7 +127,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
         }
 
         /// <summary>
-        /// Stops the status timer started in Loaded, so it runs only while this page is shown.
+        /// Stops the status timer started in Loaded, so it runs only while this page is shown, and
+        /// writes the page's values (it has no apply of its own).
         /// </summary>
         public void OnNavigatedFrom(GALDEVIO.ModernUI.Windows.Navigation.NavigationEventArgs e)
         {
@@ -137,6 +138,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
             if (pMainApp != null)
             {
                 pMainApp.GetDeviceSettingsVM().StopLaserStatusSPSTimer();
+                pMainApp.GetDeviceSettingsVM().WriteLaserPowerParameters();
             }
         }
 

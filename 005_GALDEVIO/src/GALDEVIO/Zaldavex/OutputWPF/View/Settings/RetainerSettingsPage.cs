@@ -99,9 +99,18 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
 		{
 		}
 
+        /// <summary>
+        /// The page has no apply of its own: leaving it writes the shown retainer's values.
+        /// </summary>
         public void OnNavigatedFrom(ModernUI.Windows.Navigation.NavigationEventArgs e)
         {
             m_boWasNavigatedFrom = true;
+
+            OutputWPFDlg Parent = Application.Current.MainWindow as OutputWPFDlg;
+            if (Parent != null)
+            {
+                Parent.GetDeviceSettingsVM().WriteRetainerSettingsToDevice();
+            }
         }
 
 		public void OnNavigatedTo(ModernUI.Windows.Navigation.NavigationEventArgs e)
