@@ -4,7 +4,7 @@
 // emulated machine in memory: hardware info and device configuration, axes that move in time at the requested
 // step frequency and can be stopped, drum and EVRARIA, laser channels, an output queue, the standard IOs of the
 // safety PLC, board ports and I2C registers, the UHX peripherals and the scope measurement. The service tool's main
-// window creates it where it would create the COM server.
+// window creates it where no COM class of the server is registered (ProgID "DeviceCtrlSvr.CAMDeviceControl").
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -553,8 +553,9 @@ namespace DeviceCtrlSvr
 
         /// <summary>
         /// The samples since the last call (at most 400), each holding the selected signals in bit order: the scope
-        /// signals (the desired laser power of channel 0 in W, or the wave generator's level), then the selected
-        /// digital inputs (0/1), then the selected analog inputs.
+        /// signals (desired and actual laser power: the power of channel 0 in W, or the wave generator's level; the
+        /// modulation and temperature, which nothing sets, 0), then the selected digital inputs (0/1), then the
+        /// selected analog inputs.
         /// </summary>
         public void GetScopeMeasurementData(out float[] u_pflData)
         {
@@ -574,7 +575,7 @@ namespace DeviceCtrlSvr
                         dbPower = ((long)(m_dbScopeLastSampleMs - (inSamples - s) * inPeriod) / m_sScope.m_wDesiredValuePeriodMS) % 2 == 0 ? m_sScope.m_wDesiredLaserPower1_Watt10 / 10.0 : m_sScope.m_wDesiredLaserPower2_Watt10 / 10.0;
                     for (int bit = 0; bit < 32; bit++)
                         if (((int)m_sScope.m_eSignals & (1 << bit)) != 0)
-                            data.Add((float)dbPower);
+                            data.Add((1 << bit) <= (int)_EScopeSignals.ScopeSignal_LaserPowerActual ? (float)dbPower : 0f);
                     for (int bit = 0; bit < 64; bit++)
                         if ((m_sScope.m_qwDISignals & (1UL << bit)) != 0)
                         {

@@ -268,11 +268,18 @@ namespace DeviceCtrlSvrLib
     }
 
     /// <summary>
-    /// Signals of the scope measurement, one bit each.
+    /// Signals of the scope measurement, one bit each. The scope page skips member 0 and labels the
+    /// flags 1, 2, 4 and 8 with the text after the first '_' and the units W, W, % and °C (names and
+    /// values chosen).
     /// </summary>
     [Flags]
     public enum _EScopeSignals
     {
+        ScopeSignal_None = 0,
+        ScopeSignal_LaserPowerDesired = 1,
+        ScopeSignal_LaserPowerActual = 2,
+        ScopeSignal_LaserModulation = 4,
+        ScopeSignal_LaserTemperature = 8,
     }
 
     public enum _EVCOSelectorID

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using _EPLCType = CAMDeviceLib._EPLCType;
 using DeviceCtrlSvr;
@@ -13,6 +14,21 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 	// of the device control server (stubs/DeviceCtrlSvr).
 	public class PageVMTests
 	{
+		/// <summary>
+		/// A fact that runs only where WPF's run time (PresentationCore, WindowsBase) loads: the scope's view model
+		/// takes the dispatcher and WPF brushes.
+		/// </summary>
+		public sealed class WpfRuntimeFactAttribute : FactAttribute
+		{
+			public WpfRuntimeFactAttribute()
+			{
+				if (Type.GetType("System.Windows.Media.Brushes, PresentationCore") == null)
+				{
+					Skip = "ScopeMeasurementVM needs WPF's run time (PresentationCore), which this machine has not";
+				}
+			}
+		}
+
 		private static void WaitFor(Func<bool> u_Condition)
 		{
 			Stopwatch watch = Stopwatch.StartNew();
@@ -34,6 +50,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			sConfig.boHasPinBox = 1;
 			sConfig.wPLCRev = 7;
 			device.SetDeviceConfig(ref sConfig);
+			device.SetDeviceStatusBit(_EDeviceStatusBits.DeviceStatus_StatusServiceSwitch, true);
 			CAMServiceToolVM tool = new CAMServiceToolVM(device, false);
 
 			tool.ActivePage = ESPage.Page_DeviceConfig;
@@ -57,19 +74,58 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.True(tool.PLCTypeBeckhoff && !tool.PLCTypeSiemens);
 		}
 
-		// Get and Set on the pages follow the machine's service switch, read with each poll of the hardware info.
+		// Service access: with the machine's service switch off no page sets, moves or forces anything, not even
+		// after opening the device configuration (its Get) or a poll has released the pages' Get/Set; once the
+		// switch is on and polled, each page does. On the emulated machine (ATLAS NXT, Beckhoff safety PLC).
 		[Fact]
-		public void PagesFollowTheServiceSwitch()
+		public void PagesSetOnlyWithTheServiceSwitch()
 		{
-			CAMDeviceControlEmulation device = new CAMDeviceControlEmulation(_EDeviceTypeID.DeviceTypeID_LEN831X, (byte)_EPLCType.ePLCType_LEN);
-			device.SetDeviceStatusBit(_EDeviceStatusBits.DeviceStatus_StatusServiceSwitch, false);
+			CAMDeviceControlEmulation device = new CAMDeviceControlEmulation();
 			CAMServiceToolVM tool = new CAMServiceToolVM(device, false);
-			Assert.False(tool.DeviceConfig.GetSetAllowed);
-
-			device.SetDeviceStatusBit(_EDeviceStatusBits.DeviceStatus_StatusServiceSwitch, true);
+			PagesBaseVM[] pages = { tool.DeviceConfig, tool.PLCIO, tool.Axis, tool.DrumIPG, tool.AMUOutput };
+			tool.ActivePage = ESPage.Page_DeviceConfig;
+			tool.DrumIPG.TimerActivated = true;
+			tool.ActivePage = ESPage.Page_DrumEVRARIA;
 			tool.UpdateActivePage();
-			Assert.True(tool.ServiceAccess);
-			Assert.True(tool.DeviceConfig.GetSetAllowed);
+
+			foreach (bool boSwitch in new[] { false, true })
+			{
+				device.SetDeviceStatusBit(_EDeviceStatusBits.DeviceStatus_StatusServiceSwitch, boSwitch);
+				tool.UpdateActivePage();
+				Assert.All(pages, p => Assert.Equal(boSwitch, p.GetSetAllowed));
+
+				tool.DeviceConfig.IsDryerUnit = true;
+				tool.DeviceConfig.SetDeviceConfigCommand.Execute(null);
+				PLCIOVM io = tool.PLCIO;
+				io.SetValueDO = io.SetForcedDO = io.SetForcedAO = true;
+				io.SetValueAO = 2.5;
+				io.SetCommand.Execute("DO");
+				io.SetCommand.Execute("AO");
+				tool.DrumIPG.DrumTypePID = true;
+				tool.DrumIPG.DrumSpeed = 100;
+				tool.DrumIPG.SetCommand.Execute("Drum");
+				tool.Axis.AxisMoveType = 1; // towards the front
+				tool.Axis.ParamsMoves = 1;
+				tool.Axis.ParamsDistanceToDo = 1000; // one second
+				tool.Axis.ParamsFMin = tool.Axis.ParamsFMax = 1000;
+				tool.Axis.SetCommand.Execute("Move");
+
+				_DeviceConfig sConfig = new _DeviceConfig();
+				device.GetDeviceConfig(ref sConfig);
+				sbyte sbValue = 0, sbForced = 0;
+				device.GetSafetyPLCStdDO((_EPLCDigitalOutput)io.SelectedDO1.Prop.ID, ref sbValue, ref sbForced);
+				double dbAO = 0;
+				sbyte sbForcedAO = 0;
+				device.GetSafetyPLCStdAO((_EPLCAnalogOutput)io.SelectedAO.Prop.ID, ref dbAO, ref sbForcedAO);
+				uint uiSpeed = 0;
+				sbyte sbBelowSSM = 0;
+				device.GetRotationSpeed(ref uiSpeed, ref sbBelowSSM);
+				Assert.Equal(boSwitch, sConfig.boUseDryerUnit == 1);
+				Assert.Equal(boSwitch, sbValue == 1 && sbForced == 1);
+				Assert.Equal(boSwitch ? 2.5 : 0.0, dbAO);
+				Assert.Equal(boSwitch ? 100u : 0u, uiSpeed);
+				Assert.Equal(boSwitch, tool.Axis.AxisInMovement);
+			}
 		}
 
 		// Job J3: a digital output of the safety PLC is set (value and forced) and read back into the list the
@@ -80,6 +136,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 		public void PLCDigitalOutputIsSetAndRead(_EDeviceTypeID u_eDevice, _EPLCType u_ePLCType)
 		{
 			CAMDeviceControlEmulation device = new CAMDeviceControlEmulation(u_eDevice, (byte)u_ePLCType);
+			device.SetDeviceStatusBit(_EDeviceStatusBits.DeviceStatus_StatusServiceSwitch, true);
 			PLCIOVM io = new CAMServiceToolVM(device, false).PLCIO;
 			DisplayedIOList outputs = u_ePLCType == _EPLCType.ePLCType_Beckhoff ? io.DigitalOutputs1_Beckhoff : io.DigitalOutputs1;
 			int inID = io.SelectedDO1.Prop.ID;
@@ -102,12 +159,36 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.True(shown.ValueBool);
 		}
 
+		// Job J3, names: the "Names" box works only for the device types the name tables have a row for (38-44);
+		// on the emulated ATLAS NXT (46) it stays off and the lists keep their numbers.
+		[Theory]
+		[InlineData(_EDeviceTypeID.DT_ATLAS_NXT, false)]
+		[InlineData(_EDeviceTypeID.DeviceTypeID_LEN831X, true)]
+		public void NamesOnlyForDeviceTypesWithNames(_EDeviceTypeID u_eDevice, bool u_boNames)
+		{
+			PLCIOVM io = new CAMServiceToolVM(new CAMDeviceControlEmulation(u_eDevice, (byte)_EPLCType.ePLCType_Beckhoff), false).PLCIO;
+			Assert.Equal(u_boNames, io.DisplayNamesAllowed);
+			io.DisplayNames = true;
+			Assert.Equal(u_boNames, io.DisplayNames);
+			Assert.Equal(u_boNames, io.AnalogInputs_Beckhoff.IO[0].Name.Contains("Ambient humidity"));
+		}
+
+		// Job J8: the scope lists the flags of _EScopeSignals after member 0, each with its unit.
+		[WpfRuntimeFact]
+		public void ScopeListsItsSignals()
+		{
+			ScopeMeasurementVM scope = new CAMServiceToolVM(new CAMDeviceControlEmulation(), false).ScopeMeasurement;
+			Assert.Equal(new[] { "LaserPowerDesired [W]", "LaserPowerActual [W]", "LaserModulation [%]", "LaserTemperature [°C]" }, scope.ScopeList.Select(x => x.Name));
+			Assert.All(scope.ScopeList, x => Assert.True(x.Selected));
+		}
+
 		// Job J4: an axis move runs in the background until it is stopped; the page then shows the steps done and
 		// the position the device reports.
 		[Fact]
 		public void AxisMovesAndStops()
 		{
 			CAMDeviceControlEmulation device = new CAMDeviceControlEmulation(_EDeviceTypeID.DeviceTypeID_LEN831X, (byte)_EPLCType.ePLCType_LEN);
+			device.SetDeviceStatusBit(_EDeviceStatusBits.DeviceStatus_StatusServiceSwitch, true);
 			AxisVM axis = new CAMServiceToolVM(device, false).Axis;
 			axis.AxisType = AxisVM.EAxisType.AxisType_X;
 			axis.AxisMoveType = 1; // towards the front

@@ -107,6 +107,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             {
                 // Block changing the GetSetAllowed to true if the 
                 // DataOutputBgWorker is busy.
+                value = value && m_ServiceToolVM.ServiceAccess;
                 if (m_boGetSetAllowed != value)
                 {
                     // Clearing is always allowed. Setting to true is allowed only when no
@@ -498,6 +499,9 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// </summary>
         private void SetAMUParam()
         {
+            // Nothing is set without the tool's service access (the machine's service switch).
+            if (!m_ServiceToolVM.ServiceAccess)
+                return;
             try
             {
                 Successful = false;
@@ -620,6 +624,9 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// This data can also come from a file.</remarks>
         private void WriteOutputParams()
         {
+            // Nothing is written without the tool's service access (the machine's service switch).
+            if (!m_ServiceToolVM.ServiceAccess)
+                return;
             try
             {
                 Successful = false;

@@ -126,6 +126,10 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// </summary>
         private void SetCmd(string u_strSet)
         {
+            // Nothing but Stop is done without the tool's service access (the machine's service
+            // switch).
+            if (!m_ServiceToolVM.ServiceAccess && u_strSet != "Stop")
+                return;
             this.Successful = false;
             this.GetSetAllowed = false;
             try

@@ -22,6 +22,7 @@ namespace LORVEVIK.CAMServiceToolWPF
         DeviceCtrlSvrLib.CAMDeviceControl m_pCAMDeviceCtrl;
         readonly bool m_boIsEmulation;
         bool m_boServiceAccess;
+        bool m_boHWStatusHelp;
         HardwareInfo m_HWInfo = new HardwareInfo();
         _DeviceConfig m_sDeviceConfig;
         ESPage m_eActivePage = ESPage.Page_General;
@@ -84,6 +85,40 @@ namespace LORVEVIK.CAMServiceToolWPF
         }
 
         public HardwareInfo HWInfo { get { return m_HWInfo; } }
+
+        /// <summary>
+        /// While on, the General page shows the hardware status as the names of its set status bits
+        /// instead of the hex value.
+        /// </summary>
+        public bool HWStatusHelp
+        {
+            get { return m_boHWStatusHelp; }
+            set
+            {
+                if (m_boHWStatusHelp != value)
+                {
+                    m_boHWStatusHelp = value;
+                    OnPropertyChanged("HWStatusHelp");
+                    OnPropertyChanged("HWStatusText");
+                }
+            }
+        }
+
+        public string HWStatusText
+        {
+            get
+            {
+                if (!m_boHWStatusHelp || m_HWInfo.StructBase.abyDeviceStatus == null)
+                    return m_HWInfo.DeviceStatus;
+                System.Collections.Generic.List<string> listSetBits = new System.Collections.Generic.List<string>();
+                foreach (_EDeviceStatusBits eBit in Enum.GetValues(typeof(_EDeviceStatusBits)))
+                {
+                    if (NativeConverter.IsBitSet(eBit, m_HWInfo.StructBase.abyDeviceStatus))
+                        listSetBits.Add(eBit.ToString());
+                }
+                return String.Join(", ", listSetBits);
+            }
+        }
 
         /// <summary>
         /// PLC type as the device configuration holds it (a _EPLCType value).
@@ -263,6 +298,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             m_pCAMDeviceCtrl.GetHardwareInfo(ref sHWInfo);
             m_HWInfo = new HardwareInfo(sHWInfo);
             OnPropertyChanged("HWInfo");
+            OnPropertyChanged("HWStatusText");
             ServiceAccess = NativeConverter.IsBitSet(_EDeviceStatusBits.DeviceStatus_StatusServiceSwitch, sHWInfo.abyDeviceStatus) && !m_HWInfo.SvcKeyActiveButExpired;
         }
         #endregion

@@ -897,6 +897,9 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// </summary>
         private void SetDeviceConfig()
         {
+            // Nothing is set without the tool's service access (the machine's service switch).
+            if (!m_ServiceToolVM.ServiceAccess)
+                return;
             try
             {
                 Successful = false;

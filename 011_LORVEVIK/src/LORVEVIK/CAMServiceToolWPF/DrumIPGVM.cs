@@ -805,6 +805,9 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// </summary>
         private void SetCmd(String u_strSet)
         {
+            // Nothing is set without the tool's service access (the machine's service switch).
+            if (!m_ServiceToolVM.ServiceAccess)
+                return;
             switch (u_strSet)
             {
                 case "Drum":
@@ -992,6 +995,9 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// </summary>
         private void StartCmd()
         {
+            // Nothing is started without the tool's service access (the machine's service switch).
+            if (!m_ServiceToolVM.ServiceAccess)
+                return;
             Boolean boRet = false;
             Successful = false;
             GetSetAllowed = false;

@@ -101,16 +101,16 @@ namespace LORVEVIK.CAMServiceToolWPF
         {
             get
             {
-                // Names are shown only if they were requested and the device queried right now is
-                // at or above FirstDeviceID. The device is queried again on every read.
-                return (m_boDisplayNames && GetCurrentDeviceID() >= FirstDeviceID); //only allowed for aTLas NXT (=Beckhoff) 
+                // Names are shown only if they were requested and the device queried right now has
+                // a row in the name tables. The device is queried again on every read.
+                return (m_boDisplayNames && HasIONames(GetCurrentDeviceID()));
             }
 
             set
             {
-                // A request for names on a device below FirstDeviceID is stored as false, so the
-                // switch cannot stay on for those devices.
-                bool l_boNamesActivated = value && (GetCurrentDeviceID() >= FirstDeviceID); //only allowed for atlas NXT (=Beckhoff)
+                // A request for names on a device without a row in the name tables is stored as
+                // false, so the switch cannot stay on for those devices.
+                bool l_boNamesActivated = value && HasIONames(GetCurrentDeviceID());
                 //Update only if required
                 if (m_boDisplayNames != l_boNamesActivated)
                 {
@@ -155,8 +155,17 @@ namespace LORVEVIK.CAMServiceToolWPF
                     UpdateAnalogOutputs();
                 }
 
-                return l_deviceType >= FirstDeviceID; //only allowed for aTLas NXT (=Beckhoff) 
+                return HasIONames(l_deviceType);
             }
+        }
+
+        /// <summary>
+        /// The per-device name tables have rows for the device types FirstDeviceID to
+        /// DeviceTypeID_MarkerEnd - 1.
+        /// </summary>
+        private static bool HasIONames(_EDeviceTypeID u_eDeviceType)
+        {
+            return u_eDeviceType >= FirstDeviceID && u_eDeviceType < _EDeviceTypeID.DeviceTypeID_MarkerEnd;
         }
 
         /// <summary>
@@ -639,6 +648,40 @@ namespace LORVEVIK.CAMServiceToolWPF
         }
         #endregion DigitalOutputs_Beckhoff
 
+        /// <summary>
+        /// The digital outputs of the groups UpdateDigitalOutputs reads for the PLC type, in one list
+        /// (the IO page shows them).
+        /// </summary>
+        public System.Collections.Generic.List<DisplayedIO> DigitalOutputs
+        {
+            get
+            {
+                System.Collections.Generic.List<DisplayedIO> l_DOs = new System.Collections.Generic.List<DisplayedIO>();
+                if (m_ServiceToolVM.PLCTypeLEN)
+                    l_DOs.AddRange(DigitalOutputs1.IO);
+                if (m_ServiceToolVM.PLCTypeVariLEX)
+                {
+                    l_DOs.AddRange(DigitalOutputs2.IO);
+                    l_DOs.AddRange(DigitalOutputs3.IO);
+                    l_DOs.AddRange(DigitalOutputs4.IO);
+                }
+                if (m_ServiceToolVM.PLCTypeSiemens)
+                    l_DOs.AddRange(DigitalOutputs5.IO);
+                if (m_ServiceToolVM.PLCTypeBeckhoff)
+                {
+                    if (BeckhoffDO1_Available)
+                        l_DOs.AddRange(DigitalOutputs1_Beckhoff.IO);
+                    if (BeckhoffDO2_Available)
+                        l_DOs.AddRange(DigitalOutputs2_Beckhoff.IO);
+                    if (BeckhoffDO3_Available)
+                        l_DOs.AddRange(DigitalOutputs3_Beckhoff.IO);
+                    if (BeckhoffDO4_Available)
+                        l_DOs.AddRange(DigitalOutputs4_Beckhoff.IO);
+                }
+                return l_DOs;
+            }
+        }
+
         #region Choosed_DigitalOutput
 
         /// <summary>
@@ -1091,6 +1134,9 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// </summary>
         private void SetCall(String u_strGet)
         {
+            // Nothing is set without the tool's service access (the machine's service switch).
+            if (!m_ServiceToolVM.ServiceAccess)
+                return;
             switch (u_strGet)
             {
                 case "DO":
@@ -1332,6 +1378,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             OnPropertyChanged("BeckhoffDO2_Available");
             OnPropertyChanged("BeckhoffDO3_Available");
             OnPropertyChanged("BeckhoffDO4_Available");
+            OnPropertyChanged("DigitalOutputs");
         }
 
         /// <summary>

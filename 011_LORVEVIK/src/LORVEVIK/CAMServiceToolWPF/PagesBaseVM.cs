@@ -57,13 +57,15 @@ namespace LORVEVIK.CAMServiceToolWPF
         }
 
         /// <summary>
-        /// Virtual so pages can add their own rules for access.
+        /// Virtual so pages can add their own rules for access. It is never true without the tool's
+        /// service access, whatever a page sets when its command or poll is done.
         /// </summary>
         public virtual bool GetSetAllowed
         {
             get { return m_boGetSetAllowed; }
             set
             {
+                value = value && m_ServiceToolVM.ServiceAccess;
                 if (m_boGetSetAllowed != value)
                 {
                     m_boGetSetAllowed = value;

@@ -224,13 +224,14 @@ namespace LORVEVIK.CAMServiceToolWPF
 
         /// <summary>
         /// Start, Stop and busy state all depend on this flag, so the UI is told to re-read all of
-        /// them whenever it changes.
+        /// them whenever it changes. As on every page, it is never true without service access.
         /// </summary>
         public override bool GetSetAllowed 
         {
             get { return m_boGetSetAllowed; }
             set 
             {
+                value = value && m_ServiceToolVM.ServiceAccess;
                 if(m_boGetSetAllowed != value)
                 {
                     m_boGetSetAllowed = value;
@@ -433,6 +434,10 @@ namespace LORVEVIK.CAMServiceToolWPF
 
         private void SetCmd(string u_strSet)
         {
+            // Nothing but Stop is done without the tool's service access (the machine's service
+            // switch).
+            if (!m_ServiceToolVM.ServiceAccess && u_strSet != "Stop")
+                return;
             Successful = false;
             GetSetAllowed = false;
 

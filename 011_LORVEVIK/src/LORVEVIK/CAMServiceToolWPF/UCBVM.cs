@@ -825,6 +825,9 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// </summary>
         private void SetCmd(string u_strSet)
         {
+            // Nothing is set without the tool's service access (the machine's service switch).
+            if (!m_ServiceToolVM.ServiceAccess)
+                return;
             Successful = false;
             GetSetAllowed = false;
 
