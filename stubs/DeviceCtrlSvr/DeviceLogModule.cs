@@ -2,13 +2,14 @@
 // DeviceLogInterfaceLib; the interface IDeviceLogModule is declared in InterOpLibs). The real module shows the
 // logging history dialog of the device log database inside a host window. This one shows, as a child window of
 // that host, which database and device the history is for, and follows the host's layout via MoveWindow.
-// Only the members the service tool calls (SetLoggingDeviceInfo, CreateUI, MoveWindow) do work.
+// Only the members the service tool calls (SetLoggingDeviceInfo, CreateUI, MoveWindow) do work; where the real
+// module closes its dialog when its last COM reference goes, this one closes it on Dispose (the page's Unloaded).
 using System;
 using System.Runtime.InteropServices;
 
 namespace DeviceLogInterfaceLib
 {
-    public class DeviceLogModule : IDeviceLogModule
+    public class DeviceLogModule : IDeviceLogModule, IDisposable
     {
         private IntPtr m_hwndDlg = IntPtr.Zero;
         private int m_inDeviceTypeID;
@@ -52,10 +53,14 @@ namespace DeviceLogInterfaceLib
 
         public void CancelBITSJobs() { throw new NotSupportedException("CancelBITSJobs is not part of the DeviceLogModule stand-in"); }
 
-        ~DeviceLogModule()
+        /// <summary>
+        /// Closes the dialog; called on the thread that created it.
+        /// </summary>
+        public void Dispose()
         {
             if (m_hwndDlg != IntPtr.Zero)
                 DestroyWindow(m_hwndDlg);
+            m_hwndDlg = IntPtr.Zero;
         }
 
         private const uint WS_CHILD = 0x40000000;

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Windows;
 using GALDEVIO.ModernUI.Presentation;
 using GALDEVIO.ModernUI.Windows.Controls;
@@ -20,8 +21,11 @@ namespace LORVEVIK.CAMServiceToolWPF
             InitializeComponent();
             try
             {
-                // The device control server is the emulating stand-in (stubs/DeviceCtrlSvr).
-                m_CAMServiceToolVM = new CAMServiceToolVM(new DeviceCtrlSvr.CAMDeviceControlEmulation(), true);
+                // The device control server is its registered COM class, else (no machine software
+                // installed) the emulating stand-in (stubs/DeviceCtrlSvr). The emulation mode is the
+                // one the machine software keeps in its registry settings.
+                DeviceCtrlSvrLib.CAMDeviceControl pCAMDeviceCtrl = (DeviceCtrlSvrLib.CAMDeviceControl)Activator.CreateInstance(Type.GetTypeFromProgID("DeviceCtrlSvr.CAMDeviceControl") ?? typeof(DeviceCtrlSvr.CAMDeviceControlEmulation));
+                m_CAMServiceToolVM = new CAMServiceToolVM(pCAMDeviceCtrl, GetEmulationMode() != RegistryModuleLib._EEmulationMode.EmulationMode_NoEmulation);
                 DataContext = m_CAMServiceToolVM;
                 m_CAMServiceToolVM.RebuildMenu += (s, e) => BuildMenu();
                 BuildMenu();
@@ -37,6 +41,26 @@ namespace LORVEVIK.CAMServiceToolWPF
         public CAMServiceToolVM GetCAMServiceToolVM()
         {
             return m_CAMServiceToolVM;
+        }
+
+        /// <summary>
+        /// The emulation mode of the registry settings (EmulationMode_NoEmulation: real device).
+        /// </summary>
+        private static RegistryModuleLib._EEmulationMode GetEmulationMode()
+        {
+            RegistryModuleLib.IGeneralSettings pIGenSettings = null;
+            try
+            {
+                ArionGlobals.DllGetArionRegistry(ref pIGenSettings, false);
+                RegistryModuleLib._EEmulationMode eMode;
+                (pIGenSettings as RegistryModuleLib.ICAMSettings).GetEmulationMode(out eMode);
+                return eMode;
+            }
+            finally
+            {
+                if (pIGenSettings != null)
+                    Marshal.ReleaseComObject(pIGenSettings);
+            }
         }
 
         /// <summary>

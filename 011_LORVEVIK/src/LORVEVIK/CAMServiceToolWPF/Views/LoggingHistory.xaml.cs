@@ -92,6 +92,11 @@ namespace LORVEVIK.CAMServiceToolWPF.Views {
             if (m_pLogModule != null && System.Runtime.InteropServices.Marshal.IsComObject(m_pLogModule)) {
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(m_pLogModule);
             }
+            // A module that is no COM object (the stand-in) closes its dialog here, on the UI
+            // thread that created it.
+            else if (m_pLogModule is IDisposable) {
+                ((IDisposable)m_pLogModule).Dispose();
+            }
             m_pLogModule = null;
         }
 
