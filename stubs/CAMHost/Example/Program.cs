@@ -17,6 +17,8 @@ namespace CAMHost.Example
         [STAThread]
         public static void Main()
         {
+            // As in the native host, OutputWPF's resources (its pages and themes) are the application's.
+            System.Windows.Application.ResourceAssembly = typeof(OutputWPFItf).Assembly;
             System.Windows.Application app = new System.Windows.Application();
             app.ShutdownMode = System.Windows.ShutdownMode.OnMainWindowClose;
 
