@@ -128,6 +128,23 @@ namespace CAMHost
             u_pboEnableCalibration = Settings.OnflyRasterCalibrationEnabled;
         }
 
+        public void SetOnflyRasterCorrOfDevice(uint u_uiQuantity, uint[] u_puiValues, sbyte u_boEnableCalibration)
+        {
+            Settings.OnflyRasterCorrection = u_puiValues.Take((int)u_uiQuantity).ToArray();
+            Settings.OnflyRasterCalibrationEnabled = u_boEnableCalibration;
+        }
+
+        public void GetEnergySavingParameter(out sbyte u_pboSupports, out _SEnergySavingParams u_pstructEnergySavingParams)
+        {
+            u_pboSupports = Settings.SupportsEnergySaving;
+            u_pstructEnergySavingParams = Settings.EnergySaving;
+        }
+
+        public void SetEnergySavingParameter(_SEnergySavingParams u_structEnergySavingParams)
+        {
+            Settings.EnergySaving = u_structEnergySavingParams;
+        }
+
         public void SetTypeOfOutputDevice(_ETypeOfOutputDevice u_eTypeOfOutputDevice)
         {
             Settings.TypeOfOutputDevice = u_eTypeOfOutputDevice;
@@ -137,12 +154,44 @@ namespace CAMHost
         {
             u_pstructDeviceConfig = Settings.Configuration;
         }
+
+        public void SetConfiguration(ref _SimpleDeviceConfigStruct u_pstructDeviceConfig)
+        {
+            Settings.Configuration = u_pstructDeviceConfig;
+        }
         #endregion
 
         #region IOutputHead
         public void GetNrOfChannels(out uint u_puiNumberOfChannels)
         {
             u_puiNumberOfChannels = (uint)Settings.Channels.Count;
+        }
+
+        /// <summary>The channels from 0 to u_uiNumberOfChannels - 1 are kept (new ones with their defaults).</summary>
+        public void SetNrOfChannels(uint u_uiNumberOfChannels)
+        {
+            foreach (uint uiChannel in Settings.Channels.Keys.Where(ui => ui >= u_uiNumberOfChannels).ToList())
+            {
+                Settings.Channels.Remove(uiChannel);
+            }
+            for (uint ui = 0; ui < u_uiNumberOfChannels; ui++)
+            {
+                if (!Settings.Channels.ContainsKey(ui))
+                {
+                    Settings.Channels[ui] = new _ChannelInfo { uiChannelId = ui };
+                }
+            }
+        }
+
+        /// <summary>Enables or disables one of the device's channels (GetInfo reports it).</summary>
+        public void SetChannelEnable(uint u_uiChannel, sbyte u_boEnable, sbyte u_boStoreRegistry)
+        {
+            _ChannelInfo info;
+            if (Settings.Channels.TryGetValue(u_uiChannel, out info))
+            {
+                info.boEnabled = u_boEnable;
+                Settings.Channels[u_uiChannel] = info;
+            }
         }
 
         public void GetNrOfAvailableChannels(out uint u_puiNumberOfChannels)
@@ -163,6 +212,12 @@ namespace CAMHost
         {
             u_pboMultiBeam = Settings.MultiBeam;
             u_puiSingleBeamChannel = Settings.SingleBeamChannel;
+        }
+
+        public void SetMultiBeam(sbyte u_boMultiBeam, uint u_uiSingleBeamChannel)
+        {
+            Settings.MultiBeam = u_boMultiBeam;
+            Settings.SingleBeamChannel = u_uiSingleBeamChannel;
         }
 
         public void SetLaserOn(sbyte u_boLaserOn)
@@ -270,6 +325,85 @@ namespace CAMHost
             u_pdbSimmerDutyCylcePercent = Settings.SimmerDutyCyclePercent;
             u_pdbSimmerDelayMs = Settings.SimmerDelayMs;
             u_pdbPowerRatedPercent = Settings.PowerRatedPercent;
+        }
+
+        private HostLaserChannel LaserChannel(uint u_uiChannel)
+        {
+            HostLaserChannel channel;
+            if (!Settings.LaserChannels.TryGetValue(u_uiChannel, out channel))
+            {
+                channel = new HostLaserChannel();
+                Settings.LaserChannels[u_uiChannel] = channel;
+            }
+            return channel;
+        }
+
+        public void SetLaserParams(uint u_uiChannel, double u_dbCycleTime, uint u_uiPT1Factor, double u_dbMaxDuty, double u_dbOffset, double u_dbPGain, double u_dbIGain, double u_dbDGain, double u_dbCriticalValue, double u_dbProportionFactor, double u_dbUncontrolledControlValue)
+        {
+            HostLaserChannel c = LaserChannel(u_uiChannel);
+            c.CycleTime = u_dbCycleTime;
+            c.PT1Factor = u_uiPT1Factor;
+            c.MaxDuty = u_dbMaxDuty;
+            c.Offset = u_dbOffset;
+            c.PGain = u_dbPGain;
+            c.IGain = u_dbIGain;
+            c.DGain = u_dbDGain;
+            c.CriticalValue = u_dbCriticalValue;
+            c.ProportionFactor = u_dbProportionFactor;
+            c.UncontrolledControlValue = u_dbUncontrolledControlValue;
+        }
+
+        public void GetLaserParams(uint u_uiChannel, ref double u_pdbCycleTime, ref uint u_puiPT1Factor, ref double u_pdbMaxDuty, ref double u_pdbOffset, ref double u_pdbPGain, ref double u_pdbIGain, ref double u_pdbDGain, ref double u_pdbCriticalValue, ref double u_pdbProportionFactor, ref double u_pdbUncontrolledControlValue)
+        {
+            HostLaserChannel c = LaserChannel(u_uiChannel);
+            u_pdbCycleTime = c.CycleTime;
+            u_puiPT1Factor = c.PT1Factor;
+            u_pdbMaxDuty = c.MaxDuty;
+            u_pdbOffset = c.Offset;
+            u_pdbPGain = c.PGain;
+            u_pdbIGain = c.IGain;
+            u_pdbDGain = c.DGain;
+            u_pdbCriticalValue = c.CriticalValue;
+            u_pdbProportionFactor = c.ProportionFactor;
+            u_pdbUncontrolledControlValue = c.UncontrolledControlValue;
+        }
+
+        public void SetLaserParamsSPS(uint u_uiChannel, double u_dbVacuumSensorGain, double u_dbVacuumSensorOffset, double u_dbVacuumThreshold, double u_dbOperatingPressureThresholdLower, double u_dbOperatingPressureThresholdUpper, uint u_uiAutoFreshgasDurationSec, uint u_uiAutoFreshgasIntervalMin, _EEvacuationSystemMode u_eFillMode)
+        {
+            HostLaserChannel c = LaserChannel(u_uiChannel);
+            c.VacuumSensorGain = u_dbVacuumSensorGain;
+            c.VacuumSensorOffset = u_dbVacuumSensorOffset;
+            c.VacuumThreshold = u_dbVacuumThreshold;
+            c.OperatingPressureThresholdLower = u_dbOperatingPressureThresholdLower;
+            c.OperatingPressureThresholdUpper = u_dbOperatingPressureThresholdUpper;
+            c.AutoFreshgasDurationSec = u_uiAutoFreshgasDurationSec;
+            c.AutoFreshgasIntervalMin = u_uiAutoFreshgasIntervalMin;
+            c.FillMode = u_eFillMode;
+        }
+
+        public void GetLaserParamsSPS(uint u_uiChannel, ref double u_pdbVacuumSensorGain, ref double u_pdbVacuumSensorOffset, ref double u_pdbVacuumThreshold, ref double u_pdbOperatingPressureThresholdLower, ref double u_pdbOperatingPressureThresholdUpper, ref uint u_puiAutoFreshgasDurationSec, ref uint u_puiAutoFreshgasIntervalMin, ref _EEvacuationSystemMode u_peFillMode)
+        {
+            HostLaserChannel c = LaserChannel(u_uiChannel);
+            u_pdbVacuumSensorGain = c.VacuumSensorGain;
+            u_pdbVacuumSensorOffset = c.VacuumSensorOffset;
+            u_pdbVacuumThreshold = c.VacuumThreshold;
+            u_pdbOperatingPressureThresholdLower = c.OperatingPressureThresholdLower;
+            u_pdbOperatingPressureThresholdUpper = c.OperatingPressureThresholdUpper;
+            u_puiAutoFreshgasDurationSec = c.AutoFreshgasDurationSec;
+            u_puiAutoFreshgasIntervalMin = c.AutoFreshgasIntervalMin;
+            u_peFillMode = c.FillMode;
+        }
+
+        public void SetRowsBetweenOverlap(double u_dbMinOverlap, double u_dbMaxOverlap)
+        {
+            Settings.MinRowsBetweenOverlap = u_dbMinOverlap;
+            Settings.MaxRowsBetweenOverlap = u_dbMaxOverlap;
+        }
+
+        public void GetRowsBetweenOverlap(out double u_pdbMinOverlap, out double u_pdbMaxOverlap)
+        {
+            u_pdbMinOverlap = Settings.MinRowsBetweenOverlap;
+            u_pdbMaxOverlap = Settings.MaxRowsBetweenOverlap;
         }
 
         public void GetChannelWidth(out double u_pdbChannelWidthMM)
@@ -460,6 +594,11 @@ namespace CAMHost
             Settings.FixingEnabled.TryGetValue(u_inRetainerNr, out u_pboEnable);
         }
 
+        public void SetFixingEnableFromID(int u_inRetainerNr, sbyte u_boEnable)
+        {
+            Settings.FixingEnabled[u_inRetainerNr] = u_boEnable;
+        }
+
         public void GetPixelFrequency(ref double u_pdbPixelFreq)
         {
             u_pdbPixelFreq = Settings.PixelFrequency;
@@ -494,6 +633,12 @@ namespace CAMHost
         public void SetParamsSuction(double u_dbSuctionWarningThresholdMinPercent, double u_dbSuctionWarningThresholdMaxPercent, double u_dbSuctionErrorThresholdMinPercent, double u_dbSuctionErrorThresholdMaxPercent, double u_dbInletSensorZeroRefPercent, double u_dOutletSensorZeroRefPercent, double u_dbDualSensorGain, double u_dbMaxExhaustErrorLevel, double u_dbStartupDelaySec, double u_dbShutdownDelaySec, double u_dbShutdownSuctionPercent)
         {
             Settings.Suction = new double[] { u_dbSuctionWarningThresholdMinPercent, u_dbSuctionWarningThresholdMaxPercent, u_dbSuctionErrorThresholdMinPercent, u_dbSuctionErrorThresholdMaxPercent, u_dbInletSensorZeroRefPercent, u_dOutletSensorZeroRefPercent, u_dbDualSensorGain, u_dbMaxExhaustErrorLevel, u_dbStartupDelaySec, u_dbShutdownDelaySec, u_dbShutdownSuctionPercent };
+        }
+
+        public void GetAnalog2SensorSuctionSensorValues(ref double u_pdbValue1Percent, ref double u_pdbValue2Percent)
+        {
+            u_pdbValue1Percent = Settings.SuctionSensorPercent[0];
+            u_pdbValue2Percent = Settings.SuctionSensorPercent[1];
         }
         #endregion
     }

@@ -36,6 +36,29 @@ namespace CAMHost
         public uint DrumVacuumErrorLevelPercent;
         public _EFocusDifferenceListMode FocusDiffListMode;
         public double[] FocusDiffResX = new double[0], FocusDiffForResX = new double[0], FocusDiffCircum = new double[0], FocusDiffForCircum = new double[0];
+        // print form measuring, centrifugal and tailstock force limits, clamping bar, manual X zero position, inverter ramps
+        public _EPrintformMeasurementMode PrintformMeasurementMode;
+        public sbyte PrintformMeasurementAutoFocus;
+        public sbyte CentrifugalForceLimit;
+        public double MaxCentrifugalForceN, MaxMaterialWeightKG, MaxMaterialWeightThicknessReferenceMM;
+        public sbyte DrumClampingBar;
+        public double DrumClampingBarErrorTolerancePercent;
+        public sbyte ManualXZeroPosAllowed;
+        public sbyte TailstockForceLimit;
+        public double MinTailstockForceN, MaxTailstockForceN;
+        public sbyte UseRampSettings;
+        public _ERampGeneratorMode RampMode;
+        public double RampUpTimeSec, RampDownTimeSec, RampInitialRoundingSec, RampFinalRoundingSec, OFF3RampDownSec;
+    }
+
+    /// <summary>The laser control of one channel, as Get/SetLaserParams and Get/SetLaserParamsSPS name it.</summary>
+    public class HostLaserChannel
+    {
+        public double CycleTime, MaxDuty, Offset, PGain, IGain, DGain, CriticalValue, ProportionFactor, UncontrolledControlValue;
+        public uint PT1Factor;
+        public double VacuumSensorGain, VacuumSensorOffset, VacuumThreshold, OperatingPressureThresholdLower, OperatingPressureThresholdUpper;
+        public uint AutoFreshgasDurationSec, AutoFreshgasIntervalMin;
+        public _EEvacuationSystemMode FillMode;
     }
 
     /// <summary>A named end ring of the variable retainer.</summary>
@@ -89,14 +112,16 @@ namespace CAMHost
         public uint MeasureRows;
         public double MeasureStartOffset;
         public sbyte MeasureInformPerSMS;
-        public _EPrintformMeasurementMode PrintformMeasurementMode;
-        public sbyte PrintformMeasurementAutoFocus;
         public sbyte LoadCDSAllowed, TestOutputModeAllowed, HistoryWithoutSAAllowed, ChangeEncoder0OffsetWithoutSAAllowed, StandardAsPrivilegedUserAllowed;
         public Dictionary<_EOperatingHoursID, uint> OperationHours = new Dictionary<_EOperatingHoursID, uint>();
         /// <summary>The ablation counters the device supports, with their value.</summary>
         public Dictionary<_EAblationCubageID, double> AblationCubages = new Dictionary<_EAblationCubageID, double>();
+        /// <summary>The warning of an ablation counter: shown (0/1) and its limit.</summary>
+        public Dictionary<_EAblationCubageID, sbyte> AblationCubageWarnings = new Dictionary<_EAblationCubageID, sbyte>();
+        public Dictionary<_EAblationCubageID, double> AblationCubageLimits = new Dictionary<_EAblationCubageID, double>();
+        public sbyte MultiLayerEnabled;
         public double UsedBlowUpValue;
-        public sbyte ManualXZeroPosAllowed, InverterRampGenParameterSupported, UseInfoService, SupportLowResolutionOutput, EnableDifferentFocusDifferenceForGalvano, PrintingformDetectionAtFocusPosition;
+        public sbyte InverterRampGenParameterSupported, UseInfoService, SupportLowResolutionOutput, EnableDifferentFocusDifferenceForGalvano, PrintingformDetectionAtFocusPosition;
         public double MinSpeedMPS, MaxSpeedMPS;
         public string PLCEthernetIP = string.Empty;
         public uint FinishedSignalPulseDurationSec;
@@ -128,6 +153,8 @@ namespace CAMHost
         public uint[] OnflyRasterCorrection = new uint[0];
         public sbyte OnflyRasterCalibrationEnabled;
         public _SimpleDeviceConfigStruct Configuration;
+        public sbyte SupportsEnergySaving;
+        public _SEnergySavingParams EnergySaving;
         // output head (IOutputHead)
         public Dictionary<uint, _ChannelInfo> Channels = new Dictionary<uint, _ChannelInfo>();
         public uint NrOfAvailableChannels;
@@ -137,6 +164,8 @@ namespace CAMHost
         public ushort TimeTilWarmUpSec;
         public Dictionary<uint, double> LaserPowerDesired = new Dictionary<uint, double>();
         public Dictionary<uint, double> LaserPressure = new Dictionary<uint, double>();
+        public Dictionary<uint, HostLaserChannel> LaserChannels = new Dictionary<uint, HostLaserChannel>();
+        public double MinRowsBetweenOverlap, MaxRowsBetweenOverlap;
         public Dictionary<uint, uint[]> AOMCalibrationCurves = new Dictionary<uint, uint[]>();
         public Dictionary<uint, uint[]> AOMCalibrationCurvesFxToFy = new Dictionary<uint, uint[]>();
         public uint AOMSensorRef, AOMSensorOffset;
@@ -168,6 +197,8 @@ namespace CAMHost
         public _EClampStatus ClampStatus;
         /// <summary>WarningMin, WarningMax, ErrorMin, ErrorMax, InletZeroRef, OutletZeroRef, DualSensorGain, MaxExhaustErrorLevel, StartupDelaySec, ShutdownDelaySec, ShutdownSuctionPercent.</summary>
         public double[] Suction = new double[11];
+        /// <summary>The values (percent) the two analog suction sensors measure.</summary>
+        public double[] SuctionSensorPercent = new double[2];
         public List<string> MQTTTopics = new List<string>();
         public List<string> MQTTPayloads = new List<string>();
     }
@@ -310,6 +341,40 @@ namespace CAMHost
             u_puiEncoder0Offset = f.Encoder0Offset;
         }
 
+        public void SetFixingParameters(int u_inNr, double u_dbRepeatMinMm, double u_dbRepeatMaxMm, double u_dbScreenLengthMinMm, double u_dbScreenLengthMaxMm, _EBlowUpMode u_eBlowUpMode, double u_dbBlowUpValueFrom, double u_dbBlowUpValueTo, _EFocusDifferenceMode u_eFocusDifference, double u_dbFocusDifference, sbyte u_boSupportsStripping, sbyte u_boActivateCenterDiscDrive, double u_dbPowerRequired0, double u_dbPowerRequired1, double u_dbPowerRequired2, double u_dbSuctionPower, double u_dbHomeStartMM, double u_dbRightRetainerWidthMM, double u_dbRightRetainerWidthForDisc, double u_dbMaxDrumSpeedRPM, sbyte u_boSupportVariableRetainerSize, sbyte u_boUseLeftCenterdisc, sbyte u_boUseRightCenterdisc, sbyte u_boAllowHeadDiscMoveOverRetainer, double u_dbReducedHeadWidthLeft, double u_dbReducedHeadWidthRight, int u_inProtectCrashSensor, sbyte u_boUseFixCircumference, sbyte u_boUseFixScreenLength, uint u_uiEncoder0Offset)
+        {
+            HostFixing f = Fixing(u_inNr);
+            f.RepeatMinMm = u_dbRepeatMinMm;
+            f.RepeatMaxMm = u_dbRepeatMaxMm;
+            f.ScreenLengthMinMm = u_dbScreenLengthMinMm;
+            f.ScreenLengthMaxMm = u_dbScreenLengthMaxMm;
+            f.BlowUpMode = u_eBlowUpMode;
+            f.BlowUpValueFrom = u_dbBlowUpValueFrom;
+            f.BlowUpValueTo = u_dbBlowUpValueTo;
+            f.FocusDifferenceMode = u_eFocusDifference;
+            f.FocusDifference = u_dbFocusDifference;
+            f.SupportsStripping = u_boSupportsStripping;
+            f.ActivateCenterDiscDrive = u_boActivateCenterDiscDrive;
+            f.PowerRequired0 = u_dbPowerRequired0;
+            f.PowerRequired1 = u_dbPowerRequired1;
+            f.PowerRequired2 = u_dbPowerRequired2;
+            f.SuctionPower = u_dbSuctionPower;
+            f.HomeStartMM = u_dbHomeStartMM;
+            f.RightRetainerWidthMM = u_dbRightRetainerWidthMM;
+            f.RightRetainerWidthForDisc = u_dbRightRetainerWidthForDisc;
+            f.MaxDrumSpeedRPM = u_dbMaxDrumSpeedRPM;
+            f.SupportVariableRetainerSize = u_boSupportVariableRetainerSize;
+            f.UseLeftCenterDisc = u_boUseLeftCenterdisc;
+            f.UseRightCenterDisc = u_boUseRightCenterdisc;
+            f.AllowHeadDiscMoveOverRetainer = u_boAllowHeadDiscMoveOverRetainer;
+            f.ReducedHeadWidthLeft = u_dbReducedHeadWidthLeft;
+            f.ReducedHeadWidthRight = u_dbReducedHeadWidthRight;
+            f.ProtectCrashSensor = u_inProtectCrashSensor;
+            f.UseFixCircumference = u_boUseFixCircumference;
+            f.UseFixScreenLength = u_boUseFixScreenLength;
+            f.Encoder0Offset = u_uiEncoder0Offset;
+        }
+
         /// <summary>The parameters of the current retainer and whether it is valid.</summary>
         public void GetCurrentFixingParameters(out sbyte u_pboRetainerValid, ref double u_pdbRepeatMinMm, ref double u_pdbRepeatMaxMm, ref double u_pdbScreenLengthMinMm, ref double u_pdbScreenLengthMaxMm, ref _EBlowUpMode u_peBlowUpMode, ref double u_pdbBlowUpValueFrom, ref double u_pdbBlowUpValueTo, ref _EFocusDifferenceMode u_peFocusDifference, ref double u_pdbFocusDifference, ref sbyte u_pboSupportsStripping, ref sbyte u_pboActivateCenterDiscDrive, ref double u_pdbPowerRequired0, ref double u_pdbPowerRequired1, ref double u_pdbPowerRequired2, ref double u_pdbSuctionPower, ref double u_pdbHomeStartMM, ref double u_pdbRightRetainerWidthMM, ref double u_pdbRightRetainerWidthForDisc, ref double u_pdbMaxDrumSpeedRPM, ref sbyte u_pboSupportVariableRetainerSize, ref sbyte u_pboUseLeftCenterDisc, ref sbyte u_pboUseRightCenterDisc, ref sbyte u_pboAllowHeadDiscMoveOverRetainer, ref double u_pdbdbReducedHeadWidthLeft, ref double u_pdbdbReducedHeadWidthRight, ref int u_pinProtectCrashSensor, ref sbyte u_pboUseFixCircumference, ref sbyte u_pboUseFixScreenLength, ref uint u_puiEncoder0Offset)
         {
@@ -427,6 +492,14 @@ namespace CAMHost
             u_pdbPowerMaxRange = f.PowerMaxRange;
         }
 
+        public void SetFixingVariablePowerRange(int u_inRetainerNr, sbyte u_boSetVariable, double u_dbPowerMinRange, double u_dbPowerMaxRange)
+        {
+            HostFixing f = Fixing(u_inRetainerNr);
+            f.SetVariablePower = u_boSetVariable;
+            f.PowerMinRange = u_dbPowerMinRange;
+            f.PowerMaxRange = u_dbPowerMaxRange;
+        }
+
         public void SetFixingVariablePower(int u_inRetainerNr, double u_dbPower)
         {
             Fixing(u_inRetainerNr).VariablePower = u_dbPower;
@@ -444,6 +517,97 @@ namespace CAMHost
             u_pboDisplayGauge = f.DrumVacuumDisplayGauge;
             u_puiErrorLevelPercent = f.DrumVacuumErrorLevelPercent;
             u_pboDrumRotationAllowedOnlyWithVacuum = f.DrumRotationOnlyWithVacuum;
+        }
+
+        public void SetFixingDrumVacuumParams(int u_inRetainerNr, sbyte u_boActivate, sbyte u_boDisplayGauge, uint u_uiErrorLevelPercent, sbyte u_boDrumRotationAllowedOnlyWithVacuum)
+        {
+            HostFixing f = Fixing(u_inRetainerNr);
+            f.DrumVacuumActivate = u_boActivate;
+            f.DrumVacuumDisplayGauge = u_boDisplayGauge;
+            f.DrumVacuumErrorLevelPercent = u_uiErrorLevelPercent;
+            f.DrumRotationOnlyWithVacuum = u_boDrumRotationAllowedOnlyWithVacuum;
+        }
+
+        public void GetFixingCentrifugalForceLimitParams(int u_inRetainerNr, ref sbyte u_pboActivate, ref double u_pdbMaxCentrifugalForceN, ref double u_pdbMaxMaterialWeightKG, ref double u_pdbMaxMaterialWeightThicknessReferenceMM)
+        {
+            HostFixing f = Fixing(u_inRetainerNr);
+            u_pboActivate = f.CentrifugalForceLimit;
+            u_pdbMaxCentrifugalForceN = f.MaxCentrifugalForceN;
+            u_pdbMaxMaterialWeightKG = f.MaxMaterialWeightKG;
+            u_pdbMaxMaterialWeightThicknessReferenceMM = f.MaxMaterialWeightThicknessReferenceMM;
+        }
+
+        public void SetFixingCentrifugalForceLimitParams(int u_inRetainerNr, sbyte u_boActivate, double u_dbMaxCentrifugalForceN, double u_dbMaxMaterialWeightKG, double u_dbMaxMaterialWeightThicknessReferenceMM)
+        {
+            HostFixing f = Fixing(u_inRetainerNr);
+            f.CentrifugalForceLimit = u_boActivate;
+            f.MaxCentrifugalForceN = u_dbMaxCentrifugalForceN;
+            f.MaxMaterialWeightKG = u_dbMaxMaterialWeightKG;
+            f.MaxMaterialWeightThicknessReferenceMM = u_dbMaxMaterialWeightThicknessReferenceMM;
+        }
+
+        public void GetFixingDrumClampingBarParams(int u_inRetainerNr, ref sbyte u_pboActivate, ref double u_pdbErrorTolerancePercent)
+        {
+            HostFixing f = Fixing(u_inRetainerNr);
+            u_pboActivate = f.DrumClampingBar;
+            u_pdbErrorTolerancePercent = f.DrumClampingBarErrorTolerancePercent;
+        }
+
+        public void SetFixingDrumClampingBarParams(int u_inRetainerNr, sbyte u_boActivate, double u_dbErrorTolerancePercent)
+        {
+            HostFixing f = Fixing(u_inRetainerNr);
+            f.DrumClampingBar = u_boActivate;
+            f.DrumClampingBarErrorTolerancePercent = u_dbErrorTolerancePercent;
+        }
+
+        public void GetFixingManualXZeroPosAllowed(int u_inRetainerNr, ref sbyte u_pboAllowed)
+        {
+            u_pboAllowed = Fixing(u_inRetainerNr).ManualXZeroPosAllowed;
+        }
+
+        public void SetFixingManualXZeroPosAllowed(int u_inRetainerNr, sbyte u_boAllowed)
+        {
+            Fixing(u_inRetainerNr).ManualXZeroPosAllowed = u_boAllowed;
+        }
+
+        public void GetFixingTailstockForceLimitParams(int u_inRetainerNr, ref sbyte u_pboActivate, ref double u_pdbMinTailstockForceN, ref double u_pdbMaxTailstockForceN)
+        {
+            HostFixing f = Fixing(u_inRetainerNr);
+            u_pboActivate = f.TailstockForceLimit;
+            u_pdbMinTailstockForceN = f.MinTailstockForceN;
+            u_pdbMaxTailstockForceN = f.MaxTailstockForceN;
+        }
+
+        public void SetFixingTailstockForceLimitParams(int u_inRetainerNr, sbyte u_boActivate, double u_dbMinTailstockForceN, double u_dbMaxTailstockForceN)
+        {
+            HostFixing f = Fixing(u_inRetainerNr);
+            f.TailstockForceLimit = u_boActivate;
+            f.MinTailstockForceN = u_dbMinTailstockForceN;
+            f.MaxTailstockForceN = u_dbMaxTailstockForceN;
+        }
+
+        public void GetFixingInverterRampGeneratorParams(int u_inRetainerNr, ref sbyte u_pboUseRampSettings, ref _ERampGeneratorMode u_peMode, ref double u_pdbRampUpTimeSec, ref double u_pdbRampDownTimeSec, ref double u_pdbRampInitialRoundingSec, ref double u_pdbRampFinalRoundingSec, ref double u_pdbOFF3RampDownSec)
+        {
+            HostFixing f = Fixing(u_inRetainerNr);
+            u_pboUseRampSettings = f.UseRampSettings;
+            u_peMode = f.RampMode;
+            u_pdbRampUpTimeSec = f.RampUpTimeSec;
+            u_pdbRampDownTimeSec = f.RampDownTimeSec;
+            u_pdbRampInitialRoundingSec = f.RampInitialRoundingSec;
+            u_pdbRampFinalRoundingSec = f.RampFinalRoundingSec;
+            u_pdbOFF3RampDownSec = f.OFF3RampDownSec;
+        }
+
+        public void SetFixingInverterRampGeneratorParams(int u_inRetainerNr, sbyte u_boUseRampSettings, _ERampGeneratorMode u_eMode, double u_dbRampUpTimeSec, double u_dbRampDownTimeSec, double u_dbRampInitialRoundingSec, double u_dbRampFinalRoundingSec, double u_dbOFF3RampDownSec)
+        {
+            HostFixing f = Fixing(u_inRetainerNr);
+            f.UseRampSettings = u_boUseRampSettings;
+            f.RampMode = u_eMode;
+            f.RampUpTimeSec = u_dbRampUpTimeSec;
+            f.RampDownTimeSec = u_dbRampDownTimeSec;
+            f.RampInitialRoundingSec = u_dbRampInitialRoundingSec;
+            f.RampFinalRoundingSec = u_dbRampFinalRoundingSec;
+            f.OFF3RampDownSec = u_dbOFF3RampDownSec;
         }
 
         public void SetFixingFocusDiffListEx(int u_inRetainerNr, _EFocusDifferenceListMode u_eMode, uint u_uiArraySizeResX, double[] u_adbResX, double[] u_adbFocusDifferenceResX, uint u_uiArraySizeCircumference, double[] u_adbCircumference, double[] u_adbFocusDifferenceCircumference)
@@ -480,8 +644,16 @@ namespace CAMHost
 
         public void IsPrintformMeasuringAllowedForRetainer(int u_inActRetainerNr, ref _EPrintformMeasurementMode u_peMeasurePrintformMode, ref sbyte u_pboAutoFocus)
         {
-            u_peMeasurePrintformMode = Settings.PrintformMeasurementMode;
-            u_pboAutoFocus = Settings.PrintformMeasurementAutoFocus;
+            HostFixing f = Fixing(u_inActRetainerNr);
+            u_peMeasurePrintformMode = f.PrintformMeasurementMode;
+            u_pboAutoFocus = f.PrintformMeasurementAutoFocus;
+        }
+
+        public void SetPrintformMeasuringAllowedForRetainer(int u_inActRetainerNr, _EPrintformMeasurementMode u_eMeasurePrintformMode, sbyte u_boAutoFocus)
+        {
+            HostFixing f = Fixing(u_inActRetainerNr);
+            f.PrintformMeasurementMode = u_eMeasurePrintformMode;
+            f.PrintformMeasurementAutoFocus = u_boAutoFocus;
         }
 
         public void GetUsedBlowUpValue(out double u_pdbBlowupValue)
@@ -510,9 +682,10 @@ namespace CAMHost
             u_pboIsPrintingformDetectionAtFocusPosition = Settings.PrintingformDetectionAtFocusPosition;
         }
 
+        /// <summary>Whether the current retainer allows the manual X zero position.</summary>
         public void IsManualXZeroPosAllowed(out sbyte u_pboAllowed)
         {
-            u_pboAllowed = Settings.ManualXZeroPosAllowed;
+            u_pboAllowed = Fixing(Settings.CurrentRetainerNr).ManualXZeroPosAllowed;
         }
         #endregion
 
@@ -541,6 +714,12 @@ namespace CAMHost
         {
             u_pboAllowPowerOff = Settings.AllowPowerOff;
             u_pboAllowPowerOn = Settings.AllowPowerOn;
+        }
+
+        public void SetAllowedPowerStates(sbyte u_boAllowPowerOff, sbyte u_boAllowPowerOn)
+        {
+            Settings.AllowPowerOff = u_boAllowPowerOff;
+            Settings.AllowPowerOn = u_boAllowPowerOn;
         }
 
         public void SetSingleShot(_ESingleShotPower u_eSingleShotPower, double u_dbSingleShotPower, uint uiChannel, double u_dbTimeToShot)
@@ -793,6 +972,18 @@ namespace CAMHost
             Settings.AblationCubages.TryGetValue(u_eAblationCubageID, out u_pdbCubage);
         }
 
+        public void SetAblationCubageWarning(_EAblationCubageID u_eAblationCubageID, sbyte u_boShowWarning, double u_dbCubageLimit)
+        {
+            Settings.AblationCubageWarnings[u_eAblationCubageID] = u_boShowWarning;
+            Settings.AblationCubageLimits[u_eAblationCubageID] = u_dbCubageLimit;
+        }
+
+        public void GetAblationCubageWarning(_EAblationCubageID u_eAblationCubageID, out sbyte u_pboShowWarning, out double u_pdbCubageLimit)
+        {
+            Settings.AblationCubageWarnings.TryGetValue(u_eAblationCubageID, out u_pboShowWarning);
+            Settings.AblationCubageLimits.TryGetValue(u_eAblationCubageID, out u_pdbCubageLimit);
+        }
+
         public void SetInfoServiceParams(sbyte u_boUseInfoService)
         {
             Settings.UseInfoService = u_boUseInfoService;
@@ -811,6 +1002,19 @@ namespace CAMHost
         public void SetSupportLowResolutionOutput(sbyte u_boSupportLowRes)
         {
             Settings.SupportLowResolutionOutput = u_boSupportLowRes;
+        }
+
+        /// <summary>Multi layer output allowed, and with BG100 during its last step (as GetSpecials reports it).</summary>
+        public void GetEnableMultiLayerOutput(out sbyte u_pboEnable, out sbyte u_pboMultiLayerBG100DuringLastStep)
+        {
+            u_pboEnable = Settings.MultiLayerEnabled;
+            u_pboMultiLayerBG100DuringLastStep = Settings.MultiLayerBG100DuringLastStep;
+        }
+
+        public void SetEnableMultiLayerOutput(sbyte u_boEnable, sbyte u_boMultiLayerBG100DuringLastStep)
+        {
+            Settings.MultiLayerEnabled = u_boEnable;
+            Settings.MultiLayerBG100DuringLastStep = u_boMultiLayerBG100DuringLastStep;
         }
 
         public void GetPLCEthernetIP(out string u_pbstrPLCEthernetIP)

@@ -43,7 +43,6 @@ namespace CAMHost
         void global::CAMInterOpLib.IJobSpooler.JobVersionSelect(ref global::System.String u_pbstrJobPath, out global::System.String u_pbstrSelectedJob, out global::System.SByte u_pboCanceled) { u_pbstrSelectedJob = default; u_pboCanceled = default; }
         void global::CAMInterOpLib.IJobSpooler.SetJobArchivingParams(global::System.SByte u_boArchive, global::System.SByte u_boLocalSetting, global::System.String u_bstrDirectory, global::System.String u_bstrUser, global::System.String u_bstrPassword, global::System.SByte u_boCopyToArchive) { }
         void global::CAMInterOpLib.IJobSpooler.SetOrderNrPolicies(global::System.SByte u_boForceOrderNumber, global::System.Int32 u_inOrderNumberLength, global::System.String u_bstrOrderNumberPrefix, global::System.String u_bstrTestOrderNr) { }
-        void global::CAMInterOpLib.IJobSpooler.ArchiveSpoolerJob(global::System.String u_bstrJobPath) { }
         void global::CAMInterOpLib.IJobSpooler.JobVersionSelectForEngrProtID(global::System.String u_bstrJobPath) { }
         void global::CAMInterOpLib.IJobSpooler.RemoveAllMissingJobs() { }
     }

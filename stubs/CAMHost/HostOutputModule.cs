@@ -181,6 +181,21 @@ namespace CAMHost
             PendingJobs[u_pPendingJobInfo.bstrJobFileName ?? string.Empty] = u_pPendingJobInfo;
             u_pboUpdateOrderNrAndState = 1;
         }
+
+        /// <summary>The jobs the spooler archived, in order.</summary>
+        public List<string> ArchivedJobs { get; } = new List<string>();
+
+        /// <summary>The job goes to the archive; a pending job kept here is marked archived.</summary>
+        public void ArchiveSpoolerJob(string u_bstrJobPath)
+        {
+            ArchivedJobs.Add(u_bstrJobPath);
+            _SimplePendingJobInfoStruct job;
+            if (PendingJobs.TryGetValue(u_bstrJobPath ?? string.Empty, out job))
+            {
+                job.boArchivedJob = 1;
+                PendingJobs[u_bstrJobPath] = job;
+            }
+        }
         #endregion
     }
 }
