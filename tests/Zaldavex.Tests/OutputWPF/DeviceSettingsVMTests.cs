@@ -101,6 +101,33 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(60u, reopened.GetChecks.ServiceScheduleDays);
         }
 
+        // Job: retainer page (RetainerSettingsPage, issue 26) - values changed on the shown retainer
+        // are written when another retainer is chosen (RetainerNr); the page opened again reads
+        // them back from the host, and the values of each call the page does not show stay.
+        [Fact]
+        public void RetainerPage_ChangeIsReadBackFromHost()
+        {
+            HostCAMDevice device = new HostCAMDevice();
+            device.Settings.Fixings[1] = new HostFixing { RepeatMinMm = 300, DrumClampingBarErrorTolerancePercent = 5 };
+            device.Settings.Fixings[2] = new HostFixing { RepeatMinMm = 400 };
+            DeviceSettingsVM vm = CreateVM(device);
+            vm.ReadRetainerSettingsFromDevice(true, false);
+            Assert.Equal(300, vm.GetRetainerPageSettings.MinCircumference);
+
+            vm.GetRetainerPageSettings.DrumClampingBar = true;
+            vm.GetRetainerPageSettings.IsFixedCircumference = true;
+            vm.RetainerNr = 2;
+            Assert.Equal(400, vm.GetRetainerPageSettings.MinCircumference);
+            Assert.False(vm.GetRetainerPageSettings.DrumClampingBar);
+
+            DeviceSettingsVM reopened = CreateVM(device);
+            reopened.ReadRetainerSettingsFromDevice(true, false);
+            Assert.True(reopened.GetRetainerPageSettings.DrumClampingBar);
+            Assert.True(reopened.GetRetainerPageSettings.IsFixedCircumference);
+            Assert.Equal(300, reopened.GetRetainerPageSettings.MinCircumference);
+            Assert.Equal(5, device.Settings.Fixings[1].DrumClampingBarErrorTolerancePercent);
+        }
+
         // Rule (counter page): resetting a filter counter only clears it in the view model; the
         // host's counter is cleared when the counters are applied.
         [Fact]

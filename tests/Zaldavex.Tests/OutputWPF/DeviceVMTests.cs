@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
+using CAMHost;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
 using Xunit;
 using Zaldavex.Tests.MQTTConnector;
@@ -12,9 +13,9 @@ using Zaldavex.Tests.MQTTConnector;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// DeviceVM (issue 16) driven the way the native CAM host drives it: commands reach the host's
-    /// output module, the host pushes device states through CAMInterOpLib.IDeviceVM, and the MQTT
-    /// connector reports to a local mosquitto.
+    /// DeviceVM (issue 16) driven the way the native CAM host drives it (on the CAMHost stand-in):
+    /// commands reach the host's output module, the host pushes device states through
+    /// CAMInterOpLib.IDeviceVM, and the MQTT connector reports to a local mosquitto.
     /// </summary>
     public class DeviceVMTests
     {
@@ -35,36 +36,6 @@ namespace Zaldavex.Tests.OutputWPF
         }
 
         /// <summary>
-        /// The host objects as the native CAM application hands them in, recording every call; out
-        /// values are answered by Answer (else their defaults).
-        /// </summary>
-        public class HostRecorder : DispatchProxy
-        {
-            public List<(string Name, object[] Args)> Calls { get; } = new List<(string, object[])>();
-            public Action<string, object[]> Answer { get; set; }
-
-            protected override object Invoke(MethodInfo u_Method, object[] u_Args)
-            {
-                ParameterInfo[] aParams = u_Method.GetParameters();
-                for (int i = 0; i < aParams.Length; i++)
-                {
-                    Type ElementType = aParams[i].ParameterType.IsByRef ? aParams[i].ParameterType.GetElementType() : null;
-                    if (ElementType != null && ElementType.IsValueType && u_Args[i] == null)
-                        u_Args[i] = Activator.CreateInstance(ElementType);
-                }
-                Answer?.Invoke(u_Method.Name, u_Args);
-                lock (Calls)
-                    Calls.Add((u_Method.Name, (object[])u_Args.Clone()));
-                return u_Method.ReturnType == typeof(void) ? null : (u_Method.ReturnType.IsValueType ? Activator.CreateInstance(u_Method.ReturnType) : null);
-            }
-        }
-
-        /// <summary>The active device of the host: an ICAMDevice that is also an output device.</summary>
-        public interface IHostOutputDevice : CAMDeviceLib.ICAMDevice, CAMDeviceLib.ICAMOutputDevice
-        {
-        }
-
-        /// <summary>
         /// SetCAMOutputModule stores the module, then reads the unit manager and the active device
         /// through the native globals library (COM objects over P/Invoke), which a test cannot reach;
         /// the two references are stored as it stores them.
@@ -78,22 +49,26 @@ namespace Zaldavex.Tests.OutputWPF
         }
 
         // Job: manual control of the X axis (MoveAxisXPage): a move command reaches the host's
-        // ICAMOutputModule.ToolMove with its axis, speed and distance; stop follows as a stop move.
+        // ICAMOutputModule.ToolMove with its axis and distance (towards home is negative): the
+        // host's device moves X and pushes the position back; a manual move runs until stop.
         [WpfRuntimeFact]
         public void ManualAxisXCommands_ReachHostToolMove()
         {
-            CAMInterOpLib.ICAMOutputModule module = DispatchProxy.Create<CAMInterOpLib.ICAMOutputModule, HostRecorder>();
-            HostRecorder host = (HostRecorder)(object)module;
-            DeviceVM vm = NewDeviceVM(module, null);
+            HostCAMDevice device = new HostCAMDevice { AxisXPosition = 50.0 };
+            HostOutputModule module = new HostOutputModule { ModuleMgr = new HostModuleMgr(device) };
+            DeviceVM vm = NewDeviceVM(module, device);
+            module.DeviceVM = vm;
 
             vm.MoveXCommand.Execute(new MoveAxisParams(EAxisDirection.Home, EAxisSpeed.Fast, 12.5));
-            vm.StopXCommand.Execute(null);
+            Assert.Equal(37.5, device.AxisXPosition);
+            Assert.Equal(0.0, device.AxisZPosition);
+            Assert.Equal(0.0, device.AxisZMillingPosition);
+            Assert.Equal(37.5, vm.HeadPositionXMM);
 
-            var moves = host.Calls.Where(c => c.Name == "ToolMove").ToList();
-            Assert.Equal(2, moves.Count);
-            // ToolMove(boAxisX, cmd, boFast, position, value, boMillingAxis): towards home is negative
-            Assert.Equal(new object[] { (sbyte)1, CAMInterOpLib._EToolMoveCmd.ToolMoveCmd_Move, (sbyte)1, 0.0, -12.5, (sbyte)0 }, moves[0].Args);
-            Assert.Equal(CAMInterOpLib._EToolMoveCmd.ToolMoveCmd_Stop, moves[1].Args[1]);
+            vm.ManualMoveXCommand.Execute(new ManualMoveAxisParams(EAxisDirection.Front, EAxisSpeed.Slow));
+            Assert.Equal(CAMInterOpLib._EAxisLEDStatus.On_Green, vm.LEDStatusMoving);
+            vm.StopXCommand.Execute(null);
+            Assert.Equal(CAMInterOpLib._EAxisLEDStatus.Off, vm.LEDStatusMoving);
         }
 
         // Job: the host pushes device states through CAMInterOpLib.IDeviceVM; the view model takes
@@ -127,17 +102,10 @@ namespace Zaldavex.Tests.OutputWPF
             List<string> received = new List<string>();
             var subscriber = await broker.SubscribeAsync("Engraver1/#", received);
 
-            CAMInterOpLib.ICAMOutputModule module = DispatchProxy.Create<CAMInterOpLib.ICAMOutputModule, HostRecorder>();
-            ((HostRecorder)(object)module).Answer = (name, args) => { if (name == "GetDeviceName") args[0] = "Engraver1"; };
-            IHostOutputDevice device = DispatchProxy.Create<IHostOutputDevice, HostRecorder>();
-            ((HostRecorder)(object)device).Answer = (name, args) =>
-            {
-                if (name == "GetMQTTDeviceData")
-                {
-                    args[1] = new[] { "Temperature/Laser", "Counter" };
-                    args[2] = new[] { "21.5", "7" };
-                }
-            };
+            HostCAMDevice device = new HostCAMDevice { DeviceName = "Engraver1" };
+            device.Settings.MQTTTopics.AddRange(new[] { "Temperature/Laser", "Counter" });
+            device.Settings.MQTTPayloads.AddRange(new[] { "21.5", "7" });
+            HostOutputModule module = new HostOutputModule { ModuleMgr = new HostModuleMgr(device) };
             DeviceVM vm = NewDeviceVM(module, device);
             vm.UpdateJobActiveEventHandler(null, "Job1", true, false);
 
@@ -158,7 +126,7 @@ namespace Zaldavex.Tests.OutputWPF
             }
             catch (ArgumentException)
             {
-                // the recorders are no COM objects: the release of the host references refuses them
+                // the stand-ins are no COM objects: the release of the host references refuses them
             }
             Assert.True(await WaitUntil(() => Has(received, "Engraver1/CONNECTION=OFFLINE"), 10000));
             subscriber.Dispose();
