@@ -444,15 +444,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         }
 
         /// <summary>
-        /// Whether the shutter in front of the sensor is open (the 2nd home sensor facility is on).
+        /// The shot window's countdown ended: the laser's shutter opens; false (the device has no
+        /// shutter) cancels the shot.
         /// </summary>
         private bool OnSelfCalibShutterOpen()
         {
-            if (m_pCAMDevice is IOutputHead pOutputHead)
+            if (m_pCAMDevice is IModulatedLaser pModulatedLaser)
             {
-                uint uiStatus;
-                pOutputHead.GetFacilities(out uiStatus);
-                return (uiStatus & (uint)_EFacilities.Facilities_2ndHomeSensor) != 0;
+                pModulatedLaser.SetShutter(Convert.ToSByte(true));
+                return true;
             }
             return false;
         }

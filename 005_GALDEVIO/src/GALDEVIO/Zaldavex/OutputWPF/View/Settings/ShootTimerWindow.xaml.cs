@@ -265,6 +265,24 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
             this.Close();
             }
 
+        // The framework's OK and Cancel, the close button of the title bar and Alt+F4 only close
+        // the window: while a timer still runs, closing stops it and cancels as the Cancel button does
+        protected override void OnClosing(CancelEventArgs e)
+            {
+            if ((m_Timer != null) && m_Timer.IsEnabled)
+                {
+                m_Timer.Stop();
+                m_Timer = null;
+
+                if (m_CancelSingleShotCB != null)
+                    {
+                    m_CancelSingleShotCB();
+                    }
+                }
+
+            base.OnClosing(e);
+            }
+
         #endregion private functions
 
 
