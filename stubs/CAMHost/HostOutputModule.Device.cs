@@ -1,7 +1,9 @@
 // The output module's part of the device (stand-in, see HostOutputModule.cs): the active device of the
 // module manager, the device's limits, tool moves (the position moved to is pushed to the device view
-// model as the device reports it), tests and test patterns, circumference and screen-length lists,
-// materials and undercut curves. Commands without an answer are recorded in DeviceCommands.
+// model as the device reports it), tests and test patterns (a test pattern runs as a job of its command
+// mode and ends on its own, HostOutputModule.cs), the focus difference of the active device,
+// circumference and screen-length lists, materials and undercut curves. Commands without an answer
+// are recorded in DeviceCommands.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -81,7 +83,6 @@ namespace CAMHost
         public uint NrOfFocusWizardPhases { get; set; }
         public bool FocusWizardJobAvailable { get; set; }
         public bool FocusWizardJobPossible { get; set; }
-        public Dictionary<uint, double> FocusDifferences { get; } = new Dictionary<uint, double>();
 
         public bool CircumListEditable { get; set; } = true;
         public List<double> OutputCircums { get; } = new List<double>();
@@ -332,9 +333,16 @@ namespace CAMHost
             Record("StartAutoDepthCalibrationMeasure {0} {1} {2} {3} {4} {5}", u_dbCircumference, u_dbThickness, u_dbStartX, u_dbEngraveWidth, u_boOnlyForCheck, u_boSurfaceCompensation);
         }
 
+        /// <summary>The device engraves the test pattern as a job of its command mode, unless a job runs.</summary>
         public void EngraveTestPattern(ref _EEngraveTestPatternInfo u_pInfo)
         {
             LastTestPattern = u_pInfo;
+            if (JobActive)
+            {
+                return;
+            }
+            JobStatusVM?.UpdateTestPatternCmdModeActive(u_pInfo.eEngraveCmdMode);
+            RunJob(u_pInfo.eEngraveCmdMode, u_pInfo.eEngraveCmdMode.ToString());
         }
 
         public void SensorTestFinished()
@@ -448,11 +456,21 @@ namespace CAMHost
             u_pboPossible = Convert.ToSByte(FocusWizardJobPossible);
         }
 
+        /// <summary>The focus difference of the active device for its current retainer.</summary>
+        public void GetFocusDifference(out double u_pdbFocusDifferenceMM)
+        {
+            HostCAMDevice device = ModuleMgr.ActiveDevice;
+            u_pdbFocusDifferenceMM = 0.0;
+            device.GetFocusDifference(device.Settings.CurrentRetainerNr, ref u_pdbFocusDifferenceMM);
+        }
+
+        /// <summary>The new focus difference (unless cancelled) becomes the active device's for its current retainer.</summary>
         public void UpdateFocusDifference(sbyte u_boCancel, uint u_uiChannelNr, double u_dbLastDistanceMM, double u_dbNewFocusDifferenceMM)
         {
             if (u_boCancel == 0)
             {
-                FocusDifferences[u_uiChannelNr] = u_dbNewFocusDifferenceMM;
+                HostCAMDevice device = ModuleMgr.ActiveDevice;
+                device.SetFocusDifference(device.Settings.CurrentRetainerNr, u_dbNewFocusDifferenceMM);
             }
         }
         #endregion

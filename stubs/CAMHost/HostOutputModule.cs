@@ -2,11 +2,15 @@
 // OutputWPF view model (ICAMOutputModule) and that also answers as IJobSpooler, IArrangerInfoCB and
 // ICAMThreadCB.
 // It keeps the job state the real output module keeps and pushes it to the view models the way the
-// host does (IJobStatusVM.Update*, IDeviceVM, IArrangerVM). Its parts: the job and the spooler
+// host does (IJobStatusVM.Update*, IDeviceVM, IArrangerVM). A started job or test pattern runs on its
+// own and ends: its end goes to JobStatusVM and, with its command mode, to IDeviceVM.OnJobTermination.
+// Its parts: the job and the spooler
 // (this file), the arrangement (HostOutputModule.Arranger.cs), the device (HostOutputModule.Device.cs).
 // Members nothing in the project calls are in HostOutputModule.Generated.cs and do nothing.
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using CAMInterOpLib;
 
 namespace CAMHost
@@ -26,6 +30,19 @@ namespace CAMHost
 
         public bool JobActive { get; private set; }
         public bool JobPaused { get; private set; }
+
+        /// <summary>How long a job or test pattern runs on the device until it ends by itself.</summary>
+        public int JobDurationMS { get; set; } = 5000;
+        /// <summary>Progress of the running job: a tenth of the job each tenth of JobDurationMS, not while paused.</summary>
+        public int JobProgressPercent { get; private set; }
+        /// <summary>The command mode of the running (or last) job: normal for the loaded job, the mode of a test pattern.</summary>
+        public _EEngraveCmdMode JobCmdMode { get; private set; }
+        /// <summary>The name of the running (or last) job: the loaded job's, or a test pattern's mode.</summary>
+        public string RunningJobName { get; private set; }
+
+        private readonly object m_JobLock = new object();
+        private Timer m_JobTimer;
+        private SynchronizationContext m_JobContext;
 
         /// <summary>Every job command received, in order ("Start", "Pause", "Cancel").</summary>
         public List<string> JobCommands { get; } = new List<string>();
@@ -49,11 +66,71 @@ namespace CAMHost
         /// <summary>The device finished the running job.</summary>
         public void FinishJob()
         {
-            if (!JobActive)
-                return;
-            JobActive = false;
-            JobPaused = false;
-            JobStatusVM?.UpdateJobActive(false, JobName);
+            EndJob(_EJobTerminationResult.OK);
+        }
+
+        /// <summary>
+        /// The device runs a job: it becomes active and its progress steps on its own until it ends.
+        /// The steps come on the starting thread's synchronization context where it has one (the
+        /// host's window thread), else on a timer thread.
+        /// </summary>
+        private void RunJob(_EEngraveCmdMode u_eCmdMode, string u_strJobName)
+        {
+            lock (m_JobLock)
+            {
+                JobActive = true;
+                JobCmdMode = u_eCmdMode;
+                RunningJobName = u_strJobName;
+                JobProgressPercent = 0;
+                JobStatusVM?.UpdateJobActive(true, u_strJobName);
+                m_JobContext = SynchronizationContext.Current;
+                m_JobTimer = new Timer(PostJobStep, null, Math.Max(1, JobDurationMS / 10), Timeout.Infinite);
+            }
+        }
+
+        private void PostJobStep(object u_Timer)
+        {
+            if (m_JobContext != null)
+                m_JobContext.Post(s => StepJob(), null);
+            else
+                StepJob();
+        }
+
+        /// <summary>A tenth of the running job is done; the job ends with the last.</summary>
+        private void StepJob()
+        {
+            lock (m_JobLock)
+            {
+                if (!JobActive || m_JobTimer == null)
+                    return;
+                if (!JobPaused)
+                    JobProgressPercent += 10;
+                if (JobProgressPercent < 100)
+                    m_JobTimer.Change(Math.Max(1, JobDurationMS / 10), Timeout.Infinite);
+                else
+                    FinishJob();
+            }
+        }
+
+        /// <summary>
+        /// The running job ends: the job status view model is told, a test pattern's mode ends, and
+        /// the device view model gets the end with the job's command mode and result.
+        /// </summary>
+        private void EndJob(_EJobTerminationResult u_eResult)
+        {
+            lock (m_JobLock)
+            {
+                if (!JobActive)
+                    return;
+                m_JobTimer?.Dispose();
+                m_JobTimer = null;
+                JobActive = false;
+                JobPaused = false;
+                JobStatusVM?.UpdateJobActive(false, RunningJobName);
+                if (JobCmdMode != _EEngraveCmdMode.EngraveCmdMode_Normal)
+                    JobStatusVM?.UpdateTestPatternCmdModeActive(_EEngraveCmdMode.EngraveCmdMode_Normal);
+                DeviceVM?.OnJobTermination(JobCmdMode, u_eResult, RunningJobName, new _SimpleMQTT_I40_Data { bstrJobName = RunningJobName });
+            }
         }
 
         #region ICAMOutputModule: job commands
@@ -70,8 +147,7 @@ namespace CAMHost
             }
             if (JobActive)
                 return;
-            JobActive = true;
-            JobStatusVM?.UpdateJobActive(true, JobName);
+            RunJob(_EEngraveCmdMode.EngraveCmdMode_Normal, JobName);
         }
 
         /// <summary>Pauses the running job; the device reaches its pause state at once.</summary>
@@ -91,10 +167,8 @@ namespace CAMHost
             JobCommands.Add("Cancel");
             if (!JobActive)
                 return;
-            JobStatusVM?.UpdateJobAborting(true, JobName);
-            JobActive = false;
-            JobPaused = false;
-            JobStatusVM?.UpdateJobActive(false, JobName);
+            JobStatusVM?.UpdateJobAborting(true, RunningJobName);
+            EndJob(_EJobTerminationResult.Canceled);
         }
 
         public void IsDataPrepareActive(out sbyte u_pboActive)
