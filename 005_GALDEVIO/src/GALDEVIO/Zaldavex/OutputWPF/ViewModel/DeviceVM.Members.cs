@@ -880,10 +880,59 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public int FocusWizard_BestColumnMax { get { return m_inFocusWizard_NrOfFocusColumns; } }
         public int MillDistance_BestColumnMin { get { return 1; } }
         public int MillDistance_BestColumnMax { get { return m_inMillDistance_NrOfColumns; } }
-        public double FocusWizard_StepAscent { get { return m_dbFocusWizard_StepAscent; } }
-        public int FocusWizard_StepSize { get { return m_inFocusWizard_StepSize; } }
-        /// <summary>The engraving mode of the focus test pattern read from the host, handed to the start command.</summary>
-        public _EFocusWizardEngravingMode FocusWizard_EngravingMode { get { return m_eFocusWizard_EngravingMode; } }
+        /// <summary>
+        /// The step between two focus columns in Z axis steps, which the user sets: the start command
+        /// engraves with its distance in mm (FocusWizard_StepAscent) and the best column computes with it.
+        /// </summary>
+        public int FocusWizard_StepSize
+        {
+            get { return m_inFocusWizard_StepSize; }
+            set { if (m_inFocusWizard_StepSize != value) { m_inFocusWizard_StepSize = value; OnPropertyChanged("FocusWizard_StepSize"); OnPropertyChanged("FocusWizard_StepAscent"); } }
+        }
+
+        /// <summary>The step in mm: the step count times the Z spindle ascent; a distance set is rounded to whole steps.</summary>
+        public double FocusWizard_StepAscent
+        {
+            get { return m_inFocusWizard_StepSize * m_dbAxisZSpindleAscentMmPerSteps; }
+            set { FocusWizard_StepSize = (int)Math.Round(value / m_dbAxisZSpindleAscentMmPerSteps); }
+        }
+
+        /// <summary>
+        /// The engraving mode of the focus test pattern read from the host and chosen by the user, handed
+        /// to the start command; the pattern data of a chosen mode are read from the host.
+        /// </summary>
+        public _EFocusWizardEngravingMode FocusWizard_EngravingMode
+        {
+            get { return m_eFocusWizard_EngravingMode; }
+            set
+            {
+                if (m_eFocusWizard_EngravingMode != value)
+                {
+                    m_eFocusWizard_EngravingMode = value;
+                    ReadFocusTestPatternData(false, false, true);
+                }
+            }
+        }
+
+        /// <summary>The channels of the device (1 to its number of channels); the index of the chosen one is the start command's channel.</summary>
+        public IEnumerable<uint> FocusWizard_Channels
+        {
+            get
+            {
+                uint uiChannels = 0;
+                IOutputHead pOutputHead = m_pCAMDevice as IOutputHead;
+                if (pOutputHead != null)
+                {
+                    pOutputHead.GetNrOfChannels(out uiChannels);
+                }
+                List<uint> lstChannels = new List<uint>();
+                for (uint ui = 1; ui <= uiChannels; ui++)
+                {
+                    lstChannels.Add(ui);
+                }
+                return lstChannels;
+            }
+        }
         public double FocusDistanceMM { get { return m_dbFocusDistanceMM; } }
         public bool FocusWizard_GravurePossible { get { return m_boJobStartAllowed && m_boEngravingModeCurrentJobPossible; } }
 
@@ -993,6 +1042,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             OnPropertyChanged("FocusWizard_GravurePossible");
             OnPropertyChanged("FocusWizard_NrOfFocusColumnsMin");
             OnPropertyChanged("FocusWizard_EngravingMode");
+            OnPropertyChanged("FocusWizard_Channels");
             OnPropertyChanged("FocusWizard_BestColumnMin");
             OnPropertyChanged("FocusWizard_BestColumnMax");
         }
@@ -1011,7 +1061,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     out m_dbTestPatternResX, out m_dbTestPatternResY, out dbStepSize, out m_dbTestPatternThickness);
                 m_inFocusWizard_NrOfFocusColumns = inNrOfColumns;
                 m_eFocusWizard_EngravingMode = eMode;
-                m_dbFocusWizard_StepAscent = dbStepSize;
+                FocusWizard_StepAscent = dbStepSize;
             }
 
             if (boAll || !boOnlyEngravingMode)

@@ -376,7 +376,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private bool m_boEngravingModeCurrentJobAvailable;
         private bool m_boEngravingModeCurrentJobPossible;
         private double m_dbFocusWizard_Thickness;
-        private double m_dbFocusWizard_StepAscent;
         private int m_inFocusWizard_StepSize;
         /// <summary>
         /// uint.MaxValue as the initial laser channel number lies outside any real channel index.
