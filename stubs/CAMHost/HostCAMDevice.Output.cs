@@ -477,6 +477,12 @@ namespace CAMHost
             u_pboSensorFront = Settings.AxisXSensorFront;
         }
 
+        public void SetAxisXSensors(sbyte u_boDisabled, sbyte u_boSensorHome, sbyte u_boSensorFront)
+        {
+            Settings.AxisXSensorHome = u_boSensorHome;
+            Settings.AxisXSensorFront = u_boSensorFront;
+        }
+
         public void MoveAxisZReference(sbyte u_boHome)
         {
             AxisZPosition = 0.0;
@@ -521,6 +527,12 @@ namespace CAMHost
         {
             u_pboSensorHome = Settings.AxisZSensorHome;
             u_pboSensorFront = Settings.AxisZSensorFront;
+        }
+
+        public void SetAxisZSensors(sbyte u_boDisabled, sbyte u_boSensorHome, sbyte u_boSensorFront)
+        {
+            Settings.AxisZSensorHome = u_boSensorHome;
+            Settings.AxisZSensorFront = u_boSensorFront;
         }
 
         public void GetFocusSensorParams(ref double u_pdbResolution, ref double u_pdbReferenceValueMM)

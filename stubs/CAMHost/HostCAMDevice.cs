@@ -195,6 +195,8 @@ namespace CAMHost
         public double PixelFrequency;
         public _EBearingStatus BearingStatus;
         public _EClampStatus ClampStatus;
+        /// <summary>The drum vacuum switched on (SetDrumVacuum).</summary>
+        public sbyte DrumVacuumOn;
         /// <summary>WarningMin, WarningMax, ErrorMin, ErrorMax, InletZeroRef, OutletZeroRef, DualSensorGain, MaxExhaustErrorLevel, StartupDelaySec, ShutdownDelaySec, ShutdownSuctionPercent.</summary>
         public double[] Suction = new double[11];
         /// <summary>The values (percent) the two analog suction sensors measure.</summary>
@@ -526,6 +528,11 @@ namespace CAMHost
             f.DrumVacuumDisplayGauge = u_boDisplayGauge;
             f.DrumVacuumErrorLevelPercent = u_uiErrorLevelPercent;
             f.DrumRotationOnlyWithVacuum = u_boDrumRotationAllowedOnlyWithVacuum;
+        }
+
+        public void SetDrumVacuum(sbyte u_boOn)
+        {
+            Settings.DrumVacuumOn = u_boOn;
         }
 
         public void GetFixingCentrifugalForceLimitParams(int u_inRetainerNr, ref sbyte u_pboActivate, ref double u_pdbMaxCentrifugalForceN, ref double u_pdbMaxMaterialWeightKG, ref double u_pdbMaxMaterialWeightThicknessReferenceMM)

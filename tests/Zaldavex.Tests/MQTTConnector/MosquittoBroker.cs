@@ -11,17 +11,32 @@ using MQTTnet;
 namespace Zaldavex.Tests.MQTTConnector
 {
 	// Debian's mosquitto on 127.0.0.1, on a free port, with a minimal config; stopped on Dispose.
+	// Given a user and password, it lets in only that login (a password file of mosquitto_passwd).
 	internal sealed class MosquittoBroker : IDisposable
 	{
 		private readonly Process m_Process;
 		private readonly string m_Dir;
 
-		public MosquittoBroker(int u_Port = 0)
+		private readonly string m_strUser, m_strPassword;
+
+		public MosquittoBroker(int u_Port = 0, string u_strUser = null, string u_strPassword = null)
 		{
 			Port = u_Port != 0 ? u_Port : FreePort();
 			m_Dir = Directory.CreateTempSubdirectory("zmqtt").FullName;
 			string ConfFile = Path.Combine(m_Dir, "mosquitto.conf");
-			File.WriteAllText(ConfFile, "listener " + Port + " 127.0.0.1\nallow_anonymous true\n");
+			string Login = "allow_anonymous true\n";
+			if (u_strUser != null)
+			{
+				m_strUser = u_strUser;
+				m_strPassword = u_strPassword;
+				string PasswordFile = Path.Combine(m_Dir, "passwd");
+				Process.Start("mosquitto_passwd", new[] { "-b", "-c", PasswordFile, u_strUser, u_strPassword }).WaitForExit();
+				// started as root, mosquitto reads the file as its own user: the folder lets it through
+				if (!OperatingSystem.IsWindows())
+					File.SetUnixFileMode(m_Dir, File.GetUnixFileMode(m_Dir) | UnixFileMode.OtherExecute);
+				Login = "allow_anonymous false\npassword_file " + PasswordFile + "\n";
+			}
+			File.WriteAllText(ConfFile, "listener " + Port + " 127.0.0.1\n" + Login);
 			m_Process = Process.Start(new ProcessStartInfo("mosquitto", "-c " + ConfFile) { RedirectStandardError = true, RedirectStandardOutput = true });
 			m_Process.BeginErrorReadLine();
 			m_Process.BeginOutputReadLine();
@@ -63,7 +78,10 @@ namespace Zaldavex.Tests.MQTTConnector
 					u_Received.Add(e.ApplicationMessage.Topic + "=" + e.ApplicationMessage.ConvertPayloadToString());
 				return Task.CompletedTask;
 			};
-			await Client.ConnectAsync(new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", Port).Build());
+			MqttClientOptionsBuilder Options = new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", Port);
+			if (m_strUser != null)
+				Options.WithCredentials(m_strUser, m_strPassword);
+			await Client.ConnectAsync(Options.Build());
 			await Client.SubscribeAsync(u_strFilter);
 			return Client;
 		}

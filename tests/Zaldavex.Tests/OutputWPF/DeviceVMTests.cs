@@ -40,7 +40,7 @@ namespace Zaldavex.Tests.OutputWPF
         /// through the native globals library (COM objects over P/Invoke), which a test cannot reach;
         /// the two references are stored as it stores them.
         /// </summary>
-        private static DeviceVM NewDeviceVM(CAMInterOpLib.ICAMOutputModule u_Module, CAMDeviceLib.ICAMDevice u_Device)
+        internal static DeviceVM NewDeviceVM(CAMInterOpLib.ICAMOutputModule u_Module, CAMDeviceLib.ICAMDevice u_Device)
         {
             DeviceVM vm = new DeviceVM();
             typeof(DeviceVM).GetField("m_pOutputModule", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(vm, u_Module);
@@ -132,7 +132,7 @@ namespace Zaldavex.Tests.OutputWPF
             subscriber.Dispose();
         }
 
-        private static bool Has(List<string> u_Received, string u_strPrefix)
+        internal static bool Has(List<string> u_Received, string u_strPrefix)
         {
             return Snapshot(u_Received).Any(m => m.StartsWith(u_strPrefix));
         }
@@ -143,7 +143,7 @@ namespace Zaldavex.Tests.OutputWPF
                 return u_Received.ToArray();
         }
 
-        private static async Task<bool> WaitUntil(Func<bool> u_Condition, int u_Ms)
+        internal static async Task<bool> WaitUntil(Func<bool> u_Condition, int u_Ms)
         {
             Stopwatch Watch = Stopwatch.StartNew();
             while (!u_Condition())

@@ -20,8 +20,8 @@ namespace Zaldavex.Tests.OutputWPF
     /// </summary>
     public class InfoServiceIoTTests
     {
-        private static readonly string[] s_astrIoTValues = { "IOT_UseService", "IOT_HostName", "IOT_UserName", "IOT_ServerCertificateName",
-            "IOT_ClientCertificateName", "IOT_PublishCycleSec", "IOT_ProtocolIndex", "IOT_UseTLS", "IOT_Port", "IOT_DemoMode", "IOT_UseJSON" };
+        internal static readonly string[] s_astrIoTValues = { "IOT_UseService", "IOT_HostName", "IOT_UserName", "IOT_Password", "IOT_ServerCertificateName",
+            "IOT_ClientCertificateName", "IOT_ClientCertificatePassword", "IOT_PublishCycleSec", "IOT_ProtocolIndex", "IOT_UseTLS", "IOT_Port", "IOT_DemoMode", "IOT_UseJSON" };
 
         private static void SetHost(object u_VM, object u_Module, object u_Device)
         {

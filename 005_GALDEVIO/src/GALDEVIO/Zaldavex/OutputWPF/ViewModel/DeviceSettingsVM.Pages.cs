@@ -1074,8 +1074,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             string strHostName = reg.Read("IOT_HostName");
             iot.IOT_HostName = string.IsNullOrEmpty(strHostName) ? "localhost" : strHostName;
             iot.IOT_UserName = reg.Read("IOT_UserName");
+            iot.IOT_Password = new System.Net.NetworkCredential(string.Empty, reg.Read("IOT_Password")).SecurePassword;
             iot.IOT_ServerCertificateName = reg.Read("IOT_ServerCertificateName") ?? "";
             iot.IOT_ClientCertificateName = reg.Read("IOT_ClientCertificateName");
+            iot.IOT_ClientCertificatePassword = new System.Net.NetworkCredential(string.Empty, reg.Read("IOT_ClientCertificatePassword")).SecurePassword;
             iot.SetIOT_Params(ReadInt(reg, "IOT_PublishCycleSec", iot.IOT_PublishCycleSec), ReadInt(reg, "IOT_ProtocolIndex", iot.IOT_ProtocolIndex),
                 reg.Read("IOT_UseTLS") == "1", ReadInt(reg, "IOT_Port", iot.IOT_Port), reg.Read("IOT_DemoMode") == "1", reg.Read("IOT_UseJSON") == "1");
         }
@@ -1087,8 +1089,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             reg.Write("IOT_UseService", m_InfoServiceSettings.IOT_UseService ? "1" : "0");
             reg.Write("IOT_HostName", iot.IOT_HostName ?? "");
             reg.Write("IOT_UserName", iot.IOT_UserName ?? "");
+            reg.Write("IOT_Password", new System.Net.NetworkCredential(string.Empty, iot.IOT_Password).Password);
             reg.Write("IOT_ServerCertificateName", iot.IOT_ServerCertificateName ?? "");
             reg.Write("IOT_ClientCertificateName", iot.IOT_ClientCertificateName ?? "");
+            reg.Write("IOT_ClientCertificatePassword", new System.Net.NetworkCredential(string.Empty, iot.IOT_ClientCertificatePassword).Password);
             reg.Write("IOT_PublishCycleSec", iot.IOT_PublishCycleSec.ToString());
             reg.Write("IOT_ProtocolIndex", iot.IOT_ProtocolIndex.ToString());
             reg.Write("IOT_UseTLS", iot.IOT_UseTLS ? "1" : "0");
@@ -1327,11 +1331,18 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             {
                 pStepper.SetAxisXParams(axis.AxisX_SpindleAscentSteps != 0 ? 1.0 / axis.AxisX_SpindleAscentSteps : 0, axis.AxisX_DistanceMax,
                     axis.AxisX_DistanceHomeStart, axis.AxisX_SpeedFactor, axis.AxisX_ClearanceCompensation, axis.Offset_Left, axis.Offset_Right);
+                // The home sensor has no switch on the page: it keeps the device's setting.
+                sbyte boHome, boFront;
+                pStepper.GetAxisXSensors(1, out boHome, out boFront);
+                pStepper.SetAxisXSensors(1, boHome, B(axis.AxisX_DisableSensorRight));
             }
             if (m_pCAMDevice is IOutputHeadMoveable pHeadMoveable)
             {
                 pHeadMoveable.SetAxisZParams(axis.AxisZ_SpindleAscentSteps != 0 ? 1.0 / axis.AxisZ_SpindleAscentSteps : 0, axis.AxisZ_CalibrateCircumferenceMm,
                     axis.AxisZ_CalibrateDistanceMm, axis.AxisZ_ClearanceCompensation);
+                sbyte boHome, boFront;
+                pHeadMoveable.GetAxisZSensors(1, out boHome, out boFront);
+                pHeadMoveable.SetAxisZSensors(1, boHome, B(axis.AxisZ_DisableSensorRight));
                 pHeadMoveable.SetFocusSensorParams(axis.AxisZ_SensorResolution, axis.AxisZ_SensorReferenceValueMM);
             }
             ReadAxisParameters();

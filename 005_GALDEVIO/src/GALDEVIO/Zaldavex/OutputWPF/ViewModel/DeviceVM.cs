@@ -457,6 +457,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         /// </summary>
         private double m_dbDrumVacuumErrorLevel = 100.0;
 
+        private RelayCommand<bool> m_DrumVacuumCommand;
+
         private bool m_boTensionRollerClawsOpened;
 
         private RelayCommand<bool> m_TensionRollerClawsCommand;
