@@ -224,6 +224,8 @@ namespace CAMInterOpLib
         public int inNrOfScreens;
         public double dbOffsetY;
         public double dbStrokeWidth;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string bstrInlayText;
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 8)]
@@ -464,6 +466,8 @@ namespace CAMInterOpLib
     public struct _StructTextParams
     {
         public _ETextAlignment eAlignment;
+        [MarshalAs(UnmanagedType.BStr)]
+        public string bstrText;
     }
 
     /// <summary>

@@ -566,9 +566,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
         private int m_inSelectedSeparation = -1;
         private ObservableCollection<SeparationInfo> m_aSeparationInfos = new ObservableCollection<SeparationInfo>();
-        private string m_strTextObjText = string.Empty;
-        private bool m_boTextObjFlip = false;
-        private string m_strMarkingObjInlayText = string.Empty;
 
         private int LinkObjIndex
         {
@@ -636,20 +633,64 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
         public string MarkingObj_InlayText
         {
-            get { return m_strMarkingObjInlayText; }
-            set { m_strMarkingObjInlayText = value; OnPropertyChanged("MarkingObj_InlayText"); }
+            get { return m_MarkObjStruct.bstrInlayText; }
+            set
+            {
+                m_MarkObjStruct.bstrInlayText = value;
+                m_ArrangerVM.ArrangerItf.SetMarkingPropertiesToObject(m_uiArrangerIdx, m_MarkObjStruct);
+                OnPropertyChanged("MarkingObj_InlayText");
+            }
         }
 
+        /// <summary>
+        /// Text and flip of a text object are the arranger's: each change is written back with the
+        /// object's other text properties (alignment, font) unchanged.
+        /// </summary>
         public string TextObj_Text
         {
-            get { return m_strTextObjText; }
-            set { m_strTextObjText = value; OnPropertyChanged("TextObj_Text"); }
+            get
+            {
+                _StructTextParams textParams;
+                _StructLogFont logicalFont;
+                _EFlipMode eFlipMode;
+                m_ArrangerVM.ArrangerItf.GetTextPropertiesFromObject(m_uiArrangerIdx, out textParams, out logicalFont, out eFlipMode);
+                return textParams.bstrText;
+            }
+            set
+            {
+                _StructTextParams textParams;
+                _StructLogFont logicalFont;
+                _EFlipMode eFlipMode;
+                m_ArrangerVM.ArrangerItf.GetTextPropertiesFromObject(m_uiArrangerIdx, out textParams, out logicalFont, out eFlipMode);
+                textParams.bstrText = value;
+                m_ArrangerVM.ArrangerItf.SetTextPropertiesToObject(m_uiArrangerIdx, textParams, logicalFont, eFlipMode);
+                OnPropertyChanged("TextObj_Text");
+            }
         }
 
+        /// <summary>
+        /// The horizontal flip is the X bit of the text's flip mode; a Y flip is kept.
+        /// </summary>
         public bool TextObj_Flip
         {
-            get { return m_boTextObjFlip; }
-            set { m_boTextObjFlip = value; OnPropertyChanged("TextObj_Flip"); }
+            get
+            {
+                _StructTextParams textParams;
+                _StructLogFont logicalFont;
+                _EFlipMode eFlipMode;
+                m_ArrangerVM.ArrangerItf.GetTextPropertiesFromObject(m_uiArrangerIdx, out textParams, out logicalFont, out eFlipMode);
+                return (eFlipMode & _EFlipMode.FlipMode_X) != 0;
+            }
+            set
+            {
+                _StructTextParams textParams;
+                _StructLogFont logicalFont;
+                _EFlipMode eFlipMode;
+                m_ArrangerVM.ArrangerItf.GetTextPropertiesFromObject(m_uiArrangerIdx, out textParams, out logicalFont, out eFlipMode);
+                eFlipMode = value ? (eFlipMode | _EFlipMode.FlipMode_X) : (eFlipMode & ~_EFlipMode.FlipMode_X);
+                m_ArrangerVM.ArrangerItf.SetTextPropertiesToObject(m_uiArrangerIdx, textParams, logicalFont, eFlipMode);
+                OnPropertyChanged("TextObj_Flip");
+            }
         }
 
         public int TextObj_TextSelectionStart { get; set; }

@@ -532,6 +532,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 markingObjparams.inNrOfScreens = 1;
                 markingObjparams.dbOffsetY = 0.0;
                 markingObjparams.dbStrokeWidth = 0.0;
+                markingObjparams.bstrInlayText = null;
 
                 u_JobStruct.StructMarkingParams = markingObjparams;
 
