@@ -225,9 +225,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         #endregion
 
         #region Event handler
+        /// <summary>
+        /// Runs before the button's command, which hands the chosen files to the arranger: the page
+        /// goes back to the arranger as Cancel does.
+        /// </summary>
         private void Button_OK_Click(object sender, RoutedEventArgs e)
         {
-            FileSelection.StopThumbnailProcessing();
+            Button_Cancel_Click(sender, e);
         }
 
         private void Button_Cancel_Click(object sender, RoutedEventArgs e)

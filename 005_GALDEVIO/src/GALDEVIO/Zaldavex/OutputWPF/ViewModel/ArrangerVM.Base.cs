@@ -202,6 +202,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		private RelayCommand<EMoveMode> m_MoveCommand;
 		private RelayCommand m_RemoveObjectCommand;
 		private RelayCommand m_EditEmptySpaceCommand;
+		private RelayCommand<LoadFileParams> m_LoadFileCommand;
 
 		#endregion
 
@@ -917,6 +918,21 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			OnPropertyChanged("NoTemplateObjects");
 			OnPropertyChanged("OnlyTemplateObjects");
 			NotifyRebuildMenu();
+		}
+
+		/// <summary>
+		/// Laden der Oeffnen-Seite: die Dateien ihrer Ladeparameter werden neue Objekte.
+		/// </summary>
+		public System.Windows.Input.ICommand LoadFileCommand
+		{
+			get
+			{
+				if (m_LoadFileCommand == null)
+				{
+					m_LoadFileCommand = new RelayCommand<LoadFileParams>(u_LoadParams => LoadFile(u_LoadParams, true, null));
+				}
+				return m_LoadFileCommand;
+			}
 		}
 
 		/// <summary>
