@@ -54,6 +54,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     m_inSelectedJobPositioning = value;
                     OnPropertyChanged("SelectedJobPositioning");
                     OnPropertyChanged("IsJobStartXEditable");
+                    OnPropertyChanged("JobStartXMM");
                     // the width may not fit any more behind the new start
                     JobWidthMM = m_dbJobWidthMM;
                 }
