@@ -156,6 +156,8 @@ namespace CAMHost
             }
             obj.Output.dbStartY = u_dbStartY >= 0 ? u_dbStartY : 0.0;
             obj.Marking.inBindingIndex = -1;
+            obj.Marking.bstrInlayText = string.Empty;
+            obj.TextParams.bstrText = string.Empty;
             Objects.Add(obj);
             return (uint)(Objects.Count - 1);
         }
@@ -520,8 +522,8 @@ namespace CAMHost
                 info.inBitmapPosTop = (int)obj.Output.dbStartY;
                 info.inBitmapPosRight = (int)(obj.Output.dbStartX + obj.Output.dbWidth);
                 info.inBitmapPosBottom = (int)(obj.Output.dbStartY + obj.Output.dbHeight);
-                info.bstrTextObjText = string.Empty;
-                info.bstrInlayText = string.Empty;
+                info.bstrTextObjText = obj.TextParams.bstrText ?? string.Empty;
+                info.bstrInlayText = obj.Marking.bstrInlayText ?? string.Empty;
                 info.StructMarkingParams = obj.Marking;
                 info.dbStartX = obj.Output.dbStartX;
                 info.dbStartY = obj.Output.dbStartY;
@@ -535,7 +537,9 @@ namespace CAMHost
 
         /// <summary>
         /// Replaces the arrangement by the template's objects; the wizard gives each object its data
-        /// set, file and marking. Loading is aborted when the template cannot be read.
+        /// set, file, text and marking, and the job's place: left-sided the template's objects start
+        /// at the wizard's start X, centred they lie in the middle of the job width from there.
+        /// Loading is aborted when the template cannot be read.
         /// </summary>
         public void CreateJobFromTemplateAndOpen(string u_bstrJobFilePath, IArrangerInfoCB u_pIArrangerInfoCB, IArrangerInconsistencyCB u_pICallbackInconsistency, IGetInfoFromJobWizardCB u_pInfoCB, sbyte u_boIsSmartGUIStyle, out sbyte u_pboLoadingAborted)
         {
@@ -547,6 +551,8 @@ namespace CAMHost
             HostJob job = ReadJob(u_bstrJobFilePath);
             Objects.Clear();
             JobRemarks = job.Remarks;
+            double dbTemplateLeft = job.Objects.Count == 0 ? 0.0 : job.Objects.Min(o => o.Output.dbStartX);
+            double dbTemplateWidth = job.Objects.Count == 0 ? 0.0 : job.Objects.Max(o => o.Output.dbStartX + o.Output.dbWidth) - dbTemplateLeft;
             for (int i = 0; i < job.Objects.Count; ++i)
             {
                 HostArrangerObject obj = job.Objects[i];
@@ -560,10 +566,17 @@ namespace CAMHost
                     {
                         obj.FileName = data.bstrFileName;
                     }
+                    if (obj.Type == _EEngravableObjectType.EngravableObjectType_Text)
+                    {
+                        obj.TextParams.bstrText = data.bstrTextObjText ?? obj.TextParams.bstrText;
+                    }
                     if (obj.Type == _EEngravableObjectType.EngravableObjectType_Mark)
                     {
                         obj.Marking = data.StructMarkingParams;
+                        obj.Marking.bstrInlayText = data.bstrInlayText ?? string.Empty;
                     }
+                    obj.Output.dbStartX += data.dbJobStartXMM - dbTemplateLeft
+                        + (data.eJobPositioning == _EJobPositioning.JobPositioning_Centered ? (data.dbJobWidthMM - dbTemplateWidth) / 2.0 : 0.0);
                     CanvasWidth = data.dbNewScreenLengthMM;
                     CanvasHeight = data.dbNewCircumferenceMM;
                 }

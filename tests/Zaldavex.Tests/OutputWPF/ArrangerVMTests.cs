@@ -27,7 +27,7 @@ namespace Zaldavex.Tests.OutputWPF
             }
         }
 
-        private static ArrangerVM CreateEndlessArranger(out HostOutputModule u_Module)
+        internal static ArrangerVM CreateEndlessArranger(out HostOutputModule u_Module)
         {
             u_Module = new HostOutputModule();
             ArrangerVM arrangerVM = new ArrangerVM();

@@ -16,7 +16,7 @@ namespace Zaldavex.Tests.OutputWPF
         /// constructor builds the printing form page, which needs the native calibrator; the
         /// wizard is therefore made without it and given the values its constructor stores.
         /// </summary>
-        private static JobLayoutPageVM CreateLayoutPage(out JobWizardVM u_Wizard)
+        internal static JobLayoutPageVM CreateLayoutPage(out JobWizardVM u_Wizard)
         {
             JobWizardVM wizard = (JobWizardVM)RuntimeHelpers.GetUninitializedObject(typeof(JobWizardVM));
             GC.SuppressFinalize(wizard);
