@@ -1838,6 +1838,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			{
 				m_adbUndercutCurveDataValues.Add(ausValues[ui]);
 			}
+			// The graph shows (and edits) a copy; the values read stay to compare against.
+			m_UndercutCurveData = new ObservableCollection<ChartRequestInfo>
+			{
+				new ChartRequestInfo(System.Windows.Media.Brushes.Blue, 1, 1, new ObservableCollection<double>(m_adbUndercutCurveDataValues), EGraphLineType.GraphLineType_Polyline)
+			};
+			OnPropertyChanged("UndercutCurveData");
 			m_boSaveUndercutCurve = false;
 			OnPropertyChanged("UndercutSaveNeccessary");
 		}
