@@ -31,9 +31,6 @@ namespace CAMHost
         void global::CAMDeviceLib.IhybridBase.SetEmulateReferencing(global::System.SByte u_boEmulate) { }
         void global::CAMDeviceLib.IhybridBase.GetEmulateReferencing(out global::System.SByte u_pboEmulate) { u_pboEmulate = default; }
         void global::CAMDeviceLib.IhybridBase.SetStrippingParameter(global::System.Double u_dbStrippingSpeedMps, global::System.Double u_dbStrippingPower, global::System.Double u_dbStrippingResX) { }
-        void global::CAMDeviceLib.IhybridBase.GetCurrrentBlowUpSensorValue(global::CAMDeviceLib._EBlowupValueUnit u_eUnit, out global::System.Double u_pdbBlowupValue) { u_pdbBlowupValue = default; }
-        void global::CAMDeviceLib.IhybridBase.GetBlowUpValueCalibrationData(out global::System.Double u_pdbSensorRefValue_Percent, out global::System.Double u_pdbPressureRefValue_mb) { u_pdbSensorRefValue_Percent = default; u_pdbPressureRefValue_mb = default; }
-        void global::CAMDeviceLib.IhybridBase.SetBlowUpValueCalibrationData(global::System.Double u_dbSensorRefValue_Percent, global::System.Double u_dbPressureRefValue_mb) { }
         void global::CAMDeviceLib.IhybridBase.GetBlowUpValueDisplayingData(out global::System.Double u_pdbMaxDisplayedValue_mb, out global::System.Int32 u_pinIntervals) { u_pdbMaxDisplayedValue_mb = default; u_pinIntervals = default; }
         void global::CAMDeviceLib.IhybridBase.SetBlowUpValueDisplayingData(global::System.Double u_dbMaxDisplayedValue_mb, global::System.Int32 u_inIntervals) { }
         void global::CAMDeviceLib.IhybridBase.SetDrumVacuum(global::System.SByte u_boOn) { }
@@ -41,17 +38,11 @@ namespace CAMHost
         void global::CAMDeviceLib.IhybridBase.SetSupportPlateOverride(global::System.SByte u_boSupportPlate) { }
         void global::CAMDeviceLib.IhybridBase.GetNitrogenFlowRateParams(out global::System.Double u_pdbMinPercent, out global::System.Double u_pdbMaxPercent) { u_pdbMinPercent = default; u_pdbMaxPercent = default; }
         void global::CAMDeviceLib.IhybridBase.SetNitrogenFlowRateParams(global::System.Double u_dbMinPercent, global::System.Double u_dbMaxPercent) { }
-        void global::CAMDeviceLib.IhybridBase.GetDrumClampingCalibrationData(out global::System.Double u_pdbSensorMinPercent, out global::System.Double u_pdbThicknessMinMm, out global::System.Double u_pdbSensorMaxPercent, out global::System.Double u_pdbThicknessMaxMm) { u_pdbSensorMinPercent = default; u_pdbThicknessMinMm = default; u_pdbSensorMaxPercent = default; u_pdbThicknessMaxMm = default; }
-        void global::CAMDeviceLib.IhybridBase.SetDrumClampingCalibrationData(global::System.Double u_dbSensorMinPercent, global::System.Double u_dbThicknessMinMm, global::System.Double u_dbSensorMaxPercent, global::System.Double u_dbThicknessMaxMm) { }
-        void global::CAMDeviceLib.IhybridBase.GetCurrrentDrumClampingBarSensorValue(out global::System.Double u_pdbSensorPercent) { u_pdbSensorPercent = default; }
         void global::CAMDeviceLib.IhybridBase.GetLaserPowerSensorValue(global::System.UInt32 u_uiChannelNr, out global::System.Double u_pdbSensorPercent) { u_pdbSensorPercent = default; }
         void global::CAMDeviceLib.IhybridBase.IsCoverOpenDuringPostMovementAvailable(out global::System.SByte u_pboIsAvailable) { u_pboIsAvailable = default; }
         void global::CAMDeviceLib.IhybridBase.GetSupportPlateClampingBar(out global::System.SByte u_pboSupportsPlateClampingBar) { u_pboSupportsPlateClampingBar = default; }
         void global::CAMDeviceLib.IhybridBase.GetEnablePulseExtension(out global::System.SByte u_pboEnable) { u_pboEnable = default; }
         void global::CAMDeviceLib.IhybridBase.SetEnablePulseExtension(global::System.SByte u_boEnable) { }
-        void global::CAMDeviceLib.IhybridBase.GetTailstockForceCalibrationData(out global::System.Double u_pdbSensorPercent, out global::System.Double u_pdbForce) { u_pdbSensorPercent = default; u_pdbForce = default; }
-        void global::CAMDeviceLib.IhybridBase.SetTailstockForceCalibrationData(global::System.Double u_dbSensorPercent, global::System.Double u_dbForce) { }
-        void global::CAMDeviceLib.IhybridBase.GetTailstockForceValue(ref global::System.Double u_pdbSensorPercent, ref global::System.Double u_pdbForce) { }
         void global::CAMDeviceLib.IhybridBase.SetFocusDifferenceMode(global::System.Int32 u_inRetainerNr, global::CAMDeviceLib._EFocusDifferenceMode u_eFocusDifferenceMode) { }
         void global::CAMDeviceLib.IhybridBase.GetFocusDifferenceMode(global::System.Int32 u_inRetainerNr, ref global::CAMDeviceLib._EFocusDifferenceMode u_peFocusDifferenceMode) { }
         void global::CAMDeviceLib.IhybridBase.SetEnableDifferentFocusDifferenceForGalvano(global::System.SByte u_boEnable) { }
@@ -125,11 +116,7 @@ namespace CAMHost
         void global::CAMDeviceLib.IStepperMotor.GetAxisXRamp(out global::System.Int16 u_pshNrOfEntries, out global::System.UInt16[] u_ppusArray, out global::System.Int32 u_pinMinFreqSlow, out global::System.Int32 u_pinMaxFreqSlow, out global::System.Int32 u_pinExpandSlow, out global::System.Int32 u_pinMinFreqFast, out global::System.Int32 u_pinMaxFreqFast, out global::System.Int32 u_pinExpandFast) { u_pshNrOfEntries = default; u_ppusArray = default; u_pinMinFreqSlow = default; u_pinMaxFreqSlow = default; u_pinExpandSlow = default; u_pinMinFreqFast = default; u_pinMaxFreqFast = default; u_pinExpandFast = default; }
         void global::CAMDeviceLib.IStepperMotor.SetAxisXRamp(global::System.Int16 u_shNrOfEntries, global::System.UInt16[] u_pusArray, global::System.Int32 u_inMinFreqSlow, global::System.Int32 u_inMaxFreqSlow, global::System.Int32 u_inExpandSlow, global::System.Int32 u_inMinFreqFast, global::System.Int32 u_inMaxFreqFast, global::System.Int32 u_inExpandFast, ref global::System.SByte u_pboIsInRange) { }
         void global::CAMDeviceLib.IStepperMotor.SetAxisXSensors(global::System.SByte u_boDisabled, global::System.SByte u_boSensorHome, global::System.SByte u_boSensorFront) { }
-        void global::CAMDeviceLib.IStepperMotor.GetAxisXProtocol(out global::System.Int16 u_pshNrOfEntries, out global::System.Single[] u_ppflArray, out global::System.Double u_pdbMeasureStepWidthMM) { u_pshNrOfEntries = default; u_ppflArray = default; u_pdbMeasureStepWidthMM = default; }
         void global::CAMDeviceLib.IStepperMotor.ImportAxisXProtocolFromFile(global::System.String u_bstrFileName, global::System.Double u_dbMeasureStepWidthMM) { }
-        void global::CAMDeviceLib.IStepperMotor.EnableAxisXProtocol(global::System.SByte u_boEnableProtocol) { }
-        void global::CAMDeviceLib.IStepperMotor.IsAxisXProtocolEnabled(out global::System.SByte u_pboEnableProtocol) { u_pboEnableProtocol = default; }
-        void global::CAMDeviceLib.IStepperMotor.SetAxisXProtocolStepSize(global::System.Double u_dbMeasureStepWidthMM) { }
         void global::CAMDeviceLib.IStepperMotor.GetAxisXRampFrequencyRange(global::System.SByte u_boShortStepping, out global::System.Int32 u_pinMinFrequency, out global::System.Int32 u_pinMaxFrequency) { u_pinMinFrequency = default; u_pinMaxFrequency = default; }
         void global::CAMDeviceLib.IChangableFixingSystem.GetParamsChangeableFixingSystem(ref global::System.Double u_pu_dbTimeoutSec) { }
         void global::CAMDeviceLib.IChangableFixingSystem.SetParamsChangeableFixingSystem(global::System.Double u_dbTimeoutSec) { }

@@ -477,6 +477,28 @@ namespace CAMHost
             u_pboSensorFront = Settings.AxisXSensorFront;
         }
 
+        public void GetAxisXProtocol(out short u_pshNrOfEntries, out float[] u_ppflArray, out double u_pdbMeasureStepWidthMM)
+        {
+            u_ppflArray = Settings.AxisXProtocol.ToArray();
+            u_pshNrOfEntries = (short)u_ppflArray.Length;
+            u_pdbMeasureStepWidthMM = Settings.AxisXProtocolStepWidthMM;
+        }
+
+        public void EnableAxisXProtocol(sbyte u_boEnableProtocol)
+        {
+            Settings.AxisXProtocolEnabled = u_boEnableProtocol;
+        }
+
+        public void IsAxisXProtocolEnabled(out sbyte u_pboEnableProtocol)
+        {
+            u_pboEnableProtocol = Settings.AxisXProtocolEnabled;
+        }
+
+        public void SetAxisXProtocolStepSize(double u_dbMeasureStepWidthMM)
+        {
+            Settings.AxisXProtocolStepWidthMM = u_dbMeasureStepWidthMM;
+        }
+
         public void MoveAxisZReference(sbyte u_boHome)
         {
             AxisZPosition = 0.0;

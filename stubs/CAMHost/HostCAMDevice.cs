@@ -127,6 +127,10 @@ namespace CAMHost
         public uint FinishedSignalPulseDurationSec;
         public sbyte MillingAllowed, HooveringAllowed, SkippingAllowed, ActivateMilling, ActivateHoovering, ActivateSkipping;
         public double NormalRampDownTimeSec, SS1RampDownTimeSec, SS1DelayTimeToSTO;
+        /// <summary>The sensors' readings (percent) and their calibrations: sensor value (percent) to pressure (mbar), force (N), thickness (mm) of the clamping bar's minimum and maximum point.</summary>
+        public double BlowUpSensorPercent, BlowUpSensorRefPercent, BlowUpPressureRefMb;
+        public double TailstockForceSensorPercent, TailstockForceCalibSensorPercent, TailstockForceCalibForceN;
+        public double DrumClampingBarSensorPercent, DrumClampingSensorMinPercent, DrumClampingThicknessMinMm, DrumClampingSensorMaxPercent, DrumClampingThicknessMaxMm;
         public _EUseCoolingRS485Device RS485Chiller;
         public sbyte UseChillerRegulation;
         public uint RequiredCoolingWaterFlow100MLPM;
@@ -181,6 +185,10 @@ namespace CAMHost
         public double AxisZSpindleAscent, AxisZCalibrateCircumferenceMm, AxisZCalibrateDistanceMm, AxisZClearanceCompensation;
         public uint SwitchesAndSensorsZ;
         public sbyte AxisXSensorHome, AxisXSensorFront, AxisZSensorHome, AxisZSensorFront;
+        /// <summary>The X axis protocol: the values measured, their step width, on or off.</summary>
+        public float[] AxisXProtocol = new float[0];
+        public double AxisXProtocolStepWidthMM;
+        public sbyte AxisXProtocolEnabled;
         public double FocusSensorResolution, FocusSensorReferenceValueMM;
         public int FocusSensorPulseValue;
         /// <summary>SurfaceOffset, ToLaserOffset, HeadWidth, MaxDepth, SpeedMPS, FeedX, FeedXAtMaxDepth, FeedZ (mm).</summary>
@@ -558,6 +566,68 @@ namespace CAMHost
             HostFixing f = Fixing(u_inRetainerNr);
             f.DrumClampingBar = u_boActivate;
             f.DrumClampingBarErrorTolerancePercent = u_dbErrorTolerancePercent;
+        }
+
+        /// <summary>In mbar the reading goes through the calibration (the pressure reference at the sensor reference).</summary>
+        public void GetCurrrentBlowUpSensorValue(_EBlowupValueUnit u_eUnit, out double u_pdbBlowupValue)
+        {
+            u_pdbBlowupValue = Settings.BlowUpSensorPercent;
+            if (u_eUnit == _EBlowupValueUnit.BlowupValueUnit_mbar)
+            {
+                u_pdbBlowupValue = Settings.BlowUpSensorRefPercent != 0 ? Settings.BlowUpSensorPercent * Settings.BlowUpPressureRefMb / Settings.BlowUpSensorRefPercent : 0;
+            }
+        }
+
+        public void GetBlowUpValueCalibrationData(out double u_pdbSensorRefValue_Percent, out double u_pdbPressureRefValue_mb)
+        {
+            u_pdbSensorRefValue_Percent = Settings.BlowUpSensorRefPercent;
+            u_pdbPressureRefValue_mb = Settings.BlowUpPressureRefMb;
+        }
+
+        public void SetBlowUpValueCalibrationData(double u_dbSensorRefValue_Percent, double u_dbPressureRefValue_mb)
+        {
+            Settings.BlowUpSensorRefPercent = u_dbSensorRefValue_Percent;
+            Settings.BlowUpPressureRefMb = u_dbPressureRefValue_mb;
+        }
+
+        /// <summary>The force goes through the calibration (the force at the calibrated sensor value).</summary>
+        public void GetTailstockForceValue(ref double u_pdbSensorPercent, ref double u_pdbForce)
+        {
+            u_pdbSensorPercent = Settings.TailstockForceSensorPercent;
+            u_pdbForce = Settings.TailstockForceCalibSensorPercent != 0 ? Settings.TailstockForceSensorPercent * Settings.TailstockForceCalibForceN / Settings.TailstockForceCalibSensorPercent : 0;
+        }
+
+        public void GetTailstockForceCalibrationData(out double u_pdbSensorPercent, out double u_pdbForce)
+        {
+            u_pdbSensorPercent = Settings.TailstockForceCalibSensorPercent;
+            u_pdbForce = Settings.TailstockForceCalibForceN;
+        }
+
+        public void SetTailstockForceCalibrationData(double u_dbSensorPercent, double u_dbForce)
+        {
+            Settings.TailstockForceCalibSensorPercent = u_dbSensorPercent;
+            Settings.TailstockForceCalibForceN = u_dbForce;
+        }
+
+        public void GetCurrrentDrumClampingBarSensorValue(out double u_pdbSensorPercent)
+        {
+            u_pdbSensorPercent = Settings.DrumClampingBarSensorPercent;
+        }
+
+        public void GetDrumClampingCalibrationData(out double u_pdbSensorMinPercent, out double u_pdbThicknessMinMm, out double u_pdbSensorMaxPercent, out double u_pdbThicknessMaxMm)
+        {
+            u_pdbSensorMinPercent = Settings.DrumClampingSensorMinPercent;
+            u_pdbThicknessMinMm = Settings.DrumClampingThicknessMinMm;
+            u_pdbSensorMaxPercent = Settings.DrumClampingSensorMaxPercent;
+            u_pdbThicknessMaxMm = Settings.DrumClampingThicknessMaxMm;
+        }
+
+        public void SetDrumClampingCalibrationData(double u_dbSensorMinPercent, double u_dbThicknessMinMm, double u_dbSensorMaxPercent, double u_dbThicknessMaxMm)
+        {
+            Settings.DrumClampingSensorMinPercent = u_dbSensorMinPercent;
+            Settings.DrumClampingThicknessMinMm = u_dbThicknessMinMm;
+            Settings.DrumClampingSensorMaxPercent = u_dbSensorMaxPercent;
+            Settings.DrumClampingThicknessMaxMm = u_dbThicknessMaxMm;
         }
 
         public void GetFixingManualXZeroPosAllowed(int u_inRetainerNr, ref sbyte u_pboAllowed)

@@ -16,7 +16,7 @@ namespace Zaldavex.Tests.OutputWPF
     public class DeviceSettingsVMTests
     {
         /// <summary>The view model on the host's output module, whose module manager's active device is u_Device.</summary>
-        private static DeviceSettingsVM CreateVM(HostCAMDevice u_Device)
+        internal static DeviceSettingsVM CreateVM(HostCAMDevice u_Device)
         {
             DeviceSettingsVM vm = new DeviceSettingsVM();
             HostOutputModule module = new HostOutputModule { ModuleMgr = new HostModuleMgr(u_Device) };

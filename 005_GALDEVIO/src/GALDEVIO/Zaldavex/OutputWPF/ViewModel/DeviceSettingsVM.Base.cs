@@ -83,6 +83,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private CRetainerSettings m_RetainerPageSettings;
         private int m_inLaserPowerChannelNr = 1;
         private CDevicePageParameters m_DevicePageParameters = new CDevicePageParameters();
+        private CSensorCalibration m_SensorCalibration = new CSensorCalibration();
 
         private ShootTimerWindow m_SingleShootDlg;
         private bool m_boIsShooting;
@@ -106,7 +107,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private ICommand m_GetSelfCalibControlValueForShotCommand, m_SetSelfCalibMeasuredAsDesiredCommand, m_SelfCalibShootCommand;
         private ICommand m_PolicySettingsApplyCommand, m_PolicySettingsCancelCommand, m_PolicySettingsResetCommand;
         private ICommand m_AutoPowerOffCommand;
-        private ICommand m_ServiceAccessCommand, m_OpenSettingsDialogCommand;
+        private ICommand m_ServiceAccessCommand, m_OpenSettingsDialogCommand, m_AssignSensorValueCommand;
         #endregion fields
 
         #region constructor

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Input;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.Zaldavex.OutputWPF.View.Settings;
@@ -29,13 +30,26 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             switch (u_strDialog)
             {
                 case "AxisRamp":
+                    ReadRetainerSettingsFromDevice(false, true);
+                    ReadRotationDriveParameters();
                     if (new CAxisRampDialog().ShowDialog() == true)
                     {
-                        WriteAxisParameters();
+                        WriteRetainerSettingsToDevice();
+                    }
+                    else
+                    {
+                        ReadRetainerSettingsFromDevice(false, true);
                     }
                     break;
                 case "AxisProtocol":
-                    new CAxisProtocolDialog().ShowDialog();
+                    if (new CAxisProtocolDialog().ShowDialog() == true)
+                    {
+                        WriteAxisParameters();
+                    }
+                    else
+                    {
+                        ReadAxisParameters();
+                    }
                     break;
                 case "FocusSensor":
                     CalibrateFocusSensorDialog focusDlg = new CalibrateFocusSensorDialog(GetAxisParameters.AxisZ_SensorReferenceValueMM);
@@ -56,20 +70,36 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     }
                     break;
                 case "BlowUpSensor":
-                    new CalibrateBlowUpSensorDialog().ShowDialog();
+                    ReadSensorCalibration(u_strDialog);
+                    if (new CalibrateBlowUpSensorDialog().ShowDialog() == true)
+                    {
+                        WriteSensorCalibration(u_strDialog);
+                    }
                     break;
                 case "DrumClampingBar":
-                    new CalibrateDrumClampingBarDialog().ShowDialog();
+                    ReadSensorCalibration(u_strDialog);
+                    if (new CalibrateDrumClampingBarDialog().ShowDialog() == true)
+                    {
+                        WriteSensorCalibration(u_strDialog);
+                    }
                     break;
                 case "TailstockForceSensor":
-                    new CalibrateTailstockForceSensorDialog().ShowDialog();
+                    ReadSensorCalibration(u_strDialog);
+                    if (new CalibrateTailstockForceSensorDialog().ShowDialog() == true)
+                    {
+                        WriteSensorCalibration(u_strDialog);
+                    }
                     break;
                 case "OutputPower":
                     new CalibrateOutputPowerDlg(uiChannelNr, m_pCAMDevice).ShowDialog();
                     ReadLaserPowerParameters();
                     break;
                 case "PowerToRetainer":
-                    new PowerToRetainerDlg(uiChannelNr, m_pCAMDevice).ShowDialog();
+                    PowerToRetainerDlg powerDlg = new PowerToRetainerDlg(uiChannelNr, m_pCAMDevice);
+                    if (powerDlg.ShowDialog() == true)
+                    {
+                        WriteRetainerPowers(uiChannelNr, powerDlg.PowerList, powerDlg.MaxRetainersUsed);
+                    }
                     ReadRetainerSettingsFromDevice(true, true);
                     break;
                 case "RotationDriveStopTest":
@@ -132,6 +162,140 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     (uint)adbNewResX.Length, adbNewResX, adbNewFocusResX, (uint)adbNewCircum.Length, adbNewCircum, adbNewFocusCircum);
                 pHybrid.SetFocusDifference(inRetainerNr, dlg.FocusDiffList_FocusDifferenceOffset);
                 ReadRetainerSettingsFromDevice(true, true);
+            }
+        }
+
+        public CSensorCalibration GetSensorCalibration { get { return m_SensorCalibration; } }
+
+        /// <summary>
+        /// Reads the sensor and the calibration the sensor dialog u_strDialog shows ("BlowUpSensor",
+        /// "TailstockForceSensor", "DrumClampingBar"); the drum clamping bar's error tolerance is that
+        /// of the retainer the retainer page shows (RetainerNr).
+        /// </summary>
+        public void ReadSensorCalibration(string u_strDialog)
+        {
+            CSensorCalibration c = new CSensorCalibration();
+            CAMDeviceLib.IhybridBase pHybrid = m_pCAMDevice as CAMDeviceLib.IhybridBase;
+            if (pHybrid != null)
+            {
+                double dbSensor = 0, dbSensorRef = 0, dbRef = 0, dbSensorMax = 0, dbRefMax = 0, dbForce = 0;
+                switch (u_strDialog)
+                {
+                    case "BlowUpSensor":
+                        pHybrid.GetCurrrentBlowUpSensorValue(CAMDeviceLib._EBlowupValueUnit.BlowupValueUnit_Percent, out dbSensor);
+                        pHybrid.GetBlowUpValueCalibrationData(out dbSensorRef, out dbRef);
+                        break;
+                    case "TailstockForceSensor":
+                        pHybrid.GetTailstockForceValue(ref dbSensor, ref dbForce);
+                        pHybrid.GetTailstockForceCalibrationData(out dbSensorRef, out dbRef);
+                        break;
+                    case "DrumClampingBar":
+                        pHybrid.GetCurrrentDrumClampingBarSensorValue(out dbSensor);
+                        pHybrid.GetDrumClampingCalibrationData(out dbSensorRef, out dbRef, out dbSensorMax, out dbRefMax);
+                        sbyte boActive = 0;
+                        double dbTolerance = 0;
+                        pHybrid.GetFixingDrumClampingBarParams(m_inRetainerNr, ref boActive, ref dbTolerance);
+                        c.ErrorTolerancePercent = dbTolerance;
+                        break;
+                }
+                c.SensorValue = dbSensor;
+                c.SensorRefValue = dbSensorRef;
+                c.RefValue = dbRef;
+                c.SensorMaxRefValue = dbSensorMax;
+                c.MaxRefValue = dbRefMax;
+            }
+            m_SensorCalibration = c;
+            OnPropertyChanged("GetSensorCalibration");
+        }
+
+        /// <summary>
+        /// Writes the calibration the sensor dialog u_strDialog accepted.
+        /// </summary>
+        public void WriteSensorCalibration(string u_strDialog)
+        {
+            CSensorCalibration c = m_SensorCalibration;
+            CAMDeviceLib.IhybridBase pHybrid = m_pCAMDevice as CAMDeviceLib.IhybridBase;
+            if (pHybrid == null)
+            {
+                return;
+            }
+            switch (u_strDialog)
+            {
+                case "BlowUpSensor":
+                    pHybrid.SetBlowUpValueCalibrationData(c.SensorRefValue, c.RefValue);
+                    break;
+                case "TailstockForceSensor":
+                    pHybrid.SetTailstockForceCalibrationData(c.SensorRefValue, c.RefValue);
+                    break;
+                case "DrumClampingBar":
+                    pHybrid.SetDrumClampingCalibrationData(c.SensorRefValue, c.RefValue, c.SensorMaxRefValue, c.MaxRefValue);
+                    sbyte boActive = 0;
+                    double dbTolerance = 0;
+                    pHybrid.GetFixingDrumClampingBarParams(m_inRetainerNr, ref boActive, ref dbTolerance);
+                    pHybrid.SetFixingDrumClampingBarParams(m_inRetainerNr, boActive, c.ErrorTolerancePercent);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The drum clamping bar dialog's assign buttons: the sensor's reading becomes the
+        /// calibration's minimum ("Min") or maximum ("Max") sensor value.
+        /// </summary>
+        public ICommand AssignSensorValueCommand
+        {
+            get
+            {
+                if (m_AssignSensorValueCommand == null)
+                {
+                    m_AssignSensorValueCommand = new RelayCommand<string>((x) =>
+                    {
+                        if (x == "Max")
+                        {
+                            m_SensorCalibration.SensorMaxRefValue = m_SensorCalibration.SensorValue;
+                        }
+                        else
+                        {
+                            m_SensorCalibration.SensorRefValue = m_SensorCalibration.SensorValue;
+                        }
+                        OnPropertyChanged("GetSensorCalibration");
+                    });
+                }
+                return m_AssignSensorValueCommand;
+            }
+        }
+
+        /// <summary>
+        /// The powers the retainer power dialog computed: each used retainer's reference power of
+        /// the channel, as the dialog reads it (channel 3: the third power, channel 2: the second,
+        /// else the first), becomes its new power.
+        /// </summary>
+        public void WriteRetainerPowers(uint u_uiChannelNr, IEnumerable<RetainerPowerItem> u_Powers, int u_inMaxRetainersUsed)
+        {
+            CAMDeviceLib.IhybridBase pHybrid = m_pCAMDevice as CAMDeviceLib.IhybridBase;
+            if (pHybrid == null)
+            {
+                return;
+            }
+            foreach (RetainerPowerItem item in u_Powers)
+            {
+                if (item.RetainerNr > u_inMaxRetainersUsed)
+                {
+                    continue;
+                }
+                CFixingParameters f = new CFixingParameters(pHybrid, item.RetainerNr);
+                if (u_uiChannelNr == 3)
+                {
+                    f.Power2 = item.NewPower;
+                }
+                else if (u_uiChannelNr == 2)
+                {
+                    f.Power1 = item.NewPower;
+                }
+                else
+                {
+                    f.Power0 = item.NewPower;
+                }
+                f.Write(pHybrid, item.RetainerNr);
             }
         }
     }

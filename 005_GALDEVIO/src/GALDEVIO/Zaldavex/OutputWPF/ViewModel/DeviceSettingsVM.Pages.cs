@@ -643,9 +643,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 pHybrid.GetFixingTailstockForceLimitParams(u_inRetainerNr, ref boActive, ref dbMin, ref dbMax);
                 settings.TailstockForceSensor = boActive != 0;
                 _ERampGeneratorMode eRampMode = default(_ERampGeneratorMode);
-                pHybrid.GetFixingInverterRampGeneratorParams(u_inRetainerNr, ref boActive, ref eRampMode, ref dbMin, ref dbMax, ref dbValue, ref dbValue, ref dbValue);
+                double dbUp = 0, dbDown = 0, dbInitial = 0, dbFinal = 0, dbOFF3 = 0;
+                pHybrid.GetFixingInverterRampGeneratorParams(u_inRetainerNr, ref boActive, ref eRampMode, ref dbUp, ref dbDown, ref dbInitial, ref dbFinal, ref dbOFF3);
                 settings.RampGenerator = boActive != 0;
                 settings.RampMode = eRampMode;
+                settings.RampUpTimeSec = dbUp;
+                settings.RampDownTimeSec = dbDown;
+                settings.RampInitialRoundingSec = dbInitial;
+                settings.RampFinalRoundingSec = dbFinal;
+                settings.OFF3RampDownSec = dbOFF3;
             }
             if (m_pCAMDevice is IChangableFixingSystem pFixingSystem)
             {
@@ -676,6 +682,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     ref Power0, ref Power1, ref Power2, ref Suction, ref HomeStart, ref RightWidth, ref RightWidthDisc, ref MaxRPM,
                     ref VarSize, ref LeftDisc, ref RightDisc, ref MoveOver, ref ReducedLeft, ref ReducedRight,
                     ref ProtectCrashSensor, ref FixCircum, ref FixLength, ref Encoder0Offset);
+            }
+
+            public void Write(IhybridBase u_pHybrid, int u_inRetainerNr)
+            {
+                u_pHybrid.SetFixingParameters(u_inRetainerNr, RepeatMin, RepeatMax, LengthMin, LengthMax, BlowUp, From, To, Focus, FocusDiff, Stripping, CenterDisc,
+                    Power0, Power1, Power2, Suction, HomeStart, RightWidth, RightWidthDisc, MaxRPM, VarSize, LeftDisc, RightDisc, MoveOver, ReducedLeft, ReducedRight,
+                    ProtectCrashSensor, FixCircum, FixLength, Encoder0Offset);
             }
         }
 
@@ -728,7 +741,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 _EPrintformMeasurementMode eMode = _EPrintformMeasurementMode.PrintformMeasurementMode_None;
                 sbyte boActive = 0, boAutoFocus = 0, boGauge = 0, boRotation = 0;
                 uint uiErrorLevel = 0;
-                double db1 = 0, db2 = 0, db3 = 0, db4 = 0, db5 = 0;
+                double db1 = 0, db2 = 0, db3 = 0;
                 pHybrid.IsPrintformMeasuringAllowedForRetainer(inNr, ref eMode, ref boAutoFocus);
                 pHybrid.SetPrintformMeasuringAllowedForRetainer(inNr, (_EPrintformMeasurementMode)(int)s.MeasurementPrintFormMode, boAutoFocus);
                 pHybrid.SetFixingVariablePowerRange(inNr, B(s.AdjustPowerRange), s.AdjustPowerMin, s.AdjustPowerMax);
@@ -741,9 +754,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 pHybrid.SetFixingManualXZeroPosAllowed(inNr, B(s.ManualXZeroPosAllowed));
                 pHybrid.GetFixingTailstockForceLimitParams(inNr, ref boActive, ref db1, ref db2);
                 pHybrid.SetFixingTailstockForceLimitParams(inNr, B(s.TailstockForceSensor), db1, db2);
-                _ERampGeneratorMode eRampMode = s.RampMode;
-                pHybrid.GetFixingInverterRampGeneratorParams(inNr, ref boActive, ref eRampMode, ref db1, ref db2, ref db3, ref db4, ref db5);
-                pHybrid.SetFixingInverterRampGeneratorParams(inNr, B(s.RampGenerator), s.RampMode, db1, db2, db3, db4, db5);
+                pHybrid.SetFixingInverterRampGeneratorParams(inNr, B(s.RampGenerator), s.RampMode, s.RampUpTimeSec, s.RampDownTimeSec,
+                    s.RampInitialRoundingSec, s.RampFinalRoundingSec, s.OFF3RampDownSec);
             }
             if (m_pCAMDevice is IChangableFixingSystem pFixingSystem)
             {
@@ -1303,6 +1315,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 sbyte boHome, boFront;
                 pStepper.GetAxisXSensors(1, out boHome, out boFront);
                 axis.AxisX_DisableSensorRight = boFront != 0;
+                short shNrOfEntries;
+                float[] aflProtocol;
+                double dbStepWidth;
+                sbyte boProtocol;
+                pStepper.GetAxisXProtocol(out shNrOfEntries, out aflProtocol, out dbStepWidth);
+                pStepper.IsAxisXProtocolEnabled(out boProtocol);
+                axis.AxisX_Protocol = aflProtocol ?? new float[0];
+                axis.AxisX_ProtocolStepWidthMM = dbStepWidth;
+                axis.AxisX_ProtocolEnabled = boProtocol != 0;
             }
             if (m_pCAMDevice is IOutputHeadMoveable pHeadMoveable)
             {
@@ -1327,6 +1348,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             {
                 pStepper.SetAxisXParams(axis.AxisX_SpindleAscentSteps != 0 ? 1.0 / axis.AxisX_SpindleAscentSteps : 0, axis.AxisX_DistanceMax,
                     axis.AxisX_DistanceHomeStart, axis.AxisX_SpeedFactor, axis.AxisX_ClearanceCompensation, axis.Offset_Left, axis.Offset_Right);
+                pStepper.SetAxisXProtocolStepSize(axis.AxisX_ProtocolStepWidthMM);
+                pStepper.EnableAxisXProtocol(B(axis.AxisX_ProtocolEnabled));
             }
             if (m_pCAMDevice is IOutputHeadMoveable pHeadMoveable)
             {

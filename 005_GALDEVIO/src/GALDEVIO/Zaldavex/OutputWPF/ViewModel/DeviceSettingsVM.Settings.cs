@@ -73,6 +73,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             public bool AxisZ_DisableSensorRight { get; set; }
             public double AxisZ_SensorResolution { get; set; }
             public double AxisZ_SensorReferenceValueMM { get; set; }
+            /// <summary>The X axis protocol (axis protocol dialog): on or off, its step width and the values measured.</summary>
+            public bool AxisX_ProtocolEnabled { get; set; }
+            public double AxisX_ProtocolStepWidthMM { get; set; }
+            public float[] AxisX_Protocol { get; set; } = new float[0];
         }
 
         public class CSkipMillHooverSettings
@@ -268,11 +272,34 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             public bool TailstockForceSensor { get; set; }
             public bool RampGenerator { get; set; }
             public CAMDeviceLib._ERampGeneratorMode RampMode { get; set; }
+            /// <summary>The inverter ramps of the retainer (axis ramp dialog).</summary>
+            public double RampUpTimeSec { get; set; }
+            public double RampDownTimeSec { get; set; }
+            public double RampInitialRoundingSec { get; set; }
+            public double RampFinalRoundingSec { get; set; }
+            public double OFF3RampDownSec { get; set; }
 
             public CRetainerSettings Copy()
             {
                 return (CRetainerSettings)MemberwiseClone();
             }
+        }
+
+        /// <summary>
+        /// A sensor calibration dialog (blow-up, tailstock force, drum clamping bar): the sensor's
+        /// reading when the dialog opened and the calibration the device holds, written on OK. The
+        /// calibration is a sensor value (percent) and the reference it stands for (blow-up: mbar,
+        /// tailstock: N, drum clamping bar: thickness mm of the minimum point).
+        /// </summary>
+        public class CSensorCalibration
+        {
+            public double SensorValue { get; set; }
+            public double SensorRefValue { get; set; }
+            public double RefValue { get; set; }
+            /// <summary>Drum clamping bar only: the maximum point and the shown retainer's error tolerance.</summary>
+            public double SensorMaxRefValue { get; set; }
+            public double MaxRefValue { get; set; }
+            public double ErrorTolerancePercent { get; set; }
         }
 
         /// <summary>

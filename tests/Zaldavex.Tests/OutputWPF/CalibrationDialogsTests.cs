@@ -1,0 +1,179 @@
+using CAMDeviceLib;
+using CAMHost;
+using GALDEVIO.Zaldavex.OutputWPF.View.Settings;
+using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
+using Xunit;
+
+namespace Zaldavex.Tests.OutputWPF
+{
+    /// <summary>
+    /// The calibration and parameter dialogs the device settings pages open (issue 34): what each
+    /// shows comes from the CAMHost stand-in of the native CAM application, and what the user
+    /// accepts reaches it. The dialogs are WPF windows; their DeviceSettingsVM side runs here as
+    /// DeviceSettingsVM.OpenSettingsDialog calls it before and after ShowDialog.
+    /// </summary>
+    public class CalibrationDialogsTests
+    {
+        // Job: tailstock force sensor dialog (CalibrateTailstockForceSensorDialog) - it shows the
+        // sensor's reading, assign copies it into the sensor value field (bound TwoWay), OK writes
+        // the calibration; the force it stands for stays.
+        [Fact]
+        public void TailstockForceSensor_ShowsReadingAndWritesCalibration()
+        {
+            HostCAMDevice device = new HostCAMDevice();
+            device.Settings.TailstockForceSensorPercent = 42;
+            device.Settings.TailstockForceCalibSensorPercent = 40;
+            device.Settings.TailstockForceCalibForceN = 1000;
+            DeviceSettingsVM vm = DeviceSettingsVMTests.CreateVM(device);
+
+            vm.ReadSensorCalibration("TailstockForceSensor");
+            Assert.Equal(42, vm.GetSensorCalibration.SensorValue);
+            Assert.Equal(40, vm.GetSensorCalibration.SensorRefValue);
+
+            vm.GetSensorCalibration.SensorRefValue = vm.GetSensorCalibration.SensorValue;
+            vm.WriteSensorCalibration("TailstockForceSensor");
+
+            Assert.Equal(42, device.Settings.TailstockForceCalibSensorPercent);
+            Assert.Equal(1000, device.Settings.TailstockForceCalibForceN);
+        }
+
+        // Job: blow-up sensor dialog (CalibrateBlowUpSensorDialog) - the pressure sensor's reading in
+        // percent is shown and, assigned, written as the sensor reference; the pressure reference stays.
+        [Fact]
+        public void BlowUpSensor_ShowsReadingInPercentAndWritesCalibration()
+        {
+            HostCAMDevice device = new HostCAMDevice();
+            device.Settings.BlowUpSensorPercent = 30;
+            device.Settings.BlowUpSensorRefPercent = 60;
+            device.Settings.BlowUpPressureRefMb = 500;
+            DeviceSettingsVM vm = DeviceSettingsVMTests.CreateVM(device);
+
+            vm.ReadSensorCalibration("BlowUpSensor");
+            Assert.Equal(30, vm.GetSensorCalibration.SensorValue);
+
+            vm.GetSensorCalibration.SensorRefValue = vm.GetSensorCalibration.SensorValue;
+            vm.WriteSensorCalibration("BlowUpSensor");
+
+            Assert.Equal(30, device.Settings.BlowUpSensorRefPercent);
+            Assert.Equal(500, device.Settings.BlowUpPressureRefMb);
+        }
+
+        // Job: drum clamping bar dialog (CalibrateDrumClampingBarDialog) - the sensor's reading is
+        // assigned to the calibration's maximum point by its button, the thickness and the retainer's
+        // error tolerance are typed; OK writes both calibration points and the tolerance, the
+        // retainer's clamping bar stays on.
+        [Fact]
+        public void DrumClampingBar_AssignAndOkReachHost()
+        {
+            HostCAMDevice device = new HostCAMDevice();
+            device.Settings.DrumClampingBarSensorPercent = 80;
+            device.Settings.DrumClampingSensorMinPercent = 10;
+            device.Settings.DrumClampingThicknessMinMm = 1;
+            device.Settings.Fixings[1] = new HostFixing { DrumClampingBar = 1, DrumClampingBarErrorTolerancePercent = 5 };
+            DeviceSettingsVM vm = DeviceSettingsVMTests.CreateVM(device);
+
+            vm.ReadSensorCalibration("DrumClampingBar");
+            Assert.Equal(80, vm.GetSensorCalibration.SensorValue);
+            Assert.Equal(5, vm.GetSensorCalibration.ErrorTolerancePercent);
+
+            vm.AssignSensorValueCommand.Execute("Max");
+            vm.GetSensorCalibration.MaxRefValue = 6;
+            vm.GetSensorCalibration.ErrorTolerancePercent = 8;
+            vm.WriteSensorCalibration("DrumClampingBar");
+
+            Assert.Equal(10, device.Settings.DrumClampingSensorMinPercent);
+            Assert.Equal(1, device.Settings.DrumClampingThicknessMinMm);
+            Assert.Equal(80, device.Settings.DrumClampingSensorMaxPercent);
+            Assert.Equal(6, device.Settings.DrumClampingThicknessMaxMm);
+            Assert.Equal(8, device.Settings.Fixings[1].DrumClampingBarErrorTolerancePercent);
+            Assert.Equal(1, device.Settings.Fixings[1].DrumClampingBar);
+        }
+
+        // Job: axis ramp dialog (CAxisRampDialog) - the retainer's inverter ramps are shown and the
+        // changed ones written on OK (WriteRetainerSettingsToDevice); the device's default ramps are shown.
+        [Fact]
+        public void AxisRamp_ShowsAndWritesRetainerRamps()
+        {
+            HostCAMDevice device = new HostCAMDevice();
+            device.Settings.Fixings[1] = new HostFixing { UseRampSettings = 1, RampUpTimeSec = 2, RampDownTimeSec = 3, OFF3RampDownSec = 4 };
+            device.Settings.NormalRampDownTimeSec = 7;
+            DeviceSettingsVM vm = DeviceSettingsVMTests.CreateVM(device);
+
+            vm.ReadRetainerSettingsFromDevice(false, true);
+            vm.ReadRotationDriveParameters();
+            Assert.Equal(3, vm.GetRetainerPageSettings.RampDownTimeSec);
+            Assert.Equal(7, vm.GetDevicePageParameters.NormalRampDownTimeSec);
+
+            vm.GetRetainerPageSettings.RampUpTimeSec = 5;
+            vm.GetRetainerPageSettings.RampFinalRoundingSec = 0.5;
+            vm.WriteRetainerSettingsToDevice();
+
+            HostFixing f = device.Settings.Fixings[1];
+            Assert.Equal(5, f.RampUpTimeSec);
+            Assert.Equal(0.5, f.RampFinalRoundingSec);
+            Assert.Equal(3, f.RampDownTimeSec);
+            Assert.Equal(4, f.OFF3RampDownSec);
+            Assert.Equal(1, f.UseRampSettings);
+        }
+
+        // Job: axis protocol dialog (CAxisProtocolDialog) - the X axis protocol (values, step width,
+        // on/off) is shown; the changed step width and switch are written when it is applied.
+        [Fact]
+        public void AxisProtocol_ShowsProtocolAndWritesSwitchAndStep()
+        {
+            HostCAMDevice device = new HostCAMDevice();
+            device.Settings.AxisXProtocol = new float[] { 0.1f, 0.2f };
+            device.Settings.AxisXProtocolStepWidthMM = 10;
+            DeviceSettingsVM vm = DeviceSettingsVMTests.CreateVM(device);
+
+            vm.ReadAxisParameters();
+            Assert.Equal(new float[] { 0.1f, 0.2f }, vm.GetAxisParameters.AxisX_Protocol);
+            Assert.Equal(10, vm.GetAxisParameters.AxisX_ProtocolStepWidthMM);
+            Assert.False(vm.GetAxisParameters.AxisX_ProtocolEnabled);
+
+            vm.GetAxisParameters.AxisX_ProtocolEnabled = true;
+            vm.GetAxisParameters.AxisX_ProtocolStepWidthMM = 5;
+            vm.WriteAxisParameters();
+
+            Assert.Equal(1, device.Settings.AxisXProtocolEnabled);
+            Assert.Equal(5, device.Settings.AxisXProtocolStepWidthMM);
+        }
+
+        // Job: retainer power dialog (PowerToRetainerDlg) - on OK the new powers it computed become
+        // the retainers' reference powers of the channel (channel 2: the second power, as the dialog
+        // reads them); the retainers' other parameters stay, rows past the used retainers are not written.
+        [Fact]
+        public void PowerToRetainer_NewPowersReachHost()
+        {
+            HostCAMDevice device = new HostCAMDevice();
+            device.Settings.Fixings[1] = new HostFixing { PowerRequired0 = 20, PowerRequired1 = 50, RepeatMinMm = 300 };
+            device.Settings.Fixings[2] = new HostFixing { PowerRequired1 = 60 };
+            DeviceSettingsVM vm = DeviceSettingsVMTests.CreateVM(device);
+            RetainerPowerItem[] powers = { new RetainerPowerItem(1, 50, 40), new RetainerPowerItem(2, 60, 48), new RetainerPowerItem(3, 0, 0) };
+
+            vm.WriteRetainerPowers(2, powers, 2);
+
+            Assert.Equal(40, device.Settings.Fixings[1].PowerRequired1);
+            Assert.Equal(48, device.Settings.Fixings[2].PowerRequired1);
+            Assert.Equal(20, device.Settings.Fixings[1].PowerRequired0);
+            Assert.Equal(300, device.Settings.Fixings[1].RepeatMinMm);
+            Assert.False(device.Settings.Fixings.ContainsKey(3));
+        }
+
+        // Job: undercut curve dialog (UndercutCurvesDlg) - choosing a curve shows the host's values
+        // in the graph's series (UndercutCurveData), which SaveUndercutCurve writes back.
+        [ArrangerVMTests.WpfRuntimeFact]
+        public void UndercutCurve_LoadedIntoGraphSeries()
+        {
+            HostOutputModule module = new HostOutputModule();
+            module.UndercutCurves["Soft"] = new ushort[] { 0, 100, 200 };
+            ArrangerVM arrangerVM = new ArrangerVM();
+            arrangerVM.SetCAMOutputModule(module, module.Arranger);
+
+            arrangerVM.InitUndercutSettings("Soft");
+
+            Assert.Equal(new double[] { 0, 100, 200 }, Assert.Single(arrangerVM.UndercutCurveData).Data);
+            Assert.False(arrangerVM.UndercutSaveNeccessary);
+        }
+    }
+}
