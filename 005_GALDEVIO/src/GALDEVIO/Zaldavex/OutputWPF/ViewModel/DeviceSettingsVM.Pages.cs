@@ -451,7 +451,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             if (m_pCAMDevice is IModulatedLaser pModulatedLaser)
             {
-                pModulatedLaser.SetShutter(Convert.ToSByte(true));
+                pModulatedLaser.SetShutter(B(true));
                 return true;
             }
             return false;
