@@ -1650,12 +1650,14 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 pHybrid.IsHistoryWithoutSAAllowed(out sb); p.HistoryWithoutSAAllowed = sb != 0;
                 pHybrid.IsLoadCDSAllowed(out sb); p.LoadCDSAllowed = sb != 0;
                 pHybrid.IsChangeEncoder0OffsetWithoutSAAllowed(out sb); p.ChangeEncoder0OffsetWithoutSAAllowed = sb != 0;
+                pHybrid.IsStandardAsPrivilegedUserAllowed(out sb); GetChecks.StandardAsPrivilegedUserAllowed = sb != 0;
                 string strIP;
                 pHybrid.GetPLCEthernetIP(out strIP); p.PLCEthernetIP = strIP;
                 uint uiPulse;
                 pHybrid.GetFinishedSignalPulseDuration(out uiPulse); p.FinishedSignalPulseDurationSec = uiPulse;
             }
             OnPropertyChanged("GetDevicePageParameters");
+            OnPropertyChanged("GetChecks");
         }
 
         public void WriteAdminParameters()
@@ -1667,6 +1669,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 pHybrid.SetHistoryWithoutSAAllowed(B(p.HistoryWithoutSAAllowed));
                 pHybrid.SetLoadCDSAllowed(B(p.LoadCDSAllowed));
                 pHybrid.SetChangeEncoder0OffsetWithoutSAAllowed(B(p.ChangeEncoder0OffsetWithoutSAAllowed));
+                pHybrid.SetStandardAsPrivilegedUserAllowed(B(GetChecks.StandardAsPrivilegedUserAllowed));
                 pHybrid.SetPLCEthernetIP(p.PLCEthernetIP);
                 pHybrid.SetFinishedSignalPulseDuration(p.FinishedSignalPulseDurationSec);
             }

@@ -785,8 +785,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
 
 
+        public event EventHandler RequestClose;
+
         private void OnRequestClose()
         {
+            EventHandler handler = this.RequestClose;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
         }
 
 

@@ -21,6 +21,20 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Measurement
       // view model.
       Page_AutoDepthCalibration.DataContext = dlg.GetDeviceVM().GetAutoDepthCalibrationVM();
       DeviceStatus_Panel.DataContext        = dlg.GetDeviceVM();
+      dlg.GetDeviceVM().GetAutoDepthCalibrationVM().RequestClose += OnViewModelRequestClose;
+    }
+
+    /// <summary>
+    /// Cancel, or the end of the last wizard page: the page goes back to the one shown before it,
+    /// and leaving it closes the wizard (OnNavigatingFrom).
+    /// </summary>
+    private void OnViewModelRequestClose(object sender, System.EventArgs e)
+    {
+      OutputWPFDlg dlg = Application.Current.MainWindow as OutputWPFDlg;
+      if (dlg != null)
+      {
+        dlg.SelectPage(true, GALDEVIO.ModernUI.Presentation.EMainPage.eDefaultMainPage, GALDEVIO.ModernUI.Presentation.ESubPage.eDefaultSubPage);
+      }
     }
 
     public void OnFragmentNavigation(FragmentNavigationEventArgs e)
