@@ -318,8 +318,19 @@ namespace DeviceCtrlSvr
         #endregion
 
         #region Drum, EVRARIA
+        /// <summary>
+        /// Maximum speed of the emulated drum (the service tool's default maximum).
+        /// </summary>
+        public const uint MaxDrumSpeedRpm = 3000;
+
+        /// <summary>
+        /// The speed set in rpm; with none (the uncontrolled drum) the share of MaxDrumSpeedRpm set in
+        /// 1/10000 (uiDrumSpeed10Permille: 10000 = 100 %).
+        /// </summary>
         private uint GetDrumSpeed()
         {
+            if (m_sDrumParams.uiDrumSpeedRpm == 0)
+                return (uint)((ulong)m_sDrumParams.uiDrumSpeed10Permille * MaxDrumSpeedRpm / 10000);
             return m_sDrumParams.uiDrumSpeedRpm;
         }
 

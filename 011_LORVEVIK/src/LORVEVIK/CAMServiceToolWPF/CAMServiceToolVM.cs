@@ -156,8 +156,9 @@ namespace LORVEVIK.CAMServiceToolWPF
         public ScopeMeasurementVM ScopeMeasurement { get { if (m_ScopeMeasurement == null) { CAMServiceToolVM pThis = this; m_ScopeMeasurement = new ScopeMeasurementVM(ref m_pCAMDeviceCtrl, ref pThis, m_boIsEmulation); } return m_ScopeMeasurement; } }
 
         /// <summary>
-        /// The page shown; its view model gets the polled status. Opening the device configuration
-        /// loads it once from the device.
+        /// The page shown; its view model gets the polled status. The first page shown (the General
+        /// page at start) loads the device configuration once from the device, so that the Axis
+        /// page knows a servo Z axis before the configuration page was opened.
         /// </summary>
         public ESPage ActivePage
         {
@@ -165,7 +166,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             set
             {
                 m_eActivePage = value;
-                if (value == ESPage.Page_DeviceConfig && !DeviceConfig.ConfigWasLoaded())
+                if (!DeviceConfig.ConfigWasLoaded())
                 {
                     DeviceConfig.GetDeviceConfigCommand.Execute(null);
                     DeviceConfig.SetConfigWasLoaded(true);
