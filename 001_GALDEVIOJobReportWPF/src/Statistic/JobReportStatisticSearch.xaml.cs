@@ -27,7 +27,7 @@ namespace GALDEVIO.JobReportWPF.Statistic
 
         private void OnKeyDown_Filter(object sender, KeyEventArgs e)
         {
-            // The filter is applied only on Return, not on each keystroke.
+            // The filter is applied on Return or when the box loses focus (its binding), not on each keystroke.
             if (e.Key == Key.Return)
             {
                 m_JobReporteVM.StatisticSearchFilter = SearchFilterBox.Text;

@@ -100,7 +100,8 @@ namespace GALDEVIO.JobReportWPF.ViewModel
         /// <summary>
         /// Fills the choice lists. The main window's instance also opens the job database (from the
         /// command line, else the default file), checks it, converts an old version and loads the date
-        /// ranges, devices and serials. False: no database could be opened, the program ends.
+        /// ranges, devices and serials, then searches the jobs (the search page came in before the
+        /// database was open). False: no database could be opened, the program ends.
         /// </summary>
         public bool InitViewModel()
         {
@@ -138,6 +139,7 @@ namespace GALDEVIO.JobReportWPF.ViewModel
                     return false;
                 m_strDBFilePath = strNewPath;
             }
+            DoSearchCommand();
             return true;
         }
 

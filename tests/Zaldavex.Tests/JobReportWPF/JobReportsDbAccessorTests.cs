@@ -40,7 +40,7 @@ namespace Zaldavex.Tests.JobReportWPF
             return connection;
         }
 
-        private void Execute(string u_strSql)
+        internal void Execute(string u_strSql)
         {
             using (SQLiteCommand cmd = new SQLiteCommand(u_strSql, Connect()))
                 cmd.ExecuteNonQuery();
@@ -53,7 +53,7 @@ namespace Zaldavex.Tests.JobReportWPF
         }
 
         /// <summary>Builds the job database and returns an accessor on it.</summary>
-        private JobReportsDbAccessor CreateJobDb()
+        internal JobReportsDbAccessor CreateJobDb()
         {
             Execute(File.ReadAllText(RepoFile("001_GALDEVIOJobReportWPF/src/Model/JobReports.sql")));
             Execute(File.ReadAllText(RepoFile("tests/Zaldavex.Tests/JobReportWPF/JobReportsTestData.sql")));
