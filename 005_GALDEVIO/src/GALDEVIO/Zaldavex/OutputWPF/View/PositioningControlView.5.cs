@@ -46,9 +46,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
         public void FetchingFinished(int u_inEngrObjIdx)
         {
-            // The rectangle drawn (in mm) and the object the fetch began on go to the bound view model.
-            FetchRectangleMm = new Rect(Canvas.GetLeft(Rectangle_Fetch), Canvas.GetTop(Rectangle_Fetch), Rectangle_Fetch.Width, Rectangle_Fetch.Height);
+            // The object the fetch began on and the rectangle drawn (in mm) go to the bound view model,
+            // the object first: the rectangle's arrival renders the preview of that object.
             CurrentFetchedObject = u_inEngrObjIdx;
+            FetchRectangleMm = new Rect(Canvas.GetLeft(Rectangle_Fetch), Canvas.GetTop(Rectangle_Fetch), Rectangle_Fetch.Width, Rectangle_Fetch.Height);
             Rectangle_Fetch.Visibility = Visibility.Hidden;
         }
         #endregion

@@ -226,6 +226,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     this.m_boFetchTextObject = value;
                     OnPropertyChanged("FetchTextObject");
                     OnPropertyChanged("FetchMarkingObject");
+                    OnPropertyChanged("FetchingForTextOrMarkingObject");
+                    OnPropertyChanged("FetchingEnabled");
                 }
             }
         }
@@ -251,6 +253,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     this.m_boFetchMarkingObject = value;
                     OnPropertyChanged("FetchMarkingObject");
                     OnPropertyChanged("FetchTextObject");
+                    OnPropertyChanged("FetchingForTextOrMarkingObject");
+                    OnPropertyChanged("FetchingEnabled");
                 }
             }
         }

@@ -1162,6 +1162,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     m_boOutputPreviewActive = value;
 
                     OnPropertyChanged("OutputPreviewActive");
+                    OnPropertyChanged("FetchingEnabled");
 
                     if (value== true)
                     {
