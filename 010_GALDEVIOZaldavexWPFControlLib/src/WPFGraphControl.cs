@@ -17,7 +17,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
     /// Chart of the series in GraphData (one ChartRequestInfo each): point i of a series is drawn at
     /// x = i, y = Data[i]. Each series becomes a ChartCurve; the legend switches its
     /// display and, where a right scale is set, puts it on the right scale. Series whose input mode
-    /// allows it are edited with the mouse: a press or drag sets the nearest point to the pointer.
+    /// allows it are edited with the mouse: a press or drag sets the nearest point to the pointer;
+    /// on release the edited series are handed back through GraphData (a new collection of the
+    /// same series, so that a two-way binding passes them to its source).
     /// </summary>
     public class WPFGraphControl : UserControl
     {
@@ -117,7 +119,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             m_Canvas.SizeChanged += (s, e) => Redraw();
             m_Canvas.MouseLeftButtonDown += (s, e) => { if (EditPoint(e.GetPosition(m_Canvas))) m_Canvas.CaptureMouse(); };
             m_Canvas.MouseMove += (s, e) => { if (m_Canvas.IsMouseCaptured) EditPoint(e.GetPosition(m_Canvas)); };
-            m_Canvas.MouseLeftButtonUp += (s, e) => m_Canvas.ReleaseMouseCapture();
+            m_Canvas.MouseLeftButtonUp += (s, e) => { if (m_Canvas.IsMouseCaptured) { m_Canvas.ReleaseMouseCapture(); SetCurrentValue(GraphDataProperty, new ObservableCollection<ChartRequestInfo>(GraphData)); } };
         }
 
         #region Called by ChartCurve

@@ -493,6 +493,12 @@ namespace CAMHost
         #endregion
 
         #region IArranger: job templates
+        /// <summary>The job's remarks, written with the job; a smart template's description.</summary>
+        public void SetJobRemarks(string u_bstrRemarks)
+        {
+            JobRemarks = u_bstrRemarks ?? string.Empty;
+        }
+
         /// <summary>
         /// Reads a job file as a template: its remarks are the description, the extent of its objects
         /// the minimum job size; each object is reported to the wizard.

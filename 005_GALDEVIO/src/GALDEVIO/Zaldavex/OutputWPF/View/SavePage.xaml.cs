@@ -570,6 +570,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                                                                               m_ArrangerVM.JobStartingAt, 0, m_ArrangerVM.JobTotalWidth, m_ArrangerVM.Circumference, m_ArrangerVM);
                 if (new SmartTemplateSaveDlg(smartTemplateVM).ShowDialog() != true)
                     return;
+                // The description is the job's remarks, which the wizard reads as the template's description.
+                m_ArrangerVM.ArrangerItf.SetJobRemarks(smartTemplateVM.DescriptionText);
             }
 
             m_ArrangerVM.SaveJob(strJobFilePath, CreateCompleteJob, EmbedFonts, saveMode, u_boOverwrite, null);

@@ -1565,6 +1565,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		/// </summary>
 		public void OpenJobWizardFinished(double u_dbCircumferenceMM, double u_dbScreenLengthMM, uint u_uiNrObjectsBefore, bool u_boJobCreated)
 		{
+			// The wizard's job replaces the objects counted before it ran: their records are read anew.
+			foreach (EngravableObjectViewRecord item in m_EngrObjList.Where(obj => obj.ArrangerIdx < u_uiNrObjectsBefore).ToList())
+			{
+				m_EngrObjList.Remove(item);
+			}
 			Circumference = u_dbCircumferenceMM;
 			Length = u_dbScreenLengthMM;
 			UpdateVisibleListObjIdxList();

@@ -1,0 +1,76 @@
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using CAMHost;
+using CAMInterOpLib;
+using GALDEVIO.Zaldavex.OutputWPF.TemplateInfo;
+using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
+using Xunit;
+using WpfRuntimeFact = Zaldavex.Tests.OutputWPF.ArrangerVMTests.WpfRuntimeFactAttribute;
+
+namespace Zaldavex.Tests.OutputWPF
+{
+    /// <summary>
+    /// Arranger jobs that end in an edit of the job: moving it, saving it as a smart template and
+    /// replacing it by a wizard job, from ArrangerVM to the CAMHost stand-in.
+    /// </summary>
+    public class ArrangerEditsTests
+    {
+        // Job: Move job vertically (canvas and pie menus): the distance entered in MoveAllVertDlg
+        // goes to MoveAllTo as the job does it, and the host's object moves by it.
+        [WpfRuntimeFact]
+        public void MoveJobVertically_MovesByEnteredDistance()
+        {
+            HostOutputModule module;
+            ArrangerVM arrangerVM = ArrangerVMTests.CreateEndlessArranger(out module);
+            arrangerVM.AddObjectCommand.Execute(EAddObjectType.AddObjectType_Text);
+            double dbStartY = module.Arranger.Objects[0].Output.dbStartY;
+
+            MethodInfo moveAllTo = typeof(ArrangerVM).GetMethod("MoveAllTo", BindingFlags.NonPublic | BindingFlags.Instance);
+            moveAllTo.Invoke(arrangerVM, new object[] { EMoveAllTo.MoveAllTo_Down, 30.0, 0.0 });
+
+            Assert.Equal(dbStartY + 30.0, module.Arranger.Objects[0].Output.dbStartY);
+        }
+
+        // Job: Save as smart template (Save page): the description is handed to the arranger before
+        // the job is saved, as SavePage does, and the wizard reads it as the template's description.
+        [WpfRuntimeFact]
+        public void SaveSmartTemplate_DescriptionShownInWizard()
+        {
+            HostOutputModule module;
+            ArrangerVM arrangerVM = ArrangerVMTests.CreateEndlessArranger(out module);
+            string strTemplate = Path.Combine(Path.GetTempPath(), "zaldavex_smart_template.json");
+
+            arrangerVM.ArrangerItf.SetJobRemarks("Label 40 x 20");
+            arrangerVM.SaveJob(strTemplate, false, false, _EEngravingJobSaveMode.JobSaveMode_SmartTemplate, true, null);
+
+            JobTemplateInfo template = (JobTemplateInfo)RuntimeHelpers.GetUninitializedObject(typeof(JobTemplateInfo));
+            Assert.True(template.ReadInfosFromArranger(strTemplate, module.Arranger));
+            Assert.Equal("Label 40 x 20", template.TemplateDescription);
+        }
+
+        // Job: new job with the wizard over an open job: the arranger replaces the open job's text
+        // object by the template's marking; the list holds only that marking, with its own data.
+        [WpfRuntimeFact]
+        public void WizardJobOverOpenJob_ListsOnlyItsObjects()
+        {
+            HostOutputModule module;
+            ArrangerVM arrangerVM = ArrangerVMTests.CreateEndlessArranger(out module);
+            arrangerVM.AddObjectCommand.Execute(EAddObjectType.AddObjectType_Text);
+            HostArranger templateArranger = new HostArranger();
+            templateArranger.AddObject(_EEngravableObjectType.EngravableObjectType_Mark, string.Empty, 0.0, 0.0, 80.0, 30.0, -1);
+            string strTemplate = Path.Combine(Path.GetTempPath(), "zaldavex_wizard_template.json");
+            templateArranger.WriteJob(strTemplate);
+
+            uint uiNrObjectsBefore;
+            module.Arranger.GetNrOfObjects(out uiNrObjectsBefore);
+            sbyte boAborted;
+            module.Arranger.CreateJobFromTemplateAndOpen(strTemplate, null, null, null, 1, out boAborted);
+            arrangerVM.OpenJobWizardFinished(arrangerVM.Circumference, arrangerVM.Length, uiNrObjectsBefore, false);
+
+            EngravableObjectViewRecord record = Assert.Single(arrangerVM.EngrObjList);
+            Assert.True(record.IsMarkingObject);
+            Assert.Equal(80.0, record.Width);
+        }
+    }
+}
