@@ -641,11 +641,13 @@ namespace CAMHost
         public void SetBearingStatus(_EBearingStatus u_eStatus)
         {
             Settings.BearingStatus = u_eStatus;
+            OnDrumStateChanged();
         }
 
         public void SetClampStatus(_EClampStatus u_eStatus)
         {
             Settings.ClampStatus = u_eStatus;
+            OnDrumStateChanged();
         }
 
         public void GetParamsSuction(ref double u_pdbSuctionWarningThresholdMinPercent, ref double u_pdbSuctionWarningThresholdMaxPercent, ref double u_pdbSuctionErrorThresholdMinPercent, ref double u_pdbSuctionErrorThresholdMaxPercent, ref double u_pdbInletSensorZeroRefPercent, ref double u_pdbOutletSensorZeroRefPercent, ref double u_pdbDualSensorGain, ref double u_pdbMaxExhaustErrorLevel, ref double u_pdbStartupDelaySec, ref double u_pdbShutdownDelaySec, ref double u_pdbShutdownSuctionPercent)

@@ -541,6 +541,7 @@ namespace CAMHost
         public void SetDrumVacuum(sbyte u_boOn)
         {
             Settings.DrumVacuumOn = u_boOn;
+            OnDrumStateChanged();
         }
 
         public void GetFixingCentrifugalForceLimitParams(int u_inRetainerNr, ref sbyte u_pboActivate, ref double u_pdbMaxCentrifugalForceN, ref double u_pdbMaxMaterialWeightKG, ref double u_pdbMaxMaterialWeightThicknessReferenceMM)

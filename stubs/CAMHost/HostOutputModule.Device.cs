@@ -135,6 +135,7 @@ namespace CAMHost
             ArrangerVM?.OnDeviceChanged();
             DeviceVM?.OnDeviceChanged();
             DeviceSettingsVM?.OnDeviceChanged();
+            PushDeviceState();
         }
 
         public void AreScreenTypesAvailable(out sbyte u_pboAvailable)
@@ -304,11 +305,13 @@ namespace CAMHost
         public void SuctionTest(_ESuctionCmd u_eCmd, double u_dbValuePercent)
         {
             Record("SuctionTest {0} {1}", u_eCmd, u_dbValuePercent);
+            PushSuction(u_eCmd, u_dbValuePercent);
         }
 
         public void UVLampExposeTest(_EUVLampCmd u_eCmd, double u_dbDesiredIntensityPercent, int u_inTimeMSec)
         {
             Record("UVLampExposeTest {0} {1} {2}", u_eCmd, u_dbDesiredIntensityPercent, u_inTimeMSec);
+            PushExposure(u_eCmd, u_dbDesiredIntensityPercent);
         }
 
         public void ResetAxisZCalibrationManual(double u_dbCircumference, double u_dbThickness)

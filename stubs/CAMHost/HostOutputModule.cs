@@ -21,8 +21,6 @@ namespace CAMHost
         public IJobStatusVM JobStatusVM { get; set; }
 
         /// <summary>The view models the host pushes to (positioning areas, axis positions, device changes); may stay null.</summary>
-        public IArrangerVM ArrangerVM { get; set; }
-        public IDeviceVM DeviceVM { get; set; }
         public IDeviceSettingsVM DeviceSettingsVM { get; set; }
 
         /// <summary>Name of the loaded job, sent with the job-active updates.</summary>

@@ -1,8 +1,11 @@
 // Example of the native CAM application's part (the host OutputWPF is made for): it creates the
 // machine's CAM device and module manager and gives them to its output module, creates the four view
 // models of OutputWPF, hands each the output module (the arranger view model also the arranger),
-// passes them to OutputWPFItf.SetViewModels and shows the output window. The host objects are the
-// CAMHost stand-ins; a job is loaded so that start, pause and cancel can be tried. The view models
+// passes them to OutputWPFItf.SetViewModels, hands the joined device and arranger view models to its
+// output module, which pushes the device's state to them, and shows the output window. The host
+// objects are the CAMHost stand-ins; the device is a machine with a valid retainer, a motorized Z
+// axis, focus wizard, drum vacuum, counter bearing and tension roller claws, and a job is loaded,
+// so that start, pause and cancel, the focus wizard and the drum's toggles can be tried. The view models
 // fetch the active device and the unit, text and registry managers through the native globals
 // library (ArionGlobals.dll), which on Windows is the machine's.
 using System;
@@ -23,8 +26,30 @@ namespace CAMHost.Example
             app.ShutdownMode = System.Windows.ShutdownMode.OnMainWindowClose;
 
             HostCAMDevice device = new HostCAMDevice();
+            device.Settings.CurrentRetainerNr = 1;
+            device.Settings.CurrentRetainerValid = 1;
+            device.Settings.FixingEnabled[1] = 1;
+            device.Settings.Fixings[1] = new HostFixing { RepeatMinMm = 100.0, RepeatMaxMm = 1500.0, ScreenLengthMinMm = 100.0, ScreenLengthMaxMm = 2500.0, DrumVacuumActivate = 1, DrumVacuumDisplayGauge = 1, DrumVacuumErrorLevelPercent = 50 };
+            device.Settings.Configuration.eSupportsAxisZ = CAMDeviceLib._ESupportsAxisZ.AxisZMode_Motorized;
+            device.Settings.AxisXSpindleAscent = 0.01;
+            device.Settings.AxisXSpeedFactor = 1.0;
+            device.Settings.AxisXDistanceMax = 2500.0;
+            device.Settings.AxisZSpindleAscent = 0.001;
+            device.AxisZDistanceMaxMM = 50.0;
+            device.Settings.ClampStatus = CAMDeviceLib._EClampStatus.ClampStatus_Closed;
+            device.Settings.MinSpeedMPS = 0.5;
+            device.Settings.MaxSpeedMPS = 10.0;
+            device.SetNrOfChannels(1);
+            device.FocusWizardSupport = (_ESupportFocusWizard)1;
+            device.PrintformLockingSupported = true;
+            device.TensionRollerClawsSupported = true;
             HostOutputModule module = new HostOutputModule();
             module.ModuleMgr = new HostModuleMgr(device);
+            module.MinCircumference = 100.0;
+            module.MaxCircumference = 1500.0;
+            module.MinScreenLength = 100.0;
+            module.MaxScreenLength = 2500.0;
+            module.DefaultFocusTestPattern = new HostTestPattern { NrOfColumns = 9, StepSize = 0.05 };
 
             JobStatusVM jobStatusVM = new JobStatusVM();
             ((IJobStatusVM)jobStatusVM).SetCAMOutputModule(module);
@@ -36,14 +61,14 @@ namespace CAMHost.Example
 
             DeviceVM deviceVM = new DeviceVM();
             deviceVM.SetCAMOutputModule(module);
-            module.DeviceVM = deviceVM;
 
             ArrangerVM arrangerVM = new ArrangerVM();
             arrangerVM.SetCAMOutputModule(module, module.Arranger);
-            module.ArrangerVM = arrangerVM;
 
             OutputWPFItf outputWPF = new OutputWPFItf();
             outputWPF.SetViewModels(jobStatusVM, arrangerVM, deviceVM, deviceSettingsVM, true, true);
+            module.DeviceVM = deviceVM;
+            module.ArrangerVM = arrangerVM;
             outputWPF.ShowOutputWPFDlg(true, 0, new tagRECT());
 
             module.LoadJob("Example job");

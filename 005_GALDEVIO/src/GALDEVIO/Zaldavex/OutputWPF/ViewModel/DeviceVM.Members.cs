@@ -871,7 +871,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public int FocusWizard_NrOfFocusColumns
         {
             get { return m_inFocusWizard_NrOfFocusColumns; }
-            set { if (m_inFocusWizard_NrOfFocusColumns != value) { m_inFocusWizard_NrOfFocusColumns = value; OnPropertyChanged("FocusWizard_NrOfFocusColumns"); } }
+            set { if (m_inFocusWizard_NrOfFocusColumns != value) { m_inFocusWizard_NrOfFocusColumns = value; OnPropertyChanged("FocusWizard_NrOfFocusColumns"); OnPropertyChanged("FocusWizard_BestColumnMax"); OnPropertyChanged("FocusWizard_NrOfFocusColumnsMin"); } }
         }
 
         // Below service access the number of focus columns is not reduced below the device's.
@@ -1059,7 +1059,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 double dbStepSize;
                 m_pOutputModule.GetDefaultFocusTestPatternData(0, out inNrOfColumns, out eMode, out m_dbTestPatternDrumSpeedMPS, out m_dbTestPatternPowerLimit,
                     out m_dbTestPatternResX, out m_dbTestPatternResY, out dbStepSize, out m_dbTestPatternThickness);
-                m_inFocusWizard_NrOfFocusColumns = inNrOfColumns;
+                FocusWizard_NrOfFocusColumns = inNrOfColumns;
                 m_eFocusWizard_EngravingMode = eMode;
                 FocusWizard_StepAscent = dbStepSize;
             }
