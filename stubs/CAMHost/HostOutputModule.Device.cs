@@ -323,16 +323,6 @@ namespace CAMHost
             ArrangerVM?.SetMeasuredCircumference(MeasuredCircumference);
         }
 
-        public void StartMeasurePrintform(int u_inAlignmentMode, uint u_uiNrOfRows, double u_dbOffset, double u_dbTolerance, int u_inDisplayMode, sbyte u_boInformSMS)
-        {
-            Record("StartMeasurePrintform {0} {1} {2} {3} {4} {5}", u_inAlignmentMode, u_uiNrOfRows, u_dbOffset, u_dbTolerance, u_inDisplayMode, u_boInformSMS);
-        }
-
-        public void StartAutoDepthCalibrationMeasure(double u_dbCircumference, double u_dbThickness, double u_dbStartX, double u_dbEngraveWidth, sbyte u_boOnlyForCheck, sbyte u_boSurfaceCompensation)
-        {
-            Record("StartAutoDepthCalibrationMeasure {0} {1} {2} {3} {4} {5}", u_dbCircumference, u_dbThickness, u_dbStartX, u_dbEngraveWidth, u_boOnlyForCheck, u_boSurfaceCompensation);
-        }
-
         /// <summary>The device engraves the test pattern as a job of its command mode, unless a job runs.</summary>
         public void EngraveTestPattern(ref _EEngraveTestPatternInfo u_pInfo)
         {

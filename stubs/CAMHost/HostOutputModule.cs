@@ -5,7 +5,8 @@
 // host does (IJobStatusVM.Update*, IDeviceVM, IArrangerVM). A started job or test pattern runs on its
 // own and ends: its end goes to JobStatusVM and, with its command mode, to IDeviceVM.OnJobTermination.
 // Its parts: the job and the spooler
-// (this file), the arrangement (HostOutputModule.Arranger.cs), the device (HostOutputModule.Device.cs).
+// (this file), the arrangement (HostOutputModule.Arranger.cs), the device (HostOutputModule.Device.cs),
+// the measurements (HostOutputModule.Measure.cs).
 // Members nothing in the project calls are in HostOutputModule.Generated.cs and do nothing.
 using System;
 using System.Collections.Generic;
@@ -105,6 +106,7 @@ namespace CAMHost
                     return;
                 if (!JobPaused)
                     JobProgressPercent += 10;
+                StepMeasurement();
                 if (JobProgressPercent < 100)
                     m_JobTimer.Change(Math.Max(1, JobDurationMS / 10), Timeout.Infinite);
                 else
@@ -129,6 +131,7 @@ namespace CAMHost
                 JobStatusVM?.UpdateJobActive(false, RunningJobName);
                 if (JobCmdMode != _EEngraveCmdMode.EngraveCmdMode_Normal)
                     JobStatusVM?.UpdateTestPatternCmdModeActive(_EEngraveCmdMode.EngraveCmdMode_Normal);
+                EndMeasurement(u_eResult);
                 DeviceVM?.OnJobTermination(JobCmdMode, u_eResult, RunningJobName, new _SimpleMQTT_I40_Data { bstrJobName = RunningJobName });
             }
         }

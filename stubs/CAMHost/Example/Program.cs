@@ -26,6 +26,16 @@ namespace CAMHost.Example
             HostOutputModule module = new HostOutputModule();
             module.ModuleMgr = new HostModuleMgr(device);
 
+            // The device measures with its focus sensor (a Z axis with sensor, print form measuring on
+            // the current retainer): the print form (Analyze) and the auto depth calibration's test
+            // pattern (3D analysis), engraved with the power limit pattern's values.
+            device.Settings.Configuration.eSupportsAxisZ = CAMDeviceLib._ESupportsAxisZ.AxisZMode_Motorized;
+            device.SetPrintformMeasuringAllowedForRetainer(device.Settings.CurrentRetainerNr, CAMDeviceLib._EPrintformMeasurementMode.PrintformMeasurementMode_Auto, 0);
+            device.Settings.FocusSensorResolution = 1000.0;
+            device.Settings.FocusSensorPulseValue = 2000;
+            device.Settings.Capabilities[8] = 0.3;
+            module.AutoPowerLimit = module.AutoDepthCalibration = new HostTestPattern { DrumSpeedMPS = 2.0, PowerLimit = 80.0, ResX = 0.01, Width = 20.0, Height = 60.0 };
+
             JobStatusVM jobStatusVM = new JobStatusVM();
             ((IJobStatusVM)jobStatusVM).SetCAMOutputModule(module);
             module.JobStatusVM = jobStatusVM;

@@ -70,16 +70,17 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public uint ValuesPerTrack { get { return m_uiArraySize; } }
 
         /// <summary>
-        /// Deviation (mm) of one sensor value from the reference value.
+        /// Deviation (mm) of one sensor value from the reference value; the sensor's resolution is in
+        /// pulses per mm.
         /// </summary>
         public double GetDeviation(uint u_uiTrack, uint u_uiIndex)
         {
-            return (m_ainArrays[u_uiTrack * m_uiArraySize + u_uiIndex] - m_inReferenceValue) * m_dbSensorResolution;
+            return (m_ainArrays[u_uiTrack * m_uiArraySize + u_uiIndex] - m_inReferenceValue) / m_dbSensorResolution;
         }
 
         /// <summary>Smallest and largest deviation (mm) of the sensor's range.</summary>
-        public double MinDeviation { get { return (m_inMinValue - m_inReferenceValue) * m_dbSensorResolution; } }
-        public double MaxDeviation { get { return (m_inMaxValue - m_inReferenceValue) * m_dbSensorResolution; } }
+        public double MinDeviation { get { return (m_inMinValue - m_inReferenceValue) / m_dbSensorResolution; } }
+        public double MaxDeviation { get { return (m_inMaxValue - m_inReferenceValue) / m_dbSensorResolution; } }
 
         /// <summary>
         /// True when every measured value lies within the shown tolerance of the reference.
