@@ -5,7 +5,8 @@
 // host does (IJobStatusVM.Update*, IDeviceVM, IArrangerVM). A started job or test pattern runs on its
 // own and ends: its end goes to JobStatusVM and, with its command mode, to IDeviceVM.OnJobTermination.
 // Its parts: the job and the spooler
-// (this file), the arrangement (HostOutputModule.Arranger.cs), the device (HostOutputModule.Device.cs).
+// (this file), the arrangement (HostOutputModule.Arranger.cs), the device (HostOutputModule.Device.cs),
+// the spool's pending jobs and PendingJobs.db (HostOutputModule.Spool.cs).
 // Members nothing in the project calls are in HostOutputModule.Generated.cs and do nothing.
 using System;
 using System.Collections.Generic;
@@ -196,6 +197,7 @@ namespace CAMHost
         public void EnablePendingListUpdates(sbyte u_boEnable)
         {
             PendingListUpdatesEnabled = u_boEnable != 0;
+            PushPendingJobs();
         }
 
         public void UpdateCurrentJobProgress(int u_inProgressPercent, string u_bstrRemainingTime)
@@ -220,7 +222,7 @@ namespace CAMHost
         public string OrderNumberPrefix { get; set; } = string.Empty;
         public string TestOrderNumber { get; set; } = string.Empty;
 
-        /// <summary>The pending jobs saved through the spooler, by job file.</summary>
+        /// <summary>The spool: its pending jobs by path relative to the engraving job directory (HostOutputModule.Spool.cs).</summary>
         public Dictionary<string, _SimplePendingJobInfoStruct> PendingJobs { get; } = new Dictionary<string, _SimplePendingJobInfoStruct>();
 
         public void GetSpoolerDeviceList(out string[] u_ppDevices, out int[] u_ppDeviceIds, out string[] u_ppJobEditors, out int[] u_ppJobEditorIds)
@@ -249,25 +251,29 @@ namespace CAMHost
             u_pbstrTestOrderNr = TestOrderNumber;
         }
 
-        /// <summary>The job is kept as given; the caller takes the saved values over.</summary>
+        /// <summary>The spooled job takes the saved values as given (and is pushed again); the caller takes them over.</summary>
         public void SavePendingJob(ref _SimplePendingJobInfoStruct u_pPendingJobInfo, out sbyte u_pboUpdateOrderNrAndState)
         {
-            PendingJobs[u_pPendingJobInfo.bstrJobFileName ?? string.Empty] = u_pPendingJobInfo;
+            PendingJobs[SpoolKey(u_pPendingJobInfo.bstrJobFileName)] = u_pPendingJobInfo;
             u_pboUpdateOrderNrAndState = 1;
+            PushPendingJobs();
         }
 
         /// <summary>The jobs the spooler archived, in order.</summary>
         public List<string> ArchivedJobs { get; } = new List<string>();
 
-        /// <summary>The job goes to the archive; a pending job kept here is marked archived.</summary>
+        /// <summary>The job goes to the archive: a spooled job is marked archived, its files move to the archive directory.</summary>
         public void ArchiveSpoolerJob(string u_bstrJobPath)
         {
             ArchivedJobs.Add(u_bstrJobPath);
+            string strKey = SpoolKey(u_bstrJobPath);
             _SimplePendingJobInfoStruct job;
-            if (PendingJobs.TryGetValue(u_bstrJobPath ?? string.Empty, out job))
+            if (PendingJobs.TryGetValue(strKey, out job))
             {
+                MoveSpoolJobToArchive(strKey);
                 job.boArchivedJob = 1;
-                PendingJobs[u_bstrJobPath] = job;
+                PendingJobs[strKey] = job;
+                PushPendingJobs();
             }
         }
         #endregion

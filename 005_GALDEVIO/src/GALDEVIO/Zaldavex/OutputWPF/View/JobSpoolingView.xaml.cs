@@ -239,6 +239,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 					m_JobDbConnection_RO = new SQLiteConnection(string.Format("Data Source={0};Read Only=True;FailIfMissing=True;Journal Mode=Memory;Synchronous=Off;Cache Size ={1}", bstrPath, inDbCacheSize), true);
 					m_JobDbConnection_RO.Open();
 				}
+				// enable device updates: the spooler pushes its pending list again into the list reset above
+				jobSpooler.EnablePendingListUpdates(1);
 
 				RegistryKey	regVeldevia		= Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\VeldeVia\\bestIMAGE\\CAMDevice");
 				object		valueWidthColumns = regVeldevia.GetValue("PendingListColumnsWidth");
@@ -340,8 +342,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				if (deviceVM != null)
 				{
 					IJobSpooler	jobSpooler = (IJobSpooler)deviceVM.GetCAMOutputModule();
-					// Setting this to 0 ends the spooler's pending-list updates. The sorting
-					// handler turns them back on with 1.
+					// Setting this to 0 ends the spooler's pending-list updates. Showing the
+					// page, sorting and archiving turn them back on with 1.
 					jobSpooler.EnablePendingListUpdates(0);
 				}
 			}
