@@ -5,10 +5,13 @@
 // output module, which pushes the device's state to them, and shows the output window. The host
 // objects are the CAMHost stand-ins; the device is a machine with a valid retainer, a motorized Z
 // axis, focus wizard, drum vacuum, counter bearing and tension roller claws, and a job is loaded,
-// so that start, pause and cancel, the focus wizard and the drum's toggles can be tried. The view models
+// so that start, pause and cancel, the focus wizard and the drum's toggles can be tried; the job is
+// the spooler's pending job (its job file and PendingJobs.db in the registry's engraving job
+// directory, as the pending jobs page reads them). The view models
 // fetch the active device and the unit, text and registry managers through the native globals
 // library (ArionGlobals.dll), which on Windows is the machine's.
 using System;
+using System.IO;
 using CAMInterOpLib;
 using GALDEVIO.Zaldavex.OutputWPF;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
@@ -54,7 +57,6 @@ namespace CAMHost.Example
             // The device measures with its focus sensor (a Z axis with sensor, print form measuring on
             // the current retainer): the print form (Analyze) and the auto depth calibration's test
             // pattern (3D analysis), engraved with the power limit pattern's values.
-            device.Settings.Configuration.eSupportsAxisZ = CAMDeviceLib._ESupportsAxisZ.AxisZMode_Motorized;
             device.SetPrintformMeasuringAllowedForRetainer(device.Settings.CurrentRetainerNr, CAMDeviceLib._EPrintformMeasurementMode.PrintformMeasurementMode_Auto, 0);
             device.Settings.FocusSensorResolution = 1000.0;
             device.Settings.FocusSensorPulseValue = 2000;
@@ -82,6 +84,17 @@ namespace CAMHost.Example
             outputWPF.ShowOutputWPFDlg(true, 0, new tagRECT());
 
             module.LoadJob("Example job");
+
+            // The job is saved in the engraving job directory and put in the spooler's pending list.
+            RegistryModuleLib.IGeneralSettings registry = null;
+            GALDEVIO.Zaldavex.BasicCLRLib.ArionGlobals.DllGetArionRegistry(ref registry, false);
+            string strJobDir;
+            registry.GetEngravingJobDir(out strJobDir);
+            module.EngravingJobDir = strJobDir;
+            string strSavedJob = null;
+            module.SaveJob(Path.Combine(strJobDir, "Example job.ejb"), ref strSavedJob, 1, 0, _EEngravingJobSaveMode.JobSaveMode_Complete, 1);
+            module.SpoolJob("Example job.ejb", new _SimplePendingJobInfoStruct { eState = _EPendingJobState.JobState_ReadyForOutput, inDevId = -1, inDevIdLoaded = -1,
+                inCopies = 1, bstrCreator = Environment.UserName, bstrTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
 
             app.Run();
             outputWPF.Dispose();
