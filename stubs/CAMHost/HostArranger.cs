@@ -24,8 +24,9 @@ namespace CAMHost
         public ushort Package;
         public ushort Screen;
         public ushort Model;
-        public double ResX;
-        public double ResY;
+        /// <summary>The file's resolution (pixels a mm) the object is output at unless rasterized.</summary>
+        public double ResX = 100.0;
+        public double ResY = 100.0;
         public _ERotateMode Rotate;
         public sbyte Invert;
         public _SimpleOutputParameterStruct Output;

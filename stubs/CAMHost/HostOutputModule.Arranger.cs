@@ -168,12 +168,6 @@ namespace CAMHost
             CanvasAreaChanges++;
         }
 
-        public void StartOutputPreviewThread(uint u_uiPartNr, double u_dbSelectedX, double u_dbSelectedY, double u_dbSelectedW, double u_dbSelectedH, uint u_uiBitmapWidth, uint u_uiBitmapHeight, double u_dbZoom)
-        {
-            OutputPreviewRequest = string.Format(CultureInfo.InvariantCulture, "part {0}: {1},{2} {3}x{4} -> {5}x{6} zoom {7}",
-                u_uiPartNr, u_dbSelectedX, u_dbSelectedY, u_dbSelectedW, u_dbSelectedH, u_uiBitmapWidth, u_uiBitmapHeight, u_dbZoom);
-        }
-
         public void AbortOutputPreviewThread()
         {
             OutputPreviewRequest = null;

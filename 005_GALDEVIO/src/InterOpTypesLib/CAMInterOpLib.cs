@@ -144,6 +144,14 @@ namespace CAMInterOpLib
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         void SetCAMOutputModule([In, MarshalAs(UnmanagedType.Interface)] ICAMOutputModule u_pOutputModule, [In, MarshalAs(UnmanagedType.Interface)] IArranger u_pArranger);
+
+        /// <summary>
+        /// The output preview ICAMOutputModule.StartOutputPreviewThread asked for is rendered: u_pBitmap holds
+        /// u_uiBitmapWidth x u_uiBitmapHeight pixels of 32bpp BGRA (4 bytes a pixel: blue, green, red, alpha),
+        /// rows top-down without padding.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void OutputPreviewRenderingFinished([In, MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_UI1)] byte[] u_pBitmap, [In] uint u_uiBitmapWidth, [In] uint u_uiBitmapHeight);
     }
 
     /// <summary>

@@ -43,7 +43,8 @@ namespace Zaldavex.Tests.OutputWPF
         }
 
         // Job: output preview: while it is on the canvas fetches; the object the selection began on,
-        // then the rectangle drawn, make the host render that area.
+        // then the rectangle drawn, make the host render that area at the preview's size, and the
+        // rendered picture comes back as ArrangerVM's OutputPreview (through its dispatcher).
         [WpfRuntimeFact]
         public void PreviewSelection_HostRendersSelectedArea()
         {
@@ -51,12 +52,19 @@ namespace Zaldavex.Tests.OutputWPF
             ArrangerVM arrangerVM = ArrangerVMTests.CreateEndlessArranger(out module);
             arrangerVM.AddObjectCommand.Execute(EAddObjectType.AddObjectType_Text);
             arrangerVM.OutputPreviewActive = true;
+            arrangerVM.OutputPreviewHeight = 64;
             Assert.True(arrangerVM.FetchingEnabled);
 
             arrangerVM.OutputPreviewSelObj = 0;
             SetSelectionRect(arrangerVM, 10.0, 5.0, 20.0, 20.0);
+            Type priority = Type.GetType("System.Windows.Threading.DispatcherPriority, WindowsBase");
+            ((dynamic)Type.GetType("System.Windows.Threading.Dispatcher, WindowsBase").GetProperty("CurrentDispatcher").GetValue(null))
+                .Invoke(new Action(() => { }), (dynamic)Enum.Parse(priority, "Background"));
 
-            Assert.Contains(": 10,5 20x20 ->", module.OutputPreviewRequest);
+            Assert.Contains(": 10,5 20x20 -> 64x64", module.OutputPreviewRequest);
+            Assert.True(arrangerVM.PreviewBitmapValid);
+            Assert.False(arrangerVM.PreviewBitmapRendering);
+            Assert.Equal(64, ((dynamic)typeof(ArrangerVM).GetProperty("OutputPreview").GetValue(arrangerVM)).PixelWidth);
         }
 
         // Job: Add text in a job that is not endless: the add waits for the rectangle the user draws

@@ -1141,6 +1141,62 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
+        private void OutputPreviewRenderingFinishedHandler(Byte[] u_pBitmap, UInt32 u_uiBitmapWidth, UInt32 u_uiBitmapHeight)
+        {
+            try
+            {
+                // The host's picture (32bpp BGRA, rows top-down) replaces the preview bitmap and
+                // ends the rendering.
+                AbortOutputPreviewBitmapOnly();
+                m_OutputPreviewBitmap = new System.Drawing.Bitmap((int)u_uiBitmapWidth, (int)u_uiBitmapHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                System.Drawing.Imaging.BitmapData bits = m_OutputPreviewBitmap.LockBits(new System.Drawing.Rectangle(0, 0, (int)u_uiBitmapWidth, (int)u_uiBitmapHeight),
+                                                                                        System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                System.Runtime.InteropServices.Marshal.Copy(u_pBitmap, 0, bits.Scan0, u_pBitmap.Length);
+                m_OutputPreviewBitmap.UnlockBits(bits);
+
+                this.PreviewBitmapValid = true;
+                this.PreviewBitmapRendering = false;
+
+                OnPropertyChanged("PreviewBitmapRendering");
+                OnPropertyChanged("PreviewBitmapValid");
+                OnPropertyChanged("OutputPreview");
+            }
+            catch (Exception ex)
+            {
+                ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(ex));
+            }
+        }
+
+        public void OutputPreviewRenderingFinished(byte[] u_pBitmap, uint u_uiBitmapWidth, uint u_uiBitmapHeight)
+        {
+            // Called by the host's preview thread: the bitmap is built on the dispatcher's thread.
+            m_dispatcher.BeginInvoke((System.Delegate)new OutputPreviewRenderingFinishedDelegate(this.OutputPreviewRenderingFinishedHandler), u_pBitmap, u_uiBitmapWidth, u_uiBitmapHeight);
+        }
+
+        /// <summary>
+        /// The rendered output preview (null while there is none).
+        /// </summary>
+        public System.Windows.Media.ImageSource OutputPreview
+        {
+            get
+            {
+                if (m_OutputPreviewBitmap == null)
+                    return null;
+
+                System.Drawing.Imaging.BitmapData bits = m_OutputPreviewBitmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, m_OutputPreviewBitmap.Size),
+                                                                                        System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                try
+                {
+                    return System.Windows.Media.Imaging.BitmapSource.Create(bits.Width, bits.Height, 96, 96, System.Windows.Media.PixelFormats.Bgra32, null,
+                                                                            bits.Scan0, bits.Height * bits.Stride, bits.Stride);
+                }
+                finally
+                {
+                    m_OutputPreviewBitmap.UnlockBits(bits);
+                }
+            }
+        }
+
         public bool OutputPreviewActive
         {
             get
