@@ -86,6 +86,7 @@ namespace Zaldavex.Tests.OutputWPF
             JobWizardVM wizard;
             JobLayoutPageVM layoutPage = JobWizardTests.CreateLayoutPage(out wizard);
             PrintingFormPageVM printingForm = (PrintingFormPageVM)RuntimeHelpers.GetUninitializedObject(typeof(PrintingFormPageVM));
+            System.GC.SuppressFinalize(printingForm);
             SetField(printingForm, "m_SelectedDataSet", new PrintingFormPageVM.DataSetCollection { Customer = "default", Calibration = "standard" });
             SetField(wizard, "m_PrintingFormVM", printingForm);
             JobTemplateInfo template = (JobTemplateInfo)RuntimeHelpers.GetUninitializedObject(typeof(JobTemplateInfo));
