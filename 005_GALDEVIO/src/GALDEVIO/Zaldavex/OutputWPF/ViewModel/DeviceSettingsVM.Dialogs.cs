@@ -102,9 +102,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     }
                     ReadRetainerSettingsFromDevice(true, true);
                     break;
-                case "RotationDriveStopTest":
-                    new RotationDriveStopTestDlg().Show();
-                    break;
                 case "FocusWizardDigital":
                     m_boFocusWizardDigitalConfirmed = false;
                     new FocusWizardDigitalDialog(this, GetConfiguration.AxisZ_Type != 0).ShowDialog();
