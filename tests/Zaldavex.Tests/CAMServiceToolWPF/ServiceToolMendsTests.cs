@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Zaldavex.Tests.CAMServiceToolWPF
 {
-	// Issue 39, the service tool's items: UCB extended port and I2C stop, servo Z before the configuration page,
+	// The service tool's items: UCB extended port and I2C stop, servo Z before the configuration page,
 	// the drum's uncontrolled speed; through the page view models on the emulating stand-in (stubs/DeviceCtrlSvr).
 	public class ServiceToolMendsTests
 	{
@@ -16,7 +16,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			return new CAMServiceToolVM(u_Device, false);
 		}
 
-		// Issue 39, UCB extended port: Write writes the value the Data box holds (PortDataEx); a read shows it.
+		// Job: UCB extended port: Write writes the value the Data box holds (PortDataEx); a read shows it.
 		// Write and read let the UI pump its messages (DoIdle), hence WPF's run time.
 		[PageVMTests.WpfRuntimeFact]
 		public void ExtendedPortWritesTheTypedData()
@@ -30,7 +30,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.Equal(0x5A, ucb.PortData2Ex);
 		}
 
-		// Issue 39, UCB I2C Stop: with the simple-mode switch on, Stop sends the stop word (0x1000) to the bridge
+		// Job: UCB I2C Stop: with the simple-mode switch on, Stop sends the stop word (0x1000) to the bridge
 		// and not I2CData to the register. DoIdle: WPF's run time.
 		[PageVMTests.WpfRuntimeFact]
 		public void I2CStopSendsTheStopWordInSimpleMode()
@@ -52,7 +52,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.Equal(0, usRegister);
 		}
 
-		// Issue 39, servo Z: the configuration is read when the tool shows its first page (General, at start), so
+		// Job: servo Z: the configuration is read when the tool shows its first page (General, at start), so
 		// the Axis page sets the servo Z motion without the configuration page having been opened.
 		[Fact]
 		public void ServoZIsSetBeforeTheConfigPageWasOpened()
@@ -73,7 +73,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.Equal(12.5f, sPara.sMotionParaLin.flVelocityFastMMPerSEC);
 		}
 
-		// Issue 39, drum uncontrolled: 50 % of the drum's maximum (3000 rpm on the stand-in) turns it at 1500 rpm,
+		// Job: drum uncontrolled: 50 % of the drum's maximum (3000 rpm on the stand-in) turns it at 1500 rpm,
 		// which the page reads back.
 		[Fact]
 		public void UncontrolledDrumTurnsAtItsShareOfTheMaximum()

@@ -60,8 +60,8 @@ namespace Zaldavex.Tests.JobReportWPF
         }
 
         // Job: search filter box: the typed text (handed over on leaving the box or Return) lists only
-        // the jobs it names; X empties it and every job is listed again. Blocked as the accessor's search test.
-        [Fact(Skip = "GetJobDataFromDB calls ZaldavexTextMgr.GetErrorText (COM text manager), not marshalled on Linux")]
+        // the jobs it names; X empties it and every job is listed again. Needs the text manager as the accessor's search test.
+        [JobReportsDbAccessorTests.TextManagerFact]
         public void SearchFilter_ListsTheJobsOfTheTypedText()
         {
             JobReportVM vm = NewVM();

@@ -21,6 +21,27 @@ namespace Zaldavex.Tests.JobReportWPF
         private const string AllDevices = "All devices";
         private const string AllSerials = "All serial numbers";
 
+        /// <summary>A fact that needs the host's text manager: skipped where the globals library gives none.</summary>
+        public sealed class TextManagerFactAttribute : FactAttribute
+        {
+            public TextManagerFactAttribute()
+            {
+                TextMgrLib.ITextManager i_pTextMgr = null;
+                try
+                {
+                    GALDEVIO.Zaldavex.BasicCLRLib.ArionGlobals.DllGetTextMgr(ref i_pTextMgr, false);
+                }
+                catch (Exception)
+                {
+                    // No globals library, or no COM to cross it.
+                }
+                if (i_pTextMgr == null)
+                {
+                    Skip = "The search reads an error text from the host's COM text manager (ZaldavexTextMgr.GetErrorText), which the globals library does not give here";
+                }
+            }
+        }
+
         private readonly string m_strDbFile = Path.Combine(Path.GetTempPath(), "jobreport_" + Guid.NewGuid().ToString("N") + ".db");
         private readonly List<SQLiteConnection> m_Connections = new List<SQLiteConnection>();
 
@@ -75,9 +96,9 @@ namespace Zaldavex.Tests.JobReportWPF
             File.Delete(m_strDbFile);
         }
 
-        // Job: search and filter. Blocked on Linux: GetJobDataFromDB reads error text 2 from the host's
-        // COM text manager (ZaldavexTextMgr.GetErrorText), which cannot be marshalled here.
-        [Fact(Skip = "GetJobDataFromDB calls ZaldavexTextMgr.GetErrorText (COM text manager), not marshalled on Linux")]
+        // Job: search and filter. GetJobDataFromDB reads error text 2 from the host's COM text manager
+        // (ZaldavexTextMgr.GetErrorText), so this runs where the globals library gives one.
+        [TextManagerFact]
         public void Search_FilterDeviceAndSerial_FindTheMatchingJobs()
         {
             JobReportsDbAccessor accessor = CreateJobDb();

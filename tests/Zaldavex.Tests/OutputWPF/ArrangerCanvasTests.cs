@@ -9,7 +9,7 @@ using WpfRuntimeFact = Zaldavex.Tests.OutputWPF.ArrangerVMTests.WpfRuntimeFactAt
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// What the positioning control hands ArrangerVM (issue 38): a dragged object, the output
+    /// What the positioning control hands ArrangerVM: a dragged object, the output
     /// preview's selection and the rectangle of a text object to place, to the CAMHost stand-in.
     /// </summary>
     public class ArrangerCanvasTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// The calibration and parameter dialogs the device settings pages open (issue 34): what each
+    /// The calibration and parameter dialogs the device settings pages open: what each
     /// shows comes from the CAMHost stand-in of the native CAM application, and what the user
     /// accepts reaches it. The dialogs are WPF windows; their DeviceSettingsVM side runs here as
     /// DeviceSettingsVM.OpenSettingsDialog calls it before and after ShowDialog.

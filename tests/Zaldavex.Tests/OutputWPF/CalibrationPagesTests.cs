@@ -11,7 +11,7 @@ using Xunit;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// The calibrations of issue 27 as their pages start them: the AOM calibration wizard of the
+    /// The calibrations as their pages start them: the AOM calibration wizard of the
     /// settings page (on the CAMHost device stand-in) and the production calibration window (on
     /// the CAMHost calibrator stand-in).
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// DeviceSettingsVM (issue 17) on the CAMHost stand-in of the native CAM application: the
+    /// DeviceSettingsVM on the CAMHost stand-in of the native CAM application: the
     /// settings pages read the device's settings when they open and write them back by their apply
     /// commands. SetCAMOutputModule fetches the active device from the native globals library (a
     /// COM object a Linux run cannot cross), so the tests hand the host's output module and its
@@ -101,7 +101,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(60u, reopened.GetChecks.ServiceScheduleDays);
         }
 
-        // Job: retainer page (RetainerSettingsPage, issue 26) - values changed on the shown retainer
+        // Job: retainer page (RetainerSettingsPage) - values changed on the shown retainer
         // are written when another retainer is chosen (RetainerNr); the page opened again reads
         // them back from the host, and the values of each call the page does not show stay.
         [Fact]

@@ -13,7 +13,7 @@ using Zaldavex.Tests.MQTTConnector;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// DeviceVM (issue 16) driven the way the native CAM host drives it (on the CAMHost stand-in):
+    /// DeviceVM driven the way the native CAM host drives it (on the CAMHost stand-in):
     /// commands reach the host's output module, the host pushes device states through
     /// CAMInterOpLib.IDeviceVM, and the MQTT connector reports to a local mosquitto.
     /// </summary>

@@ -10,7 +10,7 @@ using Xunit;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// Jobs that run on the device to their end (issue 33): a job started on the output page and the
+    /// Jobs that run on the device to their end: a job started on the output page and the
     /// focus wizard's test pattern, on the CAMHost stand-in, which runs a job and reports its end to
     /// JobStatusVM and DeviceVM as the native host does. Both view models need WPF's run time, so the
     /// facts run on Windows and are skipped elsewhere.

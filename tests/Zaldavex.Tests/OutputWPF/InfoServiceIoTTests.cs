@@ -13,7 +13,7 @@ using Zaldavex.Tests.MQTTConnector;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// The info service settings page (issue 26) on the CAMHost stand-in: its values are written when
+    /// The info service settings page on the CAMHost stand-in: its values are written when
     /// the page is left (DeviceSettingsVM.WriteInfoServiceParameters), and the IoT reporting switched
     /// on there starts through DeviceVM's own IoT start. The IoT settings are kept in the program's
     /// registry key and DeviceVM needs WPF's run time, so this runs where WPF does (Windows).

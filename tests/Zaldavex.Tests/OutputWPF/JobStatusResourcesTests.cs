@@ -4,7 +4,7 @@ using Xunit;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// OutputWPF's texts (issue 14): the Designer classes read the embedded .resx under the base
+    /// OutputWPF's texts: the Designer classes read the embedded .resx under the base
     /// names their ResourceManagers ask for (SPA.Zaldavex.OutputWPF.Resources.Strings, ...).
     /// </summary>
     public class JobStatusResourcesTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// JobStatusVM on the CAMHost stand-in of the native CAM application (issue 14).
+    /// JobStatusVM on the CAMHost stand-in of the native CAM application.
     /// </summary>
     public class JobStatusVMTests
     {

@@ -12,7 +12,7 @@ using Xunit;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// The measurements of the device's focus sensor (issue 37) on the CAMHost stand-in, which answers
+    /// The measurements of the device's focus sensor on the CAMHost stand-in, which answers
     /// them as the native host does: the print form analysis and the auto depth calibration's measure.
     /// DeviceVM needs WPF's run time, so the facts run on Windows and are skipped elsewhere.
     /// </summary>

@@ -11,7 +11,7 @@ using Xunit;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// The pending jobs page (JobSpoolingView) on the CAMHost stand-in's spool (issue 37): a row's data
+    /// The pending jobs page (JobSpoolingView) on the CAMHost stand-in's spool: a row's data
     /// is what the page reads from the spooler's PendingJobs.db (UpdateJobData, on showing a row and
     /// every 5 s). The page and its rows need WPF's run time (and the output window), so the facts run
     /// on Windows and are skipped elsewhere.

@@ -8,7 +8,7 @@ using Xunit;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// The single shot of the self calibration page (issue 34) on the CAMHost device stand-in: the
+    /// The single shot of the self calibration page on the CAMHost device stand-in: the
     /// shot window (ShootTimerWindow) calls back into DeviceSettingsVM, which reaches the host.
     /// </summary>
     public class SettingsDialogsTests

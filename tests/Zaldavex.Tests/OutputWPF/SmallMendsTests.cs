@@ -6,7 +6,7 @@ using Xunit;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// Issue 39, OutputWPF: the admin page's "standard user as privileged user", the rotation drive
+    /// OutputWPF: the admin page's "standard user as privileged user", the rotation drive
     /// page's drum stop test and the auto-depth calibration wizard's Cancel, on the CAMHost stand-in.
     /// </summary>
     public class SmallMendsTests
