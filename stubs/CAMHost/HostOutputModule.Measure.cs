@@ -1,6 +1,7 @@
 // The output module's measurements with the focus sensor of the active device (stand-in, see
 // HostOutputModule.cs), answered as the host answers them: the print form measurement runs as a job of
-// the device (its progress, its measured rows and its end go to the device view model) and the auto
+// the device (its progress, its measured rows and its end go to the device view model; a valid one
+// ends in the analyzed print form dialog, shown with the measurement's tolerance) and the auto
 // depth calibration's measurement hands the surface and the depth profile of the engraved test pattern
 // to the device view model, which shows them for alignment. The values come from the device's state:
 // the sensor's resolution (pulses per mm) and its reading at the surface, the test pattern last
@@ -62,7 +63,8 @@ namespace CAMHost
         /// revolution each: the sensor reads the surface of a print form of the measured
         /// circumference (the arranged one where none was measured) against its reading at the
         /// arranged circumference; the analysis becomes valid. A cancelled one leaves it invalid.
-        /// Its progress ends.
+        /// Its progress ends; then a valid analysis is shown (Show3DPrintformData, the analyzed print
+        /// form dialog) with the measurement's tolerance.
         /// </summary>
         private void EndMeasurement(_EJobTerminationResult u_eResult)
         {
@@ -87,6 +89,10 @@ namespace CAMHost
                 DeviceVM?.SetPrintformMeasurementInvalid();
             }
             DeviceVM?.UpdateMeasureProgress(false, true, JobProgressPercent);
+            if (u_eResult == _EJobTerminationResult.OK && DeviceVM != null)
+            {
+                DeviceVM.Show3DPrintformData(ref ModuleMgr.ActiveDevice.Settings.MeasurePrintformTolerance);
+            }
         }
 
         /// <summary>

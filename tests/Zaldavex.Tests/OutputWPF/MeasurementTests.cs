@@ -29,12 +29,45 @@ namespace Zaldavex.Tests.OutputWPF
 
         // Job: print form analysis (AnalyzePrintformPage, Start): the device measures the print form
         // as a job; the view model follows its progress and at its end the analysis is valid with the
-        // measured rows: the print form is 0.05 mm larger in radius than the arranged one.
+        // measured rows (the print form is 0.05 mm larger in radius than the arranged one) and the
+        // analyzed print form dialog opens with them, within the measurement's tolerance of 0.1 mm.
         [DeviceVMTests.WpfRuntimeFact]
         public void PrintformMeasurement_BecomesValidWithProgress()
         {
-            // No window loop here: the host steps its job on a timer thread.
-            SynchronizationContext.SetSynchronizationContext(null);
+            Exception failure = null;
+            // The dialog is a WPF window: the job steps on the dispatcher of a single-threaded
+            // apartment, as on the host's window thread.
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    MeasurePrintform();
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            Assert.Null(failure);
+        }
+
+        private static object s_AnalyzedPrintform;
+
+        /// <summary>The analyzed print form dialog was loaded: its view model is kept and the user presses OK.</summary>
+        private static void OnAnalyzedPrintformLoaded(object u_Sender, object u_Args)
+        {
+            dynamic dlg = u_Sender;
+            s_AnalyzedPrintform = dlg.DataContext;
+            dlg.Dispatcher.InvokeAsync(new Action(() => { dlg.DialogResult = true; }));
+        }
+
+        private static void MeasurePrintform()
+        {
+            SynchronizationContext.SetSynchronizationContext((SynchronizationContext)Activator.CreateInstance(Type.GetType("System.Windows.Threading.DispatcherSynchronizationContext, WindowsBase")));
+            OnDialogLoaded("AnalyzedPrintFormDlg", "OnAnalyzedPrintformLoaded");
             HostCAMDevice device = new HostCAMDevice();
             device.Settings.FocusSensorResolution = 1000.0;
             device.Settings.FocusSensorPulseValue = 20000;
@@ -47,9 +80,12 @@ namespace Zaldavex.Tests.OutputWPF
 
             vm.StartMeasurePrintformCommand.Execute(new MeasurePrintformParams(3, 20.0, 0.1, 0, 0, false));
             Assert.True(vm.MeasureProgressActive);
+            dynamic dispatcher = Type.GetType("System.Windows.Threading.Dispatcher, WindowsBase").GetProperty("CurrentDispatcher").GetValue(null);
+            object background = Enum.Parse(Type.GetType("System.Windows.Threading.DispatcherPriority, WindowsBase"), "Background");
             Stopwatch sw = Stopwatch.StartNew();
-            while (vm.MeasureProgressActive && sw.ElapsedMilliseconds < 10000)
+            while (s_AnalyzedPrintform == null && sw.ElapsedMilliseconds < 10000)
             {
+                dispatcher.Invoke(new Action(() => { }), (dynamic)background);
                 Thread.Sleep(10);
             }
 
@@ -57,9 +93,25 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.True(vm.AnalyzedPrintformValid);
             Assert.Equal(Enumerable.Range(1, 10).Select(i => i * 10), progress);
             PrintformMeasurement3DVM data = vm.GetMeasurement3DVM();
+            Assert.Same(data, s_AnalyzedPrintform);
             Assert.Equal(3u, data.NrOfTracks);
             Assert.Equal(-0.05, data.MinDeviation, 3);
             Assert.Equal(-0.05, data.GetDeviation(2, data.ValuesPerTrack - 1), 3);
+            Assert.Equal(0.1, data.DisplayPrintFormTolerance);
+            Assert.True(data.IsWithinTolerance);
+        }
+
+        /// <summary>
+        /// u_strHandler of this class runs when a dialog of OutputWPF's View.Measurement is loaded. The
+        /// test project has no WPF reference, so the dialog is reached through reflection.
+        /// </summary>
+        private static void OnDialogLoaded(string u_strDialog, string u_strHandler)
+        {
+            Type dialogType = Type.GetType("GALDEVIO.Zaldavex.OutputWPF.View.Measurement." + u_strDialog + ", OutputWPF");
+            object loadedEvent = Type.GetType("System.Windows.FrameworkElement, PresentationFramework").GetField("LoadedEvent").GetValue(null);
+            Delegate handler = Delegate.CreateDelegate(Type.GetType("System.Windows.RoutedEventHandler, PresentationCore"), typeof(MeasurementTests).GetMethod(u_strHandler, BindingFlags.NonPublic | BindingFlags.Static));
+            Type.GetType("System.Windows.EventManager, PresentationCore").GetMethod("RegisterClassHandler", new[] { typeof(Type), loadedEvent.GetType(), typeof(Delegate) })
+                .Invoke(null, new object[] { dialogType, loadedEvent, handler });
         }
 
         private static List<double> s_GraphY;
@@ -119,11 +171,7 @@ namespace Zaldavex.Tests.OutputWPF
             module.AutoPowerLimit = module.AutoDepthCalibration = new HostTestPattern { DrumSpeedMPS = 2.0, PowerLimit = 80.0, ResX = 0.01, Width = 20.0, Height = 60.0 };
             DeviceVM vm = NewDeviceVM(module, device);
             ((IDeviceVM)vm).UpdatePrintingFormParameter(600.0, 800.0, 0.0, 0.0, true, false);
-            Type graphType = Type.GetType("GALDEVIO.Zaldavex.OutputWPF.View.Measurement.AutoMeasureGraphDlg, OutputWPF");
-            object loadedEvent = Type.GetType("System.Windows.FrameworkElement, PresentationFramework").GetField("LoadedEvent").GetValue(null);
-            Delegate handler = Delegate.CreateDelegate(Type.GetType("System.Windows.RoutedEventHandler, PresentationCore"), typeof(MeasurementTests).GetMethod("OnMeasureGraphLoaded", BindingFlags.NonPublic | BindingFlags.Static));
-            Type.GetType("System.Windows.EventManager, PresentationCore").GetMethod("RegisterClassHandler", new[] { typeof(Type), loadedEvent.GetType(), typeof(Delegate) })
-                .Invoke(null, new object[] { graphType, loadedEvent, handler });
+            OnDialogLoaded("AutoMeasureGraphDlg", "OnMeasureGraphLoaded");
 
             // The wizard opens (3D analysis page) and moves on to the calibrate page.
             vm.OpenAutoDepthCalibWizard();
