@@ -3,7 +3,8 @@
 // model as the device reports it), tests and test patterns (a test pattern runs as a job of its command
 // mode and ends on its own, HostOutputModule.cs), the focus difference of the active device,
 // circumference and screen-length lists, materials and undercut curves. Commands without an answer
-// are recorded in DeviceCommands.
+// are recorded in DeviceCommands. A panel button's command can be done when it is possible or a panel
+// message has its button; done, it is recorded and takes its messages off (HostOutputModule.PanelMessages.cs).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -220,12 +221,13 @@ namespace CAMHost
 
         public void CanDoPanelMessageButtonCmd(_EPanelMsgButtonID u_ePanelMsgButtonID, out sbyte u_pboResult)
         {
-            u_pboResult = Convert.ToSByte(PossiblePanelMessageButtons.Contains(u_ePanelMsgButtonID));
+            u_pboResult = Convert.ToSByte(PossiblePanelMessageButtons.Contains(u_ePanelMsgButtonID) || HasPanelMessageButton(u_ePanelMsgButtonID));
         }
 
         public void DoPanelMessageButtonCmd(_EPanelMsgButtonID u_ePanelMsgButtonID)
         {
             PanelMessageButtonCmds.Add(u_ePanelMsgButtonID);
+            PanelMessageButtonCmdDone(u_ePanelMsgButtonID);
         }
 
         public void GetDescriptionForError(int u_inErrorIDS, sbyte u_boIsPanelMessage, out string u_pbstrErrorMsg, out string u_pbstrAddError, out string u_pbstrAddWarning, out string u_pbstrAddStatus, out string u_pbstrErrorDescription, out string u_psbtrCustomerDescription, out string u_pbstrServiceDescription)

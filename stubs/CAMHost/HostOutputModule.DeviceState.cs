@@ -3,7 +3,8 @@
 // laser power and suction setup to the device and arranger view models once they are set and after
 // a device change; a change of the drum's counter bearing, clamps or vacuum on the device, a suction
 // test and a UV lamp test are pushed as they happen. The device capabilities the settings do not
-// keep are the HostCAMDevice properties below.
+// keep are the HostCAMDevice properties below. The device's panel messages are pushed with its state
+// (HostOutputModule.PanelMessages.cs).
 using System;
 using CAMInterOpLib;
 
@@ -86,6 +87,7 @@ namespace CAMHost
             {
                 return;
             }
+            PushPanelMessages(device);
             DeviceVM.SetNrOfChannels((uint)s.Channels.Count);
             DeviceVM.SetFocusWizardSupport(device.FocusWizardSupport);
             DeviceVM.UpdateAxisParameter(s.AxisXSpindleAscent, s.AxisXSpeedFactor, s.AxisXDistanceHomeStart, s.AxisXDistanceMax, s.Configuration.eSupportsAxisZ != 0, device.ZAxisType, s.AxisZSpindleAscent, device.AxisZDistanceMaxMM);

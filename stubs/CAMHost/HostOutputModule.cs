@@ -7,7 +7,8 @@
 // Its parts: the job and the spooler
 // (this file), the arrangement (HostOutputModule.Arranger.cs), the device (HostOutputModule.Device.cs),
 // the measurements (HostOutputModule.Measure.cs), the spool's pending jobs and PendingJobs.db
-// (HostOutputModule.Spool.cs), the output preview (HostOutputModule.Preview.cs).
+// (HostOutputModule.Spool.cs), the output preview (HostOutputModule.Preview.cs), the device panel's
+// messages (HostOutputModule.PanelMessages.cs).
 // Members nothing in the project calls are in HostOutputModule.Generated.cs and do nothing.
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,8 @@
 // axis, focus wizard, drum vacuum, counter bearing and tension roller claws, and a job is loaded,
 // so that start, pause and cancel, the focus wizard and the drum's toggles can be tried; the job is
 // the spooler's pending job (its job file and PendingJobs.db in the registry's engraving job
-// directory, as the pending jobs page reads them). The view models
+// directory, as the pending jobs page reads them); the device panel lists an error with its Quit
+// button. The view models
 // fetch the active device and the unit, text and registry managers through the native globals
 // library (ArionGlobals.dll), which on Windows is the machine's.
 using System;
@@ -46,6 +47,8 @@ namespace CAMHost.Example
             device.FocusWizardSupport = (_ESupportFocusWizard)1;
             device.PrintformLockingSupported = true;
             device.TensionRollerClawsSupported = true;
+            // The device panel shows an error that its Quit button takes away.
+            device.PanelMessages.Add(new HostPanelMessage { Text = "The cover was opened during output", ErrorID = 1, MsgType = _EPanelMsgType.ColdErrorMsg, ButtonText = "Quit", ButtonCmdID = (int)_EPanelMsgButtonID.PanelMsgButtonID_QuitErrors });
             HostOutputModule module = new HostOutputModule();
             module.ModuleMgr = new HostModuleMgr(device);
             module.MinCircumference = 100.0;
