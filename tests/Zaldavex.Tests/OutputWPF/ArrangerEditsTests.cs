@@ -49,28 +49,39 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal("Label 40 x 20", template.TemplateDescription);
         }
 
-        // Job: new job with the wizard over an open job: the arranger replaces the open job's text
-        // object by the template's marking; the list holds only that marking, with its own data.
+        // Job: new job with the wizard, a second time: each visit of CreateWizardPage reads the object
+        // count and opens the wizard, so the second wizard job replaces the first one's text object
+        // by the template's marking; the list holds only that marking, with its own data.
         [WpfRuntimeFact]
         public void WizardJobOverOpenJob_ListsOnlyItsObjects()
         {
             HostOutputModule module;
             ArrangerVM arrangerVM = ArrangerVMTests.CreateEndlessArranger(out module);
-            arrangerVM.AddObjectCommand.Execute(EAddObjectType.AddObjectType_Text);
-            HostArranger templateArranger = new HostArranger();
-            templateArranger.AddObject(_EEngravableObjectType.EngravableObjectType_Mark, string.Empty, 0.0, 0.0, 80.0, 30.0, -1);
-            string strTemplate = Path.Combine(Path.GetTempPath(), "zaldavex_wizard_template.json");
-            templateArranger.WriteJob(strTemplate);
 
-            uint uiNrObjectsBefore;
-            module.Arranger.GetNrOfObjects(out uiNrObjectsBefore);
-            sbyte boAborted;
-            module.Arranger.CreateJobFromTemplateAndOpen(strTemplate, null, null, null, 1, out boAborted);
-            arrangerVM.OpenJobWizardFinished(arrangerVM.Circumference, arrangerVM.Length, uiNrObjectsBefore, false);
+            RunWizardJob(arrangerVM, module, _EEngravableObjectType.EngravableObjectType_Text, 50.0);
+            RunWizardJob(arrangerVM, module, _EEngravableObjectType.EngravableObjectType_Mark, 80.0);
 
             EngravableObjectViewRecord record = Assert.Single(arrangerVM.EngrObjList);
             Assert.True(record.IsMarkingObject);
             Assert.Equal(80.0, record.Width);
+        }
+
+        /// <summary>
+        /// A wizard job as CreateWizardPage runs it when shown: the object count and OpenJobWizard
+        /// before the wizard, the arranger's job from a template of one object, OpenJobWizardFinished.
+        /// </summary>
+        private static void RunWizardJob(ArrangerVM u_ArrangerVM, HostOutputModule u_Module, _EEngravableObjectType u_eType, double u_dbWidth)
+        {
+            uint uiNrObjectsBefore;
+            u_Module.Arranger.GetNrOfObjects(out uiNrObjectsBefore);
+            u_ArrangerVM.OpenJobWizard();
+            HostArranger templateArranger = new HostArranger();
+            templateArranger.AddObject(u_eType, string.Empty, 0.0, 0.0, u_dbWidth, 30.0, -1);
+            string strTemplate = Path.Combine(Path.GetTempPath(), "zaldavex_wizard_template.json");
+            templateArranger.WriteJob(strTemplate);
+            sbyte boAborted;
+            u_Module.Arranger.CreateJobFromTemplateAndOpen(strTemplate, null, null, null, 1, out boAborted);
+            u_ArrangerVM.OpenJobWizardFinished(u_ArrangerVM.Circumference, u_ArrangerVM.Length, uiNrObjectsBefore, false);
         }
     }
 }

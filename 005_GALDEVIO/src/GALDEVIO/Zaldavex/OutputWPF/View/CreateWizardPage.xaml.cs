@@ -104,6 +104,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // a new one with the current device values and binds it again.
             if (m_boVMDisposed)
             {
+                // As in the constructor: this wizard run's job replaces the objects counted now.
+                m_ArrangerVM.ArrangerItf.GetNrOfObjects(out m_uiNrObjectsBefore);
+
+                m_ArrangerVM.OpenJobWizard();
+
                 m_JobWizardViewModel = new JobWizardVM(m_DeviceVM.GUIMode, m_ArrangerVM.Options_AreScreenTypesAvailable, m_DeviceVM.IsDarkTheme,
                                                    (m_ArrangerVM.Circumference),
                                                    (m_DeviceVM.MinCircumferenceMM), (m_DeviceVM.MaxCircumferenceMM),
