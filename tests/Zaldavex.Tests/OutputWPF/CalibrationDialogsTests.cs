@@ -1,7 +1,10 @@
+using System.Collections.ObjectModel;
+using System.Reflection;
 using CAMDeviceLib;
 using CAMHost;
 using GALDEVIO.Zaldavex.OutputWPF.View.Settings;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
+using GALDEVIO.Zaldavex.WPFControlLib;
 using Xunit;
 
 namespace Zaldavex.Tests.OutputWPF
@@ -170,6 +173,29 @@ namespace Zaldavex.Tests.OutputWPF
             ArrangerVM arrangerVM = new ArrangerVM();
             arrangerVM.SetCAMOutputModule(module, module.Arranger);
 
+            arrangerVM.InitUndercutSettings("Soft");
+
+            Assert.Equal(new double[] { 0, 100, 200 }, Assert.Single(arrangerVM.UndercutCurveData).Data);
+            Assert.False(arrangerVM.UndercutSaveNeccessary);
+        }
+
+        // Job: undercut curve dialog (UndercutCurvesDlg) - answering No to saving the curve edited in
+        // the graph loads the stored curve again: the dialog opened again shows the host's values.
+        // CheckForUnsavedUndercutCurve asks through the host's native text manager, which a test
+        // cannot answer, so the answer No is handed to UndercutSaveAnswered as it hands it on.
+        [ArrangerVMTests.WpfRuntimeFact]
+        public void DeclinedUndercutEdit_GoneWhenDialogOpensAgain()
+        {
+            HostOutputModule module = new HostOutputModule();
+            module.UndercutCurves["Soft"] = new ushort[] { 0, 100, 200 };
+            ArrangerVM arrangerVM = new ArrangerVM();
+            arrangerVM.SetCAMOutputModule(module, module.Arranger);
+            arrangerVM.InitUndercutSettings("Soft");
+            arrangerVM.UndercutCurveData[0].Data[1] = 150;
+            arrangerVM.UndercutCurveData = new ObservableCollection<ChartRequestInfo>(arrangerVM.UndercutCurveData);
+            Assert.True(arrangerVM.UndercutSaveNeccessary);
+
+            typeof(ArrangerVM).GetMethod("UndercutSaveAnswered", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(arrangerVM, new object[] { false });
             arrangerVM.InitUndercutSettings("Soft");
 
             Assert.Equal(new double[] { 0, 100, 200 }, Assert.Single(arrangerVM.UndercutCurveData).Data);

@@ -2041,15 +2041,23 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			if (UndercutSaveNeccessary)
 			{
 				ZaldavexTextMgr.ShowQuestionDialog(EQuestionNr.QuestionNr_UndercutSave);
-				if (ZaldavexTextMgr.GetResult() == (int)ZaldavexTextMgr.EDialogResult.DR_YES)
-				{
-					SaveUndercutCurve();
-				}
-				else
-				{
-					m_boSaveUndercutCurve = false;
-					OnPropertyChanged("UndercutSaveNeccessary");
-				}
+				UndercutSaveAnswered(ZaldavexTextMgr.GetResult() == (int)ZaldavexTextMgr.EDialogResult.DR_YES);
+			}
+		}
+
+		/// <summary>
+		/// Yes saves the changed curve; No loads the stored curve again, so the declined edit is gone
+		/// from the curve data and its comparison copy when the dialog opens again.
+		/// </summary>
+		private void UndercutSaveAnswered(bool u_boSave)
+		{
+			if (u_boSave)
+			{
+				SaveUndercutCurve();
+			}
+			else
+			{
+				LoadUndercutCurve(m_strSelectedUndercutCurve);
 			}
 		}
 
