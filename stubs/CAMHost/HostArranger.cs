@@ -3,7 +3,9 @@
 // the arranger index. ArrangerVM learns of every change the way it does from the host: it re-reads
 // GetNrOfObjects and the objects after each call, and previews are reported through the
 // IArrangerPreviewCB it hands in. A job is the arrangement written as JSON (HostOutputModule.SaveJob);
-// OpenJobForWizzard and CreateJobFromTemplateAndOpen read such a file as a template.
+// OpenJobForWizzard and CreateJobFromTemplateAndOpen read such a file as a template. The canvas is
+// the job's print form (width: screen length, height: circumference); a new size (SetCanvasSize, a
+// wizard's job) is reported with CanvasSizeChanged, which the output module pushes to DeviceVM.
 // Members nothing in the project calls are in HostArranger.Generated.cs and do nothing.
 using System;
 using System.Collections.Generic;
@@ -124,6 +126,8 @@ namespace CAMHost
         public string JobRemarks { get; set; } = string.Empty;
         public double CanvasWidth { get; private set; }
         public double CanvasHeight { get; private set; }
+        /// <summary>The canvas took a new size (SetCanvasSize, a wizard's job).</summary>
+        public event EventHandler CanvasSizeChanged;
         public _JobBorderParams BorderParams { get; private set; }
         public bool FillModeForFinite { get; private set; }
         public bool ColoredLayers { get; private set; }
@@ -441,6 +445,7 @@ namespace CAMHost
         {
             CanvasWidth = u_dbWidth;
             CanvasHeight = u_dbHeight;
+            CanvasSizeChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public void SetBorderParams(_JobBorderParams u_BorderParams)
@@ -589,6 +594,7 @@ namespace CAMHost
                 }
                 Objects.Add(obj);
             }
+            CanvasSizeChanged?.Invoke(this, EventArgs.Empty);
             u_pboLoadingAborted = 0;
         }
         #endregion

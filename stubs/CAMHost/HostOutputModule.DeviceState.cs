@@ -2,8 +2,10 @@
 // it pushes the active device's retainer, channels, focus wizard support, axes, drum, pressure,
 // laser power and suction setup to the device and arranger view models once they are set and after
 // a device change; a change of the drum's counter bearing, clamps or vacuum on the device, a suction
-// test and a UV lamp test are pushed as they happen. The device capabilities the settings do not
-// keep are the HostCAMDevice properties below.
+// test and a UV lamp test are pushed as they happen. The job's print form (the arranger's canvas:
+// circumference and screen length, with the device's screen offsets, crash sensor and type of
+// output) is pushed with them, and again when the job is loaded or its size changes. The device
+// capabilities the settings do not keep are the HostCAMDevice properties below.
 using System;
 using CAMInterOpLib;
 
@@ -40,6 +42,7 @@ namespace CAMHost
         private IArrangerVM m_ArrangerVM;
         private IDeviceVM m_DeviceVM;
         private HostCAMDevice m_WatchedDevice;
+        private HostArranger m_WatchedArranger;
 
         /// <summary>The arranger view model the host pushes to (positioning areas, retainer, device changes); may stay null.</summary>
         public IArrangerVM ArrangerVM
@@ -96,6 +99,7 @@ namespace CAMHost
             DeviceVM.UpdateSuctionSetup(true, default(_EVacuumSensorAvailability), s.Suction[0], s.Suction[1], s.Suction[2], s.Suction[3]);
             DeviceVM.RetainerValid(s.CurrentRetainerValid != 0, s.CurrentRetainerNr, f.ManualXZeroPosAllowed != 0, f.SupportVariableRetainerSize != 0, (_EPrintformMeasurementMode)f.PrintformMeasurementMode, f.PrintformMeasurementAutoFocus != 0);
             PushDrumState(device);
+            PushPrintform();
         }
 
         private void OnDeviceDrumStateChanged(object u_Device, EventArgs u_Args)
@@ -123,6 +127,33 @@ namespace CAMHost
             u_Device.GetCurrrentBlowUpSensorValue(CAMDeviceLib._EBlowupValueUnit.BlowupValueUnit_mbar, out dbPressure);
             DeviceVM.UpdatePressure(dbPressure, f.DrumVacuumDisplayGauge != 0, s.DrumVacuumOn != 0 ? 100.0 : 0.0, f.DrumVacuumErrorLevelPercent);
             DeviceVM.UpdateCoverAndPrintformLockStateAndTensionRollerClaws(true, false, s.BearingStatus == CAMDeviceLib._EBearingStatus.BearingStatus_Down, s.ClampStatus == CAMDeviceLib._EClampStatus.ClampStatus_Open);
+        }
+
+        /// <summary>
+        /// The job's print form: the arranger's canvas height is its circumference, its width the
+        /// screen length; the active device adds its screen offsets, its crash sensor (a facility)
+        /// and whether it outputs endless. The canvas size changes are pushed from then on.
+        /// </summary>
+        private void PushPrintform()
+        {
+            if (m_WatchedArranger != Arranger)
+            {
+                if (m_WatchedArranger != null)
+                {
+                    m_WatchedArranger.CanvasSizeChanged -= OnArrangerCanvasSizeChanged;
+                }
+                m_WatchedArranger = Arranger;
+                Arranger.CanvasSizeChanged += OnArrangerCanvasSizeChanged;
+            }
+            HostDeviceSettings s = ModuleMgr.ActiveDevice.Settings;
+            bool boCrashSensor = (s.Facilities & (uint)CAMDeviceLib._EFacilities.Facilities_CrashSensor) != 0;
+            bool boEndless = s.TypeOfOutputDevice == CAMDeviceLib._ETypeOfOutputDevice.TypeOfOutputDevice_Endless;
+            DeviceVM?.UpdatePrintingFormParameter(Arranger.CanvasHeight, Arranger.CanvasWidth, s.Capabilities[4], s.Capabilities[5], boCrashSensor, boEndless);
+        }
+
+        private void OnArrangerCanvasSizeChanged(object u_Arranger, EventArgs u_Args)
+        {
+            PushPrintform();
         }
 
         /// <summary>

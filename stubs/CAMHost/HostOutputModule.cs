@@ -2,7 +2,8 @@
 // OutputWPF view model (ICAMOutputModule) and that also answers as IJobSpooler, IArrangerInfoCB and
 // ICAMThreadCB.
 // It keeps the job state the real output module keeps and pushes it to the view models the way the
-// host does (IJobStatusVM.Update*, IDeviceVM, IArrangerVM). A started job or test pattern runs on its
+// host does (IJobStatusVM.Update*, IDeviceVM, IArrangerVM). A loaded job's print form goes to DeviceVM
+// (HostOutputModule.DeviceState.cs). A started job or test pattern runs on its
 // own and ends: its end goes to JobStatusVM and, with its command mode, to IDeviceVM.OnJobTermination.
 // Its parts: the job and the spooler
 // (this file), the arrangement (HostOutputModule.Arranger.cs), the device (HostOutputModule.Device.cs),
@@ -55,12 +56,14 @@ namespace CAMHost
         public ITestSelfCalibrationSensorCB SensorTestCB { get; private set; }
 
         /// <summary>
-        /// A job was loaded: start (and pause) become allowed, as the host reports it.
+        /// A job was loaded: start (and pause) become allowed, as the host reports it, and its print
+        /// form (the arranger's canvas) is pushed.
         /// </summary>
         public void LoadJob(string u_strJobName)
         {
             JobName = u_strJobName;
             JobStatusVM?.UpdateStartAllowed(true, true);
+            PushPrintform();
         }
 
         /// <summary>The device finished the running job.</summary>

@@ -4,8 +4,10 @@
 // passes them to OutputWPFItf.SetViewModels, hands the joined device and arranger view models to its
 // output module, which pushes the device's state to them, and shows the output window. The host
 // objects are the CAMHost stand-ins; the device is a machine with a valid retainer, a motorized Z
-// axis, focus wizard, drum vacuum, counter bearing and tension roller claws, and a job is loaded,
-// so that start, pause and cancel, the focus wizard and the drum's toggles can be tried; the job is
+// axis, focus wizard, drum vacuum, counter bearing and tension roller claws, and a job is loaded on a
+// print form of 600 mm circumference and 1000 mm screen length (set as the arranger's print form
+// fields set it), so that start, pause and cancel, the focus wizard and the drum's toggles can be
+// tried; the job is
 // the spooler's pending job (its job file and PendingJobs.db in the registry's engraving job
 // directory, as the pending jobs page reads them). The view models
 // fetch the active device and the unit, text and registry managers through the native globals
@@ -83,6 +85,9 @@ namespace CAMHost.Example
             module.ArrangerVM = arrangerVM;
             outputWPF.ShowOutputWPFDlg(true, 0, new tagRECT());
 
+            // The job's print form, as the arranger page's fields set it (the arranger's canvas).
+            arrangerVM.Circumference = 600.0;
+            arrangerVM.Length = 1000.0;
             module.LoadJob("Example job");
 
             // The job is saved in the engraving job directory and put in the spooler's pending list.

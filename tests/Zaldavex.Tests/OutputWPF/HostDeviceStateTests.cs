@@ -120,5 +120,24 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(5, vm.FocusWizard_BestColumnMax);
             Assert.Contains("FocusWizard_NrOfFocusColumns", changed);
         }
+
+        // Job: focus wizard start X/Y (FocusWizardPage) and the drum's print form - the job's size (the
+        // arranger's canvas) reaches DeviceVM when it is set and again when SetCanvasSize changes it.
+        [DeviceVMTests.WpfRuntimeFact]
+        public void JobSize_SetsPrintformAndFocusWizardStartMaxima()
+        {
+            HostCAMDevice device;
+            HostOutputModule module = NewMachine(out device);
+            module.Arranger.SetCanvasSize(1000.0, 600.0, 1, 0);
+            DeviceVM vm = DeviceVMTests.NewDeviceVM(module, device);
+            module.DeviceVM = vm;
+            Assert.Equal(600.0, vm.CurrentCircumference);
+            Assert.Equal(1000.0, vm.TestPatternStartXFocusWizardMax);
+            Assert.Equal(600.0, vm.TestPatternStartYFocusWizardMax);
+
+            module.Arranger.SetCanvasSize(800.0, 400.0, 1, 0);
+            Assert.Equal(400.0, vm.CurrentCircumference);
+            Assert.Equal(800.0, vm.TestPatternStartXFocusWizardMax);
+        }
     }
 }
