@@ -1,8 +1,11 @@
 // Stand-in for the native CAM application's arranger (IArranger): it keeps the objects of the
 // arrangement (type, file, parameters, text, marking, inlays, link, remarks) in a list whose index is
-// the arranger index. ArrangerVM learns of every change the way it does from the host: it re-reads
-// GetNrOfObjects and the objects after each call, and previews are reported through the
-// IArrangerPreviewCB it hands in. A job is the arrangement written as JSON (HostOutputModule.SaveJob);
+// the arranger index. A new object gets the host's defaults: a raster resolution and a fall-off curve
+// in memory the arranger allocates for it (its relief parameters point to it, the view model writes
+// its edits there; it is freed when the object goes). ArrangerVM learns of every change the way it
+// does from the host: it re-reads GetNrOfObjects and the objects after each call, and previews are
+// reported through the IArrangerPreviewCB it hands in. A job is the arrangement written as JSON, with
+// each object's fall-off curve (HostOutputModule.SaveJob);
 // OpenJobForWizzard and CreateJobFromTemplateAndOpen read such a file as a template.
 // Members nothing in the project calls are in HostArranger.Generated.cs and do nothing.
 using System;
@@ -45,6 +48,8 @@ namespace CAMHost
         public _EFlipMode FlipMode;
         public _MarkingObjectParamStruct Marking;
         public Dictionary<uint, HostInlayObject> Inlays = new Dictionary<uint, HostInlayObject>();
+        /// <summary>The fall-off curve's values as a job file keeps them (the object's own are where Relief3D.pusFallOffArray points).</summary>
+        public short[] FallOffCurve;
         /// <summary>Pixel size of the overview last asked for.</summary>
         [JsonIgnore]
         public int OverviewWidth, OverviewHeight;
@@ -118,6 +123,11 @@ namespace CAMHost
         public double DefaultObjectWidth { get; set; } = 50.0;
         public double DefaultObjectHeight { get; set; } = 20.0;
 
+        /// <summary>The raster resolution (pixels a mm, as the objects' ResX) a new object gets.</summary>
+        public double DefaultRasterResolution { get; set; } = 100.0;
+        /// <summary>The number of points of the fall-off curve a new object gets (falling linearly, as the view model draws it).</summary>
+        public ushort DefaultFallOffArraySize { get; set; } = 256;
+
         /// <summary>Separations of the pattern files, by file name (a file without entry has none).</summary>
         public Dictionary<string, List<HostSeparation>> PatternSeparations { get; } = new Dictionary<string, List<HostSeparation>>(StringComparer.OrdinalIgnoreCase);
 
@@ -141,6 +151,8 @@ namespace CAMHost
             obj.FileName = u_strFileName ?? string.Empty;
             obj.Output.bstrPrintMaterial = string.Empty;
             obj.Relief3D.bstrUndercutCurveName = string.Empty;
+            obj.Raster.dbHRes = obj.Raster.dbVRes = DefaultRasterResolution;
+            AllocFallOffCurve(obj, null);
             obj.Output.dbWidth = u_dbWidth > 0 ? u_dbWidth : DefaultObjectWidth;
             obj.Output.dbHeight = u_dbHeight > 0 ? u_dbHeight : DefaultObjectHeight;
             if (u_dbStartX >= 0)
@@ -166,7 +178,12 @@ namespace CAMHost
         /// <summary>The arrangement as a job (copies of the objects).</summary>
         private HostJob GetJob()
         {
-            return new HostJob { Remarks = JobRemarks, Objects = Objects.Select(o => o.Copy()).ToList() };
+            HostJob job = new HostJob { Remarks = JobRemarks, Objects = Objects.Select(o => o.Copy()).ToList() };
+            for (int i = 0; i < Objects.Count; ++i)
+            {
+                job.Objects[i].FallOffCurve = ReadFallOffCurve(Objects[i].Relief3D);
+            }
+            return job;
         }
 
         public void WriteJob(string u_strPath)
@@ -205,17 +222,75 @@ namespace CAMHost
             u_auiBaseColors = u_Separations.Select(s => s.BaseColor).ToArray();
         }
 
-        /// <summary>Objects linked to u_uiNr take over its raster and relief parameters and data set.</summary>
+        /// <summary>Objects linked to u_uiNr take over its raster and relief parameters (its fall-off curve's values) and data set.</summary>
         private void UpdateLinkedObjects(uint u_uiNr)
         {
             HostArrangerObject source = Get(u_uiNr);
             foreach (HostArrangerObject obj in Objects.Where(o => o.LinkObjIndex == (int)u_uiNr))
             {
                 obj.Raster = source.Raster;
-                obj.Relief3D = source.Relief3D;
+                SetRelief3D(obj, source.Relief3D);
                 obj.Customer = source.Customer;
                 obj.Calibration = source.Calibration;
             }
+        }
+
+        /// <summary>The values of the relief parameters' fall-off curve (none without one).</summary>
+        private static short[] ReadFallOffCurve(_SimpleRelief3DParameterStruct u_Relief3D)
+        {
+            short[] ashValues = new short[u_Relief3D.pusFallOffArray == IntPtr.Zero ? 0 : u_Relief3D.usFallOffArraySize];
+            if (ashValues.Length > 0)
+            {
+                Marshal.Copy(u_Relief3D.pusFallOffArray, ashValues, 0, ashValues.Length);
+            }
+            return ashValues;
+        }
+
+        /// <summary>
+        /// The object gets a fall-off curve of its own, in memory the arranger allocates (the view model
+        /// reads it and writes its edits there): u_ashValues, or the default falling from
+        /// DefaultFallOffArraySize - 1 to 0.
+        /// </summary>
+        private void AllocFallOffCurve(HostArrangerObject u_Obj, short[] u_ashValues)
+        {
+            short[] ashValues = u_ashValues ?? Enumerable.Range(0, DefaultFallOffArraySize).Select(i => (short)(DefaultFallOffArraySize - 1 - i)).ToArray();
+            u_Obj.FallOffCurve = null;
+            u_Obj.Relief3D.usFallOffArraySize = (ushort)ashValues.Length;
+            u_Obj.Relief3D.pusFallOffArray = Marshal.AllocCoTaskMem(Math.Max(ashValues.Length, 1) * sizeof(short));
+            Marshal.Copy(ashValues, 0, u_Obj.Relief3D.pusFallOffArray, ashValues.Length);
+        }
+
+        /// <summary>The object goes: its fall-off curve's memory is freed.</summary>
+        private static void FreeFallOffCurve(HostArrangerObject u_Obj)
+        {
+            Marshal.FreeCoTaskMem(u_Obj.Relief3D.pusFallOffArray);
+            u_Obj.Relief3D.pusFallOffArray = IntPtr.Zero;
+            u_Obj.Relief3D.usFallOffArraySize = 0;
+        }
+
+        /// <summary>
+        /// The object takes relief parameters over; the values of their fall-off curve go into the
+        /// object's own curve memory (allocated anew only for another size), so another object's curve
+        /// (copied parameters, a link) is not shared and the view model's pointer stays valid.
+        /// </summary>
+        private void SetRelief3D(HostArrangerObject u_Obj, _SimpleRelief3DParameterStruct u_Relief3D)
+        {
+            _SimpleRelief3DParameterStruct own = u_Obj.Relief3D;
+            u_Obj.Relief3D = u_Relief3D;
+            if (u_Relief3D.pusFallOffArray == own.pusFallOffArray)
+            {
+                return;
+            }
+            short[] ashValues = ReadFallOffCurve(u_Relief3D);
+            if (own.pusFallOffArray == IntPtr.Zero || ashValues.Length != own.usFallOffArraySize)
+            {
+                Marshal.FreeCoTaskMem(own.pusFallOffArray);
+                AllocFallOffCurve(u_Obj, ashValues);
+                return;
+            }
+            u_Obj.Relief3D.pusFallOffArray = own.pusFallOffArray;
+            u_Obj.Relief3D.usFallOffArraySize = own.usFallOffArraySize;
+            Marshal.Copy(ashValues, 0, own.pusFallOffArray, ashValues.Length);
         }
 
         private static IntPtr CreateOverviewBitmap(int u_inWidth, int u_inHeight)
@@ -238,18 +313,19 @@ namespace CAMHost
             AddObject(u_eType, string.Empty, u_dbStartX, u_dbStartY, u_dbWidth, u_dbHeight, u_inCurrentSelectedArrangerIndex);
         }
 
-        /// <summary>The copy is placed right of the object.</summary>
+        /// <summary>The copy is placed right of the object, with a fall-off curve of its own.</summary>
         public void DuplicateEngraveableObject(uint u_uiNr, IArrangerInfoCB u_pICallback)
         {
             HostArrangerObject copy = Get(u_uiNr).Copy();
+            AllocFallOffCurve(copy, ReadFallOffCurve(copy.Relief3D));
             copy.Output.dbStartX += copy.Output.dbWidth;
             Objects.Add(copy);
         }
 
-        /// <summary>The objects behind move one index forward; links to the object are dropped.</summary>
+        /// <summary>The objects behind move one index forward; links to the object are dropped; its fall-off curve is freed.</summary>
         public void RemoveObject(uint u_uiNr)
         {
-            Get(u_uiNr);
+            FreeFallOffCurve(Get(u_uiNr));
             Objects.RemoveAt((int)u_uiNr);
             foreach (HostArrangerObject obj in Objects)
             {
@@ -301,12 +377,13 @@ namespace CAMHost
             u_pbstrObjName = string.IsNullOrEmpty(obj.FileName) ? obj.Type.ToString().Replace("EngravableObjectType_", "") + " " + (u_uiNr + 1) : Path.GetFileName(obj.FileName);
         }
 
+        /// <summary>The object keeps the parameters; their fall-off curve's values go into its own curve (SetRelief3D).</summary>
         public void SetObjectDetails(uint u_uiNr, ref _SimpleOutputParameterStruct u_pOutputparamObject, ref _SimpleRasterParameterStruct u_pRasterparamObject, ref _SimpleRelief3DParameterStruct u_pRelief3DparamObject, string u_strCustomer, string u_strCalibration, sbyte u_boUpdateLinkObjects)
         {
             HostArrangerObject obj = Get(u_uiNr);
             obj.Output = u_pOutputparamObject;
             obj.Raster = u_pRasterparamObject;
-            obj.Relief3D = u_pRelief3DparamObject;
+            SetRelief3D(obj, u_pRelief3DparamObject);
             obj.Customer = u_strCustomer ?? string.Empty;
             obj.Calibration = u_strCalibration ?? string.Empty;
             if (u_boUpdateLinkObjects != 0)
@@ -556,6 +633,7 @@ namespace CAMHost
                 return;
             }
             HostJob job = ReadJob(u_bstrJobFilePath);
+            Objects.ForEach(FreeFallOffCurve);
             Objects.Clear();
             JobRemarks = job.Remarks;
             double dbTemplateLeft = job.Objects.Count == 0 ? 0.0 : job.Objects.Min(o => o.Output.dbStartX);
@@ -587,6 +665,7 @@ namespace CAMHost
                     CanvasWidth = data.dbNewScreenLengthMM;
                     CanvasHeight = data.dbNewCircumferenceMM;
                 }
+                AllocFallOffCurve(obj, obj.FallOffCurve);
                 Objects.Add(obj);
             }
             u_pboLoadingAborted = 0;

@@ -10,6 +10,7 @@
 // directory, as the pending jobs page reads them). The view models
 // fetch the active device and the unit, text and registry managers through the native globals
 // library (ArionGlobals.dll), which on Windows is the machine's.
+// The host holds the machine's undercut curve, the default curve of new objects.
 using System;
 using System.IO;
 using CAMInterOpLib;
@@ -53,6 +54,11 @@ namespace CAMHost.Example
             module.MinScreenLength = 100.0;
             module.MaxScreenLength = 2500.0;
             module.DefaultFocusTestPattern = new HostTestPattern { NrOfColumns = 9, StepSize = 0.05 };
+
+            // The machine's undercut curve, the default of new objects: the undercut curves dialog
+            // lists it and saves its edits in the host.
+            module.UndercutCurves["Standard"] = new ushort[] { 0, 10, 20, 30, 40, 50, 60, 70, 80, 90, 100 };
+            module.DefaultUndercutCurve = "Standard";
 
             // The device measures with its focus sensor (a Z axis with sensor, print form measuring on
             // the current retainer): the print form (Analyze) and the auto depth calibration's test

@@ -18,7 +18,7 @@ namespace Zaldavex.Tests.OutputWPF
         /// The rectangle the control hands over (System.Windows.Rect): the test project has no WPF
         /// reference, so it is made from WindowsBase at run time.
         /// </summary>
-        private static void SetSelectionRect(ArrangerVM u_ArrangerVM, double u_dbX, double u_dbY, double u_dbWidth, double u_dbHeight)
+        internal static void SetSelectionRect(ArrangerVM u_ArrangerVM, double u_dbX, double u_dbY, double u_dbWidth, double u_dbHeight)
         {
             object rect = Activator.CreateInstance(Type.GetType("System.Windows.Rect, WindowsBase"), u_dbX, u_dbY, u_dbWidth, u_dbHeight);
             typeof(ArrangerVM).GetProperty("OutputPreviewSelectionRect").SetValue(u_ArrangerVM, rect);

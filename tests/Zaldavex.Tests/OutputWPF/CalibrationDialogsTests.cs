@@ -1,7 +1,12 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using CAMDeviceLib;
 using CAMHost;
 using GALDEVIO.Zaldavex.OutputWPF.View.Settings;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
+using GALDEVIO.Zaldavex.WPFControlLib;
 using Xunit;
 
 namespace Zaldavex.Tests.OutputWPF
@@ -10,7 +15,8 @@ namespace Zaldavex.Tests.OutputWPF
     /// The calibration and parameter dialogs the device settings pages open (issue 34): what each
     /// shows comes from the CAMHost stand-in of the native CAM application, and what the user
     /// accepts reaches it. The dialogs are WPF windows; their DeviceSettingsVM side runs here as
-    /// DeviceSettingsVM.OpenSettingsDialog calls it before and after ShowDialog.
+    /// DeviceSettingsVM.OpenSettingsDialog calls it before and after ShowDialog. The curves of an
+    /// object (undercut, fall-off) and its raster resolution are the host's defaults of a new object.
     /// </summary>
     public class CalibrationDialogsTests
     {
@@ -174,6 +180,71 @@ namespace Zaldavex.Tests.OutputWPF
 
             Assert.Equal(new double[] { 0, 100, 200 }, Assert.Single(arrangerVM.UndercutCurveData).Data);
             Assert.False(arrangerVM.UndercutSaveNeccessary);
+        }
+
+        // Job: undercut curve dialog on the host's default curve: a new object takes it, the dialog
+        // lists it, an edit of its graph asks to be saved and the save (the question's Yes) stores
+        // the edited values in the host.
+        [ArrangerVMTests.WpfRuntimeFact]
+        public void DefaultUndercutCurve_ListedEditedAndSaved()
+        {
+            HostOutputModule module;
+            ArrangerVM arrangerVM = ArrangerVMTests.CreateEndlessArranger(out module);
+            module.UndercutCurves["Standard"] = new ushort[] { 0, 100, 200 };
+            module.DefaultUndercutCurve = "Standard";
+            arrangerVM.AddObjectCommand.Execute(EAddObjectType.AddObjectType_Text);
+
+            arrangerVM.InitUndercutSettings(arrangerVM.EngrObjList[0].GetRelief3DParameter.UndercutCurveName);
+            Assert.Contains("Standard", arrangerVM.DisplayedAvailableUndercutCurveList);
+            Assert.Single(arrangerVM.UndercutCurveData).Data[1] = 150;
+            arrangerVM.UndercutCurveData = new ObservableCollection<ChartRequestInfo>(arrangerVM.UndercutCurveData);
+            Assert.True(arrangerVM.UndercutSaveNeccessary);
+
+            typeof(ArrangerVM).GetMethod("SaveUndercutCurve", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(arrangerVM, null);
+            Assert.Equal(new ushort[] { 0, 150, 200 }, module.UndercutCurves["Standard"]);
+            Assert.False(arrangerVM.UndercutSaveNeccessary);
+        }
+
+        // Job: the raster page's fall-off graph of a new object: it shows the points of the curve
+        // the host gave the object, and a point moved in the graph is written into the host's curve.
+        [ArrangerVMTests.WpfRuntimeFact]
+        public void NewObject_FallOffGraphHasPointsAndEditReachesHost()
+        {
+            HostOutputModule module;
+            ArrangerVM arrangerVM = ArrangerVMTests.CreateEndlessArranger(out module);
+            arrangerVM.AddObjectCommand.Execute(EAddObjectType.AddObjectType_Text);
+            CRelief3DParameterProperties relief3D = arrangerVM.EngrObjList[0].GetRelief3DParameter;
+
+            ChartRequestInfo graph = Assert.Single(relief3D.FallOffGraphData);
+            Assert.Equal((int)module.Arranger.DefaultFallOffArraySize, graph.Data.Count);
+            graph.Data[0] = 100;
+            relief3D.FallOffGraphData = new ObservableCollection<ChartRequestInfo>(relief3D.FallOffGraphData);
+
+            Assert.Equal(100, Marshal.ReadInt16(module.Arranger.Objects[0].Relief3D.pusFallOffArray));
+        }
+
+        // Job: output preview of a rasterized object: its output resolution is the raster resolution
+        // the host gave the object, so the rendered preview of the selected area shows the object.
+        [ArrangerVMTests.WpfRuntimeFact]
+        public void RasterizedObject_PreviewShowsObject()
+        {
+            HostOutputModule module;
+            ArrangerVM arrangerVM = ArrangerVMTests.CreateEndlessArranger(out module);
+            arrangerVM.AddObjectCommand.Execute(EAddObjectType.AddObjectType_Text);
+            EngravableObjectViewRecord record = arrangerVM.EngrObjList[0];
+            record.GetOutputParameter.ProductionPreProcessing = (int)CAMInterOpLib._EProductionPreProcessing.ProductionPreProcessing_Rasterize;
+            arrangerVM.OutputPreviewActive = true;
+            arrangerVM.OutputPreviewHeight = 64;
+
+            arrangerVM.OutputPreviewSelObj = 0;
+            ArrangerCanvasTests.SetSelectionRect(arrangerVM, record.X, record.Y, 20.0, 20.0);
+            Type priority = Type.GetType("System.Windows.Threading.DispatcherPriority, WindowsBase");
+            ((dynamic)Type.GetType("System.Windows.Threading.Dispatcher, WindowsBase").GetProperty("CurrentDispatcher").GetValue(null))
+                .Invoke(new Action(() => { }), (dynamic)Enum.Parse(priority, "Background"));
+
+            int[] ainPixels = new int[64 * 64];
+            ((dynamic)typeof(ArrangerVM).GetProperty("OutputPreview").GetValue(arrangerVM)).CopyPixels(ainPixels, 64 * 4, 0);
+            Assert.Contains(ainPixels, inPixel => inPixel != -1);
         }
     }
 }
