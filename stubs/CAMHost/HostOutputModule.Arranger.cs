@@ -1,7 +1,7 @@
 // The output module's part of the arrangement (stand-in, see HostOutputModule.cs): opening files into
 // the arranger, moving objects, the objects placed in the engraving area, the engraving regions (kept
 // here and handed to the arranger view model as positioning areas), the data-set checks, job options
-// and saving the job.
+// and saving the job (the Save page's file types: complete job, archive, template, smart template).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,8 +16,13 @@ namespace CAMHost
         /// <summary>The arranger of the job this output module outputs.</summary>
         public HostArranger Arranger { get; set; } = new HostArranger();
 
-        /// <summary>The filter the file dialogs get, entries "text|*.ext;*.ext" separated by '#'.</summary>
+        /// <summary>The filter the other file dialogs get, entries "text|*.ext;*.ext" separated by '#'.</summary>
         public string FileSelectFilter { get; set; } = "All files (*.*)|*.*";
+        /// <summary>
+        /// The Save page's filter (FileSelectFilter_OnlyJobSave), in the order of its save modes: complete
+        /// job, archive, template, smart template (the wizard lists *.job files as smart templates).
+        /// </summary>
+        public string JobSaveFilter { get; set; } = "Engraving jobs (*.ejb)|*.ejb#Archived jobs (*.cjb)|*.cjb#Job templates (*.ejt)|*.ejt#Smart templates (*.job)|*.job";
         public _EPDFLicenseMode PDFLicenseMode { get; set; } = _EPDFLicenseMode.PDFLicenseMode_NoPDF;
 
         /// <summary>Arranger indices of the objects placed in the engraving area.</summary>
@@ -74,7 +79,7 @@ namespace CAMHost
 
         public void GetFileSelectFilter(_EFileSelectFilter u_eFilterMode, out string u_pbstrFilterString, out _EPDFLicenseMode u_pePDFLicMode)
         {
-            u_pbstrFilterString = FileSelectFilter;
+            u_pbstrFilterString = u_eFilterMode == _EFileSelectFilter.FileSelectFilter_OnlyJobSave ? JobSaveFilter : FileSelectFilter;
             u_pePDFLicMode = PDFLicenseMode;
         }
 

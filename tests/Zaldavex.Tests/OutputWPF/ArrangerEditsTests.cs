@@ -1,10 +1,12 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using CAMHost;
 using CAMInterOpLib;
 using GALDEVIO.Zaldavex.OutputWPF.TemplateInfo;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
+using GALDEVIO.Zaldavex.WPFControlLib;
 using Xunit;
 using WpfRuntimeFact = Zaldavex.Tests.OutputWPF.ArrangerVMTests.WpfRuntimeFactAttribute;
 
@@ -16,6 +18,18 @@ namespace Zaldavex.Tests.OutputWPF
     /// </summary>
     public class ArrangerEditsTests
     {
+        /// <summary>
+        /// The extensions of the Save page's file types: the host's job save filter as SavePage reads
+        /// it, split as FileSelectionControl.SetFilters does; the index is SavePage's filter index.
+        /// </summary>
+        private static string[][] SaveFileTypes(HostOutputModule u_Module)
+        {
+            string strFilter;
+            _EPDFLicenseMode ePDFLicenseMode;
+            u_Module.GetFileSelectFilter(_EFileSelectFilter.FileSelectFilter_OnlyJobSave, out strFilter, out ePDFLicenseMode);
+            return strFilter.Split('#').Select(FileSelectionHelpers.GetFilterExtensions).ToArray();
+        }
+
         // Job: Move job vertically (canvas and pie menus): the distance entered in MoveAllVertDlg
         // goes to MoveAllTo as the job does it, and the host's object moves by it.
         [WpfRuntimeFact]
@@ -32,18 +46,31 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(dbStartY + 30.0, module.Arranger.Objects[0].Output.dbStartY);
         }
 
+        // Job: Save page's file types: the host offers complete job, archive, template and smart
+        // template in the order SavePage maps the filter index to the save mode, each with its own
+        // extension (the one SavePage gives a name without one).
+        [Fact]
+        public void SavePage_OffersCompleteArchiveTemplateAndSmartTemplate()
+        {
+            Assert.Equal(new[] { ".ejb", ".cjb", ".ejt", ".job" }, SaveFileTypes(new HostOutputModule()).Select(astrExtensions => astrExtensions[0]));
+        }
+
         // Job: Save as smart template (Save page): the description is handed to the arranger before
-        // the job is saved, as SavePage does, and the wizard reads it as the template's description.
+        // the job is saved, as SavePage does, under the smart template file type the host offers
+        // (filter index 3); the wizard lists the file among its templates (JobLayoutPageVM: *.job)
+        // and reads it as the template's description.
         [WpfRuntimeFact]
         public void SaveSmartTemplate_DescriptionShownInWizard()
         {
             HostOutputModule module;
             ArrangerVM arrangerVM = ArrangerVMTests.CreateEndlessArranger(out module);
-            string strTemplate = Path.Combine(Path.GetTempPath(), "zaldavex_smart_template.json");
+            string strJobDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "zaldavex_smart_templates")).FullName;
+            string strTemplate = Path.Combine(strJobDir, "Label" + SaveFileTypes(module)[3][0]);
 
             arrangerVM.ArrangerItf.SetJobRemarks("Label 40 x 20");
             arrangerVM.SaveJob(strTemplate, false, false, _EEngravingJobSaveMode.JobSaveMode_SmartTemplate, true, null);
 
+            Assert.Contains(strTemplate, Directory.GetFiles(strJobDir, "*.job"));
             JobTemplateInfo template = (JobTemplateInfo)RuntimeHelpers.GetUninitializedObject(typeof(JobTemplateInfo));
             Assert.True(template.ReadInfosFromArranger(strTemplate, module.Arranger));
             Assert.Equal("Label 40 x 20", template.TemplateDescription);
