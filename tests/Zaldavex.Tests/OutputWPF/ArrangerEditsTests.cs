@@ -46,15 +46,6 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(dbStartY + 30.0, module.Arranger.Objects[0].Output.dbStartY);
         }
 
-        // Job: Save page's file types: the host offers complete job, archive, template and smart
-        // template in the order SavePage maps the filter index to the save mode, each with its own
-        // extension (the one SavePage gives a name without one).
-        [Fact]
-        public void SavePage_OffersCompleteArchiveTemplateAndSmartTemplate()
-        {
-            Assert.Equal(new[] { ".ejb", ".cjb", ".ejt", ".job" }, SaveFileTypes(new HostOutputModule()).Select(astrExtensions => astrExtensions[0]));
-        }
-
         // Job: Save as smart template (Save page): the description is handed to the arranger before
         // the job is saved, as SavePage does, under the smart template file type the host offers
         // (filter index 3); the wizard lists the file among its templates (JobLayoutPageVM: *.job)

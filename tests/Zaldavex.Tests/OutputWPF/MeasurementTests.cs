@@ -34,14 +34,20 @@ namespace Zaldavex.Tests.OutputWPF
         [DeviceVMTests.WpfRuntimeFact]
         public void PrintformMeasurement_BecomesValidWithProgress()
         {
-            Exception failure = null;
             // The dialog is a WPF window: the job steps on the dispatcher of a single-threaded
             // apartment, as on the host's window thread.
+            RunInSTA(MeasurePrintform);
+        }
+
+        /// <summary>Runs u_Job on a thread of a single-threaded apartment, as WPF windows need; its failure fails the test.</summary>
+        private static void RunInSTA(Action u_Job)
+        {
+            Exception failure = null;
             Thread thread = new Thread(() =>
             {
                 try
                 {
-                    MeasurePrintform();
+                    u_Job();
                 }
                 catch (Exception e)
                 {
@@ -141,23 +147,8 @@ namespace Zaldavex.Tests.OutputWPF
         [DeviceVMTests.WpfRuntimeFact]
         public void AutoDepthMeasure_OpensGraphOfEngravedPattern()
         {
-            Exception failure = null;
-            Thread thread = new Thread(() =>
-            {
-                try
-                {
-                    MeasureEngravedPattern();
-                }
-                catch (Exception e)
-                {
-                    failure = e;
-                }
-            });
             // The measure graph is a WPF window, which needs a single-threaded apartment.
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            Assert.Null(failure);
+            RunInSTA(MeasureEngravedPattern);
         }
 
         private static void MeasureEngravedPattern()
