@@ -137,6 +137,9 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             m_boReliefUseUndercut = u_boReliefUseUndercut;
             m_dbReliefUndercutMaxValue = u_dbReliefUndercutMaxValue;
             m_strUndercutCurveName = u_strUndercutCurveName;
+            if (u_adeReliefUndercutGraphArray != null)
+                m_adbReliefUndercutGraphValues = new ObservableCollection<double>(u_adeReliefUndercutGraphArray);
+            SetReliefUndercutGraph();
             m_boReliefUseLinework = u_boReliefUseLinework;
             m_dbReliefLineworkValueForUndercut = u_dbReliefLineworkValueForUndercut;
             m_dbReliefLineworkFirststep = u_dbReliefLineworkFirststep;
