@@ -50,9 +50,9 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
 
         public CJobReportDeviceData(){}
         /// <summary>
-        /// Fields are written directly here, so no change events fire. The three display strings
-        /// (OutputModeString, MoveAfterOutputString, MaskExposeModeString) stay null until the
-        /// matching enum setter runs.
+        /// Fields are written directly here, except OutputMode and MoveAfterOutput, which go
+        /// through their setters so that their texts follow the given values. MaskExposeModeString
+        /// stays null until the MaskExposeMode setter runs.
         /// </summary>
         public CJobReportDeviceData( int u_inJobId , _ETypeOfOutputDevice u_uiOutputMode , 
                                      uint u_uiRetainer , double u_dbRetainerSizeLeft , double u_dbRetainerSizeRight ,
@@ -64,7 +64,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                                      bool u_boHasUVExposerOption , bool u_boHasPulsExtentionOption)
         {
             m_inJobId = u_inJobId;
-            m_uiOutputMode = u_uiOutputMode;
+            OutputMode = u_uiOutputMode;
             m_uiRetainer =  u_uiRetainer;
             m_dbRetainerSizeLeft = u_dbRetainerSizeLeft;
             m_dbRetainerSizeRight = u_dbRetainerSizeRight;
@@ -74,7 +74,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             m_boFastAdvance = u_boFastAdvance;
             m_boBlowUpSleeve = u_boBlowUpSleeve;
             m_boPowerOffAfter = u_boPowerOffAfter;
-            m_eMoveAfterOutput = u_eMoveAfterOutput;
+            MoveAfterOutput = u_eMoveAfterOutput;
             m_dbMoveAfterAngravePos = u_dbMoveAfterAngravePos;
             m_dtPowerOnAt = u_dtPowerOnAt;
 
@@ -95,8 +95,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             get { return m_uiOutputMode; }
             set
             {
-                // Assigning the mode that is already stored returns early. A mode set through the
-                // constructor only gets its text once a different mode is assigned.
+                // Assigning the mode that is already stored returns early.
                 if (m_uiOutputMode != value)
                 {
                     m_uiOutputMode = value;

@@ -155,9 +155,9 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         }
 
         /// <summary>
-        /// This constructor assigns the backing fields directly. It raises no PropertyChanged, and
-        /// the label logic in the OutputTechnologyType, OutputMode and MoveAfterOutput setters does
-        /// not run, so the labels keep their initial text. GeneralLenghtUnit, IsVariLex and
+        /// This constructor assigns most backing fields directly. OutputTechnologyType, OutputMode
+        /// and MoveAfterOutput go through their setters, so their labels follow the given values.
+        /// GeneralLenghtUnit, IsVariLex and
         /// IsInfoSelected are not set here.
         /// </summary>
         public CJobReportJobData(
@@ -246,10 +246,10 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
 
             this.m_dbExposerIntensity = u_dbExposerIntensity;
             this.m_dbExposeTime = u_dbExposeTime;
-            this.m_eOutputTechnologyType = u_eOutputTechnologyType;
+            this.OutputTechnologyType = u_eOutputTechnologyType;
             this.m_dbAdditionalEncoderNullOffset = u_dbAdditionalEncoderNullOffset;
 
-            this.m_uiOutputMode = u_uiOutputMode;
+            this.OutputMode = u_uiOutputMode;
             this.m_uiRetainer = u_uiRetainer;
             this.m_dbRetainerSizeLeft = u_dbRetainerSizeLeft;
             this.m_dbRetainerSizeRight = u_dbRetainerSizeRight;
@@ -260,7 +260,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             this.m_boFastAdvance = u_boFastAdvance;
             this.m_boBlowUpSleeve = u_boBlowUpSleeve;
             this.m_boPowerOffAfter = u_boPowerOffAfter;
-            this.m_eMoveAfterOutput = u_eMoveAfterOutput;
+            this.MoveAfterOutput = u_eMoveAfterOutput;
             this.m_dbMoveAfterAngravePos = u_dbMoveAfterAngravePos;
             this.m_dtPowerOnAt = u_dtPowerOnAt;
             this.m_dbMoveHeadThickness = u_dbMoveHeadThickness;
