@@ -49,9 +49,9 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         {
         }
         /// <summary>
-        /// The values are copied straight into the fields. No PropertyChanged is raised,
-        /// MarkingType stays -1, and the form and orientation texts keep their defaults whatever
-        /// enums are passed. The mode text stays null until MarkingMode is assigned.
+        /// The values are copied straight into the fields, except form and orientation, which go
+        /// through their setters so that their texts follow the enums passed. MarkingType stays -1.
+        /// The mode text stays null until MarkingMode is assigned.
         /// </summary>
         public CJobReportMarkingObjectData(
             int u_inSepId,
@@ -70,10 +70,10 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             double u_dbStrokeWidth)
         {
             m_inSepId=u_inSepId;
-            m_eMarkingForm=u_eMarkingForm;
+            MarkingForm=u_eMarkingForm;
             m_eMarkingUse=u_eMarkingUse;
             m_eMarkingMode=u_eMarkingMode;
-            m_eOrientationMode=u_eOrientationMode;
+            MarkingOrientation=u_eOrientationMode;
             m_boAutoOrderOffset=u_boAutoOrderOffset;
             m_boAdditionalRegisterMark=u_boAdditionalRegisterMark;
             m_boRegisterMarkFrame=u_boRegisterMarkFrame;
@@ -190,9 +190,10 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                                 break;
                         }
                     }
-                    // The type text is written through its field, so this one notification stands
-                    // for both the code and MarkingTypeString.
+                    // The type text is written through its field, so MarkingTypeString is
+                    // announced here as well as the code.
                     this.OnPropertyChanged("MarkingType");
+                    this.OnPropertyChanged("MarkingTypeString");
                 }
 
 
@@ -242,8 +243,8 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                     m_eMarkingForm = value;
 
                     // Only Round and Square have a text; any other form keeps the previous
-                    // MarkingFormString. The text goes through its field, so bindings to
-                    // MarkingFormString receive no notification here.
+                    // MarkingFormString. The text goes through its field, so MarkingFormString
+                    // is announced separately below.
                     switch (m_eMarkingForm)
                     {
                         case _EEngravableMarkingType.EngravableMarkingType_Round:
@@ -259,6 +260,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
 
                     }
                     this.OnPropertyChanged("MarkingForm");
+                    this.OnPropertyChanged("MarkingFormString");
                 }
             }
         }
@@ -308,6 +310,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                             break;
                     }
                     this.OnPropertyChanged("MarkingMode");
+                    this.OnPropertyChanged("MarkingModeString");
                 }
             }
         }
@@ -339,7 +342,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                     m_eOrientationMode = value;
 
                     // All four orientations have a text. As with the form, it is written through
-                    // its field, so only MarkingOrientation is announced.
+                    // its field, so MarkingOrientationString is announced separately below.
                     switch (m_eOrientationMode)
                     {
                         case _EOrientationMode.OrientationMode_0:
@@ -368,6 +371,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
 
                     }
                     this.OnPropertyChanged("MarkingOrientation");
+                    this.OnPropertyChanged("MarkingOrientationString");
                 }
             }
         }

@@ -4,7 +4,10 @@ using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using CAMInterOpLib;
+using GALDEVIO.JobReportWPF.JobReportsDefines;
 using GALDEVIO.JobReportWPF.Model;
+using GALDEVIO.JobReportWPF.Properties;
 using Xunit;
 
 namespace Zaldavex.Tests.JobReportWPF
@@ -139,6 +142,24 @@ namespace Zaldavex.Tests.JobReportWPF
             Assert.Equal(new List<int> { 0, 50, 100 }, output.MaterialGraph);
             Assert.Equal(5.0, accessor.GetJobMarkingObjectDataFromDB(objects[1].SepId).OffsetY, 3);
             Assert.Empty(accessor.GetJobInlayObjectDataFromDB(objects[0].SepId));
+        }
+
+        // Job: details of a marking object: its form and orientation texts follow the square form and
+        // the 90° it was made with, and a page bound to the form text hears when the form changes.
+        [Fact]
+        public void MarkingObject_FormAndOrientationTextsFollowTheirValues()
+        {
+            CJobReportMarkingObjectData marking = new CJobReportMarkingObjectData(2, _EEngravableMarkingType.EngravableMarkingType_Square,
+                _EEngravableMarkingUse.EngravableMarkingUse_Pico, _EEngravableMarkingMode.EngravableMarkingMode_Edit, _EOrientationMode.OrientationMode_90,
+                false, false, false, false, 0, 1, 1, 5.0, 0.2);
+            Assert.Equal(Resources.EnumString_Square, marking.MarkingFormString);
+            Assert.Equal(Resources.EnumString_Orientation_90, marking.MarkingOrientationString);
+
+            List<string> changed = new List<string>();
+            marking.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            marking.MarkingForm = _EEngravableMarkingType.EngravableMarkingType_Round;
+            Assert.Equal(Resources.EnumString_Round, marking.MarkingFormString);
+            Assert.Contains("MarkingFormString", changed);
         }
 
         // Job: delete jobs: the job's objects and parameter rows go with it, other jobs stay.
