@@ -43,7 +43,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         {
         }
         /// <summary>
-        /// FileName is not taken here and stays empty until set. CamFileTypeInt stays 0.
+        /// FileName is not taken here and stays empty until set. CamFileTypeInt follows the given file type.
         /// </summary>
         public CJobReportObjectData(  int u_inJobId ,
                                       int u_inSepId ,
@@ -73,7 +73,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             m_dbOpenArea = u_dbOpenArea;
             m_bstrRemarks = u_bstrRemarks;
             m_bstrCalibName = u_bstrCalibName;
-            m_eFileType = _ECamFileType.ECamFileType_None;
+            CamFileType = u_eFileType;
         }
         #region public properties
         public int JobId
