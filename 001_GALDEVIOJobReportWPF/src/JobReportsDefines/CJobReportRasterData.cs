@@ -30,6 +30,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             m_DotGainGraphData = new ObservableCollection<ChartRequestInfo>();
 
             m_eOptimizeDotMode = _EOptimizeDotMode.OptimizeDotMode_None;
+            m_inOptimizeDotMode = 1;
             
             m_strRasterDotfileName = "";
             // Pairs with RasterModeInt 0, the code the RasterMode setter gives to
@@ -69,6 +70,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             m_DotGainGraphData = new ObservableCollection<ChartRequestInfo>();
 
             m_eOptimizeDotMode = _EOptimizeDotMode.OptimizeDotMode_None;
+            m_inOptimizeDotMode = 1;
 
             m_strRasterDotfileName = "";
             m_strRasterMode = Resources.EnumString_RasterMode_2Level;
@@ -116,10 +118,12 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
 
             m_eOptimizeDotMode = u_eOptimizeDotMode;
             m_dbOptimizeDotValue = u_dbOptimizeDotValue;
+            m_strRasterDotfileName = u_strRasterDotfileName;
 
             // Must run after m_adbRasterGraphDataValues is filled above, because the chart entry
             // is built from that collection.
             SetRasterGraph();
+            SetDotGainGraph();
         }
         /// <summary>
         /// Appends one chart entry per call, so a second call adds a second curve rather than
