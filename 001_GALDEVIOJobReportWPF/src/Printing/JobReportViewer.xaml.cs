@@ -46,7 +46,7 @@ namespace GALDEVIO.JobReportWPF.Printing
             }
 
             FixedDocument document = new FixedDocument();
-            document.DocumentPaginator.PageSize = new Size(pageSettings.PaperSize.Width, pageSettings.PaperSize.Height);
+            document.DocumentPaginator.PageSize = new Size(pageSettings.PaperSize.Width * 96.0 / 100.0, pageSettings.PaperSize.Height * 96.0 / 100.0);
 
             uint uiIndex = 1;
             foreach (JobReportsDefines.CJobReportJobData jobData in mainWnd.GetJobReportsVM().SelectedJobList)

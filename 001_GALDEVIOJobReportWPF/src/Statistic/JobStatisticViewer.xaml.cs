@@ -104,7 +104,7 @@ namespace GALDEVIO.JobReportWPF.Statistic
 
             FixedDocument taggingDocument = new FixedDocument();
             // The page size is the paper size reported by the printer's default page settings.
-            taggingDocument.DocumentPaginator.PageSize = new Size(Page.PaperSize.Width, Page.PaperSize.Height);
+            taggingDocument.DocumentPaginator.PageSize = new Size(Page.PaperSize.Width * 96.0 / 100.0, Page.PaperSize.Height * 96.0 / 100.0);
 
             // Create new pages with up to three charts per page
             while (inSerieItemIndex < inSeriesCount)
