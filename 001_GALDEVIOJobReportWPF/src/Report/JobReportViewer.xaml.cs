@@ -36,14 +36,15 @@ namespace GALDEVIO.JobReportWPF.Report
             Mouse.OverrideCursor = Cursors.Wait;
             System.Drawing.Printing.PageSettings oPrinterInfo = new System.Drawing.Printing.PageSettings();
             // Empty name means the default printer. GetPrinterPageInfo returns null when no
-            // installed printer is the default, so the PaperSize read on the next line needs a
-            // default printer.
+            // installed printer is the default; the document then keeps its own page size.
             oPrinterInfo = GetPrinterPageInfo("");
             FixedDocument document = new FixedDocument();
             // PaperSize is in hundredths of an inch and WPF sizes in 1/96 inch, so the numbers are
-            // used without conversion; for example a 827 x 1169 paper gives a 827 x 1169 unit
-            // page.
-            document.DocumentPaginator.PageSize = new Size(oPrinterInfo.PaperSize.Width, oPrinterInfo.PaperSize.Height);
+            // converted; for example a 827 x 1169 paper gives a 793 x 1122 unit page.
+            if (oPrinterInfo != null)
+            {
+                document.DocumentPaginator.PageSize = new Size(oPrinterInfo.PaperSize.Width * 96.0 / 100.0, oPrinterInfo.PaperSize.Height * 96.0 / 100.0);
+            }
 
             ObservableCollection<CJobReportJobData> oSelectedJobs = new ObservableCollection<CJobReportJobData>();
             foreach (CJobReportJobData oJobData in App.GetJobReportsVM().JobDataList)
@@ -127,16 +128,27 @@ namespace GALDEVIO.JobReportWPF.Report
                     document.Pages.Add(pageOuputRasterContent);
                     PageNumber++;
                     
-                    // The flexo page shares OutVM with the output and raster page, so PageNumber
-                    // is reassigned before it is added.
+                    // The flexo page gets its own view model copied from OutVM, so it carries its
+                    // own PageNumber.
                     if (OutVM.SelectedJobObjectDetailsData.ObjectFlexoData.IsGravurePrinting || OutVM.SelectedJobObjectDetailsData.ObjectFlexoData.IsReliefPrinting)
                     {
                         // Only pre-processing values 1 and 3 get a flexo page.
                         if (OutVM.SelectedJobObjectDetailsData.ObjectOutputData.PreProcessingInt == 1 || OutVM.SelectedJobObjectDetailsData.ObjectOutputData.PreProcessingInt == 3)
                         {
                             JobReportItemFlexoPage oFlexoPageItem = new JobReportItemFlexoPage();
-                            oFlexoPageItem.DataContext = OutVM;
-                            OutVM.PageNumber = PageNumber;
+                            JobReportVM FlexoVM = new JobReportVM();
+                            FlexoVM.InitViewModel();
+                            oFlexoPageItem.DataContext = FlexoVM;
+                            FlexoVM.PageNumber = PageNumber;
+                            FlexoVM.SelectedJob.JobId = OutVM.SelectedJob.JobId;
+                            FlexoVM.SelectedJob.JobName = OutVM.SelectedJob.JobName;
+                            FlexoVM.SelectedJobObjectDetailsData.ObjectData = OutVM.SelectedJobObjectDetailsData.ObjectData;
+                            FlexoVM.SelectedJobObjectDetailsData.ObjectOutputData = OutVM.SelectedJobObjectDetailsData.ObjectOutputData;
+                            FlexoVM.SelectedJobObjectDetailsData.ObjectRasterData = OutVM.SelectedJobObjectDetailsData.ObjectRasterData;
+                            FlexoVM.SelectedJobObjectDetailsData.ObjectFlexoData = OutVM.SelectedJobObjectDetailsData.ObjectFlexoData;
+                            FlexoVM.DepthPowerLimitText = OutVM.DepthPowerLimitText;
+                            FlexoVM.ReliefFirstStepLabelText = OutVM.ReliefFirstStepLabelText;
+                            FlexoVM.ReliefAngleLabelText = OutVM.ReliefAngleLabelText;
                             FixedPage p = new FixedPage();
                             PageContent pC = new PageContent();
                             p.Children.Add(oFlexoPageItem);
