@@ -231,8 +231,10 @@ namespace GALDEVIO.Zaldavex.MQTTConnector
 				Password?.Length>0)
 				builder.WithCredentials(UserName, new NetworkCredential(String.Empty, Password).Password);
 
-			// collection of CA and Client certificates
+			// collection of Client certificates
 			X509Certificate2Collection CertificateCollection = new X509Certificate2Collection();
+			// collection of CA certificates trusted for the server certificate
+			X509Certificate2Collection CACertificateCollection = new X509Certificate2Collection();
 
 			// CA certificate may be designated by user or a system trust chain will be sourced
 			try
@@ -243,7 +245,7 @@ namespace GALDEVIO.Zaldavex.MQTTConnector
 					 // CACertificateLoadingException instead of thrown, so the connection still
 					 // starts, with the system trust chain when no other certificate loaded.
 					 X509Certificate2 CACert = new X509Certificate2(CertificateAuthorityFilePath, String.Empty);
-					 CertificateCollection.Add(CACert);
+					 CACertificateCollection.Add(CACert);
 				}
 			}
 			catch (CryptographicException LoadingCertificateException)
@@ -274,7 +276,7 @@ namespace GALDEVIO.Zaldavex.MQTTConnector
 
 			// TLS is only configured when at least one certificate loaded; with none, the
 			// connection on Port (8883 by default) is attempted without TLS options.
-			if (CertificateCollection.Count>0)
+			if (CertificateCollection.Count>0 || CACertificateCollection.Count>0)
 			{ // use self-signed certificates
 				builder.WithTlsOptions(c =>
 				{
@@ -282,6 +284,14 @@ namespace GALDEVIO.Zaldavex.MQTTConnector
 					c.WithCertificateValidationHandler(eventArgs =>
 					{
 						if (eventArgs.SslPolicyErrors == SslPolicyErrors.None)
+						{
+							return true;
+						}
+
+						// A server certificate issued by a configured CA certificate is trusted.
+						if (eventArgs.SslPolicyErrors == SslPolicyErrors.RemoteCertificateChainErrors &&
+							CACertificateCollection.Count > 0 &&
+							IsIssuedByCA(eventArgs.Certificate, CACertificateCollection))
 						{
 							return true;
 						}
@@ -338,6 +348,22 @@ namespace GALDEVIO.Zaldavex.MQTTConnector
 		public IManagedMqttClient MqttClient
 		{
 			get { return m_ManagedMqttClient; }
+		}
+
+		private static bool IsIssuedByCA(X509Certificate u_Certificate, X509Certificate2Collection u_CACertificates)
+		{
+			using (X509Chain chain = new X509Chain())
+			{
+				chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
+				chain.ChainPolicy.VerificationFlags = X509VerificationFlags.AllowUnknownCertificateAuthority;
+				chain.ChainPolicy.ExtraStore.AddRange(u_CACertificates);
+
+				if (!chain.Build(new X509Certificate2(u_Certificate)))
+					return false;
+
+				X509Certificate2 root = chain.ChainElements[chain.ChainElements.Count - 1].Certificate;
+				return u_CACertificates.Cast<X509Certificate2>().Any(ca => ca.Thumbprint == root.Thumbprint);
+			}
 		}
 
 		public async Task PublishAsync(MqttApplicationMessage u_Message)

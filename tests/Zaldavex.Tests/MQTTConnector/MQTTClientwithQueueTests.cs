@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using GALDEVIO.Zaldavex.MQTTConnector;
 using MQTTnet;
@@ -112,6 +116,52 @@ namespace Zaldavex.Tests.MQTTConnector
 			await Task.Delay(300);
 			Assert.Empty(Snapshot(Received));
 			Assert.Equal(1, Connector.MqttClient.PendingApplicationMessagesCount);
+		}
+
+		// Job: the user designates the CA file of a broker whose TLS certificate a company CA (not a
+		// system one) signed: the connector trusts that CA, connects and delivers.
+		[Fact]
+		public async Task DesignatedCATrustsTheBrokersTlsCertificate()
+		{
+			string Dir = Directory.CreateTempSubdirectory("zmqtttls").FullName;
+			// started as root, mosquitto reads the key as its own user: the folder lets it through
+			if (!OperatingSystem.IsWindows())
+				File.SetUnixFileMode(Dir, File.GetUnixFileMode(Dir) | UnixFileMode.OtherExecute);
+			try
+			{
+				DateTimeOffset Now = DateTimeOffset.UtcNow;
+				using RSA CAKey = RSA.Create(2048);
+				CertificateRequest CARequest = new CertificateRequest("CN=Zaldavex Test CA", CAKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+				CARequest.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
+				CARequest.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.KeyCertSign, true));
+				using X509Certificate2 CA = CARequest.CreateSelfSigned(Now.AddDays(-1), Now.AddDays(1));
+
+				using RSA BrokerKey = RSA.Create(2048);
+				CertificateRequest BrokerRequest = new CertificateRequest("CN=127.0.0.1", BrokerKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+				SubjectAlternativeNameBuilder Names = new SubjectAlternativeNameBuilder();
+				Names.AddIpAddress(IPAddress.Loopback);
+				BrokerRequest.CertificateExtensions.Add(Names.Build());
+				using X509Certificate2 BrokerCert = BrokerRequest.Create(CA, Now.AddHours(-1), Now.AddHours(12), new byte[] { 1, 2, 3, 4 });
+
+				string CAFile = Path.Combine(Dir, "ca.crt");
+				File.WriteAllText(CAFile, CA.ExportCertificatePem());
+				File.WriteAllText(Path.Combine(Dir, "broker.crt"), BrokerCert.ExportCertificatePem());
+				File.WriteAllText(Path.Combine(Dir, "broker.key"), BrokerKey.ExportPkcs8PrivateKeyPem());
+
+				using MosquittoBroker Broker = new MosquittoBroker(u_strListenerConf: "cafile " + CAFile + "\ncertfile " + Path.Combine(Dir, "broker.crt") + "\nkeyfile " + Path.Combine(Dir, "broker.key") + "\n");
+				using CMQTTClientwithQueue Connector = NewConnector("M5", Broker.Port);
+				Connector.CertificateAuthorityFilePath = CAFile;
+
+				await Connector.ClientStartAsync();
+				await Connector.PublishAsync("Current_Job/Status", "PRINTING", MqttQualityOfServiceLevel.AtLeastOnce, true);
+
+				Assert.Null(Connector.CACertificateLoadingException);
+				Assert.True(await WaitUntil(() => Connector.MqttClient.IsConnected && Connector.MqttClient.PendingApplicationMessagesCount == 0, 5000));
+			}
+			finally
+			{
+				Directory.Delete(Dir, true);
+			}
 		}
 	}
 }

@@ -12,6 +12,7 @@ namespace Zaldavex.Tests.MQTTConnector
 {
 	// Debian's mosquitto on 127.0.0.1, on a free port, with a minimal config; stopped on Dispose.
 	// Given a user and password, it lets in only that login (a password file of mosquitto_passwd).
+	// Given listener lines (e.g. certfile and keyfile), they follow the listener line.
 	internal sealed class MosquittoBroker : IDisposable
 	{
 		private readonly Process m_Process;
@@ -19,7 +20,7 @@ namespace Zaldavex.Tests.MQTTConnector
 
 		private readonly string m_strUser, m_strPassword;
 
-		public MosquittoBroker(int u_Port = 0, string u_strUser = null, string u_strPassword = null)
+		public MosquittoBroker(int u_Port = 0, string u_strUser = null, string u_strPassword = null, string u_strListenerConf = null)
 		{
 			Port = u_Port != 0 ? u_Port : FreePort();
 			m_Dir = Directory.CreateTempSubdirectory("zmqtt").FullName;
@@ -36,7 +37,7 @@ namespace Zaldavex.Tests.MQTTConnector
 					File.SetUnixFileMode(m_Dir, File.GetUnixFileMode(m_Dir) | UnixFileMode.OtherExecute);
 				Login = "allow_anonymous false\npassword_file " + PasswordFile + "\n";
 			}
-			File.WriteAllText(ConfFile, "listener " + Port + " 127.0.0.1\n" + Login);
+			File.WriteAllText(ConfFile, "listener " + Port + " 127.0.0.1\n" + u_strListenerConf + Login);
 			m_Process = Process.Start(new ProcessStartInfo("mosquitto", "-c " + ConfFile) { RedirectStandardError = true, RedirectStandardOutput = true });
 			m_Process.BeginErrorReadLine();
 			m_Process.BeginOutputReadLine();
