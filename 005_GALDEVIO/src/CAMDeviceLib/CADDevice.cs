@@ -34,6 +34,39 @@ namespace CAMDeviceLib
     {
         // methods
         [MethodImpl(MethodImplOptions.InternalCall)]
+        new void GetStatus(
+            [In] uint u_uiChannel,
+            [In, Out] ref _AOMLaserState u_ppStatus);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        new void SetDutyCycleArray(
+            [In] uint u_uiArraySize,
+            [In, MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_UI2)] ushort[] u_pusArray,
+            [In] ushort u_usMaxDutyCycle,
+            [In] double u_dbPowerRatePercent,
+            [In] double u_dbPowerOfMaxDutyCycle);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        new void GetDutyCycleArray(
+            out uint u_puiArraySize,
+            [MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_UI2)] out ushort[] u_ppusArray,
+            out ushort u_pusMaxDutyCycle,
+            out double u_pdbPowerRatePercent,
+            out double u_pdbPowerOfMaxDutyCycle);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        new void SetPowerDaysUntilMaximum(
+            [In] uint u_uiPowerDaysUntilMaximum);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        new void GetPowerDaysUntilMaximumAndDelayedDays(
+           [In, Out] ref uint u_puiPowerDaysUntilMaximum, [In, Out] ref uint u_puiOperatingDelayedDays);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        new void SetPowerDaysDelayed(
+            [In] uint u_uiPowerDaysDelayed);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
         void SetShutter(
             [In] sbyte u_boOpen);
 
