@@ -334,12 +334,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             // Insert pass. Links are inserted at the count of visible available links before them,
             // which keeps the resource order. Example: available A, B, C are all visible and the
             // menu holds A, C. At B the counter is 1, so B goes to index 1, giving A, B, C. The
-            // lookup runs only while i is less than the live group count.
+            // lookup runs only while the menu holds any group.
             for (int i = 0; i < m_AvailableLinkGroupOfView.Count; i++)
             {
                 int nIndexCounter = 0;
                 int nIndex = -1;
-                if (i < m_MainWindow.MenuLinkGroups.Count)
+                if (m_MainWindow.MenuLinkGroups.Count > 0)
                 {
                     // find index of group with same mainpage
                     for (int j = 0; j < m_MainWindow.MenuLinkGroups.Count; j++)
