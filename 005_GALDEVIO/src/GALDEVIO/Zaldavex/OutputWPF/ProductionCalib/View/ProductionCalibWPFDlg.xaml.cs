@@ -66,6 +66,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ProductionCalib.View
 
                 InitializeComponent();
 
+                m_MainWindow = this;
+
                 // The link collection is a XAML resource, so it can only be found after
                 // InitializeComponent.
                 ProductionCalibVM.SetPCPLinksByView(this.FindResource("AvailablePCPLinks") as LinkCollection);
