@@ -63,7 +63,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
             // A missing or non-int value leaves m_boOnlyForThisDevice at its default of false.
             RegistryKey Key = Registry.CurrentUser.OpenSubKey(@"Software\VeldeVia\bestIMAGE\General Settings");
-            object obj = Key.GetValue("Show only PP for current device");
+            object obj = (Key != null) ? Key.GetValue("Show only PP for current device") : null;
             if ((obj != null) && (obj is int))
             {
                 // Any non-zero DWORD counts as true. OnOK writes back only 1 or 0.
@@ -72,7 +72,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             else
             {
-                Key.Close();
+                if (Key != null)
+                    Key.Close();
             }
 
             // when the current device is selected or where no device is given, we should visualize the whole kits regardless of our settings.
@@ -237,7 +238,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         {
             // Stores the checkbox as DWORD 1 or 0 for the next time the dialog opens. Cancel
             // leaves the stored value as it was.
-            RegistryKey Key = Registry.CurrentUser.OpenSubKey(@"Software\VeldeVia\bestIMAGE\General Settings", true);
+            RegistryKey Key = Registry.CurrentUser.CreateSubKey(@"Software\VeldeVia\bestIMAGE\General Settings");
             Key.SetValue("Show only PP for current device", m_boOnlyForThisDevice ? 1 : 0, RegistryValueKind.DWord);
             Key.Close();
             DialogResult = true;

@@ -243,8 +243,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				jobSpooler.EnablePendingListUpdates(1);
 
 				RegistryKey	regVeldevia		= Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\VeldeVia\\bestIMAGE\\CAMDevice");
-				object		valueWidthColumns = regVeldevia.GetValue("PendingListColumnsWidth");
-				regVeldevia.Close();
+				object		valueWidthColumns = (regVeldevia != null) ? regVeldevia.GetValue("PendingListColumnsWidth") : null;
+				if (regVeldevia != null)
+					regVeldevia.Close();
 				if (valueWidthColumns != null && valueWidthColumns is string)
 				{
 					string[] values = ((string)valueWidthColumns).Split(new char[] { ',' });
@@ -295,7 +296,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 						bstrNewValuePendingList += ",";
 					}
 				}
-				RegistryKey	regVeldevia = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\VeldeVia\\bestIMAGE\\CAMDevice", true);
+				RegistryKey	regVeldevia = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\VeldeVia\\bestIMAGE\\CAMDevice");
 				regVeldevia.SetValue("PendingListColumnsWidth", bstrNewValuePendingList, RegistryValueKind.String);
 				regVeldevia.Close();
 			}
