@@ -712,7 +712,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                     if ((Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift)
                     {
                         // Shift+Tab steps back and wraps from the first item to the last.
-                        if (m_ArrangerVM.CurSelObjListIdx == 0)
+                        if (m_ArrangerVM.CurSelObjListIdx <= 0)
                         {
                             m_ArrangerVM.CurSelObjListIdx = m_ArrangerVM.EngrObjList.Count - 1;
                         }

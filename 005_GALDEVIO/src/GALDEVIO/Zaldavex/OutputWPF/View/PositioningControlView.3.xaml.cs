@@ -535,7 +535,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 if (this.DataContext is arrangerVM == true && this.m_EngrObjList.Count > 0)
                 {
                     // Shift+Tab steps backwards and wraps from 0 to the last index.
-                    if (((arrangerVM)this.DataContext).CurSelObjListIdx == 0)
+                    if (((arrangerVM)this.DataContext).CurSelObjListIdx <= 0)
                     {
                         ((arrangerVM)this.DataContext).CurSelObjListIdx = m_EngrObjList.Count - 1;
                     }
