@@ -17,7 +17,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.JobSpooling
         private ObservableCollection<StructVersionList> m_VersionListCollection = new ObservableCollection<StructVersionList>();
 
         /// <summary>
-        /// One dialog is created per instance and bound to this object, so its list reflects the
+        /// A dialog is created for each display and bound to this object, so its list reflects the
         /// collection.
         /// </summary>
         public JobVersionSelectVM()
@@ -46,6 +46,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.JobSpooling
         /// </summary>
         public void ShowVersionSelectDlg(System.IntPtr u_hParentWnd)
         {
+            m_Dlg = new JobVersionSelectDlg();
+            m_Dlg.DataContext = this;
             if (u_hParentWnd.ToInt64() != 0)
             {
                 WindowInteropHelper interop = new WindowInteropHelper(m_Dlg);
