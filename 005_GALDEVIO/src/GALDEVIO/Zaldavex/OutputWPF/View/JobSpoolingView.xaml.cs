@@ -368,8 +368,6 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 					if (!m_ListLoadedJobs.Contains(job))
 					{
 						m_ListLoadedJobs.Add(job);
-						// update job data
-						UpdateJobData(job);
 						
 						// start or continue the job status update timer
 						if (m_JobUpdateTimer == null)
@@ -382,6 +380,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 							m_JobUpdateTimer.Stop();
 							m_JobUpdateTimer.Start();
 						}
+						// update job data
+						UpdateJobData(job);
 					}
 				}
 			}
@@ -416,9 +416,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 			try
 			{
 				// The timer is stopped while the rows are refreshed so that a slow pass cannot
-				// overlap the next tick. It restarts only at the end of a pass that did not throw,
-				// so after an error dialog the periodic refresh stays off until a row load creates
-				// a new timer.
+				// overlap the next tick. It restarts at the end of a pass, and also after an error
+				// dialog has been closed, so the periodic refresh continues.
 				m_JobUpdateTimer.Stop();
 				// check if there are current load exceptions that weren't cathced 
 				if (m_excDuringLoadingUnloading != null)
@@ -442,6 +441,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 			catch (Exception exc)
 			{
 				ZaldavexTextMgr.ShowErrorDlg(ZaldavexExceptions.ExceptionToSPAException(exc));
+				if (m_JobUpdateTimer != null)
+					m_JobUpdateTimer.Start();
 			}
 		}
 		//---------------------------------------------------------------------------
