@@ -231,7 +231,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Measurement
 
       if ( dlg != null)
       {
-        // Done before the job check, so the callback is also cleared when leaving is then
+        // Done before the job check; the callback is registered again below when leaving is
         // cancelled.
         dlg.GetDeviceVM().SetManXZeroPosChangedCB(null);
       }
@@ -244,6 +244,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Measurement
 
       // Without a main window or job status, leaving is allowed.
       e.Cancel = boIsJobActive;
+
+      if (dlg != null && e.Cancel)
+      {
+        dlg.GetDeviceVM().SetManXZeroPosChangedCB(new DeviceVM.ManXZeroPosChangedCB(UpdateStartOffset));
+      }
     }
 
 
