@@ -286,6 +286,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				// A new collection replaces the field, so the one created at construction is no
 				// longer referenced.
 				m_DeviceList = new ObservableCollection<CDeviceInfo>(deviceList);
+				OnPropertyChanged("DeviceList");
 			}
 			finally
 			{
