@@ -35,7 +35,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             OutputWPF.OutputWPFDlg projectWin = Application.Current.MainWindow as OutputWPF.OutputWPFDlg;
             ArrangerVM objArrangerVM = projectWin == null ? null : projectWin.GetArrangerVM();
-            this.m_boCheckForI40Parameters = objArrangerVM.GetDeviceSettingsVM.GetInfoServiceSettings.Industry4_0_Support;
+            this.m_boCheckForI40Parameters = objArrangerVM != null && objArrangerVM.GetDeviceSettingsVM.GetInfoServiceSettings.Industry4_0_Support;
             // Same id choice as in Update: the loaded device id if it is 0 or more, else the job's
             // own device id.
             int inId = (this.DevIDLoaded >= 0) ? this.DevIDLoaded : this.m_inDevID;
