@@ -269,5 +269,21 @@ namespace Zaldavex.Tests.OutputWPF
             ((dynamic)typeof(ArrangerVM).GetProperty("OutputPreview").GetValue(arrangerVM)).CopyPixels(ainPixels, 64 * 4, 0);
             Assert.Contains(ainPixels, inPixel => inPixel != -1);
         }
+
+        // Job: raster list dialog on an inch system: a row of 60 lines per cm shows 152.4 lines per
+        // inch, and unchecking its point limit switches the limit off.
+        [Fact]
+        public void RasterListRow_ShowsInchLinesAndSwitchesPointLimitOff()
+        {
+            GALDEVIO.Zaldavex.OutputWPF.View.RasterListItem item = new GALDEVIO.Zaldavex.OutputWPF.View.RasterListItem(false);
+            item.Lines = 60;
+            item.UsePointLimit = true;
+
+            item.UsePointLimit = false;
+
+            Assert.Equal(152.4, item.LinesToDisplay, 6);
+            Assert.Equal(0, item.PointLimit);
+            Assert.False(item.UsePointLimit);
+        }
     }
 }

@@ -165,8 +165,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         }
 
         /// <summary>
-        /// Lines is held in the metric unit; for imperial display it is divided by 2.54, e.g. 60
-        /// becomes about 23.6.
+        /// Lines is held in the metric unit; for imperial display it is multiplied by 2.54, e.g. 60
+        /// becomes about 152.4.
         /// </summary>
         public double LinesToDisplay
         {
@@ -178,7 +178,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 }
                 else
                 {
-                    return Lines / 2.54;
+                    return Lines * 2.54;
                 }
             }
         }
@@ -246,9 +246,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // PointLimit == 0 means don't use Point limit, This value can't be save,
             // because the initial value is 0;
             get { return !(PointLimit == 0); }
-            // Any assigned value, true or false, sets PointLimit to 3, which turns the limit on;
+            // Assigning true sets PointLimit to 3, which turns the limit on, and false sets it to 0;
             // the getter reads it back from PointLimit being non-zero.
-            set { PointLimit = 3; }
+            set { PointLimit = value ? 3 : 0; }
         }
 
         public double PointLimit
