@@ -84,15 +84,14 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
                 FocusDiffList_FocusDifference5 = u_adbFocusDifferenceResX.Length > 4 ? u_adbFocusDifferenceResX[4] : 0.0;
 
                 // Res 50 gives 1.25 / 50 * 1000 = 25, and Res 5 gives 250, which is
-                // FocusDiffList_ChannelWidthMax, so any Res below 5 gets 0 here. OnResXChanged has
-                // already stored 1.25 / Res * 1000 for each loaded row, so for Res of 5 or more
-                // these assignments change nothing. For a Res between 0.1 and 5, the 0 goes
-                // through OnWidthChanged and empties that row, focus difference included.
-                FocusDiffList_ChannelWidth1 = FocusDiffList_Res1 < 5 ? 0.0 : 1.25 / FocusDiffList_Res1 * 1000;
-                FocusDiffList_ChannelWidth2 = FocusDiffList_Res2 < 5 ? 0.0 : 1.25 / FocusDiffList_Res2 * 1000;
-                FocusDiffList_ChannelWidth3 = FocusDiffList_Res3 < 5 ? 0.0 : 1.25 / FocusDiffList_Res3 * 1000;
-                FocusDiffList_ChannelWidth4 = FocusDiffList_Res4 < 5 ? 0.0 : 1.25 / FocusDiffList_Res4 * 1000;
-                FocusDiffList_ChannelWidth5 = FocusDiffList_Res5 < 5 ? 0.0 : 1.25 / FocusDiffList_Res5 * 1000;
+                // FocusDiffList_ChannelWidthMax. An empty row (Res 0) gets 0 here. OnResXChanged
+                // has already stored 1.25 / Res * 1000 for each loaded row, so these assignments
+                // change nothing.
+                FocusDiffList_ChannelWidth1 = FocusDiffList_Res1 == 0 ? 0.0 : 1.25 / FocusDiffList_Res1 * 1000;
+                FocusDiffList_ChannelWidth2 = FocusDiffList_Res2 == 0 ? 0.0 : 1.25 / FocusDiffList_Res2 * 1000;
+                FocusDiffList_ChannelWidth3 = FocusDiffList_Res3 == 0 ? 0.0 : 1.25 / FocusDiffList_Res3 * 1000;
+                FocusDiffList_ChannelWidth4 = FocusDiffList_Res4 == 0 ? 0.0 : 1.25 / FocusDiffList_Res4 * 1000;
+                FocusDiffList_ChannelWidth5 = FocusDiffList_Res5 == 0 ? 0.0 : 1.25 / FocusDiffList_Res5 * 1000;
             }
 
             if (FocusDifferenceListMode == 1 || FocusDifferenceListMode == 2)
@@ -191,8 +190,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
         {
             get
             {
-                // 250 equals 1.25 / 5 * 1000, the width for Res 5, which matches the cut-off the
-                // constructor uses.
+                // 250 equals 1.25 / 5 * 1000, the width for Res 5.
                 return 250.0D;
             }
         }
