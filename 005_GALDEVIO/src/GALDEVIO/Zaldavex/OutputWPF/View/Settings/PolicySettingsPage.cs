@@ -273,7 +273,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
 		private void ScrollViewer_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             ListBoxItem itemOne = (ListBoxItem)ListView_RetainerPowers.ItemContainerGenerator.ContainerFromIndex(0);
+            if (itemOne == null)
+                return;
             ContentPresenter template = FindVisualChild<ContentPresenter>(itemOne);
+            if (template == null || template.ContentTemplate == null)
+                return;
             StackPanel panel = (StackPanel)template.ContentTemplate.FindName("stackPanel", template);
             //Find the scrollviewer
             ScrollViewer scrollViewer = FindVisualChild<ScrollViewer>(ListView_RetainerPowers);
