@@ -208,6 +208,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
             }
             m_Timer = null;
             this.MeasureActive = false;
+            base.OnClosed(e);
         }
 
         #region Events
