@@ -6,6 +6,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Collections.ObjectModel;
+using System.Runtime.InteropServices;
 using CAMInterOpLib;
 using GALDEVIO.Zaldavex.BasicCLRLib;
 using GALDEVIO.Zaldavex.OutputWPF.ViewModel;
@@ -63,8 +64,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 ObjRect.Width = (int)((EOV.GetOutputParameter.StartX - m_dbJobStartX + EOV.GetOutputParameter.Width) * dbXScalingFactor) - ObjRect.X;
                 if (!m_boIsEndless)
                 {
-                    ObjRect.Y = (int)(EOV.GetOutputParameter.StartY * dbYScalingFactor);
-                    ObjRect.Height = (int)((EOV.GetOutputParameter.StartY + EOV.GetOutputParameter.Height) * dbYScalingFactor) - ObjRect.Y;
+                    ObjRect.Y = (int)((EOV.GetOutputParameter.StartY - m_dbJobStartY) * dbYScalingFactor);
+                    ObjRect.Height = (int)((EOV.GetOutputParameter.StartY - m_dbJobStartY + EOV.GetOutputParameter.Height) * dbYScalingFactor) - ObjRect.Y;
                 }
                 else
                 {
@@ -513,6 +514,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 // Width and height are rounded to the nearest integer and never below 1.
                 m_ArrangerVM.ArrangerItf.RenderObjectOverviewToSize(ArrangerIdx, Math.Max((int)(Width + 0.5), 1), Math.Max((int)(Height + 0.5), 1), sbStretchObject, out hBitmap);
                 ObjectPreview = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap((IntPtr)hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject((IntPtr)hBitmap);
 
                 if (m_SmartTemplateHelperCB != null)
                     m_SmartTemplateHelperCB.StretchModeChanged(ArrangerIdx, eOldAlignment);
@@ -591,6 +593,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 sbyte sbStretchObject = Convert.ToSByte(Alignment == _ESmartTemplateObjAlignment.SmartAlign_Stretch);
                 m_ArrangerVM.ArrangerItf.RenderObjectOverviewToSize(ArrangerIdx, Math.Max((int)(Width + 0.5), 1), Math.Max((int)(Height + 0.5), 1), sbStretchObject, out hBitmap);
                 ObjectPreview = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap((IntPtr)hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject((IntPtr)hBitmap);
                 if (m_SmartTemplateHelperCB != null)
                     m_SmartTemplateHelperCB.PreviewSizeChanged(ArrangerIdx, inOldPreviewSize);
             }
@@ -632,6 +635,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             sbyte sbStretchObject = Convert.ToSByte(Alignment == _ESmartTemplateObjAlignment.SmartAlign_Stretch);
             m_ArrangerVM.ArrangerItf.RenderObjectOverviewToSize(ArrangerIdx, Math.Max((int)(Width + 0.5), 1), Math.Max((int)(Height + 0.5), 1), sbStretchObject, out hBitmap);
             ObjectPreview = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap((IntPtr)hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            DeleteObject((IntPtr)hBitmap);
         }
 
         //-------------------------------------------------------------------------
@@ -692,6 +696,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         private BitmapSource                m_ObjectPreview;
         private Rect                        m_rcBitmapRect;
         private int                         m_inFixedFileObject = 0;
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         #endregion
     }
