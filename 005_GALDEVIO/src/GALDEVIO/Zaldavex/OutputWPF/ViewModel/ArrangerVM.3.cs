@@ -155,7 +155,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             // The callback reads CurSelObject, so it runs only when a job is loaded and an index
             // is selected. CurSelObject is still null when that index is out of range.
-            if (false == IsSmartGUI && JobPresent && (CurSelObjListIdx != -1) && null != m_DetailsPageSelectorCB)
+            if (false == IsSmartGUI && JobPresent && (CurSelObjListIdx != -1) && null != CurSelObject && null != m_DetailsPageSelectorCB)
             {
                 m_DetailsPageSelectorCB.Invoke((_EProductionPreProcessing)CurSelObject.GetOutputParameter.ProductionPreProcessing, 
                                                 CurSelObject.IsTextObject, CurSelObject.IsInlayObjectAvailable, IsObjListIdxMultiSelected);
