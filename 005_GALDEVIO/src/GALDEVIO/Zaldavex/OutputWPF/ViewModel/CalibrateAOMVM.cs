@@ -1386,7 +1386,17 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             try
             {
-                // Only a running sweep is stopped here. The warm-up timer is not touched.
+                // A running warm-up or sweep is stopped here.
+                if ((this.DuringMeasurement) && (m_PreDelayTimer != null))
+                {
+                    m_PreDelayTimer.Stop();
+                    m_PreDelayTimer = null;
+                    m_boPreDoMeasure = false;
+                    m_uiPreDelayTimeSec = uint.MaxValue;
+                    DelayTimeDescription = "";
+                    CloseShutter();
+                    DuringMeasurement = false;
+                }
                 if ((this.DuringMeasurement) && (m_Timer != null))
                 {
                     m_Timer.Stop();
