@@ -388,8 +388,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 double.IsNaN((double)value))
             {
                 // Fallback width used when the input or the offset parameter is unusable; it is
-                // returned as an int, not a double.
-                return 200;
+                // returned as a double.
+                return 200.0;
             }
 
             var width = (double)value;
