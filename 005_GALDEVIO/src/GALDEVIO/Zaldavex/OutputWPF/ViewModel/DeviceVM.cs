@@ -710,6 +710,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             if (null != m_CTS)
             {
                 m_CTS.Dispose();
+                m_CTS = null;
             }
 
             // Releases the settings view model that was handed in through SetViewModels. This
