@@ -55,7 +55,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
 
             // (1.) Map current Windows font to PELRIZO selector font converter
-            dlg.SelectedFontWeight = FontWeight.FromOpenTypeWeight(u_LogFont.lfWeight);
+            dlg.SelectedFontWeight = u_LogFont.lfWeight == 0 ? FontWeights.Normal : FontWeight.FromOpenTypeWeight(u_LogFont.lfWeight);
             dlg.SelectedFontStyle = (u_LogFont.lfItalic != 0) ? FontStyles.Italic : FontStyles.Normal;
             // In LOGFONT the sign of lfHeight only chooses cell height or character height. The
             // magnitude is used as the size either way.
