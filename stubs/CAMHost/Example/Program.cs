@@ -46,6 +46,7 @@ namespace CAMHost.Example
             device.Settings.ClampStatus = CAMDeviceLib._EClampStatus.ClampStatus_Closed;
             device.Settings.MinSpeedMPS = 0.5;
             device.Settings.MaxSpeedMPS = 10.0;
+            device.Settings.PixelFrequency = 2.0;
             device.SetNrOfChannels(1);
             device.FocusWizardSupport = (_ESupportFocusWizard)1;
             device.PrintformLockingSupported = true;

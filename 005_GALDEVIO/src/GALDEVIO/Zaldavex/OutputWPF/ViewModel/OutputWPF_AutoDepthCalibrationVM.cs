@@ -819,12 +819,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // 1.0.
             double dbMaxDrumSpeedMPSUsed = (dbFrequencyMHz * 1000) / m_dbResolution;
 
-            // This branch only runs when the device maximum is above the pixel-clock bound. Max
-            // then picks the device maximum and Min picks it again, so MaxDrumSpeedMPS ends up
-            // equal to the device maximum, not the pixel-clock bound.
+            // This branch only runs when the device maximum is above the pixel-clock bound. Both
+            // Min calls then pick the pixel-clock bound, so MaxDrumSpeedMPS ends up equal to it.
             if (m_dbMaxDrumSpeedMPS > dbMaxDrumSpeedMPSUsed)
             {
-                dbMaxDrumSpeedMPSUsed = Math.Max(dbMaxDrumSpeedMPSUsed, m_dbMaxDrumSpeedMPS);
+                dbMaxDrumSpeedMPSUsed = Math.Min(dbMaxDrumSpeedMPSUsed, m_dbMaxDrumSpeedMPS);
                 double pressureRollerSpeed = Math.Min(m_dbMaxDrumSpeedMPS, dbMaxDrumSpeedMPSUsed);
                 MaxDrumSpeedMPS = pressureRollerSpeed;
             }
