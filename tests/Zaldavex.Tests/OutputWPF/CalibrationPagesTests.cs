@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -83,6 +84,26 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(40, vm.RasterParameter.ResX);
             Assert.Equal(0, vm.RasterParameter.RasterMode);
             Assert.Equal(60, vm.OutputParameter.Mesh);
+        }
+
+        // Job: production calibration window (ProductionCalibWPFDlg) - expanding a calibration in
+        // the customer tree expands its customer too; the tree view, which listens through
+        // INotifyPropertyChanged, is told of it.
+        [Fact]
+        public void CustomerTree_TellsTheViewOfExpansion()
+        {
+            TreeNodeItem customer = new TreeNodeItem("Acme");
+            customer.Nodes.Add(new TreeNodeItem("Fine"));
+            TreeViewItemVM item = new TreeViewItemVM(customer);
+            INotifyPropertyChanged notifier = item as INotifyPropertyChanged;
+            Assert.NotNull(notifier);
+            System.Collections.Generic.List<string> changed = new System.Collections.Generic.List<string>();
+            notifier.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            item.Nodes.Single().IsExpanded = true;
+
+            Assert.True(item.IsExpanded);
+            Assert.Equal(new[] { "IsExpanded" }, changed);
         }
     }
 }

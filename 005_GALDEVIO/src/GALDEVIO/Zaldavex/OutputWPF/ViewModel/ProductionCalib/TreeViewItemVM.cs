@@ -10,7 +10,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
     /// Tree view model over a TreeNodeItem. Name writes through to the wrapped node, while
     /// expansion and selection state are held only here.
     /// </summary>
-    public class TreeViewItemVM
+    public class TreeViewItemVM : INotifyPropertyChanged
     {
         #region Data
         ReadOnlyCollection<TreeViewItemVM> _subNodes;
