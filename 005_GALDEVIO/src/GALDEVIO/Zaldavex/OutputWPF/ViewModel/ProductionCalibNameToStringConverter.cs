@@ -12,9 +12,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public object Convert(object value, Type targetType,
         object parameter, CultureInfo culture)
         {
-            // A non-string value or a missing or non-string parameter yields an empty string, not
+            // A non-null, non-string value or a missing or non-string parameter yields an empty string, not
             // the fallback.
-            if (!(value is string) || parameter == null || !(parameter is string))
+            if ((value != null && !(value is string)) || parameter == null || !(parameter is string))
             {
                 return string.Empty;
             }
