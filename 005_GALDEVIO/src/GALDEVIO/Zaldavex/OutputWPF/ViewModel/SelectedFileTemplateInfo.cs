@@ -628,9 +628,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     }
                     else
                     {
-                        // On unbinding, the parent receives the previous mode value, not the new
-                        // 0, together with the current limits.
-                        m_Parent.OnPicoBindingParamsChanged(m_uiArrangerInfoObjNr, m_inCurrentTemplateInfo, oldVal, PicoBindingPrintSeqPos, PicoMaxPrintSeqPos);
+                        // On unbinding, the parent receives the new mode value 0, together with
+                        // the current limits.
+                        m_Parent.OnPicoBindingParamsChanged(m_uiArrangerInfoObjNr, m_inCurrentTemplateInfo, PicoBindingMode, PicoBindingPrintSeqPos, PicoMaxPrintSeqPos);
                     }
                     OnPropertyChanged("IsPrintSeqPosChangeable");
                 }
