@@ -105,7 +105,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
             // SensorGraphData changes.
             if (m_dispatcher.Thread != Thread.CurrentThread)
             {
-                m_dispatcher.BeginInvoke(new SetGraphDataDelegate(SetGraphData), lvec);
+                m_dispatcher.BeginInvoke(new Action(() => { ObservableCollection<ChartRequestInfo> lcur = new ObservableCollection<ChartRequestInfo>(SensorGraphData); lcur[1] = lvec[1]; SetGraphData(lcur); }));
             	return;
             }
             SetGraphData(lvec);
@@ -136,7 +136,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
 
             if (m_dispatcher.Thread != Thread.CurrentThread)
             {
-                m_dispatcher.BeginInvoke(new SetGraphDataDelegate(SetGraphData), lvec);
+                m_dispatcher.BeginInvoke(new Action(() => { ObservableCollection<ChartRequestInfo> lcur = new ObservableCollection<ChartRequestInfo>(SensorGraphData); lcur[0] = lvec[0]; SetGraphData(lcur); }));
             	return;
             }
             SetGraphData(lvec);
@@ -211,7 +211,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
                 m_pOutputModule.StartSensorTest(this);
             }
 
-            if (m_BgWorker == null)
+            if (m_BgWorker == null || !m_BgWorker.IsBusy)
             {
                 m_BgWorker = new BackgroundWorker();
                 m_BgWorker.WorkerSupportsCancellation = true;
@@ -239,6 +239,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
                 m_BgWorker.CancelAsync();
                 m_BgWorkerTimeoutEvent.Set();
                 m_BgWorkerTerminationEvent.WaitOne();
+                m_BgWorkerTimeoutEvent.Reset();
                 // Cleared so the next StartSensorTest creates and starts a fresh worker.
                 m_BgWorker = null;
             }
@@ -346,7 +347,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
             }
             else
             {
-                MeasurementReady(true);
+                MeasurementReady((bool)e.Result);
             }
         }
     
