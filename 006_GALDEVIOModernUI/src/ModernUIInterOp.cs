@@ -233,7 +233,7 @@ namespace GALDEVIO.ModernUI
         {
             string strTitle = GetString(TextMgrLib.ETextNr.TextNr_Question);
             MessageBoxButton eButton = (MessageBoxButton)u_eButton;
-            string strBuffer = GetQuestionText(u_inQuestionNumber);
+            string strBuffer = GetQuestionText(u_inQuestionNumber) ?? string.Empty;
 
             // Resource texts use printf-style "%s". It is turned into the .NET placeholder "{0}"
             // before "%%" is collapsed to "%". A literal '{' or '}' left in the text would make
