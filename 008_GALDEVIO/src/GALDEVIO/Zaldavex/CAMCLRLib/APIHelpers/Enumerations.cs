@@ -101,7 +101,7 @@ public struct SHARE_INFO_502
 public struct SHFILEINFO
 {
   public nint hIcon;                      // out: icon
-  public nint iIcon;                      // out: icon index
+  public int iIcon;                       // out: icon index
   public uint dwAttributes;               // out: SFGAO_ flags
   [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
   public string szDisplayName; // out: display name (or path)
