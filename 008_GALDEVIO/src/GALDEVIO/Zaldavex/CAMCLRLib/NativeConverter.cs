@@ -43,7 +43,7 @@ namespace GALDEVIO.Zaldavex.CAMCLRLib
             Int32 theSize = Marshal.SizeOf<T>(u_Struct);
             IntPtr theBuffer = Marshal.AllocHGlobal(theSize);
 
-            Marshal.StructureToPtr<T>(u_Struct, theBuffer, true);
+            Marshal.StructureToPtr<T>(u_Struct, theBuffer, false);
 
             Marshal.Copy(theBuffer, u_rArray, u_inStart, theSize);
 
