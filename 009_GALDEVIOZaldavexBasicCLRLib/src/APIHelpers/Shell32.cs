@@ -13,7 +13,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib.APIHelpers
         internal struct SHFILEINFO
         {
             public IntPtr hIcon;
-            public IntPtr iIcon;
+            public int iIcon;
             public uint dwAttributes;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
             public string szDisplayName;
