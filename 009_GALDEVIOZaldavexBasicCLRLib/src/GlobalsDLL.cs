@@ -170,7 +170,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         public static extern IntPtr LoadBitmap(IntPtr hInstance, int uID);
 
         public static string MAKEINTRESOURCE(ushort usID) {
-            return Encoding.Default.GetString(BitConverter.GetBytes(usID));
+            return "#" + usID.ToString(CultureInfo.InvariantCulture);
         }
     }
 
