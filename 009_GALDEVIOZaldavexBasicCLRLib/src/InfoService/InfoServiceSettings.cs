@@ -139,7 +139,9 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib.InfoService
         // Von System.Object aufgerufen 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Only the name, which the users grid does not edit: a hash over the edited fields
+            // would change while the row sits in the grid's selection, which WPF keeps hashed.
+            return (UserName != null) ? UserName.GetHashCode() : 0;
         }
        #endregion //Public Methodes
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
@@ -164,6 +165,21 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 				Assert.Equal(new[] { ("operator", "Main"), ("service", "SMTP Server 3") },
 					cVM.Users.OrderBy(u => u.UserID).Select(u => (u.UserName, u.InfoServiceServerName)));
 			}
+		}
+
+		// Job: the user ticks a user's Active box and types the send-to address in the users grid.
+		// The grid keeps its selected row in a hashed set; a copy equal to the row hashes alike.
+		[Fact]
+		public void UserEditedInTheGridKeepsItsHash()
+		{
+			using InfoServiceSettingsVM cVM = Open();
+			CInfoServiceUserSettings cOperator = cVM.Users.Single(u => u.UserID == 1);
+			HashSet<CInfoServiceUserSettings> cSelected = new HashSet<CInfoServiceUserSettings> { cOperator };
+			cOperator.UseInfoService = true;
+			cOperator.InfoServiceSendTo = "operator@example.com";
+
+			Assert.True(cSelected.Contains(cOperator));
+			Assert.Equal(cOperator.GetHashCode(), new CInfoServiceUserSettings(cOperator).GetHashCode());
 		}
 
 		// Job S5 (mended in-use check reads the user table): a server a user is assigned to is not removed.
