@@ -205,6 +205,10 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
                 return;
             }
             Vector3D axis = Vector3D.CrossProduct(_previousPosition3D, currentPosition3D);
+            if (axis.LengthSquared == 0)
+            {
+                return;
+            }
             double angle = Vector3D.AngleBetween(_previousPosition3D, currentPosition3D);
             // The sign of the angle sets the turn direction relative to the drag. Flipping it
             // reverses the rotation.
