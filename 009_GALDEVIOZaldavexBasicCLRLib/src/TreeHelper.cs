@@ -230,10 +230,45 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
             );
             if (hasExceptionRule) return;
 
+            binding = CloneBinding(binding);
             binding.ValidatesOnExceptions = true;
             binding.NotifyOnValidationError = true;
             // Setting the binding again applies the changed flags to the target.
             BindingOperations.SetBinding(obj, prop, binding);
+        }
+
+        private static Binding CloneBinding(Binding b)
+        {
+            Binding copy = new Binding();
+            if (b.Source != null) copy.Source = b.Source;
+            if (b.ElementName != null) copy.ElementName = b.ElementName;
+            if (b.RelativeSource != null) copy.RelativeSource = b.RelativeSource;
+            copy.Path = b.Path;
+            copy.XPath = b.XPath;
+            copy.Mode = b.Mode;
+            copy.UpdateSourceTrigger = b.UpdateSourceTrigger;
+            copy.Converter = b.Converter;
+            copy.ConverterParameter = b.ConverterParameter;
+            copy.ConverterCulture = b.ConverterCulture;
+            copy.StringFormat = b.StringFormat;
+            copy.FallbackValue = b.FallbackValue;
+            copy.TargetNullValue = b.TargetNullValue;
+            copy.BindingGroupName = b.BindingGroupName;
+            copy.Delay = b.Delay;
+            copy.IsAsync = b.IsAsync;
+            copy.AsyncState = b.AsyncState;
+            copy.BindsDirectlyToSource = b.BindsDirectlyToSource;
+            copy.NotifyOnSourceUpdated = b.NotifyOnSourceUpdated;
+            copy.NotifyOnTargetUpdated = b.NotifyOnTargetUpdated;
+            copy.NotifyOnValidationError = b.NotifyOnValidationError;
+            copy.ValidatesOnDataErrors = b.ValidatesOnDataErrors;
+            copy.ValidatesOnNotifyDataErrors = b.ValidatesOnNotifyDataErrors;
+            copy.UpdateSourceExceptionFilter = b.UpdateSourceExceptionFilter;
+            foreach (ValidationRule rule in b.ValidationRules)
+            {
+                copy.ValidationRules.Add(rule);
+            }
+            return copy;
         }
 
         static void OnValidationRaised(object sender, RoutedEventArgs e)
