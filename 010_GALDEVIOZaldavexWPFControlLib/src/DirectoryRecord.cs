@@ -605,10 +605,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 											{
 												if(m_boDetailedLOGOptionActive)
 													ArionGlobals.LOGFORBASE(String.Format("Error: Unauthorized access during LoadSubTree ( Error: {0} )", ue.Message));
-												// Access denied on one share ends the whole load but
-												// returns true, so the shares collected so far count
-												// as a finished load.
-												return true;
+												// Access denied on one share skips that share, and the
+												// remaining shares are still listed.
+												continue;
 											}
 											catch (Exception e)
 											{
@@ -872,6 +871,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
 		private void LoadTreeBgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			if (sender != m_LoadTreeBgWorker)
+				return;
+
 			if (e.Cancelled)
 			{
 				IsLoadedBackground = false;
