@@ -33,7 +33,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             {
                 ArionGlobals.DllGetArionRegistry(ref zaldavexReg, false);
                 PDFPresets = new ObservableCollection<PDFPresetParams>();
-                for (int i= 0; i<u_astrPresets.Length-1; i++)
+                for (int i= 0; i<u_astrPresets.Length; i++)
                 {
                     zaldavexReg.GetPDFImportPreset(u_astrPresets[i],
                         out _SimplePDFPresetParams reg_data);
