@@ -368,6 +368,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             _down = true;
 
             Tuple<int, int> sector = FindMenuItem(point);
+            _currentSector = sector;
             int ring = sector.Item1;
             int item = sector.Item2;
 
