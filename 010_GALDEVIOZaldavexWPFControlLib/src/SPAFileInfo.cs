@@ -250,6 +250,14 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 					!FileSelectionHelpers.SupportedOverviews(strFileName))
 					return m_FileToIconConv.GetImage(strFileName, 200);	
 				
+				// A load already running for this entry is reused; its result arrives through the
+				// change notification.
+				if (m_LoadThumbnailWorker != null && m_LoadThumbnailWorker.IsBusy)
+				{
+					if (u_GetImageThumbnail != null)
+						m_GetImageThumbnail = u_GetImageThumbnail;
+					return null;
+				}
 				// load it asynchronously, since it could take some seconds !!!
 				m_GetImageThumbnail = u_GetImageThumbnail;
 				// Completed is raised through the synchronization context of the thread that calls
