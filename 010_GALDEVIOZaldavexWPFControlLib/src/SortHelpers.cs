@@ -168,8 +168,8 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 	}
 
 	/// <summary>
-	/// There is no directory-first step here. Whenever either side is a directory or a network
-	/// drive, the pair compares by Name, so directories fall among the files by name.
+	/// Directories sort before files, by Name. Whenever either side is a network drive, the
+	/// pair compares by Name.
 	/// </summary>
 	public class SortSize : System.Collections.IComparer  
 	{
@@ -180,6 +180,10 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
             if (fi1.m_DI != null && fi2.m_DI != null)
 	            return fi1.Name.CompareTo(fi2.Name);
+			if (fi1.m_DI != null)	        // fi1 is a directory, but not fi2 => fi1 < fi2
+				return -1;
+            if (fi2.m_DI != null)	        // fi2 is a directory, but not fi1 => fi1 > fi2
+				return 1;
 			if (fi1.m_FI == null || fi2.m_FI == null)
 	            return fi1.Name.CompareTo(fi2.Name);
 			// This compares raw byte counts. A 1,000-byte file sorts before a 1,024-byte one, even
@@ -200,6 +204,10 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
             if (fi1.m_DI != null && fi2.m_DI != null)
 	            return fi2.Name.CompareTo(fi1.Name);
+			if (fi2.m_DI != null)	        // fi2 is a directory, but not fi1 => fi1 < fi2
+				return -1;
+            if (fi1.m_DI != null)	        // fi1 is a directory, but not fi2 => fi1 > fi2
+				return 1;
 			if (fi1.m_FI == null || fi2.m_FI == null)
 	            return fi2.Name.CompareTo(fi1.Name);
 			int iCompResult = fi2.SizeBytes.CompareTo(fi1.SizeBytes);
