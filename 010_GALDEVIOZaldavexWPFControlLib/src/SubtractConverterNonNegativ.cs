@@ -12,9 +12,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             if (value == null || parameter == null) return 1.0;
             if (!(parameter is string)) return 1.0;
             var f_width = (double)value;
-            var f_factor = double.Parse((string)parameter);
+            var f_factor = double.Parse((string)parameter, CultureInfo.InvariantCulture);
             // E.g. value 30 with "12" gives 18; value 5 gives 0. The parameter is parsed with the
-            // current culture.
+            // invariant culture.
             return Math.Max(f_width - f_factor, 0.0);
         }
 
