@@ -508,7 +508,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                         keybd_event(0x0D, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
 
                         this.HideKeyboard();
-                        this.State = KeyboardState.Normal;
+                        this.State = KeyboardState.Hidden;
                         e.Handled = true;
                         break;
                 }
