@@ -287,7 +287,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         /// </summary>
         private static void OnItemsPropertyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
-            (obj as WPFComboBox).m_Items = e.NewValue as ObservableCollection<WPFComboBoxItem>;
+            (obj as WPFComboBox).m_Items = e.NewValue as ObservableCollection<WPFComboBoxItem> ?? new ObservableCollection<WPFComboBoxItem>();
             (obj as WPFComboBox).OnPropertyChanged("Items");
         }
     }
