@@ -458,6 +458,12 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
 		private void OnLoadControl(object sender, RoutedEventArgs e)
 		{
+			DependencyPropertyDescriptor dependencyPropertyDescriptor = DependencyPropertyDescriptor.FromProperty(ToolTipProperty, typeof(ToolTip));
+			if (dependencyPropertyDescriptor != null)
+			{
+				dependencyPropertyDescriptor.RemoveValueChanged(ZaldavexWPFDimensionField, ToolTipChanged);
+				dependencyPropertyDescriptor.AddValueChanged(ZaldavexWPFDimensionField, ToolTipChanged);
+			}
 			if (!DesignerProperties.GetIsInDesignMode(this))
 			{
 				// Unload releases the manager, so it is fetched again here. This lets the control
@@ -477,6 +483,11 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
 		private void OnUnloadControl(object sender, RoutedEventArgs e)
 		{
+			DependencyPropertyDescriptor dependencyPropertyDescriptor = DependencyPropertyDescriptor.FromProperty(ToolTipProperty, typeof(ToolTip));
+			if (dependencyPropertyDescriptor != null)
+			{
+				dependencyPropertyDescriptor.RemoveValueChanged(ZaldavexWPFDimensionField, ToolTipChanged);
+			}
 			if (m_UnitMgr != null)
 			{
 				// Leaves the manager's sink list so it no longer calls into an unloaded control.
