@@ -399,6 +399,12 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
 		private void OnLoadControl(object sender, RoutedEventArgs e)
 		{
+			PropertyDescriptor descriptor = DependencyPropertyDescriptor.FromProperty(ToolTipProperty, typeof(ToolTip));
+			if (descriptor != null)
+			{
+				descriptor.RemoveValueChanged(ArionWPFDropField, ToolTipChanged);
+				descriptor.AddValueChanged(ArionWPFDropField, ToolTipChanged);
+			}
 			if (!DesignerProperties.GetIsInDesignMode(this))
 			{
 				// After an unload the unit manager is null, so a reload acquires it again and
@@ -433,6 +439,11 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 		/// </summary>
 		private void OnUnloadControl(object sender, RoutedEventArgs e)
 		{
+			PropertyDescriptor descriptor = DependencyPropertyDescriptor.FromProperty(ToolTipProperty, typeof(ToolTip));
+			if (descriptor != null)
+			{
+				descriptor.RemoveValueChanged(ArionWPFDropField, ToolTipChanged);
+			}
 			IUnitManager uM = m_UnitMgr;
 			if (uM != null)
 			{
@@ -706,7 +717,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 				}
 				SetValue(num, u_boIsMM: true);
 				double num2 = m_dbValueMM;
-				m_strPreviousText = ValueToString(num2);
+				m_strPreviousText = ValueToString((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (num2 / 25.4) : num2);
 				// This is DependencyObject.SetValue, not the private overload. The field already
 				// holds num2, so the property callback skips Redisplay, hence the explicit call
 				// below.
@@ -816,7 +827,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			}
 			SetValue(result, u_boIsMM: false);
 			double num3 = m_dbValueMM;
-			m_strPreviousText = ValueToString(num3);
+			m_strPreviousText = ValueToString((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (num3 / 25.4) : num3);
 			// When read-only, the property is not written and Redisplay restores the shown text
 			// from the unchanged value.
 			if (!IsReadOnly)
@@ -888,7 +899,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			}
 			SetValue(value, u_boIsMM: true);
 			double num = m_dbValueMM;
-			m_strPreviousText = ValueToString(num);
+			m_strPreviousText = ValueToString((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (num / 25.4) : num);
 			if (!IsReadOnly)
 			{
 				SetValue(ValueMMProperty, num);
