@@ -77,12 +77,12 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             {
                 double dbMinWidth = (double)e.NewValue;
 
-                if (wpfFloatField.NumericTextBox_FloatField.MinWidth > dbMinWidth)
+                if (wpfFloatField.NumericTextBox_FloatField.MinWidth != dbMinWidth)
                 {
                     wpfFloatField.NumericTextBox_FloatField.MinWidth = dbMinWidth;
                 }
 
-                wpfFloatField.NumericTextBox_FloatField.Width = dbMinWidth;
+                wpfFloatField.NumericTextBox_FloatField.Width = wpfFloatField.TextBoxWidth;
                 wpfFloatField.OnPropertyChanged("TextBoxMinWidth");
             }
             else if (e.Property.Name == "TextBoxWidth")
@@ -306,10 +306,22 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 UnitChanged();
             }
 
+            DependencyPropertyDescriptor descriptor = DependencyPropertyDescriptor.FromProperty(FrameworkElement.ToolTipProperty, typeof(ToolTip));
+            if (descriptor != null)
+            {
+                descriptor.RemoveValueChanged(ZaldavexWPFloatField, ToolTipChanged);
+                descriptor.AddValueChanged(ZaldavexWPFloatField, ToolTipChanged);
+            }
         }
 
         private void OnUnloadControl(object sender, RoutedEventArgs e)
         {
+            DependencyPropertyDescriptor descriptor = DependencyPropertyDescriptor.FromProperty(FrameworkElement.ToolTipProperty, typeof(ToolTip));
+            if (descriptor != null)
+            {
+                descriptor.RemoveValueChanged(ZaldavexWPFloatField, ToolTipChanged);
+            }
+
             if (m_UnitMgr != null)
             {
                 // Unregisters before releasing, while the reference is still held.
@@ -543,8 +555,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         {
             if (e.Key == Key.Return || e.Key == Key.Tab)
             {
+                if (m_boInputValue)
+                    SetValueClipped(m_dbValue);
                 m_boInputValue = false;
-                SetValueClipped(m_dbValue);
                 Redisplay();
                 NumericTextBox_FloatField.Select(NumericTextBox_FloatField.Text.Length, 0);
                 if (e.Key == Key.Return)
