@@ -154,12 +154,25 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
         UpdateTooltip();
       }
-      // Forwards later changes of this control's ToolTip to the text box.
-      DependencyPropertyDescriptor desc = DependencyPropertyDescriptor.FromProperty(ToolTipProperty, typeof(ToolTip));
-      if (desc != null)
+      // Forwards later changes of this control's ToolTip to the text box while the control is loaded.
+      Loaded += (s, e) =>
       {
-        desc.AddValueChanged(ZaldavexWPInt64Field, new EventHandler(ToolTipChanged));
-      }
+        DependencyPropertyDescriptor desc = DependencyPropertyDescriptor.FromProperty(ToolTipProperty, typeof(ToolTip));
+        if (desc != null)
+        {
+          desc.RemoveValueChanged(ZaldavexWPInt64Field, new EventHandler(ToolTipChanged));
+          desc.AddValueChanged(ZaldavexWPInt64Field, new EventHandler(ToolTipChanged));
+          UpdateTooltip();
+        }
+      };
+      Unloaded += (s, e) =>
+      {
+        DependencyPropertyDescriptor desc = DependencyPropertyDescriptor.FromProperty(ToolTipProperty, typeof(ToolTip));
+        if (desc != null)
+        {
+          desc.RemoveValueChanged(ZaldavexWPInt64Field, new EventHandler(ToolTipChanged));
+        }
+      };
     }
 
     ~WPFInt64Field()
