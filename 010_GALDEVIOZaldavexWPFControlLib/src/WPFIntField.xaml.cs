@@ -514,6 +514,14 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             {
                 // The handler copies a later tooltip change on the control onto the textbox.
                 Dpd.AddValueChanged(ArionWPIntField, ToolTipChanged);
+                // The handler is detached while the control is unloaded and attached again when it is loaded.
+                Unloaded += (s, e) => Dpd.RemoveValueChanged(ArionWPIntField, ToolTipChanged);
+                Loaded += (s, e) =>
+                {
+                    Dpd.RemoveValueChanged(ArionWPIntField, ToolTipChanged);
+                    Dpd.AddValueChanged(ArionWPIntField, ToolTipChanged);
+                    UpdateTooltip();
+                };
             }
         }
 
