@@ -351,6 +351,13 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         #region Event Handlers
         private void OnLoadControl(object sender, RoutedEventArgs e)
         {
+            DependencyPropertyDescriptor dpd = DependencyPropertyDescriptor.FromProperty(ToolTipProperty, typeof(ToolTip));
+            if (dpd != null)
+            {
+                dpd.RemoveValueChanged(ZaldavexWPFLpCMField, ToolTipChanged);
+                dpd.AddValueChanged(ZaldavexWPFLpCMField, ToolTipChanged);
+            }
+
             if (!DesignerProperties.GetIsInDesignMode(this))
             {
                 // Unloaded releases the manager and sets it to null. A reloaded control acquires
@@ -372,6 +379,10 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
         private void OnUnloadControl(object sender, RoutedEventArgs e)
         {
+            DependencyPropertyDescriptor dpd = DependencyPropertyDescriptor.FromProperty(ToolTipProperty, typeof(ToolTip));
+            if (dpd != null)
+                dpd.RemoveValueChanged(ZaldavexWPFLpCMField, ToolTipChanged);
+
             if (m_UnitMgr != null)
             {
                 m_UnitMgr.RemoveUnitSinkObjFromList(this);
