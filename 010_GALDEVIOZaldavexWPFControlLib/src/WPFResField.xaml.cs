@@ -386,9 +386,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			{
 				// The cached ppmm value is compared so that SetValue runs only when the value
 				// changes.
-				if (m_dbValuePperMM != value * 25.4)
+				if (m_dbValuePperMM != value / 25.4)
 				{
-					m_dbValuePperMM = value * 25.4;
+					m_dbValuePperMM = value / 25.4;
 					this.SetValue(ValuePperMMProperty, m_dbValuePperMM);
 				}
 			}
@@ -451,6 +451,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
         private void OnLoadControl(object sender, RoutedEventArgs e)
         {
+            var dependencyPropertyDescriptor = DependencyPropertyDescriptor.FromProperty(ToolTipProperty, typeof(ToolTip));
+            dependencyPropertyDescriptor?.RemoveValueChanged(this.ArionWPFResField, ToolTipChanged);
+            dependencyPropertyDescriptor?.AddValueChanged(this.ArionWPFResField, ToolTipChanged);
             if (!DesignerProperties.GetIsInDesignMode(this))
             {
                 // Unloaded releases the manager, so a reloaded control must acquire and register
@@ -468,6 +471,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
         private void OnUnloadControl(object sender, RoutedEventArgs e)
         {
+            DependencyPropertyDescriptor.FromProperty(ToolTipProperty, typeof(ToolTip))?.RemoveValueChanged(this.ArionWPFResField, ToolTipChanged);
             if (this.m_UnitMgr != null)
             {
                 this.m_UnitMgr.RemoveUnitSinkObjFromList(this);
