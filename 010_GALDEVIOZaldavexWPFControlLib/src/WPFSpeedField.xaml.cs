@@ -310,6 +310,12 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
     private void OnLoadControl(object sender, RoutedEventArgs e)
     {
+      DependencyPropertyDescriptor cToolTipDescriptor = DependencyPropertyDescriptor.FromProperty(FrameworkElement.ToolTipProperty, typeof(ToolTip));
+      if (null != cToolTipDescriptor)
+      {
+        cToolTipDescriptor.RemoveValueChanged(ZaldavexWPFSpeedField, new EventHandler(ToolTipChanged));
+        cToolTipDescriptor.AddValueChanged(ZaldavexWPFSpeedField, new EventHandler(ToolTipChanged));
+      }
       if (!DesignerProperties.GetIsInDesignMode(this))
       {
         if (null == m_UnitMgr)
@@ -330,6 +336,11 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
     private void OnUnloadControl(object sender, RoutedEventArgs e)
     {
+      DependencyPropertyDescriptor cToolTipDescriptor = DependencyPropertyDescriptor.FromProperty(FrameworkElement.ToolTipProperty, typeof(ToolTip));
+      if (null != cToolTipDescriptor)
+      {
+        cToolTipDescriptor.RemoveValueChanged(ZaldavexWPFSpeedField, new EventHandler(ToolTipChanged));
+      }
       if (null != m_UnitMgr)
       {
         m_UnitMgr.RemoveUnitSinkObjFromList(this);
