@@ -280,6 +280,10 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             IndicatorV_Text.DataContext = this;
             IndicatorH_Text.DataContext = this;
             IntervalLines.DataContext = this;
+            // The length listener is dropped while the control is out of the visual tree and
+            // attached again when it returns.
+            Loaded += (u_sender, u_e) => SetGaugeRectListener(true);
+            Unloaded += (u_sender, u_e) => SetGaugeRectListener(false);
 
             // Only the visible bar's length is watched, and the Vertical setter moves this
             // listener when the orientation flips. A length change redraws both the brush and the
@@ -504,6 +508,20 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                     return Visibility.Visible;
                 }
                 return Visibility.Collapsed;
+            }
+        }
+
+        private void SetGaugeRectListener(bool u_boAdd)
+        {
+            DependencyPropertyDescriptor descriptor = DependencyPropertyDescriptor.FromProperty(Vertical ? FrameworkElement.ActualHeightProperty : FrameworkElement.ActualWidthProperty, typeof(System.Windows.Shapes.Rectangle));
+            if (descriptor != null)
+            {
+                object l_Rect = Vertical ? (object)Gauge_RectV : Gauge_RectH;
+                descriptor.RemoveValueChanged(l_Rect, new EventHandler(ActualDimensionOfGaugeRectChanged));
+                if (u_boAdd)
+                {
+                    descriptor.AddValueChanged(l_Rect, new EventHandler(ActualDimensionOfGaugeRectChanged));
+                }
             }
         }
 
@@ -889,7 +907,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
             if (this.ToolTip != null)
             {
-                if (Outer_Grid.ToolTip is ToolTip)
+                if (this.ToolTip is ToolTip)
                 {
                     ((ToolTip)(this.ToolTip)).IsOpen = true;
                 }
