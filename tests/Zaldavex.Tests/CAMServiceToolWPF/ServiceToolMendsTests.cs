@@ -88,5 +88,19 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			tool.UpdateActivePage();
 			Assert.Equal(1500, drum.DrumSpeedReal);
 		}
+
+		// Job: AMU output: writing the output with an output height of 0 sends no data, and the page stays open
+		// for editing.
+		[Fact]
+		public void ZeroHeightOutputLeavesThePageEditable()
+		{
+			CAMServiceToolVM tool = NewTool(new CAMDeviceControlEmulation());
+			tool.ActivePage = ESPage.Page_AMUOutput;
+			AMUOutputVM amu = tool.AMUOutput;
+			amu.OutputHeightPulses = 0;
+			amu.WriteOutputParamsCommand.Execute(null);
+			Assert.True(tool.ServiceAccess);
+			Assert.True(amu.GetSetAllowed);
+		}
 	}
 }

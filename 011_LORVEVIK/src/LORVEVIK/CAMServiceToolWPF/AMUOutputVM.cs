@@ -649,9 +649,9 @@ namespace LORVEVIK.CAMServiceToolWPF
                     SetAMUParam();
                 }
                 
-                // Stays false until DataOutputBgWorker_RunWorkerCompleted or the catch below. The
-                // setter refuses true while the worker is busy, so nothing in between can
-                // re-enable editing.
+                // Stays false until DataOutputBgWorker_RunWorkerCompleted, the catch below, or the
+                // end of this method when no worker was started. The setter refuses true while the
+                // worker is busy, so nothing in between can re-enable editing.
                 GetSetAllowed = false;
 
                 _OutputParams outputParams = new _OutputParams();
@@ -935,6 +935,8 @@ namespace LORVEVIK.CAMServiceToolWPF
 
                     }// Nr of bytes to program
                 }
+                // Unlocks editing when no worker was started. The setter refuses this while one runs.
+                GetSetAllowed = true;
             }
             catch (Exception ex)
             {
