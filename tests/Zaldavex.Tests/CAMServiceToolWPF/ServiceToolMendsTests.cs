@@ -102,5 +102,20 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.True(tool.ServiceAccess);
 			Assert.True(amu.GetSetAllowed);
 		}
+
+		// Job: IO page: a digital input that turns on is shown checked once its list is updated from a new
+		// reading.
+		[Fact]
+		public void UpdatedDigitalInputIsShownChecked()
+		{
+			IOProperty prop = new IOProperty(1, "DI 1");
+			DisplayedIO shown = new DisplayedIO(prop, false);
+			DisplayedIO read = new DisplayedIO(prop, false);
+			read.ValueBool = true;
+			bool boChecked = shown.ValueBool;
+			shown.PropertyChanged += (s, e) => { if (e.PropertyName == "ValueBool") boChecked = shown.ValueBool; };
+			shown.Update(read);
+			Assert.True(boChecked);
+		}
 	}
 }

@@ -531,6 +531,9 @@ namespace LORVEVIK.CAMServiceToolWPF
                             this.Value = other.Value;
                             OnPropertyChanged("Value");
                             OnPropertyChanged("ValueInt");
+                            OnPropertyChanged("ValueBool");
+                            OnPropertyChanged("ValueReal");
+                            OnPropertyChanged("ValueInt64");
                             OnPropertyChanged("ValueString");
                         }
                     }
@@ -544,6 +547,9 @@ namespace LORVEVIK.CAMServiceToolWPF
                     this.Value = other.Value;
                     OnPropertyChanged("Value");
                     OnPropertyChanged("ValueInt");
+                    OnPropertyChanged("ValueBool");
+                    OnPropertyChanged("ValueReal");
+                    OnPropertyChanged("ValueInt64");
                     OnPropertyChanged("ValueString");
                 }
             }
