@@ -873,7 +873,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                                     while ((DateTime.Now - dtNow).TotalSeconds < 2)
                                     {
                                         m_pCAMDeviceCtrl.GetHardwareInfo(ref stHardwareInfo);
-                                        if (NativeConverter.IsBitSet(_EDeviceStatusBits.DeviceStatusBit_SSMLimitActive, stHardwareInfo.abyDeviceStatus) == true)
+                                        if (NativeConverter.IsBitSet(_EDeviceStatusBits.DeviceStatusBit_SSMLimitActive, stHardwareInfo.abyDeviceStatus) == false)
                                             break;
                                         System.Threading.Thread.Sleep(100);
                                     }
@@ -1191,10 +1191,10 @@ namespace LORVEVIK.CAMServiceToolWPF
                                     // UInt32. For example, 45 s gives 45000.
                                     UInt64 ui64ObservationTimeInMs = uiObservationTime * 1000;
                                     DateTime time = DateTime.Now;
-                                    // The reference point is in DateTime ticks (100 ns), but it is
-                                    // compared with a bound in milliseconds. With 45 s the bound
-                                    // is 45000 ticks, about 4.5 ms after the last OK reading.
-                                    UInt64 ui64NowInMs = (UInt64)time.Ticks;
+                                    // The reference point is in milliseconds, derived from the
+                                    // DateTime ticks, matching the bound. With 45 s the bound
+                                    // is 45000 ms after the last OK reading.
+                                    UInt64 ui64NowInMs = (UInt64)(time.Ticks / TimeSpan.TicksPerMillisecond);
                                     do
                                     {
                                         UpdateEVRARIA();
@@ -1210,7 +1210,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                                                     // so the time limit counts from the latest OK
                                                     // reading and not from the start.
                                                     time = DateTime.Now;
-                                                    ui64NowInMs = (UInt64)time.Ticks;
+                                                    ui64NowInMs = (UInt64)(time.Ticks / TimeSpan.TicksPerMillisecond);
                                                     break;
                                                 case _EIPGStatus.EVRARIAStatusUnderrun:
                                                     boCancelAll = true;
@@ -1230,7 +1230,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                                         if (boCancelAll) break;
 
                                         time = DateTime.Now;
-                                        UInt64 ui64DiffInMs = (UInt64)time.Ticks - ui64NowInMs;
+                                        UInt64 ui64DiffInMs = (UInt64)(time.Ticks / TimeSpan.TicksPerMillisecond) - ui64NowInMs;
                                         // The inner loop ends on timeout, cancel or instability.
                                         // Underrun and a zero or failed speed reading cancel the
                                         // whole sweep.
