@@ -537,6 +537,14 @@ namespace LORVEVIK.CAMServiceToolWPF
                 OnPropertyChanged("IsMasterModule");
                 OnPropertyChanged("IsStdModule");
                 OnPropertyChanged("IsConnectionModule");
+                OnPropertyChanged("PortAShouldNotConnectedButIs");
+                OnPropertyChanged("PortBShouldNotConnectedButIs");
+                OnPropertyChanged("PortCShouldNotConnectedButIs");
+                OnPropertyChanged("PortDShouldNotConnectedButIs");
+                OnPropertyChanged("Link_A_Status");
+                OnPropertyChanged("Link_B_Status");
+                OnPropertyChanged("Link_C_Status");
+                OnPropertyChanged("Link_D_Status");
             }
 
             if (IsItemVisible != u_Other.IsItemVisible)
