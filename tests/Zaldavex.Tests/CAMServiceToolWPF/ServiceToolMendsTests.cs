@@ -117,5 +117,17 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			shown.Update(read);
 			Assert.True(boChecked);
 		}
+
+		// Job: UCX board: a sensor turns available in the update that first brings its value; its row then
+		// shows that value, as a binding reads it on each notice.
+		[Fact]
+		public void PeripheralShowsItsValueOnceAvailable()
+		{
+			UCBVM.UHXPeripheral sensor = new UCBVM.UHXPeripheral("U701", "ADS1100", "5V (U)", "V");
+			string strShown = sensor.Value;
+			sensor.PropertyChanged += (s, e) => { if (e.PropertyName == "Value") strShown = sensor.Value; };
+			sensor.Update(u_dbValue: 5.0, u_dbMin: 4.75, u_dbMax: 5.25, u_byState: 1);
+			Assert.Equal(string.Format("{0:0.000}", 5.0), strShown);
+		}
 	}
 }

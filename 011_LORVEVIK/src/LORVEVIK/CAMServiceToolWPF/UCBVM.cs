@@ -1793,9 +1793,9 @@ namespace LORVEVIK.CAMServiceToolWPF
                     u_dbMax: pValues.sX706_Temp_C.wMaxValue / 100.0,
                     u_byState: pValues.sX706_Temp_C.bStatus);
             }
-            // m_UHX_IO is created lazily by the UHX_IO getter. This call assumes the view has
-            // already read that property.
-            m_UHX_IO.Update(pValues.wIOPorts);
+            // m_UHX_IO is created lazily by the UHX_IO getter. Going through the getter creates
+            // it here if the view has not read that property yet.
+            UHX_IO.Update(pValues.wIOPorts);
         }
         #endregion
 
@@ -1888,6 +1888,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                     m_byState = u_byState;
                     OnPropertyChanged("IsAvailable");
                     OnPropertyChanged("HasAlarm");
+                    OnPropertyChanged("Value");
                 }
             }
 
