@@ -98,6 +98,7 @@ namespace LORVEVIK.CAMServiceToolWPF.Views {
             // rewound or nothing would be copied.
             u_Stream.Seek(0, SeekOrigin.Begin);
             u_Stream.CopyTo(m_HeaderStream);
+            m_HeaderStream.Seek(0, SeekOrigin.Begin);
             // An empty range at ContentEnd makes Load insert rather than replace existing text.
             var range = new TextRange(RichText_Console.Document.ContentEnd, RichText_Console.Document.ContentEnd);
             // The chunk is expected to be RTF body using the header's colour table, for example
@@ -114,6 +115,7 @@ namespace LORVEVIK.CAMServiceToolWPF.Views {
         /// </summary>
         public void ClearScreen() {
             m_HeaderStream.SetLength(m_loStreamPosAfterHeader);
+            m_HeaderStream.Seek(0, SeekOrigin.Begin);
             var range = new TextRange(RichText_Console.Document.ContentStart, RichText_Console.Document.ContentEnd);
             range.Load(m_HeaderStream, DataFormats.Rtf);
         }
@@ -186,10 +188,15 @@ namespace LORVEVIK.CAMServiceToolWPF.Views {
                         if (!string.IsNullOrEmpty(e.Text)) {
                             int i = 0;
                             sbyte[] chBuffer = new sbyte[e.Text.Length];
-                            foreach (char ch in e.Text.ToCharArray()) {
-                                // Convert.ToSByte throws OverflowException for characters above
-                                // 127, so only ASCII input is accepted.
-                                chBuffer[i++] = Convert.ToSByte(ch);
+                            try {
+                                foreach (char ch in e.Text.ToCharArray()) {
+                                    // Convert.ToSByte throws OverflowException for characters above
+                                    // 127, so only ASCII input is accepted.
+                                    chBuffer[i++] = Convert.ToSByte(ch);
+                                }
+                            }
+                            catch (OverflowException) {
+                                break;
                             }
                             m_pCAMDeviceCtrl.WriteConsoleString(chBuffer);
                         }
