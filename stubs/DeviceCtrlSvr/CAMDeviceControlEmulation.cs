@@ -718,7 +718,7 @@ namespace DeviceCtrlSvr
 
         private static _SUHXPeriphValue PeriphValue(int u_inValue, int u_inMin, int u_inMax)
         {
-            return new _SUHXPeriphValue { wValue = (short)u_inValue, wMinValue = (short)u_inMin, wMaxValue = (short)u_inMax, bStatus = (byte)(u_inValue < u_inMin || u_inValue > u_inMax ? 1 : 0) };
+            return new _SUHXPeriphValue { wValue = (short)u_inValue, wMinValue = (short)u_inMin, wMaxValue = (short)u_inMax, bStatus = (byte)(u_inValue < u_inMin || u_inValue > u_inMax ? 3 : 1) };
         }
 
         /// <summary>
