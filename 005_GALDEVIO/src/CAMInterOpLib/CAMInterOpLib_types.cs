@@ -1,9 +1,7 @@
 namespace CAMInterOpLib {
     #region Enums
     /// <summary>
-    /// Every enum in this file carries this attribute so it can be treated as equivalent to the
-    /// type-library type with the same GUID and name. Renaming the type or changing the name string
-    /// breaks that equivalence. The numeric values travel as plain ints between the managed and
+    /// The enums in this file mirror the type library's. The numeric values travel as plain ints between the managed and
     /// native sides, so existing members must never be renumbered; new members are safest appended
     /// with new values.
     /// </summary>
@@ -163,8 +161,7 @@ namespace CAMInterOpLib {
     }
 
     /// <summary>
-    /// The attribute pairs this struct with its type-library definition, so both the GUID and the
-    /// name string must stay exactly as they are. The field order, the field types and Pack = 8 fix
+    /// The field order, the field types and Pack = 8 fix
     /// the memory layout that the native side reads. Enum fields marshal as 4-byte ints, uints as 4
     /// bytes and doubles as 8 bytes. The layout works out as follows: eEngraveCmdMode at offset 0,
     /// then 4 bytes of padding so dbDrumSpeed starts at 8. The twelve doubles end at 104, and the

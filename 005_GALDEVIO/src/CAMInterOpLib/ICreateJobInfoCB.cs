@@ -5,8 +5,8 @@ using System.Runtime.InteropServices;
 namespace CAMInterOpLib
 {
     /// <summary>
-    /// Matched to the native interface by GUID, so it must stay identical in every assembly that
-    /// embeds it. Methods sit in vtable order, so never reorder, insert or remove them.
+    /// Matched to the native interface by GUID, so it must stay identical to the native one.
+    /// Methods sit in vtable order, so never reorder, insert or remove them.
     /// </summary>
     [ComImport]
     [Guid("20CD6793-5C43-4677-882B-FA7F228D3A98")]

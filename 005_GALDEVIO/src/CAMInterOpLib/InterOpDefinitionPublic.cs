@@ -166,7 +166,7 @@ namespace CAMInterOpLib
     }
 
     /// <summary>
-    /// This callback uses the same embedded, IUnknown-based declaration style, so its GUID and
+    /// This callback uses the same IUnknown-based declaration style, so its GUID and
     /// method order must match the native definition.
     /// </summary>
     [Guid("911287DB-C10B-497E-94B1-133AC118EA2D"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), ComImport]

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace CalibrationLib
 {
     /// <summary>
-    /// Embedded COM interop type: the GUID and vtable order must match the native interface, so
+    /// COM interop type: the GUID and vtable order must match the native interface, so
     /// methods must not be reordered, added or removed here.
     /// </summary>
     [ComImport]

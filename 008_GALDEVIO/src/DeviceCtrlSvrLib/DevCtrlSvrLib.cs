@@ -3,8 +3,8 @@ using System.Runtime.InteropServices;
 namespace DeviceCtrlSvrLib;
 
 /// <summary>
-/// The GUID and name tie this enum to the COM type library through type equivalence. Changing
-/// either stops it from being treated as the same type as the library's.
+/// The values are those of the COM type library; only the number crosses the interop boundary,
+/// so changing one makes the two sides read different status bits.
 /// </summary>
 public enum _EDeviceStatusBits
 {
@@ -175,8 +175,8 @@ public enum _EDeviceStatusBits
 }
 
 /// <summary>
-/// The GUID and name must stay identical to the type library entry so that type equivalence keeps
-/// working.
+/// The values must stay identical to the type library entry, since only the number crosses the
+/// interop boundary.
 /// </summary>
 public enum _EDeviceTypeID
 {

@@ -10,8 +10,8 @@ namespace DeviceCtrlSvrLib
 	***************************************************/
 	public enum _EBoardRevisionID : int {
 		/// <summary>
-		/// Numeric values must match the device control server's, since the enum is matched to the
-		/// COM type by the identifier above. MarkerBegin and MarkerEnd bracket the valid range.
+		/// Numeric values must match the device control server's, since only the number crosses the
+		/// interop boundary. MarkerBegin and MarkerEnd bracket the valid range.
 		/// </summary>
 		BoardRevisionID_MarkerBegin =                   0,                                                   /**<MarkerBegin used as a placeholder and will always have value 0*/
 		/// <summary>

@@ -131,7 +131,7 @@ namespace TextMgrLib
 	}
 
 	/// <summary>
-	/// Embedded interop type matched to the library's EQuestionNr by GUID and name, under the same
+	/// The library's EQuestionNr, under the same
 	/// rules as EInfoNr. This enum has a separate number space, so a question code and an info code
 	/// with equal values are unrelated.
 	/// </summary>
