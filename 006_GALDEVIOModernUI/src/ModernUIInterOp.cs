@@ -699,14 +699,14 @@ namespace GALDEVIO.ModernUI
                 string strQestionDllPath = Path.Combine(uriBasePath.LocalPath, "QuestionTxt.dll");
                 strQestionDllPath = strQestionDllPath.Insert(0, @"\\?\");
 
-                // Flag 0x00000002 of LoadLibraryEx maps the DLL as a data file. Only its string
+                // LOAD_LIBRARY_AS_DATAFILE maps the DLL as a data file. Only its string
                 // resources are read and none of its code runs.
-                m_hErrorTxtModule = WIN32ResourceAPI.LoadLibraryEx(strErrorTxtDllPath, IntPtr.Zero, 0x00000002);
-                m_hWarningTxtModule = WIN32ResourceAPI.LoadLibraryEx(strWarningTxtDllPath, IntPtr.Zero, 0x00000002);
-                m_hSingleTxtModule = WIN32ResourceAPI.LoadLibraryEx(strSingleTxtDllPath, IntPtr.Zero, 0x00000002);
-                m_hInfoTxtModule = WIN32ResourceAPI.LoadLibraryEx(strInfoDllPath, IntPtr.Zero, 0x00000002);
-                m_hConfirmationTxtModule = WIN32ResourceAPI.LoadLibraryEx(strConfirmationDllPath, IntPtr.Zero, 0x00000002);
-                m_hQestionTxtModule = WIN32ResourceAPI.LoadLibraryEx(strQestionDllPath, IntPtr.Zero, 0x00000002);
+                m_hErrorTxtModule = WIN32ResourceAPI.LoadLibraryEx(strErrorTxtDllPath, IntPtr.Zero, WIN32ResourceAPI.LOAD_LIBRARY_AS_DATAFILE);
+                m_hWarningTxtModule = WIN32ResourceAPI.LoadLibraryEx(strWarningTxtDllPath, IntPtr.Zero, WIN32ResourceAPI.LOAD_LIBRARY_AS_DATAFILE);
+                m_hSingleTxtModule = WIN32ResourceAPI.LoadLibraryEx(strSingleTxtDllPath, IntPtr.Zero, WIN32ResourceAPI.LOAD_LIBRARY_AS_DATAFILE);
+                m_hInfoTxtModule = WIN32ResourceAPI.LoadLibraryEx(strInfoDllPath, IntPtr.Zero, WIN32ResourceAPI.LOAD_LIBRARY_AS_DATAFILE);
+                m_hConfirmationTxtModule = WIN32ResourceAPI.LoadLibraryEx(strConfirmationDllPath, IntPtr.Zero, WIN32ResourceAPI.LOAD_LIBRARY_AS_DATAFILE);
+                m_hQestionTxtModule = WIN32ResourceAPI.LoadLibraryEx(strQestionDllPath, IntPtr.Zero, WIN32ResourceAPI.LOAD_LIBRARY_AS_DATAFILE);
                 // The flag is set after one attempt whether or not the loads succeeded. A module
                 // that failed keeps IntPtr.Zero, is never retried, and its getters return null for
                 // the lifetime of this instance.
