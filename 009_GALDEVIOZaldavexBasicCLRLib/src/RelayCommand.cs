@@ -44,7 +44,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
                 // failure. Null goes to the predicate, and for a value-type T the cast throws and
                 // false is returned.
                 if (_canExecute != null && parameter != null && !(parameter is T))
-                    throw ZaldavexExceptions.CreateException(6, 0, 1);
+                    throw ZaldavexExceptions.CreateException((int)Errors.ERR_BAD_PARAMETER, 0, 1);
 
                 return _canExecute == null ? true : _canExecute((T)parameter);
             }

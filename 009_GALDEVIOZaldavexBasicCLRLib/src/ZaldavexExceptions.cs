@@ -183,7 +183,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
             //Invalid Args ------ ErrCode: 06;
             if (u_xExc is ArgumentNullException || u_xExc is ArgumentException || u_xExc is ArgumentOutOfRangeException)
             {
-                Exception exc = CreateException(6, 0, 2);
+                Exception exc = CreateException((int)Errors.ERR_BAD_PARAMETER, 0, 2);
                 if (!String.IsNullOrEmpty(u_xExc.Message))
                     AddLangIndepStringToException(ref exc, u_xExc.Message);
 
@@ -213,7 +213,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
             //File Not Found/ Path not Found ------ ErrCode: 4165;
             if (u_xExc is FileNotFoundException || u_xExc is DirectoryNotFoundException)
             {
-                Exception exc = CreateException(4165, 0, 2);
+                Exception exc = CreateException((int)cuiARIONERROR_BITREPORT_NOFIL, 0, 2);
                 if (!String.IsNullOrEmpty(u_xExc.Message))
                     AddLangIndepStringToException(ref exc, u_xExc.Message);
 

@@ -27,7 +27,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib.InfoService
             // will actually send the email through the smtp host.
             oSmtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
             // sets SSL mail option
-            if (u_inCommunicationTypeSMTP == 1)
+            if (u_inCommunicationTypeSMTP == (int)ECommunicationTypeSMTP.SSL)
             {
                 // Only the value 1 enables it; any other value leaves SSL off.
                 oSmtpClient.EnableSsl = true; // SSL/TLS aktivieren
