@@ -26,7 +26,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib {
             bool localAndContained = false;
             int localStartBracket = -1;
             int localEndBracket = -1;
-            bool localBracketNotFound = false;
+            bool localBracketFound = false;
             // First pass only counts the outermost bracket pairs so the result array can be sized;
             // nested pairs are counted once, e.g. "(a (b)) (c)" gives 2.
             foreach (var singlechar in u_strCommandLine) {
@@ -49,7 +49,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib {
             localTokenBrackets = new bool?[localIndexOfCommand];
             localStartBracket = -1;
             localEndBracket = -1;
-            localBracketNotFound = false;
+            localBracketFound = false;
 
             string strWork = u_strCommandLine;
             localIndexOfCommand = 0;
@@ -66,17 +66,17 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib {
                     if ((localIsInBracket == true) && (localIndexOfBrackets == 0)) {
                         localIsInBracket = false;
                         localEndBracket = i;
-                        localBracketNotFound = true;
+                        localBracketFound = true;
                     }
                 }
                 // Each outermost bracket is evaluated, cut out of the string, and the scan
                 // restarts from the beginning, so indices stay valid after the removal.
-                if (localBracketNotFound == true) {
+                if (localBracketFound == true) {
                     string strBracketTerm = strWork.Substring(localStartBracket + 1, localEndBracket - localStartBracket - 1);
                     localTokenBrackets[localIndexOfCommand] = GetBracketTerm(strBracketTerm);
                     strWork = strWork.Remove(localStartBracket, localEndBracket - localStartBracket + 1);
                     localIndexOfCommand = localIndexOfCommand + 1;
-                    localBracketNotFound = false;
+                    localBracketFound = false;
                     localStartBracket = -1;
                     localEndBracket = -1;
                     // Set to -1 because the loop increment brings it back to 0.

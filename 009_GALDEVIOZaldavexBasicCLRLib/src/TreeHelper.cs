@@ -57,26 +57,26 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         public static T TryFindParent<T>(this DependencyObject child) where T : DependencyObject
         {
             //get parent item
-            DependencyObject u_ParentObject = GetParentObject(child);
+            DependencyObject parentObject = GetParentObject(child);
 
             //we've reached the end of the tree
-            if (u_ParentObject == null)
+            if (parentObject == null)
             {
                 return null;
             }
 
             //check if the parent matches the type we're looking for
-            T u_Parent = u_ParentObject as T;
+            T parent = parentObject as T;
             // The starting element itself is never tested. The search begins at its parent and
             // climbs one level per call, ending with null at the root.
-            if (u_Parent != null)
+            if (parent != null)
             {
-                return u_Parent;
+                return parent;
             }
             else
             {
                 //use recursion to proceed with next level
-                return TryFindParent<T>(u_ParentObject);
+                return TryFindParent<T>(parentObject);
             }
         }
 
