@@ -82,7 +82,7 @@ namespace GALDEVIO.Zaldavex.CAMCLRLib {
             // result is used without a null check.
             passwordBox.PasswordChanged -= PasswordChanged;
 
-            if (!(bool)GetIsUpdating(passwordBox)) {
+            if (!GetIsUpdating(passwordBox)) {
                 passwordBox.Password = (string)e.NewValue;
             }
 
@@ -94,7 +94,7 @@ namespace GALDEVIO.Zaldavex.CAMCLRLib {
             PasswordBox passwordBox = sender as PasswordBox;
             passwordBox.PasswordChanged -= PasswordSecureChanged;
 
-            if (!(bool)GetIsUpdating(passwordBox)) {
+            if (!GetIsUpdating(passwordBox)) {
                 // SetSecurePassword is not public on PasswordBox, so it is bound by name through a
                 // compiled expression. Expression.Call throws if no method of that name and
                 // signature exists.
