@@ -576,9 +576,8 @@ namespace GALDEVIO.ModernUI
             if(0 == WIN32ResourceAPI.LoadString(m_hErrorTxtModule, u_inErrorNr, strBuffer, strBuffer.Capacity))
                 return null;
 
-            string s = strBuffer.ToString();
             // Leading '#' characters are stripped from error texts before display.
-            return s.TrimStart('#');
+            return strBuffer.ToString().TrimStart('#');
         }
 
         public string GetString(TextMgrLib.ETextNr u_eTxtNr)
