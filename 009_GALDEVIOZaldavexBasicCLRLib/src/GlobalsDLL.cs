@@ -534,7 +534,6 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         public NullableBooleanConverter(T trueValue, T falseValue, T nullValue) {
             // ReSharper disable once RedundantThisQualifier
             this.True = trueValue;
-            // Same text round trip as the two-state converter, applied to all three values.
             this.False = falseValue;
             this.Null = nullValue;
         }
@@ -567,6 +566,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         /// </summary>
         public string TrueAsString
         {
+            // Same text round trip as the two-state converter, applied to all three values.
             get => this.True.ToString();
             set => this.True = (T) TypeDescriptor.GetConverter(typeof(T)).ConvertFromString(value);
         }

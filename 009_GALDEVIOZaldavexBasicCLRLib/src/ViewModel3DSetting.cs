@@ -7,7 +7,7 @@ using System.Windows.Media.Media3D;
 
 namespace GALDEVIO.Zaldavex.BasicCLRLib
 {
-    #region 3D Stuff
+    #region Weak references
     internal class WeakReference<T> : WeakReference where T : class
     {
         /// <summary>
