@@ -270,37 +270,37 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         /// <summary>
         /// A size mismatch returns null instead of throwing, so callers must check the result.
         /// </summary>
-        public static BitStream operator | (BitStream u_byBitMem1, BitStream u_byBitMem2) {
-            if (u_byBitMem1.GetStreamSizeBytes() != u_byBitMem2.GetStreamSizeBytes()) {
+        public static BitStream operator | (BitStream u_BitStream1, BitStream u_BitStream2) {
+            if (u_BitStream1.GetStreamSizeBytes() != u_BitStream2.GetStreamSizeBytes()) {
                 return null;
             }
 
             // The result is built from the byte count, so its bit capacity is bytes*8 even if the
             // operands were created with a smaller bit count.
-            BitStream orRes = new BitStream(u_byBitMem1.GetStreamSizeBytes(), true);
+            BitStream orRes = new BitStream(u_BitStream1.GetStreamSizeBytes(), true);
 
-            for (int inIdx = 0; inIdx < u_byBitMem1.GetStreamSizeBytes(); ++inIdx) {
+            for (int inIdx = 0; inIdx < u_BitStream1.GetStreamSizeBytes(); ++inIdx) {
                 // The result buffer starts at zero, so OR-ing both operands into it gives their
                 // union.
-                orRes.GetBuffer()[inIdx] |= u_byBitMem1.GetBuffer()[inIdx];
-                orRes.GetBuffer()[inIdx] |= u_byBitMem2.GetBuffer()[inIdx];
+                orRes.GetBuffer()[inIdx] |= u_BitStream1.GetBuffer()[inIdx];
+                orRes.GetBuffer()[inIdx] |= u_BitStream2.GetBuffer()[inIdx];
             }
 
             return orRes;
         }
 
-        public static BitStream operator & (BitStream u_byBitMem1, BitStream u_byBitMem2) {
-            if (u_byBitMem1.GetStreamSizeBytes() != u_byBitMem2.GetStreamSizeBytes()) {
+        public static BitStream operator & (BitStream u_BitStream1, BitStream u_BitStream2) {
+            if (u_BitStream1.GetStreamSizeBytes() != u_BitStream2.GetStreamSizeBytes()) {
                 return null;
             }
 
-            BitStream andRes = new BitStream(u_byBitMem1.GetStreamSizeBytes(), true);
+            BitStream andRes = new BitStream(u_BitStream1.GetStreamSizeBytes(), true);
 
-            for (int inIdx = 0; inIdx < u_byBitMem1.GetStreamSizeBytes(); ++inIdx) {
+            for (int inIdx = 0; inIdx < u_BitStream1.GetStreamSizeBytes(); ++inIdx) {
                 // The first operand is copied in, then masked with the second. Starting from the
                 // zeroed buffer and using &= directly would always give zero.
-                andRes.GetBuffer()[inIdx] = u_byBitMem1.GetBuffer()[inIdx];
-                andRes.GetBuffer()[inIdx] &= u_byBitMem2.GetBuffer()[inIdx];
+                andRes.GetBuffer()[inIdx] = u_BitStream1.GetBuffer()[inIdx];
+                andRes.GetBuffer()[inIdx] &= u_BitStream2.GetBuffer()[inIdx];
             }
 
             return andRes;
@@ -351,31 +351,31 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
             }
         }
 
-        public void SetBit(int inIdx1) {
+        public void SetBit(int inIdx) {
             // No bounds check. An index past the last byte throws IndexOutOfRangeException, while
             // an index inside the last byte but past the capacity sets a padding bit.
-            m_byBitMem[inIdx1 / 8] |= (byte)(1 << (inIdx1 % 8));
+            m_byBitMem[inIdx / 8] |= (byte)(1 << (inIdx % 8));
         }
 
         public void SetBits(params int[] values) {
             // Indexes are applied in order. Duplicates are harmless, and an out-of-range entry
             // throws after the earlier ones were already set.
             for(uint ui = 0; ui < values.Length; ++ui) {
-                int v1 = values[ui];
-                m_byBitMem[v1 / 8] |= (byte)(1 << (v1 % 8));
+                int inIdx = values[ui];
+                m_byBitMem[inIdx / 8] |= (byte)(1 << (inIdx % 8));
             }
         }
 
-        public void ClearBit(int inIdx1) {
+        public void ClearBit(int inIdx) {
             // Same byte and mask mapping as SetBit, with the mask inverted to clear only that bit.
-            m_byBitMem[inIdx1 / 8] &= (byte)~(1 << (inIdx1 % 8));
+            m_byBitMem[inIdx / 8] &= (byte)~(1 << (inIdx % 8));
         }
 
         public void ClearBits(params int[] values) {
             // Same ordering and bounds behavior as SetBits.
             for(uint ui = 0; ui < values.Length; ++ui) {
-                int v1 = values[ui];
-                m_byBitMem[v1 / 8] &= (byte)~(1 << (v1 % 8));
+                int inIdx = values[ui];
+                m_byBitMem[inIdx / 8] &= (byte)~(1 << (inIdx % 8));
             }
         }
 
