@@ -14,7 +14,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
     /// Base piece of the device settings view model: COM identity, fields, events, nested types,
     /// the host entry (CAMInterOpLib.IDeviceSettingsVM) and the view model wiring. The settings of
     /// each page are read and written in DeviceSettingsVM.Pages.cs, the commands live in
-    /// DeviceSettingsVM.cs and DeviceSettingsVM.2.cs.
+    /// DeviceSettingsVM.cs and DeviceSettingsVM.PowerOffAndJobOptions.cs.
     /// </summary>
     [ComVisible(true)]
     [Guid("6F1D2C84-3B57-4E0A-9C21-8D5E47A1B093")]
