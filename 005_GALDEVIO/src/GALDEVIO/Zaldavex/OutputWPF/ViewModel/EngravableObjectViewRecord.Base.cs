@@ -52,7 +52,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         private _EEngravableObjectType m_eObjectType;
         private System.Windows.Media.Imaging.BitmapSource m_ObjectPreview = null;
 
-        // 3D-Ansicht (EngravableObjectViewRecord.2)
+        // 3D-Ansicht (EngravableObjectViewRecord.Relief3DModel)
         private Model3DGroup m_Relief3DContent = new Model3DGroup();
         private Color colMatColor = Colors.Gray;
         private Color colMatColorBG = Colors.DimGray;
