@@ -30,12 +30,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             // The selection is remembered by ArrangerIdx because UpdateVisibleListObjIdxList can
             // change list indices; it is looked up again at the end.
-            UInt32 inOldSelObjIdx = m_EngrObjList[(int)u_inObjIdx].ArrangerIdx;
+            UInt32 inOldSelObjIdx = m_EngrObjList[u_inObjIdx].ArrangerIdx;
 
             // MaxValue in both variables means no object lies to the right yet.
             UInt32 inDistanceToNextObject = UInt32.MaxValue;
-            UInt32 inStartXOfObject = (UInt32)Math.Round((m_EngrObjList[(int)u_inObjIdx].GetOutputParameter.StartX) * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero);
-            UInt32 inWidthOfObject = (UInt32)Math.Round((m_EngrObjList[(int)u_inObjIdx].GetOutputParameter.Width) * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero);
+            UInt32 inStartXOfObject = (UInt32)Math.Round((m_EngrObjList[u_inObjIdx].GetOutputParameter.StartX) * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero);
+            UInt32 inWidthOfObject = (UInt32)Math.Round((m_EngrObjList[u_inObjIdx].GetOutputParameter.Width) * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero);
             // Example: StartX 10 mm, Width 5 mm, 100 steps per mm gives start 1000, width 500, end
             // 1500.
             UInt32 inEndXOfObject = inStartXOfObject + inWidthOfObject;
@@ -58,28 +58,28 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             // The object leaves the occupied areas before its position changes and is added back
             // after, so the area bookkeeping never holds a stale rectangle.
-            m_pOutputModule.RemoveObjectFromArea((int)m_EngrObjList[(int)u_inObjIdx].ArrangerIdx, BorderSizeX, BorderSizeY);
+            m_pOutputModule.RemoveObjectFromArea((int)m_EngrObjList[u_inObjIdx].ArrangerIdx, BorderSizeX, BorderSizeY);
 
             if (inNextObjectIdx != UInt32.MaxValue)
             {
                 // Flush against the neighbour. Example: the neighbour starts at 2000 steps and the
                 // width is 500, so the new StartX is (2000 − 500) / 100 = 15 mm.
-                m_EngrObjList[(int)u_inObjIdx].GetOutputParameter.SetStartXOnly = ((double)(inDistanceToNextObject - inWidthOfObject) / GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps);
+                m_EngrObjList[u_inObjIdx].GetOutputParameter.SetStartXOnly = ((double)(inDistanceToNextObject - inWidthOfObject) / GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps);
             }
             else
             {
                 // With no neighbour, the right edge lands on Length − Offset_Right. This value is
                 // in mm and is not snapped to steps.
-                m_EngrObjList[(int)u_inObjIdx].GetOutputParameter.SetStartXOnly = (double)(Length - GetDeviceSettingsVM.GetAxisParameters.Offset_Right - m_EngrObjList[(int)u_inObjIdx].GetOutputParameter.Width);
+                m_EngrObjList[u_inObjIdx].GetOutputParameter.SetStartXOnly = (double)(Length - GetDeviceSettingsVM.GetAxisParameters.Offset_Right - m_EngrObjList[u_inObjIdx].GetOutputParameter.Width);
             }
 
             if (CanvasRegionsValid)
-                CheckObjectInsideAreas((int)u_inObjIdx);
+                CheckObjectInsideAreas(u_inObjIdx);
             SetPropertyChangedForOutputParameter();
-            m_EngrObjList[(int)u_inObjIdx].SetParameterChanged();
+            m_EngrObjList[u_inObjIdx].SetParameterChanged();
 
-            m_pOutputModule.AddObjectToArea((int)m_EngrObjList[(int)u_inObjIdx].ArrangerIdx, BorderSizeX, BorderSizeY);
-            CheckAndSetForInconsistencies((int)m_EngrObjList[(int)u_inObjIdx].ArrangerIdx);
+            m_pOutputModule.AddObjectToArea((int)m_EngrObjList[u_inObjIdx].ArrangerIdx, BorderSizeX, BorderSizeY);
+            CheckAndSetForInconsistencies((int)m_EngrObjList[u_inObjIdx].ArrangerIdx);
             UpdateVisibleListObjIdxList();
             // Restores the selection to the same object by ArrangerIdx, whatever list index it now
             // has.
@@ -109,34 +109,34 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // Unlike MoveRight, this keeps the current selection, not the moved object.
             UInt32 inOldSelObjIdx = m_EngrObjList[CurSelObjListIdx].ArrangerIdx;
 
-            m_pOutputModule.RemoveObjectFromArea((int)m_EngrObjList[(int)u_inObjIdx].ArrangerIdx, BorderSizeX, BorderSizeY);
+            m_pOutputModule.RemoveObjectFromArea((int)m_EngrObjList[u_inObjIdx].ArrangerIdx, BorderSizeX, BorderSizeY);
 
             double distance = (int)Math.Round(m_EngrObjList[u_inObjIdx].GetOutputParameter.Width * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero);
             // distance = width + gap to the previous entry, in steps. Example: width 2 mm and gap
             // 0.5 mm at 100 steps/mm gives 200 + 50 = 250 steps.
             distance += (int)Math.Round(((m_EngrObjList[u_inObjIdx].GetOutputParameter.StartX - (m_EngrObjList[u_inObjIdx - 1].GetOutputParameter.StartX + m_EngrObjList[u_inObjIdx - 1].GetOutputParameter.Width)) * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps), MidpointRounding.AwayFromZero);
             // The value is snapped to a whole step before it is converted back to mm.
-            m_EngrObjList[(int)u_inObjIdx].GetOutputParameter.SetStartXOnly = (double)(((int)Math.Round(m_EngrObjList[0].GetOutputParameter.StartX * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero)) / GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps);
+            m_EngrObjList[u_inObjIdx].GetOutputParameter.SetStartXOnly = (double)(((int)Math.Round(m_EngrObjList[0].GetOutputParameter.StartX * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero)) / GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps);
 
             // Each shifted entry is removed from the areas, moved, checked, and added back one at
             // a time. Only the moved object gets the full SetParameterChanged below.
-            for (int i = 0; i < (int)u_inObjIdx; i++)
+            for (int i = 0; i < u_inObjIdx; i++)
             {
                 m_pOutputModule.RemoveObjectFromArea((int)m_EngrObjList[i].ArrangerIdx, BorderSizeX, BorderSizeY);
                 m_EngrObjList[i].GetOutputParameter.SetStartXOnly = (double)(((int)Math.Round((m_EngrObjList[i].GetOutputParameter.StartX * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps) + distance, MidpointRounding.AwayFromZero)) / GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps);
                 if (CanvasRegionsValid)
-                    CheckObjectInsideAreas((int)i);
-                m_EngrObjList[(int)i].SetParameterOnlyToArranger();
-                m_pOutputModule.AddObjectToArea((int)m_EngrObjList[(int)i].ArrangerIdx, BorderSizeX, BorderSizeY);
+                    CheckObjectInsideAreas(i);
+                m_EngrObjList[i].SetParameterOnlyToArranger();
+                m_pOutputModule.AddObjectToArea((int)m_EngrObjList[i].ArrangerIdx, BorderSizeX, BorderSizeY);
             }
 
             if (CanvasRegionsValid)
-                CheckObjectInsideAreas((int)u_inObjIdx);
+                CheckObjectInsideAreas(u_inObjIdx);
             SetPropertyChangedForOutputParameter();
-            m_EngrObjList[(int)u_inObjIdx].SetParameterChanged();
+            m_EngrObjList[u_inObjIdx].SetParameterChanged();
 
-            m_pOutputModule.AddObjectToArea((int)m_EngrObjList[(int)u_inObjIdx].ArrangerIdx, BorderSizeX, BorderSizeY);
-            CheckAndSetForInconsistencies((int)m_EngrObjList[(int)u_inObjIdx].ArrangerIdx);
+            m_pOutputModule.AddObjectToArea((int)m_EngrObjList[u_inObjIdx].ArrangerIdx, BorderSizeX, BorderSizeY);
+            CheckAndSetForInconsistencies((int)m_EngrObjList[u_inObjIdx].ArrangerIdx);
             UpdateVisibleListObjIdxList();
             foreach (EngravableObjectViewRecord objView in m_EngrObjList)
             {
@@ -163,32 +163,32 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             UInt32 inOldSelObjIdx = m_EngrObjList[CurSelObjListIdx].ArrangerIdx;
 
-            m_pOutputModule.RemoveObjectFromArea((int)m_EngrObjList[(int)u_inObjIdx].ArrangerIdx, BorderSizeX, BorderSizeY);
+            m_pOutputModule.RemoveObjectFromArea((int)m_EngrObjList[u_inObjIdx].ArrangerIdx, BorderSizeX, BorderSizeY);
             double distance = (int)Math.Round(m_EngrObjList[u_inObjIdx].GetOutputParameter.Width * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero);
             // distance = width + gap to the following entry, in steps.
             distance += (int)Math.Round(((m_EngrObjList[u_inObjIdx + 1].GetOutputParameter.StartX - (m_EngrObjList[u_inObjIdx].GetOutputParameter.StartX + m_EngrObjList[u_inObjIdx].GetOutputParameter.Width)) * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps), MidpointRounding.AwayFromZero);
             // New start = (last StartX + last Width − own Width), so both ends coincide, snapped
             // to whole steps.
-            m_EngrObjList[(int)u_inObjIdx].GetOutputParameter.SetStartXOnly = (double)(((int)Math.Round((m_EngrObjList[(m_EngrObjList.Count) - 1].GetOutputParameter.StartX + (m_EngrObjList[(m_EngrObjList.Count) - 1].GetOutputParameter.Width) - m_EngrObjList[u_inObjIdx].GetOutputParameter.Width) * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero)) / GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps);
+            m_EngrObjList[u_inObjIdx].GetOutputParameter.SetStartXOnly = (double)(((int)Math.Round((m_EngrObjList[(m_EngrObjList.Count) - 1].GetOutputParameter.StartX + (m_EngrObjList[(m_EngrObjList.Count) - 1].GetOutputParameter.Width) - m_EngrObjList[u_inObjIdx].GetOutputParameter.Width) * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero)) / GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps);
 
-            for (int i = (int)u_inObjIdx + 1; i < m_EngrObjList.Count; i++)
+            for (int i = u_inObjIdx + 1; i < m_EngrObjList.Count; i++)
             {
                 m_pOutputModule.RemoveObjectFromArea((int)m_EngrObjList[i].ArrangerIdx, BorderSizeX, BorderSizeY);
                 m_EngrObjList[i].GetOutputParameter.SetStartXOnly = (double)(((int)Math.Round((m_EngrObjList[i].GetOutputParameter.StartX * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps) - distance, MidpointRounding.AwayFromZero)) / GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps);
                 if (CanvasRegionsValid)
-                    CheckObjectInsideAreas((int)i);
-                m_EngrObjList[(int)i].SetParameterOnlyToArranger();
-                m_pOutputModule.AddObjectToArea((int)m_EngrObjList[(int)i].ArrangerIdx, BorderSizeX, BorderSizeY);
+                    CheckObjectInsideAreas(i);
+                m_EngrObjList[i].SetParameterOnlyToArranger();
+                m_pOutputModule.AddObjectToArea((int)m_EngrObjList[i].ArrangerIdx, BorderSizeX, BorderSizeY);
             }
 
 
             if (CanvasRegionsValid)
-                CheckObjectInsideAreas((int)u_inObjIdx);
+                CheckObjectInsideAreas(u_inObjIdx);
             SetPropertyChangedForOutputParameter();
-            m_EngrObjList[(int)u_inObjIdx].SetParameterChanged();
+            m_EngrObjList[u_inObjIdx].SetParameterChanged();
 
-            m_pOutputModule.AddObjectToArea((int)m_EngrObjList[(int)u_inObjIdx].ArrangerIdx, BorderSizeX, BorderSizeY);
-            CheckAndSetForInconsistencies((int)m_EngrObjList[(int)u_inObjIdx].ArrangerIdx);
+            m_pOutputModule.AddObjectToArea((int)m_EngrObjList[u_inObjIdx].ArrangerIdx, BorderSizeX, BorderSizeY);
+            CheckAndSetForInconsistencies((int)m_EngrObjList[u_inObjIdx].ArrangerIdx);
             UpdateVisibleListObjIdxList();
             foreach (EngravableObjectViewRecord objView in m_EngrObjList)
             {
@@ -218,28 +218,28 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             // Both objects are removed before either moves, so neither is tested against the
             // other's old rectangle.
-            m_pOutputModule.RemoveObjectFromArea((int)m_EngrObjList[(int)u_inObjectNrLeft].ArrangerIdx, BorderSizeX, BorderSizeY);
-            m_pOutputModule.RemoveObjectFromArea((int)m_EngrObjList[(int)u_inObjectNrRight].ArrangerIdx, BorderSizeX, BorderSizeY);
+            m_pOutputModule.RemoveObjectFromArea((int)m_EngrObjList[u_inObjectNrLeft].ArrangerIdx, BorderSizeX, BorderSizeY);
+            m_pOutputModule.RemoveObjectFromArea((int)m_EngrObjList[u_inObjectNrRight].ArrangerIdx, BorderSizeX, BorderSizeY);
 
             // The old end of the right object is captured before its StartX is overwritten.
             // Example: right starts at 20 mm with width 3 mm, so the end is 23 mm. A left object 5
             // mm wide then starts at 18 mm.
             double EndXofSelectedObject = (int)(Math.Round((m_EngrObjList[u_inObjectNrRight].GetOutputParameter.StartX + m_EngrObjList[u_inObjectNrRight].GetOutputParameter.Width) * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero)) / GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps;
             m_EngrObjList[u_inObjectNrRight].GetOutputParameter.SetStartXOnly = ((double)Math.Round(m_EngrObjList[u_inObjectNrLeft].GetOutputParameter.StartX * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero)) / GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps;
-            m_EngrObjList[u_inObjectNrLeft].GetOutputParameter.SetStartXOnly = (int)(Math.Round((EndXofSelectedObject - m_EngrObjList[(int)u_inObjectNrLeft].GetOutputParameter.Width) * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero)) / GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps;
+            m_EngrObjList[u_inObjectNrLeft].GetOutputParameter.SetStartXOnly = (int)(Math.Round((EndXofSelectedObject - m_EngrObjList[u_inObjectNrLeft].GetOutputParameter.Width) * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero)) / GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps;
 
             if (CanvasRegionsValid)
-                CheckObjectInsideAreas((int)u_inObjectNrRight);
+                CheckObjectInsideAreas(u_inObjectNrRight);
 
-            m_EngrObjList[(int)u_inObjectNrRight].SetParameterOnlyToArranger();
-            m_EngrObjList[(int)u_inObjectNrLeft].SetParameterOnlyToArranger();
+            m_EngrObjList[u_inObjectNrRight].SetParameterOnlyToArranger();
+            m_EngrObjList[u_inObjectNrLeft].SetParameterOnlyToArranger();
 
-            m_pOutputModule.AddObjectToArea((int)m_EngrObjList[(int)u_inObjectNrRight].ArrangerIdx, BorderSizeX, BorderSizeY);
+            m_pOutputModule.AddObjectToArea((int)m_EngrObjList[u_inObjectNrRight].ArrangerIdx, BorderSizeX, BorderSizeY);
 
             SetPropertyChangedForOutputParameter();
-            m_EngrObjList[(int)u_inObjectNrLeft].SetParameterChanged();
+            m_EngrObjList[u_inObjectNrLeft].SetParameterChanged();
 
-            m_pOutputModule.AddObjectToArea((int)m_EngrObjList[(int)u_inObjectNrLeft].ArrangerIdx, BorderSizeX, BorderSizeY);
+            m_pOutputModule.AddObjectToArea((int)m_EngrObjList[u_inObjectNrLeft].ArrangerIdx, BorderSizeX, BorderSizeY);
 
             // -1 is passed because more than one object changed position.
             CheckAndSetForInconsistencies(-1);
@@ -393,9 +393,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             int xOffsetToAdd, yOffsetToAdd;
             // Integer halving. Example: usable 1000 steps, box width 400, box X 100, left offset
             // 50 steps gives (1000 − 400) / 2 − (100 − 50) = 250.
-            xOffsetToAdd = (int)((xPosSelectedObj - (int)objStart.Width) / 2 - ((int)objStart.X - (int)Math.Round(GetDeviceSettingsVM.GetAxisParameters.Offset_Left * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero)));
+            xOffsetToAdd = (xPosSelectedObj - (int)objStart.Width) / 2 - ((int)objStart.X - (int)Math.Round(GetDeviceSettingsVM.GetAxisParameters.Offset_Left * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero));
             // Y is centred on the circumference measured from 0; no offset is applied.
-            yOffsetToAdd = (int)((yPosSelectedObj - (int)objStart.Height) / 2 - (int)objStart.Y);
+            yOffsetToAdd = (yPosSelectedObj - (int)objStart.Height) / 2 - (int)objStart.Y;
             System.Windows.Rect selectionFrame = new System.Windows.Rect(Math.Round(GetDeviceSettingsVM.GetAxisParameters.Offset_Left * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero), 0, Math.Round((Length - GetDeviceSettingsVM.GetAxisParameters.Offset_Left - GetDeviceSettingsVM.GetAxisParameters.Offset_Right) * GetDeviceSettingsVM.GetAxisParameters.AxisX_SpindleAscentSteps, MidpointRounding.AwayFromZero), Math.Round(Circumference * GetDeviceSettingsVM.GetAxisParameters.AxisZ_SpindleAscentSteps, MidpointRounding.AwayFromZero));
             objStart.Offset(xOffsetToAdd, 0);
             // If the shifted box would not fit the usable frame, no X move is made. The Y offset

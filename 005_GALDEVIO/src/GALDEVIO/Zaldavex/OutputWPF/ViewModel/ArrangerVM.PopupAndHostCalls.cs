@@ -505,7 +505,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // Called from the arranger, possibly on a worker thread. The handler touches bound
             // objects and WPF bitmaps, so it is queued to the dispatcher, and the preview is
             // updated after this call returns.
-            m_dispatcher.BeginInvoke((System.Delegate)new PreviewFinishedDelegate(this.PreviewFinishedHandler), u_uiObjIdx, u_pIErrorInfo);
+            m_dispatcher.BeginInvoke(new PreviewFinishedDelegate(this.PreviewFinishedHandler), u_uiObjIdx, u_pIErrorInfo);
         }
 
         public void ShowPreviewRect(double u_dbStartX, double u_dbStartY, double u_dbWidth, double u_dbHeight)
@@ -728,7 +728,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             double dbCircum = ((int)Math.Round(u_dbNewCircumference*1000, MidpointRounding.AwayFromZero)/1000.0);
             // The callback can arrive off the UI thread, so the new circumference is applied
             // through the dispatcher. The caller returns before it takes effect.
-            m_dispatcher.BeginInvoke((System.Delegate)new SetNewCircumferenceDelegate(this.SetNewCircumference), dbCircum);
+            m_dispatcher.BeginInvoke(new SetNewCircumferenceDelegate(this.SetNewCircumference), dbCircum);
         }
 
        

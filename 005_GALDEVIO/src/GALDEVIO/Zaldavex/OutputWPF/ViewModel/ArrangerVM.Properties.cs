@@ -396,7 +396,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             {
                 // Any level other than none counts as privileged, so service access is privileged
                 // too.
-                return (((int)m_eAccessLevel != (int)_EAccessLevel.AccessLevel_Standard) ? true : false);
+                return ((m_eAccessLevel != _EAccessLevel.AccessLevel_Standard) ? true : false);
             }
         }
 

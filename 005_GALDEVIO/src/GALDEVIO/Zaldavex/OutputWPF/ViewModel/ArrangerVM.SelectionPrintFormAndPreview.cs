@@ -1170,7 +1170,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         public void OutputPreviewRenderingFinished(byte[] u_pBitmap, uint u_uiBitmapWidth, uint u_uiBitmapHeight)
         {
             // Called by the host's preview thread: the bitmap is built on the dispatcher's thread.
-            m_dispatcher.BeginInvoke((System.Delegate)new OutputPreviewRenderingFinishedDelegate(this.OutputPreviewRenderingFinishedHandler), u_pBitmap, u_uiBitmapWidth, u_uiBitmapHeight);
+            m_dispatcher.BeginInvoke(new OutputPreviewRenderingFinishedDelegate(this.OutputPreviewRenderingFinishedHandler), u_pBitmap, u_uiBitmapWidth, u_uiBitmapHeight);
         }
 
         /// <summary>

@@ -307,7 +307,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
                     // Both-ways mode (2) starts the device with the rising sweep (0). DelayTimer
                     // switches it to falling (1) halfway through.
-                    m_inMeasureModeForDevice = ((m_inMeasureMode == (int)2) ? (int)0 : m_inMeasureMode);
+                    m_inMeasureModeForDevice = ((m_inMeasureMode == 2) ? 0 : m_inMeasureMode);
                 } 
             }
             get
@@ -434,7 +434,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         // Ramp length in steps: ten steps per millisecond of reduction, at most
                         // 1024. For example, a 200 ms delay gives 150 * 10 = 1500, which is capped
                         // to 1024.
-                        m_inNrOfSamplesDuringDelayTimeManipulation = (int)Math.Min(m_inDelayTimeReduction * 10, 1024);
+                        m_inNrOfSamplesDuringDelayTimeManipulation = Math.Min(m_inDelayTimeReduction * 10, 1024);
                         // Sample counter thresholds where the speed-up applies: below 3072
                         // remaining on a rising sweep, above 1024 remaining on a falling sweep.
                         m_inFasterMeasurementSampleNrForRaising = 3 * 1024;
@@ -542,7 +542,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     m_PreDelayTimer.Start();
 
                     // Emulated devices wait only 1 second instead of the 20-second warm-up.
-                    m_uiPreDelayTimeSec = (uint)(m_DeviceSettingsVM.DeviceEmulation != 0 ? 1 : cuiPreDelayTimeSec);
+                    m_uiPreDelayTimeSec = m_DeviceSettingsVM.DeviceEmulation != 0 ? 1 : cuiPreDelayTimeSec;
 
                     String strErrorPreDelayString = ((this.MeasureMode == 1) ? GALDEVIO.Zaldavex.OutputWPF.Resources.Strings.IDS_AOMPREDELAYTEXTFALLINGDOWN : GALDEVIO.Zaldavex.OutputWPF.Resources.Strings.IDS_AOMPREDELAYTEXT);
                     DelayTimeDescription = String.Format(strErrorPreDelayString, m_uiPreDelayTimeSec);
@@ -570,7 +570,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
                     CloseShutter();
 
-                    m_inMeasureModeForDevice = ((m_inMeasureMode == (int)2) ? (int)0 : m_inMeasureMode);
+                    m_inMeasureModeForDevice = ((m_inMeasureMode == 2) ? 0 : m_inMeasureMode);
                 }
             }
             catch (Exception ex)
@@ -973,7 +973,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // Drive level for the current step. Rising sweeps count up from 1 as the counter
             // falls: 4096 - 4095 = 1, then 2, and so on up to 4095. Falling sweeps use the counter
             // itself, counting down from 4095 to 1.
-            uint uiRF = ((int)m_inMeasureModeForDevice == 0) ? (cuiMaxPower - m_uiNrOfSampleMeasures) : m_uiNrOfSampleMeasures;
+            uint uiRF = (m_inMeasureModeForDevice == 0) ? (cuiMaxPower - m_uiNrOfSampleMeasures) : m_uiNrOfSampleMeasures;
             // Keeps the level inside 0..4095. The Math.Max with 0 has no effect on a uint, so only
             // the upper bound applies.
             uiRF = Math.Min(Math.Max(uiRF, 0), (cuiMaxPower - 1));
@@ -1019,7 +1019,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             if (u_boSetFirst)
             {
-                if (((int)m_inMeasureModeForDevice == 0))
+                if ((m_inMeasureModeForDevice == 0))
                 {
                     m_adbOnArray[0] = 0;
                 }
@@ -1030,7 +1030,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 // for the last falling reading it is 1. Otherwise a rising sweep writes 4096 - (n
                 // + 1) and a falling sweep writes n + 1, which is one step behind the drive level
                 // just requested.
-                uint uiMeasureNr = (u_boSetLast) ? (uint)((m_inMeasureModeForDevice == (int)0) ? cuiMaxPower - 1 : 1) : Math.Min(Math.Max((m_inMeasureModeForDevice == 0) ? (cuiMaxPower - (m_uiNrOfSampleMeasures + 1)) : (m_uiNrOfSampleMeasures + 1), 0), (cuiMaxPower - 1));
+                uint uiMeasureNr = (u_boSetLast) ? (uint)((m_inMeasureModeForDevice == 0) ? cuiMaxPower - 1 : 1) : Math.Min(Math.Max((m_inMeasureModeForDevice == 0) ? (cuiMaxPower - (m_uiNrOfSampleMeasures + 1)) : (m_uiNrOfSampleMeasures + 1), 0), (cuiMaxPower - 1));
 
                 if (m_inMeasureModeForDevice == 0)
                 {
@@ -1057,7 +1057,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     {
                         ObservableCollection<ChartRequestInfo> adbSensorGraphDataTmp = new ObservableCollection<ChartRequestInfo>(SensorGraphData);
                         adbSensorGraphDataTmp[1] = new ChartRequestInfo(Brushes.Green, 1.0, 1.0, m_adbOnArray, EGraphLineType.GraphLineType_Polyline, OnlyVerify ? Resources.Strings.RaisingEdgeW : Resources.Strings.RaisingEdge, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
-                        if (m_inMeasureMode == (int)0)
+                        if (m_inMeasureMode == 0)
                         {
                             if (adbSensorGraphDataTmp.Count > 2)
                             {
@@ -1102,7 +1102,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     if ((m_uiNrOfSampleMeasures % 10 == 0) | u_boSetLast)
                     {
                         ObservableCollection<ChartRequestInfo> adbSensorGraphDataTmp = new ObservableCollection<ChartRequestInfo>(SensorGraphData);
-                        if (m_inMeasureMode == (int)1)
+                        if (m_inMeasureMode == 1)
                         {
                             adbSensorGraphDataTmp[1] = new ChartRequestInfo(Brushes.Red, 1.0, 1.0, m_adbOffArray, EGraphLineType.GraphLineType_Polyline, OnlyVerify ? Resources.Strings.FallingEdgeW : Resources.Strings.FallingEdge, EGraphInputMode.GraphInputMode_ReadOnly, _ERasterGraphMode.RasterGraphMode_Normal, null, double.NaN, double.NaN);
                             if (adbSensorGraphDataTmp.Count > 2)
@@ -1134,7 +1134,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 int inPercentage = 0;
                 if (MeasureMode == 2)
                 {
-                    uint uiMax = (uint)(cuiMaxPower * 2 - 1);
+                    uint uiMax = cuiMaxPower * 2 - 1;
                     // In both-ways mode, progress runs over 2 * 4096 - 1 = 8191 steps. The rising
                     // half covers 0..50% and the falling half covers the rest, because the counter
                     // starts again at 4095.
@@ -1164,7 +1164,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             m_boLastMeasurementSaved = false;
             m_boDoMeasure = false;
             m_uiNrOfSampleMeasures = cuiMaxPower - 1;
-            m_inMeasureModeForDevice = ((m_inMeasureMode == (int)2) ? (int)0 : m_inMeasureMode);
+            m_inMeasureModeForDevice = ((m_inMeasureMode == 2) ? 0 : m_inMeasureMode);
             // Resets the device with a verify call at drive level 0 after the sweep.
             GetValueFromAOM(true, false, false);
             if (!OnlyVerify)
@@ -1197,11 +1197,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             ushort wMinIndex = 0;
             for (uint i2 = 0; i2 < cuiMaxPower; ++i2)
             {
-                if ((int)m_inMeasureMode == 0)
+                if (m_inMeasureMode == 0)
                 {
                     adwValues[i2] = (ushort)m_adbOnArray[(int)i2];
                 }
-                else if ((int)m_inMeasureMode == 1)
+                else if (m_inMeasureMode == 1)
                 {
                     adwValues[i2] = (ushort)m_adbOffArray[(int)i2];
                 }

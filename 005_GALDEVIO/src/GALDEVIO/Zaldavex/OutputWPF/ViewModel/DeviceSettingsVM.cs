@@ -465,7 +465,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
                     // Maps the default language and locale pair onto the ELanguage index used by
                     // the selection.
-                    m_UserSettings.SelectedLanguage = (ELanguage)GetLanguageIndex((UInt16)languageId, (UInt16)localeId);
+                    m_UserSettings.SelectedLanguage = (ELanguage)GetLanguageIndex(languageId, localeId);
 
                     OnPropertyChanged("GetUserSettings");
                 }
@@ -983,8 +983,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             {
                                 double dbSize = 0;
                                 double dbPreAlarmMS = 0;
-                                CAMDeviceLib.IhybridBase pIhybrid = pHybridBase as CAMDeviceLib.IhybridBase;
-                                pIhybrid.GetVariableRetainerSize(ref dbSize, ref dbPreAlarmMS);
+                                pHybridBase.GetVariableRetainerSize(ref dbSize, ref dbPreAlarmMS);
                                 // The variable retainer size is taken off the target as well. For
                                 // example, 230 mm with a 12 mm retainer gives 218 mm. dbPreAlarmMS
                                 // is read but not used here.

@@ -737,10 +737,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             // The retainer block runs when validity or the number changes, or once after a device
             // change forces a full reread.
-            if ((ValidRetainer != Convert.ToBoolean(u_boValid)) || (CurrentRetainerNr != (int)u_inRetainerNr) || m_boDeviceChangedAndReadNewValues)
+            if ((ValidRetainer != Convert.ToBoolean(u_boValid)) || (CurrentRetainerNr != u_inRetainerNr) || m_boDeviceChangedAndReadNewValues)
             {
                 ValidRetainer = Convert.ToBoolean(u_boValid);
-                CurrentRetainerNr = (int)u_inRetainerNr;
+                CurrentRetainerNr = u_inRetainerNr;
 
                 OnPropertyChanged("ValidRetainer");
                 OnPropertyChanged("CurrentRetainerNr");
@@ -788,7 +788,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             // The retainer number is used as the fixing ID. Only the circumference
                             // and screen length fixed flags are used from this call.
                             lhybridDevice.GetFixingParameters(
-                                (int)u_inRetainerNr,
+                                u_inRetainerNr,
                                 ref ldbMinInflateValue,
                                 ref ldbMaxInflateValue,
                                 ref ldbInflateValue,

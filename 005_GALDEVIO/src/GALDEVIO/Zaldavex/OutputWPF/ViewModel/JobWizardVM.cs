@@ -407,10 +407,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             // An empty mesh selection maps to -1; a non-numeric mesh string makes int.Parse throw
             // here.
-            int inMesh = string.IsNullOrEmpty(m_PrintingFormVM.SelectedMesh) ? -1 : (int)int.Parse(m_PrintingFormVM.SelectedMesh);
+            int inMesh = string.IsNullOrEmpty(m_PrintingFormVM.SelectedMesh) ? -1 : int.Parse(m_PrintingFormVM.SelectedMesh);
             // Screen type is also tied to the mesh selection: with no mesh it is -1 even if a
             // screen type is selected.
-            int inScreenType = string.IsNullOrEmpty(m_PrintingFormVM.SelectedMesh) ? -1: (int)m_PrintingFormVM.SelectedScreenType;
+            int inScreenType = string.IsNullOrEmpty(m_PrintingFormVM.SelectedMesh) ? -1: m_PrintingFormVM.SelectedScreenType;
             string bstrCustomer = m_PrintingFormVM.SelectedDataSet.Customer;
             string bstrCalibration = m_PrintingFormVM.SelectedDataSet.Calibration;
           
@@ -423,7 +423,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             u_JobStruct.bstrDataSetCustomer = bstrCustomer;
             u_JobStruct.bstrDataSetCalibration = bstrCalibration;
             // Any positioning other than 0 is sent as value 1 of the arranger enum.
-            u_JobStruct.eJobPositioning = (CAMInterOpLib._EJobPositioning)((m_LayoutPageVM.SelectedJobPositioning == 0) ? 0 : (int)1);
+            u_JobStruct.eJobPositioning = (CAMInterOpLib._EJobPositioning)((m_LayoutPageVM.SelectedJobPositioning == 0) ? 0 : 1);
             u_JobStruct.dbJobWidthMM = m_LayoutPageVM.JobWidthMM;
             // Positioning 0 starts the job at the left screen offset and ignores the user's
             // JobStartXMM; other positionings use JobStartXMM as entered.
@@ -475,10 +475,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 {
                     // SelectedSeparation must be a valid index into AllSeparationInfos, or this
                     // lookup throws.
-                    u_JobStruct.inNrOfScreens = m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].AllSeparationInfos[(int)m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].SelectedSeparation].NrOfScreens;
-                    u_JobStruct.inScreenNr = m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].AllSeparationInfos[(int)m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].SelectedSeparation].ScreenNr;
-                    u_JobStruct.inModelNr = (int)m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].AllSeparationInfos[(int)m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].SelectedSeparation].ModelNr;
-                    u_JobStruct.bstrScreenName = m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].AllSeparationInfos[(int)m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].SelectedSeparation].ScreenName;
+                    u_JobStruct.inNrOfScreens = m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].AllSeparationInfos[m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].SelectedSeparation].NrOfScreens;
+                    u_JobStruct.inScreenNr = m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].AllSeparationInfos[m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].SelectedSeparation].ScreenNr;
+                    u_JobStruct.inModelNr = (int)m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].AllSeparationInfos[m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].SelectedSeparation].ModelNr;
+                    u_JobStruct.bstrScreenName = m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].AllSeparationInfos[m_SelectJobFilesPageVM.TemplateFileList[(int)uiPageNr].SelectedSeparation].ScreenName;
                 }
                 else
                 {

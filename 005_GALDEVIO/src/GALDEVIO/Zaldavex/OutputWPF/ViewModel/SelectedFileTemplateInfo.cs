@@ -645,7 +645,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             get
             {
-                return (int)m_MarkingObjParams.inSeqNumber;
+                return m_MarkingObjParams.inSeqNumber;
             }
             set
             {
@@ -680,7 +680,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             get
             {
-                return (int)m_MarkingObjParams.inNrOfScreens;
+                return m_MarkingObjParams.inNrOfScreens;
             }
             set
             {
@@ -897,7 +897,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 uint[] upaPrintSequenceNr;
                 string[] pastrScreenName;
                 uint[] upaBaseColor;
-                m_Parent.GetJobWizardVM().GetCAMOutputModule().GetSeparationPropertiesOfPattern(u_strFileName, 0, (int)u_inPDFPage, out wNrOfScreens, out upaScreenNr, out upaNrOfShades, out upaModelNr, out upaPrintSequenceNr, out pastrScreenName, out upaBaseColor);
+                m_Parent.GetJobWizardVM().GetCAMOutputModule().GetSeparationPropertiesOfPattern(u_strFileName, 0, u_inPDFPage, out wNrOfScreens, out upaScreenNr, out upaNrOfShades, out upaModelNr, out upaPrintSequenceNr, out pastrScreenName, out upaBaseColor);
                 SeparationsAvailable = (wNrOfScreens != 0);
                 IsScreenSelectableObject = wNrOfScreens != 0;
                 // The list is cleared only after the separation query succeeds. On failure the
