@@ -1024,7 +1024,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             m_dbFallOffGraphArrayForCtrl.Clear();
             m_dbFallOffGraphArraySpline.Clear();
             m_dbFallOffGraphArraySplineForCtrl.Clear();
-            if ((int)m_Relief3DData.eFallOffMode == 0)
+            if (m_Relief3DData.eFallOffMode == CAMInterOpLib._EFallOffMode.FallOffMode_Linear)
             {
                 // Linear ramp that falls from size-1 to 0. With a size of 256, index 0 gets 255,
                 // index 100 gets 155 and index 255 gets 0.
