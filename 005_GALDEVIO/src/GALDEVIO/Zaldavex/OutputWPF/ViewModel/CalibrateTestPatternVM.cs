@@ -95,33 +95,34 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         }
 
         /// <summary>
-        /// The smallest allowed start X is the larger of the device view model's limit and head
-        /// distance 3 minus the variable retainer size. Example: a limit of 5 with a head distance
-        /// of 40 and a retainer size of 30 gives Max(5, 10) = 10. If the device is not an
-        /// IhybridBase, both values stay 0, the second term is 0, and the result is at least 0.
+        /// The smallest allowed start X is the larger of the device view model's limit and the
+        /// crash sensor distance minus the variable retainer size. Example: a limit of 5 with a
+        /// crash sensor distance of 40 and a retainer size of 30 gives Max(5, 10) = 10. If the
+        /// device is not an IhybridBase, both values stay 0, the second term is 0, and the result
+        /// is at least 0.
         /// </summary>
         public void CheckForStartXMin()
         {
-            double l_dbHeadDistance3 = 0.0;
+            double l_dbCrashSensorDist = 0.0;
             double l_dbVariableRetainerSize = 0.0;
             if (m_pCAMDevice != null)
             {
                 IhybridBase l_pDevice = m_pCAMDevice as IhybridBase;
                 if (l_pDevice != null)
                 {
-                    double l_dbHeadDistance1 = 0.0;
-                    double l_dbHeadDistance2 = 0.0;
-                    double l_dbHeadDistance4 = 0.0;
-                    double l_dbHeadDistance5 = 0.0;
-                    double l_dbHeadDistance6 = 0.0;
-                    l_pDevice.GetHeadDistances(ref l_dbHeadDistance1, ref l_dbHeadDistance2, ref l_dbHeadDistance3, ref l_dbHeadDistance4, ref l_dbHeadDistance5, ref l_dbHeadDistance6, _EHeadSize.HeadSize_Original);
-                    double l_dbVariableRetainerSize2 = 0.0;
-                    l_pDevice.GetVariableRetainerSize(ref l_dbVariableRetainerSize, ref l_dbVariableRetainerSize2);
+                    double l_dbLeftRoller = 0.0;
+                    double l_dbRightRoller = 0.0;
+                    double l_dbBeamToRetainerRefPos = 0.0;
+                    double l_dbLeftHeadWidth = 0.0;
+                    double l_dbRightHeadWidth = 0.0;
+                    l_pDevice.GetHeadDistances(ref l_dbLeftRoller, ref l_dbRightRoller, ref l_dbCrashSensorDist, ref l_dbBeamToRetainerRefPos, ref l_dbLeftHeadWidth, ref l_dbRightHeadWidth, _EHeadSize.HeadSize_Original);
+                    double l_dbRightVariableRetainerSize = 0.0;
+                    l_pDevice.GetVariableRetainerSize(ref l_dbVariableRetainerSize, ref l_dbRightVariableRetainerSize);
                 }
             }
             // DrumStartXMin has an auto setter that raises no notification, so the change is
             // raised explicitly on the next line.
-            DrumStartXMin = Math.Max(m_DeviceVM.DrumStartXMin, l_dbHeadDistance3 - l_dbVariableRetainerSize);
+            DrumStartXMin = Math.Max(m_DeviceVM.DrumStartXMin, l_dbCrashSensorDist - l_dbVariableRetainerSize);
             OnPropertyChanged("DrumStartXMin");
         }
 

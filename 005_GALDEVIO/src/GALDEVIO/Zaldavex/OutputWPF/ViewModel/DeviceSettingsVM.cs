@@ -982,10 +982,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             if (pAxisZPreEndSensor !=0)
                             {
                                 double dbSize = 0;
-                                double dbPreAlarmMS = 0;
-                                pHybridBase.GetVariableRetainerSize(ref dbSize, ref dbPreAlarmMS);
+                                double dbRightSize = 0;
+                                pHybridBase.GetVariableRetainerSize(ref dbSize, ref dbRightSize);
                                 // The variable retainer size is taken off the target as well. For
-                                // example, 230 mm with a 12 mm retainer gives 218 mm. dbPreAlarmMS
+                                // example, 230 mm with a 12 mm retainer gives 218 mm. dbRightSize
                                 // is read but not used here.
                                 dbDesiredXPosMM -= dbSize;
                             }

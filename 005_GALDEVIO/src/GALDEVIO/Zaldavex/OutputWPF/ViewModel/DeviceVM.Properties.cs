@@ -643,8 +643,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 {
                     pCAMDeviceFocus.IsPrintingformDetectionAtFocusPosition(out boIsPrintformDetectionAtFocusPosition);
 
-                    double dummy1 = 0, dummy2 = 0, dummy3 = 0, dummy4 = 0, dummy5 = 0;
-                    pCAMDeviceFocus.GetHeadDistances(ref dummy1, ref dummy2, ref dbHoverHeadOffset, ref dummy3, ref dummy4, ref dummy5,
+                    double dbLeftRoller = 0, dbRightRoller = 0, dbBeamToRetainerRefPos = 0, dbLeftHeadWidth = 0, dbRightHeadWidth = 0;
+                    pCAMDeviceFocus.GetHeadDistances(ref dbLeftRoller, ref dbRightRoller, ref dbHoverHeadOffset, ref dbBeamToRetainerRefPos, ref dbLeftHeadWidth, ref dbRightHeadWidth,
                                                      CAMDeviceLib._EHeadSize.HeadSize_Original);
                 }
 
