@@ -34,7 +34,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
         #region Inside ArrangerVM Only
         //Struct
-        private struct myStruct
+        private struct DataSetEntry
         {
             /// <summary>
             /// DataSet keeps the internal key and DataSetDisplayName the text shown to the user.
