@@ -11,7 +11,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 {
     public partial class DeviceVM : ViewModelBase, IDeviceVM, IUnitSinkObj
     {
-        #region IUnitSinkObj Members
+        #region IDeviceVM
 
         public void UpdateSuctionSetup(
             [In]bool u_boSupportsSuction, 
