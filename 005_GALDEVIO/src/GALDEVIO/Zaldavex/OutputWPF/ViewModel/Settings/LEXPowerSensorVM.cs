@@ -201,8 +201,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
 
         /// <summary>
         /// Passes this object to the module as the callback for the sensor test. A polling worker
-        /// is created only when none exists, so a repeated call while a test runs does not start a
-        /// second worker.
+        /// is created only when none is running, so a repeated call while a test runs does not
+        /// start a second worker.
         /// </summary>
         public void StartSensorTest()
         {
@@ -333,7 +333,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
 
         /// <summary>
         /// An error only shows a dialog and leaves the curve colour as it was. A cancellation turns
-        /// the curve red and a normal end turns it blue.
+        /// the curve red; a normal end turns it blue when the test stopped without an error, red
+        /// otherwise.
         /// </summary>
         private void BgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
