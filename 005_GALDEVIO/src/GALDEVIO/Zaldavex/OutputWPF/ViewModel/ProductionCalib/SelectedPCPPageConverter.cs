@@ -22,8 +22,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
             }
 
             // An empty array parameter makes this indexing throw.
-            string param = ((string[])parameter)[0];
-            return param;
+            return ((string[])parameter)[0];
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
