@@ -13,7 +13,7 @@ using System.ComponentModel;
 namespace GALDEVIO.Zaldavex.WPFControlLib
 {
     /// <summary>
-    /// Interaction logic for WPFMeshCombo.xaml
+    /// Interaction logic for WPFMeshList.xaml
     /// </summary>
     public partial class WPFMeshList : UserControl, INotifyPropertyChanged
     {
