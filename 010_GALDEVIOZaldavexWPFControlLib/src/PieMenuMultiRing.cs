@@ -16,34 +16,34 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
     {
         public static readonly DependencyProperty RadiusProperty =
             DependencyProperty.Register("Radius", typeof(double), typeof(PieMenuMultiRing),
-            new FrameworkPropertyMetadata((Double)50.0));
+            new FrameworkPropertyMetadata(50.0));
         public static readonly DependencyProperty InnerRadiusProperty =
             DependencyProperty.Register("InnerRadius", typeof(double), typeof(PieMenuMultiRing),
-            new FrameworkPropertyMetadata((Double)10.0));
+            new FrameworkPropertyMetadata(10.0));
         public static readonly DependencyProperty SectorGapProperty =
             DependencyProperty.Register("SectorGap", typeof(double), typeof(PieMenuMultiRing),
-            new FrameworkPropertyMetadata((Double)5.0));
+            new FrameworkPropertyMetadata(5.0));
         public static readonly DependencyProperty GapProperty =
             DependencyProperty.Register("Gap", typeof(double), typeof(PieMenuMultiRing),
-            new FrameworkPropertyMetadata((Double)5.0));
+            new FrameworkPropertyMetadata(5.0));
         public static readonly DependencyProperty MenuSectorProperty =
             DependencyProperty.Register("MenuSector", typeof(double), typeof(PieMenuMultiRing),
-            new FrameworkPropertyMetadata((Double)360.0));
+            new FrameworkPropertyMetadata(360.0));
         public static readonly DependencyProperty SelectedBackgroundProperty =
             DependencyProperty.Register("SelectedBackground", typeof(Brush), typeof(PieMenuMultiRing),
             new FrameworkPropertyMetadata(Brushes.Gray));
         public static readonly DependencyProperty RotationProperty =
             DependencyProperty.Register("Rotation", typeof(double), typeof(PieMenuMultiRing),
-            new FrameworkPropertyMetadata((Double)0.0));
+            new FrameworkPropertyMetadata(0.0));
         public static readonly DependencyProperty RotateTextProperty =
             DependencyProperty.Register("RotateText", typeof(bool), typeof(PieMenuMultiRing),
-            new FrameworkPropertyMetadata((bool)true));
+            new FrameworkPropertyMetadata(true));
         public static readonly DependencyProperty PieMenuIsShownProperty =
             DependencyProperty.Register("PieMenuIsShown", typeof(bool), typeof(PieMenuMultiRing),
-            new FrameworkPropertyMetadata((bool)false));
+            new FrameworkPropertyMetadata(false));
         public static readonly DependencyProperty MaxIconsPerRingProperty =
             DependencyProperty.Register("MaxIconsPerRing", typeof(int), typeof(PieMenuMultiRing),
-            new FrameworkPropertyMetadata((int)6));
+            new FrameworkPropertyMetadata(6));
 
         [Bindable(true)]
         public double Radius
@@ -745,10 +745,10 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 }
                 else
                 {
-                    innerSectorAngle = 2 * Math.Asin((double)SectorGap / (2 * inner_radius)) * 360 / (2 * Math.PI);
+                    innerSectorAngle = 2 * Math.Asin(SectorGap / (2 * inner_radius)) * 360 / (2 * Math.PI);
                 }
 
-                double outerSectorAngle = 2 * Math.Asin((double)SectorGap / (2 * outer_radius)) * 360 / (2 * Math.PI);
+                double outerSectorAngle = 2 * Math.Asin(SectorGap / (2 * outer_radius)) * 360 / (2 * Math.PI);
 
                 int total = items_control.Items.Count;
                 int selectionRing = 0;

@@ -220,7 +220,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         {
             if (obj != null && obj is WPFComboBox)
             {
-                var tmp = (WPFComboBox)obj as WPFComboBox;
+                var tmp = obj as WPFComboBox;
 
                 if (e.Property.Name == SelectedIndexProperty.Name)
                 {

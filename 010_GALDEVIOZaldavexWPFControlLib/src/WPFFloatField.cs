@@ -46,7 +46,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         {
             if (obj == null || !(obj is WPFFloatField)) return;
 
-            WPFFloatField wpfFloatField = (WPFFloatField)obj as WPFFloatField;
+            WPFFloatField wpfFloatField = obj as WPFFloatField;
 
             if (e.Property.Name == "Value")
             {

@@ -444,7 +444,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 // field therefore reverts to the bound value.
                 NumericTextBox.Text = ValueToString(m_eUnitMode == _EUnitMode.UnitMode_Inch ? ValueDPI : ValueLperCM);
                 string strExtension;
-                m_UnitMgr.GetLpCMUnitText(m_eUnitMode, out strExtension, (sbyte)m_sbyTranslateExtension);
+                m_UnitMgr.GetLpCMUnitText(m_eUnitMode, out strExtension, m_sbyTranslateExtension);
                 NumericExtension.Content = strExtension;
             }
         }

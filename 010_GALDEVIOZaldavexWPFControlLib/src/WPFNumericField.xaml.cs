@@ -270,7 +270,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         {
             if (obj != null && obj is WPFHexField)
             {
-                WPFHexField numericFld = (WPFHexField)obj as WPFHexField;
+                WPFHexField numericFld = obj as WPFHexField;
 
                 // Dispatch is by the registered name strings, so these must match the names passed
                 // to Register.
@@ -453,7 +453,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             if (boCheck)
             {
                 // Ignore NaNs
-                if (((int)inCheck == int.MaxValue) && !(string.IsNullOrEmpty(m_strText)))
+                if ((inCheck == int.MaxValue) && !(string.IsNullOrEmpty(m_strText)))
                 {
                     // Assigning Text re-enters this handler. The flag stops that nested call from
                     // reverting to m_strPreviousText if Text itself does not parse.

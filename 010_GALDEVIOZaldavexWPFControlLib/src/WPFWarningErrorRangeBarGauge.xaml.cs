@@ -318,7 +318,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         {
             if (obj != null && obj is WPFWarningErrorRangeBarGauge)
             {
-                WPFWarningErrorRangeBarGauge l_MyUserObject = (WPFWarningErrorRangeBarGauge)((obj as WPFWarningErrorRangeBarGauge));
+                WPFWarningErrorRangeBarGauge l_MyUserObject = obj as WPFWarningErrorRangeBarGauge;
 
                 if (e.Property.Name == "Value")
                 {
