@@ -252,110 +252,110 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 		{
 			if (obj != null && obj is WPFDropField)
 			{
-				WPFDropField obj2 = obj as WPFDropField;
+				WPFDropField dropField = obj as WPFDropField;
 				// All registered properties share this callback and are told apart by name, so
 				// renaming a registration needs the matching branch renamed.
 				if (e.Property.Name == "ValueMM")
 				{
-					if (obj2.m_dbValueMM != (double)e.NewValue)
+					if (dropField.m_dbValueMM != (double)e.NewValue)
 					{
-						obj2.m_dbValueMM = (double)e.NewValue;
-						obj2.Redisplay();
-						obj2.OnPropertyChanged("ValueMM");
+						dropField.m_dbValueMM = (double)e.NewValue;
+						dropField.Redisplay();
+						dropField.OnPropertyChanged("ValueMM");
 						// The text just shown is kept so that a later unparsable entry can fall
 						// back to it in OnPreviewKeyDown.
-						obj2.m_strPreviousText = obj2.NumericComboBox.Text;
+						dropField.m_strPreviousText = dropField.NumericComboBox.Text;
 					}
 				}
 				else if (e.Property.Name == "MinMM")
 				{
-					obj2.SetMinMM((double)e.NewValue);
-					obj2.Redisplay();
-					obj2.OnPropertyChanged("MinMM");
+					dropField.SetMinMM((double)e.NewValue);
+					dropField.Redisplay();
+					dropField.OnPropertyChanged("MinMM");
 				}
 				else if (e.Property.Name == "MaxMM")
 				{
-					obj2.SetMaxMM((double)e.NewValue);
-					obj2.Redisplay();
-					obj2.OnPropertyChanged("MaxMM");
+					dropField.SetMaxMM((double)e.NewValue);
+					dropField.Redisplay();
+					dropField.OnPropertyChanged("MaxMM");
 				}
 				else if (e.Property.Name == "ReferenceValue")
 				{
-					obj2.m_dbReferenceValue = (double)e.NewValue;
-					obj2.Redisplay();
-					obj2.OnPropertyChanged("ReferenceValue");
+					dropField.m_dbReferenceValue = (double)e.NewValue;
+					dropField.Redisplay();
+					dropField.OnPropertyChanged("ReferenceValue");
 				}
 				else if (e.Property.Name == "IsReadOnly")
 				{
-					obj2.NumericComboBox.IsEditable = !(bool)e.NewValue;
-					obj2.NumericComboBox.IsReadOnly = (bool)e.NewValue;
+					dropField.NumericComboBox.IsEditable = !(bool)e.NewValue;
+					dropField.NumericComboBox.IsReadOnly = (bool)e.NewValue;
 					// Template parts may not exist yet before the template is applied; the pattern
 					// match then skips them and OnLoadControl sets them again.
-					if (obj2.NumericComboBox.Template.FindName("TButton", obj2.NumericComboBox) is ToggleButton toggleButton)
+					if (dropField.NumericComboBox.Template.FindName("TButton", dropField.NumericComboBox) is ToggleButton toggleButton)
 					{
 						toggleButton.IsEnabled = !(bool)e.NewValue;
 					}
-					if (obj2.NumericComboBox.Template.FindName("ArrowPath", obj2.NumericComboBox) is Path path)
+					if (dropField.NumericComboBox.Template.FindName("ArrowPath", dropField.NumericComboBox) is Path path)
 					{
 						path.Fill = (Brush)(((bool)e.NewValue) ? Application.Current.Resources["InputTextDisabled"] : Application.Current.Resources["InputText"]);
 					}
-					obj2.Redisplay();
-					obj2.OnPropertyChanged("IsReadOnly");
+					dropField.Redisplay();
+					dropField.OnPropertyChanged("IsReadOnly");
 				}
 				else if (e.Property.Name == "TextBoxMinWidth")
 				{
-					obj2.NumericComboBox.MinWidth = (double)e.NewValue;
-					obj2.OnPropertyChanged("TextBoxMinWidth");
+					dropField.NumericComboBox.MinWidth = (double)e.NewValue;
+					dropField.OnPropertyChanged("TextBoxMinWidth");
 				}
 				else if (e.Property.Name == "TextBoxWidth")
 				{
-					var obj3 = (double)e.NewValue;
+					var dbWidth = (double)e.NewValue;
 					// MinWidth is lowered first so it never exceeds the new Width.
-					if (obj2.NumericComboBox.MinWidth > obj3)
+					if (dropField.NumericComboBox.MinWidth > dbWidth)
 					{
-						obj2.NumericComboBox.MinWidth = obj3;
+						dropField.NumericComboBox.MinWidth = dbWidth;
 					}
-					obj2.NumericComboBox.Width = obj3;
-					obj2.OnPropertyChanged("TextBoxWidth");
+					dropField.NumericComboBox.Width = dbWidth;
+					dropField.OnPropertyChanged("TextBoxWidth");
 				}
 				else if (e.Property.Name == "TextBoxBackground")
 				{
-					obj2.m_BGBrush = (Brush)e.NewValue;
-					obj2.NumericComboBox.Background = (Brush)e.NewValue;
-					obj2.OnPropertyChanged("TextBoxBackground");
+					dropField.m_BGBrush = (Brush)e.NewValue;
+					dropField.NumericComboBox.Background = (Brush)e.NewValue;
+					dropField.OnPropertyChanged("TextBoxBackground");
 				}
 				else if (e.Property.Name == "TextBoxForeground")
 				{
-					obj2.m_FGBrush = (Brush)e.NewValue;
-					obj2.NumericComboBox.Foreground = (Brush)e.NewValue;
-					obj2.OnPropertyChanged("TextBoxForeground");
+					dropField.m_FGBrush = (Brush)e.NewValue;
+					dropField.NumericComboBox.Foreground = (Brush)e.NewValue;
+					dropField.OnPropertyChanged("TextBoxForeground");
 				}
 				else if (e.Property.Name == "ForcedFractalDigits")
 				{
-					obj2.m_usForcedFractalDigits = (ushort)e.NewValue;
-					obj2.Redisplay();
-					obj2.OnPropertyChanged("ForcedFractalDigits");
+					dropField.m_usForcedFractalDigits = (ushort)e.NewValue;
+					dropField.Redisplay();
+					dropField.OnPropertyChanged("ForcedFractalDigits");
 				}
 				else if (e.Property.Name == "SetFocusAndSelectAll")
 				{
 					// Only a change of value reaches this branch, so assigning the same value
 					// twice focuses the box once.
-					obj2.NumericComboBox.Focus();
-					obj2.OnPropertyChanged("SetFocusAndSelectAll");
+					dropField.NumericComboBox.Focus();
+					dropField.OnPropertyChanged("SetFocusAndSelectAll");
 				}
 				else if (e.Property.Name == "UseLargeStyle")
 				{
-					obj2.OnPropertyChanged("UseLargeStyle");
+					dropField.OnPropertyChanged("UseLargeStyle");
 				}
 				else if (e.Property.Name == "ListEditable")
 				{
-					obj2.NumericComboBox.IsEditable = (bool)e.NewValue;
-					obj2.OnPropertyChanged("ListEditable");
+					dropField.NumericComboBox.IsEditable = (bool)e.NewValue;
+					dropField.OnPropertyChanged("ListEditable");
 				}
 				else if (e.Property.Name == "TranslateExtension")
 				{
-					obj2.SetTranslateExtension((bool)e.NewValue);
-					obj2.OnPropertyChanged("TranslateExtension");
+					dropField.SetTranslateExtension((bool)e.NewValue);
+					dropField.OnPropertyChanged("TranslateExtension");
 				}
 			}
 		}
@@ -468,40 +468,40 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 				return 1;
 			}
 			string numberDecimalSeparator = ((NumberFormatInfo)CultureInfo.CurrentCulture.NumberFormat.Clone()).NumberDecimalSeparator;
-			string text = numberDecimalSeparator.Trim(' ');
+			string strDecimalSep = numberDecimalSeparator.Trim(' ');
 			string strFirst = u_strFirst;
-			string strFirst2 = strFirst;
+			string strFirstWork = strFirst;
 			string strSecond = u_strSecond;
-			string strSecond2 = strSecond;
-			if (text != ",")
+			string strSecondWork = strSecond;
+			if (strDecimalSep != ",")
 			{
-				strFirst2 = strFirst.Replace(",", text);
-				strSecond2 = strSecond.Replace(",", text);
+				strFirstWork = strFirst.Replace(",", strDecimalSep);
+				strSecondWork = strSecond.Replace(",", strDecimalSep);
 			}
-			if (text != ".")
+			if (strDecimalSep != ".")
 			{
-				strFirst2 = strFirst.Replace(".", text);
-				strSecond2 = strSecond.Replace(".", text);
+				strFirstWork = strFirst.Replace(".", strDecimalSep);
+				strSecondWork = strSecond.Replace(".", strDecimalSep);
 			}
-			bool flag = double.TryParse(strFirst2, NumberStyles.Any, CultureInfo.CurrentCulture, out var result);
-			bool flag2 = double.TryParse(strSecond2, NumberStyles.Any, CultureInfo.CurrentCulture, out var result2);
-			if (flag && flag2)
+			bool boFirstValid = double.TryParse(strFirstWork, NumberStyles.Any, CultureInfo.CurrentCulture, out var dbFirst);
+			bool boSecondValid = double.TryParse(strSecondWork, NumberStyles.Any, CultureInfo.CurrentCulture, out var dbSecond);
+			if (boFirstValid && boSecondValid)
 			{
-				if (result < result2)
+				if (dbFirst < dbSecond)
 				{
 					return -1;
 				}
-				if (result > result2)
+				if (dbFirst > dbSecond)
 				{
 					return 1;
 				}
 				return 0;
 			}
-			if (flag)
+			if (boFirstValid)
 			{
 				return 1;
 			}
-			if (flag2)
+			if (boSecondValid)
 			{
 				return -1;
 			}
@@ -538,9 +538,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 				{
 					// The range is shown in the display unit: a max of 1000000 mm shows as
 					// 39370.08 in inch mode with 2 digits.
-					double num = ((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (m_dbMinMM / 25.4) : m_dbMinMM);
-					double num2 = ((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (m_dbMaxMM / 25.4) : m_dbMaxMM);
-					NumericComboBox.ToolTip = ValueToString(num) + " ... " + ValueToString(num2);
+					double dbMin = ((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (m_dbMinMM / 25.4) : m_dbMinMM);
+					double dbMax = ((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (m_dbMaxMM / 25.4) : m_dbMaxMM);
+					NumericComboBox.ToolTip = ValueToString(dbMin) + " ... " + ValueToString(dbMax);
 				}
 			}
 			else
@@ -557,42 +557,42 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			{
 				return;
 			}
-			double num = ValueMM;
-			double num2 = ValueMM;
+			double dbValueMM = ValueMM;
+			double dbValueShown = ValueMM;
 			if (m_eLengthUnit == _ELengthUnit.LengthUnit_inch)
 			{
-				num2 = num / 25.4;
+				dbValueShown = dbValueMM / 25.4;
 			}
 			// Presets are matched in mm within 0.001 mm, first match wins: with a reference of
 			// 300, 150 selects "1/2" and 100 selects "1/3". A value of 0 is checked first, so it
 			// always selects "0".
-			if (num == 0.0)
+			if (dbValueMM == 0.0)
 			{
 				NumericComboBox.SelectedItem = NumericComboBox.Items[0];
 			}
-			else if (Math.Abs(num - m_dbReferenceValue / 2.0) < 0.001)
+			else if (Math.Abs(dbValueMM - m_dbReferenceValue / 2.0) < 0.001)
 			{
 				NumericComboBox.SelectedItem = NumericComboBox.Items[1];
 			}
-			else if (Math.Abs(num - m_dbReferenceValue / 3.0) < 0.001)
+			else if (Math.Abs(dbValueMM - m_dbReferenceValue / 3.0) < 0.001)
 			{
 				NumericComboBox.SelectedItem = NumericComboBox.Items[2];
 			}
-			else if (Math.Abs(num - m_dbReferenceValue / 4.0) < 0.001)
+			else if (Math.Abs(dbValueMM - m_dbReferenceValue / 4.0) < 0.001)
 			{
 				NumericComboBox.SelectedItem = NumericComboBox.Items[3];
 			}
-			else if (Math.Abs(num - m_dbReferenceValue / 5.0) < 0.001)
+			else if (Math.Abs(dbValueMM - m_dbReferenceValue / 5.0) < 0.001)
 			{
 				NumericComboBox.SelectedItem = NumericComboBox.Items[4];
 			}
-			else if (Math.Abs(num - m_dbReferenceValue / 6.0) < 0.001)
+			else if (Math.Abs(dbValueMM - m_dbReferenceValue / 6.0) < 0.001)
 			{
 				NumericComboBox.SelectedItem = NumericComboBox.Items[5];
 			}
 			else
 			{
-				string strText = ValueToString(num2);
+				string strText = ValueToString(dbValueShown);
 				// Selection is cleared before the text is written so no item content replaces it;
 				// the caret goes to the end.
 				NumericComboBox.SelectedItem = null;
@@ -602,21 +602,21 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 					textBox.SelectionStart = textBox.Text.Length;
 				}
 			}
-			m_UnitMgr.GetLengthUnitText(m_eLengthUnit, out var strText2, m_sbyTranslateExtension);
-			NumericExtension.Content = strText2;
+			m_UnitMgr.GetLengthUnitText(m_eLengthUnit, out var strUnitText, m_sbyTranslateExtension);
+			NumericExtension.Content = strUnitText;
 		}
 
 		private string ValueToString(double u_dbValue)
 		{
 			// A ForcedFractalDigits of 0 means the unit manager's digit count is used. The current
 			// culture formats the number: 12.346 with 2 digits gives "12.35".
-			ushort num = m_usForcedFractalDigits;
+			ushort usFractalDigits = m_usForcedFractalDigits;
 			if (m_usForcedFractalDigits == 0)
 			{
-				num = m_usFractalDigits;
+				usFractalDigits = m_usFractalDigits;
 			}
-			string text = $"{num}";
-			return string.Format("{0:F" + text + "}", u_dbValue);
+			string strDigits = $"{usFractalDigits}";
+			return string.Format("{0:F" + strDigits + "}", u_dbValue);
 		}
 
 		private void ToolTipChanged(object u_sender, EventArgs u_e)
@@ -694,34 +694,34 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			if (NumericComboBox.SelectedItem != null)
 			{
 				int selectedIndex = NumericComboBox.SelectedIndex;
-				double num = 0.0;
+				double dbValue = 0.0;
 				switch (selectedIndex)
 				{
 				case 1:
-					num = m_dbReferenceValue / 2.0;
+					dbValue = m_dbReferenceValue / 2.0;
 					break;
 				case 2:
-					num = m_dbReferenceValue / 3.0;
+					dbValue = m_dbReferenceValue / 3.0;
 					break;
 				case 3:
-					num = m_dbReferenceValue / 4.0;
+					dbValue = m_dbReferenceValue / 4.0;
 					break;
 				case 4:
-					num = m_dbReferenceValue / 5.0;
+					dbValue = m_dbReferenceValue / 5.0;
 					break;
 				case 5:
-					num = m_dbReferenceValue / 6.0;
+					dbValue = m_dbReferenceValue / 6.0;
 					break;
 				case 0:
 					break;
 				}
-				SetValue(num, u_boIsMM: true);
-				double num2 = m_dbValueMM;
-				m_strPreviousText = ValueToString((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (num2 / 25.4) : num2);
+				SetValue(dbValue, u_boIsMM: true);
+				double dbValueMM = m_dbValueMM;
+				m_strPreviousText = ValueToString((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (dbValueMM / 25.4) : dbValueMM);
 				// This is DependencyObject.SetValue, not the private overload. The field already
-				// holds num2, so the property callback skips Redisplay, hence the explicit call
+				// holds dbValueMM, so the property callback skips Redisplay, hence the explicit call
 				// below.
-				SetValue(ValueMMProperty, num2);
+				SetValue(ValueMMProperty, dbValueMM);
 				Redisplay();
 			}
 			e.Handled = true;
@@ -743,96 +743,96 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 				return;
 			}
 			string numberDecimalSeparator = ((NumberFormatInfo)CultureInfo.CurrentCulture.NumberFormat.Clone()).NumberDecimalSeparator;
-			string text = numberDecimalSeparator.Trim(' ');
+			string strDecimalSep = numberDecimalSeparator.Trim(' ');
 			if (!(NumericComboBox.Template.FindName("PART_EditableTextBox", NumericComboBox) is TextBox textBox))
 			{
 				return;
 			}
-			string text2 = textBox.Text;
-			string @string = text2;
+			string strText = textBox.Text;
+			string strWorkValue = strText;
 			// Text equal to the NaN string is left without separator substitution.
-			bool flag = text2 == double.NaN.ToString();
-			if (text != "," && !flag)
+			bool boIsNaN = strText == double.NaN.ToString();
+			if (strDecimalSep != "," && !boIsNaN)
 			{
-				@string = text2.Replace(",", text);
+				strWorkValue = strText.Replace(",", strDecimalSep);
 			}
-			if (text != "." && !flag)
+			if (strDecimalSep != "." && !boIsNaN)
 			{
-				@string = text2.Replace(".", text);
+				strWorkValue = strText.Replace(".", strDecimalSep);
 			}
-			double result = 0.0;
+			double dbValue = 0.0;
 			// Expressions scale the reference length in the display unit: "a*b" gives
 			// reference*a*b and "a/b" gives reference*a/b. In inch mode a reference of 254 mm is
 			// 10, so "/4" gives 2.5 inch, stored as 63.5 mm.
-			double num = m_dbReferenceValue;
-			int num2 = -1;
+			double dbReference = m_dbReferenceValue;
+			int inPos = -1;
 			if (m_eLengthUnit == _ELengthUnit.LengthUnit_inch)
 			{
-				num = m_dbReferenceValue / 25.4;
+				dbReference = m_dbReferenceValue / 25.4;
 			}
-			if ((num2 = @string.IndexOf("*")) >= 0)
+			if ((inPos = strWorkValue.IndexOf("*")) >= 0)
 			{
-				string u_strA = @string.Substring(0, num2);
-				string u_strB = @string.Substring(num2 + 1, @string.Length - num2 - 1);
-				double result2 = 0.0;
-				double.TryParse(u_strA, NumberStyles.Any, CultureInfo.CurrentCulture, out result2);
-				double result3 = 0.0;
-				double.TryParse(u_strB, NumberStyles.Any, CultureInfo.CurrentCulture, out result3);
+				string strA = strWorkValue.Substring(0, inPos);
+				string strB = strWorkValue.Substring(inPos + 1, strWorkValue.Length - inPos - 1);
+				double dbA = 0.0;
+				double.TryParse(strA, NumberStyles.Any, CultureInfo.CurrentCulture, out dbA);
+				double dbB = 0.0;
+				double.TryParse(strB, NumberStyles.Any, CultureInfo.CurrentCulture, out dbB);
 				// An empty, unparsable or zero operand counts as 1, so "/3" with a 300 mm
 				// reference gives 100 and "/0" cannot divide by zero.
-				if (result2 == 0.0)
+				if (dbA == 0.0)
 				{
-					result2 = 1.0;
+					dbA = 1.0;
 				}
-				if (result3 == 0.0)
+				if (dbB == 0.0)
 				{
-					result3 = 1.0;
+					dbB = 1.0;
 				}
-				result = num * result2 * result3;
+				dbValue = dbReference * dbA * dbB;
 			}
-			else if ((num2 = @string.IndexOf("/")) >= 0)
+			else if ((inPos = strWorkValue.IndexOf("/")) >= 0)
 			{
-				string u_strA2 = @string.Substring(0, num2);
-				string u_strB2 = @string.Substring(num2 + 1, @string.Length - num2 - 1);
-				double result4 = 0.0;
-				double.TryParse(u_strA2, NumberStyles.Any, CultureInfo.CurrentCulture, out result4);
-				double result5 = 0.0;
-				double.TryParse(u_strB2, NumberStyles.Any, CultureInfo.CurrentCulture, out result5);
-				if (result4 == 0.0)
+				string strA = strWorkValue.Substring(0, inPos);
+				string strB = strWorkValue.Substring(inPos + 1, strWorkValue.Length - inPos - 1);
+				double dbA = 0.0;
+				double.TryParse(strA, NumberStyles.Any, CultureInfo.CurrentCulture, out dbA);
+				double dbB = 0.0;
+				double.TryParse(strB, NumberStyles.Any, CultureInfo.CurrentCulture, out dbB);
+				if (dbA == 0.0)
 				{
-					result4 = 1.0;
+					dbA = 1.0;
 				}
-				if (result5 == 0.0)
+				if (dbB == 0.0)
 				{
-					result5 = 1.0;
+					dbB = 1.0;
 				}
-				result = num * result4 / result5;
+				dbValue = dbReference * dbA / dbB;
 			}
-			else if (!double.TryParse(@string, NumberStyles.Any, CultureInfo.CurrentCulture, out result))
+			else if (!double.TryParse(strWorkValue, NumberStyles.Any, CultureInfo.CurrentCulture, out dbValue))
 			{
 				textBox.Text = m_strPreviousText;
 				textBox.SelectionStart = textBox.Text.Length;
-				text2 = textBox.Text;
-				@string = text2;
-				flag = text2 == double.NaN.ToString();
-				if (text != "," && !flag)
+				strText = textBox.Text;
+				strWorkValue = strText;
+				boIsNaN = strText == double.NaN.ToString();
+				if (strDecimalSep != "," && !boIsNaN)
 				{
-					@string = text2.Replace(",", text);
+					strWorkValue = strText.Replace(",", strDecimalSep);
 				}
-				if (text != "." && !flag)
+				if (strDecimalSep != "." && !boIsNaN)
 				{
-					@string = text2.Replace(".", text);
+					strWorkValue = strText.Replace(".", strDecimalSep);
 				}
-				double.TryParse(@string, NumberStyles.Any, CultureInfo.CurrentCulture, out result);
+				double.TryParse(strWorkValue, NumberStyles.Any, CultureInfo.CurrentCulture, out dbValue);
 			}
-			SetValue(result, u_boIsMM: false);
-			double num3 = m_dbValueMM;
-			m_strPreviousText = ValueToString((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (num3 / 25.4) : num3);
+			SetValue(dbValue, u_boIsMM: false);
+			double dbValueMM = m_dbValueMM;
+			m_strPreviousText = ValueToString((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (dbValueMM / 25.4) : dbValueMM);
 			// When read-only, the property is not written and Redisplay restores the shown text
 			// from the unchanged value.
 			if (!IsReadOnly)
 			{
-				SetValue(ValueMMProperty, num3);
+				SetValue(ValueMMProperty, dbValueMM);
 			}
 			Redisplay();
 			// Only Return is consumed; Tab stays unhandled so focus still moves on.
@@ -847,18 +847,18 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			if (m_UnitMgr != null)
 			{
 				IUnitManager uM = m_UnitMgr;
-				int u_eUnitMode;
+				int inNewUnitMode;
 				// Toggles the unit manager between modes 0 and 1; this control picks up the new
 				// unit in UnitChanged, not here.
 				if ((int)m_eUnitMode != 0)
 				{
-					u_eUnitMode = 0;
+					inNewUnitMode = 0;
 				}
 				else
 				{
-					u_eUnitMode = 1;
+					inNewUnitMode = 1;
 				}
-				uM.SetUnitMode((_EUnitMode)u_eUnitMode, 1);
+				uM.SetUnitMode((_EUnitMode)inNewUnitMode, 1);
 			}
 		}
 
@@ -898,11 +898,11 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 				break;
 			}
 			SetValue(value, u_boIsMM: true);
-			double num = m_dbValueMM;
-			m_strPreviousText = ValueToString((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (num / 25.4) : num);
+			double dbValueMM = m_dbValueMM;
+			m_strPreviousText = ValueToString((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (dbValueMM / 25.4) : dbValueMM);
 			if (!IsReadOnly)
 			{
-				SetValue(ValueMMProperty, num);
+				SetValue(ValueMMProperty, dbValueMM);
 			}
 			Redisplay();
 		}
