@@ -363,14 +363,14 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 				}
 				else if (e.Property.Name == "TextBoxWidth")
 				{
-					double num = (double)e.NewValue;
+					double dbWidth = (double)e.NewValue;
 					// A MinWidth larger than Width would win in WPF layout, so it is lowered to
 					// let the new width apply.
-					if (wPFDimensionField.NumericTextBox.MinWidth > num)
+					if (wPFDimensionField.NumericTextBox.MinWidth > dbWidth)
 					{
-						wPFDimensionField.NumericTextBox.MinWidth = num;
+						wPFDimensionField.NumericTextBox.MinWidth = dbWidth;
 					}
-					wPFDimensionField.NumericTextBox.Width = num;
+					wPFDimensionField.NumericTextBox.Width = dbWidth;
 					wPFDimensionField.OnPropertyChanged("TextBoxWidth");
 				}
 				else if (e.Property.Name == "TextBoxBackground")
@@ -409,15 +409,15 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 				}
 				else if (e.Property.Name == "ExtensionLength")
 				{
-					int num2 = (int)e.NewValue;
-					if (num2 == 0)
+					int inLength = (int)e.NewValue;
+					if (inLength == 0)
 					{
 						wPFDimensionField.NumericExtension.Visibility = Visibility.Hidden;
 					}
 					// Min and max together pin the unit column to exactly this many pixels. A
 					// value of zero also hides the label.
-					wPFDimensionField.Grid_DimensionField.ColumnDefinitions[1].MinWidth = num2;
-					wPFDimensionField.Grid_DimensionField.ColumnDefinitions[1].MaxWidth = num2;
+					wPFDimensionField.Grid_DimensionField.ColumnDefinitions[1].MinWidth = inLength;
+					wPFDimensionField.Grid_DimensionField.ColumnDefinitions[1].MaxWidth = inLength;
 					wPFDimensionField.OnPropertyChanged("ExtensionLength");
 				}
 			}
@@ -509,8 +509,8 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			// [m_dbMinMM, m_dbMaxMM]. m_dbRes is pixels per millimetre: with 11.811, 1181 px gives
 			// about 99.99 mm, and 2 in gives 50.8 mm. The millimetre branch above stores the value
 			// without clamping.
-			double num = ((eLengthUnit == _ELengthUnit.LengthUnit_Pixel) ? (u_dbVal / m_dbRes) : ((eLengthUnit != _ELengthUnit.LengthUnit_mm) ? (u_dbVal * 25.4) : u_dbVal));
-			m_dbValueMM = Math.Max(Math.Min(num, m_dbMaxMM), m_dbMinMM);
+			double dbValueMM = ((eLengthUnit == _ELengthUnit.LengthUnit_Pixel) ? (u_dbVal / m_dbRes) : ((eLengthUnit != _ELengthUnit.LengthUnit_mm) ? (u_dbVal * 25.4) : u_dbVal));
+			m_dbValueMM = Math.Max(Math.Min(dbValueMM, m_dbMaxMM), m_dbMinMM);
 		}
 
 		private void UpdateTooltip()
@@ -521,9 +521,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			{
 				if (m_UnitMgr != null)
 				{
-					double num = ((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (m_dbMinMM / 25.4) : ((m_eLengthUnit == _ELengthUnit.LengthUnit_Pixel) ? (m_dbMinMM * m_dbRes) : m_dbMinMM));
-					double num2 = ((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (m_dbMaxMM / 25.4) : ((m_eLengthUnit == _ELengthUnit.LengthUnit_Pixel) ? (m_dbMaxMM * m_dbRes) : m_dbMaxMM));
-					NumericTextBox.ToolTip = ValueToString(num) + " ... " + ValueToString(num2);
+					double dbMin = ((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (m_dbMinMM / 25.4) : ((m_eLengthUnit == _ELengthUnit.LengthUnit_Pixel) ? (m_dbMinMM * m_dbRes) : m_dbMinMM));
+					double dbMax = ((m_eLengthUnit == _ELengthUnit.LengthUnit_inch) ? (m_dbMaxMM / 25.4) : ((m_eLengthUnit == _ELengthUnit.LengthUnit_Pixel) ? (m_dbMaxMM * m_dbRes) : m_dbMaxMM));
+					NumericTextBox.ToolTip = ValueToString(dbMin) + " ... " + ValueToString(dbMax);
 				}
 			}
 			else
@@ -667,35 +667,35 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 				m_strPreviousText = "";
 				return;
 			}
-			string text = ((NumberFormatInfo)CultureInfo.CurrentCulture.NumberFormat.Clone()).NumberDecimalSeparator.Trim(' ');
-			string text2 = (sender as TextBox).Text;
-			string text3 = text2;
-			bool flag = text2 == double.NaN.ToString();
-			if (text != "," && !flag)
+			string strDecimalSep = ((NumberFormatInfo)CultureInfo.CurrentCulture.NumberFormat.Clone()).NumberDecimalSeparator.Trim(' ');
+			string strText = (sender as TextBox).Text;
+			string strWorkValue = strText;
+			bool boIsNaN = strText == double.NaN.ToString();
+			if (strDecimalSep != "," && !boIsNaN)
 			{
-				text3 = text2.Replace(",", text);
+				strWorkValue = strText.Replace(",", strDecimalSep);
 			}
-			if (text != "." && !flag)
+			if (strDecimalSep != "." && !boIsNaN)
 			{
-				text3 = text2.Replace(".", text);
+				strWorkValue = strText.Replace(".", strDecimalSep);
 			}
-			bool flag2 = false;
-			double result = 0.0;
+			bool boInputIsValid = false;
+			double dbValue = 0.0;
 			// A lone sign is accepted so a signed number can be typed. The result stays 0 until
 			// more digits follow.
-			if (text3 == "-" || text3 == "+")
+			if (strWorkValue == "-" || strWorkValue == "+")
 			{
-				flag2 = true;
+				boInputIsValid = true;
 			}
 			else
 			{
-				flag2 = double.TryParse(text3, NumberStyles.Any, CultureInfo.CurrentCulture, out result);
+				boInputIsValid = double.TryParse(strWorkValue, NumberStyles.Any, CultureInfo.CurrentCulture, out dbValue);
 			}
-			if (flag2)
+			if (boInputIsValid)
 			{
 				// Text that parses as NaN is replaced with Text. Setting the text re-enters this
 				// handler, and m_bIsNaN keeps the revert branch below from overwriting it.
-				if (double.IsNaN(result) && !string.IsNullOrEmpty(m_strText))
+				if (double.IsNaN(dbValue) && !string.IsNullOrEmpty(m_strText))
 				{
 					m_bIsNaN = true;
 					((TextBox)sender).Text = m_strText;
@@ -706,7 +706,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 				m_strPreviousText = (sender as TextBox).Text;
 				// The last valid parse, in the shown unit. It is applied only on Enter, Tab, focus
 				// loss or a unit click.
-				m_dbValue = result;
+				m_dbValue = dbValue;
 			}
 			else if (!m_bIsNaN)
 			{
