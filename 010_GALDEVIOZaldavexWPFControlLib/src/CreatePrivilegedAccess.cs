@@ -102,14 +102,14 @@ namespace GALDEVIO.Zaldavex.WPFControlLib {
         /// </summary>
         protected void OKCommandAction()
         {
-            string     u_strPWD         = this.Password1.Password;
+            string     strPassword      = this.Password1.Password;
             string     u_strValide      = this.Password2.Password;
 
             if (this.NewPassword != string.Empty) {
                 this.DialogResult = true;
             } else {
                 string     WarningMessage   = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Warning);
-                if (string.IsNullOrEmpty(u_strPWD)) {
+                if (string.IsNullOrEmpty(strPassword)) {
                     ModernDialog.ShowWarningMessage(ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_PasswordEmpty), WarningMessage, MessageBoxButton.OK);
                     Password1.Password = Password2.Password = string.Empty;
                     Password1.Focus();

@@ -752,7 +752,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 							
 							if (boInclude == true)
 							{
-								bool boIsShortcut = false;
+								bool boListFile = false;
 								string strLinkTarget = null;
 								// Any name containing ".lnk" is treated as a shortcut; it is
 								// listed only if it resolves to an existing folder, while all
@@ -772,7 +772,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 											{
 												// Link to a directory found
 												strLinkTarget = link.TargetPath;
-												boIsShortcut = true;
+												boListFile = true;
 											}
 										}
 									}
@@ -781,9 +781,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 									}
 								}
 								else
-									boIsShortcut = true;
+									boListFile = true;
 
-								if (boIsShortcut)
+								if (boListFile)
 								{
 									if(u_BGWorker == null)
 									{

@@ -20,12 +20,12 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         /// </summary>
         public static bool SupportedOverviews(string u_strSelFileNames)
         {
-            bool u_boResult = false;
+            bool boResult = false;
             // Lower-casing lets ".PDF" or ".Tif" match the cases below.
-            string u_strActualFileExtension = System.IO.Path.GetExtension(u_strSelFileNames).ToLower();
-            if (!string.IsNullOrEmpty(u_strActualFileExtension))
+            string strExtension = System.IO.Path.GetExtension(u_strSelFileNames).ToLower();
+            if (!string.IsNullOrEmpty(strExtension))
             {
-                switch (u_strActualFileExtension)
+                switch (strExtension)
                 {
                     case ".pdf":
                     case ".tif":
@@ -38,11 +38,11 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                     case ".g08":
                     case ".grt":
                     case ".lyr":
-                        u_boResult = true;
+                        boResult = true;
                         break;
                 }
             }
-            return u_boResult;
+            return boResult;
         }
 
         /// <summary>

@@ -262,8 +262,8 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
             // Capture the mouse
             var device = e.MouseDevice;
-            Point mouseUp = device.GetPosition(this);
-            Down(mouseUp);
+            Point mouseDown = device.GetPosition(this);
+            Down(mouseDown);
             // Capturing the pointer makes the button-up event arrive here even when it is released
             // outside the control, so _down is always reset.
             device.Capture(this);
@@ -339,8 +339,8 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             base.OnTouchDown(e);
 
             var device = e.TouchDevice;
-            Point mouseUp = device.GetTouchPoint(this).Position;
-            Down(mouseUp);
+            Point mouseDown = device.GetTouchPoint(this).Position;
+            Down(mouseDown);
             device.Capture(this);
             // The touch event is marked handled, so WPF does not also raise the promoted mouse
             // events and run Down and Up twice.

@@ -341,9 +341,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 		{
 			get
 			{
-                DirectoryInfo diParent = m_DI;
+                DirectoryInfo dirInfo = m_DI;
 				// Root directories have no Parent, so they never count as hidden.
-				return (diParent != null && diParent.Parent != null && (diParent.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden);
+				return (dirInfo != null && dirInfo.Parent != null && (dirInfo.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden);
 			}
 		}
 

@@ -357,14 +357,14 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         ShowOverwriteWarning = false;
       }
 
-      string strFileInitial = null, strDirInitial = null, strDirInit = null;
+      string strFileInitial = null, strExtInitial = null, strDirInit = null;
       if (!string.IsNullOrEmpty(u_bstrStartDir))
       {
         //Divide folder and file name,
         //because file name should be initialized in file open/save mode.
-        strDirInitial = System.IO.Path.GetExtension(u_bstrStartDir);
+        strExtInitial = System.IO.Path.GetExtension(u_bstrStartDir);
 
-        if (string.IsNullOrEmpty(strDirInitial))
+        if (string.IsNullOrEmpty(strExtInitial))
         {
           strDirInit = u_bstrStartDir;
           // With a trailing backslash GetDirectoryName returns the folder itself: "C:\Jobs"
@@ -412,7 +412,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
       OnPropertyChanged("Options");
       // Only a start path with an extension sets an initial file name, and this happens after the
       // tree has been built at its folder.
-      if (!string.IsNullOrEmpty(strFileInitial) && !string.IsNullOrEmpty(strDirInitial))
+      if (!string.IsNullOrEmpty(strFileInitial) && !string.IsNullOrEmpty(strExtInitial))
       {
         FileSelection.SelectedFiles = strFileInitial;
       }

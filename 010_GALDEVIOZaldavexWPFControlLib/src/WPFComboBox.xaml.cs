@@ -59,9 +59,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             {
                 // When Items was never set, every call returns a fresh empty collection, so
                 // changes made to it are lost.
-                if (!(GetValue(ItemsProperty) is ObservableCollection<WPFComboBoxItem> tmp))
+                if (!(GetValue(ItemsProperty) is ObservableCollection<WPFComboBoxItem> items))
                     return new ObservableCollection<WPFComboBoxItem>();
-                return tmp;
+                return items;
             }
             set => SetValue(ItemsProperty, value);
         }
@@ -220,28 +220,28 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         {
             if (obj != null && obj is WPFComboBox)
             {
-                var tmp = obj as WPFComboBox;
+                var comboBox = obj as WPFComboBox;
 
                 if (e.Property.Name == SelectedIndexProperty.Name)
                 {
                     // A disabled or out-of-range selection is corrected only when entries exist;
                     // with an empty list it is just reported.
-                    if (!tmp.IsItemEnabled((int)e.NewValue) && tmp.Items.Count > 0)
+                    if (!comboBox.IsItemEnabled((int)e.NewValue) && comboBox.Items.Count > 0)
                     {
-                        tmp.m_inNewIndexToSet = -1;
+                        comboBox.m_inNewIndexToSet = -1;
 
                         // The previous selection is preferred, otherwise the first enabled entry.
                         // If no entry is enabled the target stays -1, which SetCurSel ignores, so
                         // the disabled selection remains.
-                        if (tmp.IsItemEnabled((int)e.OldValue))
-                            tmp.m_inNewIndexToSet = (int)e.OldValue;
+                        if (comboBox.IsItemEnabled((int)e.OldValue))
+                            comboBox.m_inNewIndexToSet = (int)e.OldValue;
                         else
                         {
-                            for (int i = 0; i < tmp.Items.Count; ++i)
+                            for (int i = 0; i < comboBox.Items.Count; ++i)
                             {
-                                if (tmp.Items[i].ItemEnabled)
+                                if (comboBox.Items[i].ItemEnabled)
                                 {
-                                    tmp.m_inNewIndexToSet = i;
+                                    comboBox.m_inNewIndexToSet = i;
                                     break;
                                 }
                             }
@@ -249,24 +249,24 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
                         // The correction is applied later by the timer, so SelectedIndex is not
                         // set again while this change is still in progress.
-                        if (tmp.m_DispatchTimer == null)
+                        if (comboBox.m_DispatchTimer == null)
                         {
-                            tmp.m_DispatchTimer = new System.Windows.Threading.DispatcherTimer();
-                            tmp.m_DispatchTimer.Interval = new TimeSpan(0, 0, 0, 0, 50);
-                            tmp.m_DispatchTimer.Tick += new EventHandler(tmp.DispatchTimerFunc);
+                            comboBox.m_DispatchTimer = new System.Windows.Threading.DispatcherTimer();
+                            comboBox.m_DispatchTimer.Interval = new TimeSpan(0, 0, 0, 0, 50);
+                            comboBox.m_DispatchTimer.Tick += new EventHandler(comboBox.DispatchTimerFunc);
                         }
 
                         //Restart timer
-                        tmp.m_DispatchTimer.Stop();
+                        comboBox.m_DispatchTimer.Stop();
                         // Restarting means several changes within 50 ms lead to a single
                         // correction that uses the latest target.
-                        tmp.m_DispatchTimer.Start();
+                        comboBox.m_DispatchTimer.Start();
                     }
                     else
-                        tmp.OnPropertyChanged("SelectedIndex");
+                        comboBox.OnPropertyChanged("SelectedIndex");
                 }
                 else if (e.Property.Name == LargeStyleProperty.Name)
-                    tmp.OnPropertyChanged("LargeStyle");
+                    comboBox.OnPropertyChanged("LargeStyle");
             }
         }
 

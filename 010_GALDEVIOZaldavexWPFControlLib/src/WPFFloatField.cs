@@ -596,10 +596,10 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         private void OnGotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
             // Select all only when focus arrives via Tab, not by mouse.
-            TextBox oButton = e.OriginalSource as TextBox;
+            TextBox tbFocus = e.OriginalSource as TextBox;
 
-            if (oButton != null && e.KeyboardDevice.IsKeyDown(Key.Tab))
-                oButton.SelectAll();
+            if (tbFocus != null && e.KeyboardDevice.IsKeyDown(Key.Tab))
+                tbFocus.SelectAll();
         }
 
         /// <summary>

@@ -307,16 +307,16 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                     }
                     else if (e.Property.Name == "TextBoxWidth")
                     {
-                        double inNewValue = (double)e.NewValue;
+                        double dbNewValue = (double)e.NewValue;
 
                         // MinWidth takes precedence over Width in WPF layout. For example, with
                         // TextBoxMinWidth 50, a TextBoxWidth of 40 lowers MinWidth to 40.
-                        if (userControl.NumericTextBox_IntField.MinWidth > inNewValue)
+                        if (userControl.NumericTextBox_IntField.MinWidth > dbNewValue)
                         {
-                            userControl.NumericTextBox_IntField.MinWidth = inNewValue;
+                            userControl.NumericTextBox_IntField.MinWidth = dbNewValue;
                         }
 
-                        userControl.NumericTextBox_IntField.Width = inNewValue;
+                        userControl.NumericTextBox_IntField.Width = dbNewValue;
                         userControl.OnPropertyChanged("TextBoxWidth");
                     }
                     else if (e.Property.Name == "TextBoxBackground")

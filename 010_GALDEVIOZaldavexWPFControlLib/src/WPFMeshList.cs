@@ -109,16 +109,16 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 int newMesh;
                 if (int.TryParse(value, out newMesh))
                 {
-                    bool bNewMesh = false;
+                    bool bFound = false;
                     foreach (MeshComboItem mci in m_DefinedMeshs)
                     {
                         if (mci.Value == newMesh)
                         {
-                            bNewMesh = true;
+                            bFound = true;
                             break;
                         }
                     }
-                    if (!bNewMesh)
+                    if (!bFound)
                     {
                         // A new list is built and assigned rather than inserting into the bound
                         // one, so DefinedMeshs raises one change notification and the combo box
@@ -262,17 +262,17 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                     // sort List
                     support.Sort();
 
-                    BindingList<MeshComboItem> tmpTxt = new BindingList<MeshComboItem>();
+                    BindingList<MeshComboItem> boundDefinedMeshs = new BindingList<MeshComboItem>();
                     foreach (MeshComboItem mci in support)
                     {
-                        tmpTxt.Add(mci);
+                        boundDefinedMeshs.Add(mci);
                     }
                     // Add "Edit Values..." to the end of the list
                     string DisplayValName = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_EditValues);
                     // Int32.MaxValue marks the edit entry. It is added after the sort so it always
                     // comes last, and the selection code tests for this value, not for the text.
-                    tmpTxt.Add(new MeshComboItem { Value = Int32.MaxValue, DisplayName = DisplayValName });
-                    DefinedMeshs = tmpTxt;
+                    boundDefinedMeshs.Add(new MeshComboItem { Value = Int32.MaxValue, DisplayName = DisplayValName });
+                    DefinedMeshs = boundDefinedMeshs;
                 }
             }
             finally
