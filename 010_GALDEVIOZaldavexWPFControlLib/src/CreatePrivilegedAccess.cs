@@ -103,7 +103,6 @@ namespace GALDEVIO.Zaldavex.WPFControlLib {
         protected void OKCommandAction()
         {
             string     strPassword      = this.Password1.Password;
-            string     u_strValide      = this.Password2.Password;
 
             if (this.NewPassword != string.Empty) {
                 this.DialogResult = true;

@@ -107,8 +107,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                     new[] { "*.icm;*.icc" }, true, false, false, false, false, 0,
                     CAMInterOpLib._EPDFLicenseMode.PDFLicenseMode_NoPDF, FileSelectOptions.None, true, false);
 
-                var q = dlg.ShowDialog();
-                if (q == true)
+                if (dlg.ShowDialog() == true)
                     PDFPresets[Preset_Combo.SelectedIndex].ProfileFile = dlg.SelectedFile;
             }
             catch(Exception ex)

@@ -107,13 +107,11 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			{
                 if (m_DI != null)
                 {
-	                DateTime dt = m_DI.LastWriteTime;
 	                // "g" gives the current culture's short date followed by its short time.
 	                return m_DI.LastWriteTime.ToString("g");
                 }
 				if (m_FI != null)
 				{
-	                DateTime dt = m_FI.LastWriteTime;
 	                return m_FI.LastWriteTime.ToString("g");
                 }
                 return "";

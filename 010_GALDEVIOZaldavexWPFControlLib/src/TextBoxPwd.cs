@@ -31,7 +31,6 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
     private void TextBoxPwd_TextChanged(object sender, TextChangedEventArgs e)
     {
       int iStart = SelectionStart;
-      int iLength = SelectionLength;
       // Only the first entry of e.Changes is applied. Removal comes before insertion at the same
       // Offset: replacing "bc" in "abcd" with "x" removes 2 at 1, then inserts 'x' at 1.
       if (e.Changes.ElementAt(0).RemovedLength > 0)

@@ -418,9 +418,6 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
           {
             m_bIsNaN = false;
 
-            // Trim the text
-            var temp = ((TextBox)sender).Text.Trim();
-
             // remember the previous text.
             m_strPreviousText = ((TextBox)sender).Text;
 
