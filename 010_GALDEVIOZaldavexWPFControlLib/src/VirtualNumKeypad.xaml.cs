@@ -371,61 +371,61 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                         // keyboard focus, not into PlacementTarget. The text box must still have
                         // focus when a button is clicked. Each press is a key-down followed by a
                         // key-up, and the codes match the VK_ constants below.
-                        keybd_event(0x31, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x31, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_1, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_1, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
 
                     case "btn02":
-                        keybd_event(0x32, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x32, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_2, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_2, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
 
                     case "btn03":
-                        keybd_event(0x33, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x33, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_3, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_3, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
 
                     case "btn04":
-                        keybd_event(0x34, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x34, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_4, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_4, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
 
                     case "btn05":
-                        keybd_event(0x35, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x35, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_5, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_5, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
 
                     case "btn06":
-                        keybd_event(0x36, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x36, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_6, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_6, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
 
                     case "btn07":
-                        keybd_event(0x37, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x37, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_7, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_7, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
 
                     case "btn08":
-                        keybd_event(0x38, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x38, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_8, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_8, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
 
                     case "btn09":
-                        keybd_event(0x39, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x39, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_9, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_9, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
                     case "btn00":
-                        keybd_event(0x30, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x30, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_0, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_0, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
 
@@ -478,34 +478,34 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                     case "btnDecimal":
                         // VK_DECIMAL is the numeric-pad decimal key, so the character it produces
                         // depends on the active keyboard layout.
-                        keybd_event(0x6E, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x6E, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_DECIMAL, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_DECIMAL, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
 
                     case "btnLeft":
-                        keybd_event(0x25, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x25, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_LEFT, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_LEFT, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
 
                     case "btnRight":
-                        keybd_event(0x27, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x27, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_RIGHT, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_RIGHT, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
 
                     case "btnBackspace":
-                        keybd_event(0x08, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x08, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_BACK, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_BACK, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
                         e.Handled = true;
                         break;
 
                     case "btnReturn":
                         // Enter is sent before hiding, so it reaches the text box while the popup
                         // is still up.
-                        keybd_event(0x0D, 0, 0, UIntPtr.Zero);
-                        keybd_event(0x0D, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
+                        keybd_event(VK_RETURN, 0, 0, UIntPtr.Zero);
+                        keybd_event(VK_RETURN, 0, KEYEVENTF_KEYUP, UIntPtr.Zero);
 
                         this.HideKeyboard();
                         this.State = KeyboardState.Hidden;
