@@ -87,7 +87,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			}
 		}
 
-		public string Type //      null if m_DI.Extension is null
+		public string Type //      empty for a file without extension
 		{
 			get
 			{
@@ -101,7 +101,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             }
 		}
 
-		public string Date //	   may be null
+		public string Date //	   empty for a network drive
 		{
 			get
 			{
@@ -118,7 +118,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			}
 		}
 
-		public string Size //       null for directories !!!
+		public string Size //       empty for directories
 		{
 			get
 			{
@@ -130,7 +130,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 	        }
 		}
 
-		public long SizeBytes //    null for directories !!!
+		public long SizeBytes //    0 for directories
 		{
 			get
 			{
