@@ -543,9 +543,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 // Scale top, lower warning bound raised to at least MinError, upper warning bound
                 // capped at MaxError. With the defaults 0, 100, 25 and 75 this gives 100, 25 and
                 // 75, so the offsets are 0.25 and 0.75 over a range of 100.
-                double maxValue = Math.Max(m_dbMaxError, m_dbMinError);
-                double minValue = Math.Max(m_dbMinError, m_dbMinWarning);
-                double maxValue2 = Math.Min(m_dbMaxError, m_dbMaxWarning);
+                double dbScaleTop = Math.Max(m_dbMaxError, m_dbMinError);
+                double dbWarningLow = Math.Max(m_dbMinError, m_dbMinWarning);
+                double dbWarningHigh = Math.Min(m_dbMaxError, m_dbMaxWarning);
  
 
             LinearGradientBrush brush = Vertical == true ? Bg_BrushV : Bg_BrushH;
@@ -561,7 +561,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 // them red afterwards, so that step must come after this line.
                 brush.GradientStops[5].Color = brush.GradientStops[4].Color = (Color)FindResource("GaugeBackground");
 
-                double dbRange = maxValue - m_dbMinError;
+                double dbRange = dbScaleTop - m_dbMinError;
                 // If MaxError is not above MinError there is no range, so fixed offsets are used
                 // instead of dividing by zero or by a negative span.
                 if (dbRange > 0)
@@ -570,9 +570,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                     if (UseWarningAndErrorRange == true)
                     {
                         brush.GradientStops[5].Offset = 1;
-                        brush.GradientStops[1].Offset = offset = (minValue - m_dbMinError) / dbRange;
+                        brush.GradientStops[1].Offset = offset = (dbWarningLow - m_dbMinError) / dbRange;
                         brush.GradientStops[2].Offset = offset;
-                        brush.GradientStops[4].Offset = offset = (maxValue2 - m_dbMinError) / dbRange;
+                        brush.GradientStops[4].Offset = offset = (dbWarningHigh - m_dbMinError) / dbRange;
                         brush.GradientStops[3].Offset = offset;
 
                         color = Color.FromRgb(1, 157, 229);
@@ -593,7 +593,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                         // at 0.75, fade to red at 1.
                         brush.GradientStops[4].Offset = brush.GradientStops[3].Offset = offset = 1;
                         brush.GradientStops[5].Color = brush.GradientStops[4].Color = brush.GradientStops[3].Color = Color.FromRgb(255, 0, 0);
-                        brush.GradientStops[2].Offset = (maxValue2 - m_dbMinError) / dbRange;
+                        brush.GradientStops[2].Offset = (dbWarningHigh - m_dbMinError) / dbRange;
                         var l_WarningColor = (Color)ColorConverter.ConvertFromString("LightYellow");
                         // The override takes precedence over the theme resource; the design-mode
                         // check only guards the resource lookup.
@@ -606,7 +606,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                             l_WarningColor = (Color)FindResource("LORVEVIK_LightYellow");
                         }
                         brush.GradientStops[2].Color = l_WarningColor;
-                        brush.GradientStops[1].Offset = (minValue - m_dbMinError) / dbRange;
+                        brush.GradientStops[1].Offset = (dbWarningLow - m_dbMinError) / dbRange;
                     }
                 }
                 else
@@ -657,10 +657,10 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         /// </summary>
         void UpdateValueIndicator()
         {
-            double maxValue = Math.Max(m_dbMaxError, m_dbMinError);
+            double dbScaleTop = Math.Max(m_dbMaxError, m_dbMinError);
             // Positive only when MaxError exceeds MinError; otherwise every marker is reset to the
             // bar start below.
-            double range = maxValue - m_dbMinError;
+            double range = dbScaleTop - m_dbMinError;
             if (range > 0)
             {
                 double value = (m_dbValue - m_dbMinError) / range;
