@@ -565,7 +565,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 								Stopwatch LoadTNetworkWatch2 = null;
 								if (m_boDetailedLOGOptionActive)
 									LoadTNetworkWatch2 = Stopwatch.StartNew();
-								foreach (ListNetworkComputers.Share o in sharecollection)
+								foreach (ListNetworkComputers.Share share in sharecollection)
 								{
 									if(u_BGWorker != null && u_BGWorker.CancellationPending)
 									{
@@ -573,13 +573,13 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 										return false;
 									}
 
-									if (o.IsFileSystem == true)
+									if (share.IsFileSystem == true)
 									{
-										if (o.ShareType == ListNetworkComputers.ShareType.FileSystemDirectory)
+										if (share.ShareType == ListNetworkComputers.ShareType.FileSystemDirectory)
 										{
 											try
 											{
-												DirectoryInfo info = o.Root;
+												DirectoryInfo info = share.Root;
 												if (info.Exists == true)
 												{
 													if (info.Name.LastIndexOf('$', info.Name.Length - 1) == -1)
