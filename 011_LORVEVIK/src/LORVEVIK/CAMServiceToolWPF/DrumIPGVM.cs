@@ -71,8 +71,8 @@ namespace LORVEVIK.CAMServiceToolWPF
         private Boolean m_boSelectedEVRARIAModeEnabled;
         private Int32 m_inEVRARIAPulses = 78394;
         private Int32 m_inEncoder0Offset = 4999;
-        private Int32 m_strEncoderPulsesA = Int32.MaxValue;
-        private Int32 m_strEncoderPulsesB = Int32.MaxValue;
+        private Int32 m_inEncoderPulsesA = Int32.MaxValue;
+        private Int32 m_inEncoderPulsesB = Int32.MaxValue;
 
         private Boolean m_boSuppressOutput;
         private Boolean m_boSyncImpulse;
@@ -546,13 +546,13 @@ namespace LORVEVIK.CAMServiceToolWPF
         {
             get
             {
-                return m_strEncoderPulsesA;
+                return m_inEncoderPulsesA;
             }
             set
             {
-                if (m_strEncoderPulsesA != value)
+                if (m_inEncoderPulsesA != value)
                 {
-                    m_strEncoderPulsesA = value;
+                    m_inEncoderPulsesA = value;
                     this.OnPropertyChanged("EncoderPulsesA");
                 }
             }
@@ -565,13 +565,13 @@ namespace LORVEVIK.CAMServiceToolWPF
         {
             get
             {
-                return m_strEncoderPulsesB;
+                return m_inEncoderPulsesB;
             }
             set
             {
-                if (m_strEncoderPulsesB != value)
+                if (m_inEncoderPulsesB != value)
                 {
-                    m_strEncoderPulsesB = value;
+                    m_inEncoderPulsesB = value;
                     this.OnPropertyChanged("EncoderPulsesB");
                 }
             }

@@ -63,7 +63,7 @@ namespace LORVEVIK.CAMServiceToolWPF
         bool m_boSetValueDO;
         bool m_boSetForcedDO;
 
-        double m_boSetValueAO;
+        double m_dbSetValueAO;
         bool m_boSetForcedAO;
 
         RelayCommand<String> m_GetCommand;
@@ -1013,13 +1013,13 @@ namespace LORVEVIK.CAMServiceToolWPF
         {
             get
             {
-                return m_boSetValueAO;
+                return m_dbSetValueAO;
             }
             set
             {
-                if (m_boSetValueAO != value)
+                if (m_dbSetValueAO != value)
                 {
-                    m_boSetValueAO = value;
+                    m_dbSetValueAO = value;
                     OnPropertyChanged("SetValueAO");
                 }
             }
