@@ -292,9 +292,9 @@ namespace LORVEVIK.CAMServiceToolWPF
                 // skips the loop and starts no move. A negative value cast to uint becomes a very
                 // large count, but the break at the end of the body still ends the loop after one
                 // pass.
-                for (uint num = (uint)this.ParamsMoves; num > 0; num--)
+                for (uint uiMovesLeft = (uint)this.ParamsMoves; uiMovesLeft > 0; uiMovesLeft--)
                 {
-                    bool flag = false;
+                    bool boMoveAgain = false;
                     DeviceCtrlSvrLib._AxisParams sAxisParams = new DeviceCtrlSvrLib._AxisParams {
                         boNotIsPostMovement = 1,
                         ausRamp = new ushort[0x100],
@@ -323,16 +323,16 @@ namespace LORVEVIK.CAMServiceToolWPF
                     }
                     else
                     {
-                        int num3 = 0;
+                        int inSensorsInverted = 0;
                         if (this.ParamsInvertedSensorHome)
                         {
-                            num3 |= 0x100;
+                            inSensorsInverted |= 0x100;
                         }
                         if (this.ParamsInvertedSensorFront)
                         {
-                            num3 |= 0x400;
+                            inSensorsInverted |= 0x400;
                         }
-                        sAxisParams.eSensorsInverted = (DeviceCtrlSvrLib._EAxisActors)num3;
+                        sAxisParams.eSensorsInverted = (DeviceCtrlSvrLib._EAxisActors)inSensorsInverted;
                     }
                     // Same rule as for the inverted sensors: "None" takes priority, and Home and
                     // Front are combined only when it is off.
@@ -342,16 +342,16 @@ namespace LORVEVIK.CAMServiceToolWPF
                     }
                     else
                     {
-                        int num4 = 0;
+                        int inSensorsDisabled = 0;
                         if (this.ParamsDisabledSensorHome)
                         {
-                            num4 |= 0x100;
+                            inSensorsDisabled |= 0x100;
                         }
                         if (this.ParamsDisabledSensorFront)
                         {
-                            num4 |= 0x400;
+                            inSensorsDisabled |= 0x400;
                         }
-                        sAxisParams.eSensorsDisabled = (DeviceCtrlSvrLib._EAxisActors)num4;
+                        sAxisParams.eSensorsDisabled = (DeviceCtrlSvrLib._EAxisActors)inSensorsDisabled;
                     }
                     // This is set before the worker starts so that Update already polls the axis
                     // status while the move is running. RunWorkerCompleted clears it.
@@ -379,7 +379,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                     }
                     // The loop ends here after the first pass, so at most one move is queued per
                     // command, whatever ParamsMoves holds.
-                    if (!flag)
+                    if (!boMoveAgain)
                     {
                         break;
                     }
