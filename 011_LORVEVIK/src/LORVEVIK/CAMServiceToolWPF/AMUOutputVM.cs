@@ -579,21 +579,21 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// <param name="u_strChange">increment/decrement value</param>
         private void ChangeNrOfChannels(string u_strChange)
         {
-            int myNumber;
-            if (Int32.TryParse(u_strChange, out myNumber))
+            int inStep;
+            if (Int32.TryParse(u_strChange, out inStep))
             {
                 // NrOfChannels wraps around between 1 and MaxNrOfChannels.
-                if ((NrOfChannels == 1) && (myNumber < 0))
+                if ((NrOfChannels == 1) && (inStep < 0))
                 {
                     NrOfChannels = (int)MaxNrOfChannels;
                 }
-                else if ((NrOfChannels == MaxNrOfChannels) && (myNumber > 0))
+                else if ((NrOfChannels == MaxNrOfChannels) && (inStep > 0))
                 {
                     NrOfChannels = 1;
                 }
                 else
                 {
-                    NrOfChannels += myNumber;
+                    NrOfChannels += inStep;
                 }
             }
         }
@@ -637,9 +637,9 @@ namespace LORVEVIK.CAMServiceToolWPF
                     return;
                 }
                 ushort[] ausRowData = null;
-                // Counts 16-bit words, not bytes: it is the length of ausRowData that is actually
+                // Counts 16-bit words: it is the length of ausRowData that is actually
                 // sent, and is doubled wherever a byte size is needed.
-                uint uiNrOfBytes = 0; // == nr of ushort rows
+                uint uiNrOfWords = 0; // == nr of ushort rows
                 // Program the AMU params if isProgrammingAMU is true.
                 if (IsProgrammingAMU)
                 {
@@ -677,7 +677,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                         {
                             // The file length in bytes is an upper bound on the number of
                             // non-empty lines, so the array can never overflow. Only the first
-                            // uiNrOfBytes entries are valid.
+                            // uiNrOfWords entries are valid.
                             ausRowData = new ushort[reader.BaseStream.Length];
                             while (reader.Peek() >= 0)
                             {
@@ -698,7 +698,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                                     }
 
                                     ushort uwData = Convert.ToUInt16(line, 16);
-                                    ausRowData[uiNrOfBytes++] = uwData;
+                                    ausRowData[uiNrOfWords++] = uwData;
                                 }
                             }
                         }
@@ -711,8 +711,8 @@ namespace LORVEVIK.CAMServiceToolWPF
                                 // One bit per pulse, with the word count rounded up. For example,
                                 // 78394 pulses give (15 + 78394) / 16 = 4900 words. Even pulses
                                 // set their bit, so full words read 0xAAAA.
-                                uiNrOfBytes = (15 + outputParams.uiOutputHeightPulses) / (sizeof(ushort) * 8);
-                                ausRowData = new ushort[uiNrOfBytes];
+                                uiNrOfWords = (15 + outputParams.uiOutputHeightPulses) / (sizeof(ushort) * 8);
+                                ausRowData = new ushort[uiNrOfWords];
                                 for (uint i = 0; i < outputParams.uiOutputHeightPulses; i++)
                                 {
                                     if (i % 2 == 0)
@@ -725,8 +725,8 @@ namespace LORVEVIK.CAMServiceToolWPF
                                 // Four pulses per word, rounded up. For example, 78394 pulses give
                                 // (3 + 78394) / 4 = 19599 words. Only even pulses reach the
                                 // shifts, so each shift is 0 or 2 bits.
-                                uiNrOfBytes = (3 + outputParams.uiOutputHeightPulses) / (sizeof(ushort) * 2);
-                                ausRowData = new ushort[uiNrOfBytes];
+                                uiNrOfWords = (3 + outputParams.uiOutputHeightPulses) / (sizeof(ushort) * 2);
+                                ausRowData = new ushort[uiNrOfWords];
                                 for (uint i = 0; i < outputParams.uiOutputHeightPulses; i++)
                                 {
                                     if (i % 2 == 0)
@@ -744,8 +744,8 @@ namespace LORVEVIK.CAMServiceToolWPF
                                 // Sixteen words per pulse. For example, 78394 pulses give 1254304
                                 // words, which is far above 64K. Every even pulse is all ones and
                                 // every odd pulse stays zero.
-                                uiNrOfBytes = 16 * outputParams.uiOutputHeightPulses;
-                                ausRowData = new ushort[uiNrOfBytes];
+                                uiNrOfWords = 16 * outputParams.uiOutputHeightPulses;
+                                ausRowData = new ushort[uiNrOfWords];
                                 for (uint i = 0; i < outputParams.uiOutputHeightPulses; i++)
                                 {
                                     if (i % 2 == 0)
@@ -762,8 +762,8 @@ namespace LORVEVIK.CAMServiceToolWPF
                                 // 39197 words. Only even pulses are set and i % 2 is then 0, so
                                 // the shifts never move a bit and each word gets 0xAA0A | 0x00A0 =
                                 // 0xAAAA.
-                                uiNrOfBytes = (1 + outputParams.uiOutputHeightPulses) / 2;
-                                ausRowData = new ushort[uiNrOfBytes];
+                                uiNrOfWords = (1 + outputParams.uiOutputHeightPulses) / 2;
+                                ausRowData = new ushort[uiNrOfWords];
                                 for (uint i = 0; i < outputParams.uiOutputHeightPulses; i++)
                                 {
                                     if (i % 2 == 0)
@@ -782,8 +782,8 @@ namespace LORVEVIK.CAMServiceToolWPF
                             case _EAMUMode.BinaryCounter:
                                 // Same word count as AMUMode3, but each even pulse fills its whole
                                 // word with 0xFFFF.
-                                uiNrOfBytes = (1 + outputParams.uiOutputHeightPulses) / 2;
-                                ausRowData = new ushort[uiNrOfBytes];
+                                uiNrOfWords = (1 + outputParams.uiOutputHeightPulses) / 2;
+                                ausRowData = new ushort[uiNrOfWords];
                                 for (uint i = 0; i < outputParams.uiOutputHeightPulses; i++)
                                 {
                                     if (i % 2 == 0)
@@ -794,8 +794,8 @@ namespace LORVEVIK.CAMServiceToolWPF
                                 break;
                             case _EAMUMode.ASCII:
                                 // Client print string should not exceed 64kB
-                                uiNrOfBytes = (1 + outputParams.uiOutputHeightPulses) / 2;
-                                ausRowData = new ushort[uiNrOfBytes];
+                                uiNrOfWords = (1 + outputParams.uiOutputHeightPulses) / 2;
+                                ausRowData = new ushort[uiNrOfWords];
                                 for (uint i = 0; i < outputParams.uiOutputHeightPulses; i++)
                                 {
                                     if (i % 2 > 0)
@@ -810,8 +810,8 @@ namespace LORVEVIK.CAMServiceToolWPF
                                 break;
                             case _EAMUMode.ASCIIExtended:
                                 // Client print string should not exceed 64kB
-                                uiNrOfBytes = outputParams.uiOutputHeightPulses;
-                                ausRowData = new ushort[uiNrOfBytes];
+                                uiNrOfWords = outputParams.uiOutputHeightPulses;
+                                ausRowData = new ushort[uiNrOfWords];
                                 for (uint i = 0; i < outputParams.uiOutputHeightPulses; i++)
                                 {
                                     ausRowData[i] = (ushort)((i % 256) << 8 | (i % 256));
@@ -831,13 +831,13 @@ namespace LORVEVIK.CAMServiceToolWPF
                             case _EAMUMode.PrinterSlot12:
                             case _EAMUMode.PrinterSlot13:
                                 // Client print string should not exceed 64kB
-                                uiNrOfBytes = outputParams.uiOutputHeightPulses;
+                                uiNrOfWords = outputParams.uiOutputHeightPulses;
                                 break;
                             case _EAMUMode.PrinterSlotW:
                                 {
                                     // Client print string should not exceed 64kB
-                                    uiNrOfBytes = 3 * ((1 + outputParams.uiOutputHeightPulses) / 2);
-                                    ausRowData = new ushort[uiNrOfBytes];
+                                    uiNrOfWords = 3 * ((1 + outputParams.uiOutputHeightPulses) / 2);
+                                    ausRowData = new ushort[uiNrOfWords];
                                     uint j = 0;
                                     for (uint i = 0; i < outputParams.uiOutputHeightPulses; i++)
                                     {
@@ -859,14 +859,14 @@ namespace LORVEVIK.CAMServiceToolWPF
 
                     // When the count is zero, for example in a mode with no pattern branch,
                     // nothing is sent to the device.
-                    if (uiNrOfBytes > 0)
+                    if (uiNrOfWords > 0)
                     {
                         // Set output queue mode to thread mode 
                         // _EOutputQueueMode.OutputQueueModeThread = 0.
                         m_pCAMDeviceCtrl.SetOutputQueueMode(_EOutputQueueMode.OutputQueueModeThread);
 
                         // Nr of bytes to program.
-                        outputParams.uiRecommendedDataSize = uiNrOfBytes * sizeof(ushort);
+                        outputParams.uiRecommendedDataSize = uiNrOfWords * sizeof(ushort);
                         m_pCAMDeviceCtrl.SetOutputParams(ref outputParams);
 
                         //  Need to provide enough space to store all command info to get the 
@@ -875,7 +875,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                         uint uiSizeOfCommandHeader = (uint)Marshal.SizeOf(triggerParams);
                         // Each bank holds the trigger header followed by the data words at 2 bytes
                         // each. For example, 4900 words take 9800 data bytes plus the header size.
-                        uint uiBufferBankSize = uiSizeOfCommandHeader + 2 * uiNrOfBytes;
+                        uint uiBufferBankSize = uiSizeOfCommandHeader + 2 * uiNrOfWords;
 
                         // Allocate variables used to move data to the driver, which is running in 
                         // a background worker thread
@@ -897,9 +897,9 @@ namespace LORVEVIK.CAMServiceToolWPF
                         if ((ausRowData != null) && (ausRowData.Length != 0))
                         {
                             Buffer.BlockCopy(ausRowData, 0, dataOutputThreadParams.pucBufferBankA,
-                                                (int)uiSizeOfCommandHeader, sizeof(ushort) * (int)uiNrOfBytes);
+                                                (int)uiSizeOfCommandHeader, sizeof(ushort) * (int)uiNrOfWords);
                             Buffer.BlockCopy(ausRowData, 0, dataOutputThreadParams.pucBufferBankB,
-                                                (int)uiSizeOfCommandHeader, sizeof(ushort) * (int)uiNrOfBytes);
+                                                (int)uiSizeOfCommandHeader, sizeof(ushort) * (int)uiNrOfWords);
                         }
                         else
                         {

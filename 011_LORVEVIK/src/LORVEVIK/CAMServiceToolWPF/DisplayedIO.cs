@@ -396,24 +396,24 @@ namespace LORVEVIK.CAMServiceToolWPF
         {
             get
             {
-                string NameAndUnit;
+                string strName;
                 if (!string.IsNullOrEmpty(Prop.UCHWithPLCDescription)&&HasUCHWithPLC)
                 {
                     // Example: Name "X1" with description "Door" and flag set gives "Door (X1)".
                     // The description is used only when it is non-empty and the flag is true.
-                    NameAndUnit = Prop.UCHWithPLCDescription + " (" + Prop.Name + ")";
+                    strName = Prop.UCHWithPLCDescription + " (" + Prop.Name + ")";
                 }
                 else
                 {
-                    NameAndUnit = Prop.Name;
+                    strName = Prop.Name;
                 }
                 // append addition into the original name.
                 if (!string.IsNullOrEmpty(Prop.AdditionalName))
                 {
                     // Example: with AdditionalName "spare" the result becomes "Door (X1) (spare)".
-                    NameAndUnit = NameAndUnit + " (" + Prop.AdditionalName + ")";
+                    strName = strName + " (" + Prop.AdditionalName + ")";
                 }
-                return NameAndUnit;
+                return strName;
             }
         }
 

@@ -1132,12 +1132,12 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// <summary>
         /// Only "DO" and "AO" write to the controller. Any other string does nothing.
         /// </summary>
-        private void SetCall(String u_strGet)
+        private void SetCall(String u_strSet)
         {
             // Nothing is set without the tool's service access (the machine's service switch).
             if (!m_ServiceToolVM.ServiceAccess)
                 return;
-            switch (u_strGet)
+            switch (u_strSet)
             {
                 case "DO":
                     // Only one digital output is set per command, and the first non-null selection

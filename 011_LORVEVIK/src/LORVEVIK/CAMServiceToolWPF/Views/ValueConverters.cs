@@ -21,16 +21,16 @@ namespace LORVEVIK.CAMServiceToolWPF.Views
                 return System.Windows.DependencyProperty.UnsetValue;
             }
 
-            Double dbMax = ((Double)values[0]) * 2;
+            Double dbResult = ((Double)values[0]) * 2;
 
             foreach (object obj in values)
             {
                 if(obj is Double)
                 {
-                    dbMax -= ((Double)obj);
+                    dbResult -= ((Double)obj);
                 }
             }
-            return dbMax;
+            return dbResult;
         }
         public object[] ConvertBack(object value, Type[] targets, object parameter, System.Globalization.CultureInfo culture)
         {
