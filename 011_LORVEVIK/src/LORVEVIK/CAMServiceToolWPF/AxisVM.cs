@@ -236,7 +236,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 {
                     this.StatusPosAbsoluteText = "Position invalid";
                     this.OnPropertyChanged("StatusPosAbsoluteText");
-                    this.StatusPosAbsolute = 0x7fffffff;
+                    this.StatusPosAbsolute = int.MaxValue;
                 }
                 else
                 {
@@ -248,7 +248,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 {
                     this.StatusSTOPosAbsoluteText = "Position invalid";
                     this.OnPropertyChanged("StatusSTOPosAbsoluteText");
-                    this.StatusSTOPosAbsolute = 0x7fffffff;
+                    this.StatusSTOPosAbsolute = int.MaxValue;
                 }
                 else
                 {
@@ -1399,11 +1399,11 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// int.MaxValue is the "no reading yet" value, matching what UpdateAxisStatus stores for an
         /// invalid position.
         /// </summary>
-        private int m_inStatusRemainingDistance = 0x7fffffff;
+        private int m_inStatusRemainingDistance = int.MaxValue;
 
-        private int m_inStatusPosAbsolute = 0x7fffffff;
+        private int m_inStatusPosAbsolute = int.MaxValue;
 
-        private int m_inStatusSTOPosAbsolute = 0x7fffffff;
+        private int m_inStatusSTOPosAbsolute = int.MaxValue;
 
         private bool m_boParamsInvertedSensorHome;
 
@@ -1430,7 +1430,7 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// </summary>
         private int m_inParamsDistanceToDo = 0x3e8;
 
-        private int m_inParamsDistanceDone = 0x7fffffff;
+        private int m_inParamsDistanceDone = int.MaxValue;
 
         private int m_inParamsMoves = 1;
 

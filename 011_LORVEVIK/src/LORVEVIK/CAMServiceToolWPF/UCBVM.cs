@@ -80,7 +80,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             }
         }
 
-        private int m_inPortData = 0x7FFFFFFF;
+        private int m_inPortData = int.MaxValue;
         /// <summary>
         ///     PortData property.
         /// </summary>
@@ -294,7 +294,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             }
         }
 
-        private int m_inPortDataEx = 0x7FFFFFFF;
+        private int m_inPortDataEx = int.MaxValue;
         /// <summary>
         ///     PortDataEx property.
         /// </summary>
@@ -311,7 +311,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             }
         }
 
-        private int m_inPortData2Ex = 0x7FFFFFFF;
+        private int m_inPortData2Ex = int.MaxValue;
         /// <summary>
         ///     PortData2Ex property.
         /// </summary>
