@@ -29,8 +29,8 @@ namespace LORVEVIK.CAMServiceToolWPF
         {
             // 255 is the stored "no configuration index set" value; the combo box shows it as
             // entry 3 for X and entry 6 for Y through DriveXConfigIndex and DriveYConfigIndex.
-            DriveXConfigIdx = 255;
-            DriveYConfigIdx = 255;
+            DriveXConfigIdx = (int)_EDriveXConfigIdx.DriveXConfigIdx_Any;
+            DriveYConfigIdx = (int)_EDriveConfigIdx.DriveConfigIdx_Any;
 
             // InitLists sets SelectedPLCType to ePLCType_Any, so this must run before the PLC type
             // is taken from the main view model below, or that value would be overwritten.
@@ -426,7 +426,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 // A stored 255 maps to combo entry 3, and every other value passes through
                 // unchanged. For example, 255 shows as 3 and 1 shows as 1. A real stored index of
                 // 3 would look the same as "not set".
-                return (DriveXConfigIdx == 255) ?
+                return (DriveXConfigIdx == (int)_EDriveXConfigIdx.DriveXConfigIdx_Any) ?
                     3 :
                     DriveXConfigIdx;
             }
@@ -437,7 +437,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 // notification, even when the value is unchanged, because DriveXConfigIdx is an
                 // auto-property with no notification of its own.
                 DriveXConfigIdx = (value == 3) ?
-                    255 :
+                    (int)_EDriveXConfigIdx.DriveXConfigIdx_Any :
                     value;
 
                 OnPropertyChanged("DriveXConfigIndex");
@@ -461,7 +461,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             {
                 // A stored 255 maps to combo entry 6, and other values pass through. For example,
                 // 255 shows as 6 and 2 shows as 2.
-                return (DriveYConfigIdx == 255) ?
+                return (DriveYConfigIdx == (int)_EDriveConfigIdx.DriveConfigIdx_Any) ?
                     6 :
                     DriveYConfigIdx;
             }
@@ -471,7 +471,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 // Choosing combo entry 6 stores 255. As with X, notification is raised on both
                 // names so bindings to either property refresh.
                 DriveYConfigIdx = (value == 6) ?
-                    255 :
+                    (int)_EDriveConfigIdx.DriveConfigIdx_Any :
                     value;
 
                 OnPropertyChanged("DriveYConfigIndex");
@@ -813,7 +813,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 _DeviceConfig s = new _DeviceConfig();
                 // The request struct is pre-filled with the current drive indices and PLC type
                 // before the read, so these values travel into GetDeviceConfig by ref.
-                s.eZAxisType = 1;
+                s.eZAxisType = (byte)_EZAxisType.ZAxisType_StepperMotorOnUCB;
                 // Convert.ToByte throws OverflowException for values outside 0..255, and the catch
                 // block then reports it as an error dialog.
                 s.eDriveXConfigIdx = Convert.ToByte(DriveXConfigIdx);

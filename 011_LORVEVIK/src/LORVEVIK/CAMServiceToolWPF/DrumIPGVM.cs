@@ -1128,7 +1128,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                                 Boolean boStable = true;
                                 // Starts at EVRARIALoopCountMax, because the index is pre-decremented
                                 // before use.
-                                Int32 inEVRARIALoopCount1 = 4;
+                                Int32 inEVRARIALoopCount1 = EVRARIALoopCountMax;
                                 do
                                 {
                                     UInt32 uiEVRARIAPulzes;

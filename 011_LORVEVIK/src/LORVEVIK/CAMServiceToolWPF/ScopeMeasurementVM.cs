@@ -1155,9 +1155,9 @@ namespace LORVEVIK.CAMServiceToolWPF
         private void InitIOItems(bool u_boDisplayNames)
         {
             // The per-device name tables are indexed by device type ID relative to 38.
-            DigitalInputs = new DisplayedIOList(u_boDisplayNames ? DI.PropNamesPerDevice[(int)m_eCurrentDeviceID - 38] : DI.Prop , m_boIsSafetyPLCPresent);
+            DigitalInputs = new DisplayedIOList(u_boDisplayNames ? DI.PropNamesPerDevice[m_eCurrentDeviceID - PLCIOVM.FirstDeviceID] : DI.Prop , m_boIsSafetyPLCPresent);
             m_LastDigitalInputs = new DisplayedIOList(DigitalInputs, m_boIsSafetyPLCPresent);
-            AnalogInputs = new DisplayedIOList(u_boDisplayNames ? AI.PropNamesPerDevice[(int)m_eCurrentDeviceID - 38] : AI.Prop, m_boIsSafetyPLCPresent);
+            AnalogInputs = new DisplayedIOList(u_boDisplayNames ? AI.PropNamesPerDevice[m_eCurrentDeviceID - PLCIOVM.FirstDeviceID] : AI.Prop, m_boIsSafetyPLCPresent);
             m_LastAnalogInputs = new DisplayedIOList(AnalogInputs, m_boIsSafetyPLCPresent);
         }
 

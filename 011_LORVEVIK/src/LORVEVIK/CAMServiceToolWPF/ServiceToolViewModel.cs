@@ -172,18 +172,18 @@ namespace LORVEVIK.CAMServiceToolWPF
         public SafetyControllerECATSlaveState States { get; set; }
         public bool IsFirstItem { get; set; }
         public bool IsLastItem { get; set; }
-        public bool IsRSxxxModule { get => ItemType == 8; }
-        public bool IsDriveModule { get => ItemType == 9; }
-        public bool IsIOBOXModule { get => ItemType == 10; }
-        public bool IsPassiveModule { get => ItemType == 65535; }
-        public bool IsBusCouplerModule { get => ItemType == 1; }
-        public bool IsBusCouplerFibreModule { get => ItemType == 2; }
-        public bool IsJunctionFibreModule { get => ItemType == 5; }
-        public bool IsJunction2PModule { get => ItemType == 4; }
-        public bool IsJunction1PModule { get => ItemType == 3; }
-        public bool IsSafetyModule { get => ItemType == 6; }
-        public bool IsMasterModule { get => ItemType == 0; }
-        public bool IsStdModule { get => ItemType == 7; }
+        public bool IsRSxxxModule { get => ItemType == (int)_ECATSlaveType.ECAT_RSxxx_MODULE; }
+        public bool IsDriveModule { get => ItemType == (int)_ECATSlaveType.ECAT_DRIVE; }
+        public bool IsIOBOXModule { get => ItemType == (int)_ECATSlaveType.ECAT_IOBOX; }
+        public bool IsPassiveModule { get => ItemType == (int)_ECATSlaveType.ECAT_PASSIVE; }
+        public bool IsBusCouplerModule { get => ItemType == (int)_ECATSlaveType.ECAT_COUPLER; }
+        public bool IsBusCouplerFibreModule { get => ItemType == (int)_ECATSlaveType.ECAT_FIBRECOUPLER; }
+        public bool IsJunctionFibreModule { get => ItemType == (int)_ECATSlaveType.ECAT_FIBREJUNCTION; }
+        public bool IsJunction2PModule { get => ItemType == (int)_ECATSlaveType.ECAT_2PJUNCTION; }
+        public bool IsJunction1PModule { get => ItemType == (int)_ECATSlaveType.ECAT_1PJUNCTION; }
+        public bool IsSafetyModule { get => ItemType == (int)_ECATSlaveType.ECAT_SAFETY_MODULE; }
+        public bool IsMasterModule { get => ItemType == (int)_ECATSlaveType.ECAT_MASTER; }
+        public bool IsStdModule { get => ItemType == (int)_ECATSlaveType.ECAT_STD_MODULE; }
         /// <summary>
         /// Item types treated as having wired ports: IO box, both bus couplers, all three junctions
         /// and the drive. Safety, master, standard, passive and RSxxx types are excluded. The
@@ -317,7 +317,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             PortDAddressDesired = Constants.LIMITED_TOPOLOGY_MAX_ECATADDR_NOT_SET;
             SlotColor = Brushes.Transparent;
             DisabledItem = false;
-            ItemType = 7;
+            ItemType = (int)_ECATSlaveType.ECAT_STD_MODULE;
             IsItemVisible = true;
             ItemWidth = double.NaN;
             States = new SafetyControllerECATSlaveState();
