@@ -1131,8 +1131,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                                                             true,
                                                             false);
 
-                bool? result1 = true;
-                if (dlg.ShowDialog() == result1)
+                if (dlg.ShowDialog() == true)
                 {
                     DataFileText = dlg.SelectedFileAndExtension;
                 }

@@ -133,7 +133,7 @@ namespace LORVEVIK.CAMServiceToolWPF
         {
             // Sublanguage goes in bits 10 and up and the primary language in the low 10 bits, so
             // primary 0x09 with sub 0x01 gives (1 << 10) | 0x09 = 0x0409.
-            return (int)(((ushort)sub << 10) | ((ushort)primary));
+            return ((ushort)sub << 10) | ((ushort)primary);
         }
     }
 }

@@ -309,7 +309,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                     sAxisParams.uiSteps = (uint)this.ParamsDistanceToDo;
                     // For a reference run every bit is set (0xFFFFFFFF); a plain move sends 0.
                     // MoveAxis turns any nonzero value into boReferencing for the milling axis.
-                    sAxisParams.uiStepsReferencing = (uint)(u_boReference ? ((int)(-1)) : 0);
+                    sAxisParams.uiStepsReferencing = (uint)(u_boReference ? -1 : 0);
                     sAxisParams.uiFrequencyMinHz = (uint)this.ParamsFMin;
                     sAxisParams.uiFrequencyMaxHz = (uint)this.ParamsFMax;
                     sAxisParams.inRampExpandFactor = this.ParamsExpandFactor;

@@ -1174,7 +1174,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                                             pgWindowProgressVCOSelector.SetProgress(100.0, false);
                                     }
                                     if (pgWindowProgressEVRARIAPulses.IsVisible == true)
-                                        pgWindowProgressEVRARIAPulses.SetProgress(Math.Min(100.0 * (((Int32)EVRARIALoopCountMax - 1) - inEVRARIALoopCount1) / (EVRARIALoopCountMax - 1), 100.0), false);
+                                        pgWindowProgressEVRARIAPulses.SetProgress(Math.Min(100.0 * ((EVRARIALoopCountMax - 1) - inEVRARIALoopCount1) / (EVRARIALoopCountMax - 1), 100.0), false);
                                     if (pgWindowProgressTime.IsVisible == true)
                                         pgWindowProgressTime.SetProgress(0.0, false);
 

@@ -43,7 +43,7 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// The low four bits hold the operation mode. For example, 0x0023 gives mode 3, and the
         /// upper bits are ignored.
         /// </summary>
-        public EtherCATSlaveOPMode OperationMode {get => (EtherCATSlaveOPMode)(m_usSlotInfo & (int)0xf); }
+        public EtherCATSlaveOPMode OperationMode {get => (EtherCATSlaveOPMode)(m_usSlotInfo & 0xf); }
 
         public bool ModuleError {get => IsEnumBitPresent(m_usSlotInfo, _ECATSlaveStatus.ECAT_MODULE_ERR); }
 
