@@ -1029,11 +1029,11 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// <summary>
         ///  Return value of the member variable
         ///  
-        ///  This function is called by the main Window's ViewModel(ServiceToolVM) when the user
-        ///  clicks the Device Configuration menu item. In this function, if this value is false,
-        ///  will call this view model's GetDeviceConfigCommand.
+        ///  This function is called by the main Window's ViewModel(CAMServiceToolVM) when a page
+        ///  is shown. If this value is false, that view model calls this view model's
+        ///  GetDeviceConfigCommand.
         /// </summary>
-        /// <returns>True if the initial load is down once already or user clicks Get button on GUI</returns>
+        /// <returns>True if the initial load is done once already</returns>
         public bool ConfigWasLoaded()
         {
             // This only reports the flag. Nothing in this class sets it; callers use
@@ -1044,8 +1044,8 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// <summary>
         ///  Set the flag
         ///  
-        ///  This function is called 1. when InitView(this class) called and 2. this view model's
-        ///  GetDeviceConfigCommand called.
+        ///  This function is called by the main Window's ViewModel(CAMServiceToolVM) after it
+        ///  called this view model's GetDeviceConfigCommand for the initial load.
         /// </summary>
         /// <param name="u_boSet">The Boolean value to set to the member variable</param>
         public void SetConfigWasLoaded(bool u_boSet)
