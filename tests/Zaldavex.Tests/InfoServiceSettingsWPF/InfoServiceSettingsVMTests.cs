@@ -48,7 +48,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			return cVM;
 		}
 
-		// Job S2: mail servers added, saved, changed, removed and read back.
+		// Job: mail servers added, saved, changed, removed and read back.
 		[Fact]
 		public void SmtpServersAreSavedChangedAndRemoved()
 		{
@@ -80,7 +80,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			}
 		}
 
-		// Job S2, mended delete: removing a mail server leaves the SMS row of the same name.
+		// Job: removing a mail server leaves the SMS row of the same name.
 		[Fact]
 		public void RemovedSmtpServerLeavesTheSmsRowOfTheSameName()
 		{
@@ -99,7 +99,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			}
 		}
 
-		// Job S3: the SMS server settings saved twice stay one row; the default user brings its account.
+		// Job: the SMS server settings saved twice stay one row; the default user brings its account.
 		[Fact]
 		public void SmsSettingsSavedTwiceGiveOneRow()
 		{
@@ -133,7 +133,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			u_VM.Save();
 		}
 
-		// Job S4: a user's server and error mask are stored; the server name is joined on load.
+		// Job: a user's server and error mask are stored; the server name is joined on load.
 		[Fact]
 		public void UsersServerAndMaskAreUpdated()
 		{
@@ -148,8 +148,8 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			}
 		}
 
-		// Job S4 across a save: a renamed server (stored as a new row) keeps its user, and a server
-		// added in this session can be chosen.
+		// Job: a user's server across a save: a renamed server (stored as a new row) keeps its user, and a server
+		// added before the save can be chosen.
 		[Fact]
 		public void UsersKeepTheirServerAcrossRenameAndNewServer()
 		{
@@ -182,7 +182,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			Assert.Equal(cOperator.GetHashCode(), new CInfoServiceUserSettings(cOperator).GetHashCode());
 		}
 
-		// Job S5 (mended in-use check reads the user table): a server a user is assigned to is not removed.
+		// Job: a server a user is assigned to is not removed (the in-use check reads the user table).
 		[Fact]
 		public void ServerInUseIsNotRemoved()
 		{
@@ -195,7 +195,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			Assert.Equal(new[] { "SMTP Server 1" }, cVM.SMTPServers.Select(s => s.ConfigurationName));
 		}
 
-		// Job S6: the test e-mail goes through CSMTPAccessor to the server's host and port and reaches the address.
+		// Job: the test e-mail goes through CSMTPAccessor to the server's host and port and reaches the address.
 		[Fact]
 		public void TestMessageArrivesAtTheMailServer()
 		{

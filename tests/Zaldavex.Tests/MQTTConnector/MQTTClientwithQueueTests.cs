@@ -39,7 +39,7 @@ namespace Zaldavex.Tests.MQTTConnector
 				return u_Received.ToArray();
 		}
 
-		// Jobs M2 + M3 (connect, publish): the messages arrive under "<MachineUID>/", in order.
+		// Job: connect and publish: the messages arrive under "<MachineUID>/", in order.
 		[Fact]
 		public async Task PublishedMessagesArriveUnderMachineUID()
 		{
@@ -57,7 +57,7 @@ namespace Zaldavex.Tests.MQTTConnector
 			Assert.True(Connector.MqttClient.IsConnected);
 		}
 
-		// Job M3 (queue survives a disconnect): enqueued while no broker listens, delivered once it does.
+		// Job: the queue survives a disconnect: enqueued while no broker listens, delivered once it does.
 		[Fact]
 		public async Task MessagesQueuedWhileBrokerUnreachableAreDeliveredLater()
 		{
@@ -79,7 +79,7 @@ namespace Zaldavex.Tests.MQTTConnector
 			Assert.Equal(0, Connector.MqttClient.PendingApplicationMessagesCount);
 		}
 
-		// Job M4 (stop): ClientStopAsync overwrites the retained ONLINE with OFFLINE and disconnects.
+		// Job: stop: ClientStopAsync overwrites the retained ONLINE with OFFLINE and disconnects.
 		[Fact]
 		public async Task ClientStopLeavesRetainedOffline()
 		{
@@ -98,7 +98,7 @@ namespace Zaldavex.Tests.MQTTConnector
 			Assert.Equal(new[] { "M3/CONNECTION=OFFLINE" }, Snapshot(Received));
 		}
 
-		// Job M2 error path: a wrong port raises ConnectingFailedAsync and nothing reaches the broker.
+		// Job: connect, error path: a wrong port raises ConnectingFailedAsync and nothing reaches the broker.
 		[Fact]
 		public async Task WrongPortRaisesConnectingFailedAndDeliversNothing()
 		{
