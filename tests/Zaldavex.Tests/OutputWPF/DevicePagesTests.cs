@@ -9,7 +9,7 @@ namespace Zaldavex.Tests.OutputWPF
     /// OutputWPF: the admin page's "standard user as privileged user", the rotation drive
     /// page's drum stop test and the auto-depth calibration wizard's Cancel, on the CAMHost stand-in.
     /// </summary>
-    public class SmallMendsTests
+    public class DevicePagesTests
     {
         // Job: admin page (AdminSettingsPage), "Standard user as privileged user": the page shows the
         // host's value when it opens and its Apply writes the change to the host, so the device

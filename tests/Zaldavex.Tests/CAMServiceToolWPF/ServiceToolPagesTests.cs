@@ -8,7 +8,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 {
 	// The service tool's items: UCB extended port and I2C stop, servo Z before the configuration page,
 	// the drum's uncontrolled speed; through the page view models on the emulating stand-in (stubs/DeviceCtrlSvr).
-	public class ServiceToolMendsTests
+	public class ServiceToolPagesTests
 	{
 		private static CAMServiceToolVM NewTool(CAMDeviceControlEmulation u_Device)
 		{
