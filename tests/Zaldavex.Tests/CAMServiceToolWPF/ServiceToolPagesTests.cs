@@ -7,7 +7,8 @@ using Xunit;
 namespace Zaldavex.Tests.CAMServiceToolWPF
 {
 	// The service tool's items: UCB extended port and I2C stop, servo Z before the configuration page,
-	// the drum's uncontrolled speed; through the page view models on the emulating stand-in (stubs/DeviceCtrlSvr).
+	// the drum's uncontrolled speed, the AMU output, the IO page's inputs and the UCX board's sensors; through the
+	// page view models on the emulating stand-in (stubs/DeviceCtrlSvr).
 	public class ServiceToolPagesTests
 	{
 		private static CAMServiceToolVM NewTool(CAMDeviceControlEmulation u_Device)
