@@ -177,7 +177,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             int nRetainerNr = GetArrangerVM().ValidRetainer ? GetArrangerVM().CurrentRetainerNr : 0;
             // Falls back to mode 0 when there is no retainer. The Analyze group, Analyze and
             // TestPrint all need a non-zero mode.
-            _EPrintformMeasurementMode eMeasurementPrintFormMode = (_EPrintformMeasurementMode)(GetArrangerVM().ValidRetainer && nRetainerNr != 0 ? m_DeviceSettingsVM.GetRetainerSettings(nRetainerNr).MeasurementPrintFormMode : 0);
+            _EPrintformMeasurementMode eMeasurementPrintFormMode = GetArrangerVM().ValidRetainer && nRetainerNr != 0 ? m_DeviceSettingsVM.GetRetainerSettings(nRetainerNr).MeasurementPrintFormMode : 0;
             bool boSupportsStripping = GetArrangerVM().ValidRetainer && nRetainerNr != 0 ? m_DeviceSettingsVM.GetRetainerSettings(nRetainerNr).SupportsStripping : false;
             // The start message is only considered with a valid retainer on analog devices. It
             // shows when auto relative calibration is not allowed or the retainer has no

@@ -489,7 +489,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.TemplateInfo
             singleArrangerInfo.RepeatsInCircumference = u_CreateJobStruct.StructModifyDataParams.uiNrOfRepeats;
 
             singleArrangerInfo.DeviceType = u_CreateJobStruct.eDeviceType;
-            singleArrangerInfo.MultiOutputPasses = (uint)u_CreateJobStruct.StructModifyDataParams.uiEngravingSteps;
+            singleArrangerInfo.MultiOutputPasses = u_CreateJobStruct.StructModifyDataParams.uiEngravingSteps;
             singleArrangerInfo.OutputSpeedMPS = u_CreateJobStruct.StructModifyDataParams.dbOutputSpeedMPS;
             singleArrangerInfo.OutputPower = u_CreateJobStruct.StructModifyDataParams.dbOutputPower;
             // This is the inverse of boReferenceBeforeOutput. Referencing before output means the

@@ -365,7 +365,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				}
 				else
 				{
-					RasterData.PrintingMethod = (int)totemp;
+					RasterData.PrintingMethod = totemp;
 				}
 				
 				// If the device is not an output head, the enabled count stays 0, so

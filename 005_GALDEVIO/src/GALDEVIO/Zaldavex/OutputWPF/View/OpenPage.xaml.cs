@@ -114,10 +114,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // The restricted filter applies when any one holds: smart GUI, the no-create-job
             // policy, or the job disallowing add/exchange. Otherwise the non-custom filter
             // applies.
-            m_ArrangerVM.CAMOutputModule.GetFileSelectFilter((CAMInterOpLib._EFileSelectFilter)(m_ArrangerVM.IsSmartGUI
+            m_ArrangerVM.CAMOutputModule.GetFileSelectFilter(m_ArrangerVM.IsSmartGUI
                 || m_DeviceSettingsVM.GetPolicySettings.NoCreateJob || !m_ArrangerVM.IsAddExchangeAllowedByJob
                 ? CAMInterOpLib._EFileSelectFilter.eFilterNomsLicense
-                : CAMInterOpLib._EFileSelectFilter.eFilterNonCustomNomsLicense), out strFilters, out eLicMode);
+                : CAMInterOpLib._EFileSelectFilter.eFilterNonCustomNomsLicense, out strFilters, out eLicMode);
 
             // The filter string holds '#'-separated entries, and each entry becomes one filter.
             string[] astrFilters = strFilters.Split('#');

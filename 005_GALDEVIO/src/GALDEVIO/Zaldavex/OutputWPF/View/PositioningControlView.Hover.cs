@@ -435,7 +435,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 									if (ptInside.X >= rect.Left && ptInside.X <= rect.Right && ptInside.Y >= rect.Top && ptInside.Y <= rect.Bottom)
 									{
 										m_dbEmptySpace = 0;
-										m_strToolTipText = (ROW as EngravableObjectViewRecord).Remarks;
+										m_strToolTipText = ROW.Remarks;
 										Point ptScreen = e.MouseDevice.GetPosition(ScrollView_JobLayout);
 										// The delay timer is re-armed only when the mouse has
 										// actually moved, so repeated events at one spot don't

@@ -280,7 +280,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         /// </summary>
         private void Button_Cancel_Click(object sender, RoutedEventArgs e)
         {
-            ((OutputWPFDlg)(Application.Current.MainWindow)).SelectPage(true, EMainPage.MainPage_Arranger, (ESubPage)
+            ((OutputWPFDlg)(Application.Current.MainWindow)).SelectPage(true, EMainPage.MainPage_Arranger,
                                                                          (((OutputWPFDlg)(Application.Current.MainWindow)).DetailsPageAsDefaultAfterOpen || m_ArrangerVM.IsJobEditor
                                                                               ? ESubPage.SubPage_ItemDetails
                                                                               : ESubPage.SubPage_ArrangerToolbox));

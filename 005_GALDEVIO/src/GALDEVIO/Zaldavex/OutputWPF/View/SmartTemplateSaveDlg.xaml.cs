@@ -36,13 +36,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             Description_Label.Visibility = Visibility.Collapsed;
             double dbLogicalCanvasRenderBitmapWidth = Objects_Canvas.ActualWidth;
             double dbLogicalCanvasRenderBitmapHeight = Objects_Canvas.ActualHeight;
-            Visual canvasVisual = (Visual)Objects_Canvas;
+            Visual canvasVisual = Objects_Canvas;
 
             // Sizes are rounded up so partially covered pixels are kept. A canvas that has not
             // been laid out has ActualWidth 0, giving an empty bitmap.
             RenderTargetBitmap renderTargetBitmap = new RenderTargetBitmap(
-                (int)Math.Ceiling((double)dbLogicalCanvasRenderBitmapWidth),
-                (int)Math.Ceiling((double)dbLogicalCanvasRenderBitmapHeight),
+                (int)Math.Ceiling(dbLogicalCanvasRenderBitmapWidth),
+                (int)Math.Ceiling(dbLogicalCanvasRenderBitmapHeight),
                 96, // WPF (Avalon) units are px at 96/inch
                 96, // WPF (Avalon) units are px at 96/inch
                 PixelFormats.Pbgra32);

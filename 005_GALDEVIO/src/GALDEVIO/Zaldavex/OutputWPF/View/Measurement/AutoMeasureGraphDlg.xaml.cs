@@ -566,7 +566,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Measurement
                 double x = ((double)iRunner) * (GraphArea_Canvas.ActualWidth - 1) / (m_uiNrOfUsedArraySize-1) + 1;
                 // The sample index is wrapped to m_uiArraySize, not 5000. A larger Offset reads
                 // earlier samples, so the curve moves right.
-                double y = ((double)(m_pinArray[SetInRapp((int)((int)iRunner + (int)uindex - (int)Offset), (int)m_uiArraySize)] - inMin)) * (GraphArea_Canvas.ActualHeight - 1) / (inMax - inMin) + 1;
+                double y = ((double)(m_pinArray[SetInRapp(iRunner + (int)uindex - Offset, (int)m_uiArraySize)] - inMin)) * (GraphArea_Canvas.ActualHeight - 1) / (inMax - inMin) + 1;
 
                 m_NewPoints[iRunner].X = x;
                 m_NewPoints[iRunner].Y = y;
@@ -578,7 +578,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Measurement
                 for (int iRunner = 0; iRunner < m_uiNrOfUsedArraySize; iRunner++)
                 {
                     double x = ((double)iRunner) * (GraphArea_Canvas.ActualWidth - 1) / (m_uiNrOfUsedArraySize - 1) + 1;
-                    double y = ((double)(m_pinArraySurfaceCompensation[SetInRapp((int)((int)iRunner + (int)uindex - (int)Offset), (int)m_uiArraySize)] - inMin)) * (GraphArea_Canvas.ActualHeight - 1) / (inMax - inMin) + 1;
+                    double y = ((double)(m_pinArraySurfaceCompensation[SetInRapp(iRunner + (int)uindex - Offset, (int)m_uiArraySize)] - inMin)) * (GraphArea_Canvas.ActualHeight - 1) / (inMax - inMin) + 1;
 
                     m_NewPointsOnlySurfaceCompensation[iRunner].X = x;
                     m_NewPointsOnlySurfaceCompensation[iRunner].Y = y;
