@@ -343,21 +343,21 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				_ETypeOfOutputDevice eOutputDeviceType = l_sysInfo.eTypeOfOutput;
 
 				// if we changed the DeviceName and the printing mode is not supported, we have to set an other printing mode
-				Int32 totemp = RasterData.PrintingMethod;
+				Int32 inPrintingMethod = RasterData.PrintingMethod;
 				// Screen printing is kept if the device supports screens either flat or on the
 				// drum. Sleeve and plate printing are each kept if the device supports either
 				// sleeves or plates. Any other method value passes through unchanged.
-				if((totemp == (int)_EPrintingMethod.PrintingMethod_Screen && !SupportsScreen && !SupportsScreenOnDrum) 
+				if((inPrintingMethod == (int)_EPrintingMethod.PrintingMethod_Screen && !SupportsScreen && !SupportsScreenOnDrum) 
 				||
-				((totemp == (int)_EPrintingMethod.SLEEVE_PRINTING && !SupportsSleeves && !SupportsPlates) 
+				((inPrintingMethod == (int)_EPrintingMethod.SLEEVE_PRINTING && !SupportsSleeves && !SupportsPlates) 
 				||
 
-				(totemp == (int)_EPrintingMethod.PLATE_PRINTING && !SupportsSleeves && !SupportsPlates))) 
+				(inPrintingMethod == (int)_EPrintingMethod.PLATE_PRINTING && !SupportsSleeves && !SupportsPlates))) 
 				{
-					totemp = -1;
+					inPrintingMethod = -1;
 				}
 
-				if(totemp == -1)
+				if(inPrintingMethod == -1)
 				{
 					// The fallback prefers screen printing. Otherwise a drum device gets sleeve
 					// printing and any other device gets plate printing.
@@ -365,7 +365,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 				}
 				else
 				{
-					RasterData.PrintingMethod = totemp;
+					RasterData.PrintingMethod = inPrintingMethod;
 				}
 				
 				// If the device is not an output head, the enabled count stays 0, so

@@ -74,7 +74,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 return;
             }
 
-            double dbZoomTmp = Zoom;
+            double dbOldZoom = Zoom;
             if (e.Delta < 0)
             {
                 // Each wheel notch divides or multiplies by c_dbZoomStepWheel, clamped to
@@ -100,7 +100,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // centred on the pointer, so the content origin maps to where it would land after the
             // zoom. Example: Zoom 1.0 to 1.2 with the pointer at (100,50) gives a factor of 1.2,
             // and (0,0) maps to (-20,-10).
-            ScaleTransform transform = new ScaleTransform(Zoom-dbZoomTmp+1, Zoom-dbZoomTmp + 1, mCntrl.X, mCntrl.Y);
+            ScaleTransform transform = new ScaleTransform(Zoom-dbOldZoom+1, Zoom-dbOldZoom + 1, mCntrl.X, mCntrl.Y);
 
             Point pntrTranslated = transform.Transform(new Point(0, 0));
             // Negate the mapped origin and add the old offset to get the new scroll offset; in the

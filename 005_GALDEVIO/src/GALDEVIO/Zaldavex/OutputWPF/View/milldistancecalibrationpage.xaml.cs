@@ -51,10 +51,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             if ((this.m_boWasNavigatedTo == true) ||
                 (this.m_boWasNavigatedFrom == false))
             {
-                OutputWPFDlg msg = Application.Current.MainWindow as OutputWPFDlg;
-                if (msg != null)
+                OutputWPFDlg dlg = Application.Current.MainWindow as OutputWPFDlg;
+                if (dlg != null)
                 {
-                    msg.GetDeviceVM().ReadMillingCalibData();
+                    dlg.GetDeviceVM().ReadMillingCalibData();
                 }
             }
             this.m_boWasNavigatedTo = false;
@@ -87,11 +87,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
             Boolean boJobIsActive = false;
 
-            OutputWPFDlg msg = Application.Current.MainWindow as OutputWPFDlg;
-            GALDEVIO.Zaldavex.OutputWPF.ViewModel.JobStatusVM audVm = msg != null ? msg.GetJobStatusVM() : null;
-            if (audVm != null)
+            OutputWPFDlg dlg = Application.Current.MainWindow as OutputWPFDlg;
+            GALDEVIO.Zaldavex.OutputWPF.ViewModel.JobStatusVM jobStatusVM = dlg != null ? dlg.GetJobStatusVM() : null;
+            if (jobStatusVM != null)
             {
-                audVm.IsJobActive(out boJobIsActive);
+                jobStatusVM.IsJobActive(out boJobIsActive);
             }
 
             // Leaving is blocked while a job runs. Without a JobStatusVM the job counts as
@@ -99,10 +99,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             e.Cancel = boJobIsActive;
             if (boJobIsActive == false)
             {
-                if (msg != null)
+                if (dlg != null)
                 {
                     // Called only when the page is really left.
-                    msg.GetDeviceVM().MillingCalibClosed();
+                    dlg.GetDeviceVM().MillingCalibClosed();
                 }
             }
         }

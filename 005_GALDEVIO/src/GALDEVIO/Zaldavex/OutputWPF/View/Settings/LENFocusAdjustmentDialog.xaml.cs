@@ -23,26 +23,26 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
             m_pCallback = u_pCallback;
 
             InitializeComponent();
-            // Requires the main window to be an OutputWPFDlg; otherwise THD is null and the next
+            // Requires the main window to be an OutputWPFDlg; otherwise dlg is null and the next
             // line throws.
-            OutputWPFDlg THD = Application.Current.MainWindow as OutputWPFDlg;
-            this.DataContext = THD.GetDeviceSettingsVM();
-            StopButton.DataContext = THD.GetDeviceVM();
-            DeviceStatus_Panel.DataContext = THD.GetDeviceVM();
-            Panel_Job_Status.DataContext = THD.GetJobStatusVM();
+            OutputWPFDlg dlg = Application.Current.MainWindow as OutputWPFDlg;
+            this.DataContext = dlg.GetDeviceSettingsVM();
+            StopButton.DataContext = dlg.GetDeviceVM();
+            DeviceStatus_Panel.DataContext = dlg.GetDeviceVM();
+            Panel_Job_Status.DataContext = dlg.GetJobStatusVM();
 
             // OK is enabled only while service access is granted and no machine action is running.
             MultiBinding IsEnabledMultiBinding = new MultiBinding();
             IsEnabledMultiBinding.Converter = new MultiBoolToBool_AND_Converter();
-            IsEnabledMultiBinding.Bindings.Add(new System.Windows.Data.Binding("IsServiceAccess") { Source = THD.GetDeviceVM() });
-            IsEnabledMultiBinding.Bindings.Add(new System.Windows.Data.Binding("MachineActionActive") { Source = THD.GetDeviceVM(), Converter = new BoolNegateConverter() });
+            IsEnabledMultiBinding.Bindings.Add(new System.Windows.Data.Binding("IsServiceAccess") { Source = dlg.GetDeviceVM() });
+            IsEnabledMultiBinding.Bindings.Add(new System.Windows.Data.Binding("MachineActionActive") { Source = dlg.GetDeviceVM(), Converter = new BoolNegateConverter() });
             Button_OK.SetBinding(Button.IsEnabledProperty, IsEnabledMultiBinding);
 
             // Cancel depends only on no machine action running.
             MultiBinding IsEnabledMultiBinding2 = new MultiBinding();
             IsEnabledMultiBinding2.Converter = new MultiBoolToBool_AND_Converter();
-            IsEnabledMultiBinding2.Bindings.Add(new System.Windows.Data.Binding("MachineActionActive") { Source = THD.GetDeviceVM(), Converter = new BoolNegateConverter() });
-            IsEnabledMultiBinding2.Bindings.Add(new System.Windows.Data.Binding("MachineActionActive") { Source = THD.GetDeviceVM(), Converter = new BoolNegateConverter() });
+            IsEnabledMultiBinding2.Bindings.Add(new System.Windows.Data.Binding("MachineActionActive") { Source = dlg.GetDeviceVM(), Converter = new BoolNegateConverter() });
+            IsEnabledMultiBinding2.Bindings.Add(new System.Windows.Data.Binding("MachineActionActive") { Source = dlg.GetDeviceVM(), Converter = new BoolNegateConverter() });
             Button_Cancel.SetBinding(Button.IsEnabledProperty, IsEnabledMultiBinding2);
 
             // Applies exception-based validation to every child binding once all data contexts are
