@@ -191,7 +191,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             if (DevIDLoaded != u_structPendingJob.inDevIdLoaded)
             {
                 DevIDLoaded = u_structPendingJob.inDevIdLoaded;
-                OnPropertyChanged("DevIDLoaded"); //Add it for publishing bug#4354
+                OnPropertyChanged("DevIDLoaded");
                 // JobEditingNotAllowed and OpenJob also depend on DevIDLoaded.
                 OnPropertyChanged("JobEditingNotAllowed");
                 OnPropertyChanged("OpenJob");
