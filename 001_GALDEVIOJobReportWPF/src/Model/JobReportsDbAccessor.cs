@@ -2830,7 +2830,7 @@ namespace GALDEVIO.JobReportWPF.Model
                         sqlCreateDb.ExecuteScalar();
 
                         // create marking_objects parameter table
-                        string S1 = "CREATE TABLE marking_object_param ( sep_id \t\t\t\t\t\tinteger, "
+                        sqlCreateDb.CommandText = "CREATE TABLE marking_object_param ( sep_id \t\t\t\t\t\tinteger, "
                              + "marking_use\t\t\t\t\tinteger DEFAULT 0, "
                              + "marking_type\t\t\t\tinteger DEFAULT 0, "
                              + "marking_mode\t\t\t\tinteger DEFAULT 0, "
@@ -2846,11 +2846,10 @@ namespace GALDEVIO.JobReportWPF.Model
                              + "/* Foreign keys */ "
                              + "FOREIGN KEY (sep_id) REFERENCES objects(sep_id) ON DELETE CASCADE ON UPDATE CASCADE " + " )";
 
-                        sqlCreateDb.CommandText = S1;
                         sqlCreateDb.ExecuteScalar();
 
                         // create inlay_object_param parameter table
-                        string S2 = "CREATE TABLE inlay_object_param (sep_id \t\t\t\t\t\tinteger, "
+                        sqlCreateDb.CommandText = "CREATE TABLE inlay_object_param (sep_id \t\t\t\t\t\tinteger, "
                              + "inlay_type\t\t\t\t\tinteger DEFAULT 0, "
                              + "flip_mode\t\t\t\t\tinteger DEFAULT 0, "
                              + "display_mode\t\t\t\tinteger DEFAULT 0, "
@@ -2867,7 +2866,6 @@ namespace GALDEVIO.JobReportWPF.Model
                              + "/* Foreign keys */ "
                              + "FOREIGN KEY (sep_id) REFERENCES objects(sep_id) ON DELETE CASCADE ON UPDATE CASCADE " + " )";
 
-                        sqlCreateDb.CommandText = S2;
                         sqlCreateDb.ExecuteScalar();
 
 
@@ -2943,8 +2941,7 @@ namespace GALDEVIO.JobReportWPF.Model
                         // output_technology_type, so migrated rows and NULL rows read the same
                         // way.
                         sqlCreateDb.CommandText = "ALTER TABLE output_param ADD output_technology_type int default #01#";
-                        string XXX1 = Convert.ToString(15);
-                        sqlCreateDb.CommandText = sqlCreateDb.CommandText.Replace("#01#", XXX1);
+                        sqlCreateDb.CommandText = sqlCreateDb.CommandText.Replace("#01#", Convert.ToString(15));
                         sqlCreateDb.ExecuteScalar();
 
                         // init all old jobs default values for output_technology_type = 'undefined'
