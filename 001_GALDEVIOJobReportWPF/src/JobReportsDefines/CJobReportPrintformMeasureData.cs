@@ -45,8 +45,8 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         /// <summary>
         /// Nothing here derives it from MinValue; changing MinValue leaves it unchanged.
         /// </summary>
-        public string MinValueForDescription { get { return m_inMinValueForDescription; } set { if (m_inMinValueForDescription != value) { m_inMinValueForDescription = value; OnPropertyChanged("MinValueForDescription"); } } }
-        public string MaxValueForDescription { get { return m_inMaxValueForDescription; } set { if (m_inMaxValueForDescription != value) { m_inMaxValueForDescription = value; OnPropertyChanged("MaxValueForDescription"); } } }
+        public string MinValueForDescription { get { return m_strMinValueForDescription; } set { if (m_strMinValueForDescription != value) { m_strMinValueForDescription = value; OnPropertyChanged("MinValueForDescription"); } } }
+        public string MaxValueForDescription { get { return m_strMaxValueForDescription; } set { if (m_strMaxValueForDescription != value) { m_strMaxValueForDescription = value; OnPropertyChanged("MaxValueForDescription"); } } }
         /// <summary>
         /// Replacing the collection raises XPosValues. Adding or removing points raises only the
         /// collection's own events and leaves XPosValuesString unchanged.
@@ -106,8 +106,8 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         private int m_inMinValue;
         private int m_inMaxValue;
         ObservableCollection<double> m_adbXPosValues;
-        private string m_inMinValueForDescription;
-        private string m_inMaxValueForDescription;
+        private string m_strMinValueForDescription;
+        private string m_strMaxValueForDescription;
         private string m_strXPosValuesString;
     }
 }

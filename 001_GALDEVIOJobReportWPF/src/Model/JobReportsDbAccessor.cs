@@ -558,10 +558,10 @@ namespace GALDEVIO.JobReportWPF.Model
                             List<int> lstiDevGraph = new List<int>();
                             foreach (string s in values)
                             {
-                                int myInt;
-                                if (Int32.TryParse(s, out myInt))
+                                int inValue;
+                                if (Int32.TryParse(s, out inValue))
                                 {
-                                    lstiDevGraph.Add(myInt);
+                                    lstiDevGraph.Add(inValue);
                                 }
                             }
                             CJobReportDeviceData DeviceData = new CJobReportDeviceData();
@@ -922,11 +922,11 @@ namespace GALDEVIO.JobReportWPF.Model
                             List<int> lstiMaterialGraph = new List<int>();
                             foreach (string s in values)
                             {
-                                int myInt;
+                                int inValue;
                                 
-                                if (Int32.TryParse(s, out myInt))
+                                if (Int32.TryParse(s, out inValue))
                                 {
-                                    lstiMaterialGraph.Add(myInt);
+                                    lstiMaterialGraph.Add(inValue);
                                 }
                             }
 
@@ -1207,14 +1207,14 @@ namespace GALDEVIO.JobReportWPF.Model
                             char CharArr = ',';
                             String[] values = materialGraph.Split(CharArr);
                             ObservableCollection<double> lstiMaterialGraph = new ObservableCollection<double>();
-                            int myInt;
+                            int inValue;
                             foreach (string s in values)
                             {
-                                if (Int32.TryParse(s, out myInt))
+                                if (Int32.TryParse(s, out inValue))
                                 {
                                     // Values are parsed as int and stored as double. Fractional
                                     // entries fail TryParse and are dropped, not rounded.
-                                    lstiMaterialGraph.Add(myInt);
+                                    lstiMaterialGraph.Add(inValue);
                                 }
                             }
                             var brushUnder = new SolidColorBrush(AppearanceManager.Current.AccentColor);
@@ -1236,12 +1236,12 @@ namespace GALDEVIO.JobReportWPF.Model
                             char CharArrFalloff = ',';
                             String[] valuesFalloff = materialFalloffGraph.Split(CharArrFalloff);
                             ObservableCollection<double> lstiMaterialFalloffGraph = new ObservableCollection<double>();
-                            int myInt2;
+                            int inFalloffValue;
                             foreach (string s in valuesFalloff)
                             {
-                                if (Int32.TryParse(s, out myInt2))
+                                if (Int32.TryParse(s, out inFalloffValue))
                                 {
-                                    lstiMaterialFalloffGraph.Add(myInt2);
+                                    lstiMaterialFalloffGraph.Add(inFalloffValue);
                                 }
                             }
                             // flexo curves are always inverted. So invert gravure curve here for proper visulization
@@ -1530,12 +1530,12 @@ namespace GALDEVIO.JobReportWPF.Model
                             char CharArr = ',';
                             String[] values = materialGraph.Split(CharArr);
                             ObservableCollection<double> lstiMaterialGraph = new ObservableCollection<double>();
-                            int myInt;
+                            int inValue;
                             foreach (string s in values)
                             {
-                                if (Int32.TryParse(s, out myInt))
+                                if (Int32.TryParse(s, out inValue))
                                 {
-                                    lstiMaterialGraph.Add(myInt);
+                                    lstiMaterialGraph.Add(inValue);
                                 }
                             }
                             var brushRaster = new SolidColorBrush(AppearanceManager.Current.AccentColor);
@@ -1927,8 +1927,8 @@ namespace GALDEVIO.JobReportWPF.Model
                                         ObservableCollection<double> lstiData = new ObservableCollection<double>();
                                         foreach (string s in values)
                                         {
-                                            int myInt;
-                                            if (Int32.TryParse(s, out myInt))
+                                            int inValue;
+                                            if (Int32.TryParse(s, out inValue))
                                             {
                                                 // Each point is flipped around the graph span. In
                                                 // the example, a reading of 100040 maps to 200 -
@@ -1936,7 +1936,7 @@ namespace GALDEVIO.JobReportWPF.Model
                                                 // 100. Entries that are not integers are skipped, so
                                                 // a row's point count can be lower than its stored
                                                 // count.
-                                                lstiData.Add(maxforGraph - (myInt - offset));
+                                                lstiData.Add(maxforGraph - (inValue - offset));
                                             }
                                         }
                                         // A colour whose red, green and blue are all zero would
@@ -2295,11 +2295,11 @@ namespace GALDEVIO.JobReportWPF.Model
                     using (SQLiteDataReader sql_reader = sql_cmdDateRange.ExecuteReader())
                     {
                         sql_reader.Read();
-                        string szTest = (sql_reader["engrave_time_start"]) == DBNull.Value ? cstrErrorReadingDBValue : sql_reader["engrave_time_start"].ToString();
+                        string szEngraveTimeStart = (sql_reader["engrave_time_start"]) == DBNull.Value ? cstrErrorReadingDBValue : sql_reader["engrave_time_start"].ToString();
                         // Convert.ToDateTime parses with the current culture. A NULL start time
                         // becomes the error text, which does not parse and throws out of this
                         // method, because nothing here catches it.
-                        u_dtLowest = Convert.ToDateTime(szTest);
+                        u_dtLowest = Convert.ToDateTime(szEngraveTimeStart);
                     }
                     // The same command object is reused for the latest start time. The first
                     // reader is disposed before this, so the command is free again.
@@ -2307,8 +2307,8 @@ namespace GALDEVIO.JobReportWPF.Model
                     using (SQLiteDataReader sql_reader = sql_cmdDateRange.ExecuteReader())
                     {
                         sql_reader.Read();
-                        string szTest = (sql_reader["engrave_time_start"]) == DBNull.Value ? cstrErrorReadingDBValue : sql_reader["engrave_time_start"].ToString();
-                        u_dtHighest = Convert.ToDateTime(szTest);
+                        string szEngraveTimeStart = (sql_reader["engrave_time_start"]) == DBNull.Value ? cstrErrorReadingDBValue : sql_reader["engrave_time_start"].ToString();
+                        u_dtHighest = Convert.ToDateTime(szEngraveTimeStart);
                     }
                 }
             }
@@ -3786,7 +3786,7 @@ namespace GALDEVIO.JobReportWPF.Model
                                 DateTime u_dtFrom, 
                                 DateTime u_dtTo, 
                                 string u_strSearchFilter,
-                                int u_uiJobType,
+                                int u_inJobStatus,
                                 string u_strDeviceName, 
                                 string u_strDeviceSerial)
         {
@@ -3798,16 +3798,16 @@ namespace GALDEVIO.JobReportWPF.Model
                     // A cancelled measurement is counted only if its status text is not error text
                     // 2. Jobs carrying that text are counted under JobError instead, in the branch
                     // below.
-                    if (u_uiJobType == (int)JobReportsUserControl.ECommonJobStatus.MeasureJobCanceled)   // Measure cancled by user
+                    if (u_inJobStatus == (int)JobReportsUserControl.ECommonJobStatus.MeasureJobCanceled)   // Measure cancled by user
                     {
                         string szError = ZaldavexTextMgr.GetErrorText(2);
                         sql_cmdGetJobStates.CommandText = string.Format("SELECT DISTINCT jobs.job_id FROM jobs,objects WHERE (engrave_time_start BETWEEN '{0}' AND '{1}') AND objects.job_id = jobs.job_id AND objects.name || jobs.job_name || objects.calib_name LIKE '%' || @searchFilter || '%' AND job_status_enum = {2} AND job_status IS NOT @errorText",
                                 u_dtFrom.ToString("yyyy-MM-dd 00:00:00"),
                                 u_dtTo.ToString("yyyy-MM-dd 23:59:59"),
-                                u_uiJobType);
+                                u_inJobStatus);
                         sql_cmdGetJobStates.Parameters.AddWithValue("@errorText", szError ?? "");
                     }
-                    else if (u_uiJobType == (int)JobReportsUserControl.ECommonJobStatus.JobError)   // Error
+                    else if (u_inJobStatus == (int)JobReportsUserControl.ECommonJobStatus.JobError)   // Error
                     {
                         string szError = ZaldavexTextMgr.GetErrorText(2);
                         // The error count includes jobs with the error status, plus jobs whose
@@ -3816,7 +3816,7 @@ namespace GALDEVIO.JobReportWPF.Model
                         sql_cmdGetJobStates.CommandText = string.Format("SELECT DISTINCT jobs.job_id FROM jobs,objects WHERE (engrave_time_start BETWEEN '{0}' AND '{1}') AND objects.job_id = jobs.job_id AND objects.name || jobs.job_name || objects.calib_name LIKE '%' || @searchFilter || '%' AND (job_status_enum = {2} OR (job_status_enum = {3} AND job_status = @errorText))",
                                 u_dtFrom.ToString("yyyy-MM-dd 00:00:00"),
                                 u_dtTo.ToString("yyyy-MM-dd 23:59:59"),
-                                u_uiJobType,
+                                u_inJobStatus,
                                 (int)JobReportsUserControl.ECommonJobStatus.MeasureJobCanceled);
                         sql_cmdGetJobStates.Parameters.AddWithValue("@errorText", szError ?? "");
                     }
@@ -3825,7 +3825,7 @@ namespace GALDEVIO.JobReportWPF.Model
                         sql_cmdGetJobStates.CommandText = string.Format("SELECT DISTINCT jobs.job_id FROM jobs,objects WHERE (engrave_time_start BETWEEN '{0}' AND '{1}') AND objects.job_id = jobs.job_id AND objects.name || jobs.job_name || objects.calib_name LIKE '%' || @searchFilter || '%' AND job_status_enum = {2}",
                                 u_dtFrom.ToString("yyyy-MM-dd 00:00:00"),
                                 u_dtTo.ToString("yyyy-MM-dd 23:59:59"),
-                                u_uiJobType);
+                                u_inJobStatus);
                     }
                     sql_cmdGetJobStates.Parameters.AddWithValue("@searchFilter", u_strSearchFilter ?? "");
                     

@@ -16,8 +16,8 @@ namespace GALDEVIO.JobReportWPF.Report
         /// </summary>
         public JobObjectDetailsPageVertical()
         {
-            MainWindow App = Application.Current.MainWindow as MainWindow;
-            m_JobReportVM = App.GetJobReportsVM();
+            MainWindow thisMainWindow = Application.Current.MainWindow as MainWindow;
+            m_JobReportVM = thisMainWindow.GetJobReportsVM();
 
             InitializeComponent();
         }
