@@ -56,14 +56,14 @@ namespace GALDEVIO.InfoServiceSettingsWPF
 					m_pIGeneralSettings.GetDefaultLogName(out sLogFile);
 				// Only the directory of the system log is kept. For example, "C:\Logs\system.log"
 				// gives "C:\Logs\InfoServiceSettingsTool.log".
-				string sLogDirectory = Path.Combine(Path.GetDirectoryName(sLogFile), "InfoServiceSettingsTool.log");
-				pLoggingListenerText.Destination = sLogDirectory;
+				string sLogFilePath = Path.Combine(Path.GetDirectoryName(sLogFile), "InfoServiceSettingsTool.log");
+				pLoggingListenerText.Destination = sLogFilePath;
 				m_pLogger.Listener = pLoggingListenerText;
-				if (!File.Exists(sLogDirectory))
+				if (!File.Exists(sLogFilePath))
 				{
 					// Dispose releases the handle File.Create returns, so the new empty file is
 					// not left open.
-					File.Create(sLogDirectory).Dispose();
+					File.Create(sLogFilePath).Dispose();
 				}
 				Version eVersion = Assembly.GetExecutingAssembly().GetName().Version;
 				ArionGlobals.LOGFORBASE(String.Format("--- InfoServiceSettingsTool {0}.{1}.{2} started ---------------------------------------------------------------------------------------------",
