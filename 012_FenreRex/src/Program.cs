@@ -683,19 +683,19 @@ namespace FenreRex
         static bool StringEquals(string a, string b)
         {
             // case-sensitive compare (port lists are case-sensitive because of dashes/commas)
-            var aa = string.IsNullOrEmpty(a);
-            var bb = string.IsNullOrEmpty(b);
-            if (aa && bb) return true;
-            if (aa != bb) return false;
+            var aEmpty = string.IsNullOrEmpty(a);
+            var bEmpty = string.IsNullOrEmpty(b);
+            if (aEmpty && bEmpty) return true;
+            if (aEmpty != bEmpty) return false;
             return string.Equals(a, b, StringComparison.Ordinal);
         }
 
         static bool StringEqualsIgnoreCase(string a, string b)
         {
-            var aa = string.IsNullOrEmpty(a);
-            var bb = string.IsNullOrEmpty(b);
-            if (aa && bb) return true;
-            if (aa != bb) return false;
+            var aEmpty = string.IsNullOrEmpty(a);
+            var bEmpty = string.IsNullOrEmpty(b);
+            if (aEmpty && bEmpty) return true;
+            if (aEmpty != bEmpty) return false;
             return string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
         }
     }
