@@ -670,7 +670,7 @@ namespace FenreRex
                 if (r.Direction != direction) continue;
                 if (r.Action != action) continue;
                 // 256 stands for any protocol, so a caller passing it skips the protocol check.
-                if (protocol != 256 && r.Protocol != protocol) continue; // 256 = Any
+                if (protocol != (int)NET_FW_IP_PROTOCOL_.NET_FW_IP_PROTOCOL_ANY && r.Protocol != protocol) continue;
                 // An empty and a null port or application string count as equal, so an unset value
                 // matches either.
                 if (!StringEquals(r.LocalPorts, localPorts)) continue;

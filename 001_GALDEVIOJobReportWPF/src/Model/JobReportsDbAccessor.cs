@@ -2941,12 +2941,12 @@ namespace GALDEVIO.JobReportWPF.Model
                         // output_technology_type, so migrated rows and NULL rows read the same
                         // way.
                         sqlCreateDb.CommandText = "ALTER TABLE output_param ADD output_technology_type int default #01#";
-                        sqlCreateDb.CommandText = sqlCreateDb.CommandText.Replace("#01#", Convert.ToString(15));
+                        sqlCreateDb.CommandText = sqlCreateDb.CommandText.Replace("#01#", Convert.ToString((int)_EOutputTechnologyType.OutputTechnologyType_Undefined));
                         sqlCreateDb.ExecuteScalar();
 
                         // init all old jobs default values for output_technology_type = 'undefined'
                         sqlCreateDb.CommandText = "UPDATE output_param SET output_technology_type = #01#";
-                        sqlCreateDb.CommandText = sqlCreateDb.CommandText.Replace("#01#", Convert.ToString(15));
+                        sqlCreateDb.CommandText = sqlCreateDb.CommandText.Replace("#01#", Convert.ToString((int)_EOutputTechnologyType.OutputTechnologyType_Undefined));
                         sqlCreateDb.ExecuteScalar();
 
                         // ends transaction; if rollback; abort all actions above!!!

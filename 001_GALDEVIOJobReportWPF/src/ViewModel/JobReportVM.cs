@@ -402,7 +402,7 @@ namespace GALDEVIO.JobReportWPF.ViewModel
                     try
                     {
                         JobObjectList = m_DbAccessor.GetJobObjectDataFromDB(m_SelectedJob.JobId);
-                        SelectedJobPrintformMeasureData = (uint)m_SelectedJob.JobType != 0 ? m_DbAccessor.GetJobPrintformMeasureDataFromDB(m_SelectedJob.JobId) : null;
+                        SelectedJobPrintformMeasureData = m_SelectedJob.JobType != CAMInterOpLib._EPrintformMeasurementMode.PrintformMeasurementMode_None ? m_DbAccessor.GetJobPrintformMeasureDataFromDB(m_SelectedJob.JobId) : null;
                     }
                     catch (Exception ex)
                     {

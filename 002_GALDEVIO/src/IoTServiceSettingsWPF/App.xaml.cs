@@ -62,7 +62,7 @@ namespace GALDEVIO.IoTServiceSettingsWPF
         /// </summary>
         private void Application_Exit(object sender, ExitEventArgs e)
         {
-            e.ApplicationExitCode = 0;
+            e.ApplicationExitCode = (int)ApplicationExitCode.Success;
             try
             {
                 // Logged before DllReleaseLogger, which runs last.

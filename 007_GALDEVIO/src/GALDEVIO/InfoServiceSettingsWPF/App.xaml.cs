@@ -80,7 +80,7 @@ namespace GALDEVIO.InfoServiceSettingsWPF
         private void Application_Exit( object sender, ExitEventArgs e )
         {
             // Stays 0 unless a release step throws, which sets 1.
-            e.ApplicationExitCode = 0;
+            e.ApplicationExitCode = (int)ApplicationExitCode.Success;
             try
             {
                 if (m_pTextMgr != null)
@@ -103,7 +103,7 @@ namespace GALDEVIO.InfoServiceSettingsWPF
                 {
                     string strTest = e1.Message;
                 }
-                e.ApplicationExitCode = 1;
+                e.ApplicationExitCode = (int)ApplicationExitCode.Failure;
                 return;
             }
         }
