@@ -114,7 +114,7 @@ namespace FenreRex
                 // a failed copy ends the deployment here, so BOOT is not deleted without a backup.
                 if (!optCxDeployOptions.DryRun)
                 {
-                    // Delete BOOT_BAK folder (to free space) and rename existing BOOT to BOOT_BAK
+                    // Delete BOOT_BAK folder (to free space) and copy existing BOOT to BOOT_BAK
                     deployer.DeleteFtpFolderRecursively(optCxDeployOptions.DestFtpRoot.TrimEnd('/') + "/BOOT_BAK/");
                     if (!deployer.CopyFtpFolderRecursively(optCxDeployOptions.DestFtpRoot.TrimEnd('/') + "/BOOT/", optCxDeployOptions.DestFtpRoot.TrimEnd('/') + "/BOOT_BAK/"))
                         throw new Exception("Backup of BOOT to BOOT_BAK failed, BOOT is left as it is.");

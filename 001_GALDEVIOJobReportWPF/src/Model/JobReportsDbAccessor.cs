@@ -77,7 +77,7 @@ namespace GALDEVIO.JobReportWPF.Model
         {
             try
             {
-                // Check if the file already exist. If not then create the directory (compare master table query)
+                // Check if the file already exist. If not, throw the NOFIL error (nothing is created)
                 if (Directory.GetParent(u_strDbConnection).Exists == false ||
                      File.Exists(u_strDbConnection) == false)
                 {
