@@ -42,11 +42,11 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             m_strOptimizeDotMode = Resources.EnumString_OptimizeDotMode_None;
         }
         /// <summary>
-        /// Fields are written directly rather than through the properties, so no PropertyChanged
-        /// fires here. RasterModeString, RasterModeInt, RasterCorrString, FMDotShapeString,
-        /// FMDotDropString, OptimizeDotModeString and OptimizeDotModeInt keep the defaults set at
-        /// the top, whatever enums are passed. They follow the enums only once the enum properties
-        /// are set afterwards.
+        /// Fields are written directly rather than through the properties, except RasterMode,
+        /// RasterCorrection, FMDotShape, FMDotDrop and OptimizeDotMode, which go through their setters
+        /// so that RasterModeString, RasterModeInt, RasterCorrString, FMDotShapeString,
+        /// FMDotDropString, OptimizeDotModeString and OptimizeDotModeInt follow the enums passed. An
+        /// enum passed at its default keeps the matching label and code set at the top.
         /// </summary>
         public CJobReportRasterData(int u_inSepId, _ERasterMode u_eRasterMode, _ERasterCorr u_eRasterCorrection,
                                     double u_dbRasterResX, double u_dbRasterResY, double u_dbRasterLines,
@@ -81,8 +81,8 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
 
             m_inSepId = u_inSepId;
 
-            m_eRasterMode = u_eRasterMode;
-            m_eRasterCorrection = u_eRasterCorrection;
+            RasterMode = u_eRasterMode;
+            RasterCorrection = u_eRasterCorrection;
             m_dbRasterResX = u_dbRasterResX;
             m_dbRasterResY = u_dbRasterResY;
             m_dbRasterLines = u_dbRasterLines;
@@ -112,11 +112,11 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             m_inJitterFadeoutDotsizeBegin = u_inJitterFadeoutDotsizeBegin;
             m_inJitterFadeoutDotsizeEnd = u_inJitterFadeoutDotsizeEnd;
 
-            m_eFMDotShape = u_eDotShape;
-            m_eFMDotDrop = u_eDotDrop;
+            FMDotShape = u_eDotShape;
+            FMDotDrop = u_eDotDrop;
             m_dbFMDotFreeSpace = u_dbFMDotFreeSpace;
 
-            m_eOptimizeDotMode = u_eOptimizeDotMode;
+            OptimizeDotMode = u_eOptimizeDotMode;
             m_dbOptimizeDotValue = u_dbOptimizeDotValue;
             m_strRasterDotfileName = u_strRasterDotfileName;
 
