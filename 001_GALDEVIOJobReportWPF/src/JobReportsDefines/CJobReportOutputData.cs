@@ -24,9 +24,10 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         }
 
         /// <summary>
-        /// Writes the fields directly instead of going through the properties, so no
-        /// PropertyChanged is raised. The ...String and ...Int companions are not derived here and
-        /// keep their initial values until the matching property is next set to a different value.
+        /// Writes the fields directly instead of going through the properties, except OutputMode,
+        /// PrintMethode, PreProcessing, PrintMedium, ScreenType and FlipMode, which go through their
+        /// setters so that their ...String and ...Int companions follow the values passed. An enum
+        /// passed at its initial value keeps the matching initial text and index.
         /// </summary>
         public CJobReportOutputData(int u_inSepId
                                   , _EOutputMode u_eOutputMode
@@ -61,10 +62,12 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                                   )
         {
             m_inSepId = u_inSepId;
-            m_eOutputMode = u_eOutputMode;
-            m_ePreProcessing = u_ePreProcessing;
-            m_ePrintMedium = u_ePrintMedium;
-            m_eScreenType = u_eScreenType;
+            OutputMode = u_eOutputMode;
+            // Set before PreProcessing, whose setter picks its text by the printing method.
+            PrintMethode = u_ePrintMethode;
+            PreProcessing = u_ePreProcessing;
+            PrintMedium = u_ePrintMedium;
+            ScreenType = u_eScreenType;
             m_bstrPrintMaterial = u_bstrPrintMaterial;
             // The uint mesh count is widened to double without loss.
             m_dbMesh = u_dbMesh;
@@ -73,7 +76,6 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             m_dbEngraveStartY = u_dbEngraveStartY;
             m_dbEngraveWidth = u_dbEngraveWidth;
             m_dbEngraveHeight = u_dbEngraveHeight;
-            m_ePrintMethode = u_ePrintMethode;
             m_dbDeviceSpeed = u_dbDeviceSpeed;
             m_eDeviceSpeedUnit = u_eDeviceSpeedUnit;
             m_dbDepth_PwrLimit = u_dbDepth_PwrLimit;
@@ -86,7 +88,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             m_dbFileDetailsDropOffset = u_dbFileDetailsDropOffset;
             m_dbFileDetailsBeginAt = u_dbFileDetailsBeginAt;
             m_dbFileDetailsBeginAtY = u_dbFileDetailsBeginAtY;
-            m_eFlipMode = u_eFlipMode;
+            FlipMode = u_eFlipMode;
             m_boFocusUserAdjustable = u_boFocusUserAdjustable;
             // Copies the array, so later changes to the caller's array do not reach this object. A
             // null array makes the List constructor throw ArgumentNullException.
