@@ -44,9 +44,10 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         {
         }
         /// <summary>
-        /// Fields are assigned directly, so no notifications are raised. The texts, InlayTypeInt
-        /// and DisplayModeInt stay null and 0 until the matching enum property is set. Because of
-        /// the null test in each setter, that works even when the value is unchanged.
+        /// Fields are assigned directly, except InlayType, FlipMode, DisplayMode and PrintingMode,
+        /// which go through their setters so that their texts, InlayTypeInt and DisplayModeInt
+        /// follow the values passed. Because of the null test in each setter, that works even for a
+        /// value equal to the field's initial one.
         /// </summary>
         public CJobReportInlayObjectData(
             int u_inSepId,
@@ -65,10 +66,10 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             bool u_boAutoPositioning)
         {
             m_inSepId = u_inSepId;
-            m_eInlayType = u_eInlayType;
-            m_eFlipMode = u_eFlipMode;
-            m_eDisplayMode = u_eDisplayMode;
-            m_ePrintingMode = u_ePrintingMode;
+            InlayType = u_eInlayType;
+            FlipMode = u_eFlipMode;
+            DisplayMode = u_eDisplayMode;
+            PrintingMode = u_ePrintingMode;
             m_strInlayText = u_strInlayText;
             m_strInlayLogoName = u_strInlayLogoName;
             m_dbDepthPercent = u_dbDepthPercent;
