@@ -49,9 +49,9 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         {
         }
         /// <summary>
-        /// The values are copied straight into the fields, except form and orientation, which go
-        /// through their setters so that their texts follow the enums passed. MarkingType stays -1.
-        /// The mode text stays null until MarkingMode is assigned.
+        /// The values are copied straight into the fields, except form, mode and orientation,
+        /// which go through their setters so that their texts follow the enums passed.
+        /// MarkingType stays -1.
         /// </summary>
         public CJobReportMarkingObjectData(
             int u_inSepId,
@@ -72,7 +72,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             m_inSepId=u_inSepId;
             MarkingForm=u_eMarkingForm;
             m_eMarkingUse=u_eMarkingUse;
-            m_eMarkingMode=u_eMarkingMode;
+            MarkingMode=u_eMarkingMode;
             MarkingOrientation=u_eOrientationMode;
             m_boAutoOrderOffset=u_boAutoOrderOffset;
             m_boAdditionalRegisterMark=u_boAdditionalRegisterMark;
