@@ -50,9 +50,9 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
 
         public CJobReportDeviceData(){}
         /// <summary>
-        /// Fields are written directly here, except OutputMode and MoveAfterOutput, which go
-        /// through their setters so that their texts follow the given values. MaskExposeModeString
-        /// stays null until the MaskExposeMode setter runs.
+        /// Fields are written directly here, except OutputMode, MoveAfterOutput and
+        /// MaskExposeMode, which go through their setters so that their texts follow the given
+        /// values.
         /// </summary>
         public CJobReportDeviceData( int u_inJobId , _ETypeOfOutputDevice u_uiOutputMode , 
                                      uint u_uiRetainer , double u_dbRetainerSizeLeft , double u_dbRetainerSizeRight ,
@@ -84,7 +84,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             // here. A null array throws ArgumentNullException.
             m_DeviceGraph = new List<int>(u_DeviceGraph);
 
-            m_eMaskExposeMode = u_eMaskExposeMode;
+            MaskExposeMode = u_eMaskExposeMode;
 
             m_boHasUVExposerOption = u_boHasUVExposerOption;
             m_boHasPulsExtentionOption = u_boHasPulsExtentionOption;
