@@ -21,7 +21,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         /// Both is the starting mode, and the OutputMode setter has no text for it.
         /// OutputModeString therefore stays null until Endless or Finite is assigned.
         /// </summary>
-        private _ETypeOfOutputDevice m_uiOutputMode = _ETypeOfOutputDevice.TypeOfOutputDevice_Both;
+        private _ETypeOfOutputDevice m_eOutputMode = _ETypeOfOutputDevice.TypeOfOutputDevice_Both;
         uint m_uiRetainer;
         double m_dbRetainerSizeLeft;
         double m_dbRetainerSizeRight;
@@ -33,7 +33,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         bool m_boPowerOffAfter;
         _EMoveAfterOutput m_eMoveAfterOutput;
         double m_dbMoveAfterAngravePos;
-        string m_dtPowerOnAt = "";
+        string m_strPowerOnAt = "";
 
         double m_dbMoveHeadThickness;
         double m_dbMoveHeadCircum;
@@ -54,17 +54,17 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         /// MaskExposeMode, which go through their setters so that their texts follow the given
         /// values.
         /// </summary>
-        public CJobReportDeviceData( int u_inJobId , _ETypeOfOutputDevice u_uiOutputMode , 
+        public CJobReportDeviceData( int u_inJobId , _ETypeOfOutputDevice u_eOutputMode , 
                                      uint u_uiRetainer , double u_dbRetainerSizeLeft , double u_dbRetainerSizeRight ,
                                      double u_dbCircum , double u_dbWidth, 
                                      bool u_boTestOutput, bool u_boFastAdvance, bool u_boBlowUpSleeve , bool u_boPowerOffAfter ,
-                                     _EMoveAfterOutput u_eMoveAfterOutput , double u_dbMoveAfterAngravePos , string u_dtPowerOnAt ,
+                                     _EMoveAfterOutput u_eMoveAfterOutput , double u_dbMoveAfterAngravePos , string u_strPowerOnAt ,
                                      double u_dbMoveHeadThickness , double u_dbMoveHeadCircum , int[] u_DeviceGraph ,
                                      _EMaskExposeMode u_eMaskExposeMode ,
                                      bool u_boHasUVExposerOption , bool u_boHasPulsExtentionOption)
         {
             m_inJobId = u_inJobId;
-            OutputMode = u_uiOutputMode;
+            OutputMode = u_eOutputMode;
             m_uiRetainer =  u_uiRetainer;
             m_dbRetainerSizeLeft = u_dbRetainerSizeLeft;
             m_dbRetainerSizeRight = u_dbRetainerSizeRight;
@@ -76,7 +76,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             m_boPowerOffAfter = u_boPowerOffAfter;
             MoveAfterOutput = u_eMoveAfterOutput;
             m_dbMoveAfterAngravePos = u_dbMoveAfterAngravePos;
-            m_dtPowerOnAt = u_dtPowerOnAt;
+            m_strPowerOnAt = u_strPowerOnAt;
 
             m_dbMoveHeadThickness = u_dbMoveHeadThickness;
             m_dbMoveHeadCircum = u_dbMoveHeadCircum;
@@ -92,20 +92,20 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         #region public properties
         public _ETypeOfOutputDevice OutputMode
         {
-            get { return m_uiOutputMode; }
+            get { return m_eOutputMode; }
             set
             {
                 // Assigning the mode that is already stored returns early.
-                if (m_uiOutputMode != value)
+                if (m_eOutputMode != value)
                 {
-                    m_uiOutputMode = value;
+                    m_eOutputMode = value;
                     // Only Endless and Finite have text. Any other mode keeps the previous
                     // OutputModeString.
-                    if (m_uiOutputMode == _ETypeOfOutputDevice.TypeOfOutputDevice_Endless)
+                    if (m_eOutputMode == _ETypeOfOutputDevice.TypeOfOutputDevice_Endless)
                     {
                         OutputModeString = Properties.Resources.EnumString_OutputDevice_Endless;
                     }
-                    if (m_uiOutputMode == _ETypeOfOutputDevice.TypeOfOutputDevice_Finite)
+                    if (m_eOutputMode == _ETypeOfOutputDevice.TypeOfOutputDevice_Finite)
                     {
                         OutputModeString = Properties.Resources.EnumString_OutputDevice_Finite;
                     }
@@ -300,12 +300,12 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         }
         public string PowerOnAt
         {
-            get { return m_dtPowerOnAt; }
+            get { return m_strPowerOnAt; }
             set
             {
-                if (m_dtPowerOnAt != value)
+                if (m_strPowerOnAt != value)
                 {
-                    m_dtPowerOnAt = value;
+                    m_strPowerOnAt = value;
                     OnPropertyChanged("PowerOnAt");
                 }
             }

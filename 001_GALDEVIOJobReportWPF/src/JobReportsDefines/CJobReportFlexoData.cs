@@ -102,7 +102,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
 
         public CJobReportFlexoData(int u_inSepId, double u_dbReliefDepth, double u_dbReliefFirstStep0, double u_dbReliefFirstStep100,
             double u_dbReliefPlateau, double u_dbReliefAngle0, double u_dbReliefAngle100, double u_dbReliefGainLR, double u_dbReliefGainUD,
-            bool u_boReliefUseUndercut, double u_dbReliefUndercutMaxValue, double[] u_adeReliefUndercutGraphArray, string u_strUndercutCurveName,
+            bool u_boReliefUseUndercut, double u_dbReliefUndercutMaxValue, double[] u_adbReliefUndercutGraphArray, string u_strUndercutCurveName,
             bool u_boReliefUseLinework, double u_dbReliefLineworkValueForUndercut, double u_dbReliefLineworkFirststep,
             double u_dbReliefLineworkContour, double u_dbReliefLineworkAngle, double u_dbReliefLineworkDistance, double u_dbGravureDepth,
             double u_dbGravureAngleX, double u_dbGravureAngleY, double u_dbGravureSizeX, double u_dbGravureSizeY,
@@ -137,8 +137,8 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             m_boReliefUseUndercut = u_boReliefUseUndercut;
             m_dbReliefUndercutMaxValue = u_dbReliefUndercutMaxValue;
             m_strUndercutCurveName = u_strUndercutCurveName;
-            if (u_adeReliefUndercutGraphArray != null)
-                m_adbReliefUndercutGraphValues = new ObservableCollection<double>(u_adeReliefUndercutGraphArray);
+            if (u_adbReliefUndercutGraphArray != null)
+                m_adbReliefUndercutGraphValues = new ObservableCollection<double>(u_adbReliefUndercutGraphArray);
             SetReliefUndercutGraph();
             m_boReliefUseLinework = u_boReliefUseLinework;
             m_dbReliefLineworkValueForUndercut = u_dbReliefLineworkValueForUndercut;

@@ -53,7 +53,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         _EOutputTechnologyType m_eOutputTechnologyType = _EOutputTechnologyType.OutputTechnologyType_Undefined;
         private double m_dbAdditionalEncoderNullOffset = 0;
 
-        _ETypeOfOutputDevice m_uiOutputMode = _ETypeOfOutputDevice.TypeOfOutputDevice_Both;
+        _ETypeOfOutputDevice m_eOutputMode = _ETypeOfOutputDevice.TypeOfOutputDevice_Both;
         uint m_uiGeneralLenghtUnit = 0;
         uint m_uiRetainer = 0;
         double m_dbRetainerSizeLeft = 0;
@@ -66,7 +66,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         bool m_boPowerOffAfter = false;
         _EMoveAfterOutput m_eMoveAfterOutput = _EMoveAfterOutput.MoveAfterOutput_Home;
         double m_dbMoveAfterAngravePos = 0;
-        string m_dtPowerOnAt = "";
+        string m_strPowerOnAt = "";
         double m_dbMoveHeadThickness = 0;
         double m_dbMoveHeadCircum = 0;
         double m_dbHumidity = 0;
@@ -192,7 +192,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                                  double u_dbExposeTime,
                                  _EOutputTechnologyType u_eOutputTechnologyType,
                                  double u_dbAdditionalEncoderNullOffset,
-                                 _ETypeOfOutputDevice u_uiOutputMode,
+                                 _ETypeOfOutputDevice u_eOutputMode,
                                  uint u_uiRetainer,
                                  double u_dbRetainerSizeLeft,
                                  double u_dbRetainerSizeRight,
@@ -204,7 +204,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                                  bool u_boPowerOffAfter,
                                  _EMoveAfterOutput u_eMoveAfterOutput,
                                  double u_dbMoveAfterAngravePos,
-                                 string u_dtPowerOnAt,
+                                 string u_strPowerOnAt,
                                  double u_dbMoveHeadThickness,
                                  double u_dbMoveHeadCircum,
                                  int[] u_DeviceGraph,
@@ -249,7 +249,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             this.OutputTechnologyType = u_eOutputTechnologyType;
             this.m_dbAdditionalEncoderNullOffset = u_dbAdditionalEncoderNullOffset;
 
-            this.OutputMode = u_uiOutputMode;
+            this.OutputMode = u_eOutputMode;
             this.m_uiRetainer = u_uiRetainer;
             this.m_dbRetainerSizeLeft = u_dbRetainerSizeLeft;
             this.m_dbRetainerSizeRight = u_dbRetainerSizeRight;
@@ -262,7 +262,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             this.m_boPowerOffAfter = u_boPowerOffAfter;
             this.MoveAfterOutput = u_eMoveAfterOutput;
             this.m_dbMoveAfterAngravePos = u_dbMoveAfterAngravePos;
-            this.m_dtPowerOnAt = u_dtPowerOnAt;
+            this.m_strPowerOnAt = u_strPowerOnAt;
             this.m_dbMoveHeadThickness = u_dbMoveHeadThickness;
             this.m_dbMoveHeadCircum = u_dbMoveHeadCircum;
             // The array is copied into a new list, so later changes to the caller's array do not
@@ -892,21 +892,21 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         {
             get
             {
-                return this.m_uiOutputMode;
+                return this.m_eOutputMode;
             }
             set
             {
-                if (this.m_uiOutputMode != value)
+                if (this.m_eOutputMode != value)
                 {
-                    this.m_uiOutputMode = value;
+                    this.m_eOutputMode = value;
                     // Only Endless and the enum's zero value set a label. Every other mode,
                     // including the initial Both, leaves OutputModeString unchanged. The label is
                     // set before OutputMode is announced.
-                    if (this.m_uiOutputMode == _ETypeOfOutputDevice.TypeOfOutputDevice_Endless)
+                    if (this.m_eOutputMode == _ETypeOfOutputDevice.TypeOfOutputDevice_Endless)
                     {
                         this.OutputModeString = Properties.Resources.EnumString_OutputDevice_Endless;
                     }
-                    if (this.m_uiOutputMode == 0)
+                    if (this.m_eOutputMode == 0)
                     {
                         this.OutputModeString = Properties.Resources.EnumString_OutputDevice_Finite;
                     }
@@ -1214,13 +1214,13 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         {
             get
             {
-                return this.m_dtPowerOnAt;
+                return this.m_strPowerOnAt;
             }
             set
             {
-                if (this.m_dtPowerOnAt != value)
+                if (this.m_strPowerOnAt != value)
                 {
-                    this.m_dtPowerOnAt = value;
+                    this.m_strPowerOnAt = value;
                     this.OnPropertyChanged("PowerOnAt");
                 }
             }

@@ -35,7 +35,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                                   , _EPrintMedium u_ePrintMedium
                                   , _EScreenType u_eScreenType
                                   , string u_bstrPrintMaterial
-                                  , uint u_dbMesh
+                                  , uint u_uiMesh
                                   , double u_dbThickness
                                   , double u_dbEngraveStartX
                                   , double u_dbEngraveStartY
@@ -70,7 +70,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             ScreenType = u_eScreenType;
             m_bstrPrintMaterial = u_bstrPrintMaterial;
             // The uint mesh count is widened to double without loss.
-            m_dbMesh = u_dbMesh;
+            m_dbMesh = u_uiMesh;
             m_dbThickness = u_dbThickness;
             m_dbEngraveStartX = u_dbEngraveStartX;
             m_dbEngraveStartY = u_dbEngraveStartY;

@@ -52,7 +52,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                                     double u_dbRasterResX, double u_dbRasterResY, double u_dbRasterLines,
                                     double u_dbRasterLevel, double u_dbRasterAngle, double u_dbRasterFormFact,
                                     bool u_boUseFraming, double u_dbRasterFrameX,
-                                    double u_dbRasterFrameY, double[] u_adbRasterGraphData, double[] u_ainDotGainGraphData,
+                                    double u_dbRasterFrameY, double[] u_adbRasterGraphData, double[] u_adbDotGainGraphData,
                                     bool u_boUsePointLimit, double u_dbPointLimit, bool u_boUseNoise,
                                     int u_inNoiseIntensity, int u_inNoiseShadingMin, int u_inNoiseShadingMax, bool u_boUseJitter,
                                     int u_inJitterIntensity, int u_inJitterFadeoutDotsizeBegin, int u_inJitterFadeoutDotsizeEnd, _EFMDotShape u_eDotShape, _EFMDotDrop u_eDotDrop, double u_dbFMDotFreeSpace
@@ -97,7 +97,7 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             // ArgumentNullException on null. The values are copied, so later writes to the
             // caller's array do not reach these collections.
             m_adbRasterGraphDataValues = new ObservableCollection<double>(u_adbRasterGraphData);
-            m_adbDotGainGraphDataValues = new ObservableCollection<double>(u_ainDotGainGraphData);
+            m_adbDotGainGraphDataValues = new ObservableCollection<double>(u_adbDotGainGraphData);
 
             m_boUsePointLimit = u_boUsePointLimit;
             m_dbPointLimit = u_dbPointLimit;
