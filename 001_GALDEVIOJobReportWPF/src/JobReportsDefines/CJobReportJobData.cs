@@ -899,14 +899,14 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
                 if (this.m_eOutputMode != value)
                 {
                     this.m_eOutputMode = value;
-                    // Only Endless and the enum's zero value set a label. Every other mode,
-                    // including the initial Both, leaves OutputModeString unchanged. The label is
-                    // set before OutputMode is announced.
+                    // Only Endless and Finite set a label. Every other mode, including the
+                    // initial Both, leaves OutputModeString unchanged. The label is set before
+                    // OutputMode is announced.
                     if (this.m_eOutputMode == _ETypeOfOutputDevice.TypeOfOutputDevice_Endless)
                     {
                         this.OutputModeString = Properties.Resources.EnumString_OutputDevice_Endless;
                     }
-                    if (this.m_eOutputMode == 0)
+                    if (this.m_eOutputMode == _ETypeOfOutputDevice.TypeOfOutputDevice_Finite)
                     {
                         this.OutputModeString = Properties.Resources.EnumString_OutputDevice_Finite;
                     }

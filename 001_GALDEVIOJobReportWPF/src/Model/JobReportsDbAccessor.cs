@@ -2490,7 +2490,7 @@ namespace GALDEVIO.JobReportWPF.Model
             if (Directory.GetParent(u_strDBFilePath).Exists == false ||
                     File.Exists(u_strDBFilePath) == false)
             {
-                System.Exception eNoFileDir = ZaldavexExceptions.CreateException(4165, 0, 1);
+                System.Exception eNoFileDir = ZaldavexExceptions.CreateException((int)ZaldavexExceptions.cuiARIONERROR_BITREPORT_NOFIL, 0, 1);
                 ZaldavexExceptions.AddLangIndepStringToException(ref eNoFileDir, u_strDBFilePath);
                 throw eNoFileDir;
             }
