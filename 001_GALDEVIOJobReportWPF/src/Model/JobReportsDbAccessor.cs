@@ -550,10 +550,10 @@ namespace GALDEVIO.JobReportWPF.Model
                         while (sql_reader.Read())
                         {
                             var deviceGraph = sql_reader["device_graph"].ToString();
-                            char CharArr = ',';
+                            char chSeparator = ',';
                             // The device graph is a comma list. Entries that are not integers,
                             // such as an empty trailing one, are dropped.
-                            String[] values = deviceGraph.Split(CharArr);
+                            String[] values = deviceGraph.Split(chSeparator);
 
                             List<int> lstiDevGraph = new List<int>();
                             foreach (string s in values)
@@ -917,8 +917,8 @@ namespace GALDEVIO.JobReportWPF.Model
                         {
                             #region Read output data of jobs objects
                             var materialGraph = sql_reader["material_graph"].ToString();
-                            char CharArr = ',';
-                            String[] values = materialGraph.Split(CharArr);
+                            char chSeparator = ',';
+                            String[] values = materialGraph.Split(chSeparator);
                             List<int> lstiMaterialGraph = new List<int>();
                             foreach (string s in values)
                             {
@@ -1204,8 +1204,8 @@ namespace GALDEVIO.JobReportWPF.Model
 
                             // UNDERCUT GRAPH
                             var materialGraph = sql_reader["relief_undercut_graph_data"].ToString();
-                            char CharArr = ',';
-                            String[] values = materialGraph.Split(CharArr);
+                            char chSeparator = ',';
+                            String[] values = materialGraph.Split(chSeparator);
                             ObservableCollection<double> lstiMaterialGraph = new ObservableCollection<double>();
                             int inValue;
                             foreach (string s in values)
@@ -1233,8 +1233,8 @@ namespace GALDEVIO.JobReportWPF.Model
 
                             // GRAVURE FALLOFF GRAPH
                             var materialFalloffGraph = sql_reader["gravure_falloff_data"].ToString();
-                            char CharArrFalloff = ',';
-                            String[] valuesFalloff = materialFalloffGraph.Split(CharArrFalloff);
+                            char chSeparatorFalloff = ',';
+                            String[] valuesFalloff = materialFalloffGraph.Split(chSeparatorFalloff);
                             ObservableCollection<double> lstiMaterialFalloffGraph = new ObservableCollection<double>();
                             int inFalloffValue;
                             foreach (string s in valuesFalloff)
@@ -1527,8 +1527,8 @@ namespace GALDEVIO.JobReportWPF.Model
 
                             // RASTER GRAPH
                             var materialGraph = sql_reader["graph_data"].ToString();
-                            char CharArr = ',';
-                            String[] values = materialGraph.Split(CharArr);
+                            char chSeparator = ',';
+                            String[] values = materialGraph.Split(chSeparator);
                             ObservableCollection<double> lstiMaterialGraph = new ObservableCollection<double>();
                             int inValue;
                             foreach (string s in values)
@@ -1544,8 +1544,8 @@ namespace GALDEVIO.JobReportWPF.Model
 
                             // DOTGAIN GRAPH
                             materialGraph = sql_reader["dotgain_graph_data"].ToString();
-                            CharArr = ',';
-                            values = materialGraph.Split(CharArr);
+                            chSeparator = ',';
+                            values = materialGraph.Split(chSeparator);
                             ObservableCollection<double> lstiDotgainGraph = new ObservableCollection<double>();
                             // Only every 16th entry of the dot gain data is plotted, starting at
                             // index 0. The last split element is never read, so a trailing comma
@@ -1922,8 +1922,8 @@ namespace GALDEVIO.JobReportWPF.Model
                                         var strXPos = string.Format("{0} row at {1}mm", colorCnt, Convert.ToDouble(sql_reader_measurement["x_pos"], CultureInfo.InvariantCulture));
 
                                         var data = sql_reader_measurement["row_measure_data"].ToString();
-                                        char CharArr = ',';
-                                        String[] values = data.Split(CharArr);
+                                        char chSeparator = ',';
+                                        String[] values = data.Split(chSeparator);
                                         ObservableCollection<double> lstiData = new ObservableCollection<double>();
                                         foreach (string s in values)
                                         {

@@ -102,9 +102,9 @@ namespace GALDEVIO.JobReportWPF.Statistic
             int inSerieItemIndex = 0;
             int inPageNumber = 0;
 
-            FixedDocument taggingDocument = new FixedDocument();
+            FixedDocument statisticDocument = new FixedDocument();
             // The page size is the paper size reported by the printer's default page settings.
-            taggingDocument.DocumentPaginator.PageSize = new Size(Page.PaperSize.Width * 96.0 / 100.0, Page.PaperSize.Height * 96.0 / 100.0);
+            statisticDocument.DocumentPaginator.PageSize = new Size(Page.PaperSize.Width * 96.0 / 100.0, Page.PaperSize.Height * 96.0 / 100.0);
 
             // Create new pages with up to three charts per page
             while (inSerieItemIndex < inSeriesCount)
@@ -341,10 +341,10 @@ namespace GALDEVIO.JobReportWPF.Statistic
                 // Thickness order is left, top, right, bottom.
                 fixedPage.Margin         = new Thickness(65, 50, 50, 65);
                 content.Child            = fixedPage;
-                taggingDocument.Pages.Add(content);
+                statisticDocument.Pages.Add(content);
             }
 
-            StatisticViewer.Document = taggingDocument;
+            StatisticViewer.Document = statisticDocument;
             Mouse.OverrideCursor     = null;
         }
 
