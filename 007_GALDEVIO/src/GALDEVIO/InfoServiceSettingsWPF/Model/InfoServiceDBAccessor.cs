@@ -108,10 +108,10 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
             {
                 ObservableCollection<CInfoServiceParams> InfoServiceSettings = new ObservableCollection<CInfoServiceParams>();
 
-                using (SQLiteCommand m_SQLiteCmd = new SQLiteCommand(m_SQLite))
+                using (SQLiteCommand cSQLiteCmd = new SQLiteCommand(m_SQLite))
                 {
-                    m_SQLiteCmd.CommandText = String.Format("SELECT * FROM info_service_settings");
-                    using (SQLiteDataReader reader = m_SQLiteCmd.ExecuteReader())
+                    cSQLiteCmd.CommandText = String.Format("SELECT * FROM info_service_settings");
+                    using (SQLiteDataReader reader = cSQLiteCmd.ExecuteReader())
                     {
                         while (reader.Read())
                         {
@@ -163,11 +163,11 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
                 cParams.UseImpersonation = true;
                 cParams.ConfigurationName = "SMS Server";
 
-                using (SQLiteCommand m_SQLiteCmd = new SQLiteCommand(m_SQLite))
+                using (SQLiteCommand cSQLiteCmd = new SQLiteCommand(m_SQLite))
                 {
-                    m_SQLiteCmd.CommandText = String.Format("SELECT * FROM info_service_settings WHERE info_service_mode = {0}", Convert.ToUInt32(EInfoServiceMode.ISTServerSMSSettings));
+                    cSQLiteCmd.CommandText = String.Format("SELECT * FROM info_service_settings WHERE info_service_mode = {0}", Convert.ToUInt32(EInfoServiceMode.ISTServerSMSSettings));
 
-                    using (SQLiteDataReader reader = m_SQLiteCmd.ExecuteReader())
+                    using (SQLiteDataReader reader = cSQLiteCmd.ExecuteReader())
                     {
                         while (reader.Read())
                         {
@@ -208,13 +208,13 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
             {
                 ObservableCollection<CInfoServiceParams> InfoServiceSettings = new ObservableCollection<CInfoServiceParams>();
 
-                using (SQLiteCommand m_SQLiteCmd = new SQLiteCommand(m_SQLite))
+                using (SQLiteCommand cSQLiteCmd = new SQLiteCommand(m_SQLite))
                 {
                     // The mode is formatted as a plain integer under a fixed culture, so the SQL
                     // text does not depend on the machine's regional settings.
-                    m_SQLiteCmd.CommandText = String.Format(CultureInfo.CreateSpecificCulture("en-US"), "SELECT * FROM info_service_settings WHERE info_service_mode = {0}", Convert.ToUInt32(EInfoServiceMode.ISTServerSMTPSettings));
+                    cSQLiteCmd.CommandText = String.Format(CultureInfo.CreateSpecificCulture("en-US"), "SELECT * FROM info_service_settings WHERE info_service_mode = {0}", Convert.ToUInt32(EInfoServiceMode.ISTServerSMTPSettings));
 
-                    using (SQLiteDataReader reader = m_SQLiteCmd.ExecuteReader())
+                    using (SQLiteDataReader reader = cSQLiteCmd.ExecuteReader())
                     {
                         while (reader.Read())
                         {
@@ -280,34 +280,34 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
             {
                 for (int i = 0; i < u_InfoServiceSettings.Count; i++)
                 {
-                    using (SQLiteCommand m_SQLiteCmd = new SQLiteCommand(m_SQLite))
+                    using (SQLiteCommand cSQLiteCmd = new SQLiteCommand(m_SQLite))
                     {
-                        m_SQLiteCmd.CommandText = String.Format(CultureInfo.CreateSpecificCulture("en-US"), "SELECT id FROM info_service_settings WHERE info_service_name = @name AND info_service_mode = {0}",
+                        cSQLiteCmd.CommandText = String.Format(CultureInfo.CreateSpecificCulture("en-US"), "SELECT id FROM info_service_settings WHERE info_service_name = @name AND info_service_mode = {0}",
                             Convert.ToUInt32(EInfoServiceMode.ISTServerSMTPSettings));
-                        m_SQLiteCmd.Parameters.AddWithValue("@name", u_InfoServiceSettings[i].ConfigurationName ?? String.Empty);
+                        cSQLiteCmd.Parameters.AddWithValue("@name", u_InfoServiceSettings[i].ConfigurationName ?? String.Empty);
                         // ExecuteScalar returns null when no row matches. That null is what
                         // chooses insert over update. If a name occurs twice, only the first id
                         // found is updated.
-                        var loID = m_SQLiteCmd.ExecuteScalar();
+                        var loID = cSQLiteCmd.ExecuteScalar();
 
                         if (loID == null)
                         {
                             // Parameters are cleared before the command is reused, so the @name
                             // from the lookup is not added twice.
-                            m_SQLiteCmd.Parameters.Clear();
-                            m_SQLiteCmd.CommandText = "INSERT INTO info_service_settings ( info_service_name, info_service_mode, info_service_host, " +
+                            cSQLiteCmd.Parameters.Clear();
+                            cSQLiteCmd.CommandText = "INSERT INTO info_service_settings ( info_service_name, info_service_mode, info_service_host, " +
                                 "info_service_port, info_service_domain, info_service_user, info_service_password, info_service_smtp_communication_type, info_service_use_sms_localhost, " +
                                 "info_service_use_sms_default_user, info_service_use_impersonation, info_service_use_service ) VALUES (@name,@mode,@host,@port,@domain,@user,@password,@smtpType,@smsLocalhost,@smsDefaultUser,@impersonation,@useService )";
-                            AddInfoServiceParameters(m_SQLiteCmd, u_InfoServiceSettings[i]);
-                            m_SQLiteCmd.ExecuteNonQuery();
+                            AddInfoServiceParameters(cSQLiteCmd, u_InfoServiceSettings[i]);
+                            cSQLiteCmd.ExecuteNonQuery();
                         }
                         else
                         {
-                            m_SQLiteCmd.Parameters.Clear();
-                            m_SQLiteCmd.CommandText = "UPDATE info_service_settings SET info_service_name = @name, info_service_mode = @mode, info_service_host = @host, info_service_port = @port, info_service_domain = @domain, info_service_user = @user, info_service_password = @password, info_service_smtp_communication_type = @smtpType, info_service_use_sms_localhost = @smsLocalhost, info_service_use_sms_default_user = @smsDefaultUser, info_service_use_impersonation = @impersonation, info_service_use_service = @useService WHERE id = @id";
-                            AddInfoServiceParameters(m_SQLiteCmd, u_InfoServiceSettings[i]);
-                            m_SQLiteCmd.Parameters.AddWithValue("@id", loID);
-                            m_SQLiteCmd.ExecuteNonQuery();
+                            cSQLiteCmd.Parameters.Clear();
+                            cSQLiteCmd.CommandText = "UPDATE info_service_settings SET info_service_name = @name, info_service_mode = @mode, info_service_host = @host, info_service_port = @port, info_service_domain = @domain, info_service_user = @user, info_service_password = @password, info_service_smtp_communication_type = @smtpType, info_service_use_sms_localhost = @smsLocalhost, info_service_use_sms_default_user = @smsDefaultUser, info_service_use_impersonation = @impersonation, info_service_use_service = @useService WHERE id = @id";
+                            AddInfoServiceParameters(cSQLiteCmd, u_InfoServiceSettings[i]);
+                            cSQLiteCmd.Parameters.AddWithValue("@id", loID);
+                            cSQLiteCmd.ExecuteNonQuery();
                         }
                     }
                 }
@@ -316,11 +316,11 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
                 // present and counts as still wanted.
                 List<string> DataEntriesToDelete = new List<string>();
 
-                using (SQLiteCommand m_SQLiteCmd = new SQLiteCommand(m_SQLite))
+                using (SQLiteCommand cSQLiteCmd = new SQLiteCommand(m_SQLite))
                 {
-                    m_SQLiteCmd.CommandText = String.Format("SELECT * FROM info_service_settings WHERE info_service_mode = {0}", Convert.ToUInt32(EInfoServiceMode.ISTServerSMTPSettings));
+                    cSQLiteCmd.CommandText = String.Format("SELECT * FROM info_service_settings WHERE info_service_mode = {0}", Convert.ToUInt32(EInfoServiceMode.ISTServerSMTPSettings));
 
-                    using (SQLiteDataReader reader = m_SQLiteCmd.ExecuteReader())
+                    using (SQLiteDataReader reader = cSQLiteCmd.ExecuteReader())
                     {
                         while (reader.Read())
                         {
@@ -344,18 +344,18 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
                     }
                 }
 
-                using (SQLiteCommand m_SQLiteCmd = new SQLiteCommand(m_SQLite))
+                using (SQLiteCommand cSQLiteCmd = new SQLiteCommand(m_SQLite))
                 {
 
                     for (int i = 0; i < DataEntriesToDelete.Count; i++)
                     {
-                        m_SQLiteCmd.Parameters.Clear();
+                        cSQLiteCmd.Parameters.Clear();
                         // The delete filters by name within the mail mode, so a text-message row
                         // with the same name as a removed mail entry stays.
-                        m_SQLiteCmd.CommandText = "DELETE FROM info_service_settings WHERE info_service_name = @name AND info_service_mode = @mode";
-                        m_SQLiteCmd.Parameters.AddWithValue("@name", DataEntriesToDelete[i]);
-                        m_SQLiteCmd.Parameters.AddWithValue("@mode", Convert.ToUInt32(EInfoServiceMode.ISTServerSMTPSettings));
-                        m_SQLiteCmd.ExecuteNonQuery();
+                        cSQLiteCmd.CommandText = "DELETE FROM info_service_settings WHERE info_service_name = @name AND info_service_mode = @mode";
+                        cSQLiteCmd.Parameters.AddWithValue("@name", DataEntriesToDelete[i]);
+                        cSQLiteCmd.Parameters.AddWithValue("@mode", Convert.ToUInt32(EInfoServiceMode.ISTServerSMTPSettings));
+                        cSQLiteCmd.ExecuteNonQuery();
                     }
                 }
 
@@ -378,29 +378,29 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
         {
             try
             {
-                using (SQLiteCommand m_SQLiteCmd = new SQLiteCommand(m_SQLite))
+                using (SQLiteCommand cSQLiteCmd = new SQLiteCommand(m_SQLite))
                 {
-                    m_SQLiteCmd.CommandText = String.Format(CultureInfo.CreateSpecificCulture("en-US"), "SELECT id FROM info_service_settings WHERE info_service_name = @name AND info_service_mode = {0}",
+                    cSQLiteCmd.CommandText = String.Format(CultureInfo.CreateSpecificCulture("en-US"), "SELECT id FROM info_service_settings WHERE info_service_name = @name AND info_service_mode = {0}",
                         Convert.ToUInt32(EInfoServiceMode.ISTServerSMSSettings));
-                    m_SQLiteCmd.Parameters.AddWithValue("@name", u_InfoServiceSettings.ConfigurationName ?? String.Empty);
-                    var loID = m_SQLiteCmd.ExecuteScalar();
+                    cSQLiteCmd.Parameters.AddWithValue("@name", u_InfoServiceSettings.ConfigurationName ?? String.Empty);
+                    var loID = cSQLiteCmd.ExecuteScalar();
 
                     if (loID == null)
                     {
-                        m_SQLiteCmd.Parameters.Clear();
-                        m_SQLiteCmd.CommandText = "INSERT INTO info_service_settings ( info_service_name, info_service_mode, info_service_host, " +
+                        cSQLiteCmd.Parameters.Clear();
+                        cSQLiteCmd.CommandText = "INSERT INTO info_service_settings ( info_service_name, info_service_mode, info_service_host, " +
                             "info_service_port, info_service_domain, info_service_user, info_service_password, info_service_smtp_communication_type, info_service_use_sms_localhost, " +
                             "info_service_use_sms_default_user, info_service_use_impersonation, info_service_use_service ) VALUES (@name,@mode,@host,@port,@domain,@user,@password,@smtpType,@smsLocalhost,@smsDefaultUser,@impersonation,@useService )";
-                        AddInfoServiceParameters(m_SQLiteCmd, u_InfoServiceSettings);
-                        m_SQLiteCmd.ExecuteNonQuery();
+                        AddInfoServiceParameters(cSQLiteCmd, u_InfoServiceSettings);
+                        cSQLiteCmd.ExecuteNonQuery();
                     }
                     else
                     {
-                        m_SQLiteCmd.Parameters.Clear();
-                        m_SQLiteCmd.CommandText = "UPDATE info_service_settings SET info_service_name = @name, info_service_mode = @mode, info_service_host = @host, info_service_port = @port, info_service_domain = @domain, info_service_user = @user, info_service_password = @password, info_service_smtp_communication_type = @smtpType, info_service_use_impersonation = @impersonation, info_service_use_sms_localhost = @smsLocalhost, info_service_use_sms_default_user = @smsDefaultUser, info_service_use_service = @useService WHERE id = @id";
-                        AddInfoServiceParameters(m_SQLiteCmd, u_InfoServiceSettings);
-                        m_SQLiteCmd.Parameters.AddWithValue("@id", loID);
-                        m_SQLiteCmd.ExecuteNonQuery();
+                        cSQLiteCmd.Parameters.Clear();
+                        cSQLiteCmd.CommandText = "UPDATE info_service_settings SET info_service_name = @name, info_service_mode = @mode, info_service_host = @host, info_service_port = @port, info_service_domain = @domain, info_service_user = @user, info_service_password = @password, info_service_smtp_communication_type = @smtpType, info_service_use_impersonation = @impersonation, info_service_use_sms_localhost = @smsLocalhost, info_service_use_sms_default_user = @smsDefaultUser, info_service_use_service = @useService WHERE id = @id";
+                        AddInfoServiceParameters(cSQLiteCmd, u_InfoServiceSettings);
+                        cSQLiteCmd.Parameters.AddWithValue("@id", loID);
+                        cSQLiteCmd.ExecuteNonQuery();
                     }
                 }
             }
@@ -424,11 +424,11 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
 
                 ObservableCollection<CInfoServiceUserSettings> UserInfoServiceSettings = new ObservableCollection<CInfoServiceUserSettings>();
 
-                using (SQLiteCommand m_SQLiteCmd = new SQLiteCommand(m_SQLite))
+                using (SQLiteCommand cSQLiteCmd = new SQLiteCommand(m_SQLite))
                 {
-                    m_SQLiteCmd.CommandText = String.Format("SELECT * FROM user");
+                    cSQLiteCmd.CommandText = String.Format("SELECT * FROM user");
 
-                    using (SQLiteDataReader reader = m_SQLiteCmd.ExecuteReader())
+                    using (SQLiteDataReader reader = cSQLiteCmd.ExecuteReader())
                     {
                         while (reader.Read())
                         {
@@ -463,16 +463,16 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
         {
             try
             {
-                using (SQLiteCommand m_SQLiteCmd = new SQLiteCommand(m_SQLite))
+                using (SQLiteCommand cSQLiteCmd = new SQLiteCommand(m_SQLite))
                 {
-                    m_SQLiteCmd.CommandText = "UPDATE user SET user_name = @userName, info_service_active = @active, info_service_sendto = @sendTo, info_service_errors_to_send = @errors, info_service_server_id = @serverId WHERE user_id = @userId";
-                    m_SQLiteCmd.Parameters.AddWithValue("@userId", u_InfoServiceUserSettings.UserID);
-                    m_SQLiteCmd.Parameters.AddWithValue("@userName", u_InfoServiceUserSettings.UserName ?? String.Empty);
-                    m_SQLiteCmd.Parameters.AddWithValue("@active", u_InfoServiceUserSettings.UseInfoService ? 1 : 0);
-                    m_SQLiteCmd.Parameters.AddWithValue("@sendTo", u_InfoServiceUserSettings.InfoServiceSendTo ?? String.Empty);
-                    m_SQLiteCmd.Parameters.AddWithValue("@errors", Convert.ToUInt32(u_InfoServiceUserSettings.InformForErrors));
-                    m_SQLiteCmd.Parameters.AddWithValue("@serverId", u_InfoServiceUserSettings.InfoServiceServerID);
-                    m_SQLiteCmd.ExecuteNonQuery();
+                    cSQLiteCmd.CommandText = "UPDATE user SET user_name = @userName, info_service_active = @active, info_service_sendto = @sendTo, info_service_errors_to_send = @errors, info_service_server_id = @serverId WHERE user_id = @userId";
+                    cSQLiteCmd.Parameters.AddWithValue("@userId", u_InfoServiceUserSettings.UserID);
+                    cSQLiteCmd.Parameters.AddWithValue("@userName", u_InfoServiceUserSettings.UserName ?? String.Empty);
+                    cSQLiteCmd.Parameters.AddWithValue("@active", u_InfoServiceUserSettings.UseInfoService ? 1 : 0);
+                    cSQLiteCmd.Parameters.AddWithValue("@sendTo", u_InfoServiceUserSettings.InfoServiceSendTo ?? String.Empty);
+                    cSQLiteCmd.Parameters.AddWithValue("@errors", Convert.ToUInt32(u_InfoServiceUserSettings.InformForErrors));
+                    cSQLiteCmd.Parameters.AddWithValue("@serverId", u_InfoServiceUserSettings.InfoServiceServerID);
+                    cSQLiteCmd.ExecuteNonQuery();
                 }
             }
             catch (Exception e)
@@ -489,11 +489,11 @@ namespace GALDEVIO.InfoServiceSettingsWPF.Model
         /// </summary>
         public bool IsInfoServiceUsedByUser(long u_loServerID)
         {
-            using (SQLiteCommand m_SQLiteCmd = new SQLiteCommand(m_SQLite))
+            using (SQLiteCommand cSQLiteCmd = new SQLiteCommand(m_SQLite))
             {
-                m_SQLiteCmd.CommandText = "SELECT * FROM user";
+                cSQLiteCmd.CommandText = "SELECT * FROM user";
 
-                using (SQLiteDataReader reader = m_SQLiteCmd.ExecuteReader())
+                using (SQLiteDataReader reader = cSQLiteCmd.ExecuteReader())
                 {
                     while (reader.Read())
                     {
