@@ -32,7 +32,7 @@ namespace GALDEVIO.JobReportWPF.Report
         /// </summary>
         public void ReportPreview()
         {
-            MainWindow App = Application.Current.MainWindow as MainWindow;
+            MainWindow mainWnd = Application.Current.MainWindow as MainWindow;
             Mouse.OverrideCursor = Cursors.Wait;
             System.Drawing.Printing.PageSettings oPrinterInfo = new System.Drawing.Printing.PageSettings();
             // Empty name means the default printer. GetPrinterPageInfo returns null when no
@@ -47,7 +47,7 @@ namespace GALDEVIO.JobReportWPF.Report
             }
 
             ObservableCollection<CJobReportJobData> oSelectedJobs = new ObservableCollection<CJobReportJobData>();
-            foreach (CJobReportJobData oJobData in App.GetJobReportsVM().JobDataList)
+            foreach (CJobReportJobData oJobData in mainWnd.GetJobReportsVM().JobDataList)
             {
                 if (oJobData.IsInfoSelected == true)
                 {
@@ -81,7 +81,7 @@ namespace GALDEVIO.JobReportWPF.Report
                 PageNumber++;
                 
                 ObservableCollection<CJobReportObjectData> oObjectDataArray = new ObservableCollection<CJobReportObjectData>();
-                oObjectDataArray = App.GetJobReportsVM().m_DbAccessor.GetJobObjectDataFromDB(vm.SelectedJob.JobId);
+                oObjectDataArray = mainWnd.GetJobReportsVM().m_DbAccessor.GetJobObjectDataFromDB(vm.SelectedJob.JobId);
 
                 foreach (CJobReportObjectData oObjectData in oObjectDataArray)
                 {
@@ -95,9 +95,9 @@ namespace GALDEVIO.JobReportWPF.Report
                     OutVM.SelectedJob.JobId = vm.SelectedJob.JobId;
                     OutVM.SelectedJob.JobName = vm.SelectedJob.JobName;
                     OutVM.SelectedJobObjectDetailsData.ObjectData = oObjectData;
-                    OutVM.SelectedJobObjectDetailsData.ObjectOutputData = App.GetJobReportsVM().m_DbAccessor.GetJobOutputDataFromDB(oObjectData.SepId);
-                    OutVM.SelectedJobObjectDetailsData.ObjectRasterData = App.GetJobReportsVM().m_DbAccessor.GetJobRasterDataFromDB(oObjectData.SepId);
-                    OutVM.SelectedJobObjectDetailsData.ObjectFlexoData = App.GetJobReportsVM().m_DbAccessor.GetJobFlexoDataFromDB(oObjectData.SepId);
+                    OutVM.SelectedJobObjectDetailsData.ObjectOutputData = mainWnd.GetJobReportsVM().m_DbAccessor.GetJobOutputDataFromDB(oObjectData.SepId);
+                    OutVM.SelectedJobObjectDetailsData.ObjectRasterData = mainWnd.GetJobReportsVM().m_DbAccessor.GetJobRasterDataFromDB(oObjectData.SepId);
+                    OutVM.SelectedJobObjectDetailsData.ObjectFlexoData = mainWnd.GetJobReportsVM().m_DbAccessor.GetJobFlexoDataFromDB(oObjectData.SepId);
                     // Both flags come from the output data's print method, so the flexo data
                     // object is changed here on top of what the database returned.
                     OutVM.SelectedJobObjectDetailsData.ObjectFlexoData.IsGravurePrinting = OutVM.SelectedJobObjectDetailsData.ObjectOutputData.PrintMethode == _EPrintingMethod.PrintingMethod_Gravure ? true : false;
