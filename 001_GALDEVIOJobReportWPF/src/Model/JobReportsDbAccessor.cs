@@ -881,7 +881,7 @@ namespace GALDEVIO.JobReportWPF.Model
                                 }
                                 catch (Exception exPath)
                                 {
-                                    string ex = exPath.Message;
+                                    string strMessage = exPath.Message;
                                 }
                             }
                             #endregion
