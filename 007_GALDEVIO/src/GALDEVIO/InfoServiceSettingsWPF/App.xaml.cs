@@ -101,7 +101,7 @@ namespace GALDEVIO.InfoServiceSettingsWPF
                 }
                 else
                 {
-                    string strTest = e1.Message;
+                    string strMessage = e1.Message;
                 }
                 e.ApplicationExitCode = (int)ApplicationExitCode.Failure;
                 return;
