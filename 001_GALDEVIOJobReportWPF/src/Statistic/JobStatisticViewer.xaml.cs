@@ -51,7 +51,7 @@ namespace GALDEVIO.JobReportWPF.Statistic
             // StatisticSeries must hold at least one entry, because its last entry seeds the
             // padding sequence.
             int    inSeriesCount       = JobReporteVM.StatisticSeries.Count;
-            int    _dayStart           = 0;
+            int    _periodNr           = 0;
 
             DateTime _dtDayStart = new DateTime();
 
@@ -76,26 +76,26 @@ namespace GALDEVIO.JobReportWPF.Statistic
                 case ETimeGranularity.Week:
                     boundMaxItemPerChart = 17;
                     // The name must have at least two characters, starting with the week number.
-                    _dayStart = Convert.ToInt32(JobReporteVM.StatisticSeries[inSeriesCount - 1].SeriesDisplayName.Substring(0, 2));
+                    _periodNr = Convert.ToInt32(JobReporteVM.StatisticSeries[inSeriesCount - 1].SeriesDisplayName.Substring(0, 2));
                     break;
 
                 case ETimeGranularity.Month:
                     boundMaxItemPerChart = 12;
                     string MonthName = JobReporteVM.StatisticSeries[inSeriesCount - 1].SeriesDisplayName.Substring(0, 3);
                     // Matched against the current culture's abbreviations. If no name matches,
-                    // IndexOf gives -1, so _dayStart becomes 0 and padding starts at month 1.
+                    // IndexOf gives -1, so _periodNr becomes 0 and padding starts at month 1.
                     int MonthNameIndex = System.Array.IndexOf(System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.AbbreviatedMonthNames, MonthName);
-                    _dayStart = MonthNameIndex + 1;
+                    _periodNr = MonthNameIndex + 1;
                     break;
 
                 case ETimeGranularity.Quarter:
                     boundMaxItemPerChart = 4;
-                    _dayStart = Convert.ToInt32(JobReporteVM.StatisticSeries[inSeriesCount - 1].SeriesDisplayName.Substring(0, 2));
+                    _periodNr = Convert.ToInt32(JobReporteVM.StatisticSeries[inSeriesCount - 1].SeriesDisplayName.Substring(0, 2));
                     break;
 
                 case ETimeGranularity.Year:
                     boundMaxItemPerChart = 5;
-                    _dayStart = Convert.ToInt32(JobReporteVM.StatisticSeries[inSeriesCount - 1].SeriesDisplayName);
+                    _periodNr = Convert.ToInt32(JobReporteVM.StatisticSeries[inSeriesCount - 1].SeriesDisplayName);
                     break;
             }
 
@@ -167,33 +167,33 @@ namespace GALDEVIO.JobReportWPF.Statistic
                                     continue;
 
                                 case ETimeGranularity.Week:
-                                    ++_dayStart;
+                                    ++_periodNr;
                                     // Week numbers wrap from 52 to 1, for example 51, 52, 1, 2.
                                     // Padding never produces 53.
-                                    if (_dayStart == 53)
+                                    if (_periodNr == 53)
                                     {
-                                        _dayStart = 1;
+                                        _periodNr = 1;
                                     }
                                     helper.StatisticSeriesTop.Add(new ChartSeries
                                     {
-                                        SeriesDisplayName = _dayStart.ToString(),
+                                        SeriesDisplayName = _periodNr.ToString(),
                                         ChartSeriesItems = chartValues
                                     });
                                     continue;
 
                                 case ETimeGranularity.Month:
-                                    ++_dayStart;
+                                    ++_periodNr;
                                     // Months wrap from 12 to 1, so % 13 leaves 1 to 12 unchanged.
                                     // A fresh DateTimeFormatInfo is culture-invariant, so padded
                                     // names are invariant abbreviations, such as Nov, Dec, Jan.
-                                    if (_dayStart == 13)
+                                    if (_periodNr == 13)
                                     {
-                                        _dayStart = 1;
+                                        _periodNr = 1;
                                     }
                                     System.Globalization.DateTimeFormatInfo _dtFormatInfo = new System.Globalization.DateTimeFormatInfo();
                                     helper.StatisticSeriesTop.Add(new ChartSeries
                                     {
-                                        SeriesDisplayName = _dtFormatInfo.GetAbbreviatedMonthName(_dayStart % 13).ToString(),
+                                        SeriesDisplayName = _dtFormatInfo.GetAbbreviatedMonthName(_periodNr % 13).ToString(),
                                         ChartSeriesItems = chartValues
                                     });
                                     // Break leaves only the switch; the loop goes on as in the
@@ -237,28 +237,28 @@ namespace GALDEVIO.JobReportWPF.Statistic
                                     continue;
 
                                 case ETimeGranularity.Week:
-                                    ++_dayStart;
-                                    if (_dayStart == 53)
+                                    ++_periodNr;
+                                    if (_periodNr == 53)
                                     {
-                                        _dayStart = 1;
+                                        _periodNr = 1;
                                     }
                                     helper.StatisticSeriesMiddle.Add(new ChartSeries
                                     {
-                                        SeriesDisplayName = (_dayStart % 53).ToString(),
+                                        SeriesDisplayName = (_periodNr % 53).ToString(),
                                         ChartSeriesItems = chartValues
                                     });
                                     continue;
 
                                 case ETimeGranularity.Month:
-                                    ++_dayStart;                                    
-                                    if (_dayStart == 13)
+                                    ++_periodNr;                                    
+                                    if (_periodNr == 13)
                                     {
-                                        _dayStart = 1;
+                                        _periodNr = 1;
                                     }
                                     System.Globalization.DateTimeFormatInfo _dtFormatInfo = new System.Globalization.DateTimeFormatInfo();
                                     helper.StatisticSeriesMiddle.Add(new ChartSeries
                                     {
-                                        SeriesDisplayName = _dtFormatInfo.GetAbbreviatedMonthName(_dayStart % 13).ToString(),
+                                        SeriesDisplayName = _dtFormatInfo.GetAbbreviatedMonthName(_periodNr % 13).ToString(),
                                         ChartSeriesItems = chartValues
                                     });
                                     break;
@@ -302,27 +302,27 @@ namespace GALDEVIO.JobReportWPF.Statistic
                                     continue;
 
                                 case ETimeGranularity.Week:
-                                    ++_dayStart;
-                                    if (_dayStart == 53)
+                                    ++_periodNr;
+                                    if (_periodNr == 53)
                                     {
-                                        _dayStart = 1;
+                                        _periodNr = 1;
                                     }
                                     helper.StatisticSeriesBottom.Add(new ChartSeries
                                     {
-                                        SeriesDisplayName = (_dayStart % 53).ToString(),
+                                        SeriesDisplayName = (_periodNr % 53).ToString(),
                                         ChartSeriesItems = chartValues
                                     });
                                     continue;
 
                                 case ETimeGranularity.Month:
-                                    ++_dayStart;
-                                    if (_dayStart == 13)
+                                    ++_periodNr;
+                                    if (_periodNr == 13)
                                     {
-                                        _dayStart = 1;
+                                        _periodNr = 1;
                                     }
                                     helper.StatisticSeriesBottom.Add(new ChartSeries
                                     {
-                                        SeriesDisplayName = new System.Globalization.DateTimeFormatInfo().GetAbbreviatedMonthName(_dayStart % 13).ToString(),
+                                        SeriesDisplayName = new System.Globalization.DateTimeFormatInfo().GetAbbreviatedMonthName(_periodNr % 13).ToString(),
                                         ChartSeriesItems = chartValues
                                     });
                                     break;
