@@ -681,8 +681,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // row was hit.
             if (!m_ArrangerVM.IsSmartGUI)
             {
-                GALDEVIO.ModernUI.Presentation.LinkCollection m_Links = this.FindResource("AvailableDetailsLinks") as GALDEVIO.ModernUI.Presentation.LinkCollection;
-                foreach (GALDEVIO.ModernUI.Presentation.Link SLink in m_Links)
+                GALDEVIO.ModernUI.Presentation.LinkCollection DetailLinks = this.FindResource("AvailableDetailsLinks") as GALDEVIO.ModernUI.Presentation.LinkCollection;
+                foreach (GALDEVIO.ModernUI.Presentation.Link SLink in DetailLinks)
                 {
                     if (SLink.SubPage == GALDEVIO.ModernUI.Presentation.ESubPage.SubPage_Parameter_Text_Multi)
                     {

@@ -24,15 +24,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
         public FocusWizardPage() 
         {
-            var OutputWPFDlg = Application.Current.MainWindow as OutputWPFDlg;
-            this.m_OutputDeviceVM = OutputWPFDlg.GetDeviceVM();
+            var dlg = Application.Current.MainWindow as OutputWPFDlg;
+            this.m_OutputDeviceVM = dlg.GetDeviceVM();
 
             InitializeComponent();
 
-            this.Grid_DummyForDeviceSettingsVM.DataContext = OutputWPFDlg.GetDeviceSettingsVM();
+            this.Grid_DummyForDeviceSettingsVM.DataContext = dlg.GetDeviceSettingsVM();
             this.Page_FocusWizard.DataContext = this.m_OutputDeviceVM;
 
-            this.Panel_Job_Status.DataContext = OutputWPFDlg.GetJobStatusVM();
+            this.Panel_Job_Status.DataContext = dlg.GetJobStatusVM();
 
             this.Loaded += FocusWizardPage_Loaded;
         }
@@ -47,8 +47,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // read.
             if (this.m_boWasNavigatedTo || !m_boWasNavigatedFrom)
             {
-                var OutputWPFDlg = Application.Current.MainWindow as OutputWPFDlg;
-                OutputWPFDlg?.GetDeviceVM().ReadFocusTestPatternData(boAll: true, boOnlyEngravingMode: true, boJobRelatedOnly: false);
+                var dlg = Application.Current.MainWindow as OutputWPFDlg;
+                dlg?.GetDeviceVM().ReadFocusTestPatternData(boAll: true, boOnlyEngravingMode: true, boJobRelatedOnly: false);
             }
             // Both flags are cleared so the next Loaded is judged only by navigation events that
             // happen after it.
@@ -81,9 +81,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             this.m_boWasNavigatedFrom = true;
             bool boJobActive = false;
 
-            var OutputWPFDlg = Application.Current.MainWindow as OutputWPFDlg;
+            var dlg = Application.Current.MainWindow as OutputWPFDlg;
 
-            JobStatusVM jobStatusVM = OutputWPFDlg?.GetJobStatusVM();
+            JobStatusVM jobStatusVM = dlg?.GetJobStatusVM();
             jobStatusVM?.IsJobActive(out boJobActive);
             // Leaving is blocked while a job is active; with no main window or job status view
             // model, boJobActive stays false and leaving is allowed.
@@ -92,7 +92,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // The device view model is told the wizard closed only when leaving is not cancelled.
             if (!boJobActive)
             {
-                OutputWPFDlg?.GetDeviceVM().FocusWizardClosed();
+                dlg?.GetDeviceVM().FocusWizardClosed();
             }
         }
     }

@@ -22,9 +22,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
         public PolicySettingsPage()
         {
             InitializeComponent();
-            OutputWPFDlg Parent = Application.Current.MainWindow as OutputWPFDlg;
+            OutputWPFDlg parentDlg = Application.Current.MainWindow as OutputWPFDlg;
 
-			DataContext = Parent.GetDeviceSettingsVM();
+			DataContext = parentDlg.GetDeviceSettingsVM();
 
 			TreeHelper.UpdateAllChildBindingsUsingExceptionValidations(this);
 		}
@@ -43,10 +43,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
         /// </summary>
         public void OnNavigatedTo(ModernUI.Windows.Navigation.NavigationEventArgs e)
         {
-            OutputWPFDlg Parent = Application.Current.MainWindow as OutputWPFDlg;
-            if (Parent != null)
+            OutputWPFDlg parentDlg = Application.Current.MainWindow as OutputWPFDlg;
+            if (parentDlg != null)
             {
-                Parent.GetDeviceSettingsVM().ReadPolicySettingsFromDevice(false);
+                parentDlg.GetDeviceSettingsVM().ReadPolicySettingsFromDevice(false);
             }
         }
 
@@ -85,11 +85,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
 			m_pCAMDevice = u_pCAMDevice;
 
 			InitializeComponent();
-            OutputWPFDlg Parent = Application.Current.MainWindow as OutputWPFDlg;
+            OutputWPFDlg parentDlg = Application.Current.MainWindow as OutputWPFDlg;
 
             DataContext = this;
 
-			DeviceSettingsVM deviceSettingsVM = Parent.GetDeviceSettingsVM();
+			DeviceSettingsVM deviceSettingsVM = parentDlg.GetDeviceSettingsVM();
 
 			// Starts at 0 so that Init's assignment of a real retainer number, which starts at 1,
 			// counts as a change and runs the scaling.

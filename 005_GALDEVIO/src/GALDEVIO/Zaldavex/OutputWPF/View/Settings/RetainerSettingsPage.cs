@@ -23,10 +23,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
 		public RetainerSettingsPage()
 		{
 			InitializeComponent();
-			OutputWPFDlg Parent = Application.Current.MainWindow as OutputWPFDlg;
+			OutputWPFDlg parentDlg = Application.Current.MainWindow as OutputWPFDlg;
 
-			this.DataContext = Parent.GetDeviceSettingsVM();
-            IsServiceAccess = Parent.GetDeviceSettingsVM().IsServiceAccess;
+			this.DataContext = parentDlg.GetDeviceSettingsVM();
+            IsServiceAccess = parentDlg.GetDeviceSettingsVM().IsServiceAccess;
 
             // The page's DataContext is the settings view model, but the spinner command lives on
             // this page.
@@ -53,10 +53,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
 
             if (m_boWasNavigatedTo || !m_boWasNavigatedFrom)
             {
-                OutputWPFDlg Parent = Application.Current.MainWindow as OutputWPFDlg;
-                if (Parent != null)
+                OutputWPFDlg parentDlg = Application.Current.MainWindow as OutputWPFDlg;
+                if (parentDlg != null)
                 {
-                    Parent.GetDeviceSettingsVM().ReadRetainerSettingsFromDevice(true, false);
+                    parentDlg.GetDeviceSettingsVM().ReadRetainerSettingsFromDevice(true, false);
                 }
             }
             m_boWasNavigatedTo = false;
@@ -106,10 +106,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
         {
             m_boWasNavigatedFrom = true;
 
-            OutputWPFDlg Parent = Application.Current.MainWindow as OutputWPFDlg;
-            if (Parent != null)
+            OutputWPFDlg parentDlg = Application.Current.MainWindow as OutputWPFDlg;
+            if (parentDlg != null)
             {
-                Parent.GetDeviceSettingsVM().WriteRetainerSettingsToDevice();
+                parentDlg.GetDeviceSettingsVM().WriteRetainerSettingsToDevice();
             }
         }
 
