@@ -67,56 +67,56 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 		{
 			// Only a click on a real column header sorts; the padding header to the right of the
 			// last column has no column to sort by.
-			GridViewColumnHeader u_HeaderClicked = e.OriginalSource as GridViewColumnHeader;
+			GridViewColumnHeader headerClicked = e.OriginalSource as GridViewColumnHeader;
 
-			if (u_HeaderClicked		!= null && 
-					u_HeaderClicked.Role != GridViewColumnHeaderRole.Padding)
+			if (headerClicked		!= null && 
+					headerClicked.Role != GridViewColumnHeaderRole.Padding)
 			{
-				ListSortDirection u_SortDirection;
+				ListSortDirection direction;
 				// A new column always starts ascending; clicking the same column again flips the
 				// direction.
-				if (u_HeaderClicked != m_LastHeaderClicked)
+				if (headerClicked != m_LastHeaderClicked)
 				{
-					u_SortDirection = ListSortDirection.Ascending;
+					direction = ListSortDirection.Ascending;
 				}
 				else
 				{
 					if (m_LastSortDirection == ListSortDirection.Ascending)
 					{
-						u_SortDirection = ListSortDirection.Descending;
+						direction = ListSortDirection.Descending;
 					}
 					else
 					{
-						u_SortDirection = ListSortDirection.Ascending;
+						direction = ListSortDirection.Ascending;
 					}
 				}
 
 				// The sort key is the column's member name, not its header text, so it must name a
 				// property of EngravingRegionItem.
-				string u_strHeader = (u_HeaderClicked.Column as RasterListGridViewColumn).MemberName;
-				SortHeader(u_strHeader, u_SortDirection);
+				string strHeader = (headerClicked.Column as RasterListGridViewColumn).MemberName;
+				SortHeader(strHeader, direction);
 																											
-				if (u_SortDirection == ListSortDirection.Ascending)
+				if (direction == ListSortDirection.Ascending)
 				{
-					u_HeaderClicked.Column.HeaderTemplate = Resources["HeaderTemplateArrowUp"] as DataTemplate;
+					headerClicked.Column.HeaderTemplate = Resources["HeaderTemplateArrowUp"] as DataTemplate;
 				}
 				else
 				{
-					u_HeaderClicked.Column.HeaderTemplate = Resources["HeaderTemplateArrowDown"] as DataTemplate;
+					headerClicked.Column.HeaderTemplate = Resources["HeaderTemplateArrowDown"] as DataTemplate;
 				}
 				
 				// Only the current sort column shows an arrow; the previous column's template is
 				// cleared.
-				if (m_LastHeaderClicked != null && (m_LastHeaderClicked != u_HeaderClicked))
+				if (m_LastHeaderClicked != null && (m_LastHeaderClicked != headerClicked))
 				{
 					m_LastHeaderClicked.Column.HeaderTemplate = null;
 				}
 				
 				// These are saved so SortListEvent can reapply the same sort after the list
 				// changes.
-				m_LastHeaderClicked		= u_HeaderClicked;
-				m_LastSortDirection		= u_SortDirection;
-				m_strLastSortHeader		= u_strHeader;
+				m_LastHeaderClicked		= headerClicked;
+				m_LastSortDirection		= direction;
+				m_strLastSortHeader		= strHeader;
 			}
 		}
 

@@ -39,18 +39,18 @@ public partial class PositioningControlView : UserControl, ISelectionFetchingCB,
 			// right on the clicked row; -1 means the list is empty or an object was hit.
 			p_vm.PopupClickedRightOf = m_EngrObjList.Count == 0 ? -1 : int.MaxValue;
 			double dClosestDistToRight = double.MaxValue;
-			foreach (EngravableObjectViewRecord u_engrViewRec in m_EngrObjList)
+			foreach (EngravableObjectViewRecord rec in m_EngrObjList)
 			{
 				// Edges count as inside.
-				if (ptToOpen.X >= u_engrViewRec.X && ptToOpen.X <= u_engrViewRec.X + u_engrViewRec.Width &&
-					ptToOpen.Y >= u_engrViewRec.Y && ptToOpen.Y <= u_engrViewRec.Y + u_engrViewRec.Height)
+				if (ptToOpen.X >= rec.X && ptToOpen.X <= rec.X + rec.Width &&
+					ptToOpen.Y >= rec.Y && ptToOpen.Y <= rec.Y + rec.Height)
 				{
 					if (!FetchingForTextOrMarkingObject)
 					{
-						m_FetchHelper.LButtonDown(ptToOpenOnCanvas, u_engrViewRec.ListIdx);
+						m_FetchHelper.LButtonDown(ptToOpenOnCanvas, rec.ListIdx);
 					}
 
-					p_vm.PopupClickedObjIndex = u_engrViewRec.ListIdx;
+					p_vm.PopupClickedObjIndex = rec.ListIdx;
 					p_vm.PopupClickedRightOf = -1;
 					// The first object hit wins, and any right-of candidate found before it is
 					// cleared.
@@ -59,13 +59,13 @@ public partial class PositioningControlView : UserControl, ISelectionFetchingCB,
 
 				// Tracks the nearest object starting to the right whose vertical span contains the
 				// point; on equal distance the earlier object wins.
-				if (ptToOpen.X < u_engrViewRec.X &&
-					dClosestDistToRight > u_engrViewRec.X - ptToOpen.X &&
-					ptToOpen.Y >= u_engrViewRec.Y &&
-					ptToOpen.Y <= u_engrViewRec.Y + u_engrViewRec.Height)
+				if (ptToOpen.X < rec.X &&
+					dClosestDistToRight > rec.X - ptToOpen.X &&
+					ptToOpen.Y >= rec.Y &&
+					ptToOpen.Y <= rec.Y + rec.Height)
 				{
-					dClosestDistToRight = u_engrViewRec.X - ptToOpen.X;
-					p_vm.PopupClickedRightOf = u_engrViewRec.ListIdx;
+					dClosestDistToRight = rec.X - ptToOpen.X;
+					p_vm.PopupClickedRightOf = rec.ListIdx;
 				}
 			}
 
@@ -109,18 +109,18 @@ public partial class PositioningControlView : UserControl, ISelectionFetchingCB,
 			return;
 		}
 
-        foreach (EngravableObjectViewRecord u_engrObjViewRec in Canvas_ItemsControl.Items)
+        foreach (EngravableObjectViewRecord rec in Canvas_ItemsControl.Items)
         {
-            DependencyObject cp = Canvas_ItemsControl.ItemContainerGenerator.ContainerFromItem(u_engrObjViewRec);			
+            DependencyObject cp = Canvas_ItemsControl.ItemContainerGenerator.ContainerFromItem(rec);			
 			if (cp != default(DependencyObject) && cp is ContentPresenter)
             {
                 List<Rectangle> resultImages = new List<Rectangle>(TreeHelper.FindVisualChildrenOfType<Rectangle>((ContentPresenter)cp, "Object_Rectangle"));
-                foreach (Rectangle u_img in resultImages)
+                foreach (Rectangle rect in resultImages)
                 {
                     // Pushes each rectangle's current rendered size back to its bound source.
-                    BindingExpressionBase iBindsWidth = BindingOperations.GetBindingExpressionBase(u_img, ActualSizeObserver.ObservedWidthProperty);
+                    BindingExpressionBase iBindsWidth = BindingOperations.GetBindingExpressionBase(rect, ActualSizeObserver.ObservedWidthProperty);
                     iBindsWidth.UpdateSource();
-                    BindingExpressionBase iBindsHeight = BindingOperations.GetBindingExpressionBase(u_img, ActualSizeObserver.ObservedHeightProperty);
+                    BindingExpressionBase iBindsHeight = BindingOperations.GetBindingExpressionBase(rect, ActualSizeObserver.ObservedHeightProperty);
                     iBindsHeight.UpdateSource();
                 }
             }
