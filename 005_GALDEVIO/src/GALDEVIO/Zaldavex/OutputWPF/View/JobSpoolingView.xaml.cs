@@ -254,14 +254,14 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 					int iMin = Math.Min(values.Length, PendingJobs_List.Columns.Count);
 					for (int i = 0; i < iMin; ++i)
 					{
-						double iWidth = double.NaN;
-						double.TryParse(values[i], System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out iWidth);
+						double dblWidth = double.NaN;
+						double.TryParse(values[i], System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out dblWidth);
 						// Hidden columns are saved as "NaN", which parses back to NaN and leaves
 						// that column at its default width. A column that is hidden now is also
 						// left untouched.
-						if (!double.IsNaN(iWidth) && PendingJobs_List.Columns[i].Visibility == Visibility.Visible)
+						if (!double.IsNaN(dblWidth) && PendingJobs_List.Columns[i].Visibility == Visibility.Visible)
 						{
-							PendingJobs_List.Columns[i].Width = iWidth;
+							PendingJobs_List.Columns[i].Width = dblWidth;
 						}
 					}
 				}

@@ -514,7 +514,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
         }
 
-        protected T GetValue<T>(XElement u_xParent, string u_strName, T u_dbFallback) where T : IConvertible
+        protected T GetValue<T>(XElement u_xParent, string u_strName, T u_Fallback) where T : IConvertible
         {
             XElement xChild = u_xParent.Element(u_strName);
 
@@ -528,15 +528,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 }
                 catch (Exception)
                 {
-                    return u_dbFallback;
+                    return u_Fallback;
                 }
             }
             else
             {
-                return u_dbFallback;
+                return u_Fallback;
             }
         }
-        protected T GetValue<T>(string u_strValue, T u_dbFallback) where T : IConvertible
+        protected T GetValue<T>(string u_strValue, T u_Fallback) where T : IConvertible
         {
             try
             {
@@ -546,7 +546,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             }
             catch (Exception)
             {
-                return u_dbFallback;
+                return u_Fallback;
             }
 
         }

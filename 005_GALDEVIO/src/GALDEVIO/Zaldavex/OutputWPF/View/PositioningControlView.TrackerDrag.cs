@@ -184,27 +184,27 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                         m_boMoveOtherObjects = true;
 
 
-                        int shIndex = 0;
+                        int inIndex = 0;
                         for (int m = 0; m < m_EngrObjList.Count; m++)
                         {
                             if (boWatchFromLeft)
-                                shIndex = m;
+                                inIndex = m;
                             else
-                                shIndex = m_EngrObjList.Count - 1 - m;
+                                inIndex = m_EngrObjList.Count - 1 - m;
 
-                            if (shIndex != CurrentSelectedObject)
+                            if (inIndex != CurrentSelectedObject)
                             {
                                 // The other object's rectangle is rounded edge by edge, like the
                                 // tracker, so widths come from rounded edges. For example, StartX
                                 // 10.5 and Width 20.2 give 11..31, a width of 20.
                                 Rect rectObject =
                                     new Rect(
-                                        Math.Round(m_EngrObjList[shIndex].GetOutputParameter.StartX, MidpointRounding.AwayFromZero),
-                                        Math.Round(m_EngrObjList[shIndex].GetOutputParameter.StartY, MidpointRounding.AwayFromZero),
-                                        (Math.Round(m_EngrObjList[shIndex].GetOutputParameter.StartX + m_EngrObjList[shIndex].GetOutputParameter.Width, MidpointRounding.AwayFromZero) - 
-                                            Math.Round(m_EngrObjList[shIndex].GetOutputParameter.StartX, MidpointRounding.AwayFromZero)),
-                                        (Math.Round(m_EngrObjList[shIndex].GetOutputParameter.StartY + m_EngrObjList[shIndex].GetOutputParameter.Height, MidpointRounding.AwayFromZero) -
-                                            Math.Round(m_EngrObjList[shIndex].GetOutputParameter.StartY, MidpointRounding.AwayFromZero))
+                                        Math.Round(m_EngrObjList[inIndex].GetOutputParameter.StartX, MidpointRounding.AwayFromZero),
+                                        Math.Round(m_EngrObjList[inIndex].GetOutputParameter.StartY, MidpointRounding.AwayFromZero),
+                                        (Math.Round(m_EngrObjList[inIndex].GetOutputParameter.StartX + m_EngrObjList[inIndex].GetOutputParameter.Width, MidpointRounding.AwayFromZero) - 
+                                            Math.Round(m_EngrObjList[inIndex].GetOutputParameter.StartX, MidpointRounding.AwayFromZero)),
+                                        (Math.Round(m_EngrObjList[inIndex].GetOutputParameter.StartY + m_EngrObjList[inIndex].GetOutputParameter.Height, MidpointRounding.AwayFromZero) -
+                                            Math.Round(m_EngrObjList[inIndex].GetOutputParameter.StartY, MidpointRounding.AwayFromZero))
                                     );
 
 
@@ -217,7 +217,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                                 // and do not count as overlap.
                                 if (!rIntersect.IsEmpty && rIntersect.Width != 0 && rIntersect.Height != 0)
                                 {
-                                    m_inObjectIndexFrom = shIndex;
+                                    m_inObjectIndexFrom = inIndex;
                                     if (boWatchFromLeft)
                                     {
                                         // If the dragged edge lies left of the other object's
@@ -226,12 +226,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                                         // first overlap found is used.
                                         if (dbRightBound < rectObject.Left + rectObject.Width / 2.0)
                                         {
-                                            dbLowestPos = m_EngrObjList[shIndex].GetOutputParameter.StartX;
+                                            dbLowestPos = m_EngrObjList[inIndex].GetOutputParameter.StartX;
                                             break;
                                         }
                                         else
                                         {
-                                            dbLowestPos = m_EngrObjList[shIndex].GetOutputParameter.StartX + m_EngrObjList[shIndex].GetOutputParameter.Width;
+                                            dbLowestPos = m_EngrObjList[inIndex].GetOutputParameter.StartX + m_EngrObjList[inIndex].GetOutputParameter.Width;
                                             break;
                                         }
                                     }
@@ -239,12 +239,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                                     {
                                         if (dbLeftBound < rectObject.Left + rectObject.Width / 2.0)
                                         {
-                                            dbLowestPos = m_EngrObjList[shIndex].GetOutputParameter.StartX;
+                                            dbLowestPos = m_EngrObjList[inIndex].GetOutputParameter.StartX;
                                             break;
                                         }
                                         else
                                         {
-                                            dbLowestPos = m_EngrObjList[shIndex].GetOutputParameter.StartX + m_EngrObjList[shIndex].GetOutputParameter.Width;
+                                            dbLowestPos = m_EngrObjList[inIndex].GetOutputParameter.StartX + m_EngrObjList[inIndex].GetOutputParameter.Width;
                                             break;
                                         }
                                     }

@@ -1000,8 +1000,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             double dHRes;
             double dLines;
             double dVRes;
-            Int32 siMode;
-            Int32 siCorrection;
+            Int32 inMode;
+            Int32 inCorrection;
             string strProductName;
             string strMesh;
             double dPointLimit;
@@ -1009,11 +1009,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             _SimpleJitterParameterStruct JitterParameters = new _SimpleJitterParameterStruct();
             UInt32 uiPriority;
             double dFormFactor;
-            Int32 siPrintingMethod;
-            Int32 siFMDotShape;
-            Int32 siFMDotDrop;
+            Int32 inPrintingMethod;
+            Int32 inFMDotShape;
+            Int32 inFMDotDrop;
             double dFMFreeSpace;
-            Int32 siOptimizeSmallDotMode;
+            Int32 inOptimizeSmallDotMode;
             double dOptimizeSmallDotBelow;
 
             ObservableCollection<RasterListItem> TempList = new ObservableCollection<RasterListItem>();
@@ -1053,19 +1053,19 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                     out dHRes,
                     out dVRes,
                     out dFormFactor,
-                    out siMode,
-                    out siCorrection,
+                    out inMode,
+                    out inCorrection,
                     out strMesh,
                     out strProductName,
                     out dPointLimit,
                     out NoiseParameters,
                     out JitterParameters,
                     out uiPriority,
-                    out siPrintingMethod,
-                    out siFMDotShape,
-                    out siFMDotDrop,
+                    out inPrintingMethod,
+                    out inFMDotShape,
+                    out inFMDotDrop,
                     out dFMFreeSpace,
-                    out siOptimizeSmallDotMode,
+                    out inOptimizeSmallDotMode,
                     out dOptimizeSmallDotBelow
                 );
 
@@ -1089,16 +1089,16 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                     {
                         RasterListItem NewItem = new RasterListItem(IsMetric);
                         NewItem.Angle = dAngle;
-                        NewItem.Correction = siCorrection;
-                        NewItem.CorrectionString = StringUtils.GetStringFromRasterCorrection((_ERasterCorr)siCorrection);
+                        NewItem.Correction = inCorrection;
+                        NewItem.CorrectionString = StringUtils.GetStringFromRasterCorrection((_ERasterCorr)inCorrection);
                         // Shows the product name stored with the entry, which can differ from the
                         // device of this view.
                         NewItem.DeviceName = strProductName;
-                        NewItem.FMDotDrop = siFMDotDrop;
-                        NewItem.FMDotDropString = StringUtils.GetStringFromRasterFMDotDrop((_EFMDotDrop)siFMDotDrop);
+                        NewItem.FMDotDrop = inFMDotDrop;
+                        NewItem.FMDotDropString = StringUtils.GetStringFromRasterFMDotDrop((_EFMDotDrop)inFMDotDrop);
                         NewItem.FMDotFreeSpace = dFMFreeSpace;
-                        NewItem.FMDotShape = siFMDotShape;
-                        NewItem.FMDotShapeString = StringUtils.GetStringFromRasterFMDotShape((_EFMDotShape)siFMDotShape);
+                        NewItem.FMDotShape = inFMDotShape;
+                        NewItem.FMDotShapeString = StringUtils.GetStringFromRasterFMDotShape((_EFMDotShape)inFMDotShape);
                         NewItem.FormFactor = dFormFactor;
                         NewItem.HRes = dHRes;
                         // The stored fade-out sizes are on a 0..4095 scale and are shown as
@@ -1113,22 +1113,22 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                         NewItem.Lines = dLines;
                         NewItem.Mesh = Convert.ToInt32(strMesh);
                         NewItem.IsMeshAllowed = IsMeshAllowed;
-                        NewItem.Mode = siMode;
-                        NewItem.ModeString = StringUtils.GetStringFromRasterMode((_ERasterMode)siMode);
+                        NewItem.Mode = inMode;
+                        NewItem.ModeString = StringUtils.GetStringFromRasterMode((_ERasterMode)inMode);
                         NewItem.NoiseIntensity = NoiseParameters.uiIntensity;
                         NewItem.NoiseMaxShading = NoiseParameters.usMaxShading;
                         NewItem.NoiseMinShading = NoiseParameters.usMinShading;
                         NewItem.PointLimit = dPointLimit;
-                        NewItem.PrintingMethod = siPrintingMethod;
-                        NewItem.PrintingMethodString = StringUtils.GetStringFromPrintingMethod((_EPrintingMethod)siPrintingMethod);
+                        NewItem.PrintingMethod = inPrintingMethod;
+                        NewItem.PrintingMethodString = StringUtils.GetStringFromPrintingMethod((_EPrintingMethod)inPrintingMethod);
                         NewItem.Priority = uiPriority;
                         NewItem.PriorityString = StringUtils.GetStringFromPriority(uiPriority);
                         NewItem.UseJitter = Convert.ToBoolean(JitterParameters.boUseJitter);
                         NewItem.UseNoise = Convert.ToBoolean(NoiseParameters.boUseNoise);
                         NewItem.VRes = dVRes;
-                        NewItem.OptimizeSmallDotMode = siOptimizeSmallDotMode;
+                        NewItem.OptimizeSmallDotMode = inOptimizeSmallDotMode;
                         NewItem.OptimizeSmallDotBelow = dOptimizeSmallDotBelow;
-                        NewItem.OptimizeSmallDotModeString = StringUtils.GetStringFromOptimizeDotDotMode((_EOptimizeDotMode)siOptimizeSmallDotMode);
+                        NewItem.OptimizeSmallDotModeString = StringUtils.GetStringFromOptimizeDotDotMode((_EOptimizeDotMode)inOptimizeSmallDotMode);
 
                         TempList.Add(NewItem);
                     }

@@ -534,9 +534,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Measurement
                     inMin = inMax - 1;
                 }
 
-                for (uint pinRunner = 0; pinRunner < m_uiArraySize; pinRunner++)
+                for (uint uiRunner = 0; uiRunner < m_uiArraySize; uiRunner++)
                 {
-                    m_pinArray[pinRunner] = MathUtils.Clip(m_pinOriginalArray[pinRunner], inMin, inMax);
+                    m_pinArray[uiRunner] = MathUtils.Clip(m_pinOriginalArray[uiRunner], inMin, inMax);
                 }
             }
             else
@@ -547,12 +547,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Measurement
             if (SurfaceCompensation)
             {
                 // Calculate Graph with implemented Surface Compensation
-                for (uint pinRunner = 0; pinRunner < m_uiArraySize; pinRunner++)
+                for (uint uiRunner = 0; uiRunner < m_uiArraySize; uiRunner++)
                 {
                     // This starts again from the original data, so it replaces the clipped values
                     // above. Subtracting the compensation and adding inMin puts a zero difference
                     // at inMin, the top edge (y = 1). Example: 500 - 480 + 100 = 120.
-                    m_pinArray[pinRunner] = MathUtils.Clip(m_pinOriginalArray[pinRunner] - m_pinArraySurfaceCompensation[pinRunner] + inMin, inMin, inMax);
+                    m_pinArray[uiRunner] = MathUtils.Clip(m_pinOriginalArray[uiRunner] - m_pinArraySurfaceCompensation[uiRunner] + inMin, inMin, inMax);
                 }
             }
 
@@ -649,32 +649,32 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Measurement
         }
 
         /// <summary>
-        /// Wraps any int into [0, uSize_in), negatives included, so a step left from 0 lands on the
-        /// last slot. With size 5000: -1 gives 4999, -5000 gives 0, 5001 gives 1. uSize_in must be
+        /// Wraps any int into [0, u_inSize), negatives included, so a step left from 0 lands on the
+        /// last slot. With size 5000: -1 gives 4999, -5000 gives 0, 5001 gives 1. u_inSize must be
         /// above zero; SetInRapp handles zero.
         /// </summary>
-        private int SetInRappUnCheck (int uValue_in, int uSize_in)
+        private int SetInRappUnCheck (int u_inValue, int u_inSize)
         {
-            if (uValue_in < 0)
+            if (u_inValue < 0)
             {
-                return uSize_in - 1 - (((-uValue_in) - 1) % uSize_in);
+                return u_inSize - 1 - (((-u_inValue) - 1) % u_inSize);
             }
             else
             {
-                return (uValue_in % uSize_in); 
+                return (u_inValue % u_inSize); 
             }
         }
 
         /// <summary>
         /// A size of 0 returns index 0 instead of dividing by zero.
         /// </summary>
-        private int SetInRapp(int uValue_in, int uSize_in)
+        private int SetInRapp(int u_inValue, int u_inSize)
         {
-            if (uSize_in == 0)
+            if (u_inSize == 0)
             {
                 return 0;
             }
-            return SetInRappUnCheck(uValue_in, uSize_in);
+            return SetInRappUnCheck(u_inValue, u_inSize);
         }
 
         private void OnOK (object sender, RoutedEventArgs e)
