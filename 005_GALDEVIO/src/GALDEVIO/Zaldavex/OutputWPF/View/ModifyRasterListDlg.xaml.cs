@@ -135,8 +135,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 						String deviceName;
 						l_moduleMgr.GetDeviceName_InterOp(i, out deviceName);
 
-						String temp;
-						l_moduleMgr.GetDisplayDeviceName_InterOp(i, out temp);
+						String deviceDisplayName;
+						l_moduleMgr.GetDisplayDeviceName_InterOp(i, out deviceDisplayName);
 
 						if((m_strDeviceName == deviceName) && !m_boModify)
 						{							
@@ -381,10 +381,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
 					for(UInt32 i=0; i<nrPhysicalChannels; i++)
 					{
-						_ChannelInfo l_Temp = new _ChannelInfo();
-						head.GetInfo(i, ref l_Temp);
+						_ChannelInfo l_ChannelInfo = new _ChannelInfo();
+						head.GetInfo(i, ref l_ChannelInfo);
 
-						if(l_Temp.boEnabled != 0)
+						if(l_ChannelInfo.boEnabled != 0)
 						{
 							nrEnabledChannels++;
 						}

@@ -312,10 +312,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 // the unclipped rectangle is kept instead of collapsing the tracker.
                 Rect rectChange = new Rect(dbLeft, dbTop, dbWidth, dbHeight);
 
-                Rect rituc = Rect.Intersect(rectChange, rectCanvasInner);
-                if (!rituc.IsEmpty)
+                Rect rectClipped = Rect.Intersect(rectChange, rectCanvasInner);
+                if (!rectClipped.IsEmpty)
                 {
-                    rectChange = rituc;
+                    rectChange = rectClipped;
                 }
                 Canvas.SetLeft(RectTracker, rectChange.Left);
                 Canvas.SetTop(RectTracker, rectChange.Top);
@@ -782,10 +782,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                     Math.Round(dbWidth, MidpointRounding.AwayFromZero), Math.Round(dbHeight, MidpointRounding.AwayFromZero));
                 // The result is clipped to the object. If the intersection would be empty, the
                 // unclipped rectangle is kept.
-                Rect ritc = Rect.Intersect(rectChange, rectMove);
-                if (!ritc.IsEmpty)
+                Rect rectClipped = Rect.Intersect(rectChange, rectMove);
+                if (!rectClipped.IsEmpty)
                 {
-                    rectChange = ritc;
+                    rectChange = rectClipped;
                 }
 
                 Canvas.SetLeft(InlayRectTracker, rectChange.Left);

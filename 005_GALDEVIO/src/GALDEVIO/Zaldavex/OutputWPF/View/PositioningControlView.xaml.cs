@@ -121,11 +121,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // not available. This leaves both cursors null there.
             if (!DesignerProperties.GetIsInDesignMode(this))
             {
-                var res1 = Application.GetResourceStream(new Uri("/OutputWPF;component/Resources/LockCursor.cur", UriKind.Relative));
-                m_LockCursor = new System.Windows.Input.Cursor(res1.Stream);
+                var resLockCursor = Application.GetResourceStream(new Uri("/OutputWPF;component/Resources/LockCursor.cur", UriKind.Relative));
+                m_LockCursor = new System.Windows.Input.Cursor(resLockCursor.Stream);
 
-                var res2 = Application.GetResourceStream(new Uri("/OutputWPF;component/Resources/FetchCursor.cur", UriKind.Relative));
-                m_FetchCursor = new System.Windows.Input.Cursor(res2.Stream);
+                var resFetchCursor = Application.GetResourceStream(new Uri("/OutputWPF;component/Resources/FetchCursor.cur", UriKind.Relative));
+                m_FetchCursor = new System.Windows.Input.Cursor(resFetchCursor.Stream);
             }
             Animations.InitAnimation(this, "FadeInZoomButtons");
             Animations.InitAnimation(this, "FadeOutZoomButtons");
@@ -420,13 +420,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                     // comes from the canvas scaled by Scale, and the old offsets are read after
                     // Zoom was set. The new offset is the old one minus the transformed origin.
                     var st = new ScaleTransform(Zoom - dbOldZoom + 1, Zoom - dbOldZoom + 1, ptCenterInMM.X, ptCenterInMM.Y);
-                    var ptTracker = st.Transform(new Point(0, 0));
+                    var ptScrollOffset = st.Transform(new Point(0, 0));
                     // Clamped at zero because a scroll offset below zero is not valid. When
                     // zooming out, the negated origin can go negative near the top or left edge.
-                    ptTracker.X = Math.Max(-ptTracker.X + dbHrzOffset, 0);
-                    ptTracker.Y = Math.Max(-ptTracker.Y + dbVerOffset, 0);
-                    scrollView.ScrollToHorizontalOffset(ptTracker.X);
-                    scrollView.ScrollToVerticalOffset(ptTracker.Y);
+                    ptScrollOffset.X = Math.Max(-ptScrollOffset.X + dbHrzOffset, 0);
+                    ptScrollOffset.Y = Math.Max(-ptScrollOffset.Y + dbVerOffset, 0);
+                    scrollView.ScrollToHorizontalOffset(ptScrollOffset.X);
+                    scrollView.ScrollToVerticalOffset(ptScrollOffset.Y);
                     // Forces layout right away so the new offsets and extent apply before anything
                     // reads them again.
                     scrollView.UpdateLayout();
@@ -879,11 +879,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 // Same pivot maths as ZoomForCombo. Example: zoom 4 to 8 gives factor 5 around the
                 // view centre, so the offset moves by 4 times the centre coordinate.
                 var st = new ScaleTransform(Zoom - dbOldZoom + 1, Zoom - dbOldZoom + 1, ptCenterInMM.X, ptCenterInMM.Y);
-                var ptTracker = st.Transform(new Point(0, 0));
-                ptTracker.X = Math.Max(-ptTracker.X + dbHrzOffset, 0);
-                ptTracker.Y = Math.Max(-ptTracker.Y + dbVerOffset, 0);
-                scrollView.ScrollToHorizontalOffset(ptTracker.X);
-                scrollView.ScrollToVerticalOffset(ptTracker.Y);
+                var ptScrollOffset = st.Transform(new Point(0, 0));
+                ptScrollOffset.X = Math.Max(-ptScrollOffset.X + dbHrzOffset, 0);
+                ptScrollOffset.Y = Math.Max(-ptScrollOffset.Y + dbVerOffset, 0);
+                scrollView.ScrollToHorizontalOffset(ptScrollOffset.X);
+                scrollView.ScrollToVerticalOffset(ptScrollOffset.Y);
                 scrollView.UpdateLayout();
             }
         }
@@ -931,11 +931,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 // Zooming out makes the factor smaller than one. Example: 8 to 4 gives -3, which
                 // mirrors the origin so the offset shrinks, and line 855 clamps it at zero.
                 var st = new ScaleTransform(Zoom - dbOldZoom + 1, Zoom - dbOldZoom + 1, ptCenterInMM.X, ptCenterInMM.Y);
-                var ptTracker = st.Transform(new Point (0,0));
-                ptTracker.X = Math.Max(-ptTracker.X + dbHrzOffset, 0);
-                ptTracker.Y = Math.Max(-ptTracker.Y + dbVerOffset, 0);
-                scrollView.ScrollToHorizontalOffset(ptTracker.X);
-                scrollView.ScrollToVerticalOffset(ptTracker.Y);
+                var ptScrollOffset = st.Transform(new Point (0,0));
+                ptScrollOffset.X = Math.Max(-ptScrollOffset.X + dbHrzOffset, 0);
+                ptScrollOffset.Y = Math.Max(-ptScrollOffset.Y + dbVerOffset, 0);
+                scrollView.ScrollToHorizontalOffset(ptScrollOffset.X);
+                scrollView.ScrollToVerticalOffset(ptScrollOffset.Y);
                 scrollView.UpdateLayout();
             }
         }

@@ -729,15 +729,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                         );
 
                         // Update list.
-                        for (int Item = 0; Item < m_RasterList.Count; Item++)
+                        for (int i = 0; i < m_RasterList.Count; i++)
                         {
                             // Compares by reference, so this only matches while the selected item
                             // is the same instance that is held in RasterList.
-                            if (RasterList[Item] == SelectedItems[0])
+                            if (RasterList[i] == SelectedItems[0])
                             {
                                 // Writes to the backing field, so the RasterList setter does not
                                 // fire; the change is announced explicitly afterwards.
-                                m_RasterList[Item] = ItemToModifiy;
+                                m_RasterList[i] = ItemToModifiy;
                                 break;
                             }
                         }

@@ -345,7 +345,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             m_ArrangerVM.CAMOutputModule.GetFileSelectFilter(CAMInterOpLib._EFileSelectFilter.FileSelectFilter_OnlyJobSave, out strFilter, out isPDFLicenseDemo);
 
             // The filter string holds '#'-separated entries.
-            string[] tmp_FilterArray = strFilter.Split('#');
+            string[] astrFilters = strFilter.Split('#');
 
             string strCurrentDir = string.Empty;
             uint selectedIdx = 0;
@@ -382,20 +382,20 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                     }
                     else
                     {
-                        bool? tmp_result = InfoHelper.IsHiddenDir(strCurrentDir);
+                        bool? boIsHidden = InfoHelper.IsHiddenDir(strCurrentDir);
 
-                        if (tmp_result == null || tmp_result == true)
+                        if (boIsHidden == null || boIsHidden == true)
                         {
                             registry.GetPatternDir(out strCurrentDir);
                         }
                     }
                 }
 
-                SByte by;
-                registry.GetEJBSaveSettings(out by, out selectedIdx);
+                SByte boCreateCompleteJob;
+                registry.GetEJBSaveSettings(out boCreateCompleteJob, out selectedIdx);
                 // Written to the field directly, so the notification below is what refreshes the
                 // check box.
-                m_boCreateCompleteJob = Convert.ToBoolean(by);
+                m_boCreateCompleteJob = Convert.ToBoolean(boCreateCompleteJob);
             }
             finally
             {
@@ -407,7 +407,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
             OnPropertyChanged("CreateCompleteJob");
             // Restores the file type chosen at the last save.
-            FileSelection.SetFilters(tmp_FilterArray, (int)selectedIdx);
+            FileSelection.SetFilters(astrFilters, (int)selectedIdx);
 
             // Take selected file name over from the current job, clear up problem characters
             string currentLoadedJobFile = m_ArrangerVM.CurrentLoadedJobPath;
@@ -493,8 +493,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // parameter.
             if (FileSelection.SelectedFileName.IndexOfAny(new char[] { '\\', '/', ':', '*', '?', '"', '<', '>' }) != -1)
             {
-                string tmp_caption = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_Error);
-                ModernDialog.ShowErrorMessage(ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_IllegalFileName), tmp_caption, MessageBoxButton.OK);
+                string strCaption = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_Error);
+                ModernDialog.ShowErrorMessage(ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_IllegalFileName), strCaption, MessageBoxButton.OK);
                 return;
             }
             

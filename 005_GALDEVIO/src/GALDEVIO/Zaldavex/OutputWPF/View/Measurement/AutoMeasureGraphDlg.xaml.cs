@@ -475,25 +475,25 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Measurement
             // Create Text-Elements
             for (uint iRunner = 0; iRunner < m_uiDepthArraySize; iRunner++)
             {
-                string strTemp;
+                string strLabel;
 
                 // The 3-channel table has 40 entries and the 2-channel table 33; the 1-channel
                 // table has 30.
                 if (m_uiDepthArraySize == 40)
                 {
-                    strTemp = string.Format("{0}", auiSampleDistributionFor3Channels[iRunner]);
+                    strLabel = string.Format("{0}", auiSampleDistributionFor3Channels[iRunner]);
                 }
                 else if (m_uiDepthArraySize == 33)
                 {
-                    strTemp = string.Format("{0}", auiSampleDistributionFor2Channels[iRunner]); 
+                    strLabel = string.Format("{0}", auiSampleDistributionFor2Channels[iRunner]); 
                 }
                 else
                 {
-                    strTemp = string.Format("{0}", auiSampleDistributionFor1Channel[iRunner]);
+                    strLabel = string.Format("{0}", auiSampleDistributionFor1Channel[iRunner]);
                 }
 
                 TextBlock textBlock = new TextBlock();
-                textBlock.Text = strTemp;
+                textBlock.Text = strLabel;
                 textBlock.TextAlignment = TextAlignment.Center;
                 textBlock.HorizontalAlignment = HorizontalAlignment.Center;
                 textBlock.VerticalAlignment = VerticalAlignment.Top;

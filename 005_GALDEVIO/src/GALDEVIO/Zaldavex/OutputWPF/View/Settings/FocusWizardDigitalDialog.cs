@@ -34,48 +34,48 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
 
             // The Start and Continue buttons share this AND binding, so either is enabled only
             // when a job can start and the retainer is both valid and confirmed.
-            MultiBinding pObject = new MultiBinding();
-            pObject.Converter = new MultiBoolToBool_AND_Converter();
-            pObject.Bindings.Add(new Binding("JobStartPossible") { Source = pMainApp.GetJobStatusVM() });
-            pObject.Bindings.Add(new Binding("ValidRetainer") { Source = pMainApp.GetArrangerVM() });
-            pObject.Bindings.Add(new Binding("VariableRetainerConfirmed") { Source = pMainApp.GetArrangerVM() });
+            MultiBinding IsEnabledMultiBinding = new MultiBinding();
+            IsEnabledMultiBinding.Converter = new MultiBoolToBool_AND_Converter();
+            IsEnabledMultiBinding.Bindings.Add(new Binding("JobStartPossible") { Source = pMainApp.GetJobStatusVM() });
+            IsEnabledMultiBinding.Bindings.Add(new Binding("ValidRetainer") { Source = pMainApp.GetArrangerVM() });
+            IsEnabledMultiBinding.Bindings.Add(new Binding("VariableRetainerConfirmed") { Source = pMainApp.GetArrangerVM() });
 
             // Both entries read the same negated flag, so Start is visible exactly when
             // DisplayContinueJob is false and Continue (below) when it is true.
-            MultiBinding pObject3 = new MultiBinding();
-            pObject3.Converter = new MultiBooleanToVisibilityConverter();
-            pObject3.Bindings.Add(new Binding("DisplayContinueJob") { Source = pMainApp.GetJobStatusVM(),
+            MultiBinding StartVisibilityMultiBinding = new MultiBinding();
+            StartVisibilityMultiBinding.Converter = new MultiBooleanToVisibilityConverter();
+            StartVisibilityMultiBinding.Bindings.Add(new Binding("DisplayContinueJob") { Source = pMainApp.GetJobStatusVM(),
                Converter = new BoolNegateConverter() });
-            pObject3.Bindings.Add(new Binding("DisplayContinueJob") { Source = pMainApp.GetJobStatusVM(),
+            StartVisibilityMultiBinding.Bindings.Add(new Binding("DisplayContinueJob") { Source = pMainApp.GetJobStatusVM(),
                Converter = new BoolNegateConverter() });
-            Button_StartJob.SetBinding(Button.VisibilityProperty, pObject3);
+            Button_StartJob.SetBinding(Button.VisibilityProperty, StartVisibilityMultiBinding);
 
-            Button_StartJob.SetBinding(Button.IsEnabledProperty, pObject);
+            Button_StartJob.SetBinding(Button.IsEnabledProperty, IsEnabledMultiBinding);
 
-            MultiBinding pObject4 = new MultiBinding();
-            pObject4.Converter = new MultiBooleanToVisibilityConverter();
-            pObject4.Bindings.Add(new Binding("DisplayContinueJob") { Source = pMainApp.GetJobStatusVM() });
-            pObject4.Bindings.Add(new Binding("DisplayContinueJob") { Source = pMainApp.GetJobStatusVM() });
-            Button_ContinueJob.SetBinding(Button.VisibilityProperty, pObject4);
+            MultiBinding ContinueVisibilityMultiBinding = new MultiBinding();
+            ContinueVisibilityMultiBinding.Converter = new MultiBooleanToVisibilityConverter();
+            ContinueVisibilityMultiBinding.Bindings.Add(new Binding("DisplayContinueJob") { Source = pMainApp.GetJobStatusVM() });
+            ContinueVisibilityMultiBinding.Bindings.Add(new Binding("DisplayContinueJob") { Source = pMainApp.GetJobStatusVM() });
+            Button_ContinueJob.SetBinding(Button.VisibilityProperty, ContinueVisibilityMultiBinding);
 
-            Button_ContinueJob.SetBinding(Button.IsEnabledProperty, pObject);
+            Button_ContinueJob.SetBinding(Button.IsEnabledProperty, IsEnabledMultiBinding);
 
             // The dialog's close button is enabled only while no machine action is active, so the
             // test job cannot be left running by closing.
-            MultiBinding pObject2 = new MultiBinding();
-            pObject2.Converter = new MultiBoolToBool_AND_Converter();
-            pObject2.Bindings.Add(new Binding("MachineActionActive")
+            MultiBinding CloseEnabledMultiBinding = new MultiBinding();
+            CloseEnabledMultiBinding.Converter = new MultiBoolToBool_AND_Converter();
+            CloseEnabledMultiBinding.Bindings.Add(new Binding("MachineActionActive")
             {
                 Source = pMainApp.GetDeviceVM(),
                 Converter = new BoolNegateConverter()
             });
-            pObject2.Bindings.Add(new Binding("MachineActionActive")
+            CloseEnabledMultiBinding.Bindings.Add(new Binding("MachineActionActive")
             {
                 Source = pMainApp.GetDeviceVM(),
                 Converter = new BoolNegateConverter()
             });
 
-            this.SetBinding(ModernDialog.CloseButtonEnabledProperty, pObject2);
+            this.SetBinding(ModernDialog.CloseButtonEnabledProperty, CloseEnabledMultiBinding);
 
             Panel_Job_Status.DataContext = pMainApp.GetJobStatusVM();
 
