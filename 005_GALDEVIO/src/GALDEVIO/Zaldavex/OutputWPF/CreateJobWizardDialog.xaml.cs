@@ -174,13 +174,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF
                        [In] bool u_boOwnerOfCOMObjects,
                        out bool u_boLoadingAborted, out bool u_boResult)
         {
-            // Stays 0 (false) when no output module is passed, so the wizard then treats
-            // modifiable jobs as unavailable.
-            sbyte       bIsModifyableJobsAvailable  = 0;
+            // Stays 0 (false) when no output module is passed, so the wizard then runs without
+            // service access.
+            sbyte       bIsServiceAccessAvailable   = 0;
 
             if(u_pOutputModule != null)
             {
-                u_pOutputModule.IsServiceAccessAvailableForDevice(out bIsModifyableJobsAvailable);
+                u_pOutputModule.IsServiceAccessAvailableForDevice(out bIsServiceAccessAvailable);
             }
 
             // The view model must exist before InitializeComponent, because the close handler and
@@ -195,7 +195,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
                  u_pOutputModule,
                  u_pArranger,
                  u_boOwnerOfCOMObjects,
-                 Convert.ToBoolean(bIsModifyableJobsAvailable),
+                 Convert.ToBoolean(bIsServiceAccessAvailable),
                  Convert.ToBoolean(u_boIsEndless), Convert.ToBoolean(u_boIsPowerAdjustable), false
             );
             _JobWizardViewModel.RequestClose += OnViewModelRequestClose;                   

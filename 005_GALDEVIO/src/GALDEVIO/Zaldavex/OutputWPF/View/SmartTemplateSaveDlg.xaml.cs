@@ -14,7 +14,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
     /// </summary>
     public partial class SmartTemplateSaveDlg : ModernDialog
     {
-        private SmartTemplateSaveVM m_SmartTemplateListVM;
+        private SmartTemplateSaveVM m_SmartTemplateSaveVM;
      
         /// <summary>
         /// The view model is assigned as DataContext only after InitializeComponent, so XAML
@@ -22,9 +22,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         /// </summary>
         public SmartTemplateSaveDlg(SmartTemplateSaveVM u_SmartTemplateSaveVM) 
         {
-            m_SmartTemplateListVM = u_SmartTemplateSaveVM;
+            m_SmartTemplateSaveVM = u_SmartTemplateSaveVM;
             InitializeComponent();
-            this.DataContext = m_SmartTemplateListVM;
+            this.DataContext = m_SmartTemplateSaveVM;
             // Starts the dialog with no raster selected in the list.
             ListView_RasterList.SelectedItem = null;
         }
@@ -47,7 +47,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 96, // WPF (Avalon) units are px at 96/inch
                 PixelFormats.Pbgra32);
             renderTargetBitmap.Render(canvasVisual);
-            m_SmartTemplateListVM.WholePreview = renderTargetBitmap;            
+            m_SmartTemplateSaveVM.WholePreview = renderTargetBitmap;            
             // Setting DialogResult closes the dialog. The preview is stored first so the caller
             // can read it on a true result.
             DialogResult = true;
