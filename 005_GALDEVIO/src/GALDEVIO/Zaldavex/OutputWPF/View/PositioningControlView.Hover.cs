@@ -656,8 +656,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 						}
 					}
 					bool boIsSkipped = false;
-					double dbSkipWitdh = Double.NaN;
-					double dbblockWitdh = 0;
+					double dbSkipWidth = Double.NaN;
+					double dbBlockWidth = 0;
 					if(nBlockIdx != -1)
 					{
 						foreach (ArrangerVM.SkipWidth SKIPBLOCK in (DataContext as ArrangerVM).SkipFullBlocks)
@@ -669,15 +669,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 							if (ptPositionInContent.X >= SKIPBLOCK.StartX && ptPositionInContent.X <= SKIPBLOCK.StartX + SKIPBLOCK.Width)
 							{
 								boIsSkipped = true;
-								dbSkipWitdh = SKIPBLOCK.Width;
+								dbSkipWidth = SKIPBLOCK.Width;
 							}
 							// The second value sums all skip widths starting inside the object,
 							// e.g. skips of 5 and 7 mm inside one block show 12 mm total.
 							if(SKIPBLOCK.StartX >= m_EngrObjList[nBlockIdx].X && SKIPBLOCK.StartX <= m_EngrObjList[nBlockIdx].X + m_EngrObjList[nBlockIdx].Width)
-								dbblockWitdh += SKIPBLOCK.Width;
+								dbBlockWidth += SKIPBLOCK.Width;
 						}
 					}
-					if(!boIsSkipped || Double.IsNaN(dbSkipWitdh))
+					if(!boIsSkipped || Double.IsNaN(dbSkipWidth))
 					{
 						if (m_ToolTipTimer != null)
 						{
@@ -695,7 +695,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 					}
 					else
 					{
-						m_strToolTipText = string.Format(OutputWPF.Resources.Strings.String_SkipBlockWidthMM, dbSkipWitdh, dbblockWitdh);
+						m_strToolTipText = string.Format(OutputWPF.Resources.Strings.String_SkipBlockWidthMM, dbSkipWidth, dbBlockWidth);
 						Point ptScreen = e.MouseDevice.GetPosition(ScrollView_JobLayout);
 						if (m_ptToolTipRefPoint != ptScreen)
 						{ //new tooltip position

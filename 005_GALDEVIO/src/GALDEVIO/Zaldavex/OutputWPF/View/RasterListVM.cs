@@ -581,7 +581,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         {
             // Works on a copy so the dialog can change fields without touching the item in the
             // list. SelectedItems must hold at least one entry when this command runs.
-            RasterListItem ItemToModifiy = new RasterListItem(SelectedItems[0]);
+            RasterListItem ItemToModify = new RasterListItem(SelectedItems[0]);
 
             // Set Noise and Jitter parameter structs from original item.
             _SimpleNoiseParameterStruct OldNoiseParameters = new _SimpleNoiseParameterStruct();
@@ -601,40 +601,40 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             OldJitterParameters.usFadeOutDotSizeEnd = (UInt16)Math.Round(((SelectedItems[0].JitterFadeOutEnd) * 4095) / (double)100, MidpointRounding.AwayFromZero);
 
             // Open Modify Dlg.
-            ModifyRasterListDlg dlg = new ModifyRasterListDlg(m_DeviceSettingsVM, m_strDeviceName, ItemToModifiy, true);
+            ModifyRasterListDlg dlg = new ModifyRasterListDlg(m_DeviceSettingsVM, m_strDeviceName, ItemToModify, true);
             if (dlg.ShowDialog() == true)
             {
-                ItemToModifiy = dlg.GetRasterData();
+                ItemToModify = dlg.GetRasterData();
 
                 // Reset Strings.
-                ItemToModifiy.ModeString = StringUtils.GetStringFromRasterMode((_ERasterMode)ItemToModifiy.Mode);
-                ItemToModifiy.CorrectionString = StringUtils.GetStringFromRasterCorrection((_ERasterCorr)ItemToModifiy.Correction);
-                ItemToModifiy.FMDotDropString = StringUtils.GetStringFromRasterFMDotDrop((_EFMDotDrop)ItemToModifiy.FMDotDrop);
-                ItemToModifiy.FMDotShapeString = StringUtils.GetStringFromRasterFMDotShape((_EFMDotShape)ItemToModifiy.FMDotShape);
-                ItemToModifiy.PrintingMethodString = StringUtils.GetStringFromPrintingMethod((_EPrintingMethod)ItemToModifiy.PrintingMethod);
-                ItemToModifiy.OptimizeSmallDotModeString = StringUtils.GetStringFromOptimizeDotDotMode((_EOptimizeDotMode)ItemToModifiy.OptimizeSmallDotMode);
-                ItemToModifiy.PriorityString = StringUtils.GetStringFromPriority(ItemToModifiy.Priority);
+                ItemToModify.ModeString = StringUtils.GetStringFromRasterMode((_ERasterMode)ItemToModify.Mode);
+                ItemToModify.CorrectionString = StringUtils.GetStringFromRasterCorrection((_ERasterCorr)ItemToModify.Correction);
+                ItemToModify.FMDotDropString = StringUtils.GetStringFromRasterFMDotDrop((_EFMDotDrop)ItemToModify.FMDotDrop);
+                ItemToModify.FMDotShapeString = StringUtils.GetStringFromRasterFMDotShape((_EFMDotShape)ItemToModify.FMDotShape);
+                ItemToModify.PrintingMethodString = StringUtils.GetStringFromPrintingMethod((_EPrintingMethod)ItemToModify.PrintingMethod);
+                ItemToModify.OptimizeSmallDotModeString = StringUtils.GetStringFromOptimizeDotDotMode((_EOptimizeDotMode)ItemToModify.OptimizeSmallDotMode);
+                ItemToModify.PriorityString = StringUtils.GetStringFromPriority(ItemToModify.Priority);
 
                 // Set Noise and Jitter parameter structs from modified item.
                 _SimpleNoiseParameterStruct NoiseParameters = new _SimpleNoiseParameterStruct();
                 _SimpleJitterParameterStruct JitterParameters = new _SimpleJitterParameterStruct();
 
-                NoiseParameters.boUseNoise = Convert.ToSByte(ItemToModifiy.UseNoise);
-                NoiseParameters.uiIntensity = ItemToModifiy.NoiseIntensity;
-                NoiseParameters.usMinShading = (UInt16)ItemToModifiy.NoiseMinShading;
-                NoiseParameters.usMaxShading = (UInt16)ItemToModifiy.NoiseMaxShading;
+                NoiseParameters.boUseNoise = Convert.ToSByte(ItemToModify.UseNoise);
+                NoiseParameters.uiIntensity = ItemToModify.NoiseIntensity;
+                NoiseParameters.usMinShading = (UInt16)ItemToModify.NoiseMinShading;
+                NoiseParameters.usMaxShading = (UInt16)ItemToModify.NoiseMaxShading;
 
-                JitterParameters.boUseJitter = Convert.ToSByte(ItemToModifiy.UseJitter);
-                JitterParameters.uiIntensityPercent = ItemToModifiy.JitterIntensity;
-                JitterParameters.usFadeOutDotSizeBegin = (UInt16)Math.Round(((ItemToModifiy.JitterFadeOutBegin) * 4095) / (double)100, MidpointRounding.AwayFromZero);
-                JitterParameters.usFadeOutDotSizeEnd = (UInt16)Math.Round(((ItemToModifiy.JitterFadeOutEnd) * 4095) / (double)100, MidpointRounding.AwayFromZero);
+                JitterParameters.boUseJitter = Convert.ToSByte(ItemToModify.UseJitter);
+                JitterParameters.uiIntensityPercent = ItemToModify.JitterIntensity;
+                JitterParameters.usFadeOutDotSizeBegin = (UInt16)Math.Round(((ItemToModify.JitterFadeOutBegin) * 4095) / (double)100, MidpointRounding.AwayFromZero);
+                JitterParameters.usFadeOutDotSizeEnd = (UInt16)Math.Round(((ItemToModify.JitterFadeOutEnd) * 4095) / (double)100, MidpointRounding.AwayFromZero);
 
 
                 String strSelectedMesh = string.Format("{0}", m_uiMesh);
                 // The old mesh is taken from the original selected item, not from the edited copy,
                 // because it is part of the key of the row being replaced.
                 String strOldRasterMesh = string.Format("{0}", SelectedItems[0].Mesh);
-                String strRasterMesh = string.Format("{0}", ItemToModifiy.Mesh);
+                String strRasterMesh = string.Format("{0}", ItemToModify.Mesh);
 
                 try
                 {
@@ -646,24 +646,24 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                     (
                         m_strDeviceName,
                         strRasterMesh,
-                        ItemToModifiy.Angle,
-                        ItemToModifiy.Lines,
-                        ItemToModifiy.HRes,
-                        ItemToModifiy.VRes,
-                        ItemToModifiy.FormFactor,
-                        ItemToModifiy.Mode,
-                        ItemToModifiy.Correction,
-                        ItemToModifiy.PointLimit,
+                        ItemToModify.Angle,
+                        ItemToModify.Lines,
+                        ItemToModify.HRes,
+                        ItemToModify.VRes,
+                        ItemToModify.FormFactor,
+                        ItemToModify.Mode,
+                        ItemToModify.Correction,
+                        ItemToModify.PointLimit,
                         NoiseParameters,
                         JitterParameters,
-                        ItemToModifiy.Priority,
+                        ItemToModify.Priority,
                         1,
-                        ItemToModifiy.PrintingMethod,
-                        ItemToModifiy.FMDotShape,
-                        ItemToModifiy.FMDotDrop,
-                        ItemToModifiy.FMDotFreeSpace,
-                        ItemToModifiy.OptimizeSmallDotMode,
-                        ItemToModifiy.OptimizeSmallDotBelow,
+                        ItemToModify.PrintingMethod,
+                        ItemToModify.FMDotShape,
+                        ItemToModify.FMDotDrop,
+                        ItemToModify.FMDotFreeSpace,
+                        ItemToModify.OptimizeSmallDotMode,
+                        ItemToModify.OptimizeSmallDotBelow,
                         out siRasterAlreadyExists
                     );
 
@@ -708,24 +708,24 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                             SelectedItems[0].FMDotFreeSpace,
                             SelectedItems[0].OptimizeSmallDotMode,
                             SelectedItems[0].OptimizeSmallDotBelow,
-                            ItemToModifiy.Angle,
-                            ItemToModifiy.Lines,
-                            ItemToModifiy.HRes,
-                            ItemToModifiy.VRes,
-                            ItemToModifiy.FormFactor,
-                            ItemToModifiy.Mode,
-                            ItemToModifiy.Correction,
+                            ItemToModify.Angle,
+                            ItemToModify.Lines,
+                            ItemToModify.HRes,
+                            ItemToModify.VRes,
+                            ItemToModify.FormFactor,
+                            ItemToModify.Mode,
+                            ItemToModify.Correction,
                             strRasterMesh,
-                            ItemToModifiy.PointLimit,
+                            ItemToModify.PointLimit,
                             NoiseParameters,
                             JitterParameters,
-                            ItemToModifiy.Priority,
-                            ItemToModifiy.PrintingMethod,
-                            ItemToModifiy.FMDotShape,
-                            ItemToModifiy.FMDotDrop,
-                            ItemToModifiy.FMDotFreeSpace,
-                            ItemToModifiy.OptimizeSmallDotMode,
-                            ItemToModifiy.OptimizeSmallDotBelow
+                            ItemToModify.Priority,
+                            ItemToModify.PrintingMethod,
+                            ItemToModify.FMDotShape,
+                            ItemToModify.FMDotDrop,
+                            ItemToModify.FMDotFreeSpace,
+                            ItemToModify.OptimizeSmallDotMode,
+                            ItemToModify.OptimizeSmallDotBelow
                         );
 
                         // Update list.
@@ -737,7 +737,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                             {
                                 // Writes to the backing field, so the RasterList setter does not
                                 // fire; the change is announced explicitly afterwards.
-                                m_RasterList[i] = ItemToModifiy;
+                                m_RasterList[i] = ItemToModify;
                                 break;
                             }
                         }
@@ -747,9 +747,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                         SelectedItem = null;
                         if (SortListEvent != null)
                         {
-                            SortListEvent(this, ItemToModifiy);
+                            SortListEvent(this, ItemToModify);
                         }
-                        SelectedItem = ItemToModifiy;
+                        SelectedItem = ItemToModify;
                     }
                 }
                 catch (Exception ex)

@@ -181,10 +181,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 SmartTemplateInfo.ValidateOverview();
 
                 //if all is ok, adjust following objects
-                int inXShiftSifference = inOldPreviewSize - inNewPreviewSize;
+                int inXShiftDifference = inOldPreviewSize - inNewPreviewSize;
                 for (int i = (int)uiIdx + 1; i < ObjectList.Count; i++)
                 {
-                    ObjectList[i].X -= inXShiftSifference;
+                    ObjectList[i].X -= inXShiftDifference;
                     ObjectList[i].ValidateOverview();
                 }
             }
