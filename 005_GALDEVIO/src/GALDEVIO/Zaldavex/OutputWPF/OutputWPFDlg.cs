@@ -177,7 +177,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             int nRetainerNr = GetArrangerVM().ValidRetainer ? GetArrangerVM().CurrentRetainerNr : 0;
             // Falls back to mode 0 when there is no retainer. The Analyze group, Analyze and
             // TestPrint all need a non-zero mode.
-            _EPrintformMeasurementMode eMeasurementPrintFormMode = GetArrangerVM().ValidRetainer && nRetainerNr != 0 ? m_DeviceSettingsVM.GetRetainerSettings(nRetainerNr).MeasurementPrintFormMode : 0;
+            _EPrintformMeasurementMode eMeasurementPrintFormMode = GetArrangerVM().ValidRetainer && nRetainerNr != 0 ? m_DeviceSettingsVM.GetRetainerSettings(nRetainerNr).MeasurementPrintFormMode : _EPrintformMeasurementMode.PrintformMeasurementMode_None;
             bool boSupportsStripping = GetArrangerVM().ValidRetainer && nRetainerNr != 0 ? m_DeviceSettingsVM.GetRetainerSettings(nRetainerNr).SupportsStripping : false;
             // The start message is only considered with a valid retainer on analog devices. It
             // shows when auto relative calibration is not allowed or the retainer has no
@@ -238,7 +238,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             bool boIsAxisZ = m_DeviceSettingsVM.GetConfiguration.AxisZ_SupportsSensor;
 
             // Fixed-circumference retainers never get the Analyze page.
-            Visible[(int)Presentation.ESubPage.ESubPage_Analyze] = (GetArrangerVM().ValidRetainer && !boIsFixedCircumference) && boIsAxisZ && ((int)eMeasurementPrintFormMode != 0);
+            Visible[(int)Presentation.ESubPage.ESubPage_Analyze] = (GetArrangerVM().ValidRetainer && !boIsFixedCircumference) && boIsAxisZ && (eMeasurementPrintFormMode != _EPrintformMeasurementMode.PrintformMeasurementMode_None);
 
             // Auto mode is required, plus either the 3D analysis flag from SetViewModels or an
             // Agrios52XX device.
@@ -248,7 +248,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
                 eMeasurementPrintFormMode == _EPrintformMeasurementMode.PrintformMeasurementMode_Auto;
 
             Visible[(int)Presentation.ESubPage.ESubPage_SettingsTestPrint] = GetArrangerVM().ValidRetainer && boIsAxisZ &&
-                (int)eMeasurementPrintFormMode != 0 && m_boIsAutoRelCalAllowed;
+                eMeasurementPrintFormMode != _EPrintformMeasurementMode.PrintformMeasurementMode_None && m_boIsAutoRelCalAllowed;
 
             // update menu entrys on aktual settings
             GetArrangerVM().Analyzed3DPrintformValid = Visible[(int)Presentation.ESubPage.ESubPage_SettingsBowAdmission];
@@ -259,7 +259,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             {
                 // The Pending clause is a separate alternative of the outer ||, not part of the
                 // Analyze condition.
-                if ((m_MainWindow.MenuLinkGroups[i].MainPage == Presentation.EMainPage.EMainPage_Analyze && (!(m_DeviceSettingsVM.GetConfiguration.AxisZ_SupportsSensor ) || !GetArrangerVM().ValidRetainer || (int)eMeasurementPrintFormMode == 0 || GetArrangerVM().IsJobEditor)) ||
+                if ((m_MainWindow.MenuLinkGroups[i].MainPage == Presentation.EMainPage.EMainPage_Analyze && (!(m_DeviceSettingsVM.GetConfiguration.AxisZ_SupportsSensor ) || !GetArrangerVM().ValidRetainer || eMeasurementPrintFormMode == _EPrintformMeasurementMode.PrintformMeasurementMode_None || GetArrangerVM().IsJobEditor)) ||
                 m_MainWindow.MenuLinkGroups[i].MainPage == Presentation.EMainPage.EMainPage_Pending && GetArrangerVM().IsJobEditor)
                 {
                     m_MainWindow.MenuLinkGroups.RemoveAt(i);
@@ -315,7 +315,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
             {
                 // These are the exact negations of the Analyze removal conditions, so the group
                 // cannot be added and removed in the same rebuild.
-                if (boIsAxisZ && GetArrangerVM().ValidRetainer && eMeasurementPrintFormMode != 0 && !GetArrangerVM().IsJobEditor)
+                if (boIsAxisZ && GetArrangerVM().ValidRetainer && eMeasurementPrintFormMode != _EPrintformMeasurementMode.PrintformMeasurementMode_None && !GetArrangerVM().IsJobEditor)
                 {
                     for (int i = 0; i < m_AvailableLinkGroupOfView.Count; i++)
                     {
