@@ -101,7 +101,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 					else if (inSortFieldNew > 1 && e.Column.SortDirection.Value == ListSortDirection.Ascending)
 					{
 						e.Column.SortDirection = ListSortDirection.Descending;
-						inSortFieldNew |= 1;
+						inSortFieldNew |= (int)_ESortJobList.SortJobList_Desc;
 					}
 					else if (inSortFieldNew > 1 && e.Column.SortDirection.Value == ListSortDirection.Descending)
 					{
@@ -495,8 +495,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 							// Statuses 0 to 2 pass through unchanged, and any higher status is
 							// shown as 1 (waiting). Enum.Parse accepts the numeric string even if
 							// no named member matches it.
-							if (iState > 2)
-								iState = 1;
+							if (iState > (int)_EPendingJobState.JobState_Done)
+								iState = (int)_EPendingJobState.JobState_ReadyForOutput;
 							UpdateData.eState = (_EPendingJobState)Enum.Parse(typeof(_EPendingJobState), iState.ToString());
 							UpdateData.inProgress = Convert.ToInt32(reader["progress"]);
 							UpdateData.inDevId = Convert.ToInt32(reader["device_id"]);

@@ -390,13 +390,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
             // Default Values
             ItemToAdd.Angle = 45;
-            ItemToAdd.Correction = 0;
+            ItemToAdd.Correction = (int)_ERasterCorr.RasterCorr_Y;
             ItemToAdd.CorrectionString = StringUtils.GetStringFromRasterCorrection(_ERasterCorr.RasterCorr_Y);
             ItemToAdd.DeviceName = m_strDeviceName;
-            ItemToAdd.FMDotDrop = 0;
+            ItemToAdd.FMDotDrop = (int)_EFMDotDrop.FMDotDrop_None;
             ItemToAdd.FMDotDropString = StringUtils.GetStringFromRasterFMDotDrop(_EFMDotDrop.FMDotDrop_None);
             ItemToAdd.FMDotFreeSpace = 0.0;
-            ItemToAdd.FMDotShape = 0;
+            ItemToAdd.FMDotShape = (int)_EFMDotShape.FMDotShape_Box;
             ItemToAdd.FMDotShapeString = StringUtils.GetStringFromRasterFMDotShape(_EFMDotShape.FMDotShape_Box);
             ItemToAdd.FormFactor = 100.0;
             ItemToAdd.HRes = 20;
@@ -408,20 +408,20 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // The default mesh is 155.
             ItemToAdd.Mesh = 155; // 150lpi … 160 lpi = mesh 155
             ItemToAdd.IsMeshAllowed = IsMeshAllowed;
-            ItemToAdd.Mode = 2;
+            ItemToAdd.Mode = (int)_ERasterMode.RasterMode_Magenta;
             ItemToAdd.ModeString = StringUtils.GetStringFromRasterMode(_ERasterMode.RasterMode_Magenta);
             ItemToAdd.NoiseIntensity = 3;
             ItemToAdd.NoiseMaxShading = 254;
             ItemToAdd.NoiseMinShading = 1;
             ItemToAdd.PointLimit = 0;
-            ItemToAdd.PrintingMethod = 0;
+            ItemToAdd.PrintingMethod = (int)_EPrintingMethod.PrintingMethod_Screen;
             ItemToAdd.PrintingMethodString = StringUtils.GetStringFromPrintingMethod(_EPrintingMethod.PrintingMethod_Screen);
             ItemToAdd.Priority = 1;
             ItemToAdd.PriorityString = StringUtils.GetStringFromPriority(1);
             ItemToAdd.UseJitter = false;
             ItemToAdd.UseNoise = false;
             ItemToAdd.VRes = 20;
-            ItemToAdd.OptimizeSmallDotMode = 1;
+            ItemToAdd.OptimizeSmallDotMode = (int)_EOptimizeDotMode.OptimizeDotMode_None;
             ItemToAdd.OptimizeSmallDotBelow = 5.0;
             ItemToAdd.OptimizeSmallDotModeString = StringUtils.GetStringFromOptimizeDotDotMode(_EOptimizeDotMode.OptimizeDotMode_None);
 

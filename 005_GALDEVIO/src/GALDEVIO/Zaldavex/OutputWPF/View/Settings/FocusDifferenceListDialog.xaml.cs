@@ -66,7 +66,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
 
             // Modes follow the combo box order: 0 Res, 1 Circumference, 2 both. u_adbRes and
             // u_adbFocusDifferenceResX are read only in modes 0 and 2.
-            if (FocusDifferenceListMode == 0 || FocusDifferenceListMode == 2)
+            if (FocusDifferenceListMode == (int)CAMDeviceLib._EFocusDifferenceListMode.FocusDifferenceListMode_Resolution || FocusDifferenceListMode == (int)CAMDeviceLib._EFocusDifferenceListMode.FocusDifferenceListMode_ResolutionAndCircumference)
             {
                 // Missing entries become 0 and entries past the fifth are ignored.
                 // m_boInsideSorting is false here, so each assignment runs OnResXChanged: rows are
@@ -94,7 +94,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
                 FocusDiffList_ChannelWidth5 = FocusDiffList_Res5 == 0 ? 0.0 : 1.25 / FocusDiffList_Res5 * 1000;
             }
 
-            if (FocusDifferenceListMode == 1 || FocusDifferenceListMode == 2)
+            if (FocusDifferenceListMode == (int)CAMDeviceLib._EFocusDifferenceListMode.FocusDifferenceListMode_Circumference || FocusDifferenceListMode == (int)CAMDeviceLib._EFocusDifferenceListMode.FocusDifferenceListMode_ResolutionAndCircumference)
             {
                 // Circumference pairs load only when both arrays have the same length; otherwise
                 // the list starts empty. Items are added in the given order, without sorting.
@@ -107,7 +107,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
                 }
 
                 // コンボボックスがガルバノ用ならRes毎の焦点差リストは初期化する
-                if (FocusDifferenceListMode == 1)
+                if (FocusDifferenceListMode == (int)CAMDeviceLib._EFocusDifferenceListMode.FocusDifferenceListMode_Circumference)
                 {
                     FocusDiffList_Res1 = 0.0;
                     FocusDiffList_Res2 = 0.0;
