@@ -328,7 +328,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
                     string strCaption = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_Information);
                     string strMessage = OutputWPF.Resources.Strings.String_NoSaveLowOutputResolution;
-                    ZaldavexTextMgr.ShowCustomDialog(strCaption, strMessage, 64);
+                    ZaldavexTextMgr.ShowCustomDialog(strCaption, strMessage, (int)ArionInterOpTypesLib.EMessageBoxIcon.MessageboxIconInformation);
 
                     Dispatcher.CurrentDispatcher.BeginInvoke(new OpenLastPageDelegateForSave(OpenLastPage));
                     m_boWasNavigatedTo = false;

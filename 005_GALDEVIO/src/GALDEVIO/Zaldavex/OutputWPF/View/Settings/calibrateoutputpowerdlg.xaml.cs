@@ -67,7 +67,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
 
                             String strMsg = Strings.IDS_AOMSHUTTEROPEN;
                             ZaldavexTextMgr.ShowCustomDialog(Strings.IDS_AOMSHUTTEROPENTITLE, strMsg, 52);
-                            if (ZaldavexTextMgr.GetResult() != 6)
+                            if (ZaldavexTextMgr.GetResult() != (int)ZaldavexTextMgr.EDialogResult.DR_YES)
                             {
                                 ZaldavexTextMgr.ShowWarningDialog(EWarningNr.WarningNr_OpenLenseRinse);
                                 m_boIsPowerCalibrationActive = false;
