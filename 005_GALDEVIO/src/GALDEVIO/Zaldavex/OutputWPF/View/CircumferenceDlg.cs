@@ -211,8 +211,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 // The reloaded list holds new instances, so the added entry is found by name and
                 // value. SingleOrDefault gives null if none matches and throws if two entries are
                 // equal.
-                var ItemNew = CircumferenceList.SingleOrDefault(x => x.EqualsTo(ItemToAdd));
-                SelectedItem = ItemNew;
+                SelectedItem = CircumferenceList.SingleOrDefault(x => x.EqualsTo(ItemToAdd));
             }
         }
 
@@ -270,8 +269,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 }
 
                 // Found by value, as in DoAdd, because the reload created new instances.
-                var ItemNew = CircumferenceList.SingleOrDefault(x => x.EqualsTo(ItemToModify));
-                SelectedItem = ItemNew;
+                SelectedItem = CircumferenceList.SingleOrDefault(x => x.EqualsTo(ItemToModify));
             }
         }
 

@@ -123,8 +123,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             ICollectionView dataView = System.Windows.Data.CollectionViewSource.GetDefaultView(ListView_RetainerSizes.ItemsSource);
             // Only one sort key is active at a time.
             dataView.SortDescriptions.Clear();
-            SortDescription sd = new SortDescription(sortBy, direction);
-            dataView.SortDescriptions.Add(sd);
+            dataView.SortDescriptions.Add(new SortDescription(sortBy, direction));
             dataView.Refresh();
         }
 

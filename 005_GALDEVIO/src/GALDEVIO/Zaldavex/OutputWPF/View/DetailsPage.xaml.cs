@@ -1127,9 +1127,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             p = Mouse.GetPosition(Object_ListView);
             p.X = p.X * (popupSize.Width / m_CanvasPopup.Width) - (popupSize.Width / 2);
             p.Y = p.Y * (popupSize.Height / m_CanvasPopup.Height) - (popupSize.Height / 2);
-            CustomPopupPlacement cpp = new CustomPopupPlacement(p, PopupPrimaryAxis.None);
-
-            return new CustomPopupPlacement[] { cpp };
+            return new CustomPopupPlacement[] { new CustomPopupPlacement(p, PopupPrimaryAxis.None) };
         }
 
         #endregion

@@ -138,8 +138,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 			// Clearing first keeps a single sort key; otherwise each click would add another level
 			// to the sort.
 			dataView.SortDescriptions.Clear();
-			SortDescription sd = new SortDescription(sortBy, direction);
-			dataView.SortDescriptions.Add(sd);
+			dataView.SortDescriptions.Add(new SortDescription(sortBy, direction));
 			dataView.Refresh();
 		}
 

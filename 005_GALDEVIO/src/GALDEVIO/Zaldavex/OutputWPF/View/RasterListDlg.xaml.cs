@@ -133,8 +133,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             // Clearing first keeps a single sort key, so the newest click fully replaces the
             // earlier order.
             dataView.SortDescriptions.Clear();
-            SortDescription sd = new SortDescription(sortBy, direction);
-            dataView.SortDescriptions.Add(sd);
+            dataView.SortDescriptions.Add(new SortDescription(sortBy, direction));
             dataView.Refresh();
         }
 

@@ -552,8 +552,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                         }
 
                         // Find the item in the list again.
-                        RasterListItem ListItem = RasterList.SingleOrDefault(x => x.EqualsToWithoutPriority(ItemToAdd));
-                        SelectedItem = ListItem;
+                        SelectedItem = RasterList.SingleOrDefault(x => x.EqualsToWithoutPriority(ItemToAdd));
                     }
                 }
                 catch (Exception ex)

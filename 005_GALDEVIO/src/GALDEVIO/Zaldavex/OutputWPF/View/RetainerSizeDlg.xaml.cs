@@ -116,8 +116,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             ICollectionView dataView = CollectionViewSource.GetDefaultView(ListView_RetainerSizes.ItemsSource);
 			// Clearing first means only one column sorts at a time.
 			dataView.SortDescriptions.Clear();
-			SortDescription sd = new SortDescription(sortBy, direction);
-			dataView.SortDescriptions.Add(sd);
+			dataView.SortDescriptions.Add(new SortDescription(sortBy, direction));
 			dataView.Refresh();
 		}
 		#endregion private members

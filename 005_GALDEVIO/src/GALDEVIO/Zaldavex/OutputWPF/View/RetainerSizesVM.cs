@@ -165,8 +165,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 					SortListEvent(this, ItemToAdd);
 
                 // The item is reselected by value because LoadList created new objects.
-                RetainerSizeItem DefaultSelectItem = RetainerSizeList.Where(x => x.EqualsTo(ItemToAdd)).SingleOrDefault();
-				SelectedItem = DefaultSelectItem;
+				SelectedItem = RetainerSizeList.Where(x => x.EqualsTo(ItemToAdd)).SingleOrDefault();
 			}
 		}
 
@@ -216,8 +215,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 // The reloaded list holds new instances, so the edited entry is found by value.
                 // SingleOrDefault throws if two entries are equal by value, and gives null if none
                 // match.
-                RetainerSizeItem DefaultSelectItem = RetainerSizeList.Where(x => x.EqualsTo(ItemToModify)).SingleOrDefault();
-                SelectedItem = DefaultSelectItem;
+                SelectedItem = RetainerSizeList.Where(x => x.EqualsTo(ItemToModify)).SingleOrDefault();
 			}
 		}
 		#endregion command modify
@@ -239,8 +237,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 			// Any answer other than Yes aborts the removal.
 			ZaldavexTextMgr.ShowQuestionDialog(EQuestionNr.QuestionNr_DeleteEntry);
 
-			int inResult = ZaldavexTextMgr.GetResult();
-			if (inResult != (int)MessageBoxResult.Yes)
+			if (ZaldavexTextMgr.GetResult() != (int)MessageBoxResult.Yes)
 				return;
 
 			if (m_SelectedItems.Count > 0)

@@ -65,8 +65,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
                             // other than 6 leaves the shutter untouched and cancels activation.
                             ZaldavexTextMgr.ShowWarningDialog(EWarningNr.WarningNr_CloseLenseRinse);
 
-                            String strMsg = Strings.IDS_AOMSHUTTEROPEN;
-                            ZaldavexTextMgr.ShowCustomDialog(Strings.IDS_AOMSHUTTEROPENTITLE, strMsg, 52);
+                            ZaldavexTextMgr.ShowCustomDialog(Strings.IDS_AOMSHUTTEROPENTITLE, Strings.IDS_AOMSHUTTEROPEN, 52);
                             if (ZaldavexTextMgr.GetResult() != (int)ZaldavexTextMgr.EDialogResult.DR_YES)
                             {
                                 ZaldavexTextMgr.ShowWarningDialog(EWarningNr.WarningNr_OpenLenseRinse);
