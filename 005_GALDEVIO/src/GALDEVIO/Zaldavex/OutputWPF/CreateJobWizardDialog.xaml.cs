@@ -196,7 +196,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF
                  u_pArranger,
                  u_boOwnerOfCOMObjects,
                  Convert.ToBoolean(bIsServiceAccessAvailable),
-                 Convert.ToBoolean(u_boIsEndless), Convert.ToBoolean(u_boIsPowerAdjustable), false
+                 u_boIsEndless, u_boIsPowerAdjustable, false
             );
             _JobWizardViewModel.RequestClose += OnViewModelRequestClose;                   
 
