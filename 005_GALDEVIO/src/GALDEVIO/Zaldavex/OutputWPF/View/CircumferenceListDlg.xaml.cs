@@ -26,7 +26,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
             m_CircumferenceListVM.SortListEvent += new CircumferenceListVM.SortListHandler(SortListEvent);
             InitializeComponent();
             DataContext = m_CircumferenceListVM;
-            ListView_RetainerSizes.SelectedItem = null;
+            ListView_Circumferences.SelectedItem = null;
             OkButton.IsEnabled = m_CircumferenceListVM.IsOneItemSelected;
         }
 
@@ -111,7 +111,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
         /// </summary>
         private void SortHeader(string u_strHeader, ListSortDirection u_eDirection)
         {
-            if (System.Windows.Data.CollectionViewSource.GetDefaultView(ListView_RetainerSizes.ItemsSource)
+            if (System.Windows.Data.CollectionViewSource.GetDefaultView(ListView_Circumferences.ItemsSource)
                 as System.Windows.Data.ListCollectionView == null)
                 return;
             Sort(u_strHeader, u_eDirection);
@@ -120,7 +120,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
 
         private void Sort(string sortBy, ListSortDirection direction)
         {
-            ICollectionView dataView = System.Windows.Data.CollectionViewSource.GetDefaultView(ListView_RetainerSizes.ItemsSource);
+            ICollectionView dataView = System.Windows.Data.CollectionViewSource.GetDefaultView(ListView_Circumferences.ItemsSource);
             // Only one sort key is active at a time.
             dataView.SortDescriptions.Clear();
             dataView.SortDescriptions.Add(new SortDescription(sortBy, direction));
@@ -139,7 +139,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View
                 Sort(m_strLastSortHeader, m_LastSortDirection);
                 if (u_SelectedItem != null)
                 {
-                    ListView_RetainerSizes.ScrollIntoView(u_SelectedItem);
+                    ListView_Circumferences.ScrollIntoView(u_SelectedItem);
                 }
             }
         }
