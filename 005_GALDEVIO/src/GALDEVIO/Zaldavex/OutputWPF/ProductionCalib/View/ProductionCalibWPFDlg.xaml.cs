@@ -168,10 +168,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ProductionCalib.View
             {
                 // If the main window's template has no ContentFrame, the default page is used
                 // instead of going back.
-                ModernFrame cFrame = (ModernFrame)m_MainWindow.Template.FindName("ContentFrame", m_MainWindow);
-                if (cFrame != null)
+                ModernFrame contentFrame = (ModernFrame)m_MainWindow.Template.FindName("ContentFrame", m_MainWindow);
+                if (contentFrame != null)
                 {
-                    cFrame.BrowseBack();
+                    contentFrame.BrowseBack();
                 }
                 else
                 {
