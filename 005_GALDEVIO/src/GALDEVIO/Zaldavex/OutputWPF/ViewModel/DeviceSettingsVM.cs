@@ -425,7 +425,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
        /// </summary>
        private void UserSettingsReset()
         {
-            //#5602 show Question if default is to apply
+            //show Question if default is to apply
             ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
             if (ZaldavexTextMgr.GetResult() != (int)TextMgrLib.EResult.Result_Yes)
@@ -622,7 +622,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 FileSelectOptions.None,
                 true,
                 false);
-            // #5602 test Dialog with lastused dir
+            // test Dialog with lastused dir
             if (pSelectFileDlg.ShowDialog() == true)
             {
 
@@ -723,7 +723,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
         private void SelfCalibReset()
         {
-            //#5612 show Question if default is to apply
+            //show Question if default is to apply
             ZaldavexTextMgr.ShowQuestionDialog(TextMgrLib.EQuestionNr.QuestionNr_DeviceResetToDefaults, TextMgrLib.EBoxType.BoxType_YesNo);
 
             if (ZaldavexTextMgr.GetResult() != (int)TextMgrLib.EResult.Result_Yes)

@@ -574,7 +574,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			// not of the expected type.
 			if(boOffsetChanged)
 			{
-				// #3452 the arranger might need to be updated as well; 
+				// the arranger might need to be updated as well; 
 				// since the Arranger is a separate ArionDevice which maintains its own copies of offset etc.
 				OutputWPFDlg OWP = (Application.Current.MainWindow as OutputWPFDlg);
 				if(OWP != null)
