@@ -209,12 +209,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 }
               else
                 {
-                foreach (string miTmp in maselectedFiles)
+                foreach (string miSelectedFile in maselectedFiles)
                   {
                   sbyte mbFileVaild;
                   sbyte mbFileContainsSeparation;
                   sbyte mbDuoIsSelected;
-                  m_pOutputModule.IsJobFileValid(miTmp, out mbFileVaild, out mbFileContainsSeparation,
+                  m_pOutputModule.IsJobFileValid(miSelectedFile, out mbFileVaild, out mbFileContainsSeparation,
                     out mbDuoIsSelected);
                   if (Convert.ToBoolean(mbFileVaild))
                     {
@@ -224,7 +224,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                       PDFPage = mFileDlg.OpenParams.PDFPage,
                       PDFRes = mFileDlg.OpenParams.PDFRes,
                       Rotate = mFileDlg.OpenParams.Rotate,
-                      SelectedFiles = miTmp
+                      SelectedFiles = miSelectedFile
                     });
                     }
                   else

@@ -226,10 +226,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			{
 				// The flag arrives as a COM sbyte, and any non-zero value means disabled. The
 				// notification is raised only when the stored value really changes.
-				bool boTemp = !Convert.ToBoolean(u_boDisable);
-				if (boTemp != m_boIsAddExchangeAllowedByJob)
+				bool boAllowed = !Convert.ToBoolean(u_boDisable);
+				if (boAllowed != m_boIsAddExchangeAllowedByJob)
 				{
-					m_boIsAddExchangeAllowedByJob = boTemp;
+					m_boIsAddExchangeAllowedByJob = boAllowed;
 					OnPropertyChanged("IsAddExchangeAllowedByJob");
 				}
 			}
@@ -665,8 +665,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 				}
 				OnPropertyChanged("CurrentRetainerNr");
 				m_DeviceSettingsVM.SetVariableRetainerSizes(0, 0);
-				sbyte ignored2 = 0;
-				SelectVariableRetainerEndRing("", out ignored2);
+				sbyte ignored = 0;
+				SelectVariableRetainerEndRing("", out ignored);
 				CheckForVariableRetainerScreenOffset(0);
 
 				NotifyRebuildMenu();
@@ -1014,7 +1014,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		/// <param name="u_dbWidth"></param>
 		public void GetCurrentJobSizeWithInvisibleObjects(out double u_dbStartX, out double u_dbWidth)
 		{
-			double dbTemp = 0;
+			double dbEndX = 0;
 			// On an empty list the start and the width are both 0. Otherwise the start begins at
 			// Length and shrinks to the smallest X. The width runs from there to the largest right
 			// edge. For example, objects at 10 to 30 and 50 to 80 give a start of 10 and a width
@@ -1026,12 +1026,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 				{
 					u_dbStartX = m_EngrObjList[i].X;
 				}
-				if (m_EngrObjList[i].X + m_EngrObjList[i].Width > dbTemp)
+				if (m_EngrObjList[i].X + m_EngrObjList[i].Width > dbEndX)
 				{
-					dbTemp = m_EngrObjList[i].X + m_EngrObjList[i].Width;
+					dbEndX = m_EngrObjList[i].X + m_EngrObjList[i].Width;
 				}
 			}
-			u_dbWidth = dbTemp - u_dbStartX;
+			u_dbWidth = dbEndX - u_dbStartX;
 		}
 
 		/// <summary>

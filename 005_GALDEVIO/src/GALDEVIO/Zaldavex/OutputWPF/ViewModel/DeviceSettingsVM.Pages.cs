@@ -170,13 +170,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             CChecks checks = new CChecks();
             if (m_pCAMDevice is IhybridBase pHybrid)
             {
-                sbyte a = 0, b = 0, c = 0, d = 0, e = 0, f = 0, g = 0, h = 0, i = 0, j = 0, k = 0, l = 0, m = 0, n = 0;
+                sbyte boPower = 0, boDrumCheck = 0, boLaserWater = 0, boSuction = 0, boHeartBeat = 0, boDeviceStatusCheck = 0, boChannelStatusCheck = 0, boHardwareFirmwareCheck = 0, boNIOSLogging = 0, boDetailedLogging = 0, boUploadLoggingBackup = 0, boShowHexCode = 0, boCheckPLCHeartBeat = 0, boCheckPLCRevision = 0;
                 uint uiDays = 0, uiLaserHours = 0, uiUVHours = 0;
-                pHybrid.GetChecks(ref a, ref b, ref c, ref d, ref e, ref f, ref g, ref h, ref i, ref j, ref k, ref l, ref m, ref n, ref uiDays, ref uiLaserHours, ref uiUVHours);
-                checks.Power = a != 0; checks.DrumCheck = b != 0; checks.LaserWater = c != 0; checks.Suction = d != 0;
-                checks.HeartBeat = e != 0; checks.DeviceStatusCheck = f != 0; checks.ChannelStatusCheck = g != 0;
-                checks.HardwareFirmwareCheck = h != 0; checks.NIOSLogging = i != 0; checks.DetailedLogging = j != 0;
-                checks.UploadLoggingBackup = k != 0; checks.ShowHexCode = l != 0; checks.CheckPLCHeartBeat = m != 0; checks.CheckPLCRevision = n != 0;
+                pHybrid.GetChecks(ref boPower, ref boDrumCheck, ref boLaserWater, ref boSuction, ref boHeartBeat, ref boDeviceStatusCheck, ref boChannelStatusCheck, ref boHardwareFirmwareCheck, ref boNIOSLogging, ref boDetailedLogging, ref boUploadLoggingBackup, ref boShowHexCode, ref boCheckPLCHeartBeat, ref boCheckPLCRevision, ref uiDays, ref uiLaserHours, ref uiUVHours);
+                checks.Power = boPower != 0; checks.DrumCheck = boDrumCheck != 0; checks.LaserWater = boLaserWater != 0; checks.Suction = boSuction != 0;
+                checks.HeartBeat = boHeartBeat != 0; checks.DeviceStatusCheck = boDeviceStatusCheck != 0; checks.ChannelStatusCheck = boChannelStatusCheck != 0;
+                checks.HardwareFirmwareCheck = boHardwareFirmwareCheck != 0; checks.NIOSLogging = boNIOSLogging != 0; checks.DetailedLogging = boDetailedLogging != 0;
+                checks.UploadLoggingBackup = boUploadLoggingBackup != 0; checks.ShowHexCode = boShowHexCode != 0; checks.CheckPLCHeartBeat = boCheckPLCHeartBeat != 0; checks.CheckPLCRevision = boCheckPLCRevision != 0;
                 checks.ServiceScheduleDays = uiDays; checks.LaserServiceHours = uiLaserHours; checks.UVExposerServiceHours = uiUVHours;
                 sbyte boAllowed;
                 pHybrid.IsStandardAsPrivilegedUserAllowed(out boAllowed);
@@ -218,10 +218,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 double dbLeft = 0, dbRight = 0, dbMinWidth = 0;
                 pHybrid.GetSkipFullParams(ref boUseSkipFull, ref dbLeft, ref dbRight, ref dbMinWidth);
                 s.UseSkipFull = boUseSkipFull != 0; s.LeftSafetyDistance = dbLeft; s.RightSafetyDistance = dbRight; s.MinimalSkipWidth = dbMinWidth;
-                sbyte a = 0, b = 0, c = 0, d = 0, e = 0, f = 0;
-                GetMilling_Hoovering_Skipping(ref a, ref b, ref c, ref d, ref e, ref f);
-                s.MillingAllowed = a != 0; s.HooveringAllowed = b != 0; s.SkippingAllowed = c != 0;
-                s.ActivateMilling = d != 0; s.ActivateHoovering = e != 0; s.ActivateSkipping = f != 0;
+                sbyte boMillingAllowed = 0, boHooveringAllowed = 0, boSkippingAllowed = 0, boActivateMilling = 0, boActivateHoovering = 0, boActivateSkipping = 0;
+                GetMilling_Hoovering_Skipping(ref boMillingAllowed, ref boHooveringAllowed, ref boSkippingAllowed, ref boActivateMilling, ref boActivateHoovering, ref boActivateSkipping);
+                s.MillingAllowed = boMillingAllowed != 0; s.HooveringAllowed = boHooveringAllowed != 0; s.SkippingAllowed = boSkippingAllowed != 0;
+                s.ActivateMilling = boActivateMilling != 0; s.ActivateHoovering = boActivateHoovering != 0; s.ActivateSkipping = boActivateSkipping != 0;
             }
             m_SkipMillHooverSettings = s;
             ReadAxisParameters();
@@ -1449,11 +1449,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             if (m_pCAMDevice is ISuction pSuction)
             {
                 CDevicePageParameters p = m_DevicePageParameters;
-                double a = 0, b = 0, c = 0, d = 0, e = 0, f = 0, g = 0, h = 0, i = 0, j = 0, k = 0;
-                pSuction.GetParamsSuction(ref a, ref b, ref c, ref d, ref e, ref f, ref g, ref h, ref i, ref j, ref k);
-                p.SuctionWarningThresholdMinPercent = a; p.SuctionWarningThresholdMaxPercent = b; p.SuctionErrorThresholdMinPercent = c;
-                p.SuctionErrorThresholdMaxPercent = d; p.InletSensorZeroRefPercent = e; p.OutletSensorZeroRefPercent = f; p.DualSensorGain = g;
-                p.MaxExhaustErrorLevel = h; p.SuctionStartupDelaySec = i; p.SuctionShutdownDelaySec = j; p.ShutdownSuctionPercent = k;
+                double dbWarningThresholdMin = 0, dbWarningThresholdMax = 0, dbErrorThresholdMin = 0, dbErrorThresholdMax = 0, dbInletSensorZeroRef = 0, dbOutletSensorZeroRef = 0, dbDualSensorGain = 0, dbMaxExhaustErrorLevel = 0, dbStartupDelaySec = 0, dbShutdownDelaySec = 0, dbShutdownSuctionPercent = 0;
+                pSuction.GetParamsSuction(ref dbWarningThresholdMin, ref dbWarningThresholdMax, ref dbErrorThresholdMin, ref dbErrorThresholdMax, ref dbInletSensorZeroRef, ref dbOutletSensorZeroRef, ref dbDualSensorGain, ref dbMaxExhaustErrorLevel, ref dbStartupDelaySec, ref dbShutdownDelaySec, ref dbShutdownSuctionPercent);
+                p.SuctionWarningThresholdMinPercent = dbWarningThresholdMin; p.SuctionWarningThresholdMaxPercent = dbWarningThresholdMax; p.SuctionErrorThresholdMinPercent = dbErrorThresholdMin;
+                p.SuctionErrorThresholdMaxPercent = dbErrorThresholdMax; p.InletSensorZeroRefPercent = dbInletSensorZeroRef; p.OutletSensorZeroRefPercent = dbOutletSensorZeroRef; p.DualSensorGain = dbDualSensorGain;
+                p.MaxExhaustErrorLevel = dbMaxExhaustErrorLevel; p.SuctionStartupDelaySec = dbStartupDelaySec; p.SuctionShutdownDelaySec = dbShutdownDelaySec; p.ShutdownSuctionPercent = dbShutdownSuctionPercent;
                 double dbInlet = 0, dbOutlet = 0;
                 pSuction.GetAnalog2SensorSuctionSensorValues(ref dbInlet, ref dbOutlet);
                 p.InletSensorActualPercent = dbInlet;
