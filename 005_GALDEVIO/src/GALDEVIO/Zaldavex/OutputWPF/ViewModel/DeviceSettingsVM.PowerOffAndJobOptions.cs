@@ -240,47 +240,47 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
             u_SkipAndLeadingspaceAdvanceSpeed = _ESkipAndLSAdvSpeed.SkipAndLSAdvSpeed_OutputSpeedExcept1stLS;
             if (m_pCAMDevice is ICAMOutputDevice oOutputDevice) {
                 oOutputDevice.GetMaxSkipAndLeadingspaceAdvanceSpeed(out u_SkipAndLeadingspaceAdvanceSpeed);
-                sbyte eMovmentMode = 0, bsUseDistanceToNextLine = 0, bsUseMachineDependendPosition = 0;
-                _EMoveAfterOutput eMoveAfterOutPosition = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
-                double dbDistanceToNextLine = 0;
-                double dbMachineDependendPosition = 0;
-                uint dwOutput_Correction = 0;
-                sbyte bsSpecialBoolValue1 = 0, bsSpecialBoolValue2 = 0;
-                int inSpecialIntValue = 0;
+                sbyte bsShutDownAfterOutput = 0, bsPowerOn = 0, bsReferenceBeforeOutput = 0;
+                _EMoveAfterOutput eMoveAfterOutput = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
+                double dbPositionMM = 0;
+                double dbEncoder0OffsetPerJob = 0;
+                uint uiEngravingSteps = 0;
+                sbyte bsMultiLayerOutput = 0, bsMultiLayerBG100DuringLastStep = 0;
+                int inMultiLayerBeginAt = 0;
                 // GetSpecials is called only to obtain the fast-advance flag. All other outputs
                 // are discarded.
-                oOutputDevice.GetSpecials(ref eMovmentMode, ref bsUseDistanceToNextLine, ref bsUseMachineDependendPosition,
-                                                 ref eMoveAfterOutPosition, ref dbDistanceToNextLine, ref u_sbFastAdvance,
-                                                 ref dwOutput_Correction, ref dbMachineDependendPosition,
-                                                 ref bsSpecialBoolValue1, ref bsSpecialBoolValue2, ref inSpecialIntValue);
+                oOutputDevice.GetSpecials(ref bsShutDownAfterOutput, ref bsPowerOn, ref bsReferenceBeforeOutput,
+                                                 ref eMoveAfterOutput, ref dbPositionMM, ref u_sbFastAdvance,
+                                                 ref uiEngravingSteps, ref dbEncoder0OffsetPerJob,
+                                                 ref bsMultiLayerOutput, ref bsMultiLayerBG100DuringLastStep, ref inMultiLayerBeginAt);
             }
         }
 
         public void SetFastAdvance(bool u_boFastAdvance) {
             if (m_pCAMDevice is ICAMOutputDevice oOutputDevice) {
-                sbyte eMovmentMode = 0, bsUseDistanceToNextLine = 0, bsUseMachineDependendPosition = 0;
+                sbyte bsShutDownAfterOutput = 0, bsPowerOn = 0, bsReferenceBeforeOutput = 0;
                 sbyte bsFastAdvance = 0;
-                sbyte bsSpecialBoolValue1 = 0, bsSpecialBoolValue2 = 0;
-                _EMoveAfterOutput eMoveAfterOutPosition = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
-                double dbDistanceToNextLine = 0;
-                double dbMachineDependendPosition = 0;
-                uint dwOutput_Correction = 0;
-                int inSpecialIntValue = 0;
+                sbyte bsMultiLayerOutput = 0, bsMultiLayerBG100DuringLastStep = 0;
+                _EMoveAfterOutput eMoveAfterOutput = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
+                double dbPositionMM = 0;
+                double dbEncoder0OffsetPerJob = 0;
+                uint uiEngravingSteps = 0;
+                int inMultiLayerBeginAt = 0;
 
                 // SetSpecials writes every field at once. All current values are read first and
                 // passed back unchanged, so that only the fast-advance flag changes. Setting the
                 // other fields from zero-initialised locals would overwrite them.
-                oOutputDevice.GetSpecials(ref eMovmentMode, ref bsUseDistanceToNextLine,
-                                                 ref bsUseMachineDependendPosition, ref eMoveAfterOutPosition,
-                                                 ref dbDistanceToNextLine, ref bsFastAdvance,
-                                                 ref dwOutput_Correction, ref dbMachineDependendPosition,
-                                                 ref bsSpecialBoolValue1, ref bsSpecialBoolValue2,
-                                                 ref inSpecialIntValue);
+                oOutputDevice.GetSpecials(ref bsShutDownAfterOutput, ref bsPowerOn,
+                                                 ref bsReferenceBeforeOutput, ref eMoveAfterOutput,
+                                                 ref dbPositionMM, ref bsFastAdvance,
+                                                 ref uiEngravingSteps, ref dbEncoder0OffsetPerJob,
+                                                 ref bsMultiLayerOutput, ref bsMultiLayerBG100DuringLastStep,
+                                                 ref inMultiLayerBeginAt);
 
-                oOutputDevice.SetSpecials(eMovmentMode, bsUseDistanceToNextLine, bsUseMachineDependendPosition,
-                    eMoveAfterOutPosition, dbDistanceToNextLine, Convert.ToSByte(u_boFastAdvance),
-                    dwOutput_Correction, dbMachineDependendPosition, bsSpecialBoolValue1,
-                    inSpecialIntValue);
+                oOutputDevice.SetSpecials(bsShutDownAfterOutput, bsPowerOn, bsReferenceBeforeOutput,
+                    eMoveAfterOutput, dbPositionMM, Convert.ToSByte(u_boFastAdvance),
+                    uiEngravingSteps, dbEncoder0OffsetPerJob, bsMultiLayerOutput,
+                    inMultiLayerBeginAt);
             }
         }
         public void GetMeasurePrintingForm(out sbyte u_sbMeasurePrintingForm, out sbyte u_sbMeasurePrintingFormEnabled,
@@ -346,42 +346,42 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
                 // Whether the movement is allowed comes from a separate call. The mode and the
                 // position are returned even when it is not allowed.
                 pICAMOutputDevice.IsMovementAfterEngraveAllowed(out u_sbMoveAfterOutputAllowed);
-                sbyte bsMovmentMode = 0;
+                sbyte bsShutDownAfterOutput = 0;
 
-                sbyte pbsUseDistanceToNextLine = 0;
-                sbyte bsUseMachineDependendPosition = 0;
-                sbyte pbsFastAdvance = 0;
-                sbyte bsSpecialBoolValue11 = 0, bsSpecialBoolValue21 = 0;
-                uint pdwOutput_Correction = 0;
-                int pinSpecialIntValue1 = 0;
-                double pdbMachineDependendValue = 0;
+                sbyte bsPowerOn = 0;
+                sbyte bsReferenceBeforeOutput = 0;
+                sbyte bsFastAdvance = 0;
+                sbyte bsMultiLayerOutput = 0, bsMultiLayerBG100DuringLastStep = 0;
+                uint uiEngravingSteps = 0;
+                int inMultiLayerBeginAt = 0;
+                double dbEncoder0OffsetPerJob = 0;
 
                 // The fifth GetSpecials field is returned as the move-after-output position, so
                 // the setter must write its value into the same slot.
-                pICAMOutputDevice.GetSpecials(ref bsMovmentMode, ref pbsUseDistanceToNextLine, ref bsUseMachineDependendPosition, ref u_eMoveAfterOutput, ref u_dbMoveAfterOutputPosition,
-                    ref pbsFastAdvance, ref pdwOutput_Correction, ref pdbMachineDependendValue, ref bsSpecialBoolValue11, ref bsSpecialBoolValue21, ref pinSpecialIntValue1);
+                pICAMOutputDevice.GetSpecials(ref bsShutDownAfterOutput, ref bsPowerOn, ref bsReferenceBeforeOutput, ref u_eMoveAfterOutput, ref u_dbMoveAfterOutputPosition,
+                    ref bsFastAdvance, ref uiEngravingSteps, ref dbEncoder0OffsetPerJob, ref bsMultiLayerOutput, ref bsMultiLayerBG100DuringLastStep, ref inMultiLayerBeginAt);
             }
         }
 
         public void SetMoveAfterOutput(_EMoveAfterOutput u_eMoveAfterOutput,
             double u_dbMoveAfterOutputPosition) {
             if (m_pCAMDevice is ICAMOutputDevice pICAMOutputDevice) {
-                sbyte bsMovmentMode = 0;
-                sbyte pbsUseDistanceToNextLine = 0, pbsUseMachineDependendPosition = 0;
-                sbyte pbsFastAdvance = 0, bsSpecialBoolValue12 = 0, bsSpecialBoolValue22 = 0;
-                _EMoveAfterOutput peMoveAfterOutPosition = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
-                double pdbDistanceToNextLine = 0, pdbMachineDependendPosition = 0;
-                uint pdwOutput_Correction = 0;
-                int pinSpecialIntValue1 = 0;
+                sbyte bsShutDownAfterOutput = 0;
+                sbyte bsPowerOn = 0, bsReferenceBeforeOutput = 0;
+                sbyte bsFastAdvance = 0, bsMultiLayerOutput = 0, bsMultiLayerBG100DuringLastStep = 0;
+                _EMoveAfterOutput eMoveAfterOutput = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
+                double dbPositionMM = 0, dbEncoder0OffsetPerJob = 0;
+                uint uiEngravingSteps = 0;
+                int inMultiLayerBeginAt = 0;
                 // All specials are read back first so that only the movement mode and the position
                 // change when SetSpecials writes the whole set.
-                pICAMOutputDevice.GetSpecials(ref bsMovmentMode, ref pbsUseDistanceToNextLine, ref pbsUseMachineDependendPosition, ref peMoveAfterOutPosition, ref pdbDistanceToNextLine,
-                                                  ref pbsFastAdvance, ref pdwOutput_Correction, ref pdbMachineDependendPosition, ref bsSpecialBoolValue12, ref bsSpecialBoolValue22,
-                                                  ref pinSpecialIntValue1);
-                pICAMOutputDevice.SetSpecials(bsMovmentMode, pbsUseDistanceToNextLine, pbsUseMachineDependendPosition,
+                pICAMOutputDevice.GetSpecials(ref bsShutDownAfterOutput, ref bsPowerOn, ref bsReferenceBeforeOutput, ref eMoveAfterOutput, ref dbPositionMM,
+                                                  ref bsFastAdvance, ref uiEngravingSteps, ref dbEncoder0OffsetPerJob, ref bsMultiLayerOutput, ref bsMultiLayerBG100DuringLastStep,
+                                                  ref inMultiLayerBeginAt);
+                pICAMOutputDevice.SetSpecials(bsShutDownAfterOutput, bsPowerOn, bsReferenceBeforeOutput,
                     u_eMoveAfterOutput, u_dbMoveAfterOutputPosition,
-                    pbsFastAdvance, pdwOutput_Correction, pdbMachineDependendPosition, bsSpecialBoolValue12,
-                    pinSpecialIntValue1);
+                    bsFastAdvance, uiEngravingSteps, dbEncoder0OffsetPerJob, bsMultiLayerOutput,
+                    inMultiLayerBeginAt);
             }
         }
 
@@ -400,22 +400,22 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
             u_sbYOffsetForJobAllowed = Convert.ToSByte(GetConfiguration.SupportsEncoder0OffsetsPerJob);
 
             if (m_pCAMDevice is ICAMOutputDevice pICAMOutputDevice) {
-                double dbMachineDependendPosition = 0;
-                sbyte bsMovmentMode = 0, bsUseDistanceToNextLine = 0, bsUseMachineDependendPosition = 0;
-                _EMoveAfterOutput eMoveAfterOutPosition = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
-                double dbDistanceToNextLine = 0;
+                double dbEncoder0OffsetPerJob = 0;
+                sbyte bsShutDownAfterOutput = 0, bsPowerOn = 0, bsReferenceBeforeOutput = 0;
+                _EMoveAfterOutput eMoveAfterOutput = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
+                double dbPositionMM = 0;
                 sbyte bsFastAdvance = 0;
-                uint dwOutput_Correction = 0;
-                sbyte bsSpecialBoolValue1 = 0, bsSpecialBoolValue2 = 0;
-                int inSpecialIntValue = 0;
+                uint uiEngravingSteps = 0;
+                sbyte bsMultiLayerOutput = 0, bsMultiLayerBG100DuringLastStep = 0;
+                int inMultiLayerBeginAt = 0;
 
-                pICAMOutputDevice.GetSpecials(ref bsMovmentMode, ref bsUseDistanceToNextLine, ref bsUseMachineDependendPosition,
-                                                 ref eMoveAfterOutPosition, ref dbDistanceToNextLine, ref bsFastAdvance,
-                                                 ref dwOutput_Correction, ref dbMachineDependendPosition, ref bsSpecialBoolValue1, ref bsSpecialBoolValue2,
-                                                 ref inSpecialIntValue);
-                u_strOffset = dbMachineDependendPosition.ToString();
+                pICAMOutputDevice.GetSpecials(ref bsShutDownAfterOutput, ref bsPowerOn, ref bsReferenceBeforeOutput,
+                                                 ref eMoveAfterOutput, ref dbPositionMM, ref bsFastAdvance,
+                                                 ref uiEngravingSteps, ref dbEncoder0OffsetPerJob, ref bsMultiLayerOutput, ref bsMultiLayerBG100DuringLastStep,
+                                                 ref inMultiLayerBeginAt);
+                u_strOffset = dbEncoder0OffsetPerJob.ToString();
                 // Index 0 is the "none" entry, and it applies when the offset is exactly 0.
-                if (dbMachineDependendPosition == 0) {
+                if (dbEncoder0OffsetPerJob == 0) {
                     u_inCurIndex = 0;
                 }
                 //iterate through all AdditionalEncoder0Offsets
@@ -437,7 +437,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
                     u_astrNames[inIndex + 1] = u_Setting.bstrName;
                     // Offsets are matched by exact double equality. If several offsets hold the
                     // same value, the last match wins.
-                    if (u_Setting.dbOffset == dbMachineDependendPosition)
+                    if (u_Setting.dbOffset == dbEncoder0OffsetPerJob)
                         u_inCurIndex = (int)inIndex + 1;
                 }
                 // When a match exists, the offset is shown by its name rather than its number.
@@ -481,26 +481,26 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
                             }
                         }
                     }
-                    sbyte bsMovmentMode = 0, bsUseDistanceToNextLine = 0, bsUseMachineDependendPosition = 0;
+                    sbyte bsShutDownAfterOutput = 0, bsPowerOn = 0, bsReferenceBeforeOutput = 0;
 
-                    _EMoveAfterOutput eMoveAfterOutPosition = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
-                    double dbDistanceToNextLine = 0;
-                    double dbMachineDependendPosition = 0;
-                    uint dwOutput_Correction = 0; 
+                    _EMoveAfterOutput eMoveAfterOutput = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
+                    double dbPositionMM = 0;
+                    double dbEncoder0OffsetPerJob = 0;
+                    uint uiEngravingSteps = 0; 
                     sbyte bsFastAdvance = 0;
-                    sbyte bsSpecialBoolValue1 = 0, bsSpecialBoolValue2 = 0;
-                    int inSpecialIntValue = 0;
+                    sbyte bsMultiLayerOutput = 0, bsMultiLayerBG100DuringLastStep = 0;
+                    int inMultiLayerBeginAt = 0;
 
-                    pICAMOutputDevice.GetSpecials(ref bsMovmentMode, ref bsUseDistanceToNextLine, ref bsUseMachineDependendPosition,
-                                                     ref eMoveAfterOutPosition, ref dbDistanceToNextLine, ref bsFastAdvance,
-                                                     ref dwOutput_Correction, ref dbMachineDependendPosition, ref bsSpecialBoolValue1, ref bsSpecialBoolValue2,
-                                                     ref inSpecialIntValue);
+                    pICAMOutputDevice.GetSpecials(ref bsShutDownAfterOutput, ref bsPowerOn, ref bsReferenceBeforeOutput,
+                                                     ref eMoveAfterOutput, ref dbPositionMM, ref bsFastAdvance,
+                                                     ref uiEngravingSteps, ref dbEncoder0OffsetPerJob, ref bsMultiLayerOutput, ref bsMultiLayerBG100DuringLastStep,
+                                                     ref inMultiLayerBeginAt);
 
-                    // Only the machine-dependent position is replaced. Every other field is
+                    // Only the per-job encoder 0 offset is replaced. Every other field is
                     // written back exactly as it was read.
-                    pICAMOutputDevice.SetSpecials(bsMovmentMode, bsUseDistanceToNextLine,
-                                                     bsUseMachineDependendPosition, eMoveAfterOutPosition, dbDistanceToNextLine, bsFastAdvance,
-                                                     dwOutput_Correction, dbOffset_mm, bsSpecialBoolValue1, inSpecialIntValue);
+                    pICAMOutputDevice.SetSpecials(bsShutDownAfterOutput, bsPowerOn,
+                                                     bsReferenceBeforeOutput, eMoveAfterOutput, dbPositionMM, bsFastAdvance,
+                                                     uiEngravingSteps, dbOffset_mm, bsMultiLayerOutput, inMultiLayerBeginAt);
                 }
             }
             u_dbOffsetMM = dbOffset_mm;
@@ -514,24 +514,24 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
                     dbOffset_mm = 0;
                 }
 
-                sbyte bsMovmentMode = 0, bsUseDistanceToNextLine = 0, bsUseMachineDependendPosition = 0;
+                sbyte bsShutDownAfterOutput = 0, bsPowerOn = 0, bsReferenceBeforeOutput = 0;
 
-                _EMoveAfterOutput eMoveAfterOutPosition = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
-                double dbDistanceToNextLine = 0;
-                double dbMachineDependendPosition = 0;
-                uint dwOutput_Correction = 0;
+                _EMoveAfterOutput eMoveAfterOutput = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
+                double dbPositionMM = 0;
+                double dbEncoder0OffsetPerJob = 0;
+                uint uiEngravingSteps = 0;
                 sbyte bsFastAdvance = 0;
-                sbyte bsSpecialBoolValue1 = 0, bsSpecialBoolValue2 = 0;
-                int inSpecialIntValue = 0;
+                sbyte bsMultiLayerOutput = 0, bsMultiLayerBG100DuringLastStep = 0;
+                int inMultiLayerBeginAt = 0;
 
-                pICAMOutputDevice.GetSpecials(ref bsMovmentMode, ref bsUseDistanceToNextLine, ref bsUseMachineDependendPosition,
-                                                 ref eMoveAfterOutPosition, ref dbDistanceToNextLine, ref bsFastAdvance,
-                                                 ref dwOutput_Correction, ref dbMachineDependendPosition, ref bsSpecialBoolValue1, ref bsSpecialBoolValue2,
-                                                 ref inSpecialIntValue);
+                pICAMOutputDevice.GetSpecials(ref bsShutDownAfterOutput, ref bsPowerOn, ref bsReferenceBeforeOutput,
+                                                 ref eMoveAfterOutput, ref dbPositionMM, ref bsFastAdvance,
+                                                 ref uiEngravingSteps, ref dbEncoder0OffsetPerJob, ref bsMultiLayerOutput, ref bsMultiLayerBG100DuringLastStep,
+                                                 ref inMultiLayerBeginAt);
 
-                pICAMOutputDevice.SetSpecials(bsMovmentMode, bsUseDistanceToNextLine,
-                                                 bsUseMachineDependendPosition, eMoveAfterOutPosition, dbDistanceToNextLine, bsFastAdvance,
-                                                 dwOutput_Correction, dbOffset_mm, bsSpecialBoolValue1, inSpecialIntValue);
+                pICAMOutputDevice.SetSpecials(bsShutDownAfterOutput, bsPowerOn,
+                                                 bsReferenceBeforeOutput, eMoveAfterOutput, dbPositionMM, bsFastAdvance,
+                                                 uiEngravingSteps, dbOffset_mm, bsMultiLayerOutput, inMultiLayerBeginAt);
 
             }
             // The value returned is the one sent to the device, or 0 when the device is not an
@@ -551,20 +551,20 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
 
             
             if (m_pCAMDevice is ICAMOutputDevice pICAMOutputDevice) {
-                sbyte u_sbCorrectLastLineDifference = 0;
-                _EMoveAfterOutput u_eMoveAfterOutPosition = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
-                double u_dbDistanceToNextLine = 0;
-                sbyte u_sbFastAdvance = 0;
-                uint u_dwOutput_Correction = 0;
-                double u_dbMachineDependendPosition = 0;
-                sbyte u_sbDynamicCorrection = 0, u_sbLastPartOutputEnabled = 0;
-                int u_inTotalOutputCorrection_pc = 0;
+                sbyte bsReferenceBeforeOutput = 0;
+                _EMoveAfterOutput eMoveAfterOutput = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
+                double dbPositionMM = 0;
+                sbyte bsFastAdvance = 0;
+                uint uiEngravingSteps = 0;
+                double dbEncoder0OffsetPerJob = 0;
+                sbyte bsMultiLayerOutput = 0, bsMultiLayerBG100DuringLastStep = 0;
+                int inMultiLayerBeginAt = 0;
                 // In this call, the first two GetSpecials fields are read as auto power-off and
                 // auto power-on. The same positions are written by SetAutoPowerOffOnValues.
                 pICAMOutputDevice.GetSpecials(ref u_sbAutoPowerOff, ref u_sbAutoPowerOn,
-                ref u_sbCorrectLastLineDifference, ref u_eMoveAfterOutPosition, ref u_dbDistanceToNextLine, 
-                ref u_sbFastAdvance, ref u_dwOutput_Correction, ref u_dbMachineDependendPosition,
-                ref u_sbDynamicCorrection, ref u_sbLastPartOutputEnabled, ref u_inTotalOutputCorrection_pc);
+                ref bsReferenceBeforeOutput, ref eMoveAfterOutput, ref dbPositionMM, 
+                ref bsFastAdvance, ref uiEngravingSteps, ref dbEncoder0OffsetPerJob,
+                ref bsMultiLayerOutput, ref bsMultiLayerBG100DuringLastStep, ref inMultiLayerBeginAt);
                 pICAMOutputDevice.GetPowerOnSpecials(ref u_PowerOnDetails);
 
                 // Auto power-on is meaningful only together with auto power-off. It is reported as
@@ -583,24 +583,24 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
             }
 
             if (m_pCAMDevice is ICAMOutputDevice pICAMOutputDevice) {
-                sbyte u_sbAutoPowerOff = 0, u_sbAutoPowerOn = 0;
-                sbyte u_sbCorrectLastLineDifference = 0;
-                _EMoveAfterOutput u_eMoveAfterOutPosition = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
-                double u_dbDistanceToNextLine = 0;
-                sbyte u_sbFastAdvance = 0;
-                uint u_dwOutput_Correction = 0;
-                double u_dbMachineDependendPosition = 0;
-                sbyte u_sbDynamicCorrection = 0, u_sbLastPartOutputEnabled = 0;
-                int u_inTotalOutputCorrection_pc = 0;
+                sbyte bsShutDownAfterOutput = 0, bsPowerOn = 0;
+                sbyte bsReferenceBeforeOutput = 0;
+                _EMoveAfterOutput eMoveAfterOutput = _EMoveAfterOutput.MoveAfterOutput_NoMovement;
+                double dbPositionMM = 0;
+                sbyte bsFastAdvance = 0;
+                uint uiEngravingSteps = 0;
+                double dbEncoder0OffsetPerJob = 0;
+                sbyte bsMultiLayerOutput = 0, bsMultiLayerBG100DuringLastStep = 0;
+                int inMultiLayerBeginAt = 0;
                 // The current values are read first so that SetSpecials changes only the two power
                 // flags.
-                pICAMOutputDevice.GetSpecials(ref u_sbAutoPowerOff, ref u_sbAutoPowerOn,
-               ref u_sbCorrectLastLineDifference, ref u_eMoveAfterOutPosition, ref u_dbDistanceToNextLine,
-               ref u_sbFastAdvance, ref u_dwOutput_Correction, ref u_dbMachineDependendPosition,
-               ref u_sbDynamicCorrection, ref u_sbLastPartOutputEnabled, ref u_inTotalOutputCorrection_pc);
-                pICAMOutputDevice.SetSpecials(Convert.ToSByte(u_boAutoPowerOff), Convert.ToSByte(u_boAutoPowerOn), u_sbCorrectLastLineDifference,
-                    u_eMoveAfterOutPosition, u_dbDistanceToNextLine, u_sbFastAdvance, u_dwOutput_Correction, u_dbMachineDependendPosition, u_sbDynamicCorrection,
-                    u_inTotalOutputCorrection_pc);
+                pICAMOutputDevice.GetSpecials(ref bsShutDownAfterOutput, ref bsPowerOn,
+               ref bsReferenceBeforeOutput, ref eMoveAfterOutput, ref dbPositionMM,
+               ref bsFastAdvance, ref uiEngravingSteps, ref dbEncoder0OffsetPerJob,
+               ref bsMultiLayerOutput, ref bsMultiLayerBG100DuringLastStep, ref inMultiLayerBeginAt);
+                pICAMOutputDevice.SetSpecials(Convert.ToSByte(u_boAutoPowerOff), Convert.ToSByte(u_boAutoPowerOn), bsReferenceBeforeOutput,
+                    eMoveAfterOutput, dbPositionMM, bsFastAdvance, uiEngravingSteps, dbEncoder0OffsetPerJob, bsMultiLayerOutput,
+                    inMultiLayerBeginAt);
             }
         }
         public void SetAutoPowerOffOnDetails(CAMDeviceLib._StructPowerOn u_AutoPowerOnDetails) {
