@@ -874,15 +874,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     //add new ablated to filters ablated
                     if (bIsAblatedActiveCarbonUsed)
                     {
-                        double m_flAblatedFilter = m_DeviceSettingsVM.GetCounterParameters.Filter_AblatedActiveCarbon;
-                        m_flAblatedFilter += flTempAblated;
-                        m_DeviceSettingsVM.GetCounterParameters.Filter_AblatedActiveCarbon = m_flAblatedFilter;
+                        double flAblatedFilter = m_DeviceSettingsVM.GetCounterParameters.Filter_AblatedActiveCarbon;
+                        flAblatedFilter += flTempAblated;
+                        m_DeviceSettingsVM.GetCounterParameters.Filter_AblatedActiveCarbon = flAblatedFilter;
                     }
                     if (bIsAblatedParticleUsed)
                     {
-                        double m_flAblatedFilter = m_DeviceSettingsVM.GetCounterParameters.Filter_AblatedParticle;
-                        m_flAblatedFilter += flTempAblated;
-                        m_DeviceSettingsVM.GetCounterParameters.Filter_AblatedParticle = m_flAblatedFilter;
+                        double flAblatedFilter = m_DeviceSettingsVM.GetCounterParameters.Filter_AblatedParticle;
+                        flAblatedFilter += flTempAblated;
+                        m_DeviceSettingsVM.GetCounterParameters.Filter_AblatedParticle = flAblatedFilter;
                     }
 
                     // Both counters are written in one device call after they are updated.

@@ -218,10 +218,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     if (m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == 0 || m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == 1)
                     {
                         //changed by special parameter
-                        string u_strTitle = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Question);
-                        string u_strMsg = Resources.Strings.IDS_DEPTHMAXCHANGED;
+                        string strTitle = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Question);
+                        string strMsg = Resources.Strings.IDS_DEPTHMAXCHANGED;
 
-                        ZaldavexTextMgr.ShowCustomDialog(u_strTitle, u_strMsg, (int)CParameterListIdx.Engraving3DListIdx_Depth);
+                        ZaldavexTextMgr.ShowCustomDialog(strTitle, strMsg, (int)CParameterListIdx.Engraving3DListIdx_Depth);
                         // Any result other than 6 rejects the change. Raising the notification
                         // again makes the bound control show the stored depth.
                         if (ZaldavexTextMgr.GetResult() != 6)
@@ -899,7 +899,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
                     if (m_dbFallOffGraphArraySplineForCtrl.Count > 0)
                     {
-                        short[] u_ashTemp = new short[m_dbFallOffGraphArraySplineForCtrl.Count];
+                        short[] ashSplinePoints = new short[m_dbFallOffGraphArraySplineForCtrl.Count];
                         m_dbFallOffGraphArraySpline.Clear();
                         for (int inI = 0; inI < m_dbFallOffGraphArraySplineForCtrl.Count; inI++)
                         {
@@ -909,20 +909,20 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                 {
                                     // Even index: the x coordinate, kept as is.
                                     m_dbFallOffGraphArraySpline.Add(m_dbFallOffGraphArraySplineForCtrl[inI]);
-                                    u_ashTemp[inI] = (short)m_dbFallOffGraphArraySplineForCtrl[inI];
+                                    ashSplinePoints[inI] = (short)m_dbFallOffGraphArraySplineForCtrl[inI];
                                 }
                                 else
                                 {
                                     // Odd index: the y coordinate, inverted for gravure like the
                                     // main curve.
                                     m_dbFallOffGraphArraySpline.Add(m_dbFallOffGraphArraySplineForCtrl[inI]);
-                                    u_ashTemp[inI] = (short)(255.0 - m_dbFallOffGraphArraySplineForCtrl[inI]);
+                                    ashSplinePoints[inI] = (short)(255.0 - m_dbFallOffGraphArraySplineForCtrl[inI]);
                                 }
                             }
                             else
                             {
                                 m_dbFallOffGraphArraySpline.Add(m_dbFallOffGraphArraySplineForCtrl[inI]);
-                                u_ashTemp[inI] = (short)m_dbFallOffGraphArraySplineForCtrl[inI];
+                                ashSplinePoints[inI] = (short)m_dbFallOffGraphArraySplineForCtrl[inI];
                             }
                         }
                         // The point count is half the value count, so 10 control values give 5
@@ -935,7 +935,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             //for spline the array needs space for x and y
                             m_Relief3DData.pusSplinePointsForGravure = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(m_dbFallOffGraphArraySplineForCtrl.Count * 2);
                         }
-                        System.Runtime.InteropServices.Marshal.Copy(u_ashTemp, 0, m_Relief3DData.pusSplinePointsForGravure, m_dbFallOffGraphArraySplineForCtrl.Count);
+                        System.Runtime.InteropServices.Marshal.Copy(ashSplinePoints, 0, m_Relief3DData.pusSplinePointsForGravure, m_dbFallOffGraphArraySplineForCtrl.Count);
                     }
                     else if (m_Relief3DData.usNrOfSplinePointsForGravure != 0)
                     {
@@ -1000,9 +1000,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         /// </summary>
         private void EditUndercutSettings()
         {
-            View.UndercutCurvesDlg u_Dlg = new View.UndercutCurvesDlg(m_EngravableObjectViewRecord.GetRelief3DParameter.UndercutCurveName);
+            View.UndercutCurvesDlg dlg = new View.UndercutCurvesDlg(m_EngravableObjectViewRecord.GetRelief3DParameter.UndercutCurveName);
 
-            u_Dlg.ShowDialog();
+            dlg.ShowDialog();
 
             m_EngravableObjectViewRecord.GetArrangerVM().CheckForUnsavedUndercutCurve();
 
@@ -1072,42 +1072,42 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             {
                 // Spline data is interleaved x,y pairs, so n points take 2n shorts. For gravure
                 // only the y values (odd indices) are inverted.
-                short[] u_ashTemp = new short[m_Relief3DData.usNrOfSplinePointsForGravure * 2];
-                System.Runtime.InteropServices.Marshal.Copy(m_Relief3DData.pusSplinePointsForGravure, u_ashTemp, 0, u_ashTemp.Length);
-                for (uint unI = 0; unI < u_ashTemp.Length; unI++)
+                short[] ashSplinePoints = new short[m_Relief3DData.usNrOfSplinePointsForGravure * 2];
+                System.Runtime.InteropServices.Marshal.Copy(m_Relief3DData.pusSplinePointsForGravure, ashSplinePoints, 0, ashSplinePoints.Length);
+                for (uint unI = 0; unI < ashSplinePoints.Length; unI++)
                 {
                     if (m_EngravableObjectViewRecord.GetOutputParameter.PrintingMethod == (int)CAMInterOpLib._EPrintingMethod.PrintingMethod_Gravure)
                     {
                         if (unI % 2 == 0)
                         {
-                            m_dbFallOffGraphArraySpline.Add(u_ashTemp[unI]);
-                            m_dbFallOffGraphArraySplineForCtrl.Add(u_ashTemp[unI]);
+                            m_dbFallOffGraphArraySpline.Add(ashSplinePoints[unI]);
+                            m_dbFallOffGraphArraySplineForCtrl.Add(ashSplinePoints[unI]);
                         }
                         else
                         {
-                            m_dbFallOffGraphArraySpline.Add(255 - u_ashTemp[unI]);
-                            m_dbFallOffGraphArraySplineForCtrl.Add(255 - u_ashTemp[unI]);
+                            m_dbFallOffGraphArraySpline.Add(255 - ashSplinePoints[unI]);
+                            m_dbFallOffGraphArraySplineForCtrl.Add(255 - ashSplinePoints[unI]);
                         }
                     }
                     else
                     {
-                        m_dbFallOffGraphArraySpline.Add(u_ashTemp[unI]);
-                        m_dbFallOffGraphArraySplineForCtrl.Add(u_ashTemp[unI]);
+                        m_dbFallOffGraphArraySpline.Add(ashSplinePoints[unI]);
+                        m_dbFallOffGraphArraySplineForCtrl.Add(ashSplinePoints[unI]);
                     }
                 }
             }
 
-            ObservableCollection<ChartRequestInfo> u_TemporaryGraph = new ObservableCollection<ChartRequestInfo>();
+            ObservableCollection<ChartRequestInfo> temporaryGraph = new ObservableCollection<ChartRequestInfo>();
 
             // Gravure edits single points and the other printing methods edit a spline. The chart
             // receives the ForCtrl list instances themselves, not copies.
-            u_TemporaryGraph.Add(new ChartRequestInfo(Brushes.Blue, 1, 1, m_dbFallOffGraphArrayForCtrl, EGraphLineType.GraphLineType_Polyline,
+            temporaryGraph.Add(new ChartRequestInfo(Brushes.Blue, 1, 1, m_dbFallOffGraphArrayForCtrl, EGraphLineType.GraphLineType_Polyline,
                 "", m_EngravableObjectViewRecord.GetOutputParameter.PrintingMethod == (int)CAMInterOpLib._EPrintingMethod.PrintingMethod_Gravure ? EGraphInputMode.GraphInputMode_AllAllowed : EGraphInputMode.GraphInputMode_AllAllowed,
                 FallOffGraphMode, m_dbFallOffGraphArraySplineForCtrl));
 
             // Assigning through the property raises the notification. Both list pairs were just
             // filled identically, so the setter writes nothing back and calls no callbacks.
-            FallOffGraphData = u_TemporaryGraph;
+            FallOffGraphData = temporaryGraph;
         }
 
         /// <summary>

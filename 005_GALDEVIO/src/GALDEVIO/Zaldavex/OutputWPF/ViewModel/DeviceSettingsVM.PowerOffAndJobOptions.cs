@@ -131,28 +131,28 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
                             bool? isAutoPowerOnActivated = apo.IsAutoPowerOnActivated();
                             m_ArrangerVM.SetAutoPowerOnDetailsAllowed(true, true);
 
-                            sbyte u_sbAllowPowerOff = 0;
-                            sbyte u_sbAllowPowerOn = 0;
-                            sbyte u_sbAutoPowerOff = 0;
-                            sbyte u_sbAutoPowerOn = 0;
-                            CAMDeviceLib._StructPowerOn u_PowerOnDetails;
+                            sbyte sbAllowPowerOff = 0;
+                            sbyte sbAllowPowerOn = 0;
+                            sbyte sbAutoPowerOff = 0;
+                            sbyte sbAutoPowerOn = 0;
+                            CAMDeviceLib._StructPowerOn stPowerOnDetails;
                             // The schedule is read back from the device after the dialog closes,
                             // so the dialog must already have written its choice to the device for
                             // it to be used here.
-                            GetAutoPowerOffOnValuesAndDetails(out u_sbAllowPowerOff, out u_sbAllowPowerOn, out u_sbAutoPowerOff, out u_sbAutoPowerOn, out u_PowerOnDetails);
+                            GetAutoPowerOffOnValuesAndDetails(out sbAllowPowerOff, out sbAllowPowerOn, out sbAutoPowerOff, out sbAutoPowerOn, out stPowerOnDetails);
 
                             if (isAutoPowerOnActivated != null && (bool)isAutoPowerOnActivated) {
                                 // At least one weekday must be active. Otherwise there is no next
                                 // power-on time, and auto power-on is switched off with a warning
                                 // instead.
-                                if (u_PowerOnDetails.Mon.boIsActivated != 0 || u_PowerOnDetails.Tue.boIsActivated != 0 || u_PowerOnDetails.Wed.boIsActivated != 0 || u_PowerOnDetails.Thu.boIsActivated != 0 || u_PowerOnDetails.Fri.boIsActivated != 0 || u_PowerOnDetails.Sat.boIsActivated != 0 || u_PowerOnDetails.Sun.boIsActivated != 0) {
+                                if (stPowerOnDetails.Mon.boIsActivated != 0 || stPowerOnDetails.Tue.boIsActivated != 0 || stPowerOnDetails.Wed.boIsActivated != 0 || stPowerOnDetails.Thu.boIsActivated != 0 || stPowerOnDetails.Fri.boIsActivated != 0 || stPowerOnDetails.Sat.boIsActivated != 0 || stPowerOnDetails.Sun.boIsActivated != 0) {
 
                                     int Weekday;
                                     uint Hour;
                                     uint Minute;
 
                                     DateTime curTime = DateTime.Now;
-                                    DateTime operationon = GetNextPowerOn(u_PowerOnDetails, out Weekday, out Hour, out Minute);
+                                    DateTime operationon = GetNextPowerOn(stPowerOnDetails, out Weekday, out Hour, out Minute);
                                     TimeSpan timeSpanTilPoweron = operationon - curTime;
                                     // If the next power-on is under 20 seconds away, that flag is
                                     // passed along with the schedule. Example: now 07:59:45 and
@@ -162,7 +162,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
                                     bool boIsLessThan20SecToNextPowerOn = timeSpanTilPoweron.TotalSeconds < 20;
 
                                     if (pOutputHead != null) { 
-                                        pOutputHead.OnRestartLaserAt(u_PowerOnDetails, Convert.ToSByte(boIsLessThan20SecToNextPowerOn));
+                                        pOutputHead.OnRestartLaserAt(stPowerOnDetails, Convert.ToSByte(boIsLessThan20SecToNextPowerOn));
                                     }
                                 } else {
                                     m_ArrangerVM.Options_AutoPowerOn = false;
@@ -430,14 +430,14 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
                 u_astrNames = new string[inNrOfAdditionalEncoder0Offsets + 1];
                 u_astrNames[0] = Strings.IDS_NONE;
                 for (uint inIndex = 0; inIndex < inNrOfAdditionalEncoder0Offsets; inIndex++) {
-                    CAMDeviceLib._StructEncoder0Setting u_Setting;
-                    u_Setting = new CAMDeviceLib._StructEncoder0Setting();
+                    CAMDeviceLib._StructEncoder0Setting stEncoder0Setting;
+                    stEncoder0Setting = new CAMDeviceLib._StructEncoder0Setting();
 
-                    pICAMOutputDevice.GetAdditionalEncoder0OffsetsByNr(inIndex, ref u_Setting);
-                    u_astrNames[inIndex + 1] = u_Setting.bstrName;
+                    pICAMOutputDevice.GetAdditionalEncoder0OffsetsByNr(inIndex, ref stEncoder0Setting);
+                    u_astrNames[inIndex + 1] = stEncoder0Setting.bstrName;
                     // Offsets are matched by exact double equality. If several offsets hold the
                     // same value, the last match wins.
-                    if (u_Setting.dbOffset == dbEncoder0OffsetPerJob)
+                    if (stEncoder0Setting.dbOffset == dbEncoder0OffsetPerJob)
                         u_inCurIndex = (int)inIndex + 1;
                 }
                 // When a match exists, the offset is shown by its name rather than its number.
@@ -457,24 +457,24 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
 
                     //iterate through all AdditionalEncoder0Offsets
                     for (uint inIndex = 0; inIndex < inNrOfAdditionalEncoder0Offsets; inIndex++) {
-                        CAMDeviceLib._StructEncoder0Setting u_Setting;
-                        u_Setting = new CAMDeviceLib._StructEncoder0Setting();
+                        CAMDeviceLib._StructEncoder0Setting stEncoder0Setting;
+                        stEncoder0Setting = new CAMDeviceLib._StructEncoder0Setting();
 
-                        pICAMOutputDevice.GetAdditionalEncoder0OffsetsByNr(inIndex, ref u_Setting);
-                        astrNames[inIndex] = u_Setting.bstrName;
+                        pICAMOutputDevice.GetAdditionalEncoder0OffsetsByNr(inIndex, ref stEncoder0Setting);
+                        astrNames[inIndex] = stEncoder0Setting.bstrName;
                     }
                     if (u_inSelIndex == 0) {
                         dbOffset_mm = 0;
                     } else if (u_inSelIndex > 0) {
-                        CAMDeviceLib._StructEncoder0Setting u_Setting;
-                        u_Setting = new CAMDeviceLib._StructEncoder0Setting();
-                        pICAMOutputDevice.GetAdditionalEncoder0OffsetsByNr((uint)(u_inSelIndex - 1), ref u_Setting);
+                        CAMDeviceLib._StructEncoder0Setting stEncoder0Setting;
+                        stEncoder0Setting = new CAMDeviceLib._StructEncoder0Setting();
+                        pICAMOutputDevice.GetAdditionalEncoder0OffsetsByNr((uint)(u_inSelIndex - 1), ref stEncoder0Setting);
                         // The caller's list uses the same index layout as the getter: index n maps
                         // to device offset n - 1. If the name at that index no longer matches the
                         // device entry, the entry text is parsed as a number instead. Text that
                         // cannot be parsed gives 0.
-                        if (u_Setting.bstrName == u_astrNames[u_inSelIndex]) {
-                            dbOffset_mm = u_Setting.dbOffset;
+                        if (stEncoder0Setting.bstrName == u_astrNames[u_inSelIndex]) {
+                            dbOffset_mm = stEncoder0Setting.dbOffset;
                         } else {
                             if (!double.TryParse(u_astrNames[u_inSelIndex], out dbOffset_mm)) {
                                 dbOffset_mm = 0;
@@ -719,14 +719,14 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
                 double dbHeightHysteresis = 0, dbOffsetX = 0;
                 sbyte boUsedVariableRetainer = 0, inMaxVariableRetainerDifference = 0, inFixingMaterialOption = 0, inFixingMaterialBrightness = 0;
                 double dbAutoAdjustValue = 0, dbVariableRetainerSize = 0;
-                int dboardSurfaceMode = 0;
+                int inBoardSurfaceMode = 0;
                 sbyte boProgressivePower = 0, inVariableFastAdvance = 0;
                 uint inEngraveHead = 0;
                 pHybrid.GetCurrentFixingParameters(out boVarRetainerEnabled, ref dbMaxVariableRetainerSize, ref dbMinRetainerSize, ref dbMinPrintingLength
                     , ref dbMaxPrintingLength, ref eBlowUp, ref dbStartHeight, ref dbJobHeight, ref eFocusDifference, ref dbFocusDifferenceOffset, ref inFocusDifferenceDelay,
                     ref inCentrifugalHeightCompensation, ref dbHeightFactor,
                     ref dbMaximumHeight, ref dbMaximumDynamicHeight, ref dbPK, ref dbIK, ref dbDK, ref dbHeightHysteresis, ref dbOffsetX, ref boUsedVariableRetainer,
-                    ref inMaxVariableRetainerDifference, ref inFixingMaterialOption, ref inFixingMaterialBrightness, ref dbAutoAdjustValue, ref dbVariableRetainerSize, ref dboardSurfaceMode, ref boProgressivePower, ref inVariableFastAdvance, ref inEngraveHead);
+                    ref inMaxVariableRetainerDifference, ref inFixingMaterialOption, ref inFixingMaterialBrightness, ref dbAutoAdjustValue, ref dbVariableRetainerSize, ref inBoardSurfaceMode, ref boProgressivePower, ref inVariableFastAdvance, ref inEngraveHead);
 
                 if (Convert.ToBoolean(boVarRetainerSupported) && Convert.ToBoolean(boVarRetainerEnabled)) {
 

@@ -772,10 +772,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private void ChangeSelfCalibChannelNr(string u_inChange)
+        private void ChangeSelfCalibChannelNr(string u_strChange)
         {
             int iValue = 0;
-            if (Int32.TryParse(u_inChange, out iValue))
+            if (Int32.TryParse(u_strChange, out iValue))
             {
                 // The command parameter is a signed step such as "1" or "-1". Text that does not
                 // parse is ignored, and any range limits are left to the property setter.
@@ -795,10 +795,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private void ChangeSelfCalibSingleShotChannelNr(string u_inChange)
+        private void ChangeSelfCalibSingleShotChannelNr(string u_strChange)
         {
             int iValue = 0;
-            if (Int32.TryParse(u_inChange, out iValue))
+            if (Int32.TryParse(u_strChange, out iValue))
             {
                 SelfCalibSingleShotChannelNr = SelfCalibSingleShotChannelNr + iValue;
 
@@ -817,10 +817,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             }
         }
 
-        private void ChangeSelfCalibSingleShotControlValue(string u_inChange)
+        private void ChangeSelfCalibSingleShotControlValue(string u_strChange)
         {
             int iValue = 0;
-            if (Int32.TryParse(u_inChange, out iValue))
+            if (Int32.TryParse(u_strChange, out iValue))
             {
                 SelfCalibControlValueSingleShot = SelfCalibControlValueSingleShot + iValue;
 

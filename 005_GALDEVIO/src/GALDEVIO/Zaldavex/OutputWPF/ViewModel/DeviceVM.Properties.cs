@@ -607,17 +607,17 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             get
             {
-                double u_dbHoveringUnderHeadBoxLength = 0.0;
-                double u_dbHoveringUnderHeadBoxStart = 0.0;
+                double dbHoveringUnderHeadBoxLength = 0.0;
+                double dbHoveringUnderHeadBoxStart = 0.0;
 
                 var pCAMDeviceMove = m_pCAMDevice as CAMDeviceLib.IOutputHeadMoveable;
                 if (pCAMDeviceMove != null)
                 {
-                    pCAMDeviceMove.GetMillingHooveringHeadBoxParams(ref u_dbHoveringUnderHeadBoxLength, ref u_dbHoveringUnderHeadBoxStart);
+                    pCAMDeviceMove.GetMillingHooveringHeadBoxParams(ref dbHoveringUnderHeadBoxLength, ref dbHoveringUnderHeadBoxStart);
                 }
 
                 // Without a moveable head both values stay 0, so this equals DrumStartXMin.
-                return DrumStartXMin + Math.Max(u_dbHoveringUnderHeadBoxStart - u_dbHoveringUnderHeadBoxLength, 0.0);
+                return DrumStartXMin + Math.Max(dbHoveringUnderHeadBoxStart - dbHoveringUnderHeadBoxLength, 0.0);
             }
         }
 
