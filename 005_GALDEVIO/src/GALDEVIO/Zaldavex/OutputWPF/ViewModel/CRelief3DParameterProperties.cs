@@ -829,7 +829,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 // The field is set directly, not through FallOffGraphMode, because that setter
                 // calls ConvertGraph, which assigns this property again. An empty chart, or a null
                 // first entry, gives mode value 0.
-                m_eFallOffGraphMode = (CAMInterOpLib._ERasterGraphMode)((m_FallOffGraph.Count > 0 && m_FallOffGraph[0] != null) ? m_FallOffGraph[0].GraphMode : 0);
+                m_eFallOffGraphMode = ((m_FallOffGraph.Count > 0 && m_FallOffGraph[0] != null) ? m_FallOffGraph[0].GraphMode : 0);
 
                 // With several objects selected, the arranger receives the chart together with the
                 // current fall-off mode and printing method. This object's native arrays are left

@@ -1030,7 +1030,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 // for the last falling reading it is 1. Otherwise a rising sweep writes 4096 - (n
                 // + 1) and a falling sweep writes n + 1, which is one step behind the drive level
                 // just requested.
-                uint uiMeasureNr = (u_boSetLast) ? (uint)((m_inMeasureModeForDevice == 0) ? cuiMaxPower - 1 : 1) : Math.Min(Math.Max((m_inMeasureModeForDevice == 0) ? (cuiMaxPower - (m_uiNrOfSampleMeasures + 1)) : (m_uiNrOfSampleMeasures + 1), 0), (cuiMaxPower - 1));
+                uint uiMeasureNr = (u_boSetLast) ? ((m_inMeasureModeForDevice == 0) ? cuiMaxPower - 1 : 1) : Math.Min(Math.Max((m_inMeasureModeForDevice == 0) ? (cuiMaxPower - (m_uiNrOfSampleMeasures + 1)) : (m_uiNrOfSampleMeasures + 1), 0), (cuiMaxPower - 1));
 
                 if (m_inMeasureModeForDevice == 0)
                 {
