@@ -121,7 +121,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             m_Relief3DData = u_Relief3DData;
 
             // MaxEngravingDepth is updated on every call, even when the graph data is unchanged.
-            if (m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == 2 || m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == 3)
+            if (m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == (int)CAMInterOpLib._EProductionPreProcessing.ProductionPreProcessing_DotGenerate || m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == (int)CAMInterOpLib._EProductionPreProcessing.ProductionPreProcessing_Rasterize_DotGenerate)
             {
                 //max depth at thermo check from device settings
                 m_EngravableObjectViewRecord.MaxEngravingDepth = m_EngravableObjectViewRecord.GetArrangerVM().GetDeviceSettingsVM.GetCurrentDeviceSettingsParameter.MaxEngravingDepthMM;
@@ -181,7 +181,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     // refreshed too.
                     OnPropertyChanged("Depth_ChangedByOutputParameter");
 
-                    if (m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == 2 || m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == 3)
+                    if (m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == (int)CAMInterOpLib._EProductionPreProcessing.ProductionPreProcessing_DotGenerate || m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == (int)CAMInterOpLib._EProductionPreProcessing.ProductionPreProcessing_Rasterize_DotGenerate)
                     {
                         //max depth at thermo check from device settings
                         m_EngravableObjectViewRecord.MaxEngravingDepth = m_EngravableObjectViewRecord.GetArrangerVM().GetDeviceSettingsVM.GetCurrentDeviceSettingsParameter.MaxEngravingDepthMM;
@@ -215,16 +215,16 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             {
                 if (value != Depth)
                 {
-                    if (m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == 0 || m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == 1)
+                    if (m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == (int)CAMInterOpLib._EProductionPreProcessing.ProductionPreProcessing_None || m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == (int)CAMInterOpLib._EProductionPreProcessing.ProductionPreProcessing_Rasterize)
                     {
                         //changed by special parameter
                         string strTitle = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Question);
                         string strMsg = Resources.Strings.IDS_DEPTHMAXCHANGED;
 
                         ZaldavexTextMgr.ShowCustomDialog(strTitle, strMsg, (int)CParameterListIdx.Engraving3DListIdx_Depth);
-                        // Any result other than 6 rejects the change. Raising the notification
+                        // Any result other than DR_YES rejects the change. Raising the notification
                         // again makes the bound control show the stored depth.
-                        if (ZaldavexTextMgr.GetResult() != 6)
+                        if (ZaldavexTextMgr.GetResult() != (int)ZaldavexTextMgr.EDialogResult.DR_YES)
                         {
                             OnPropertyChanged("Depth_ChangedByOutputParameter");
                             return;
@@ -828,8 +828,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 OnPropertyChanged("FallOffGraphData");
                 // The field is set directly, not through FallOffGraphMode, because that setter
                 // calls ConvertGraph, which assigns this property again. An empty chart, or a null
-                // first entry, gives mode value 0.
-                m_eFallOffGraphMode = ((m_FallOffGraph.Count > 0 && m_FallOffGraph[0] != null) ? m_FallOffGraph[0].GraphMode : 0);
+                // first entry, gives RasterGraphMode_Normal.
+                m_eFallOffGraphMode = ((m_FallOffGraph.Count > 0 && m_FallOffGraph[0] != null) ? m_FallOffGraph[0].GraphMode : CAMInterOpLib._ERasterGraphMode.RasterGraphMode_Normal);
 
                 // With several objects selected, the arranger receives the chart together with the
                 // current fall-off mode and printing method. This object's native arrays are left
@@ -1116,7 +1116,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         /// </summary>
         public void UpdateGraph()
         {
-            if (m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == 2 || m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == 3)
+            if (m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == (int)CAMInterOpLib._EProductionPreProcessing.ProductionPreProcessing_DotGenerate || m_EngravableObjectViewRecord.GetOutputParameter.ProductionPreProcessing == (int)CAMInterOpLib._EProductionPreProcessing.ProductionPreProcessing_Rasterize_DotGenerate)
             {
                 ConvertGraph();
             }
