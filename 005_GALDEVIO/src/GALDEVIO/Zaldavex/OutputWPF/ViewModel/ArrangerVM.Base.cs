@@ -88,7 +88,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		private List<int> m_MultiSelectedObjListIdx = new List<int>();
 		private ObservableCollection<PendingJobsViewRecord> m_JobSpoolingList = new ObservableCollection<PendingJobsViewRecord>();
 		private ObservableCollection<EngravingRegionItem> m_CanvasRegions = new ObservableCollection<EngravingRegionItem>();
-		private BindingList<SkipWidth> m_adbSkipFullBlocks = new BindingList<SkipWidth>();
+		private BindingList<SkipWidth> m_SkipFullBlocks = new BindingList<SkipWidth>();
 		private uint m_uiNrOfSkipFullBlocks = 0;
 
 		// Auswahl

@@ -523,13 +523,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		{
 			get 
 			{
-				return m_adbSkipFullBlocks;
+				return m_SkipFullBlocks;
 			}
 			set
 			{
-				if (m_adbSkipFullBlocks != value)
+				if (m_SkipFullBlocks != value)
 				{
-					m_adbSkipFullBlocks = value;
+					m_SkipFullBlocks = value;
 					OnPropertyChanged("SkipFullBlocks");
 					OnPropertyChanged("SkipFullBlocksValid");
 				}

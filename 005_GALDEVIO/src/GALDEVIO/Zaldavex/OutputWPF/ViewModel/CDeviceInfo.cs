@@ -196,7 +196,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		string                       m_strIOT_ServerCertificateName  = string.Empty;
 		System.Security.SecureString m_strClientCertificatePassword  = new System.Security.SecureString();
 
-		EMQTTConnectionState    m_inIOT_ConnectionState = EMQTTConnectionState.Unknown;
+		EMQTTConnectionState    m_eIOT_ConnectionState = EMQTTConnectionState.Unknown;
 
 		public CMQTTServiceInfo()
 		{
@@ -338,12 +338,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		}
 		public EMQTTConnectionState IOT_ConnectionState
 		{
-			get { return m_inIOT_ConnectionState; }
+			get { return m_eIOT_ConnectionState; }
 			set
 			{
-				if (m_inIOT_ConnectionState != value)
+				if (m_eIOT_ConnectionState != value)
 				{
-					m_inIOT_ConnectionState = value;
+					m_eIOT_ConnectionState = value;
 					OnPropertyChanged("IOT_ConnectionState");
 				}
 			}
