@@ -694,71 +694,71 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             IhybridBase pHybridBase = m_pCAMDevice as IhybridBase;
             if (pHybridBase != null)
             {
-                double rKnickChannelNr = 0.0;
-                double dKnickChannelNr = 0.0;
-                double aKnickChannelNr = 0.0;
-                double KnickChannelNr = 0.0;
+                double dbRepeatMinMm = 0.0;
+                double dbRepeatMaxMm = 0.0;
+                double dbScreenLengthMinMm = 0.0;
+                double dbScreenLengthMaxMm = 0.0;
                 _EBlowUpMode eBlowupMode = _EBlowUpMode.BlowUpMode_Never;
-                double rDeflectionAngle = 0;
-                double dDeflectionAngle = 0;
+                double dbBlowUpValueFrom = 0;
+                double dbBlowUpValueTo = 0;
                 _EFocusDifferenceMode eFocusDifferenceMode = _EFocusDifferenceMode.FocusDifferenceMode_None;
-                double dFocusDifferenceStretchFactor = 0;
-                sbyte inPowerFlag = 0, inWavelengthFlag = 0;
-                double rMaxPower = 0.0;
-                double dMaxPower = 0.0;
-                double aMaxPower = 0.0;
-                double ChannelNrMaxPower = 0.0;
-                double rKnick = 0;
-                double dKnick = 0;
-                double aKnick = 0;
-                double Knick = 0;
-                sbyte inLinearityCorrectionNom = 0;
-                sbyte inLinearityCorrectionDenom = 0;
-                sbyte inPulsLengthFlag=0;
-                sbyte inPulsLengthPrecompFlag = 0;
-                double dPulsLength = 0;
-                double dPulsLengthPrecomp = 0;
-                int inTransmitPara = 0;
-                sbyte inHWAlignedFlag = 0;
-                sbyte inHWControlledFlag = 0;
-                uint uiHWNrOfScansPerPixel = 0;
+                double dbFocusDifference = 0;
+                sbyte boSupportsStripping = 0, boActivateCenterDiscDrive = 0;
+                double dbPowerRequired0 = 0.0;
+                double dbPowerRequired1 = 0.0;
+                double dbPowerRequired2 = 0.0;
+                double dbSuctionPower = 0.0;
+                double dbHomeStartMM = 0;
+                double dbRightRetainerWidthMM = 0;
+                double dbRightRetainerWidthForDisc = 0;
+                double dbMaxDrumSpeedRPM = 0;
+                sbyte boSupportVariableRetainerSize = 0;
+                sbyte boUseLeftCenterDisc = 0;
+                sbyte boUseRightCenterDisc=0;
+                sbyte boAllowHeadDiscMoveOverRetainer = 0;
+                double dbReducedHeadWidthLeft = 0;
+                double dbReducedHeadWidthRight = 0;
+                int inProtectCrashSensor = 0;
+                sbyte boUseFixCircumference = 0;
+                sbyte boUseFixScreenLength = 0;
+                uint uiEncoder0Offset = 0;
 
-                for (int inChannelNr = 1; inChannelNr <= uiMultipleLinesChannelNr; ++inChannelNr)
+                for (int inRetainerNr = 1; inRetainerNr <= uiMultipleLinesChannelNr; ++inRetainerNr)
                 {
-                    pHybridBase.GetFixingParameters(inChannelNr,
-                                                    ref rKnickChannelNr,
-                                                    ref dKnickChannelNr,
-                                                    ref aKnickChannelNr,
-                                                    ref KnickChannelNr,
+                    pHybridBase.GetFixingParameters(inRetainerNr,
+                                                    ref dbRepeatMinMm,
+                                                    ref dbRepeatMaxMm,
+                                                    ref dbScreenLengthMinMm,
+                                                    ref dbScreenLengthMaxMm,
                                                     ref eBlowupMode,
-                                                    ref rDeflectionAngle,
-                                                    ref dDeflectionAngle,
+                                                    ref dbBlowUpValueFrom,
+                                                    ref dbBlowUpValueTo,
                                                     ref eFocusDifferenceMode,
-                                                    ref dFocusDifferenceStretchFactor,
-                                                    ref inPowerFlag,
-                                                    ref inWavelengthFlag,
-                                                    ref rMaxPower,
-                                                    ref dMaxPower,
-                                                    ref aMaxPower,
-                                                    ref ChannelNrMaxPower,
-                                                    ref rKnick,
-                                                    ref dKnick,
-                                                    ref aKnick,
-                                                    ref Knick,
-                                                    ref inLinearityCorrectionNom,
-                                                    ref inLinearityCorrectionDenom,
-                                                    ref inPulsLengthFlag,
-                                                    ref inPulsLengthPrecompFlag,
-                                                    ref dPulsLength,
-                                                    ref dPulsLengthPrecomp,
-                                                    ref inTransmitPara,
-                                                    ref inHWAlignedFlag,
-                                                    ref inHWControlledFlag,
-                                                    ref uiHWNrOfScansPerPixel);
+                                                    ref dbFocusDifference,
+                                                    ref boSupportsStripping,
+                                                    ref boActivateCenterDiscDrive,
+                                                    ref dbPowerRequired0,
+                                                    ref dbPowerRequired1,
+                                                    ref dbPowerRequired2,
+                                                    ref dbSuctionPower,
+                                                    ref dbHomeStartMM,
+                                                    ref dbRightRetainerWidthMM,
+                                                    ref dbRightRetainerWidthForDisc,
+                                                    ref dbMaxDrumSpeedRPM,
+                                                    ref boSupportVariableRetainerSize,
+                                                    ref boUseLeftCenterDisc,
+                                                    ref boUseRightCenterDisc,
+                                                    ref boAllowHeadDiscMoveOverRetainer,
+                                                    ref dbReducedHeadWidthLeft,
+                                                    ref dbReducedHeadWidthRight,
+                                                    ref inProtectCrashSensor,
+                                                    ref boUseFixCircumference,
+                                                    ref boUseFixScreenLength,
+                                                    ref uiEncoder0Offset);
 
-                     // Channel 3 uses aMaxPower, channel 2 uses dMaxPower, and any other channel
-                     // uses rMaxPower.
-                     dblMaxPower = Math.Max(dblMaxPower, (m_uiChannelNr == (uint)3 ? aMaxPower : (m_uiChannelNr == (uint)2 ? dMaxPower : rMaxPower)));
+                     // Channel 3 uses dbPowerRequired2, channel 2 uses dbPowerRequired1, and any other
+                     // channel uses dbPowerRequired0.
+                     dblMaxPower = Math.Max(dblMaxPower, (m_uiChannelNr == (uint)3 ? dbPowerRequired2 : (m_uiChannelNr == (uint)2 ? dbPowerRequired1 : dbPowerRequired0)));
                 }
             }
 

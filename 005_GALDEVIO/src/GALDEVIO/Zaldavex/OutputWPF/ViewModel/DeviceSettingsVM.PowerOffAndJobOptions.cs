@@ -647,7 +647,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
         }
 
         public double GetVariableRetainerMaxWidth(int u_inRetainerNr) {
-            double HeadDistanceX = 0, dbMaxVariableRetainerWidth = 0, OffsetLeft = 0, OffsetRight = 0, dbDummy = 0;
+            double dbBeamToRetainerRefPos = 0, dbMaxVariableRetainerWidth = 0, OffsetLeft = 0, OffsetRight = 0, dbDummy = 0;
             sbyte boUsedVariableRetainer = 0;
             var inRetainerNr = 0;
             var outputDevice = m_pCAMDevice as IhybridBase;
@@ -664,9 +664,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
             }
 
             if (outputDevice != null) {
-                double dbSingleHeadWidth = 0, dbMultiHeadWidth = 0, dbHeadDistanceY = 0;
-                outputDevice.GetHeadDistances(ref dbSingleHeadWidth, ref dbMultiHeadWidth, ref dbHeadDistanceY,
-                    ref HeadDistanceX, ref dbDummy, ref dbDummy, _EHeadSize.HeadSize_Original);
+                double dbLeftRoller = 0, dbRightRoller = 0, dbCrashSensorDist = 0;
+                outputDevice.GetHeadDistances(ref dbLeftRoller, ref dbRightRoller, ref dbCrashSensorDist,
+                    ref dbBeamToRetainerRefPos, ref dbDummy, ref dbDummy, _EHeadSize.HeadSize_Original);
 
                 _EBlowUpMode eBlowUp = _EBlowUpMode.BlowUpMode_Never;
                 double dbStartHeight = 0, dbJobHeight = 0;
@@ -690,10 +690,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel {
                     ref inBoardSurfaceMode, ref boProgressivePower, ref inVariableFastAdvance, ref inEngraveHead);
                 var dbPrinterRetainerWidth = GetRetainerSettings(inRetainerNr).VariableRetainerSize;
 
-                // The maximum width is the X head distance minus the retainer offset, clamped at
-                // 0. Example: distance 300, offset 20 gives 280; offset 320 gives 0.
+                // The maximum width is the beam-to-retainer reference position minus the retainer
+                // offset, clamped at 0. Example: position 300, offset 20 gives 280; offset 320 gives 0.
                 dbMaxVariableRetainerWidth =
-                    Math.Max(0, HeadDistanceX - dbMaxVariableRetainerSizeOffset);
+                    Math.Max(0, dbBeamToRetainerRefPos - dbMaxVariableRetainerSizeOffset);
             }
             return dbMaxVariableRetainerWidth;
         }
