@@ -55,10 +55,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 bool? boRes = dlg.ShowDialog();
                 if ((boRes == true))
                 {
-                    string tempFile = dlg.SelectedFile;
                     // The recipe name returned by OpenI40File is not used here; true only means a
                     // file was chosen, even if loading failed.
-                    OpenI40File(tempFile);
+                    OpenI40File(dlg.SelectedFile);
 
                     return true;
                 }

@@ -510,8 +510,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
         public void ShowPreviewRect(double u_dbStartX, double u_dbStartY, double u_dbWidth, double u_dbHeight)
         {
-            System.Windows.Rect rc = new System.Windows.Rect(u_dbStartX, u_dbStartY, u_dbWidth, u_dbHeight);
-            this.WarningRect = rc;
+            this.WarningRect = new System.Windows.Rect(u_dbStartX, u_dbStartY, u_dbWidth, u_dbHeight);
             
         }
 
