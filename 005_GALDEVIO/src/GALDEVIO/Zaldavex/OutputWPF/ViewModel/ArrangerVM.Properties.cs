@@ -692,7 +692,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
                         string strQuestion = ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_Question);
                         ESetMode esMode = ESetMode.SetMode_ChangeScreenOnly;
-                        EMessageBoxResult r;
+                        EMessageBoxResult eResult;
 
                         // Non-short-circuit OR: both operands are always evaluated, which gives
                         // the same result here because both are plain booleans.
@@ -704,7 +704,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             strMessage = strMessage.Replace("%s", "{0}");
                             strMessage = String.Format(strMessage, m_EngrObjList[CurSelObjListIdx].AllSeparationInfos[m_EngrObjList[CurSelObjListIdx].SelectedSeparation].ScreenName);
 
-                            ModernDlg.Instance.ShowMessageDialog_TextNr2Buttons(strMessage, strQuestion, 478, 479, out r);
+                            ModernDlg.Instance.ShowMessageDialog_TextNr2Buttons(strMessage, strQuestion, 478, 479, out eResult);
 
                             // Get Default-Settings of the selected screen
                             _SimpleOutputParameterStruct outputMain;
@@ -721,7 +721,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
                             // In the two-button dialog, Yes keeps the position; any other answer
                             // changes only the screen.
-                            if (r == EMessageBoxResult.Yes)
+                            if (eResult == EMessageBoxResult.Yes)
                             {
                                 // Default-Settings of the selected screen, Angle adapted to value for whole template
 
@@ -748,7 +748,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             strMessage = strMessage.Replace("%s", "{0}");
                             strMessage = String.Format(strMessage, m_EngrObjList[CurSelObjListIdx].AllSeparationInfos[m_EngrObjList[CurSelObjListIdx].SelectedSeparation].ScreenName);
 
-                            ModernDlg.Instance.ShowMessageDialog_TextNr3Buttons(strMessage, strQuestion, 477, 478, 479, out r);
+                            ModernDlg.Instance.ShowMessageDialog_TextNr3Buttons(strMessage, strQuestion, 477, 478, 479, out eResult);
 
                             // Get Default-Settings of the selected screen
                             _SimpleOutputParameterStruct outputMain;
@@ -764,7 +764,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             // In the three-button dialog, Yes resets all defaults including the
                             // angle, No keeps the position, and Cancel or any other answer still
                             // changes the screen but keeps the other parameters.
-                            if (r == EMessageBoxResult.Yes)
+                            if (eResult == EMessageBoxResult.Yes)
                             {
                                 // Default-Settings of the selected screen, Angle starts again at 0°/90°, adapted to value
 
@@ -775,7 +775,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                                         strMaterialName, strPrintmode, ESetMode.SetMode_SetNew);
                             }
                             else
-                                if (r == EMessageBoxResult.No)
+                                if (eResult == EMessageBoxResult.No)
                             {
                                 // Default-Settings of the selected screen, Angle adapted to value
 
@@ -811,7 +811,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         //for safety reason we want to check after it all and after setting the parameters!
                         //Smart GUI: Nobody needs InvalidJobOptions, we do not show this error...
 
-                        if (IsSmartGUI && (r == EMessageBoxResult.Yes) || (!IsSmartGUI && r != EMessageBoxResult.Cancel))
+                        if (IsSmartGUI && (eResult == EMessageBoxResult.Yes) || (!IsSmartGUI && eResult != EMessageBoxResult.Cancel))
                         {
                             CheckAndSetForInconsistencies(-1);
                             SetArrangerDataToJobOptions();

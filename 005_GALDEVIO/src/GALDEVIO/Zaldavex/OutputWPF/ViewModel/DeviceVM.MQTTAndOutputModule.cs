@@ -378,20 +378,19 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                         writer.Formatting = Formatting.None;
                                         writer.WriteStartObject();
 
-                                        // Despite its name this is only the index into the value
-                                        // array, advanced for every name including skipped ones.
-                                        int inNrOfDisplayedFiles = 0;
-                                        // i counts the JSON objects currently open for the
-                                        // previous path prefix, so they can be closed when the
-                                        // prefix changes.
-                                        int i = 0;
+                                        // Index into the value array, advanced for every name
+                                        // including skipped ones.
+                                        int inValueIdx = 0;
+                                        // Counts the JSON objects currently open for the previous path
+                                        // prefix, so they can be closed when the prefix changes.
+                                        int inNrOfOpenObjects = 0;
 
                                         string strFormat = string.Empty;
 
                                         foreach (string strElement in astrCompleteRegistrationNameArray)
                                         {
-                                            string strValue = astrDoubleValueTextArray[inNrOfDisplayedFiles];
-                                            if (astrDoubleValueTextArray[inNrOfDisplayedFiles] != null)
+                                            string strValue = astrDoubleValueTextArray[inValueIdx];
+                                            if (astrDoubleValueTextArray[inValueIdx] != null)
                                             {
                                                 // Values come as invariant en-US text, e.g. "1.5",
                                                 // and are written as numbers so the JSON holds
@@ -405,19 +404,19 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                                     string strNewFormat = string.Join("/", astrSubPathArray.Take(astrSubPathArray.Length - 1));
 
                                                     //if deletion==true write object (Scaling, AnalogModulation, ...)
-                                                    if (strFormat != strNewFormat && i > 0)
+                                                    if (strFormat != strNewFormat && inNrOfOpenObjects > 0)
                                                     {
-                                                        for (int inEndObject = 0; inEndObject < i; inEndObject++)
+                                                        for (int inEndObject = 0; inEndObject < inNrOfOpenObjects; inEndObject++)
                                                             writer.WriteEndObject();
 
                                                         strFormat = string.Empty;
-                                                        i = 0;
+                                                        inNrOfOpenObjects = 0;
                                                     }
 
-                                                    // When the prefix is unchanged, j starts at i so
-                                                    // already-open objects are reused and only the leaf
-                                                    // value is added.
-                                                    for (int j = i; j < astrSubPathArray.Length; j++)
+                                                    // When the prefix is unchanged, j starts at
+                                                    // inNrOfOpenObjects so already-open objects are reused
+                                                    // and only the leaf value is added.
+                                                    for (int j = inNrOfOpenObjects; j < astrSubPathArray.Length; j++)
                                                     {
                                                         // Write the name of the key (1_magnitude) and start value (start object)
                                                         if (j == (astrSubPathArray.Length - 1))
@@ -429,7 +428,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
                                                         writer.WritePropertyName(astrSubPathArray[j]);
                                                         writer.WriteStartObject();
-                                                        i ++;
+                                                        inNrOfOpenObjects ++;
                                                     }
 
                                                     //save strFormat for next deletionCheck
@@ -438,13 +437,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                                 else
                                                 {
                                                     //if deletion==true write object (confArray)
-                                                    if (i > 0)
+                                                    if (inNrOfOpenObjects > 0)
                                                     {
-                                                        for (int inEndObject = 0; inEndObject < i; inEndObject++)
+                                                        for (int inEndObject = 0; inEndObject < inNrOfOpenObjects; inEndObject++)
                                                             writer.WriteEndObject();
 
                                                         strFormat = string.Empty;
-                                                        i = 0;
+                                                        inNrOfOpenObjects = 0;
                                                     }
 
                                                     writer.WritePropertyName(strElement);
@@ -452,17 +451,17 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                                 }
                                             }
 
-                                            inNrOfDisplayedFiles ++;
+                                            inValueIdx ++;
                                         }
 
                                         //workaround to close last written objects
-                                        if (i > 0)
+                                        if (inNrOfOpenObjects > 0)
                                         {
-                                            for (int inEndObject = 0; inEndObject < i; inEndObject++)
+                                            for (int inEndObject = 0; inEndObject < inNrOfOpenObjects; inEndObject++)
                                                 writer.WriteEndObject();
 
                                             strFormat = string.Empty;
-                                            i = 0;
+                                            inNrOfOpenObjects = 0;
                                         }
 
                                         writer.WriteEndObject();
@@ -472,13 +471,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                 }
                                 else
                                 {
-                                    int inNrOfDisplayedFiles = 0;
+                                    int inValueIdx = 0;
                                     foreach (var strElement in astrCompleteRegistrationNameArray)
                                     {
-                                        if (astrDoubleValueTextArray[inNrOfDisplayedFiles] != null)
-                                            await m_MQTTClient.PublishAsync("Device_Status/" + strElement, astrDoubleValueTextArray[inNrOfDisplayedFiles], MqttQualityOfServiceLevel.AtLeastOnce, false);
+                                        if (astrDoubleValueTextArray[inValueIdx] != null)
+                                            await m_MQTTClient.PublishAsync("Device_Status/" + strElement, astrDoubleValueTextArray[inValueIdx], MqttQualityOfServiceLevel.AtLeastOnce, false);
 
-                                        inNrOfDisplayedFiles ++;
+                                        inValueIdx ++;
                                     }
                                 }
                             }
