@@ -96,7 +96,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		/// </summary>
 		private ushort m_usNrOfProgresses;
 		/// <summary>
-		/// Starts true so that the first UpdateJobXXXPossible call in the constructor sees a change
+		/// Starts true so that the first UpdateJobStartPauseCancelPossible call in the constructor sees a change
 		/// when start is not possible.
 		/// </summary>
 		protected bool m_boJobStartPossible = true;
@@ -122,7 +122,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 			m_dispatcher = Dispatcher.CurrentDispatcher;
 			// Runs before any COM objects are set. With no job active and StartJobAllowed false,
 			// start, pause and cancel all come out false.
-			UpdateJobXXXPossible();
+			UpdateJobStartPauseCancelPossible();
 			OnPropertyChanged("JobStartPossible");
 			OnPropertyChanged("JobPausePossible");
 			OnPropertyChanged("JobCancelPossible");
@@ -171,7 +171,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 		/// Recomputes which commands are possible and which buttons are shown, from the current
 		/// flags. Every setter that affects these flags calls it.
 		/// </summary>
-		private void UpdateJobXXXPossible()
+		private void UpdateJobStartPauseCancelPossible()
 		{
 			// An abort only blocks a new start while the job is still running or paused.
 			bool abortingWhileRunning = JobAborting && (m_boJobActive || m_boJobPaused);
@@ -306,7 +306,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 				{
 					m_boJobActive = value;
 					OnPropertyChanged("JobActive");
-					UpdateJobXXXPossible();
+					UpdateJobStartPauseCancelPossible();
 					// The job name sent with this event is the one stored by the UpdateJob... call
 					// that triggered the change.
 					NotifyUpdateJobActive();
@@ -323,7 +323,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 				{
 					m_boJobAborting = value;
 					OnPropertyChanged("JobAborting");
-					UpdateJobXXXPossible();
+					UpdateJobStartPauseCancelPossible();
 					NotifyUpdateJobActive();
 				}
 			}
@@ -338,7 +338,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 				{
 					m_boJobPaused = value;
 					OnPropertyChanged("JobPaused");
-					UpdateJobXXXPossible();
+					UpdateJobStartPauseCancelPossible();
 				}
 			}
 		}
@@ -352,7 +352,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 				{
 					m_boJobPauseStateReached = value;
 					OnPropertyChanged("JobPauseStateReached");
-					UpdateJobXXXPossible();
+					UpdateJobStartPauseCancelPossible();
 				}
 			}
 		}
@@ -366,7 +366,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 				{
 					m_boSelfCalibrationActive = value;
 					OnPropertyChanged("SelfCalibrationActive");
-					UpdateJobXXXPossible();
+					UpdateJobStartPauseCancelPossible();
 					NotifyUpdateMachineActionActive();
 				}
 			}
@@ -447,7 +447,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 				{
 					m_boMachineToolActionActive = value;
 					OnPropertyChanged("MachineToolActionActive");
-					UpdateJobXXXPossible();
+					UpdateJobStartPauseCancelPossible();
 					NotifyUpdateMachineActionActive();
 				}
 			}
@@ -489,7 +489,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 				{
 					m_boStartJobAllowed = value;
 					OnPropertyChanged("StartJobAllowed");
-					UpdateJobXXXPossible();
+					UpdateJobStartPauseCancelPossible();
 					NotifyUpdateJobStartAllowed();
 				}
 			}
@@ -699,7 +699,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
 		public void UpdateMultiLayerPauseActive(bool u_boActive)
 		{
-			// This only stores the flag. The dialog follows at the next UpdateJobXXXPossible,
+			// This only stores the flag. The dialog follows at the next UpdateJobStartPauseCancelPossible,
 			// which is triggered by a pause or active change.
 			m_boMultiLayerJobPauseActive = u_boActive;
 		}
