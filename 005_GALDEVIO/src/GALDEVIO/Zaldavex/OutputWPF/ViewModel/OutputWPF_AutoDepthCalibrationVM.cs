@@ -824,8 +824,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             if (m_dbMaxDrumSpeedMPS > dbMaxDrumSpeedMPSUsed)
             {
                 dbMaxDrumSpeedMPSUsed = Math.Min(dbMaxDrumSpeedMPSUsed, m_dbMaxDrumSpeedMPS);
-                double pressureRollerSpeed = Math.Min(m_dbMaxDrumSpeedMPS, dbMaxDrumSpeedMPSUsed);
-                MaxDrumSpeedMPS = pressureRollerSpeed;
+                MaxDrumSpeedMPS = Math.Min(m_dbMaxDrumSpeedMPS, dbMaxDrumSpeedMPSUsed);
             }
 
             double dbSpeedMinimum = 0;

@@ -924,8 +924,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
                     // Set the alpha channel to fully opaque and format the color as #AARRGGBB
                     upaBaseColor[i] = upaBaseColor[i] | 0xFF000000;
-                    var strNr = String.Format("{0:X08}", upaBaseColor[i]);
-                    separationInfo.BaseColor = "#" + strNr;
+                    separationInfo.BaseColor = "#" + String.Format("{0:X08}", upaBaseColor[i]);
                     m_AllSeparationInfos.Add(separationInfo);
                 }
 
