@@ -1148,9 +1148,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                                                          u_boOnlyForCheck);
             // The dialog runs modally. Only an explicit true result counts as accepted. A false or
             // null result returns false with the offsets left at 0.
-            Nullable<bool> boInitialized = autoMeasureDlg.ShowDialog();
+            Nullable<bool> boDialogResult = autoMeasureDlg.ShowDialog();
 
-            if (boInitialized.HasValue && boInitialized.Value)
+            if (boDialogResult.HasValue && boDialogResult.Value)
             {
                 u_uiMoveOffset = (UInt32) autoMeasureDlg.Offset;
                 // The step width is sent as the dialog step width times its resolution, with any

@@ -791,9 +791,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             if (CanBrowseFile)
             {
-                string fileedFilters;
+                string fileFilters;
                 _EPDFLicenseMode pdfLicenseMode;
-                m_Parent.GetJobWizardVM().GetCAMOutputModule().GetFileSelectFilter(_EFileSelectFilter.FileSelectFilter_JobWizard, out fileedFilters, out pdfLicenseMode);
+                m_Parent.GetJobWizardVM().GetCAMOutputModule().GetFileSelectFilter(_EFileSelectFilter.FileSelectFilter_JobWizard, out fileFilters, out pdfLicenseMode);
 
                 IGeneralSettings pZaldavexRegSettings = null;
                 ArionGlobals.DllGetArionRegistry(ref pZaldavexRegSettings, false);
@@ -808,7 +808,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
                     pZaldavexRegSettings.GetJobWizardFileFilterIndex(out filterIndex);
                     // The module returns all filters in one string, separated by '#'.
-                    var filters = fileedFilters.Split(new[] {'#'});
+                    var filters = fileFilters.Split(new[] {'#'});
                     // The dialog starts in the pattern directory only in Smart GUI. Otherwise no
                     // start folder is passed.
                     var browser = new SelectFileDialog(IsSmartGUI ? strPatternDir : null, 
@@ -848,9 +848,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                 // names give the same warning and anything else gives the
                                 // invalid-format text.
                                 var messageText = !Convert.ToBoolean(pboMultiFileIsNotEqual) ? ZaldavexTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation) : (Convert.ToBoolean(pboSeparationNamesAreInvalid) ? ZaldavexTextMgr.GetWarningText(EWarningNr.WarningNr_FileContainsNoSeparation) : ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_InvalidFileOrFileFormat));
-                                var messageText2 = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_SelectAnotherFile);
+                                var selectAnotherFileText = ZaldavexTextMgr.GetSingleText(ETextNr.TextNr_SelectAnotherFile);
                                 messageText += "\n";
-                                messageText += messageText2;
+                                messageText += selectAnotherFileText;
                                 var iconType = 16;
                                 ZaldavexTextMgr.ShowCustomDialog(titleText, messageText, iconType);
                             }                            
