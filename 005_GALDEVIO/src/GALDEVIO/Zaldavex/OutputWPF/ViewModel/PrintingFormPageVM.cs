@@ -394,9 +394,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // The current value is also the fallback, so a cancelled dialog still writes it back;
             // after the reload below this applies the nearest-entry snap of LoadCircumferences
             // when the list is fixed.
-            double inStartCircumValue = CircumferenceMM;
+            double dbStartCircumValue = CircumferenceMM;
             double returnValue = CircumferenceMM;
-            ModifyCircumferenceListDlg dlg = new ModifyCircumferenceListDlg(m_JobWizardVM.GetCAMOutputModule(), inStartCircumValue,
+            ModifyCircumferenceListDlg dlg = new ModifyCircumferenceListDlg(m_JobWizardVM.GetCAMOutputModule(), dbStartCircumValue,
                                                                             MinCircumferenceMM, MaxCircumferenceMM, EModifyFlag.ModifyFlag_Circumference);
 
             bool? result = dlg.ShowDialog();
@@ -426,9 +426,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         //..........................................................................................
         private void EditScreenLength()
         {
-            double inStartScreenLengthValue = ScreenLengthMM;
+            double dbStartScreenLengthValue = ScreenLengthMM;
             double returnValue = ScreenLengthMM;
-            ModifyCircumferenceListDlg dlg = new ModifyCircumferenceListDlg(m_JobWizardVM.GetCAMOutputModule(), inStartScreenLengthValue,
+            ModifyCircumferenceListDlg dlg = new ModifyCircumferenceListDlg(m_JobWizardVM.GetCAMOutputModule(), dbStartScreenLengthValue,
                                                                             MinScreenLengthMM, MaxScreenLengthMM, EModifyFlag.ModifyFlag_ScreenLength);
 
             bool? result = dlg.ShowDialog();
@@ -576,9 +576,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 // The loop runs until Next returns nonzero; per IEnumString, S_OK (0) means the
                 // full batch of 100 was filled and more may follow, so a short last batch ends the
                 // loop after it is processed.
-                for (int i = 0; i == 0; )
+                for (int hr = 0; hr == 0; )
                 {
-                    string[] name = new string[inNameArraySize];
+                    string[] names = new string[inNameArraySize];
                     ulong received = 0;
 
                     IntPtr ptr = IntPtr.Zero;
@@ -589,7 +589,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         //copy to unmanaged memory
                         Marshal.StructureToPtr(received, ptr, false);
 
-                        i = pEnumString.Next(name.Length, name, ptr);
+                        hr = pEnumString.Next(names.Length, names, ptr);
 
                         received = (UInt64)Marshal.PtrToStructure(ptr, typeof(UInt64));
                     }
@@ -598,18 +598,18 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         Marshal.FreeHGlobal(ptr);
                     }
 
-                    ulong x = 0;
-                    ulong y = 0;
+                    ulong nrOfNamesRead = 0;
+                    ulong nameIdx = 0;
 
                     List<DataSetCollection> lstCusDS = new List<DataSetCollection>();
-                    // Counts only non-empty entries against 'received' while 'y' walks the whole
-                    // array, so gaps in the batch are skipped; 'y' also caps the scan at the array
-                    // size of 100.
-                    while ((x < received) && (y < inNameArraySize))
+                    // Counts only non-empty entries against 'received' while 'nameIdx' walks the
+                    // whole array, so gaps in the batch are skipped; 'nameIdx' also caps the scan at
+                    // the array size of 100.
+                    while ((nrOfNamesRead < received) && (nameIdx < inNameArraySize))
                     {
-                        if (!string.IsNullOrEmpty(name[y]))
+                        if (!string.IsNullOrEmpty(names[nameIdx]))
                         {
-                            string csDataSetName = name[y];
+                            string csDataSetName = names[nameIdx];
                             int iSlashPos = csDataSetName.LastIndexOf('|');
                             if (iSlashPos >= 0) csDataSetName = csDataSetName.Remove(0, iSlashPos + 1);
                             // When data sets of all devices are listed, the customer part before
@@ -617,7 +617,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             // (Cust)", so equal names of different customers stay apart.
                             if ((!m_boOnlyForThisDevice) && (iSlashPos != -1))
                             {
-                                string csCustomer = name[y];
+                                string csCustomer = names[nameIdx];
                                 int iPos = csCustomer.IndexOf('|');
                                 if (iPos >= 0)
                                 {
@@ -637,7 +637,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                 m_AvailableDataSets.Add(new DataSetCollection
                                 {
                                     DisplayName = csDataSetName,
-                                    Calibration = name[y],
+                                    Calibration = names[nameIdx],
                                     Customer = "default"
                                 });
                             }
@@ -649,17 +649,17 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                 lstCusDS.Add(new DataSetCollection
                                 {
                                     DisplayName = csDataSetName,
-                                    Calibration = name[y],
+                                    Calibration = names[nameIdx],
                                     Customer = m_strSelectedCustomer
                                 });
                             }
 
-                            x++;
-                            y++;
+                            nrOfNamesRead++;
+                            nameIdx++;
                         }
                         else
                         {
-                            y++;
+                            nameIdx++;
                         }
                     }
 
@@ -788,18 +788,18 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             if (!IsListEditable)
             {
                 // find the nearest circumference from the list and set the value to this nearest value
-                double inDiff = Double.MaxValue;
-                double inCircum = CircumferenceMM;
-                double inOrigCircum = inCircum;
+                double dbDiff = Double.MaxValue;
+                double dbCircum = CircumferenceMM;
+                double dbNearestCircum = dbCircum;
                 foreach (double circ in circList)
                 {
-                    if (Math.Abs(circ - inCircum) < inDiff)
+                    if (Math.Abs(circ - dbCircum) < dbDiff)
                     {
-                        inDiff = Math.Abs(circ - inCircum);
-                        inOrigCircum = circ;
+                        dbDiff = Math.Abs(circ - dbCircum);
+                        dbNearestCircum = circ;
                     }
                 }
-                if (inCircum != inOrigCircum) CircumferenceMM = inOrigCircum;
+                if (dbCircum != dbNearestCircum) CircumferenceMM = dbNearestCircum;
             }
         }
 
