@@ -128,7 +128,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 // The buffer is cleared first, so no characters from a longer previous name
                 // survive, and a shorter new name stays NUL-terminated.
                 Array.Clear(u_LogFont.lfFaceName, 0, u_LogFont.lfFaceName.Length);
-                String str = selectedFontFamily.Source;
+                String strLogFontFaceName = selectedFontFamily.Source;
 
                 if (mapFonts.FaceNames != null && mapFonts.FaceNames.Count == 1)
                 {
@@ -141,23 +141,23 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     // das erscheint dann als eigene Font, dass dann auch korrekt dargestellt wird.
                     // (siehe Microsoft documentation Windows font properties, immer größerer pixelbereich: normal, condensed und expanded)
 
-                    string[] strstr = strEnDisplayFaceName.Split(' ');
-                    for (int iCounter = 0; iCounter < strstr.Length; ++iCounter)
+                    string[] astrFaceNameWords = strEnDisplayFaceName.Split(' ');
+                    for (int iCounter = 0; iCounter < astrFaceNameWords.Length; ++iCounter)
                     {
-                        foreach (string str2 in astrExcludeFontFaceNames)
+                        foreach (string strExcludeFaceName in astrExcludeFontFaceNames)
                         {
-                            if (str2 == strstr[iCounter])
-                                strstr[iCounter] = String.Empty;
+                            if (strExcludeFaceName == astrFaceNameWords[iCounter])
+                                astrFaceNameWords[iCounter] = String.Empty;
                         }
                     }
                     strEnDisplayFaceName = String.Empty;
-                    for (int iCounter = 0; iCounter < strstr.Length; ++iCounter)
+                    for (int iCounter = 0; iCounter < astrFaceNameWords.Length; ++iCounter)
                     {
-                        if (!String.IsNullOrEmpty(strstr[iCounter]))
+                        if (!String.IsNullOrEmpty(astrFaceNameWords[iCounter]))
                         {
                             if (!String.IsNullOrEmpty(strEnDisplayFaceName))
                                 strEnDisplayFaceName += " ";
-                            strEnDisplayFaceName += strstr[iCounter];
+                            strEnDisplayFaceName += astrFaceNameWords[iCounter];
                         }
                     }
 
@@ -166,13 +166,13 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     // family source is used unchanged.
                     if (!String.IsNullOrEmpty(strEnDisplayFaceName))
                     {
-                        iIndex = str.IndexOf('\0');
-                        str = str.Insert(iIndex == -1 ? str.Length : iIndex, " " + strEnDisplayFaceName);
+                        iIndex = strLogFontFaceName.IndexOf('\0');
+                        strLogFontFaceName = strLogFontFaceName.Insert(iIndex == -1 ? strLogFontFaceName.Length : iIndex, " " + strEnDisplayFaceName);
                     }
                 }
 
                 // Copies at most the buffer length. Longer names are cut off.
-                Array.Copy(str.Select(c => (ushort)c).ToArray(), u_LogFont.lfFaceName, Math.Min(str.Length, u_LogFont.lfFaceName.Length));
+                Array.Copy(strLogFontFaceName.Select(c => (ushort)c).ToArray(), u_LogFont.lfFaceName, Math.Min(strLogFontFaceName.Length, u_LogFont.lfFaceName.Length));
                 u_LogFont.lfWeight = selectedFontWeight.ToOpenTypeWeight();
                 // Character set, precisions, pitch and quality are always reset to fixed values,
                 // and whatever the caller passed is discarded. lfWidth 0 leaves the width to the
