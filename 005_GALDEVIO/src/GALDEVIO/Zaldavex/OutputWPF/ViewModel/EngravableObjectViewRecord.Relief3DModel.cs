@@ -66,21 +66,21 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             int red = 128;
             int green = 128;
             int blue = 255;
-            int red2 = 255;
-            int green2 = 0;
-            int blue2 = 0;
-            int alpha2 = 255;
-            int red3 = 170;
-            int green3 = 30;
-            int blue3 = 20;
+            int undercutRed = 255;
+            int undercutGreen = 0;
+            int undercutBlue = 0;
+            int undercutAlpha = 255;
+            int zeroDepthRed = 170;
+            int zeroDepthGreen = 30;
+            int zeroDepthBlue = 20;
             this.colMatColor.R = (byte)red;
             this.colMatColor.G = (byte)green;
             this.colMatColor.B = (byte)blue;
             this.colMatColor.A = byte.MaxValue;
-            this.colMatColorUC.R = (byte)red2;
-            this.colMatColorUC.G = (byte)green2;
-            this.colMatColorUC.B = (byte)blue2;
-            this.colMatColorUC.A = (byte)alpha2;
+            this.colMatColorUC.R = (byte)undercutRed;
+            this.colMatColorUC.G = (byte)undercutGreen;
+            this.colMatColorUC.B = (byte)undercutBlue;
+            this.colMatColorUC.A = (byte)undercutAlpha;
             this.colMatColorBG.R = 204;
             this.colMatColorBG.G = 204;
             this.colMatColorBG.B = byte.MaxValue;
@@ -611,9 +611,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                                 {
                                     // The colour comes from the inner height only, so each ring
                                     // segment gets a single flat colour.
-                                    int blueValue = (int)(innerFrom * (double)(blue - blue3) / depth) + blue3;
-                                    int greenValue = (int)(innerFrom * (double)(green - green3) / depth) + green3;
-                                    int redValue = (int)(innerFrom * (double)(red - red3) / depth) + red3;
+                                    int blueValue = (int)(innerFrom * (double)(blue - zeroDepthBlue) / depth) + zeroDepthBlue;
+                                    int greenValue = (int)(innerFrom * (double)(green - zeroDepthGreen) / depth) + zeroDepthGreen;
+                                    int redValue = (int)(innerFrom * (double)(red - zeroDepthRed) / depth) + zeroDepthRed;
                                     color = new System.Windows.Media.Color
                                     {
                                         R = (byte)redValue,
