@@ -16,14 +16,14 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             double fallOffAngleY = this.GetRelief3DParameter.FallOffAngleY;
             double dotSizeMin3D = this.DotSizeMin3D;
             double dotSizeMax3D = this.DotSizeMax3D;
-            double size = (double)this.Size3D / 100.0;
+            double size = this.Size3D / 100.0;
             // For printing method 0, depth is fixed at 1, and the fall-off angles come from the
             // fall-off sizes with a floor of 10°.
             if (this.GetOutputParameter.PrintingMethod == 0)
             {
                 depth = 1.0;
-                fallOffAngleX = System.Math.Max((double)this.GetFlexoAngleFromSize(depth, 0.0, fallOffSizeX), 10.0);
-                fallOffAngleY = System.Math.Max((double)this.GetFlexoAngleFromSize(depth, 0.0, fallOffSizeY), 10.0);
+                fallOffAngleX = System.Math.Max(this.GetFlexoAngleFromSize(depth, 0.0, fallOffSizeX), 10.0);
+                fallOffAngleY = System.Math.Max(this.GetFlexoAngleFromSize(depth, 0.0, fallOffSizeY), 10.0);
             }
             // This is the default when Quality3D is outside 0–4. Method 1 then keeps 128 sides and
             // all other methods keep 64.
@@ -167,8 +167,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 // 1.42 is slightly over √2, so the border reaches past a cell corner. Plateau and
                 // shoulder are added so the outer dots still sit fully on the ground plane.
                 float border = (float)(cellHalfSize * 1.42 + plateau + shoulderWidth);
-                float halfWidth = (float)((float)extentX + border * 2f) / 2f;
-                float halfDepth = (float)((float)extentZ + border * 2f) / 2f;
+                float halfWidth = ((float)extentX + border * 2f) / 2f;
+                float halfDepth = ((float)extentZ + border * 2f) / 2f;
                 // The half width of the scene is kept as the scale measure, so the view can be
                 // rescaled relative to the previous build.
                 scaleFactor = (double)halfWidth;
@@ -202,10 +202,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 this.DrawQuboid(-halfWidth, -halfWidth + border, topHeight + 0.001f, 0f, 0f - halfDepth, halfDepth, ref quboidCount);
                 // The gains are percentages. The 0 % and the chosen step are each scaled per
                 // direction and then interpolated by dot size.
-                double stepLR0 = firstStep0 * (double)this.GetRelief3DParameter.FirstStepGainLR / 100.0;
-                double stepUD0 = (double)firstStep0 * (double)this.GetRelief3DParameter.FirstStepGainUD / 100.0;
-                double stepLR = firstStep * (double)this.GetRelief3DParameter.FirstStepGainLR / 100.0;
-                double stepUD = (double)firstStep * (double)this.GetRelief3DParameter.FirstStepGainUD / 100.0;
+                double stepLR0 = firstStep0 * this.GetRelief3DParameter.FirstStepGainLR / 100.0;
+                double stepUD0 = firstStep0 * this.GetRelief3DParameter.FirstStepGainUD / 100.0;
+                double stepLR = firstStep * this.GetRelief3DParameter.FirstStepGainLR / 100.0;
+                double stepUD = firstStep * this.GetRelief3DParameter.FirstStepGainUD / 100.0;
                 double stepLRRange = (stepLR - stepLR0);
                 double stepUDRange = (stepUD - stepUD0);
                 double undercutScale = undercut / 1000.0;
@@ -213,7 +213,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 for (int row = 0; row < inPointsZ; row++)
                 {
                     stepHeights.Add(new System.Collections.Generic.List<float>());
-                    double dotSize = (double)dotSizeMin3D + (double)row * dotSizeRange / (double)(inPointsZ - 1);
+                    double dotSize = dotSizeMin3D + (double)row * dotSizeRange / (double)(inPointsZ - 1);
                     double stepDepthLR = stepLR0 + stepLRRange * dotSize / 100.0;
                     double stepDepthUD = stepUD0 + stepUDRange * dotSize / 100.0;
                     if (this.GetRelief3DParameter.UseUndercut && undercutCurveLength != 0)
@@ -258,7 +258,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     float outerRadius = (float)((double)innerRadius + plateauWidth);
                     // The dot size runs linearly from DotSizeMin3D to DotSizeMax3D over the rows.
                     // It is used as a percentage for interpolating angle, step and curve index.
-                    double dotSize = (double)dotSizeMin3D + (double)row * dotSizeRange / (double)(inPointsZ - 1);
+                    double dotSize = dotSizeMin3D + (double)row * dotSizeRange / (double)(inPointsZ - 1);
                     double flankAngle = (this.GetRelief3DParameter.Angle0 + angleRange * dotSize / 100.0);
                     double flankStep = (firstStep0 + firstStepRange * dotSize / 100.0);
                     float bottomHeight;
@@ -507,7 +507,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         // −extentX/2 to +extentX/2. Row 0 is placed at +extentZ/2 and the last row
                         // at −extentZ/2.
                         System.Windows.Media.Media3D.Model3DGroup dotCopy = dotModel.Clone();
-                        System.Windows.Media.Media3D.Transform3D transform = new System.Windows.Media.Media3D.TranslateTransform3D((double)column * extentX / (double)(inPointsX - 1) - extentX / 2.0, 0.0, (double)extentZ - (double)row * extentZ / (double)(inPointsZ - 1) - extentZ / 2.0);
+                        System.Windows.Media.Media3D.Transform3D transform = new System.Windows.Media.Media3D.TranslateTransform3D((double)column * extentX / (double)(inPointsX - 1) - extentX / 2.0, 0.0, extentZ - (double)row * extentZ / (double)(inPointsZ - 1) - extentZ / 2.0);
                         dotCopy.Transform = transform;
                         allDots.Children.Add(dotCopy);
                     }
@@ -522,7 +522,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                 int lastGraphIndex = (this.GetRelief3DParameter.FallOffGraphArray.Length - 1);
                 // This is the half width of the dot field plus a √2 cell border on each side, used
                 // as the scale measure for this branch.
-                scaleFactor = (double)((float)extentX + cellHalfSize * 1.42 * 2.0) / 2.0;
+                scaleFactor = ((float)extentX + cellHalfSize * 1.42 * 2.0) / 2.0;
                 for (int row = 0; row < inPointsZ; row++)
                 {
                     dotModel.Children.Clear();
@@ -831,7 +831,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     for (int column = 0; column < inPointsX; column++)
                     {
                         System.Windows.Media.Media3D.Model3DGroup dotCopy = dotModel.Clone();
-                        System.Windows.Media.Media3D.Transform3D transform = new System.Windows.Media.Media3D.TranslateTransform3D((double)column * extentX / (double)(inPointsX - 1) - extentX / 2.0, 0.0, (double)extentZ - (double)row * extentZ / (double)(inPointsZ - 1) - extentZ / 2.0);
+                        System.Windows.Media.Media3D.Transform3D transform = new System.Windows.Media.Media3D.TranslateTransform3D((double)column * extentX / (double)(inPointsX - 1) - extentX / 2.0, 0.0, extentZ - (double)row * extentZ / (double)(inPointsZ - 1) - extentZ / 2.0);
                         dotCopy.Transform = transform;
                         allDots.Children.Add(dotCopy);
                     }
