@@ -19,7 +19,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             double size = this.Size3D / 100.0;
             // For printing method 0, depth is fixed at 1, and the fall-off angles come from the
             // fall-off sizes with a floor of 10°.
-            if (this.GetOutputParameter.PrintingMethod == 0)
+            if (this.GetOutputParameter.PrintingMethod == (int)CAMInterOpLib._EPrintingMethod.PrintingMethod_Screen)
             {
                 depth = 1.0;
                 fallOffAngleX = System.Math.Max(this.GetFlexoAngleFromSize(depth, 0.0, fallOffSizeX), 10.0);
@@ -28,7 +28,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // This is the default when Quality3D is outside 0–4. Method 1 then keeps 128 sides and
             // all other methods keep 64.
             int radialSteps = 16;
-            if (this.GetOutputParameter.PrintingMethod == 1)
+            if (this.GetOutputParameter.PrintingMethod == (int)CAMInterOpLib._EPrintingMethod.PrintingMethod_Relief)
             {
                 this.m_inNrOfSides = 128;
             }
@@ -42,23 +42,23 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             {
                 case 0:
                     radialSteps = 4;
-                    this.m_inNrOfSides = (this.GetOutputParameter.PrintingMethod != 1) ? 16 : 32;
+                    this.m_inNrOfSides = (this.GetOutputParameter.PrintingMethod != (int)CAMInterOpLib._EPrintingMethod.PrintingMethod_Relief) ? 16 : 32;
                     break;
                 case 1:
                     radialSteps = 8;
-                    this.m_inNrOfSides = (this.GetOutputParameter.PrintingMethod != 1) ? 24 : 48;
+                    this.m_inNrOfSides = (this.GetOutputParameter.PrintingMethod != (int)CAMInterOpLib._EPrintingMethod.PrintingMethod_Relief) ? 24 : 48;
                     break;
                 case 2:
                     radialSteps = 12;
-                    this.m_inNrOfSides = (this.GetOutputParameter.PrintingMethod != 1) ? 32 : 64;
+                    this.m_inNrOfSides = (this.GetOutputParameter.PrintingMethod != (int)CAMInterOpLib._EPrintingMethod.PrintingMethod_Relief) ? 32 : 64;
                     break;
                 case 3:
                     radialSteps = 16;
-                    this.m_inNrOfSides = (this.GetOutputParameter.PrintingMethod != 1) ? 48 : 96;
+                    this.m_inNrOfSides = (this.GetOutputParameter.PrintingMethod != (int)CAMInterOpLib._EPrintingMethod.PrintingMethod_Relief) ? 48 : 96;
                     break;
                 case 4:
                     radialSteps = 24;
-                    this.m_inNrOfSides = (this.GetOutputParameter.PrintingMethod != 1) ? 64 : 128;
+                    this.m_inNrOfSides = (this.GetOutputParameter.PrintingMethod != (int)CAMInterOpLib._EPrintingMethod.PrintingMethod_Relief) ? 64 : 128;
                     break;
             }
             // The old content is cleared first, so repeated calls do not stack scenes.
@@ -143,7 +143,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             double extentX = (double)(inPointsX - 1) / size;
             double extentZ = (double)(inPointsZ - 1) / size;
             double scaleFactor = 1.0;
-            if (this.GetOutputParameter.PrintingMethod == 1)
+            if (this.GetOutputParameter.PrintingMethod == (int)CAMInterOpLib._EPrintingMethod.PrintingMethod_Relief)
             {
                 ushort[] undercutCurve = null;
                 uint undercutCurveLength = 0u;
@@ -605,7 +605,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                             // For method 0, the geometry is kept flat at height 0 and the height
                             // is shown by colour instead. Full depth gives (128,128,255), 0 gives
                             // (170,30,20), and half depth gives blue (255 − 20)·0.5 + 20 = 137.
-                            if (this.GetOutputParameter.PrintingMethod == 0)
+                            if (this.GetOutputParameter.PrintingMethod == (int)CAMInterOpLib._EPrintingMethod.PrintingMethod_Screen)
                             {
                                 if (step < radialSteps && depth > 0.0)
                                 {

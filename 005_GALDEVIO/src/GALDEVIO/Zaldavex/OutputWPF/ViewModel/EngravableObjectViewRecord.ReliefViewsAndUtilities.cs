@@ -253,7 +253,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
 
             // Only ProductionPreProcessing values 2 and 3 rebuild the grid. For any other value
             // the existing content is kept and no change notification is raised.
-            if (GetOutputParameter.ProductionPreProcessing == 2 || GetOutputParameter.ProductionPreProcessing == 3)
+            if (GetOutputParameter.ProductionPreProcessing == (int)_EProductionPreProcessing.ProductionPreProcessing_DotGenerate || GetOutputParameter.ProductionPreProcessing == (int)_EProductionPreProcessing.ProductionPreProcessing_Rasterize_DotGenerate)
             {
                 int iXPointsPad = GetHalfPointsX();
                 int iYPointsPad = GetHalfPointsY();

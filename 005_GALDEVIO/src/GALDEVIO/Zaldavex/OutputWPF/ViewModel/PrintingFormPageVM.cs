@@ -321,7 +321,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     m_inSelectedScreenType = 1;
                     if (AreScreenTypesAvailable)
                     {
-                        if (newRaster.eScreenType == 0) m_inSelectedScreenType = 0;
+                        if (newRaster.eScreenType == _EScreenType.ScreenType_Flat) m_inSelectedScreenType = 0;
                         else if (newRaster.eScreenType == _EScreenType.ScreenType_Lack) m_inSelectedScreenType = 1;
                         else if (newRaster.eScreenType == _EScreenType.ScreenType_Galvano) m_inSelectedScreenType = 2;
                     }

@@ -88,7 +88,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             // This goes through the setter. For a marking object whose loaded params hold a
             // nonzero mode, it switches the object to unbound and calls the parent's
             // OnPicoBindingParamsChanged during construction. Every object starts unbound.
-            PicoBindingMode = 0;
+            PicoBindingMode = (int)_EEngravableMarkingMode.EngravableMarkingMode_Edit;
             m_inCurrentTemplateInfo = u_inNr;
             // FileObjectNr is 1-based, while u_inNr is the 0-based template position. For example,
             // position 0 shows as 1.
@@ -655,7 +655,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     // Free mode (0) caps the position at the current maximum. For example, a
                     // maximum of 12 and a value of 15 stores 12. Bound mode takes the value as
                     // given.
-                    if ((int)m_MarkingObjParams.eMarkingMode == 0)
+                    if (m_MarkingObjParams.eMarkingMode == _EEngravableMarkingMode.EngravableMarkingMode_Edit)
                     {
                         m_MarkingObjParams.inSeqNumber = Math.Min(value, m_MarkingObjParams.inNrOfScreens);
                     }
@@ -693,7 +693,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                     // In free mode a position above the new maximum is lowered to it. The maximum
                     // is already stored at this point, so the parent receives that position change
                     // first, then a second call for the maximum below.
-                    if (PicoBindingPrintSeqPos > m_MarkingObjParams.inNrOfScreens && PicoBindingMode == 0)
+                    if (PicoBindingPrintSeqPos > m_MarkingObjParams.inNrOfScreens && PicoBindingMode == (int)_EEngravableMarkingMode.EngravableMarkingMode_Edit)
                     {
                         PicoBindingPrintSeqPos = PicoMaxPrintSeqPos;
                     }
@@ -740,7 +740,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             get
             {
                 // Mode 0 is free; any other mode counts as bound to a file's separation.
-                return PicoBindingMode == 0;
+                return PicoBindingMode == (int)_EEngravableMarkingMode.EngravableMarkingMode_Edit;
             }
         }
 
@@ -977,7 +977,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         // The mode setter already pulls the bound file's position and maximum. The
                         // two assignments below repeat this and only reach the parent if the
                         // values differ.
-                        PicoBindingMode = 1;
+                        PicoBindingMode = (int)_EEngravableMarkingMode.EngravableMarkingMode_Binding;
                         PicoBindingPrintSeqPos = m_Parent.GetSelectedSeparation(m_MarkingObjParams.inBindingIndex);
                         PicoMaxPrintSeqPos = m_Parent.GetMaxSeparations(m_MarkingObjParams.inBindingIndex);
                     }
@@ -989,7 +989,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
                         // maximum before the maximum becomes 12.
                         if (!u_boSetDefaultBinding || !u_boTemplateHasFileWithSelectableScreenNr)
                         {
-                            PicoBindingMode = 0;
+                            PicoBindingMode = (int)_EEngravableMarkingMode.EngravableMarkingMode_Edit;
                             PicoBindingPrintSeqPos = 1;
                             PicoMaxPrintSeqPos = 12;
                         }
