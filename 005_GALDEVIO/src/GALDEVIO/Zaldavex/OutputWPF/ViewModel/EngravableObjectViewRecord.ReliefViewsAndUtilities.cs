@@ -370,9 +370,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             if (!IsMarkingObject)
                 return false;
 
-            foreach (CInlayObjectParameterProperties InlayParameter in InlayParameter)
+            foreach (CInlayObjectParameterProperties inlayParameter in InlayParameter)
             {
-                if (InlayParameter.AutoPositioning == true)
+                if (inlayParameter.AutoPositioning == true)
                     return true;
             }
 

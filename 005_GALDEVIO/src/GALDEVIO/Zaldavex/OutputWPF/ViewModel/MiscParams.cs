@@ -111,9 +111,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         /// <summary>
         /// The first argument is stored as is in m_inNrOfRows, with no sign check.
         /// </summary>
-        public MeasurePrintformParams(int u_uiNrOfRows, double u_dbStartOffset, double u_dbTolerance, int u_inMode, int u_inMeasureAlign, bool u_boInformSMS)
+        public MeasurePrintformParams(int u_inNrOfRows, double u_dbStartOffset, double u_dbTolerance, int u_inMode, int u_inMeasureAlign, bool u_boInformSMS)
         {
-            m_inNrOfRows = u_uiNrOfRows;
+            m_inNrOfRows = u_inNrOfRows;
             m_dbStartOffset = u_dbStartOffset;
             m_dbTolerance = u_dbTolerance;
             m_inMode = u_inMode;
