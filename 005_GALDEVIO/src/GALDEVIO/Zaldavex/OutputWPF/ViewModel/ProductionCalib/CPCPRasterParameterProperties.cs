@@ -119,10 +119,10 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
             }
             set
             {
-                _ERasterMode lenVal = EnumMapUtils.MapIndexToRasterEnum(value);
-                if (m_RasterData.eRasterMode != lenVal)
+                _ERasterMode eRasterMode = EnumMapUtils.MapIndexToRasterEnum(value);
+                if (m_RasterData.eRasterMode != eRasterMode)
                 {
-                    m_RasterData.eRasterMode = lenVal;
+                    m_RasterData.eRasterMode = eRasterMode;
                     OnPropertyChanged("RasterMode");
                 }
             }

@@ -430,9 +430,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
                             // "Base_Copy_Copy". The source calibration keeps its original name.
                             while (boRepeat)
                             {
-                                sbyte sbyte_boExists = new sbyte();
-                                m_pICalibrator.CalibrationExists(SelectedCustomerName, strTmpCalib, out sbyte_boExists);
-                                if (sbyte_boExists == 1)
+                                sbyte boExists = new sbyte();
+                                m_pICalibrator.CalibrationExists(SelectedCustomerName, strTmpCalib, out boExists);
+                                if (boExists == 1)
                                 {
                                     strTmpCalib += "_Copy";
                                 }

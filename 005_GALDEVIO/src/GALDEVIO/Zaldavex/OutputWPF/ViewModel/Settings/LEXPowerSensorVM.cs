@@ -87,15 +87,15 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.Settings
         {
             ObservableCollection<ChartRequestInfo> lvec = new ObservableCollection<ChartRequestInfo>(SensorGraphData);
 
-            ObservableCollection<double> lvec2 = new ObservableCollection<double>();
+            ObservableCollection<double> lvecIdealValues = new ObservableCollection<double>();
             for (uint i = 0; i < u_adbIdealValues.Length; i++)
             {
-                lvec2.Add(u_adbIdealValues[i]);
+                lvecIdealValues.Add(u_adbIdealValues[i]);
             }
             lvec[1] = new ChartRequestInfo(Brushes.Green,
                 25,
                 0.4,
-                lvec2,
+                lvecIdealValues,
                 EGraphLineType.GraphLineType_Polyline,
                 ZaldavexTextMgr.GetSingleText(TextMgrLib.ETextNr.TextNr_IdealRange),
                 EGraphInputMode.GraphInputMode_ReadOnly,
