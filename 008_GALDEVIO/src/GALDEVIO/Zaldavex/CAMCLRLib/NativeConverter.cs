@@ -33,8 +33,8 @@ namespace GALDEVIO.Zaldavex.CAMCLRLib
         {
             // Bits are counted from the least significant bit of byte 0. Bit 10 is byte 1 with
             // mask 0x04. An index past the end of the array reads as not set.
-            Int32 s_ByteIdx = (Int32)u_eBitIdx / 8;
-            return ((s_ByteIdx < u_rBitStream.Length) && ((u_rBitStream[s_ByteIdx] & (0x01 << (byte)((Int32)u_eBitIdx % 8))) != 0));
+            Int32 iByteIdx = (Int32)u_eBitIdx / 8;
+            return ((iByteIdx < u_rBitStream.Length) && ((u_rBitStream[iByteIdx] & (0x01 << (byte)((Int32)u_eBitIdx % 8))) != 0));
         }
 
         public static void CopyStructToArray<T>(ref T u_Struct, ref byte[] u_rArray, int u_inStart = 0)
