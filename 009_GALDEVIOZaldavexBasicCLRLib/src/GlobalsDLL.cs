@@ -617,9 +617,8 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
             }
 
             // Any input that is neither null nor bool throws instead of falling back to a value.
-            var ex = ZaldavexExceptions.CreateException((int) Errors.ERR_BAD_PARAMETER,
+            throw ZaldavexExceptions.CreateException((int) Errors.ERR_BAD_PARAMETER,
                 (int) eAppErrors.ERRCL_BASE, 1);
-            throw ex;
         }
 
         //---------------------------------------------------------------------
@@ -638,9 +637,8 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
                 return EqualityComparer<T>.Default.Equals((T)value, this.True);
 
             // Inputs that are not a T throw, unlike the two-state converter, which returns false.
-            var ex = ZaldavexExceptions.CreateException((int) Errors.ERR_BAD_PARAMETER,
+            throw ZaldavexExceptions.CreateException((int) Errors.ERR_BAD_PARAMETER,
                 (int) eAppErrors.ERRCL_BASE, 1);
-            throw ex;
         }
 
         #endregion IValueConverter implementation

@@ -270,8 +270,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         /// </summary>
         public static UInt32 HRESULT_FROM_ARIONERROR(int u_inZaldavexError)
         {
-            UInt32 hr = 0xA0000000u | ((UInt16)u_inZaldavexError);
-            return hr;
+            return 0xA0000000u | ((UInt16)u_inZaldavexError);
         }
 
         /// <summary>
