@@ -77,7 +77,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
         /// </summary>
         public static void UnObserveCOMObject(Object u_Observer, Object u_ObservedCOMObject)
         {
-            // No need for lock here. only pxObserver and pxObserverSink are accessed.
+            // No need for lock here. only pObserver and pObserverSink are accessed.
             // No state is changed either, besides calls to functions are not blocking
             IObserver pGlobalObserver = null;
 
