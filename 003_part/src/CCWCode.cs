@@ -57,8 +57,7 @@ internal class Globals
         {
             if (s_arrayControls[cur].ID == ID)
             {
-                IntPtr h = s_arrayControls[cur].srcHwnd.Handle;
-                DestroyWindow(h);
+                DestroyWindow(s_arrayControls[cur].srcHwnd.Handle);
                 s_arrayControls[cur].srcHwnd.Dispose();
             }
             else
