@@ -538,7 +538,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             }
 
             // Determine the sector of the selected angle
-            int current_angle = -1;
+            int current_sector = -1;
 
             for (int i = 0; i < _sectors[current_ring].Count; i++)
             {
@@ -549,7 +549,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 {
                     if (start_angle + 360 <= angle || angle <= end_angle)
                     {
-                        current_angle = i;
+                        current_sector = i;
                         break;
                     }
                 }
@@ -557,7 +557,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 {
                     if (start_angle + 360 <= angle && angle <= end_angle + 360)
                     {
-                        current_angle = i;
+                        current_sector = i;
                         break;
                     }
                 }
@@ -565,7 +565,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 {
                     if (start_angle - 360 <= angle && angle <= end_angle - 360)
                     {
-                        current_angle = i;
+                        current_sector = i;
                         break;
                     }
                 }
@@ -573,7 +573,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 {
                     if (start_angle <= angle || angle <= end_angle - 360)
                     {
-                        current_angle = i;
+                        current_sector = i;
                         break;
                     }
                 }
@@ -581,13 +581,13 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 {
                     if (start_angle <= angle && angle <= end_angle)
                     {
-                        current_angle = i;
+                        current_sector = i;
                         break;
                     }
                 }
             }
 
-            return new Tuple<int, int>(current_ring, current_angle);
+            return new Tuple<int, int>(current_ring, current_sector);
         }
 
 
@@ -776,7 +776,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                         Point point3 = CalculatePoint(centerX, centerY, outer_end_of_angle, outer_radius);
                         Point point4 = CalculatePoint(centerX, centerY, outer_start_of_angle, outer_radius);
 
-                        Point text = CalculatePoint(centerX, centerY, (start_of_angle + end_of_angle) / 2, (inner_radius + outer_radius) / 2);
+                        Point labelPoint = CalculatePoint(centerX, centerY, (start_of_angle + end_of_angle) / 2, (inner_radius + outer_radius) / 2);
 
                         PathFigure path = new PathFigure();
                         path.Segments = new PathSegmentCollection();
@@ -869,9 +869,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                         double longSectorSide = MathUtils.GetLength(point3.X, point3.Y, point4.X, point4.Y);
                         double heightToDivideBase = MathUtils.GetLength(centerX, centerY, point4.X, point4.Y);
                         double longSectorHalfSide = longSectorSide / 2;
-                        double heightToDivideBase2 = Math.Sqrt(heightToDivideBase * heightToDivideBase - longSectorHalfSide * longSectorHalfSide);
-                        double height = MathUtils.GetLength(centerX, centerY, text.X, text.Y);
-                        double iconSize = longSectorSide * height / heightToDivideBase2 * (3.0 / 5);
+                        double triangleHeight = Math.Sqrt(heightToDivideBase * heightToDivideBase - longSectorHalfSide * longSectorHalfSide);
+                        double height = MathUtils.GetLength(centerX, centerY, labelPoint.X, labelPoint.Y);
+                        double iconSize = longSectorSide * height / triangleHeight * (3.0 / 5);
 
                         // Cap the icon size so the buttons keep a uniform look, whatever the size of the pie
                         iconSize = Math.Min(Math.Min(iconSize, u_dbMaxSectorSize), 40);
@@ -897,7 +897,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                             }
 
                             FormattedText formatted = new FormattedText(header, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface(pieItem.FontFamily, pieItem.FontStyle, pieItem.FontWeight, pieItem.FontStretch), pieItem.FontSize, pieItem.Foreground);
-                            Point origin = new Point(text.X - formatted.Width / 2, text.Y - formatted.Height / 2);
+                            Point origin = new Point(labelPoint.X - formatted.Width / 2, labelPoint.Y - formatted.Height / 2);
 
                             // Labels are turned to run along the ring. On the half with a
                             // mid-angle below 180 (the lower half on screen), they are rotated by
@@ -907,11 +907,11 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                             {
                                 if ((start_of_angle + end_of_angle) / 2 < 180)
                                 {
-                                    drawingContext.PushTransform(new RotateTransform((start_of_angle + end_of_angle) / 2 - 90, text.X, text.Y));
+                                    drawingContext.PushTransform(new RotateTransform((start_of_angle + end_of_angle) / 2 - 90, labelPoint.X, labelPoint.Y));
                                 }
                                 else
                                 {
-                                    drawingContext.PushTransform(new RotateTransform((start_of_angle + end_of_angle) / 2 + 90, text.X, text.Y));
+                                    drawingContext.PushTransform(new RotateTransform((start_of_angle + end_of_angle) / 2 + 90, labelPoint.X, labelPoint.Y));
                                 }
                             }
                             drawingContext.DrawText(formatted, origin);
@@ -960,18 +960,18 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                             {
                                 if ((start_of_angle + end_of_angle) / 2 < 180)
                                 {
-                                    drawingContext.PushTransform(new RotateTransform((start_of_angle + end_of_angle) / 2 - 90, text.X, text.Y));
+                                    drawingContext.PushTransform(new RotateTransform((start_of_angle + end_of_angle) / 2 - 90, labelPoint.X, labelPoint.Y));
                                 }
                                 else
                                 {
-                                    drawingContext.PushTransform(new RotateTransform((start_of_angle + end_of_angle) / 2 + 90, text.X, text.Y));
+                                    drawingContext.PushTransform(new RotateTransform((start_of_angle + end_of_angle) / 2 + 90, labelPoint.X, labelPoint.Y));
                                 }
                             }
 
                             // The transforms are applied outermost first: rotation about the label
                             // point, then translation, then scale. They are popped in reverse
                             // order so later sectors draw untransformed.
-                            drawingContext.PushTransform(new TranslateTransform(text.X - (iconSize / 2) - visual.Data.Bounds.X * (ratio * ratioW), text.Y - (iconSize / 2) - visual.Data.Bounds.Y * (ratio * ratioH)));
+                            drawingContext.PushTransform(new TranslateTransform(labelPoint.X - (iconSize / 2) - visual.Data.Bounds.X * (ratio * ratioW), labelPoint.Y - (iconSize / 2) - visual.Data.Bounds.Y * (ratio * ratioH)));
                             drawingContext.PushTransform(new ScaleTransform(ratio, ratio));
                             drawingContext.DrawGeometry(visual.Fill, new Pen(visual.Fill, 0), visual.Data);
                             drawingContext.Pop();
