@@ -123,14 +123,14 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
           else if (e.Property.Name == "TextBoxWidth")
           {
             // checking in order to prevent exception
-            double wNewExtend = (double)e.NewValue;
+            double dbNewWidth = (double)e.NewValue;
             // MinWidth is lowered to the new width so the width can actually shrink;
             // TextBoxMinWidth itself is left unchanged.
-            if (cTheControl.NumericTextBox.MinWidth > wNewExtend)
+            if (cTheControl.NumericTextBox.MinWidth > dbNewWidth)
             {
-              cTheControl.NumericTextBox.MinWidth = wNewExtend;
+              cTheControl.NumericTextBox.MinWidth = dbNewWidth;
             }
-            cTheControl.NumericTextBox.Width = wNewExtend;
+            cTheControl.NumericTextBox.Width = dbNewWidth;
             cTheControl.OnPropertyChanged("TextBoxWidth");
           }
           else if (e.Property.Name == "TextBoxBackground")
@@ -353,7 +353,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
     private void SetValue(double u_dbVal, bool u_boIsMPS)
     {
-      double dbTmpMPS;
+      double dbConvertedMPS;
       if (u_boIsMPS)
       {
         m_dbValueMPS = u_dbVal;
@@ -362,18 +362,18 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
       {
         if (m_boUseAsCMperSec)
         {
-          m_UnitMgr.ConvertSpeedUnitAsCMperSec(out dbTmpMPS, u_dbVal, UnitMgrLib._ESpeedUnit.SpeedUnit_UnitsperSec, UnitMgrLib._EUnitMode.UnitMode_Metric, m_dbCircumference, 0);
+          m_UnitMgr.ConvertSpeedUnitAsCMperSec(out dbConvertedMPS, u_dbVal, UnitMgrLib._ESpeedUnit.SpeedUnit_UnitsperSec, UnitMgrLib._EUnitMode.UnitMode_Metric, m_dbCircumference, 0);
         }
         else
         {
           // Here the last argument is 0 and the result is taken as metres per second; Redisplay
           // passes 1 for the opposite direction.
-          m_UnitMgr.ConvertSpeedUnit(out dbTmpMPS, u_dbVal, UnitMgrLib._ESpeedUnit.SpeedUnit_UnitsperSec, UnitMgrLib._EUnitMode.UnitMode_Metric, m_dbCircumference, 0);
+          m_UnitMgr.ConvertSpeedUnit(out dbConvertedMPS, u_dbVal, UnitMgrLib._ESpeedUnit.SpeedUnit_UnitsperSec, UnitMgrLib._EUnitMode.UnitMode_Metric, m_dbCircumference, 0);
         }
         // The result is clamped to [min, max]; with max 1000 and min 0, a converted 1200 becomes
         // 1000. SetMinMPS and SetMaxMPS keep min no larger than max, so the order of Min and Max
         // here gives the same result.
-        m_dbValueMPS = Math.Max(Math.Min(dbTmpMPS, m_dbMaxMPS), m_dbMinMPS);
+        m_dbValueMPS = Math.Max(Math.Min(dbConvertedMPS, m_dbMaxMPS), m_dbMinMPS);
       }
     }
 
@@ -424,16 +424,16 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
     {
       if (null != m_UnitMgr)
       {
-        double dbTmp;
+        double dbValueShown;
         if (m_boUseAsCMperSec)
         {
-          m_UnitMgr.ConvertSpeedUnitAsCMperSec(out dbTmp, m_dbValueMPS, UnitMgrLib._ESpeedUnit.SpeedUnit_UnitsperSec, UnitMgrLib._EUnitMode.UnitMode_Metric, m_dbCircumference, 1);
+          m_UnitMgr.ConvertSpeedUnitAsCMperSec(out dbValueShown, m_dbValueMPS, UnitMgrLib._ESpeedUnit.SpeedUnit_UnitsperSec, UnitMgrLib._EUnitMode.UnitMode_Metric, m_dbCircumference, 1);
         }
         else
         {
-          m_UnitMgr.ConvertSpeedUnit(out dbTmp, m_dbValueMPS, UnitMgrLib._ESpeedUnit.SpeedUnit_UnitsperSec, UnitMgrLib._EUnitMode.UnitMode_Metric, m_dbCircumference, 1);
+          m_UnitMgr.ConvertSpeedUnit(out dbValueShown, m_dbValueMPS, UnitMgrLib._ESpeedUnit.SpeedUnit_UnitsperSec, UnitMgrLib._EUnitMode.UnitMode_Metric, m_dbCircumference, 1);
         }
-        NumericTextBox.Text = ValueToString(dbTmp);
+        NumericTextBox.Text = ValueToString(dbValueShown);
 
         string strUnitText;
         if (m_boUseAsCMperSec)
@@ -568,7 +568,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
       }
 
       bool isValidInput = false;
-      double dbTemp = 0.0;
+      double dbValue = 0.0;
       // A lone sign counts as valid, so a number can be started with "-" or "+". m_dbValue keeps
       // its previous number.
       if (transformedText == "-" || transformedText == "+")
@@ -577,14 +577,14 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
       }
       else
       {
-        isValidInput = double.TryParse(transformedText, NumberStyles.Any, CultureInfo.CurrentCulture, out dbTemp);
+        isValidInput = double.TryParse(transformedText, NumberStyles.Any, CultureInfo.CurrentCulture, out dbValue);
       }
 
       if (isValidInput)
       {
         // A parsed NaN with a Text set shows that Text instead. m_bIsNaN stops the invalid-input
         // branch from reverting it. Setting Text runs this handler again.
-        if (double.IsNaN(dbTemp) && !string.IsNullOrEmpty(m_strText))
+        if (double.IsNaN(dbValue) && !string.IsNullOrEmpty(m_strText))
         {
           m_bIsNaN = true;
           ((TextBox)sender).Text = m_strText;
@@ -594,7 +594,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
           m_bIsNaN = false;
           ((TextBox)sender).Text.Trim();
           m_strPreviousText = ((TextBox)sender).Text;
-          m_dbValue = dbTemp;
+          m_dbValue = dbValue;
         }
       }
       else
