@@ -72,7 +72,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         /// </summary>
         private void InterpolateGraph(int u_inStart_Index, int u_inEnd_Index)
         {
-            double dbmultiplier = 0;
+            double dbOffset = 0;
             double lengthX, lengthY;
 
             int inStart_Index = u_inStart_Index;
@@ -95,8 +95,8 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             {
                 for (int i = inStart_Index + 1; i < inEnd_Index; i++)                    
                 {
-                    dbmultiplier = (lengthY / lengthX) * (i - inStart_Index);
-                    double dbNewValue = data[inStart_Index] + dbmultiplier;
+                    dbOffset = (lengthY / lengthX) * (i - inStart_Index);
+                    double dbNewValue = data[inStart_Index] + dbOffset;
                     data[i] = dbNewValue;
                 }
             }
@@ -108,8 +108,8 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 {
                     for (int i = inStart_Index + 1; i < inEnd_Index; i++)
                     {
-                        dbmultiplier = (lengthY / lengthX) * (inEnd_Index - i);
-                        double dbNewValue = data[inEnd_Index] + dbmultiplier;
+                        dbOffset = (lengthY / lengthX) * (inEnd_Index - i);
+                        double dbNewValue = data[inEnd_Index] + dbOffset;
                         data[i] = dbNewValue;
                     }
                 }

@@ -107,11 +107,11 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         if (this.FileSelection.FilterArray != null && this.FileSelection.SelectedFilterIdx < this.FileSelection.FilterArray.Length)
         {
           bool boExtFound = false;
-          foreach (string cFilterExt in this.FileSelection.FilterArray[this.FileSelection.SelectedFilterIdx])
+          foreach (string strFilterExt in this.FileSelection.FilterArray[this.FileSelection.SelectedFilterIdx])
           {
             // A name already ending in one of the filter's extensions, in any case, is left alone:
             // "plan.PDF" with ".pdf" gets nothing added.
-            if (strSelectedFileEx.EndsWith(cFilterExt, StringComparison.OrdinalIgnoreCase)) //Case Insensitive
+            if (strSelectedFileEx.EndsWith(strFilterExt, StringComparison.OrdinalIgnoreCase)) //Case Insensitive
             {
               boExtFound = true;
               break;

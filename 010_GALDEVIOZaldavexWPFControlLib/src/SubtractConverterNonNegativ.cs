@@ -12,10 +12,10 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             if (value == null || parameter == null) return 1.0;
             if (!(parameter is string)) return 1.0;
             var f_width = (double)value;
-            var f_factor = double.Parse((string)parameter, CultureInfo.InvariantCulture);
+            var f_subtrahend = double.Parse((string)parameter, CultureInfo.InvariantCulture);
             // E.g. value 30 with "12" gives 18; value 5 gives 0. The parameter is parsed with the
             // invariant culture.
-            return Math.Max(f_width - f_factor, 0.0);
+            return Math.Max(f_width - f_subtrahend, 0.0);
         }
 
         public object ConvertBack(object value, System.Type target, object parameter, CultureInfo culture) => throw new NotSupportedException();

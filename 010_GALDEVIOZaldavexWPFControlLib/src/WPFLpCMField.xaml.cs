@@ -578,20 +578,20 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             if (!string.IsNullOrEmpty(((TextBox)sender).Text))
             {
                 string strDecimalSep = ((NumberFormatInfo)CultureInfo.CurrentCulture.NumberFormat.Clone()).NumberDecimalSeparator.Trim(new char[] { ' ' });
-                string strDestValue = ((TextBox)sender).Text;
-                string strWorkValue = strDestValue;
+                string strText = ((TextBox)sender).Text;
+                string strWorkValue = strText;
 
                 // A NaN string is exempt from separator replacement so its symbol reaches TryParse
                 // unaltered.
-                bool IsNaN = strDestValue == Double.NaN.ToString();
+                bool IsNaN = strText == Double.NaN.ToString();
 
                 if (strDecimalSep != "," && !IsNaN)
                 {
-                    strWorkValue = strDestValue.Replace(",", strDecimalSep);
+                    strWorkValue = strText.Replace(",", strDecimalSep);
                 }
                 if (strDecimalSep != "." && !IsNaN)
                 {
-                    strWorkValue = strDestValue.Replace(".", strDecimalSep);
+                    strWorkValue = strText.Replace(".", strDecimalSep);
                 }
 
                 bool boInputIsValid = false;

@@ -554,8 +554,8 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			// used. With 2 digits, 11.811 is shown as "11.81" in the current culture.
 			if (this.m_usForcedFractalDigits == 0) usFractalDigits = this.m_usFractalDigits;
 
-			string strFormat = string.Format("{0}", usFractalDigits);
-			return string.Format("{0:F" + strFormat + "}", u_dbValue);
+			string strDigits = string.Format("{0}", usFractalDigits);
+			return string.Format("{0:F" + strDigits + "}", u_dbValue);
 		}
 		#endregion control functions
 
