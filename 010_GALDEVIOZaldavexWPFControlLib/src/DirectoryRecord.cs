@@ -550,21 +550,21 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 						}
 						else
 						{
-							Stopwatch LoadTNetworkWatch1 = null;
+							Stopwatch LoadTShareCollectionWatch = null;
 							if (m_boDetailedLOGOptionActive)
-								LoadTNetworkWatch1 = Stopwatch.StartNew();
+								LoadTShareCollectionWatch = Stopwatch.StartNew();
 							ListNetworkComputers.ShareCollection sharecollection = ListNetworkComputers.ShareCollection.GetShares(m_strDisplayNameWithoutInfo);
 							if (m_boDetailedLOGOptionActive)
 							{
-								LoadTNetworkWatch1.Stop();
-								ArionGlobals.LOGFORBASE(String.Format("Info: Get share collection of '{1}': {0} msec", LoadTNetworkWatch1.ElapsedMilliseconds, m_strDisplayNameWithoutInfo));                   
+								LoadTShareCollectionWatch.Stop();
+								ArionGlobals.LOGFORBASE(String.Format("Info: Get share collection of '{1}': {0} msec", LoadTShareCollectionWatch.ElapsedMilliseconds, m_strDisplayNameWithoutInfo));                   
 							}
 
 							if (sharecollection != null)
 							{
-								Stopwatch LoadTNetworkWatch2 = null;
+								Stopwatch LoadTAllSharesWatch = null;
 								if (m_boDetailedLOGOptionActive)
-									LoadTNetworkWatch2 = Stopwatch.StartNew();
+									LoadTAllSharesWatch = Stopwatch.StartNew();
 								foreach (ListNetworkComputers.Share share in sharecollection)
 								{
 									if(u_BGWorker != null && u_BGWorker.CancellationPending)
@@ -620,8 +620,8 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 								}
 								if (m_boDetailedLOGOptionActive)
 								{
-									LoadTNetworkWatch2.Stop();
-									ArionGlobals.LOGFORBASE(String.Format("Info: Load of all share collections of '{1}': {0} msec", LoadTNetworkWatch2.ElapsedMilliseconds, m_strDisplayNameWithoutInfo));
+									LoadTAllSharesWatch.Stop();
+									ArionGlobals.LOGFORBASE(String.Format("Info: Load of all share collections of '{1}': {0} msec", LoadTAllSharesWatch.ElapsedMilliseconds, m_strDisplayNameWithoutInfo));
 								}
 							}
 						}
