@@ -96,8 +96,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                 for (int i = inStart_Index + 1; i < inEnd_Index; i++)                    
                 {
                     dbOffset = (lengthY / lengthX) * (i - inStart_Index);
-                    double dbNewValue = data[inStart_Index] + dbOffset;
-                    data[i] = dbNewValue;
+                    data[i] = data[inStart_Index] + dbOffset;
                 }
             }
             else
@@ -109,8 +108,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
                     for (int i = inStart_Index + 1; i < inEnd_Index; i++)
                     {
                         dbOffset = (lengthY / lengthX) * (inEnd_Index - i);
-                        double dbNewValue = data[inEnd_Index] + dbOffset;
-                        data[i] = dbNewValue;
+                        data[i] = data[inEnd_Index] + dbOffset;
                     }
                 }
             }

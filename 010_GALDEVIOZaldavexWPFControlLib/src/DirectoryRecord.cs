@@ -920,8 +920,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			PropertyChangedEventHandler handler = PropertyChanged;
 			if (handler != null)
 			{
-				var e = new PropertyChangedEventArgs(propertyName);
-				handler(this, e);
+				handler(this, new PropertyChangedEventArgs(propertyName));
 			}
 		}
 

@@ -13,8 +13,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
         {
             // The cast requires a boxed double; a null, int or other type throws.
             double length = (double)value;
-            System.Windows.GridLength result = new System.Windows.GridLength(length);
-            return result;
+            return new System.Windows.GridLength(length);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -274,8 +274,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             System.ComponentModel.PropertyChangedEventHandler handler = this.PropertyChanged;
             if (handler != null)
             {
-                var e = new System.ComponentModel.PropertyChangedEventArgs(propertyName);
-                handler(this, e);
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             }
         }
 

@@ -930,14 +930,12 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 
                             if (pieItem.IsEnabled == false)
                             {
-                                Brush foreground = (SolidColorBrush)FindResource("ModernButtonBorderDisabled");
-                                visual.Fill = foreground;
+                                visual.Fill = (SolidColorBrush)FindResource("ModernButtonBorderDisabled");
 
                             }
                             else if (_currentSector != null && _currentSector.Item2 == selectionRing && _currentSector.Item1 == currentRing && _down)
                             {
-                                Brush foreground = (SolidColorBrush)FindResource("ModernButtonIconForegroundPressed");
-                                visual.Fill = foreground;
+                                visual.Fill = (SolidColorBrush)FindResource("ModernButtonIconForegroundPressed");
                             }
                             else
                             {

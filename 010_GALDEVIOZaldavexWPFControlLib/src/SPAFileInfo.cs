@@ -474,8 +474,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
 			var eventHandler = PropertyChanged;
 			if (eventHandler != null)
 			{
-				var e = new PropertyChangedEventArgs(propertyName);
-				eventHandler(this, e);
+				eventHandler(this, new PropertyChangedEventArgs(propertyName));
 			}
 		}
 

@@ -118,8 +118,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
       var handler = this.PropertyChanged;
       if (handler != null)
       {
-        var e = new PropertyChangedEventArgs(propertyName);
-        handler(this, e);
+        handler(this, new PropertyChangedEventArgs(propertyName));
       }
     }
 

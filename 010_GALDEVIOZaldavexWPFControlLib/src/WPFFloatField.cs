@@ -383,8 +383,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
             string strDigits = string.Format("{0}", fractalDigits);
             // With 3 digits this builds "{0:F3}", so 12.5 formats as "12.500" using the current
             // culture's separator.
-            string strFmt = "{0:F" + strDigits + "}";
-            return string.Format(strFmt, u_dbValue);
+            return string.Format("{0:F" + strDigits + "}", u_dbValue);
         }
 
         private void ToolTipChanged(object u_sender, EventArgs u_e)

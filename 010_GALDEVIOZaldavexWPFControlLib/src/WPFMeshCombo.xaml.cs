@@ -23,8 +23,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib {
             if (this.SelectedIndex!=-1)
             {
                 // Round-trips SelectedIndex through a string, so the result equals SelectedIndex.
-                int mesh= int.Parse(this.SelectedIndex.ToString());
-                return mesh;
+                return int.Parse(this.SelectedIndex.ToString());
             }
             else
             {
