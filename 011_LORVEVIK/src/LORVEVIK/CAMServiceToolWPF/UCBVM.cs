@@ -944,10 +944,10 @@ namespace LORVEVIK.CAMServiceToolWPF
             int inAddress_ = PortAddress;
             // A negative PortTries wraps to a very large uint here and the array allocation fails.
             // A value of 0 skips the read entirely.
-            uint inNumTries_ = (uint)PortTries;
-            if (inNumTries_ > 0)
+            uint uiNumTries = (uint)PortTries;
+            if (uiNumTries > 0)
             {
-                u16ausData = new UInt16[inNumTries_];
+                u16ausData = new UInt16[uiNumTries];
             }
 
             if (u16ausData != null)
@@ -965,7 +965,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                     }
                     using (System.IO.FileStream sw = System.IO.File.OpenWrite(PortDataFullText))
                     {
-                        for (uint i = 0; i < inNumTries_; i++)
+                        for (uint i = 0; i < uiNumTries; i++)
                         {
                             // Each value is written as "0x" plus 4 lowercase hex digits on its own
                             // line, ending with a "------" line. WritePort reads the same format
@@ -981,7 +981,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 {
                     // The value is shown from the last of the reads. The UInt16 fits without loss,
                     // so PortData can never equal the int.MaxValue file marker through this path.
-                    PortData = u16ausData[inNumTries_ - 1];
+                    PortData = u16ausData[uiNumTries - 1];
                 }
             }
         }
@@ -992,24 +992,24 @@ namespace LORVEVIK.CAMServiceToolWPF
         private void ReadPortEx()
         {
             int inAddress_ = PortAddressEx;
-            uint inNumTries_ = (uint)PortTriesEx;
+            uint uiNumTries = (uint)PortTriesEx;
             // This is decided before the loop, because the loop overwrites PortDataEx and would
             // otherwise clear the int.MaxValue marker that selects file output.
             bool writeFile = (PortDataFullTextEx.IndexOf(".") > 0 && PortDataEx == int.MaxValue);
 
-            if (inNumTries_ > 0)
+            if (uiNumTries > 0)
             {
-                uint[] u32ausData = new uint[inNumTries_];
+                uint[] u32ausData = new uint[uiNumTries];
 
                 if (u32ausData != null)
                 {
-                    for (uint i = 0; i < inNumTries_; i++)
+                    for (uint i = 0; i < uiNumTries; i++)
                     {
                         CurrentEx = (int)i + 1;
                         // Changing PortTriesEx while reading aborts the loop. In that case the
                         // unread entries of u32ausData stay 0 and are still written to the file
                         // below.
-                        if (inNumTries_ != PortTriesEx)
+                        if (uiNumTries != PortTriesEx)
                         {
                             break;
                         }
@@ -1038,7 +1038,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                         }
                         using (System.IO.FileStream sw = System.IO.File.OpenWrite(PortDataFullTextEx))
                         {
-                            for (uint i = 0; i < inNumTries_; i++)
+                            for (uint i = 0; i < uiNumTries; i++)
                             {
                                 string testStr = String.Format("0x{0:x8}" + Environment.NewLine, u32ausData[i]);
                                 sw.Write(Encoding.ASCII.GetBytes(testStr), 0, testStr.Length);
@@ -1097,13 +1097,13 @@ namespace LORVEVIK.CAMServiceToolWPF
                 UInt16[] u16ausData = null;
                 bool boReturn = false;
                 int inAddress_ = PortAddress;
-                uint inNumTries_ = (uint)PortTries;
+                uint uiNumTries = (uint)PortTries;
 
                 if (0 < PortDataFullText.IndexOf(".")
                     && PortData == int.MaxValue)
                 {
                     // Read data from File
-                    inNumTries_ = 0;
+                    uiNumTries = 0;
                     using (System.IO.FileStream sr = System.IO.File.OpenRead(PortDataFullText))
                     {
                         int inFileLength = (int)sr.Length;
@@ -1123,22 +1123,22 @@ namespace LORVEVIK.CAMServiceToolWPF
                         {
                             u16ausData[i] = Convert.ToUInt16(int.Parse(strAFileContents[i].Substring(2),
                                 System.Globalization.NumberStyles.HexNumber));
-                            inNumTries_++;
+                            uiNumTries++;
                         }
                     }
                 }
-                else if (inNumTries_ > 0)
+                else if (uiNumTries > 0)
                 {
-                    u16ausData = new UInt16[inNumTries_];
+                    u16ausData = new UInt16[uiNumTries];
                     if (u16ausData != null)
                     {
-                        for (uint i = 0; i < inNumTries_; i++)
+                        for (uint i = 0; i < uiNumTries; i++)
                         {
                             u16ausData[i] = (UInt16)PortData;
                         }
                     }
                 }
-                if (inNumTries_ > 0 && u16ausData != null)
+                if (uiNumTries > 0 && u16ausData != null)
                 {
                     m_pCAMDeviceCtrl.WritePort_Managed((ushort)inAddress_, u16ausData);
                     boReturn = true;
@@ -1166,13 +1166,13 @@ namespace LORVEVIK.CAMServiceToolWPF
                 uint[] u32ausData = null;
                 bool boReturn = false;
                 int inAddress_ = PortAddressEx;
-                uint inNumTries_ = (uint)PortTriesEx;
+                uint uiNumTries = (uint)PortTriesEx;
 
                 if (0 < PortDataFullTextEx.IndexOf(".")
                     && PortDataEx == int.MaxValue)
                 {
                     // Read data from File
-                    inNumTries_ = 0;
+                    uiNumTries = 0;
                     using (System.IO.FileStream sr = System.IO.File.OpenRead(PortDataFullTextEx))
                     {
                         byte[] bAFileContents = new byte[sr.Length];
@@ -1188,29 +1188,29 @@ namespace LORVEVIK.CAMServiceToolWPF
                         {
                             u32ausData[i] = Convert.ToUInt32(int.Parse(strAFileContents[i].Substring(2),
                                 System.Globalization.NumberStyles.HexNumber));
-                            inNumTries_++;
+                            uiNumTries++;
                         }
                     }
                 }
-                else if (inNumTries_ > 0)
+                else if (uiNumTries > 0)
                 {
-                    u32ausData = new uint[inNumTries_];
+                    u32ausData = new uint[uiNumTries];
                     if (u32ausData != null)
                     {
-                        for (uint i = 0; i < inNumTries_; i++)
+                        for (uint i = 0; i < uiNumTries; i++)
                         {
                             u32ausData[i] = (uint)PortDataEx;
                         }
                     }
                 }
-                if (inNumTries_ > 0 && u32ausData != null)
+                if (uiNumTries > 0 && u32ausData != null)
                 {
-                    for (uint i = 0; i < inNumTries_; i++)
+                    for (uint i = 0; i < uiNumTries; i++)
                     {
                         CurrentEx = (int)i + 1;
                         // Changing PortTriesEx in the UI while the loop runs (DoIdle pumps UI
                         // messages) aborts the remaining writes.
-                        if (inNumTries_ != PortTriesEx)
+                        if (uiNumTries != PortTriesEx)
                         {
                             break;
                         }

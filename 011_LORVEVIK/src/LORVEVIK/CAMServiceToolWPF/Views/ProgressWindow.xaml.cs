@@ -22,7 +22,7 @@ namespace LORVEVIK.CAMServiceToolWPF.Views
         public Int32 ProgressValue { get; set; }
         public String ProgressValueString { get; set; }
         public String ProgressTimeString { get; set; }
-        private Int64 m_ui64ProgressBegin = 0;
+        private Int64 m_loProgressBegin = 0;
         private Double m_dbLastProgress = Double.NaN;
         /// <summary>
         /// Percent is 0–100. A booting call shows an indeterminate bar with "Booting..." and leaves
@@ -41,17 +41,17 @@ namespace LORVEVIK.CAMServiceToolWPF.Views
                 String strTime = null;
                 // The clock restarts on the first update or when progress goes backwards. No time
                 // text is shown on that call.
-                if (m_ui64ProgressBegin == 0 || u_dbProgressPercent < m_dbLastProgress)
+                if (m_loProgressBegin == 0 || u_dbProgressPercent < m_dbLastProgress)
                 {
-                    m_ui64ProgressBegin = DateTime.Now.Ticks;
+                    m_loProgressBegin = DateTime.Now.Ticks;
                 }
                 else
                 {
-                    Int64 ui64ProgressPassed = (DateTime.Now.Ticks - m_ui64ProgressBegin) / TimeSpan.TicksPerMillisecond;
+                    Int64 loProgressPassed = (DateTime.Now.Ticks - m_loProgressBegin) / TimeSpan.TicksPerMillisecond;
                     Double dbRemain = 100 - u_dbProgressPercent;
                     // Linear extrapolation from elapsed time. For example, 20 % after 30000 ms
                     // gives 30000 × 80 / 20 = 120000 ms, shown as "2min 0sec".
-                    Double dbRemainTime = ui64ProgressPassed * dbRemain / u_dbProgressPercent;
+                    Double dbRemainTime = loProgressPassed * dbRemain / u_dbProgressPercent;
                     // Estimates of one second or less produce no time text.
                     if (dbRemainTime > 60000)
                     {
