@@ -1116,10 +1116,10 @@ namespace LORVEVIK.CAMServiceToolWPF
                 Successful = false;
                 GetSetAllowed = false;
 
-                string[] splArray = new string[1];
-                splArray[0] = "Text Files (*.txt)|*.txt||";
+                string[] astrFilters = new string[1];
+                astrFilters[0] = "Text Files (*.txt)|*.txt||";
                 SelectFileDialog dlg = new SelectFileDialog("",
-                                                            splArray,
+                                                            astrFilters,
                                                             true,
                                                             true,
                                                             false,

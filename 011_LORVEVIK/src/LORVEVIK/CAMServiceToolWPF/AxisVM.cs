@@ -356,7 +356,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                     // This is set before the worker starts so that Update already polls the axis
                     // status while the move is running. RunWorkerCompleted clears it.
                     this.m_boMoveAxisWorkerStarted = true;
-                    SAxisThreadParams argument = new SAxisThreadParams {
+                    SAxisThreadParams sThreadParams = new SAxisThreadParams {
                         eAxisType = axisType,
                         sAxisParams = sAxisParams
                     };
@@ -375,7 +375,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                     // running move resets them.
                     if (!this.m_MoveAxisBgWorker.IsBusy)
                     {
-                        this.m_MoveAxisBgWorker.RunWorkerAsync(argument);
+                        this.m_MoveAxisBgWorker.RunWorkerAsync(sThreadParams);
                     }
                     // The loop ends here after the first pass, so at most one move is queued per
                     // command, whatever ParamsMoves holds.

@@ -1128,10 +1128,10 @@ namespace LORVEVIK.CAMServiceToolWPF
                                 Boolean boStable = true;
                                 // Starts at EVRARIALoopCountMax, because the index is pre-decremented
                                 // before use.
-                                Int32 inEVRARIALoopCount1 = EVRARIALoopCountMax;
+                                Int32 inEVRARIALoopCount = EVRARIALoopCountMax;
                                 do
                                 {
-                                    UInt32 uiEVRARIAPulzes;
+                                    UInt32 uiEVRARIAPulses;
 
                                     if (boExtendedTest == true)
                                     {
@@ -1139,8 +1139,8 @@ namespace LORVEVIK.CAMServiceToolWPF
                                         // entered pulse count once.
                                         if (inVCOSelector == 0)
                                         {
-                                            uiEVRARIAPulzes = uiEVRARIAPulsesIfNoSpecificDrumSpeed;
-                                            inEVRARIALoopCount1 = 0;
+                                            uiEVRARIAPulses = uiEVRARIAPulsesIfNoSpecificDrumSpeed;
+                                            inEVRARIALoopCount = 0;
                                         }
                                         else
                                         {
@@ -1150,19 +1150,19 @@ namespace LORVEVIK.CAMServiceToolWPF
                                             // decremented before use, so the columns run 3, 2, 1,
                                             // 0. The outer do-while stops when the counter reaches
                                             // 0 or a column proves unstable.
-                                            uiEVRARIAPulzes = g_saacuiEVRARIAPulses[(inVCOSelector - 1) % 10, --inEVRARIALoopCount1];
+                                            uiEVRARIAPulses = g_saacuiEVRARIAPulses[(inVCOSelector - 1) % 10, --inEVRARIALoopCount];
                                         }
                                     }
                                     else
                                     {
-                                        uiEVRARIAPulzes = uiEVRARIAPulsesIfNoSpecificDrumSpeed;
-                                        inEVRARIALoopCount1 = 0;
+                                        uiEVRARIAPulses = uiEVRARIAPulsesIfNoSpecificDrumSpeed;
+                                        inEVRARIALoopCount = 0;
                                     }
 
                                     // First throws if no item has this ID. InitLists creates IDs 0
                                     // to 20, so every ID in range is found.
                                     SelectedVCOSelector = VCOSelectorList.First(x => x.ID == inVCOSelector);
-                                    EVRARIAPulses = (Int32)uiEVRARIAPulzes;
+                                    EVRARIAPulses = (Int32)uiEVRARIAPulses;
                                     Encoder0Offset = (Int32)uiEVRARIAPulsesEncoder0OffsetDefault;
 
 
@@ -1174,7 +1174,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                                             pgWindowProgressVCOSelector.SetProgress(100.0, false);
                                     }
                                     if (pgWindowProgressEVRARIAPulses.IsVisible == true)
-                                        pgWindowProgressEVRARIAPulses.SetProgress(Math.Min(100.0 * ((EVRARIALoopCountMax - 1) - inEVRARIALoopCount1) / (EVRARIALoopCountMax - 1), 100.0), false);
+                                        pgWindowProgressEVRARIAPulses.SetProgress(Math.Min(100.0 * ((EVRARIALoopCountMax - 1) - inEVRARIALoopCount) / (EVRARIALoopCountMax - 1), 100.0), false);
                                     if (pgWindowProgressTime.IsVisible == true)
                                         pgWindowProgressTime.SetProgress(0.0, false);
 
@@ -1240,7 +1240,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                                     } while (boStable == true);
 
                                     if (boCancelAll) break;
-                                } while (boStable == true && inEVRARIALoopCount1 > 0);
+                                } while (boStable == true && inEVRARIALoopCount > 0);
 
                                 if (boCancelAll == true) break;     // on error cancel all
 

@@ -931,36 +931,36 @@ namespace LORVEVIK.CAMServiceToolWPF
             for (int i = 1; i < inScopeListLength; ++i)
             {
                 string strLabelName = ((_EScopeSignals)Enum.Parse(typeof(_EScopeSignals), Convert.ToInt32(Math.Pow(2, i - 1)).ToString())).ToString();
-                SolidColorBrush bratBrush;
+                SolidColorBrush brColor;
                 double dbMinValue = double.NaN;
                 double dbMaxValue = double.NaN;
                 switch (i)
                 {
                     case 1: 
-                        bratBrush = Brushes.Blue; 
+                        brColor = Brushes.Blue; 
                         strLabelName += " [W]";
                         break;
                     case 2: 
-                        bratBrush = Brushes.Red; 
+                        brColor = Brushes.Red; 
                         strLabelName += " [W]";
                         break;
                     case 3:
-                        bratBrush = Brushes.Green;
+                        brColor = Brushes.Green;
                         strLabelName += " [%]";
                         break;
                     case 4: 
-                        bratBrush = Brushes.Orange; 
+                        brColor = Brushes.Orange; 
                         strLabelName += " [°C]";
                         break;
-                    case 5: bratBrush = Brushes.Magenta; break;
-                    case 6: bratBrush = Brushes.Cyan; break;
-                    case 7: bratBrush = Brushes.Brown; break;
-                    default: bratBrush = Brushes.Black; break;
+                    case 5: brColor = Brushes.Magenta; break;
+                    case 6: brColor = Brushes.Cyan; break;
+                    case 7: brColor = Brushes.Brown; break;
+                    default: brColor = Brushes.Black; break;
                 }
                 
                 // The label keeps only the text after the first '_' of the enum name. Scope
                 // signals start selected; DI and AI slots start empty and unselected.
-                scopeList.Add(new ScopeListItem(strLabelName.Remove(0, strLabelName.IndexOf('_', 0) + 1), (int)Math.Pow(2, i - 1), true, bratBrush, dbMinValue, dbMaxValue));
+                scopeList.Add(new ScopeListItem(strLabelName.Remove(0, strLabelName.IndexOf('_', 0) + 1), (int)Math.Pow(2, i - 1), true, brColor, dbMinValue, dbMaxValue));
                 m_adbGraphValues.Add(new LimitedSizeObservableCollection<double>(inDisplayStacksize));
             }
 
@@ -972,21 +972,21 @@ namespace LORVEVIK.CAMServiceToolWPF
             for (int i = 0; i < m_cinMaxNrOfSelectableDIs; ++i)
             {
                 string strLabelName = string.Empty;
-                SolidColorBrush bratBrush;
+                SolidColorBrush brColor;
                 double dbMinValue = double.NaN;
                 double dbMaxValue = double.NaN;
                 switch (i)
                 {
-                    case 0: bratBrush = Brushes.Magenta; break;
-                    case 1: bratBrush = Brushes.Cyan; break;
-                    case 2: bratBrush = Brushes.DarkBlue; break;
-                    case 3: bratBrush = Brushes.Salmon; break;
-                    case 4: bratBrush = Brushes.BlueViolet; break;
-                    case 5: bratBrush = Brushes.YellowGreen; break;
-                    default: bratBrush = Brushes.Black; break;
+                    case 0: brColor = Brushes.Magenta; break;
+                    case 1: brColor = Brushes.Cyan; break;
+                    case 2: brColor = Brushes.DarkBlue; break;
+                    case 3: brColor = Brushes.Salmon; break;
+                    case 4: brColor = Brushes.BlueViolet; break;
+                    case 5: brColor = Brushes.YellowGreen; break;
+                    default: brColor = Brushes.Black; break;
                 }
 
-                m_ScopeListDI.Add(new ScopeListItem(strLabelName, 0, false, bratBrush, dbMinValue, dbMaxValue));
+                m_ScopeListDI.Add(new ScopeListItem(strLabelName, 0, false, brColor, dbMinValue, dbMaxValue));
                 m_adbGraphValues.Add(new LimitedSizeObservableCollection<double>(inDisplayStacksize));
             }
 
@@ -994,19 +994,19 @@ namespace LORVEVIK.CAMServiceToolWPF
             for (int i = 0; i < m_cinMaxNrOfSelectableAIs; ++i)
             {
                 string strLabelName = string.Empty;
-                SolidColorBrush bratBrush;
+                SolidColorBrush brColor;
                 double dbMinValue = double.NaN;
                 double dbMaxValue = double.NaN;
                 switch (i)
                 {
-                    case 0: bratBrush = Brushes.Firebrick; break;
-                    case 1: bratBrush = Brushes.Gray; break;
-                    case 2: bratBrush = Brushes.LimeGreen; break;
-                    case 3: bratBrush = Brushes.DarkGoldenrod; break;
-                    default: bratBrush = Brushes.Black; break;
+                    case 0: brColor = Brushes.Firebrick; break;
+                    case 1: brColor = Brushes.Gray; break;
+                    case 2: brColor = Brushes.LimeGreen; break;
+                    case 3: brColor = Brushes.DarkGoldenrod; break;
+                    default: brColor = Brushes.Black; break;
                 }
 
-                m_ScopeListAI.Add(new ScopeListItem(strLabelName, 0, false, bratBrush, dbMinValue, dbMaxValue));
+                m_ScopeListAI.Add(new ScopeListItem(strLabelName, 0, false, brColor, dbMinValue, dbMaxValue));
                 m_adbGraphValues.Add(new LimitedSizeObservableCollection<double>(inDisplayStacksize));
             }
         }

@@ -941,7 +941,7 @@ namespace LORVEVIK.CAMServiceToolWPF
         private void ReadPort()
         {
             UInt16[] u16ausData = null;
-            int inAddress_ = PortAddress;
+            int inAddress = PortAddress;
             // A negative PortTries wraps to a very large uint here and the array allocation fails.
             // A value of 0 skips the read entirely.
             uint uiNumTries = (uint)PortTries;
@@ -952,7 +952,7 @@ namespace LORVEVIK.CAMServiceToolWPF
 
             if (u16ausData != null)
             {
-                m_pCAMDeviceCtrl.ReadPort_Managed((ushort)inAddress_, u16ausData);
+                m_pCAMDeviceCtrl.ReadPort_Managed((ushort)inAddress, u16ausData);
                 // File mode requires a selected path containing a dot after the first character,
                 // and PortData still set to the int.MaxValue marker placed by LoadPortFile.
                 // Otherwise only the last value read is shown in PortData.
@@ -970,8 +970,8 @@ namespace LORVEVIK.CAMServiceToolWPF
                             // Each value is written as "0x" plus 4 lowercase hex digits on its own
                             // line, ending with a "------" line. WritePort reads the same format
                             // back and skips that last line.
-                            string testStr = String.Format("0x{0:x4}" + Environment.NewLine, u16ausData[i]);
-                            sw.Write(Encoding.ASCII.GetBytes(testStr), 0, testStr.Length);
+                            string strDataLine = String.Format("0x{0:x4}" + Environment.NewLine, u16ausData[i]);
+                            sw.Write(Encoding.ASCII.GetBytes(strDataLine), 0, strDataLine.Length);
                         }
                         string strLine = "------" + Environment.NewLine;
                         sw.Write(Encoding.ASCII.GetBytes(strLine), 0, strLine.Length);
@@ -991,7 +991,7 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// </summary>
         private void ReadPortEx()
         {
-            int inAddress_ = PortAddressEx;
+            int inAddress = PortAddressEx;
             uint uiNumTries = (uint)PortTriesEx;
             // This is decided before the loop, because the loop overwrites PortDataEx and would
             // otherwise clear the int.MaxValue marker that selects file output.
@@ -1017,7 +1017,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                         uint u32Data = 0;
                         m_pCAMDeviceCtrl.ReadPortExtended(Convert.ToSByte(this.NIOSSystemAddress), Convert.ToSByte(SPISlave),
                             Convert.ToSByte(I2CSlave), Convert.ToByte(this.SelectedSlave),
-                            (uint)inAddress_, ref u32Data);
+                            (uint)inAddress, ref u32Data);
                         u32ausData[i] = u32Data;
 
                         // PortDataEx shows only the low byte. PortData2Ex shows the full 32-bit
@@ -1040,8 +1040,8 @@ namespace LORVEVIK.CAMServiceToolWPF
                         {
                             for (uint i = 0; i < uiNumTries; i++)
                             {
-                                string testStr = String.Format("0x{0:x8}" + Environment.NewLine, u32ausData[i]);
-                                sw.Write(Encoding.ASCII.GetBytes(testStr), 0, testStr.Length);
+                                string strDataLine = String.Format("0x{0:x8}" + Environment.NewLine, u32ausData[i]);
+                                sw.Write(Encoding.ASCII.GetBytes(strDataLine), 0, strDataLine.Length);
                             }
                             string strLine = "------" + Environment.NewLine;
                             sw.Write(Encoding.ASCII.GetBytes(strLine), 0, strLine.Length);
@@ -1096,7 +1096,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             {
                 UInt16[] u16ausData = null;
                 bool boReturn = false;
-                int inAddress_ = PortAddress;
+                int inAddress = PortAddress;
                 uint uiNumTries = (uint)PortTries;
 
                 if (0 < PortDataFullText.IndexOf(".")
@@ -1140,7 +1140,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 }
                 if (uiNumTries > 0 && u16ausData != null)
                 {
-                    m_pCAMDeviceCtrl.WritePort_Managed((ushort)inAddress_, u16ausData);
+                    m_pCAMDeviceCtrl.WritePort_Managed((ushort)inAddress, u16ausData);
                     boReturn = true;
                 }
 
@@ -1165,7 +1165,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             {
                 uint[] u32ausData = null;
                 bool boReturn = false;
-                int inAddress_ = PortAddressEx;
+                int inAddress = PortAddressEx;
                 uint uiNumTries = (uint)PortTriesEx;
 
                 if (0 < PortDataFullTextEx.IndexOf(".")
