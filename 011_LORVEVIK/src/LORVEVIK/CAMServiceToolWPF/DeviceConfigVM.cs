@@ -1003,7 +1003,7 @@ namespace LORVEVIK.CAMServiceToolWPF
                 if (uin == (inOutputTechCount - 1))
                 {
                     //the last entry of the output technology enum has the value 15
-                    inValue = 15;
+                    inValue = (int)_EOutputTechnologyType.OutputTechnologyType_Undefined;
                 }
                 else
                 {

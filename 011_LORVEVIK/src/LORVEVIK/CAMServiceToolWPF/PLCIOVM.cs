@@ -17,7 +17,7 @@ namespace LORVEVIK.CAMServiceToolWPF
         /// and DisplayNamesAllowed, and it is also subtracted from the device ID to index
         /// PropNamesPerDevice. Changing it shifts every name table lookup.
         /// </summary>
-        public const _EDeviceTypeID FirstDeviceID = (_EDeviceTypeID)38;
+        public const _EDeviceTypeID FirstDeviceID = _EDeviceTypeID.DeviceTypeID_DLE861XF;
 
         _EDeviceTypeID m_eCurrentDeviceID;
 

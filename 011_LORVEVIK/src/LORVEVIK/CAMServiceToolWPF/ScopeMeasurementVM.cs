@@ -1130,7 +1130,7 @@ namespace LORVEVIK.CAMServiceToolWPF
             // An all-zero signal set switches the device measurement off. This is sent even when
             // no worker exists.
             _SScopeMeasurement tagScopeMeasurementParam = new _SScopeMeasurement();
-            tagScopeMeasurementParam.m_eSignals = (DeviceCtrlSvrLib._EScopeSignals)0;
+            tagScopeMeasurementParam.m_eSignals = DeviceCtrlSvrLib._EScopeSignals.ScopeSignal_None;
             tagScopeMeasurementParam.m_qwDISignals = 0;
             tagScopeMeasurementParam.m_dwAISignals = 0;
             m_pCAMDeviceCtrl.SetScopeMeasurement(ref tagScopeMeasurementParam);
