@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Zaldavex.Tests.BasicCLRLib
 {
-	// Job: the service e-mail the native host sends through the COM class CSMTPAccessor; its result is only
+	// The service e-mail the native host sends through the COM class CSMTPAccessor; its result is only
 	// logged through ArionGlobals.LOGFORBASE -> DllLogMsg of the ArionGlobals stand-in (which also shows the
 	// stand-in is found beside the test output under the name .NET probes for "ArionGlobals.dll").
 	public class CSMTPAccessorTests

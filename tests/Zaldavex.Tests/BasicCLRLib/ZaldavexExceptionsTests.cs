@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Zaldavex.Tests.BasicCLRLib
 {
-	// Job: every part reports errors as "SPA:<nr>;..." exceptions (CreateException) and reads the number back
+	// Every part reports errors as "SPA:<nr>;..." exceptions (CreateException) and reads the number back
 	// (GetSPAException/IsSPAException) to pick the error text or to tolerate one error.
 	public class ZaldavexExceptionsTests
 	{

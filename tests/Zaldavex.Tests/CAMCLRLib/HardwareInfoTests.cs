@@ -50,7 +50,7 @@ namespace Zaldavex.Tests.CAMCLRLib
             Assert.False(NativeConverter.IsBitSet(_EDeviceStatusBits.DeviceStatus_ErrorConnectionLost, abyStatus));
         }
 
-        // Job: the AMU output page puts the trigger parameters in front of the row data of each
+        // The AMU output page puts the trigger parameters in front of the row data of each
         // buffer bank in their native layout (NativeConverter.CopyStructToArray).
         [Fact]
         public void CopyStructToArray_WritesTheNativeLayoutAtTheOffset()

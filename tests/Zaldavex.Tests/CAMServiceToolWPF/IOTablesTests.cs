@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Zaldavex.Tests.CAMServiceToolWPF
 {
-	// Job: the IO pages (PLC IO, scope inputs) show these tables by their IO enum positions and pick a per-device
+	// The IO pages (PLC IO, scope inputs) show these tables by their IO enum positions and pick a per-device
 	// row by device type - FirstDeviceID; each table must be as long as its enum and have one row per device type.
 	public class IOTablesTests
 	{

@@ -39,7 +39,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			}
 		}
 
-		// Job: the device configuration page reads the configuration, and writes it back with the edits and
+		// The device configuration page reads the configuration, and writes it back with the edits and
 		// every other field as the device had it; the main view model then follows the new PLC type.
 		[Fact]
 		public void DeviceConfigIsReadAndWrittenBack()
@@ -128,7 +128,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			}
 		}
 
-		// Job: a digital output of the safety PLC is set (value and forced) and read back into the list the
+		// A digital output of the safety PLC is set (value and forced) and read back into the list the
 		// page shows, on a Siemens (LEN) and on a Beckhoff PLC.
 		[Theory]
 		[InlineData(_EDeviceTypeID.DeviceTypeID_LEN831X, _EPLCType.ePLCType_LEN)]
@@ -159,7 +159,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.True(shown.ValueBool);
 		}
 
-		// Job: IO names: the "Names" box works only for the device types the name tables have a row for (38-44);
+		// IO names: the "Names" box works only for the device types the name tables have a row for (38-44);
 		// on the emulated ATLAS NXT (46) it stays off and the lists keep their numbers.
 		[Theory]
 		[InlineData(_EDeviceTypeID.DT_ATLAS_NXT, false)]
@@ -173,7 +173,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.Equal(u_boNames, io.AnalogInputs_Beckhoff.IO[0].Name.Contains("Ambient humidity"));
 		}
 
-		// Job: the scope lists the flags of _EScopeSignals after member 0, each with its unit.
+		// The scope lists the flags of _EScopeSignals after member 0, each with its unit.
 		[WpfRuntimeFact]
 		public void ScopeListsItsSignals()
 		{
@@ -182,7 +182,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.All(scope.ScopeList, x => Assert.True(x.Selected));
 		}
 
-		// Job: an axis move runs in the background until it is stopped; the page then shows the steps done and
+		// An axis move runs in the background until it is stopped; the page then shows the steps done and
 		// the position the device reports.
 		[Fact]
 		public void AxisMovesAndStops()

@@ -17,7 +17,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			return new CAMServiceToolVM(u_Device, false);
 		}
 
-		// Job: UCB extended port: Write writes the value the Data box holds (PortDataEx); a read shows it.
+		// UCB extended port: Write writes the value the Data box holds (PortDataEx); a read shows it.
 		// Write and read let the UI pump its messages (DoIdle), hence WPF's run time.
 		[PageVMTests.WpfRuntimeFact]
 		public void ExtendedPortWritesTheTypedData()
@@ -31,7 +31,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.Equal(0x5A, ucb.PortData2Ex);
 		}
 
-		// Job: UCB I2C Stop: with the simple-mode switch on, Stop sends the stop word (0x1000) to the bridge
+		// UCB I2C Stop: with the simple-mode switch on, Stop sends the stop word (0x1000) to the bridge
 		// and not I2CData to the register. DoIdle: WPF's run time.
 		[PageVMTests.WpfRuntimeFact]
 		public void I2CStopSendsTheStopWordInSimpleMode()
@@ -53,7 +53,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.Equal(0, usRegister);
 		}
 
-		// Job: servo Z: the configuration is read when the tool shows its first page (General, at start), so
+		// Servo Z: the configuration is read when the tool shows its first page (General, at start), so
 		// the Axis page sets the servo Z motion without the configuration page having been opened.
 		[Fact]
 		public void ServoZIsSetBeforeTheConfigPageWasOpened()
@@ -74,7 +74,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.Equal(12.5f, sPara.sMotionParaLin.flVelocityFastMMPerSEC);
 		}
 
-		// Job: drum uncontrolled: 50 % of the drum's maximum (3000 rpm on the stand-in) turns it at 1500 rpm,
+		// Drum uncontrolled: 50 % of the drum's maximum (3000 rpm on the stand-in) turns it at 1500 rpm,
 		// which the page reads back.
 		[Fact]
 		public void UncontrolledDrumTurnsAtItsShareOfTheMaximum()
@@ -90,7 +90,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.Equal(1500, drum.DrumSpeedReal);
 		}
 
-		// Job: AMU output: writing the output with an output height of 0 sends no data, and the page stays open
+		// AMU output: writing the output with an output height of 0 sends no data, and the page stays open
 		// for editing.
 		[Fact]
 		public void ZeroHeightOutputLeavesThePageEditable()
@@ -104,7 +104,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.True(amu.GetSetAllowed);
 		}
 
-		// Job: IO page: a digital input that turns on is shown checked once its list is updated from a new
+		// IO page: a digital input that turns on is shown checked once its list is updated from a new
 		// reading.
 		[Fact]
 		public void UpdatedDigitalInputIsShownChecked()
@@ -119,7 +119,7 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.True(boChecked);
 		}
 
-		// Job: UCX board: a sensor turns available in the update that first brings its value; its row then
+		// UCX board: a sensor turns available in the update that first brings its value; its row then
 		// shows that value, as a binding reads it on each notice.
 		[Fact]
 		public void PeripheralShowsItsValueOnceAvailable()

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Zaldavex.Tests.CAMServiceToolWPF
 {
-	// Job: the Sinamics error and warning list of the drive pages shows when each entry came: days, then
+	// The Sinamics error and warning list of the drive pages shows when each entry came: days, then
 	// hours:minutes:seconds.milliseconds of the day.
 	public class SinamicsErrorWarningListItemTests
 	{

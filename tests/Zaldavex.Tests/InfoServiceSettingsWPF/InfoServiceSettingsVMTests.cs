@@ -48,7 +48,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			return cVM;
 		}
 
-		// Job: mail servers added, saved, changed, removed and read back.
+		// Mail servers added, saved, changed, removed and read back.
 		[Fact]
 		public void SmtpServersAreSavedChangedAndRemoved()
 		{
@@ -80,7 +80,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			}
 		}
 
-		// Job: removing a mail server leaves the SMS row of the same name.
+		// Removing a mail server leaves the SMS row of the same name.
 		[Fact]
 		public void RemovedSmtpServerLeavesTheSmsRowOfTheSameName()
 		{
@@ -99,7 +99,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			}
 		}
 
-		// Job: the SMS server settings saved twice stay one row; the default user brings its account.
+		// The SMS server settings saved twice stay one row; the default user brings its account.
 		[Fact]
 		public void SmsSettingsSavedTwiceGiveOneRow()
 		{
@@ -133,7 +133,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			u_VM.Save();
 		}
 
-		// Job: a user's server and error mask are stored; the server name is joined on load.
+		// A user's server and error mask are stored; the server name is joined on load.
 		[Fact]
 		public void UsersServerAndMaskAreUpdated()
 		{
@@ -148,7 +148,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			}
 		}
 
-		// Job: a user's server across a save: a renamed server (stored as a new row) keeps its user, and a server
+		// A user's server across a save: a renamed server (stored as a new row) keeps its user, and a server
 		// added before the save can be chosen.
 		[Fact]
 		public void UsersKeepTheirServerAcrossRenameAndNewServer()
@@ -167,7 +167,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			}
 		}
 
-		// Job: the user ticks a user's Active box and types the send-to address in the users grid.
+		// The user ticks a user's Active box and types the send-to address in the users grid.
 		// The grid keeps its selected row in a hashed set; a copy equal to the row hashes alike.
 		[Fact]
 		public void UserEditedInTheGridKeepsItsHash()
@@ -182,7 +182,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			Assert.Equal(cOperator.GetHashCode(), new CInfoServiceUserSettings(cOperator).GetHashCode());
 		}
 
-		// Job: a server a user is assigned to is not removed (the in-use check reads the user table).
+		// A server a user is assigned to is not removed (the in-use check reads the user table).
 		[Fact]
 		public void ServerInUseIsNotRemoved()
 		{
@@ -195,7 +195,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 			Assert.Equal(new[] { "SMTP Server 1" }, cVM.SMTPServers.Select(s => s.ConfigurationName));
 		}
 
-		// Job: the test e-mail goes through CSMTPAccessor to the server's host and port and reaches the address.
+		// The test e-mail goes through CSMTPAccessor to the server's host and port and reaches the address.
 		[Fact]
 		public void TestMessageArrivesAtTheMailServer()
 		{

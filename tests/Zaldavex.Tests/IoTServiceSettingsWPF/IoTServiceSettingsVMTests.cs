@@ -28,7 +28,7 @@ namespace Zaldavex.Tests.IoTServiceSettingsWPF
 			return inPort;
 		}
 
-		// Job: Apply writes the file, the start loads it and Cancel rereads it; the written port stays
+		// Apply writes the file, the start loads it and Cancel rereads it; the written port stays
 		// when protocol/allow_anonymous lines follow the listener line.
 		[Theory]
 		[InlineData(0, false, 1884)]
@@ -70,7 +70,7 @@ namespace Zaldavex.Tests.IoTServiceSettingsWPF
 			}
 		}
 
-		// Job: load at start on Debian's stock mosquitto.conf (no listener line): the port is the default (1883 for MQTT
+		// Load at start on Debian's stock mosquitto.conf (no listener line): the port is the default (1883 for MQTT
 		// without anonymous access), and Apply writes that port, not "listener 0".
 		[Fact]
 		public void StockFileWithoutListenerGetsTheDefaultPort()
@@ -84,7 +84,7 @@ namespace Zaldavex.Tests.IoTServiceSettingsWPF
 			Assert.Contains("listener 1883", File.ReadAllLines(ConfFile));
 		}
 
-		// Job: Apply, against the real broker: Debian's mosquitto loads the written file, listens on the written port
+		// Apply, against the real broker: Debian's mosquitto loads the written file, listens on the written port
 		// and answers an MQTT CONNECT as allow_anonymous says (0 = accepted, 5 = not authorised).
 		[Theory]
 		[InlineData(true, 0)]

@@ -40,7 +40,7 @@ namespace Zaldavex.Tests.JobReportWPF
             m_Db.Dispose();
         }
 
-        // Job: printform measurement details tab: selecting a measurement job loads its values and one
+        // Printform measurement details tab: selecting a measurement job loads its values and one
         // graph line per measured row (JobPrintformMeasureDetailsPage shows them).
         [WpfRuntimeFact]
         public void SelectMeasurementJob_LoadsItsValuesAndRowGraphs()
@@ -59,7 +59,7 @@ namespace Zaldavex.Tests.JobReportWPF
             Assert.Equal(new[] { 100.0, 60.0, 130.0 }, measure.PrintformMeasureGraph[0].Data);
         }
 
-        // Job: search filter box: the typed text (handed over on leaving the box or Return) lists only
+        // Search filter box: the typed text (handed over on leaving the box or Return) lists only
         // the jobs it names; X empties it and every job is listed again. Needs the text manager as the accessor's search test.
         [JobReportsDbAccessorTests.TextManagerFact]
         public void SearchFilter_ListsTheJobsOfTheTypedText()

@@ -99,7 +99,7 @@ namespace Zaldavex.Tests.JobReportWPF
             File.Delete(m_strDbFile);
         }
 
-        // Job: search and filter. GetJobDataFromDB reads error text 2 from the host's COM text manager
+        // Search and filter. GetJobDataFromDB reads error text 2 from the host's COM text manager
         // (ZaldavexTextMgr.GetErrorText), so this runs where the globals library gives one.
         [TextManagerFact]
         public void Search_FilterDeviceAndSerial_FindTheMatchingJobs()
@@ -111,7 +111,7 @@ namespace Zaldavex.Tests.JobReportWPF
             Assert.Equal(new[] { 1, 2 }, accessor.GetJobDataFromDB(March1, March31, "Calib", 0, "LEX 1", "7").Select(j => j.JobId));
         }
 
-        // Job: the device and serial choice lists of the search come from the jobs of the database.
+        // The device and serial choice lists of the search come from the jobs of the database.
         [Fact]
         public void DevicesAndSerials_ListEachDeviceAndItsSerials()
         {
@@ -126,7 +126,7 @@ namespace Zaldavex.Tests.JobReportWPF
             Assert.Equal(new DateTime(2026, 3, 10, 14, 0, 0), dtHighest);
         }
 
-        // Job: details of a job: its objects (with their job id) and each object's output and marking data.
+        // Details of a job: its objects (with their job id) and each object's output and marking data.
         [Fact]
         public void JobDetails_ListTheObjectsOfTheJobWithTheirData()
         {
@@ -144,7 +144,7 @@ namespace Zaldavex.Tests.JobReportWPF
             Assert.Empty(accessor.GetJobInlayObjectDataFromDB(objects[0].SepId));
         }
 
-        // Job: details of a marking object: its form and orientation texts follow the square form and
+        // Details of a marking object: its form and orientation texts follow the square form and
         // the 90° it was made with, and a page bound to the form text hears when the form changes.
         [Fact]
         public void MarkingObject_FormAndOrientationTextsFollowTheirValues()
@@ -162,7 +162,7 @@ namespace Zaldavex.Tests.JobReportWPF
             Assert.Contains("MarkingFormString", changed);
         }
 
-        // Job: delete jobs: the job's objects and parameter rows go with it, other jobs stay.
+        // Delete jobs: the job's objects and parameter rows go with it, other jobs stay.
         [Fact]
         public void DeleteJob_RemovesItsRowsByCascade()
         {
@@ -179,7 +179,7 @@ namespace Zaldavex.Tests.JobReportWPF
             Assert.Equal(2, Scalar("SELECT count(*) FROM output_param"));
         }
 
-        // Job: statistics: jobs per status, per medium length (width), per circumference and per screen mesh.
+        // Statistics: jobs per status, per medium length (width), per circumference and per screen mesh.
         [Fact]
         public void Statistics_CountJobsPerCriterion()
         {
@@ -197,7 +197,7 @@ namespace Zaldavex.Tests.JobReportWPF
             Assert.Equal(new[] { (305.0, 1) }, meshes.Select(m => (m.Criteria, m.Count)));
         }
 
-        // Job: opening a database of an older version converts it to the current one (58007 -> 58014).
+        // Opening a database of an older version converts it to the current one (58007 -> 58014).
         [Fact]
         public void ConvertDB_UpgradesAnOlderDatabase()
         {
@@ -213,7 +213,7 @@ namespace Zaldavex.Tests.JobReportWPF
             Assert.Equal(3, Scalar("SELECT count(*) FROM jobs WHERE skip_full_areas = -1 AND mill_full_areas_after_engrave = -1 AND hoover_after_engrave = -1"));
         }
 
-        // Job: opening a file that is not a job database is refused.
+        // Opening a file that is not a job database is refused.
         [Fact]
         public void IsJobDatabase_RefusesOtherDatabases()
         {
@@ -224,7 +224,7 @@ namespace Zaldavex.Tests.JobReportWPF
             Assert.True(Open().IsJobDatabase());
         }
 
-        // Job: a database without version rows (before 4.40.01) cannot be converted.
+        // A database without version rows (before 4.40.01) cannot be converted.
         [Fact]
         public void GetCurrentDBVersion_WithoutVersionRowsFails()
         {

@@ -39,7 +39,7 @@ namespace Zaldavex.Tests.MQTTConnector
 				return u_Received.ToArray();
 		}
 
-		// Job: connect and publish: the messages arrive under "<MachineUID>/", in order.
+		// Connect and publish: the messages arrive under "<MachineUID>/", in order.
 		[Fact]
 		public async Task PublishedMessagesArriveUnderMachineUID()
 		{
@@ -57,7 +57,7 @@ namespace Zaldavex.Tests.MQTTConnector
 			Assert.True(Connector.MqttClient.IsConnected);
 		}
 
-		// Job: the queue survives a disconnect: enqueued while no broker listens, delivered once it does.
+		// The queue survives a disconnect: enqueued while no broker listens, delivered once it does.
 		[Fact]
 		public async Task MessagesQueuedWhileBrokerUnreachableAreDeliveredLater()
 		{
@@ -79,7 +79,7 @@ namespace Zaldavex.Tests.MQTTConnector
 			Assert.Equal(0, Connector.MqttClient.PendingApplicationMessagesCount);
 		}
 
-		// Job: stop: ClientStopAsync overwrites the retained ONLINE with OFFLINE and disconnects.
+		// Stop: ClientStopAsync overwrites the retained ONLINE with OFFLINE and disconnects.
 		[Fact]
 		public async Task ClientStopLeavesRetainedOffline()
 		{
@@ -98,7 +98,7 @@ namespace Zaldavex.Tests.MQTTConnector
 			Assert.Equal(new[] { "M3/CONNECTION=OFFLINE" }, Snapshot(Received));
 		}
 
-		// Job: connect, error path: a wrong port raises ConnectingFailedAsync and nothing reaches the broker.
+		// Connect, error path: a wrong port raises ConnectingFailedAsync and nothing reaches the broker.
 		[Fact]
 		public async Task WrongPortRaisesConnectingFailedAndDeliversNothing()
 		{
@@ -118,7 +118,7 @@ namespace Zaldavex.Tests.MQTTConnector
 			Assert.Equal(1, Connector.MqttClient.PendingApplicationMessagesCount);
 		}
 
-		// Job: the user designates the CA file of a broker whose TLS certificate a company CA (not a
+		// The user designates the CA file of a broker whose TLS certificate a company CA (not a
 		// system one) signed: the connector trusts that CA, connects and delivers.
 		[Fact]
 		public async Task DesignatedCATrustsTheBrokersTlsCertificate()

@@ -24,7 +24,7 @@ namespace Zaldavex.Tests.OutputWPF
             typeof(ArrangerVM).GetProperty("OutputPreviewSelectionRect").SetValue(u_ArrangerVM, rect);
         }
 
-        // Job: dragging and resizing an object on the canvas: the place dropped (EngravableObjectChanged)
+        // Dragging and resizing an object on the canvas: the place dropped (EngravableObjectChanged)
         // goes to the arranger's move; the host holds it and the object's record reads it back.
         [WpfRuntimeFact]
         public void DraggedObject_HostHoldsNewPlace()
@@ -42,7 +42,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(60.0, record.Width);
         }
 
-        // Job: output preview: while it is on the canvas fetches; the object the selection began on,
+        // Output preview: while it is on the canvas fetches; the object the selection began on,
         // then the rectangle drawn, make the host render that area at the preview's size, and the
         // rendered picture comes back as ArrangerVM's OutputPreview (through its dispatcher).
         [WpfRuntimeFact]
@@ -67,7 +67,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(64, ((dynamic)typeof(ArrangerVM).GetProperty("OutputPreview").GetValue(arrangerVM)).PixelWidth);
         }
 
-        // Job: Add text in a job that is not endless: the add waits for the rectangle the user draws
+        // Add text in a job that is not endless: the add waits for the rectangle the user draws
         // (the canvas fetches for it); the rectangle places the new text object in the host's arranger.
         [WpfRuntimeFact]
         public void AddTextInFiniteJob_PlacedAtDrawnRectangle()

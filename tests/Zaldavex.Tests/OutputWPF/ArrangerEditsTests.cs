@@ -30,7 +30,7 @@ namespace Zaldavex.Tests.OutputWPF
             return strFilter.Split('#').Select(FileSelectionHelpers.GetFilterExtensions).ToArray();
         }
 
-        // Job: Move job vertically (canvas and pie menus): the distance entered in MoveAllVertDlg
+        // Move job vertically (canvas and pie menus): the distance entered in MoveAllVertDlg
         // goes to MoveAllTo as the job does it, and the host's object moves by it.
         [WpfRuntimeFact]
         public void MoveJobVertically_MovesByEnteredDistance()
@@ -46,7 +46,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(dbStartY + 30.0, module.Arranger.Objects[0].Output.dbStartY);
         }
 
-        // Job: Save as smart template (Save page): the description is handed to the arranger before
+        // Save as smart template (Save page): the description is handed to the arranger before
         // the job is saved, as SavePage does, under the smart template file type the host offers
         // (filter index 3); the wizard lists the file among its templates (JobLayoutPageVM: *.job)
         // and reads it as the template's description.
@@ -67,7 +67,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal("Label 40 x 20", template.TemplateDescription);
         }
 
-        // Job: new job with the wizard, a second time: each visit of CreateWizardPage reads the object
+        // New job with the wizard, a second time: each visit of CreateWizardPage reads the object
         // count and opens the wizard, so the second wizard job replaces the first one's text object
         // by the template's marking; the list holds only that marking, with its own data.
         [WpfRuntimeFact]

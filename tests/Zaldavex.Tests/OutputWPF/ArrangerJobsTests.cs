@@ -22,7 +22,7 @@ namespace Zaldavex.Tests.OutputWPF
             u_Obj.GetType().GetField(u_strName, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(u_Obj, u_Value);
         }
 
-        // Job: Open page (Job > Open): Load hands the page's load parameters (chosen file, rotation)
+        // Open page (Job > Open): Load hands the page's load parameters (chosen file, rotation)
         // to the arranger's load; the host opens the file as an object and it is listed.
         [WpfRuntimeFact]
         public void OpenPageLoad_OpensChosenFileAsObject()
@@ -42,7 +42,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(strFile, Assert.Single(arrangerVM.EngrObjList).ObjectFileNameAndPath);
         }
 
-        // Job: object data page: a text object's text and flip and a marking's inlay text are the
+        // Object data page: a text object's text and flip and a marking's inlay text are the
         // host's: what the user types reaches the arranger, and after reselecting the page shows
         // what the arranger holds.
         [WpfRuntimeFact]
@@ -71,7 +71,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal("C1", arrangerVM.MarkingObj_InlayText);
         }
 
-        // Job: job wizard, layout step: a job created with left-sided positioning starts at the
+        // Job wizard, layout step: a job created with left-sided positioning starts at the
         // Start X the user entered, not at the left screen offset.
         [Fact]
         public void JobWizard_LeftSidedJobStartsAtEnteredX()

@@ -37,7 +37,7 @@ namespace Zaldavex.Tests.OutputWPF
             return arrangerVM;
         }
 
-        // Job: add object: the add command reaches the host's arranger, which keeps the new text
+        // Add object: the add command reaches the host's arranger, which keeps the new text
         // object, and the object comes back in ArrangerVM's list.
         [WpfRuntimeFact]
         public void AddTextObject_ReachesArrangerAndIsListed()
@@ -52,7 +52,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(0u, arrangerVM.EngrObjList[0].ArrangerIdx);
         }
 
-        // Job: add file, by the detail page's drop: the host opens the file into its arranger and
+        // Add file, by the detail page's drop: the host opens the file into its arranger and
         // the file object is listed with the file's name.
         [WpfRuntimeFact]
         public void AddFile_OpenedByHostAndListed()
@@ -67,7 +67,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(strFile, Assert.Single(arrangerVM.EngrObjList).ObjectFileNameAndPath);
         }
 
-        // Job: duplicate and remove: the duplicate the host's arranger makes is listed beside
+        // Duplicate and remove: the duplicate the host's arranger makes is listed beside
         // its source; removing one takes it out of the arranger and of the list.
         [WpfRuntimeFact]
         public void DuplicateAndRemoveObject_FollowTheArranger()
@@ -86,7 +86,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Single(arrangerVM.EngrObjList);
         }
 
-        // Job: start through the job preparation: the host may start a job only when a valid,
+        // Start through the job preparation: the host may start a job only when a valid,
         // conflict-free job is arranged.
         [WpfRuntimeFact]
         public void IsJobStartPossible_OnlyWithObjects()

@@ -20,7 +20,7 @@ namespace Zaldavex.Tests.OutputWPF
     /// </summary>
     public class CalibrationDialogsTests
     {
-        // Job: tailstock force sensor dialog (CalibrateTailstockForceSensorDialog) - it shows the
+        // Tailstock force sensor dialog (CalibrateTailstockForceSensorDialog) - it shows the
         // sensor's reading, assign copies it into the sensor value field (bound TwoWay), OK writes
         // the calibration; the force it stands for stays.
         [Fact]
@@ -43,7 +43,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(1000, device.Settings.TailstockForceCalibForceN);
         }
 
-        // Job: blow-up sensor dialog (CalibrateBlowUpSensorDialog) - the pressure sensor's reading in
+        // Blow-up sensor dialog (CalibrateBlowUpSensorDialog) - the pressure sensor's reading in
         // percent is shown and, assigned, written as the sensor reference; the pressure reference stays.
         [Fact]
         public void BlowUpSensor_ShowsReadingInPercentAndWritesCalibration()
@@ -64,7 +64,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(500, device.Settings.BlowUpPressureRefMb);
         }
 
-        // Job: drum clamping bar dialog (CalibrateDrumClampingBarDialog) - the sensor's reading is
+        // Drum clamping bar dialog (CalibrateDrumClampingBarDialog) - the sensor's reading is
         // assigned to the calibration's maximum point by its button, the thickness and the retainer's
         // error tolerance are typed; OK writes both calibration points and the tolerance, the
         // retainer's clamping bar stays on.
@@ -95,7 +95,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(1, device.Settings.Fixings[1].DrumClampingBar);
         }
 
-        // Job: axis ramp dialog (CAxisRampDialog) - the retainer's inverter ramps are shown and the
+        // Axis ramp dialog (CAxisRampDialog) - the retainer's inverter ramps are shown and the
         // changed ones written on OK (WriteRetainerSettingsToDevice); the device's default ramps are shown.
         [Fact]
         public void AxisRamp_ShowsAndWritesRetainerRamps()
@@ -122,7 +122,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(1, f.UseRampSettings);
         }
 
-        // Job: axis protocol dialog (CAxisProtocolDialog) - the X axis protocol (values, step width,
+        // Axis protocol dialog (CAxisProtocolDialog) - the X axis protocol (values, step width,
         // on/off) is shown; the changed step width and switch are written when it is applied.
         [Fact]
         public void AxisProtocol_ShowsProtocolAndWritesSwitchAndStep()
@@ -145,7 +145,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(5, device.Settings.AxisXProtocolStepWidthMM);
         }
 
-        // Job: retainer power dialog (PowerToRetainerDlg) - on OK the new powers it computed become
+        // Retainer power dialog (PowerToRetainerDlg) - on OK the new powers it computed become
         // the retainers' reference powers of the channel (channel 2: the second power, as the dialog
         // reads them); the retainers' other parameters stay, rows past the used retainers are not written.
         [Fact]
@@ -166,7 +166,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.False(device.Settings.Fixings.ContainsKey(3));
         }
 
-        // Job: undercut curve dialog (UndercutCurvesDlg) - choosing a curve shows the host's values
+        // Undercut curve dialog (UndercutCurvesDlg) - choosing a curve shows the host's values
         // in the graph's series (UndercutCurveData), which SaveUndercutCurve writes back.
         [ArrangerVMTests.WpfRuntimeFact]
         public void UndercutCurve_LoadedIntoGraphSeries()
@@ -182,7 +182,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.False(arrangerVM.UndercutSaveNeccessary);
         }
 
-        // Job: undercut curve dialog (UndercutCurvesDlg) - answering No to saving the curve edited in
+        // Undercut curve dialog (UndercutCurvesDlg) - answering No to saving the curve edited in
         // the graph loads the stored curve again: the dialog opened again shows the host's values.
         // CheckForUnsavedUndercutCurve asks through the host's native text manager, which a test
         // cannot answer, so the answer No is handed to UndercutSaveAnswered as it hands it on.
@@ -205,7 +205,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.False(arrangerVM.UndercutSaveNeccessary);
         }
 
-        // Job: undercut curve dialog on the host's default curve: a new object takes it, the dialog
+        // Undercut curve dialog on the host's default curve: a new object takes it, the dialog
         // lists it, an edit of its graph asks to be saved and the save (the question's Yes) stores
         // the edited values in the host.
         [ArrangerVMTests.WpfRuntimeFact]
@@ -228,7 +228,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.False(arrangerVM.UndercutSaveNeccessary);
         }
 
-        // Job: the raster page's fall-off graph of a new object: it shows the points of the curve
+        // The raster page's fall-off graph of a new object: it shows the points of the curve
         // the host gave the object, and a point moved in the graph is written into the host's curve.
         [ArrangerVMTests.WpfRuntimeFact]
         public void NewObject_FallOffGraphHasPointsAndEditReachesHost()
@@ -246,7 +246,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(100, Marshal.ReadInt16(module.Arranger.Objects[0].Relief3D.pusFallOffArray));
         }
 
-        // Job: output preview of a rasterized object: its output resolution is the raster resolution
+        // Output preview of a rasterized object: its output resolution is the raster resolution
         // the host gave the object, so the rendered preview of the selected area shows the object.
         [ArrangerVMTests.WpfRuntimeFact]
         public void RasterizedObject_PreviewShowsObject()
@@ -270,7 +270,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Contains(ainPixels, inPixel => inPixel != -1);
         }
 
-        // Job: raster list dialog on an inch system: a row of 60 lines per cm shows 152.4 lines per
+        // Raster list dialog on an inch system: a row of 60 lines per cm shows 152.4 lines per
         // inch, and unchecking its point limit switches the limit off.
         [Fact]
         public void RasterListRow_ShowsInchLinesAndSwitchesPointLimitOff()

@@ -23,7 +23,7 @@ namespace Zaldavex.Tests.OutputWPF
             u_Type.GetField(u_strName, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(u_Obj, u_Value);
         }
 
-        // Job: AOM calibration page (AOMCalibrationSettingsPage) - opening the page opens the
+        // AOM calibration page (AOMCalibrationSettingsPage) - opening the page opens the
         // wizard on the channel chosen there, ready to measure (the curves StartMeasure fills
         // exist); a channel chosen while it is open reaches the wizard. The wizard draws its
         // curves with WPF brushes, so this runs only where WPF has a run time (Windows).
@@ -47,7 +47,7 @@ namespace Zaldavex.Tests.OutputWPF
             vm.CloseAOMCalibrationWizard();
         }
 
-        // Job: production calibration window (ProductionCalibWPFDlg) - a calibration selected in
+        // Production calibration window (ProductionCalibWPFDlg) - a calibration selected in
         // the customer tree shows its raster data on the raster and output pages; the customer of
         // the node decides which of two same-named calibrations it is.
         [Fact]
@@ -86,7 +86,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(60, vm.OutputParameter.Mesh);
         }
 
-        // Job: production calibration window (ProductionCalibWPFDlg) - expanding a calibration in
+        // Production calibration window (ProductionCalibWPFDlg) - expanding a calibration in
         // the customer tree expands its customer too; the tree view, which listens through
         // INotifyPropertyChanged, is told of it.
         [Fact]

@@ -11,7 +11,7 @@ namespace Zaldavex.Tests.OutputWPF
     /// </summary>
     public class DevicePagesTests
     {
-        // Job: admin page (AdminSettingsPage), "Standard user as privileged user": the page shows the
+        // Admin page (AdminSettingsPage), "Standard user as privileged user": the page shows the
         // host's value when it opens and its Apply writes the change to the host, so the device
         // checks page opened afterwards shows the change.
         [Fact]
@@ -32,7 +32,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.False(vm.GetChecks.StandardAsPrivilegedUserAllowed);
         }
 
-        // Job: rotation drive page, "Stop test" (StartDrumStopTestCommand): the host runs the drum up
+        // Rotation drive page, "Stop test" (StartDrumStopTestCommand): the host runs the drum up
         // to its maximum speed; ending the test (DrumStopTestActive off, as its dialog does) stops
         // the drum fast.
         [DeviceVMTests.WpfRuntimeFact]
@@ -53,7 +53,7 @@ namespace Zaldavex.Tests.OutputWPF
                                  "RotationDriveEVRARIATest RotationDriveEVRARIACmd_StopFast 0 0 0 0" }, module.DeviceCommands);
         }
 
-        // Job: auto-depth calibration wizard (AutoDepthCalibrationPage), Cancel: the wizard hands the
+        // Auto-depth calibration wizard (AutoDepthCalibrationPage), Cancel: the wizard hands the
         // close on to its page (RequestClose), which leaves it; a cancelled wizard has no result.
         [DeviceVMTests.WpfRuntimeFact]
         public void AutoDepthWizardCancel_RequestsClose()

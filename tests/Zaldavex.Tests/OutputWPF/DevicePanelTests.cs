@@ -27,7 +27,7 @@ namespace Zaldavex.Tests.OutputWPF
             return vm;
         }
 
-        // Job: device panel messages - the host device's message is listed once the view model is set,
+        // Device panel messages - the host device's message is listed once the view model is set,
         // and its button's command takes it off the panel.
         [DeviceVMTests.WpfRuntimeFact]
         public void PanelMessage_IsListedAndItsButtonTakesItAway()
@@ -41,7 +41,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Empty(vm.DevicePanelMsgList);
         }
 
-        // Job: quitting errors on the device panel - the Quit button takes every error message off and
+        // Quitting errors on the device panel - the Quit button takes every error message off and
         // keeps the warning.
         [DeviceVMTests.WpfRuntimeFact]
         public void QuitErrors_RemovesEveryErrorKeepsWarning()

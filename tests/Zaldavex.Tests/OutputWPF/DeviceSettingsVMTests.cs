@@ -27,7 +27,7 @@ namespace Zaldavex.Tests.OutputWPF
             return vm;
         }
 
-        // Job: policy page (PolicySettingsPage) - the policies read from the host are changed and
+        // Policy page (PolicySettingsPage) - the policies read from the host are changed and
         // applied (PolicySettingsApplyCommand); the change reaches the host's device and the view
         // models that follow the policies (PolicyChangedActionEvent, RebuildMenuEvent).
         [Fact]
@@ -71,7 +71,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal((ulong)EPolicyFlags.Policy_LoadOnlyFromPendingList, device.Settings.Policies);
         }
 
-        // Job: device checks page (DeviceChecksPage) - the checks read from the host when the page
+        // Device checks page (DeviceChecksPage) - the checks read from the host when the page
         // opens are written back with a change by the apply command; the page opened again reads the
         // change back from the host, the other checks as they were.
         [Fact]
@@ -101,7 +101,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(60u, reopened.GetChecks.ServiceScheduleDays);
         }
 
-        // Job: retainer page (RetainerSettingsPage) - values changed on the shown retainer
+        // Retainer page (RetainerSettingsPage) - values changed on the shown retainer
         // are written when another retainer is chosen (RetainerNr); the page opened again reads
         // them back from the host, and the values of each call the page does not show stay.
         [Fact]
@@ -148,7 +148,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.False(device.Settings.AblationCubages.ContainsKey(_EAblationCubageID.AblationCubage_ParticleFilter));
         }
 
-        // Job: drive and cooler error texts the host asks for (IDeviceSettingsVM.Get...StringFromCode)
+        // Drive and cooler error texts the host asks for (IDeviceSettingsVM.Get...StringFromCode)
         // come from the Resources text tables; codes without a text come back as the code.
         [Fact]
         public void DriveErrorTexts_ComeFromTheResourceTables()

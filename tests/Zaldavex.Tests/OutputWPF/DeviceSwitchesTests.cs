@@ -18,7 +18,7 @@ namespace Zaldavex.Tests.OutputWPF
     /// </summary>
     public class DeviceSwitchesTests
     {
-        // Job: axis settings page (AxisSettingsPage) - the ticked "right sensor disabled" switches of X
+        // Axis settings page (AxisSettingsPage) - the ticked "right sensor disabled" switches of X
         // and Z are unticked and applied: the switches reach the host's axes and stay unticked when
         // the page reads back; the home sensors, which have no switch, keep the device's setting.
         [Fact]
@@ -46,7 +46,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(1, device.Settings.AxisZSensorHome);
         }
 
-        // Job: drum vacuum toggle of the output page (Button_DrumVacuum) - switched on and off, the
+        // Drum vacuum toggle of the output page (Button_DrumVacuum) - switched on and off, the
         // drum vacuum of the host's device follows.
         [DeviceVMTests.WpfRuntimeFact]
         public void DrumVacuumToggle_SwitchesHostVacuum()
@@ -60,7 +60,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(0, device.Settings.DrumVacuumOn);
         }
 
-        // Job: IoT login (InfoServiceSettingsPage) - the password typed on the page is kept with the
+        // IoT login (InfoServiceSettingsPage) - the password typed on the page is kept with the
         // other IoT settings when the page is left; at the next start (a new settings view model reads
         // them) DeviceVM's MQTT client logs in with it to a broker that refuses anonymous clients and
         // reports the machine ONLINE.

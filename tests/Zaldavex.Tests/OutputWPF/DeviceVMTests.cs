@@ -48,7 +48,7 @@ namespace Zaldavex.Tests.OutputWPF
             return vm;
         }
 
-        // Job: manual control of the X axis (MoveAxisXPage): a move command reaches the host's
+        // Manual control of the X axis (MoveAxisXPage): a move command reaches the host's
         // ICAMOutputModule.ToolMove with its axis and distance (towards home is negative): the
         // host's device moves X and pushes the position back; a manual move runs until stop.
         [WpfRuntimeFact]
@@ -71,7 +71,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(CAMInterOpLib._EAxisLEDStatus.Off, vm.LEDStatusMoving);
         }
 
-        // Job: the host pushes device states through CAMInterOpLib.IDeviceVM; the view model takes
+        // The host pushes device states through CAMInterOpLib.IDeviceVM; the view model takes
         // them over and tells the views which properties changed, and only those.
         [WpfRuntimeFact]
         public void HostPushes_ChangeDeviceProperties()
@@ -91,7 +91,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(new[] { "Temperature1", "Temperature2", "AxisZMoveAllowed", "AxisAnyMoveAllowed" }, changed);
         }
 
-        // Job: I4.0 reporting. With the IoT service on, DeviceVM starts the MQTT connector from its
+        // I4.0 reporting. With the IoT service on, DeviceVM starts the MQTT connector from its
         // IoT service parameters; each cycle publishes the machine as ONLINE, the status of the running
         // job and the device status the device reports, under the device's name; teardown stops the connector,
         // which leaves the machine OFFLINE.

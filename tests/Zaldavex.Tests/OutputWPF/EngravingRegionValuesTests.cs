@@ -6,7 +6,7 @@ namespace Zaldavex.Tests.OutputWPF
 {
     public class EngravingRegionValuesTests
     {
-        // Job: a region entered in ModifyEngravingRegionsDlg (EngravingRegionsVM.DoAdd/DoModify) is
+        // A region entered in ModifyEngravingRegionsDlg (EngravingRegionsVM.DoAdd/DoModify) is
         // listed with the values entered, in the order a region file holds them; the dialog edits
         // a copy, so the listed region changes only when the change is applied.
         [Fact]

@@ -9,7 +9,7 @@ namespace Zaldavex.Tests.OutputWPF
 {
     public class EngravingRegionsTests
     {
-        // Job: engraving regions (EngravingRegionsDlg through EngravingRegionsVM): a region added,
+        // Engraving regions (EngravingRegionsDlg through EngravingRegionsVM): a region added,
         // changed and removed; the host's output module (CAMHost stand-in) holds exactly the listed
         // regions each time.
         [Fact]

@@ -42,7 +42,7 @@ namespace Zaldavex.Tests.OutputWPF
             return u_Condition();
         }
 
-        // Job: a job started on the output page (JobStatusVM.StartJobCommand) runs on the host's device
+        // A job started on the output page (JobStatusVM.StartJobCommand) runs on the host's device
         // and ends by itself: JobStatusVM shows it active, then ended, and a new start is possible.
         [JobStatusVMTests.WpfDispatcherFact]
         public void StartedJob_EndsByItself()
@@ -64,7 +64,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.False(vm.JobCancelPossible);
         }
 
-        // Job: the focus wizard (FocusWizardPage): the pattern is engraved around the device's focus
+        // The focus wizard (FocusWizardPage): the pattern is engraved around the device's focus
         // difference with the chosen mode, channel and step; the host ends the pattern, the wizard
         // reaches the choice of the best column, and Apply writes current + (best - middle) x step.
         [DeviceVMTests.WpfRuntimeFact]

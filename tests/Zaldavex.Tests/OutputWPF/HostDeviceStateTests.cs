@@ -23,7 +23,7 @@ namespace Zaldavex.Tests.OutputWPF
             return new HostOutputModule { ModuleMgr = new HostModuleMgr(u_Device) };
         }
 
-        // Job: Start/Continue of the output page and the focus wizard and Axis Z menu links - handed the
+        // Start/Continue of the output page and the focus wizard and Axis Z menu links - handed the
         // view models, the host reports its valid retainer to both, its focus wizard support and Z axis.
         [DeviceVMTests.WpfRuntimeFact]
         public void ViewModelsSet_HostReportsRetainerFocusWizardAndAxisZ()
@@ -45,7 +45,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.True(deviceVM.AxisZAvailable);
         }
 
-        // Job: drum vacuum, counterbearing and tension roller claw toggles of the output page - shown
+        // Drum vacuum, counterbearing and tension roller claw toggles of the output page - shown
         // on the host's machine, each click switches the host's device and its state comes back.
         [DeviceVMTests.WpfRuntimeFact]
         public void DrumToggles_FollowTheirClicks()
@@ -72,7 +72,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.False(vm.TensionRollerClawsOpened);
         }
 
-        // Job: suction test (SuctionPage) - the suction the host runs is shown while on, none when stopped.
+        // Suction test (SuctionPage) - the suction the host runs is shown while on, none when stopped.
         [DeviceVMTests.WpfRuntimeFact]
         public void SuctionTest_ShowsHostSuction()
         {
@@ -87,7 +87,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(0.0, vm.CurrentSuctionVacuumPercent);
         }
 
-        // Job: UV lamp test (UVExposerTestPage) - the lamp exposes with the desired intensity until stopped.
+        // UV lamp test (UVExposerTestPage) - the lamp exposes with the desired intensity until stopped.
         [DeviceVMTests.WpfRuntimeFact]
         public void UVLampTest_ShowsHostExposure()
         {
@@ -103,7 +103,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.False(vm.IsExposureOn);
         }
 
-        // Job: focus wizard (FocusWizardPage) - the column count of the host's pattern is announced, so
+        // Focus wizard (FocusWizardPage) - the column count of the host's pattern is announced, so
         // the page's column field engraves the count the best column and its maximum evaluate.
         [DeviceVMTests.WpfRuntimeFact]
         public void FocusWizard_HostColumnCountIsAnnounced()
@@ -121,7 +121,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Contains("FocusWizard_NrOfFocusColumns", changed);
         }
 
-        // Job: focus wizard start X/Y (FocusWizardPage) and the drum's print form - the job's size (the
+        // Focus wizard start X/Y (FocusWizardPage) and the drum's print form - the job's size (the
         // arranger's canvas) reaches DeviceVM when it is set and again when SetCanvasSize changes it.
         [DeviceVMTests.WpfRuntimeFact]
         public void JobSize_SetsPrintformAndFocusWizardStartMaxima()

@@ -29,7 +29,7 @@ namespace Zaldavex.Tests.OutputWPF
             u_VM.GetType().GetField("m_pCAMDevice", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(u_VM, u_Device);
         }
 
-        // Job: IoT reporting switched on in the settings. The page's IoT switch is turned on and the page
+        // IoT reporting switched on in the settings. The page's IoT switch is turned on and the page
         // left: the settings are kept, and DeviceVM's MQTT client reports the machine ONLINE to the broker.
         [DeviceVMTests.WpfRuntimeFact]
         public async Task IoTSwitchedOn_StartsReporting()

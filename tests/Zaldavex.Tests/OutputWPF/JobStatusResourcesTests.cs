@@ -9,7 +9,7 @@ namespace Zaldavex.Tests.OutputWPF
     /// </summary>
     public class JobStatusResourcesTests
     {
-        // Job: the question OutputWPFDlg asks before closing while objects are loaded
+        // The question OutputWPFDlg asks before closing while objects are loaded
         // (Window_Closing reads Strings.IDS_ABORTOUTPUT / IDS_ABORTINFO).
         [Fact]
         public void CloseQuestionTexts_AreFoundUnderTheDesignerBaseName()

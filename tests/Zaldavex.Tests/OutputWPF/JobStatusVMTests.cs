@@ -36,7 +36,7 @@ namespace Zaldavex.Tests.OutputWPF
             typeof(JobStatusVM).GetField("m_pOutputModule", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(u_VM, u_Host);
         }
 
-        // Job: start, pause and cancel buttons (JobStatusVM.Start/Pause/CancelJobCommand) reach the
+        // Start, pause and cancel buttons (JobStatusVM.Start/Pause/CancelJobCommand) reach the
         // host's output module. The commands need no dispatcher, so the view model is made without
         // its constructor, which takes the WPF dispatcher.
         [Theory]
@@ -57,7 +57,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(new[] { u_strCommand }, host.JobCommands);
         }
 
-        // Job: the host pushes the job state (IJobStatusVM.Update*) and JobStatusVM derives which
+        // The host pushes the job state (IJobStatusVM.Update*) and JobStatusVM derives which
         // of start, pause and cancel are possible, and tells the other view models.
         [WpfDispatcherFact]
         public void HostJobStates_ChangeWhatIsPossible()

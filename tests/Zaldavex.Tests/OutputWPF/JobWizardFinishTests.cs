@@ -39,7 +39,7 @@ namespace Zaldavex.Tests.OutputWPF
             return wizard;
         }
 
-        // Job: finishing the new-job wizard (CreateWizardPage creates the job on the close request):
+        // Finishing the new-job wizard (CreateWizardPage creates the job on the close request):
         // Next waits for the file of each file object, then the last page's Next ends the wizard
         // with a result once; a second click creates no second job.
         [Fact]

@@ -36,7 +36,7 @@ namespace Zaldavex.Tests.OutputWPF
             typeof(JobWizardVM).GetField(u_strName, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(u_Obj, u_Value);
         }
 
-        // Job: the wizard's layout page computes the job's size from the screen: the job fills the
+        // The wizard's layout page computes the job's size from the screen: the job fills the
         // screen between the two offsets, and a new screen length from the wizard is cut to it.
         [Fact]
         public void LayoutPage_JobWidthFollowsScreenLengthWithinOffsets()

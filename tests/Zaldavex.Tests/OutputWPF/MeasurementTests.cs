@@ -27,7 +27,7 @@ namespace Zaldavex.Tests.OutputWPF
             return vm;
         }
 
-        // Job: print form analysis (AnalyzePrintformPage, Start): the device measures the print form
+        // Print form analysis (AnalyzePrintformPage, Start): the device measures the print form
         // as a job; the view model follows its progress and at its end the analysis is valid with the
         // measured rows (the print form is 0.05 mm larger in radius than the arranged one) and the
         // analyzed print form dialog opens with them, within the measurement's tolerance of 0.1 mm.
@@ -141,7 +141,7 @@ namespace Zaldavex.Tests.OutputWPF
             }));
         }
 
-        // Job: auto depth calibration, Measure on the calibrate page (CalibrateTestPatternPage) after
+        // Auto depth calibration, Measure on the calibrate page (CalibrateTestPatternPage) after
         // Engrave: the device measures the engraved test pattern (with surface compensation) and the
         // measure graph opens with the pattern's stripes at their depths; OK there is the answer.
         [DeviceVMTests.WpfRuntimeFact]

@@ -40,7 +40,7 @@ namespace Zaldavex.Tests.OutputWPF
             return s_Jobs.Where(j => u_Filter.Accepts(j, u_strDevice)).Select(j => j.RelativePath);
         }
 
-        // Job: the filter bar of the pending list (JobSpoolingVM applies PendingJobFilter to the
+        // The filter bar of the pending list (JobSpoolingVM applies PendingJobFilter to the
         // list's rows): done jobs, other users' jobs and jobs not matching the text are hidden.
         [Fact]
         public void Filter_HidesDoneForeignAndNonMatchingJobs()

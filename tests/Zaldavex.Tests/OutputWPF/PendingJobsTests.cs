@@ -68,7 +68,7 @@ namespace Zaldavex.Tests.OutputWPF
             return new SQLiteConnection(string.Format("Data Source={0};Read Only=True;FailIfMissing=True;Journal Mode=Memory;Synchronous=Off;Cache Size ={1}", Path.Combine(u_strDir, "PendingJobs.db"), 3000), true);
         }
 
-        // Job: pending jobs page: a spooled job's row shows the spooler's data for it, and an edited
+        // Pending jobs page: a spooled job's row shows the spooler's data for it, and an edited
         // row (the Copies column: PendingJobsViewRecord.SavePendingJob hands AssignTo's struct to
         // IJobSpooler.SavePendingJob) is what the row shows when it is read again.
         [DeviceVMTests.WpfRuntimeFact]
@@ -95,7 +95,7 @@ namespace Zaldavex.Tests.OutputWPF
             }
         }
 
-        // Job: archive (JobSpoolingVM.ArchivePending hands each done job's path to
+        // Archive (JobSpoolingVM.ArchivePending hands each done job's path to
         // IJobSpooler.ArchiveSpoolerJob): the job stays in the list, shown as archived, its file read
         // in the archive directory.
         [DeviceVMTests.WpfRuntimeFact]

@@ -24,7 +24,7 @@ namespace Zaldavex.Tests.OutputWPF
             return vm;
         }
 
-        // Job: single shot - when the countdown ends, the shot window asks the view model to open
+        // Single shot - when the countdown ends, the shot window asks the view model to open
         // the shutter (ShutterOpenCB); on a device without the 2nd home sensor the host's shutter
         // opens and the answer lets the shot go ahead.
         [Fact]
@@ -39,7 +39,7 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.True(device.ShutterOpen);
         }
 
-        // Job: single shot - closing the shot window by the framework's buttons or the title bar
+        // Single shot - closing the shot window by the framework's buttons or the title bar
         // (Window.Close) stops the countdown and cancels the shot on the host, as its own Cancel
         // does. The window is WPF (reached here by reflection, on an STA thread), so this runs only
         // where WPF has a run time (Windows).

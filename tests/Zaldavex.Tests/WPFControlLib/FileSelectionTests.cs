@@ -8,7 +8,7 @@ namespace Zaldavex.Tests.WPFControlLib
 {
 	public class FileSelectionTests
 	{
-		// Job: thumbnails of the file selection. SPAFileInfo loads a picture in the background only for the
+		// Thumbnails of the file selection. SPAFileInfo loads a picture in the background only for the
 		// file types SupportedOverviews accepts; all others get the shell icon at once.
 		[Fact]
 		public void SupportedOverviews_TakesOnlyListedTypes_InAnyCase()
@@ -22,7 +22,7 @@ namespace Zaldavex.Tests.WPFControlLib
 			Assert.Throws<NullReferenceException>(() => FileSelectionHelpers.SupportedOverviews(null));
 		}
 
-		// Job: the mesh choice (WPFMeshList) sorts the preset meshes read from the settings by value
+		// The mesh choice (WPFMeshList) sorts the preset meshes read from the settings by value
 		// before it adds the "Edit Values..." entry.
 		[Fact]
 		public void MeshComboItems_SortByValue_NullFirst()
