@@ -84,7 +84,7 @@ server.serve_forever()
             Directory.Delete(m_strTemp, true);
         }
 
-        // F2 deploy (and F1 firewall, F3 event log): BOOT is backed up to BOOT_BAK, replaced by the source tree, the
+        // Deploy (with the firewall rules and the event log): BOOT is backed up to BOOT_BAK, replaced by the source tree, the
         // PLC is back in Run; the two FTP rules are in the firewall once; the steps are in the event log.
         [Fact]
         public void Deploy_SmallTree_ReplacesBoot_KeepsOldBootAsBackup_EndsZero()
@@ -109,7 +109,7 @@ server.serve_forever()
             Assert.Contains("Information\t1001\tFenreRex\tDeployment successful.", strLog);
         }
 
-        // F2 command line: fewer than two arguments end with 3, logged as error, before anything else is touched.
+        // Command line: fewer than two arguments end with 3, logged as error, before anything else is touched.
         [Fact]
         public void OneArgument_EndsThree_LeavesFirewallAsItIs()
         {
@@ -121,7 +121,7 @@ server.serve_forever()
             Assert.Contains("Error\t3003\tFenreRex\tNot enough arguments declared at command line.", EventLogText());
         }
 
-        // F2 upload: a missing SourceDir has nothing to upload: the run ends with 1, the old project kept in BOOT_BAK.
+        // Upload: a missing SourceDir has nothing to upload: the run ends with 1, the old project kept in BOOT_BAK.
         [Fact]
         public void MissingSourceDir_EndsOne_KeepsBackup()
         {
@@ -131,7 +131,7 @@ server.serve_forever()
             Assert.Contains("Deployment failed: Upload of the source folder to BOOT failed.", EventLogText());
         }
 
-        // F2 first deploy: a PLC without a BOOT folder has nothing to back up; the source tree becomes BOOT.
+        // First deploy: a PLC without a BOOT folder has nothing to back up; the source tree becomes BOOT.
         [Fact]
         public void FirstDeploy_NoBootOnPlc_EndsZero()
         {
@@ -143,7 +143,7 @@ server.serve_forever()
             Assert.Equal("new app", Read("BOOT/Plc/Port_851.app"));
         }
 
-        // F2 restart: a reset that does not bring the PLC to Run is tried a second time.
+        // Restart: a reset that does not bring the PLC to Run is tried a second time.
         [Fact]
         public void OneFailedReset_IsRetried_EndsZero()
         {
@@ -154,7 +154,7 @@ server.serve_forever()
             Assert.Contains("Trying to restart SPS 2nd time", EventLogText());
         }
 
-        // F2 restart: when the second reset fails too, the deployment fails with 1.
+        // Restart: when the second reset fails too, the deployment fails with 1.
         [Fact]
         public void TwoFailedResets_EndOne()
         {
@@ -165,7 +165,7 @@ server.serve_forever()
             Assert.Contains("Deployment failed: Timeout waiting for state Run.", EventLogText());
         }
 
-        // F2 backup: when BOOT cannot be copied to BOOT_BAK (here BOOT_BAK is read-only), BOOT is not deleted and
+        // Backup: when BOOT cannot be copied to BOOT_BAK (here BOOT_BAK is read-only), BOOT is not deleted and
         // the run ends with 1.
         [Fact]
         public void FailedBackup_LeavesBoot_EndsOne()
@@ -179,7 +179,7 @@ server.serve_forever()
             Assert.Contains("Deployment failed: Backup of BOOT to BOOT_BAK failed", EventLogText());
         }
 
-        // F2 upload: when the source tree cannot be written to BOOT (here BOOT is read-only), the run ends with 1.
+        // Upload: when the source tree cannot be written to BOOT (here BOOT is read-only), the run ends with 1.
         [Fact]
         public void FailedUpload_EndsOne()
         {
