@@ -8,7 +8,7 @@ using Xunit;
 namespace Zaldavex.Tests.JobReportWPF
 {
     /// <summary>
-    /// The job report jobs through JobReportVM on the test database (built as in JobReportsDbAccessorTests).
+    /// The job report through JobReportVM on the test database (built as in JobReportsDbAccessorTests).
     /// The main window's start opens the database through the host registry (COM); the view model gets the
     /// accessor on the test file instead, as the start leaves it.
     /// </summary>

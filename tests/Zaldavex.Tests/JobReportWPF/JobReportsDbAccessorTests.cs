@@ -13,7 +13,7 @@ using Xunit;
 namespace Zaldavex.Tests.JobReportWPF
 {
     /// <summary>
-    /// The job report jobs on a real SQLite file built from the shipped schema and the test data.
+    /// JobReportsDbAccessor on a real SQLite file built from the shipped schema and the test data.
     /// OpenDb reads the cache size from the host registry over COM (not marshalled on Linux), so each
     /// test opens the connection the way OpenDbInt does after that step and hands it to the accessor.
     /// </summary>

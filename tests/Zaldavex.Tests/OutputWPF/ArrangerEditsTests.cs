@@ -13,7 +13,7 @@ using WpfRuntimeFact = Zaldavex.Tests.OutputWPF.ArrangerVMTests.WpfRuntimeFactAt
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// Arranger jobs that end in an edit of the job: moving it, saving it as a smart template and
+    /// Arranger actions that end in an edit of the job: moving it, saving it as a smart template and
     /// replacing it by a wizard job, from ArrangerVM to the CAMHost stand-in.
     /// </summary>
     public class ArrangerEditsTests

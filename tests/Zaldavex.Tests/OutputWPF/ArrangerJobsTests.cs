@@ -12,7 +12,7 @@ using WpfRuntimeFact = Zaldavex.Tests.OutputWPF.ArrangerVMTests.WpfRuntimeFactAt
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// The jobs of the Open page, the object data page and the job wizard's layout step, from the
+    /// The Open page, the object data page and the job wizard's layout step, from the
     /// view models to the CAMHost stand-in.
     /// </summary>
     public class ArrangerJobsTests

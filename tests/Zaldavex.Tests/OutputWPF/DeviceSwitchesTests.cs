@@ -12,7 +12,7 @@ using Zaldavex.Tests.MQTTConnector;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// Device jobs on the CAMHost stand-in: the axis sensor switches of the axis settings
+    /// Device switches on the CAMHost stand-in: the axis sensor switches of the axis settings
     /// page, the drum vacuum toggle of the output page and the IoT login of the info service page.
     /// DeviceVM and the program's registry key need WPF's run time (Windows); the axis page runs here.
     /// </summary>

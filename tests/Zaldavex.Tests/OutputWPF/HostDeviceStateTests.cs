@@ -6,7 +6,7 @@ using Xunit;
 namespace Zaldavex.Tests.OutputWPF
 {
     /// <summary>
-    /// Jobs the host's device state gates, on the CAMHost stand-in, which pushes the state
+    /// Functions the host's device state gates, on the CAMHost stand-in, which pushes the state
     /// of its device to DeviceVM and ArrangerVM as the native host does. Both view models need WPF's
     /// run time, so the facts run on Windows and are skipped elsewhere.
     /// </summary>
