@@ -15,7 +15,7 @@ namespace Zaldavex.Tests.OutputWPF
     /// The Open page, the object data page and the job wizard's layout step, from the
     /// view models to the CAMHost stand-in.
     /// </summary>
-    public class ArrangerJobsTests
+    public class ArrangerPagesTests
     {
         private static void SetField(object u_Obj, string u_strName, object u_Value)
         {
