@@ -57,7 +57,7 @@ namespace Zaldavex.Tests.InfoServiceSettingsWPF
 				CInfoServiceParams cFirst = cVM.AddSMTPServer();
 				cFirst.HostIP = "mail1.example.com";
 				cFirst.Portnumber = 587;
-				cFirst.SMTPConnectionTypeInt = 1;
+				cFirst.SMTPConnectionTypeInt = (int)ECommunicationTypeSMTP.SSL;
 				cFirst.UseImpersonation = true;
 				cFirst.Username = "alarm";
 				cFirst.Password = "secret";

@@ -62,7 +62,7 @@ namespace Zaldavex.Tests.OutputWPF
             JobLayoutPageVM page = CreateLayoutPage(out wizard);
             page.JobWidthMM = 1000.0;
 
-            page.SelectedJobPositioning = 1;
+            page.SelectedJobPositioning = (int)_EJobPositioning.JobPositioning_LeftSidedStartX_And_Width;
             page.JobStartXMM = 200.0;
             Assert.Equal(770.0, page.JobWidthMM);
 
