@@ -60,7 +60,7 @@ namespace CAMDeviceLib
         DeviceTypeID_LEX891X = DeviceTypeID_LEX80XX + 1,
         DeviceTypeID_LEN931X = DeviceTypeID_LEX891X + 1,
         /// <summary>
-        /// MarkerEnd is one past the last real ID, here LEN931X + 1 = 46. A valid ID lies above
+        /// MarkerEnd is one past the last real ID, here LEN931X + 1 = 45. A valid ID lies above
         /// Undefined and below MarkerEnd.
         /// </summary>
         DeviceTypeID_MarkerEnd = DeviceTypeID_LEN931X + 1,
