@@ -107,9 +107,8 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
         {
             SepId = other.SepId;
             OutputMode = other.OutputMode;
-            // PreProcessing picks its text from the printing method set so far, and PrintMethode
-            // is only copied further down. Moving these lines changes which text results for the
-            // DotGenerate variants.
+            // Set before PreProcessing, whose setter picks its text by the printing method.
+            PrintMethode = other.PrintMethode;
             PreProcessing = other.PreProcessing;
             PrintMedium = other.PrintMedium;
             ScreenType = other.ScreenType;
@@ -120,7 +119,6 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             EngraveStartY = other.EngraveStartY;
             EngraveWidth = other.EngraveWidth;
             EngraveHeight = other.EngraveHeight;
-            PrintMethode = other.PrintMethode;
             DeviceSpeed = other.DeviceSpeed;
             DeviceSpeedUnit = other.DeviceSpeedUnit;
             Depth_PwrLimit = other.Depth_PwrLimit;

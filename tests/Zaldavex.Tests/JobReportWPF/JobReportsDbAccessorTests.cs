@@ -144,6 +144,20 @@ namespace Zaldavex.Tests.JobReportWPF
             Assert.Empty(accessor.GetJobInlayObjectDataFromDB(objects[0].SepId));
         }
 
+        // Details of an object's output: a copy of a gravure output with dot generation shows the
+        // same pre-processing text as the original, not the screen's analog screen calculation.
+        [Fact]
+        public void ObjectOutputCopy_KeepsThePreProcessingTextOfItsPrintingMethod()
+        {
+            CJobReportOutputData output = new CJobReportOutputData();
+            output.PrintMethode = _EPrintingMethod.PrintingMethod_Gravure;
+            output.PreProcessing = _EProductionPreProcessing.ProductionPreProcessing_DotGenerate;
+            Assert.Equal(Resources.EnumString_ProductionPreProcessing_DotGenerate, new CJobReportOutputData(output).PreProcessingString);
+
+            output.PreProcessing = _EProductionPreProcessing.ProductionPreProcessing_Rasterize_DotGenerate;
+            Assert.Equal(Resources.EnumString_ProductionPreProcessing_Rasterize_DotGenerate, new CJobReportOutputData(output).PreProcessingString);
+        }
+
         // Details of a marking object: its form and orientation texts follow the square form and
         // the 90° it was made with, and a page bound to the form text hears when the form changes.
         [Fact]
