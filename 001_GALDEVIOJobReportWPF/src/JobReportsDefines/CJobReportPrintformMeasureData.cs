@@ -13,8 +13,6 @@ namespace GALDEVIO.JobReportWPF.JobReportsDefines
             m_inJobId = -1;
             m_adbXPosValues = new ObservableCollection<double>();
             m_PrintformMeasureGraph = new ObservableCollection<ChartRequestInfo>();
-
-            m_PrintformMeasureGraph = null;
         }
         /// <summary>
         /// The chart collection starts empty, and the description and XPos strings stay null; none
