@@ -70,6 +70,19 @@ namespace Zaldavex.Tests.IoTServiceSettingsWPF
 			}
 		}
 
+		// Apply states the anonymous access either way, so the broker's own default does not decide it.
+		[Theory]
+		[InlineData(true, "allow_anonymous true")]
+		[InlineData(false, "allow_anonymous false")]
+		public void AppliedConfigurationStatesAnonymousAccess(bool u_boAnonymous, string u_strExpectedLine)
+		{
+			IoTServiceSettingsVM cVM = new IoTServiceSettingsVM(ConfFile);
+			cVM.AllowAnonymous = u_boAnonymous;
+			cVM.ApplyCommand.Execute(null);
+			Assert.True(cVM.Success, cVM.StatusText);
+			Assert.Contains(u_strExpectedLine, File.ReadAllLines(ConfFile));
+		}
+
 		// Load at start on Debian's stock mosquitto.conf (no listener line): the port is the default (1883 for MQTT
 		// without anonymous access), and Apply writes that port, not "listener 0".
 		[Fact]

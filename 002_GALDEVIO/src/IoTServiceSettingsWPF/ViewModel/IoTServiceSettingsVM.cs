@@ -405,8 +405,8 @@ namespace GALDEVIO.IoTServiceSettingsWPF.ViewModel
                     {
                         // A key is recognised only at column 0, and the first matching branch
                         // wins. Commented placeholders such as "#certfile" match nothing, so those
-                        // fields stay empty. "#allow_anonymous true" and "#require_certificate
-                        // true", as written by WriteConfigFile, read back as false. The value is
+                        // fields stay empty. "#require_certificate true", as written by
+                        // WriteConfigFile, and "#allow_anonymous" read back as false. The value is
                         // taken after one separator character. Example: "cafile C:\ca.crt" gives
                         // "C:\ca.crt". A key line with nothing after it throws
                         // ArgumentOutOfRangeException, and the read fails. The port read is set
@@ -504,7 +504,7 @@ namespace GALDEVIO.IoTServiceSettingsWPF.ViewModel
 
                 AddHeader("Security", ref theLines);
                 if (AllowAnonymous) { theLines.Add("allow_anonymous true"); }
-                else { theLines.Add("#allow_anonymous true"); }
+                else { theLines.Add("allow_anonymous false"); }
                 if (string.IsNullOrEmpty(PasswordFileName)) { theLines.Add("#password_file"); }
                 else { strNewLine = string.Format("password_file {0}", PasswordFileName); theLines.Add(strNewLine); }
 
