@@ -243,7 +243,7 @@ namespace GALDEVIO.Zaldavex.MQTTConnector
 				{
 					 // The CA file is opened with an empty password; a load failure is stored in
 					 // CACertificateLoadingException instead of thrown, so the connection still
-					 // starts, with the system trust chain when no other certificate loaded.
+					 // starts over TLS, with the system trust chain.
 					 X509Certificate2 CACert = new X509Certificate2(CertificateAuthorityFilePath, String.Empty);
 					 CACertificateCollection.Add(CACert);
 				}
@@ -269,14 +269,15 @@ namespace GALDEVIO.Zaldavex.MQTTConnector
 			}
 			catch (CryptographicException LoadingClientCertificateException)
 			{
-				// A client certificate failure is stored, not thrown; if the CA file loaded, TLS
-				// is still set up without a client certificate.
+				// A client certificate failure is stored, not thrown; TLS is still set up without
+				// a client certificate.
 				ClientCertificateLoadingException = LoadingClientCertificateException;
 			}
 
-			// TLS is only configured when at least one certificate loaded; with none, the
-			// connection on Port (8883 by default) is attempted without TLS options.
-			if (CertificateCollection.Count>0 || CACertificateCollection.Count>0)
+			// TLS is configured when a CA or client certificate file is designated, as for the
+			// wss:// URI, even if it failed to load; with none designated, the connection on Port
+			// (8883 by default) is attempted without TLS options.
+			if (CertificateAuthorityFilePath?.Length>0 || ClientCertificateFilePath?.Length>0)
 			{ // use self-signed certificates
 				builder.WithTlsOptions(c =>
 				{

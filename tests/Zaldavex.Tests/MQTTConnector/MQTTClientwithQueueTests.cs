@@ -118,6 +118,37 @@ namespace Zaldavex.Tests.MQTTConnector
 			Assert.Equal(1, Connector.MqttClient.PendingApplicationMessagesCount);
 		}
 
+		// Connect, error path: a designated CA file that does not load still means TLS, so a broker that speaks plain
+		// MQTT gets no connection and nothing is delivered in plain text.
+		[Fact]
+		public async Task DesignatedCAThatDoesNotLoadStillRequiresTls()
+		{
+			using MosquittoBroker Broker = new MosquittoBroker();
+			List<string> Received = new List<string>();
+			using IMqttClient Subscriber = await Broker.SubscribeAsync("M6/#", Received);
+			string CAFile = Path.GetTempFileName();
+			try
+			{
+				File.WriteAllText(CAFile, "no certificate");
+				using CMQTTClientwithQueue Connector = NewConnector("M6", Broker.Port);
+				Connector.CertificateAuthorityFilePath = CAFile;
+
+				await Connector.ClientStartAsync();
+				TaskCompletionSource<Exception> Failed = new TaskCompletionSource<Exception>();
+				Connector.MqttClient.ConnectingFailedAsync += e => { Failed.TrySetResult(e.Exception); return Task.CompletedTask; };
+				await Connector.PublishAsync("Current_Job/Status", "PRINTING", MqttQualityOfServiceLevel.AtLeastOnce, true);
+
+				Assert.NotNull(Connector.CACertificateLoadingException);
+				Assert.NotNull(await Failed.Task.WaitAsync(TimeSpan.FromSeconds(7)));
+				Assert.Empty(Snapshot(Received));
+				Assert.False(Connector.MqttClient.IsConnected);
+			}
+			finally
+			{
+				File.Delete(CAFile);
+			}
+		}
+
 		// The user designates the CA file of a broker whose TLS certificate a company CA (not a
 		// system one) signed: the connector trusts that CA, connects and delivers.
 		[Fact]
