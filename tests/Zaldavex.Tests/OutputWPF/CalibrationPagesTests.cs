@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
@@ -47,6 +48,24 @@ namespace Zaldavex.Tests.OutputWPF
             vm.CloseAOMCalibrationWizard();
         }
 
+        /// <summary>
+        /// The constructor takes the calibrator from the native globals library, which a test
+        /// cannot reach: the window's view model is given the values its field initialisers and
+        /// constructor store.
+        /// </summary>
+        private static ProductionCalibVM NewProductionCalibVM(HostCalibrator u_Calibrator)
+        {
+            ProductionCalibVM vm = (ProductionCalibVM)RuntimeHelpers.GetUninitializedObject(typeof(ProductionCalibVM));
+            GC.SuppressFinalize(vm);
+            SetField(typeof(ProductionCalibVM), vm, "m_pICalibrator", u_Calibrator);
+            FieldInfo listField = typeof(ProductionCalibVM).GetField("m_CustomerCalibrationList", BindingFlags.NonPublic | BindingFlags.Instance);
+            listField.SetValue(vm, Activator.CreateInstance(listField.FieldType));
+            SetField(typeof(ProductionCalibVM), vm, "m_RasterParameter", new CPCPRasterParameterProperties());
+            SetField(typeof(ProductionCalibVM), vm, "m_OutputParameter", new CPCPOutputParameterProperties());
+            typeof(ProductionCalibVM).GetMethod("LoadTree", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, null);
+            return vm;
+        }
+
         // Production calibration window (ProductionCalibWPFDlg) - a calibration selected in
         // the customer tree shows its raster data on the raster and output pages; the customer of
         // the node decides which of two same-named calibrations it is.
@@ -59,16 +78,7 @@ namespace Zaldavex.Tests.OutputWPF
             calibrator.DataSets.Add(new HostDataSet { Customer = "Beta", Calibration = "Fine", Raster = new _SimpleRasterParameterStruct
                 { eScreenType = _EScreenType.ScreenType_Lack, usMesh = 60, dbHRes = 40, dbVRes = 40, eRasterMode = _ERasterMode.RasterMode_2Level } });
 
-            // The constructor takes the calibrator from the native globals library, which a test
-            // cannot reach: the window's view model is given the values its field initialisers and
-            // constructor store.
-            ProductionCalibVM vm = (ProductionCalibVM)RuntimeHelpers.GetUninitializedObject(typeof(ProductionCalibVM));
-            GC.SuppressFinalize(vm);
-            SetField(typeof(ProductionCalibVM), vm, "m_pICalibrator", calibrator);
-            SetField(typeof(ProductionCalibVM), vm, "m_CustomerCalibrationList", new System.Collections.Generic.List<TreeViewItemVM>());
-            SetField(typeof(ProductionCalibVM), vm, "m_RasterParameter", new CPCPRasterParameterProperties());
-            SetField(typeof(ProductionCalibVM), vm, "m_OutputParameter", new CPCPOutputParameterProperties());
-            typeof(ProductionCalibVM).GetMethod("LoadTree", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, null);
+            ProductionCalibVM vm = NewProductionCalibVM(calibrator);
 
             vm.CurrentSelectedCalibration = vm.CustomerCalibrationList.Single(c => c.Name == "Acme").Nodes.Single();
 
@@ -84,6 +94,27 @@ namespace Zaldavex.Tests.OutputWPF
             Assert.Equal(40, vm.RasterParameter.ResX);
             Assert.Equal(0, vm.RasterParameter.RasterMode);
             Assert.Equal(60, vm.OutputParameter.Mesh);
+        }
+
+        // Production calibration window (ProductionCalibWPFDlg) - a filter switched after the
+        // customer tree is shown rebuilds the tree, and the tree view, which listens through
+        // INotifyCollectionChanged, is told of the new customers and calibrations.
+        [Fact]
+        public void CustomerTreeFilter_TellsTheViewOfTheNewTree()
+        {
+            HostCalibrator calibrator = new HostCalibrator();
+            calibrator.DataSets.Add(new HostDataSet { Customer = "Acme", Calibration = "Fine" });
+            calibrator.DataSets.Add(new HostDataSet { Customer = "Acme", Calibration = "Export|Fine" });
+            ProductionCalibVM vm = NewProductionCalibVM(calibrator);
+            INotifyCollectionChanged shown = vm.CustomerCalibrationList as INotifyCollectionChanged;
+            Assert.NotNull(shown);
+            int inChanges = 0;
+            shown.CollectionChanged += (s, e) => inChanges++;
+
+            vm.HideDefaultCustomer = true;
+
+            Assert.NotEqual(0, inChanges);
+            Assert.Equal(new[] { "Fine" }, vm.CustomerCalibrationList.Single().Nodes.Select(n => n.Name));
         }
 
         // Production calibration window (ProductionCalibWPFDlg) - expanding a calibration in

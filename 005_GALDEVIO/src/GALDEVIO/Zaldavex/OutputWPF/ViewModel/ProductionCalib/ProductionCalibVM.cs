@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.InteropServices;
 
@@ -24,7 +25,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
         private ICalibrator m_pICalibrator = null;
         private bool m_boIsOutputSelected = true;
         private bool m_boOnlyForThisDevice = false;
-        private List<TreeViewItemVM> m_CustomerCalibrationList = new List<TreeViewItemVM>();
+        private ObservableCollection<TreeViewItemVM> m_CustomerCalibrationList = new ObservableCollection<TreeViewItemVM>();
         private TreeViewItemVM m_CurrentSelectedCalibration = null;
         private string m_strSelectedCustomer = "";
         private string m_strSelectedCalibration = "";
@@ -109,7 +110,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
             }
         }
 
-        public List<TreeViewItemVM> CustomerCalibrationList
+        public ObservableCollection<TreeViewItemVM> CustomerCalibrationList
         {
             get { return m_CustomerCalibrationList; }
         }
@@ -268,8 +269,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel.ProductionCalib
         }
 
         /// <summary>
-        /// Rebuilds CustomerCalibrationList from scratch. The list is a plain List, so the view is
-        /// not told about the new contents by this method alone.
+        /// Rebuilds CustomerCalibrationList from scratch. The list is an ObservableCollection, so the
+        /// view is told of each customer cleared and added.
         /// </summary>
         private void LoadTree()
         {
