@@ -592,12 +592,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             get
             {
-                // Make sure we're not on the last page of the wizard,
-                // and that the next page can be navigated to.
+                // Make sure the current page can be left; on the last page
+                // Next finishes the wizard.
                 return (this.CurrentPage != null) &&
                        this.CurrentPage.IsValid() &&
-                       !this.CurrentPage.IsBusy &&
-                       !IsOnLastPage;
+                       !this.CurrentPage.IsBusy;
             }
         }
 
@@ -605,8 +604,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
         {
             if (this.CanMoveToNextPage)
             {
-                // With CanMoveToNextPage excluding the last page, the else branch is not reached
-                // through this path.
+                // On the last page Next finishes: the result is set OK and the wizard asks to close.
                 if (this.CurrentPageIndex < (this.Pages.Count - 1))
                 {
                     this.CurrentPage = this.Pages[this.CurrentPageIndex + 1];
@@ -632,6 +630,8 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             bool boInit = false;
 
             // Commands and pages are created only once. Reopening reuses them.
+            // The result of an earlier run is not this run's.
+            m_boResultOK = false;
             if (m_AutoDepthCalibPages == null)
             {
                 boInit = true;
