@@ -178,18 +178,18 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
     public class AutoReset<T> : IDisposable
     {
         private readonly object m_DisposedLocker = new object();
-        private T m_ObjectToReset;
+        private readonly Action<T> m_SetObjectToReset;
         private T m_ResetValueOrRef;
         private bool m_boDisposed;
 
 
         /// <summary>
-        /// The constructor stores the value the variable holds at construction time, together with
-        /// the value to assign on dispose. The reset value defaults to default(T), which is null
-        /// for reference types.
+        /// The constructor stores the setter that writes the caller's variable (a ref cannot be
+        /// kept in a field), together with the value it assigns on dispose. The reset value
+        /// defaults to default(T), which is null for reference types.
         /// </summary>
-        public AutoReset(ref T u_pObj, T u_ResetValueOrRef = default) {
-            m_ObjectToReset = u_pObj;
+        public AutoReset(Action<T> u_SetObj, T u_ResetValueOrRef = default) {
+            m_SetObjectToReset = u_SetObj;
             m_ResetValueOrRef = u_ResetValueOrRef;
         }
 
@@ -213,7 +213,7 @@ namespace GALDEVIO.Zaldavex.BasicCLRLib
             // finalizer race.
             lock (m_DisposedLocker) {
                 if (!m_boDisposed) {
-                    m_ObjectToReset = m_ResetValueOrRef;
+                    m_SetObjectToReset(m_ResetValueOrRef);
                     m_boDisposed = true;
                 }
             }
