@@ -482,6 +482,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
       FileSelection.StopThumbnailProcessing();
       // True only for an open dialog closed with OK or the load command.
       FileSelection.ParentClosed(OpenDialog && m_boOkClosed);
+      base.OnClosed(e);
     }
     #endregion
 
