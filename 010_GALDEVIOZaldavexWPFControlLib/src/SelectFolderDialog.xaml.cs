@@ -60,6 +60,7 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
       this.FolderSelection.StopThumbnailProcessing();
       // A folder dialog always reports false to ParentClosed, whichever button closed it.
       this.FolderSelection.ParentClosed(false);
+      base.OnClosed(e);
     }
     #endregion
 
