@@ -423,7 +423,9 @@ namespace GALDEVIO.Zaldavex.WPFControlLib
     private void EvaluateOverwriteWarning()
     {
       //Only when a file in the current path is already exist ask to overwrite it.
-      if (!string.IsNullOrEmpty(m_strSelectedFile) && File.Exists(m_strSelectedFile))
+      // The rebuilt selection has no extension, so the path with the filter's extension, the one
+      // the callers write, is checked.
+      if (!string.IsNullOrEmpty(m_strSelectedFile) && File.Exists(SelectedFileAndExtension))
       {
         // An existing file revokes any earlier grant, so the user has to confirm overwriting
         // again.
