@@ -173,6 +173,27 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.Equal(u_boNames, io.AnalogInputs_Beckhoff.IO[0].Name.Contains("Ambient humidity"));
 		}
 
+		// Analog outputs: a page built while the printform measurement module's hot connect is invalid shows
+		// the device's analog outputs in its periodic update once the status turns valid.
+		[Fact]
+		public void PLCAnalogOutputsAreReadOnceHotConnectTurnsValid()
+		{
+			CAMDeviceControlEmulation device = new CAMDeviceControlEmulation();
+			CAMServiceToolVM tool = new CAMServiceToolVM(device, false);
+			tool.PLCInfo.PrintformMeasurementModuleHotConnectStatusInvalid = true;
+			PLCIOVM io = tool.PLCIO;
+			tool.PLCInfo.PrintformMeasurementModuleHotConnectStatusInvalid = false;
+			device.SetSafetyPLCStdAO((_EPLCAnalogOutput)PLCAO_Beckhoff.Prop[0].ID, 2.5, 1);
+
+			io.TimerActivated = true;
+			byte[] abyStatus = new byte[24];
+			io.Update(ref abyStatus);
+
+			Assert.True(io.Successful);
+			Assert.Equal(2.5, io.AnalogOutputs_Beckhoff.IO[0].ValueReal);
+			Assert.True(tool.PLCInfo.PLCAnalogOutValuesForced);
+		}
+
 		// The scope lists the flags of _EScopeSignals after member 0, each with its unit.
 		[WpfRuntimeFact]
 		public void ScopeListsItsSignals()

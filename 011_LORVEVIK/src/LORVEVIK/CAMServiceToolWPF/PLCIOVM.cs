@@ -1274,13 +1274,12 @@ namespace LORVEVIK.CAMServiceToolWPF
             AnalogInputs_Beckhoff = new DisplayedIOList(u_boDisplayNames ? PLCAI_Beckhoff.PropNamesPerDevice[m_eCurrentDeviceID - FirstDeviceID] : PLCAI_Beckhoff.Prop, true);
 
             //Analog output
+            // The list is built whatever the hot-connect status, like the other lists, because the
+            // status can turn valid later and UpdateAnalogOutputs then reads it. Only the
+            // preselection waits for a valid status.
+            AnalogOutputs_Beckhoff = new DisplayedIOList(u_boDisplayNames ? PLCAO_Beckhoff.PropNamesPerDevice[m_eCurrentDeviceID - FirstDeviceID] : PLCAO_Beckhoff.Prop, true);
             if (!m_ServiceToolVM.PLCInfo.PrintformMeasurementModuleHotConnectStatusInvalid)
             {
-                // Analog outputs are built only when the hot-connect status is valid.
-                // UpdateAnalogOutputs uses the same condition, so it never reads a list that was
-                // not built here.
-                AnalogOutputs_Beckhoff = new DisplayedIOList(u_boDisplayNames ? PLCAO_Beckhoff.PropNamesPerDevice[m_eCurrentDeviceID - FirstDeviceID] : PLCAO_Beckhoff.Prop, true);
-
                 //set focus
                 foreach (DisplayedIO l_pAOIO in AnalogOutputs_Beckhoff.IO)
                 {
