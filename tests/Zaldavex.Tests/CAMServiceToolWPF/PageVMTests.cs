@@ -194,6 +194,33 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 			Assert.True(tool.PLCInfo.PLCAnalogOutValuesForced);
 		}
 
+		// IO names follow the device the controller reports now: switched on after the machine changed from
+		// one without names (ATLAS NXT) to one with names (LEN831X), the lists show the LEN831X names.
+		[Fact]
+		public void NamesFollowTheDeviceTypeReportedNow()
+		{
+			ChangingDevice device = new ChangingDevice();
+			PLCIOVM io = new CAMServiceToolVM(device, false).PLCIO;
+			device.eDeviceType = _EDeviceTypeID.DeviceTypeID_LEN831X;
+
+			io.DisplayNames = true;
+
+			Assert.True(io.DisplayNames);
+			Assert.Contains("Ambient humidity", io.AnalogInputs_Beckhoff.IO[0].Name);
+		}
+
+		// The emulated ATLAS NXT (Beckhoff), reporting the device type a test sets.
+		private sealed class ChangingDevice : CAMDeviceControlEmulation, CAMDeviceControl
+		{
+			public _EDeviceTypeID eDeviceType = _EDeviceTypeID.DT_ATLAS_NXT;
+
+			public new void GetHardwareInfo(ref _HardwareInfo u_pHardwareInfo)
+			{
+				base.GetHardwareInfo(ref u_pHardwareInfo);
+				u_pHardwareInfo.eDeviceTypeID = eDeviceType;
+			}
+		}
+
 		// The scope lists the flags of _EScopeSignals after member 0, each with its unit.
 		[WpfRuntimeFact]
 		public void ScopeListsItsSignals()

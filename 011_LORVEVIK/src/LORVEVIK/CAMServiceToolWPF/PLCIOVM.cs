@@ -109,8 +109,10 @@ namespace LORVEVIK.CAMServiceToolWPF
             set
             {
                 // A request for names on a device without a row in the name tables is stored as
-                // false, so the switch cannot stay on for those devices.
-                bool l_boNamesActivated = value && HasIONames(GetCurrentDeviceID());
+                // false, so the switch cannot stay on for those devices. DisplayNamesAllowed first
+                // takes up a change of the device type, so the lists below are built with the name
+                // rows of the device queried now, not of the cached one.
+                bool l_boNamesActivated = value && DisplayNamesAllowed;
                 //Update only if required
                 if (m_boDisplayNames != l_boNamesActivated)
                 {
