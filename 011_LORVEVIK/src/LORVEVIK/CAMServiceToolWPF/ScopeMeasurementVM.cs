@@ -1168,7 +1168,9 @@ namespace LORVEVIK.CAMServiceToolWPF
             try
             {
                 // Polls the device about once per second and hands each batch to the UI thread
-                // synchronously. Cancellation is checked after every blocking step, so Stop is not
+                // without waiting for it, because StopScopeMeasurement blocks the UI thread until
+                // this loop ends. A batch still queued when Stop runs sees the cancellation and is
+                // dropped. Cancellation is checked after every blocking step, so Stop is not
                 // delayed by a stale batch.
                 while (!worker.CancellationPending)
                 {
@@ -1177,7 +1179,7 @@ namespace LORVEVIK.CAMServiceToolWPF
 
                     if (worker.CancellationPending) break;
 
-                    m_UIThreadDispatcher.Invoke(() =>
+                    m_UIThreadDispatcher.InvokeAsync(() =>
                         {
                             try
                             {
