@@ -114,6 +114,18 @@ namespace DeviceCtrlSvr
         }
 
         /// <summary>
+        /// Reports another device type from now on, as the controller of another machine does.
+        /// </summary>
+        public void SetDeviceType(_EDeviceTypeID u_eDeviceType)
+        {
+            lock (m_Lock)
+            {
+                m_sHardwareInfo.eDeviceTypeID = u_eDeviceType;
+                m_sHardwareInfo.eDetectedBackplaneID = u_eDeviceType;
+            }
+        }
+
+        /// <summary>
         /// Sets or clears one status bit of the emulated machine (e.g. the service switch).
         /// </summary>
         public void SetDeviceStatusBit(_EDeviceStatusBits u_eBit, bool u_boSet)

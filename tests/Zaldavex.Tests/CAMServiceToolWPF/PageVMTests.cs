@@ -199,26 +199,14 @@ namespace Zaldavex.Tests.CAMServiceToolWPF
 		[Fact]
 		public void NamesFollowTheDeviceTypeReportedNow()
 		{
-			ChangingDevice device = new ChangingDevice();
+			CAMDeviceControlEmulation device = new CAMDeviceControlEmulation();
 			PLCIOVM io = new CAMServiceToolVM(device, false).PLCIO;
-			device.eDeviceType = _EDeviceTypeID.DeviceTypeID_LEN831X;
+			device.SetDeviceType(_EDeviceTypeID.DeviceTypeID_LEN831X);
 
 			io.DisplayNames = true;
 
 			Assert.True(io.DisplayNames);
 			Assert.Contains("Ambient humidity", io.AnalogInputs_Beckhoff.IO[0].Name);
-		}
-
-		// The emulated ATLAS NXT (Beckhoff), reporting the device type a test sets.
-		private sealed class ChangingDevice : CAMDeviceControlEmulation, CAMDeviceControl
-		{
-			public _EDeviceTypeID eDeviceType = _EDeviceTypeID.DT_ATLAS_NXT;
-
-			public new void GetHardwareInfo(ref _HardwareInfo u_pHardwareInfo)
-			{
-				base.GetHardwareInfo(ref u_pHardwareInfo);
-				u_pHardwareInfo.eDeviceTypeID = eDeviceType;
-			}
 		}
 
 		// The scope lists the flags of _EScopeSignals after member 0, each with its unit.
