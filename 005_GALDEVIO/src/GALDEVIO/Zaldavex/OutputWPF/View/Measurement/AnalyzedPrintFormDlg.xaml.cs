@@ -39,7 +39,9 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Measurement
     }
 
     protected override void OnClosed( EventArgs e )
-    { }
+    {
+      base.OnClosed(e);
+    }
 
   }
 }

@@ -37,6 +37,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Measurement
 
     protected override void OnClosed(EventArgs e)
     {
+      base.OnClosed(e);
     }
 
 

@@ -698,6 +698,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Measurement
 
         protected override void OnClosed(EventArgs e)
         {
+            base.OnClosed(e);
         }
         #region INotifyPropertyChanged Members
         public event PropertyChangedEventHandler PropertyChanged;

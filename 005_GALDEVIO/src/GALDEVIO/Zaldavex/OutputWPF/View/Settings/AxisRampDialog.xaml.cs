@@ -27,10 +27,11 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
 		#region ModernDialog Overrides
 
 		/// <summary>
-		/// Does not call the base implementation.
+		/// Calls the base implementation, so the Closed event is raised.
 		/// </summary>
 		protected override void OnClosed(EventArgs e)
 		{
+			base.OnClosed(e);
 		}
 
 		#endregion

@@ -1173,6 +1173,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
          */
         protected override void OnClosed(EventArgs e)
         {
+            base.OnClosed(e);
         }
         #endregion
 

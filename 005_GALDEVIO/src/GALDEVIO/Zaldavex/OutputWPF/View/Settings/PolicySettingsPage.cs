@@ -397,6 +397,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
 
 		protected override void OnClosed(EventArgs e)
         {
+            base.OnClosed(e);
         }
 
         #endregion

@@ -43,11 +43,12 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
 
           #region Operation
         /// <summary>
-        /// Overridden empty, so the base OnClosed does not run and Closed handlers on this dialog
-        /// are not raised.
+        /// Calls the base implementation, so the Closed event is raised.
         /// </summary>
         protected override void OnClosed(EventArgs e)
-            { }
+            {
+                base.OnClosed(e);
+            }
 
         #endregion Operation
 

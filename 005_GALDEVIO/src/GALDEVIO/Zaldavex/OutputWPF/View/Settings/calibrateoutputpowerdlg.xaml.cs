@@ -278,6 +278,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.View.Settings
             // Ensures the shutter is closed however the dialog ends. The setter's change check
             // makes this a no-op after OK or Cancel.
             this.IsPowerCalibrationActive = false;
+            base.OnClosed(e);
         }
         #endregion
 
