@@ -85,6 +85,13 @@ namespace GALDEVIO.Zaldavex.MQTTConnector
 			set;
 		} = 8883;
 
+		// TLS chosen by the user; with no CA file designated the system trust chain checks the broker.
+		public bool UseTLS
+		{
+			get;
+			set;
+		}
+
 		public string ClientCertificateFilePath
 		{
 			get;
@@ -222,7 +229,7 @@ namespace GALDEVIO.Zaldavex.MQTTConnector
 				{
 					// The port is written with at least four digits, e.g. 80 becomes "0080" and
 					// 8883 stays "8883".
-					b.WithUri(((CertificateAuthorityFilePath?.Length>0 || ClientCertificateFilePath?.Length>0 ? "wss://" : "ws://") + BrokerHostnameOrIP + ":" + Port.ToString("D4")));
+					b.WithUri(((UseTLS || CertificateAuthorityFilePath?.Length>0 || ClientCertificateFilePath?.Length>0 ? "wss://" : "ws://") + BrokerHostnameOrIP + ":" + Port.ToString("D4")));
 					b.WithSubProtocols(new List<string>() { "mqtt" });
 				});
 
@@ -274,10 +281,10 @@ namespace GALDEVIO.Zaldavex.MQTTConnector
 				ClientCertificateLoadingException = LoadingClientCertificateException;
 			}
 
-			// TLS is configured when a CA or client certificate file is designated, as for the
-			// wss:// URI, even if it failed to load; with none designated, the connection on Port
-			// (8883 by default) is attempted without TLS options.
-			if (CertificateAuthorityFilePath?.Length>0 || ClientCertificateFilePath?.Length>0)
+			// TLS is configured when the user chose it or a CA or client certificate file is
+			// designated, as for the wss:// URI, even if it failed to load; otherwise the connection
+			// on Port (8883 by default) is attempted without TLS options.
+			if (UseTLS || CertificateAuthorityFilePath?.Length>0 || ClientCertificateFilePath?.Length>0)
 			{ // use self-signed certificates
 				builder.WithTlsOptions(c =>
 				{

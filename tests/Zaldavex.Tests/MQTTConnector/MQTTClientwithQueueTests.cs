@@ -118,10 +118,12 @@ namespace Zaldavex.Tests.MQTTConnector
 			Assert.Equal(1, Connector.MqttClient.PendingApplicationMessagesCount);
 		}
 
-		// Connect, error path: a designated CA file that does not load still means TLS, so a broker that speaks plain
-		// MQTT gets no connection and nothing is delivered in plain text.
-		[Fact]
-		public async Task DesignatedCAThatDoesNotLoadStillRequiresTls()
+		// Connect, error path: a designated CA file that does not load, or TLS chosen with no CA file, still means
+		// TLS, so a broker that speaks plain MQTT gets no connection and nothing is delivered in plain text.
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public async Task ChosenTlsStaysOnWithoutALoadedCA(bool u_boDesignateCA)
 		{
 			using MosquittoBroker Broker = new MosquittoBroker();
 			List<string> Received = new List<string>();
@@ -131,14 +133,15 @@ namespace Zaldavex.Tests.MQTTConnector
 			{
 				File.WriteAllText(CAFile, "no certificate");
 				using CMQTTClientwithQueue Connector = NewConnector("M6", Broker.Port);
-				Connector.CertificateAuthorityFilePath = CAFile;
+				Connector.UseTLS = !u_boDesignateCA;
+				Connector.CertificateAuthorityFilePath = u_boDesignateCA ? CAFile : null;
 
 				await Connector.ClientStartAsync();
 				TaskCompletionSource<Exception> Failed = new TaskCompletionSource<Exception>();
 				Connector.MqttClient.ConnectingFailedAsync += e => { Failed.TrySetResult(e.Exception); return Task.CompletedTask; };
 				await Connector.PublishAsync("Current_Job/Status", "PRINTING", MqttQualityOfServiceLevel.AtLeastOnce, true);
 
-				Assert.NotNull(Connector.CACertificateLoadingException);
+				Assert.Equal(u_boDesignateCA, Connector.CACertificateLoadingException != null);
 				Assert.NotNull(await Failed.Task.WaitAsync(TimeSpan.FromSeconds(7)));
 				Assert.Empty(Snapshot(Received));
 				Assert.False(Connector.MqttClient.IsConnected);

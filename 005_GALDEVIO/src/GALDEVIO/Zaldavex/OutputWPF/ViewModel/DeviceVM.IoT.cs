@@ -51,6 +51,7 @@ namespace GALDEVIO.Zaldavex.OutputWPF.ViewModel
             m_MQTTClient.Password = u_IoTServiceParameter.IOT_Password?.Copy();
             if (u_IoTServiceParameter.IOT_UseTLS)
             {
+                m_MQTTClient.UseTLS = true;
                 m_MQTTClient.CertificateAuthorityFilePath = u_IoTServiceParameter.IOT_ServerCertificateName;
                 m_MQTTClient.ClientCertificateFilePath = u_IoTServiceParameter.IOT_ClientCertificateName;
                 m_MQTTClient.ClientCertificatPassword = u_IoTServiceParameter.IOT_ClientCertificatePassword?.Copy();
