@@ -58,8 +58,7 @@ namespace Zaldavex.Tests.OutputWPF
             ProductionCalibVM vm = (ProductionCalibVM)RuntimeHelpers.GetUninitializedObject(typeof(ProductionCalibVM));
             GC.SuppressFinalize(vm);
             SetField(typeof(ProductionCalibVM), vm, "m_pICalibrator", u_Calibrator);
-            FieldInfo listField = typeof(ProductionCalibVM).GetField("m_CustomerCalibrationList", BindingFlags.NonPublic | BindingFlags.Instance);
-            listField.SetValue(vm, Activator.CreateInstance(listField.FieldType));
+            SetField(typeof(ProductionCalibVM), vm, "m_CustomerCalibrationList", new System.Collections.ObjectModel.ObservableCollection<TreeViewItemVM>());
             SetField(typeof(ProductionCalibVM), vm, "m_RasterParameter", new CPCPRasterParameterProperties());
             SetField(typeof(ProductionCalibVM), vm, "m_OutputParameter", new CPCPOutputParameterProperties());
             typeof(ProductionCalibVM).GetMethod("LoadTree", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, null);
